@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+
+namespace DALMEVIA.PCSuit.UserLog.Action
+{
+    /// <summary>
+    /// Has the same fields as ConnectUnsuccessLog; only the event-type name tells the two apart.
+    /// The lists stay null until assigned.
+    /// </summary>
+    public class SuccessConnectLog : UserLogBase
+    {
+        public StorageDevice workingMassStorageDevice;
+        public AndroidDevice workingCompositeDevice;
+        public List<StorageDevice> massStorageList;
+        public List<AndroidDevice> compositeDeviceList;
+        public List<AdbService.Device> adbDeviceList;
+
+        public override string GetClassName()
+        {
+            return LogConstant.Action.CONNECT_SUCCESS;
+        }
+    }
+
+    public class ConnectUnsuccessLog : UserLogBase
+    {
+        public StorageDevice workingMassStorageDevice;
+        public AndroidDevice workingCompositeDevice;
+        public List<StorageDevice> massStorageList;
+        public List<AndroidDevice> compositeDeviceList;
+        public List<AdbService.Device> adbDeviceList;
+
+        /// <summary>
+        /// Reports UnsuccessConnectLog, which is not this class's own name.
+        /// </summary>
+        public override string GetClassName()
+        {
+            return LogConstant.Action.CONNECT_UNSUCCESS;
+        }
+    }
+}

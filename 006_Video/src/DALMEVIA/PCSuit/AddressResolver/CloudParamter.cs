@@ -1,0 +1,9 @@
+namespace DALMEVIA.PCSuit.AddressResolver
+{
+    public class CloudParamter
+    {
+        public string content;
+        public string guid;
+        public string url;
+    }
+}

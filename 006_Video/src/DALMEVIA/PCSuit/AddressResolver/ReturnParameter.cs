@@ -1,0 +1,7 @@
+namespace DALMEVIA.PCSuit.AddressResolver
+{
+    public class ReturnParameter
+    {
+        public Command[] commands;
+    }
+}

@@ -1,0 +1,8 @@
+using System.Runtime.CompilerServices;
+
+namespace CoreUtils.DeviceMgr
+{
+    public class DeviceConnector
+    {
+    }
+}

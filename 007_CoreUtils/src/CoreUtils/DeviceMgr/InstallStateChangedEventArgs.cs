@@ -1,0 +1,51 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace CoreUtils.DeviceMgr
+{
+    /// <summary>
+    /// Driver Install state event argument.
+    /// </summary>
+    public class InstallStateChangedEventArgs : EventArgs
+    {
+        #region parameters
+
+        private InstallState state;
+        private double progress;
+        #endregion
+
+        public InstallState State
+        {
+            get
+            {
+                return state;
+            }
+            set
+            {
+                state = value;
+            }
+        }
+        public double Progress
+        {
+            get
+            {
+                return progress;
+            }
+            set
+            {
+                progress = value;
+            }
+        }
+        /// <summary>
+        /// Initializes a new instance of the <see cref="InstallStateChangedEventArgs" /> class.
+        /// </summary>
+        /// <param name="state">The state.</param>
+        /// <param name="progress">The progress.</param>
+        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+        public InstallStateChangedEventArgs(InstallState state, double progress)
+        {
+            this.state = state;
+            this.progress = progress;
+        }
+    }
+}

@@ -1,0 +1,171 @@
+namespace CoreUtils.Network.Utilitis
+{
+    using CoreUtils.Common;
+    using System;
+    using System.Runtime.CompilerServices;
+
+    public static class ProxyMgr
+    {
+        private const UserSettings.Type STR_PROXY_IP = UserSettings.Type.Common_ProxyServerIP;
+        private const UserSettings.Type STR_PROXY_PASSWD = UserSettings.Type.Common_ProxyPasswd;
+        private const UserSettings.Type STR_PROXY_PORT = UserSettings.Type.Common_ProxyServerPort;
+        private const UserSettings.Type STR_PROXY_STATUS = UserSettings.Type.Common_ProxyServerStatus;
+        private const UserSettings.Type STR_PROXY_USER = UserSettings.Type.Common_ProxyUsername;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static ProxyMgr.ProxyType GetProxyType()
+        {
+            // Only the stored text "2" gives USER_PROXY; a missing value, "0" or any other text
+            // gives NONE.
+            string keyValue = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyServerStatus);
+            if (string.IsNullOrEmpty(keyValue))
+            {
+                return ProxyType.NONE;
+            }
+            string str2 = keyValue;
+            if (str2 != null)
+            {
+                if (!(str2 == "0"))
+                {
+                    if (str2 == "2")
+                    {
+                        return ProxyType.USER_PROXY;
+                    }
+                    return ProxyType.NONE;
+                }
+            }
+            else
+            {
+                return ProxyType.NONE;
+            }
+            return ProxyType.NONE;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static ProxyMgr.Proxy GetProxy()
+        {
+            string str = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyServerIP);
+            string ip = Config.Decrypt(str);
+            str = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyServerPort);
+            string port = Config.Decrypt(str);
+            str = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyUsername);
+            string user = Config.Decrypt(str);
+            str = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyPasswd);
+            string password = Config.Decrypt(str);
+            // Address and port must both decrypt to non-empty text or null is returned; user and
+            // password may be empty.
+            if (!string.IsNullOrEmpty(ip) && !string.IsNullOrEmpty(port))
+            {
+                Proxy proxy = new Proxy {
+                    Ip = ip,
+                    Port = port,
+                    User = user,
+                    Password = password
+                };
+                return proxy;
+            }
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void SetProxy(ProxyMgr.Proxy proxy)
+        {
+            // A null proxy writes nothing. proxyCat is never stored, so it does not survive a save
+            // and load.
+            if (proxy != null)
+            {
+                string str = Config.Encrypt(proxy.Ip);
+                string str2 = Config.Encrypt(proxy.Port);
+                string str3 = Config.Encrypt(proxy.User);
+                string str4 = Config.Encrypt(proxy.Password);
+                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyServerIP, str);
+                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyServerPort, str2);
+                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyUsername, str3);
+                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyPasswd, str4);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void SetProxyType(ProxyMgr.ProxyType state)
+        {
+            // Any failure is swallowed, which leaves the earlier status in place and tells the
+            // caller nothing.
+            try
+            {
+                // Stores the enum's number as text, so NONE becomes "0" and USER_PROXY becomes
+                // "2", the only two values GetProxyType tells apart.
+                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyServerStatus, ((int) state).ToString());
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public class Proxy
+        {
+            public string Ip;
+            public string Password;
+            public string Port;
+            public Category proxyCat;
+            public string User;
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public bool CredentialNeeded()
+            {
+                // Only the user name decides this, so a password without a user is not counted.
+                return !string.IsNullOrEmpty(this.User);
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public bool Parse(string credential)
+            {
+                // Only null or empty input returns false, and the fields are then left as they
+                // were.
+                if (string.IsNullOrEmpty(credential))
+                {
+                    return false;
+                }
+                // Splits at the first colon, so "host:8080" gives "host" and "8080", and "a:b:c"
+                // gives "a" and "b:c".
+                int index = -1;
+                index = credential.IndexOf(":");
+                if (index != -1)
+                {
+                    this.Ip = credential.Substring(0, index);
+                    this.Port = credential.Substring(index + 1, (credential.Length - index) - 1);
+                    return true;
+                }
+                // With no colon the whole text is the address and the port becomes "80".
+                this.Ip = credential;
+                this.Port = "80";
+                return true;
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public string ToString()
+            {
+                if (!string.IsNullOrEmpty(this.Ip) && !string.IsNullOrEmpty(this.Port))
+                {
+                    return (this.Ip + ":" + this.Port);
+                }
+                return string.Empty;
+            }
+
+            public enum Category
+            {
+                HTTP,
+                SOCKET
+            }
+        }
+
+        /// <summary>
+        /// The numeric values are what SetProxyType stores, so renumbering them changes how saved
+        /// settings read back.
+        /// </summary>
+        public enum ProxyType
+        {
+            NONE,
+            USER_PROXY = 2
+        }
+    }
+}

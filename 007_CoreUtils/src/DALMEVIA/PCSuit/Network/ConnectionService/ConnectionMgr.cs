@@ -1,0 +1,152 @@
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using DALMEVIA.PCSuit.Network.ADB;
+using CoreUtils.Network.TCP;
+using DALMEVIA.PCSuit.Network.HtcSwitch;
+using DALMEVIA.PCSuit.Network.Log;
+using DALMEVIA.PCSuit.Network.Model;
+using CoreUtils.Network.Transfer;
+using CoreUtils.Network.WDDataTable;
+using DALMEVIA.PCSuit.Network.DataDriver;
+using DALMEVIA.PCSuit.Network.ConnectionService;
+using CoreUtils.Network.ConnectionService;
+using CoreUtils.Network.Type;
+
+namespace DALMEVIA.PCSuit.Network.ConnectionService
+{
+    /// <summary>
+    /// Picks the device manager for the current link and holds the shared TCP, data table and
+    /// monitoring services.
+    /// </summary>
+    public class ConnectionMgr
+    {
+        public enum ConnectionType
+        {
+            ADB, WIFI
+        }
+
+        private static ConnectionMgr Instance;
+
+        private IDeviceMgr mADBDeviceMgr;
+        private IDeviceMgr mWifiDeviceMgr;
+        /// <summary>
+        /// Static, so SetConnectionType can swap it without an instance; GetDeviceMgr reads this
+        /// field and not the per-instance managers.
+        /// </summary>
+        private static IDeviceMgr mDeviceMgr;
+
+        private IDeviceMonitor mDeviceMonitor;
+
+        private static IConnectionService mTCPConnecctionMgr;
+        private static ISQLDataTableBuildService mSQLBuildService;
+        private static ICmdDataTableBuildService mCmdbuildService;
+
+        /// <summary>
+        /// ADB is the default, so the constructor chooses the ADB manager unless SetConnectionType
+        /// ran first.
+        /// </summary>
+        private static ConnectionType mConnType = ConnectionType.ADB;
+
+        private static string mIp = "127.0.0.1";
+        private static int mPort = 10101;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static ConnectionMgr GetInstance()
+        {
+            // Lazy creation with no locking; two threads arriving together can each build an
+            // instance, and the constructor resets the static services.
+            if (Instance == null)
+            {
+                Instance = new ConnectionMgr();
+            }
+            return Instance;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ConnectionMgr()
+        {
+            mTCPConnecctionMgr = TCPConnectionService.GetInstance();
+            mSQLBuildService = new SQLDataTableBuildService();
+            mCmdbuildService = new CmdDataTableBuilder();
+            mADBDeviceMgr = new ADBDeviceMgr();
+            mWifiDeviceMgr = WifiDeviceMgr.GetInstance();
+            // The link type is read once here; a later SetConnectionType replaces mDeviceMgr but
+            // leaves the managers returned by GetAdbDeviceMgr and GetWifiDeviceMgr as they were.
+            if (mConnType == ConnectionType.ADB)
+            {
+                mDeviceMgr = mADBDeviceMgr;
+            }
+            if (mConnType == ConnectionType.WIFI)
+            {
+                mDeviceMgr = mWifiDeviceMgr;
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static void SetConnectionType(ConnectionType type, string ip, int port)
+        {
+            // Needs mTCPConnecctionMgr, which only the constructor sets, so call GetInstance first
+            // or this throws NullReferenceException.
+            mConnType = type;
+            if (mConnType == ConnectionType.ADB)
+            {
+                mTCPConnecctionMgr.SetIpPort("127.0.0.1", 10101);
+                // Builds a new ADBDeviceMgr, so GetDeviceMgr and GetAdbDeviceMgr now return
+                // different objects, though both use the same AdbService.
+                mDeviceMgr = new ADBDeviceMgr();
+            }
+            if (mConnType == ConnectionType.WIFI)
+            {
+                mTCPConnecctionMgr.SetIpPort(ip, port);
+                mDeviceMgr = WifiDeviceMgr.GetInstance();
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public IDeviceMgr GetDeviceMgr()
+        {
+            return mDeviceMgr;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public IDeviceMgr GetAdbDeviceMgr()
+        {
+            return mADBDeviceMgr;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public IDeviceMgr GetWifiDeviceMgr()
+        {
+            return mWifiDeviceMgr;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public IConnectionService GetConnectionService()
+        {
+            return mTCPConnecctionMgr;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ISQLDataTableBuildService GetSQLBuildService()
+        {
+            return mSQLBuildService;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ICmdDataTableBuildService GetCmdBuildService()
+        {
+            return mCmdbuildService;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public IDeviceMonitor GetDeviceMonitor()
+        {
+            // Created on first request only.
+            if (mDeviceMonitor == null)
+            {
+                mDeviceMonitor = DeviceMonitor.GetInstance();
+            }
+            return mDeviceMonitor;
+        }
+    }
+}

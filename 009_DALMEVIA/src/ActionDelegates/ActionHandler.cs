@@ -1,0 +1,7 @@
+namespace ActionDelegates
+{
+    /// <summary>
+    /// Takes no arguments and returns nothing.
+    /// </summary>
+    internal delegate void ActionHandler();
+}

@@ -1,0 +1,25 @@
+namespace App.Transfers
+{
+    using PCSuitLibary.DataStruct;
+    using System;
+    using System.Runtime.CompilerServices;
+    using DALMEVIA.PCSuit.Network.ConnectionService.SD;
+
+    internal class BookTransferEventArgs : EventArgs
+    {
+        public FileTransferStatusCode statusCode;
+        /// <summary>
+        /// The book this transfer concerns.
+        /// </summary>
+        public EBook item;
+        public string statusString;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public BookTransferEventArgs()
+        {
+            // Defaults to a USB error, so an instance whose outcome is never set reports failure,
+            // not success.
+            this.statusCode = FileTransferStatusCode.USBErrorException;
+        }
+    }
+}

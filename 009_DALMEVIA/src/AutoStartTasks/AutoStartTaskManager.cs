@@ -1,0 +1,167 @@
+namespace AutoStartTasks {
+    using ApkTaskLib;
+    using CoreUtils.TaskMgr;
+    using InstallItems;
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// Task queue that runs one task at a time and tracks how many auto-start tasks have run, for
+    /// progress display.
+    /// </summary>
+    internal class AutoStartTaskManager : TaskManager {
+        private int mAutoStartTaskTotalCount;
+        private int mAutoStartTaskIndex;
+        private volatile bool mIsTaskExited;
+        private static AutoStartTaskManager mInstance;
+
+        public event EventHandler<EventArgs> TasksFinished;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static AutoStartTaskManager GetInstance()
+        {
+            if (mInstance == null)
+            {
+                mInstance = new AutoStartTaskManager();
+            }
+            return mInstance;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private AutoStartTaskManager()
+        {
+            // Only one task runs at a time.
+            base.MaxRunningTaskCount = 1;
+            this.mIsTaskExited = false;
+        }
+
+        /// <summary>
+        /// Stops and drops queued or running recovery installs that are not shown in the task view.
+        /// Each collection is locked separately, and its keys are gathered first so the dictionary
+        /// is not changed while it is being enumerated.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void RemoveHiddenTasks()
+        {
+            lock (base.mTaskRunning)
+            {
+                if (base.mTaskRunning.Count > 0)
+                {
+                    List<int> list = new List<int>();
+                    foreach (KeyValuePair<int, Task> pair in base.mTaskRunning)
+                    {
+                        AppInstallTask installTask = pair.Value as AppInstallTask;
+                        if (((installTask != null) && !installTask.taskItem.isShowInTaskView) && (PCSuitLibary.DataStruct.TaskTypeID.TasksType.RECOVERY == installTask.taskItem.apkType))
+                        {
+                            list.Add(pair.Key);
+                            installTask.Stop();
+                            if (base.mTaskRunning.Count == 0)
+                            {
+                                break;
+                            }
+                        }
+                    }
+                    foreach (int num in list)
+                    {
+                        base.mTaskRunning.Remove(num);
+                    }
+                }
+            }
+            lock (base.mTaskNotReady)
+            {
+                List<int> list2 = new List<int>();
+                foreach (int num3 in base.mTaskNotReady.Keys)
+                {
+                    AppInstallTask installTask2 = base.mTaskNotReady[num3] as AppInstallTask;
+                    if (((installTask2 != null) && !installTask2.taskItem.isShowInTaskView) && (PCSuitLibary.DataStruct.TaskTypeID.TasksType.RECOVERY == installTask2.taskItem.apkType))
+                    {
+                        list2.Add(num3);
+                    }
+                }
+                foreach (int num4 in list2)
+                {
+                    base.mTaskNotReady.Remove(num4);
+                }
+            }
+            lock (base.mTaskReady)
+            {
+                List<int> list3 = new List<int>();
+                foreach (int num6 in base.mTaskReady.Keys)
+                {
+                    AppInstallTask installTask3 = base.mTaskReady[num6] as AppInstallTask;
+                    if (((installTask3 != null) && !installTask3.taskItem.isShowInTaskView) && (PCSuitLibary.DataStruct.TaskTypeID.TasksType.RECOVERY == installTask3.taskItem.apkType))
+                    {
+                        list3.Add(num6);
+                    }
+                }
+                foreach (int num7 in list3)
+                {
+                    base.mTaskReady.Remove(num7);
+                }
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override int AddTask(Task task, bool autoStart)
+        {
+            if (autoStart)
+            {
+                // Only auto-start tasks count toward the progress total.
+                this.mAutoStartTaskTotalCount++;
+            }
+            return base.AddTask(task, autoStart);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool StartMoreTask()
+        {
+            if (this.mIsTaskExited)
+            {
+                return false;
+            }
+            bool flag = base.StartMoreTask();
+            if (flag)
+            {
+                this.mAutoStartTaskIndex++;
+            }
+            // When nothing is running or ready, both counters reset and TasksFinished fires. This
+            // can happen on every call while the queue stays idle.
+            if ((base.mTaskRunning.Count == 0) && (base.mTaskReady.Count == 0))
+            {
+                this.mAutoStartTaskTotalCount = 0;
+                this.mAutoStartTaskIndex = 0;
+                if (this.TasksFinished != null)
+                {
+                    this.TasksFinished(this, new EventArgs());
+                }
+            }
+            return flag;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void GetAutoStartProgress(out int index, out int total, out int percent)
+        {
+            index = this.mAutoStartTaskIndex;
+            total = this.mAutoStartTaskTotalCount;
+            // With no auto-start tasks counted, progress reads 100 instead of dividing by zero.
+            if (this.mAutoStartTaskTotalCount == 0)
+            {
+                percent = 100;
+            }
+            else
+            {
+                // Integer division rounds down, for example 2 of 3 gives 66.
+                percent = (this.mAutoStartTaskIndex * 100) / this.mAutoStartTaskTotalCount;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override void Exit()
+        {
+            // Set before base.Exit so that StartMoreTask starts nothing more once exit has begun.
+            this.mIsTaskExited = true;
+            base.Exit();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace ConnectionEvents {
+    using InstallItems;
+    using System;
+    using System.Runtime.CompilerServices;
+    using DALMEVIA.PCSuit.Adapter.AppMan;
+
+    internal class ConnectionFinishedArgs : EventArgs {
+        public InstallTaskItem taskItem;
+        public int taskId;
+        public ConnectedType connectedType;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ConnectionFinishedArgs()
+        {
+            // -1 means no task is assigned.
+            this.taskId = -1;
+        }
+    }
+}

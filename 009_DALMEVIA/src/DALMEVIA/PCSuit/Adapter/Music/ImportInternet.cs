@@ -1,0 +1,779 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using CoreUtils.Common;
+using Newtonsoft.Json;
+using DALMEVIA.PCSuit.Music;
+using DALMEVIA.PCSuit.Properties;
+
+namespace DALMEVIA.PCSuit.Adapter.Music
+{
+  internal class ImportInternet : ImportBase
+  {
+    private const long MAX_TASK_COUNT = 2L;
+    private readonly BackgroundWorker mBgworkersearch;
+    private readonly MusicParserMgr mUrlparser;
+    private readonly string mMusicdownloadpath;
+
+    internal ImportInternet(CallJsCallback jscall)
+      : base(jscall)
+    {
+      this.mUrlparser = new MusicParserMgr(jscall, new SendFileObjectsCallBack(this.SendMusicSearchResult));
+      this.mBgworkersearch = new BackgroundWorker();
+      this.mBgworkersearch.DoWork += new DoWorkEventHandler(this.BgworkersearchDoWork);
+      this.mBgworkersearch.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BgworkersearchRunWorkerCompleted);
+      this.mMusicdownloadpath = Config.GetOfflineMusicPath();
+    }
+
+    /// <summary>
+    /// Replaces each character that Windows forbids in file names with '_', e.g. "AC/DC" becomes
+    /// "AC_DC"; null is returned as null.
+    /// </summary>
+    private static string FileNamePart(string value)
+    {
+      if (value == null)
+        return value;
+      char[] invalid = Path.GetInvalidFileNameChars();
+      char[] chars = value.ToCharArray();
+      for (int i = 0; i < chars.Length; ++i)
+      {
+        if (Array.IndexOf<char>(invalid, chars[i]) >= 0)
+          chars[i] = '_';
+      }
+      return new string(chars);
+    }
+
+    internal void ImportSearchSong(string cmd, string args)
+    {
+      // RunWorkerAsync throws if a search is still running.
+      this.mBgworkersearch.RunWorkerAsync((object) args);
+    }
+
+    internal void ImportSearchSelect(string cmd, string args)
+    {
+      try
+      {
+        MusicFileItemObject itemObject = JsonConvert.DeserializeObject<MusicFileItemObject>(args);
+        this.AddSearchSelectedTask(itemObject, "music_import_internet_search_select");
+        this.SendSelectedTask("music_import_internet_search_select");
+      }
+      catch (Exception ex)
+      {
+        LogEx.TRACE("[Music]", (object) ("[music-import]ImportSearchSelect Exception Message #" + ex.Message));
+      }
+    }
+
+    internal void ImportSearchQuit(string cmd, string args)
+    {
+      this.ClearCurSearchMap();
+      this.mUrlparser.SearchCancel();
+    }
+
+    internal void ImportPortalMusic(string cmd, string args)
+    {
+      this.AddAndStartPortalMusic(cmd, args);
+    }
+
+    internal void ImportPortalMusicArray(string cmd, string args)
+    {
+      this.AddAndStartPortalMusicArray(cmd, args);
+    }
+
+    internal void ImportPortalMusicSearch(string cmd, string args)
+    {
+      this.AddAndStartSearchMusic(args);
+    }
+
+    private void BgworkersearchDoWork(object sender, DoWorkEventArgs e)
+    {
+      BackgroundWorker backgroundWorker = sender as BackgroundWorker;
+      string args = (string) e.Argument;
+      e.Result = (object) this.mUrlparser.SearchMp3(args);
+      // Cancellation is checked only after SearchMp3 returns, so a running search is never
+      // interrupted.
+      if (backgroundWorker != null && backgroundWorker.CancellationPending)
+        e.Cancel = true;
+    }
+
+    private void BgworkersearchRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+    {
+      this.SendSelectedTask("music_import_internet_search");
+    }
+
+    private void SendMusicSearchResult(List<MusicFileItemInfo> existItems, bool pre, bool next)
+    {
+      this.AddSearchResult(existItems, pre, next);
+    }
+
+    protected override void AddSelectTaskToList(MusicFileItemObject item)
+    {
+      if (item == null)
+      {
+        LogEx.WARN("[Music]", (object) "[music-import]AddImportTask warning : item is null");
+      }
+      else
+      {
+        long id;
+        lock (ImportBase.mImporttasklist)
+        {
+          id = item.id;
+          // Ids of zero or below and ids already queued are rejected, so a task is never added
+          // twice.
+          if (id <= 0L || ImportBase.mImporttasklist.ContainsKey((object) id))
+          {
+            LogEx.WARN("[Music]", (object) ("[music-import]AddImportTask warning : id exist #" + (object) id));
+            return;
+          }
+        }
+        ImportTaskDownload importTaskDownload = new ImportTaskDownload(item);
+        importTaskDownload.Transfer = ImportBase.mTransferManager;
+        importTaskDownload.Usicdata = ImportBase.mMusicdata;
+        importTaskDownload.Progresscall = new TaskProgressCallback(this.ProgressCallback);
+        importTaskDownload.Finishedcall = new TaskFinishedCallback(this.FinishedCallback);
+        importTaskDownload.Downprogresscall = new TaskProgressCallback(this.DownProgressCallback);
+        importTaskDownload.Downfinishedcall = new TaskFinishedCallback(this.DownFinishedCallback);
+        importTaskDownload.ID = id;
+        importTaskDownload.Type = TaskType.INTERNET;
+        // The id is checked again under the lock because another thread may have added it while
+        // the task was being built.
+        lock (ImportBase.mImporttasklist)
+        {
+          if (ImportBase.mImporttasklist.ContainsKey((object) id))
+            return;
+          ImportBase.mImporttasklist.Add((object) id, (object) importTaskDownload);
+          ImportBase.mImportidlist.Add(id);
+        }
+      }
+    }
+
+    protected override bool CanRestartOne()
+    {
+      LogEx.WARN("[Music]", (object) ("[music-import]CanRestartOne trace : mRunningcount #" + (object) ImportInternet.mRunningcount));
+      // Two is the limit on simultaneous downloads, the same value as MAX_TASK_COUNT.
+      return ImportInternet.mRunningcount < 2L;
+    }
+
+    protected override bool DownloadFinished()
+    {
+      // A negative count means more decrements than increments; it is clamped to 0 so the queue
+      // counts as idle again.
+      if (ImportInternet.mRunningcount < 0L)
+      {
+        LogEx.WARN("[Music]", (object) ("[music-import]DownloadFinished warning : mRunningcount wrong #" + (object) ImportInternet.mRunningcount));
+        ImportInternet.mRunningcount = 0L;
+      }
+      return ImportInternet.mRunningcount == 0L;
+    }
+
+    protected override bool StartFirstTask()
+    {
+      bool flag = false;
+      // Walks tasks in mImportidlist order, starting READY internet tasks until two downloads run;
+      // returns true if at least one started.
+      foreach (long mImportid in ImportBase.mImportidlist)
+      {
+        ImportTaskDownload importTaskDownload;
+        lock (ImportBase.mImporttasklist)
+        {
+          if (((ImportTask) ImportBase.mImporttasklist[(object) mImportid]).Type != TaskType.INTERNET)
+            continue;
+          importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[(object) mImportid];
+        }
+        if (importTaskDownload == null)
+        {
+          LogEx.WARN("[Music]", (object) ("[music-import]StartFirstTask warning : task is null id #" + (object) mImportid));
+        }
+        else
+        {
+          if (importTaskDownload.Status == TaskStatus.READY)
+          {
+            // A task whose target filename is already claimed by another id in mMapfilenames gets
+            // a numbered variant, so two downloads never write the same file.
+            if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue((object) importTaskDownload.Item.filename))
+            {
+              int num = 0;
+              while (++num < 50)
+              {
+                // Retry names are "<artist> - <title> (n).<format>" for n = 1..49; if all 49 are
+                // taken the loop ends and the clashing filename stays unchanged.
+                string str = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + (object) num + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
+                if (!this.mMapfilenames.ContainsValue((object) str))
+                {
+                  importTaskDownload.Item.filename = str;
+                  break;
+                }
+              }
+            }
+            // The id is recorded with its final filename so later tasks see it as taken; an id
+            // already present keeps its first recorded name.
+            if (this.mMapfilenames != null && !this.mMapfilenames.ContainsKey((object) mImportid))
+              this.mMapfilenames.Add((object) importTaskDownload.Item.id, (object) importTaskDownload.Item.filename);
+            int num1 = importTaskDownload.StartDown(true) ? 1 : 0;
+            // mRunningcount rises only when StartDown returns true, so a failed start never takes
+            // one of the two download slots.
+            ImportInternet.mRunningcount += (long) num1;
+            importTaskDownload.Status = num1 != 0 ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
+            if (num1 != 0)
+            {
+              ImportProgress importProgress = new ImportProgress();
+              importProgress.message = ResourcesMusic.Music_Import_Ready_Internet;
+              importProgress.percent = -1L;
+              importProgress.speed = -1L;
+              this.TaskViewInternetProgress(mImportid, importProgress);
+            }
+            else
+            {
+              LogEx.WARN("[Music]", (object) ("[music-import]StartFirstTask warning : task start failed id #" + (object) mImportid));
+              this.TaskViewInternetFinishTask(mImportid, 1L, ResourcesMusic.Music_Import_Error_Internet);
+            }
+            if (!flag && num1 != 0)
+              flag = true;
+            // Scanning stops once two downloads are running; remaining READY tasks wait for a
+            // DownFinishedCallback to call StartNextDown.
+            if (ImportInternet.mRunningcount >= 2L)
+              break;
+          }
+        }
+      }
+      if (!flag)
+        LogEx.WARN("[Music]", (object) "[music-import]StartFirstTask warning : no task started");
+      return flag;
+    }
+
+    /// <summary>
+    /// Restarts one task: downloads it when its file is missing, otherwise queues it for transfer.
+    /// Returns false for an unknown id, a non-internet task or a failed start.
+    /// </summary>
+    protected override bool RestartOneTask(long id)
+    {
+      bool flag = false;
+      if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey((object) id))
+      {
+        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : id not exist id #" + (object) id));
+        return false;
+      }
+      ImportTaskDownload importTaskDownload;
+      lock (ImportBase.mImporttasklist)
+      {
+        if (((ImportTask) ImportBase.mImporttasklist[(object) id]).Type != TaskType.INTERNET)
+        {
+          LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : type wrong id #" + (object) id));
+          return false;
+        }
+        importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[(object) id];
+      }
+      if (importTaskDownload == null)
+      {
+        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task is null #" + (object) id));
+        return false;
+      }
+      bool flag1 = true;
+      try
+      {
+        // If the existence check throws, flag1 stays true and the file is downloaded again.
+        flag1 = !File.Exists(importTaskDownload.Item.filename);
+      }
+      catch (Exception ex)
+      {
+        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask needdownload : Exception #" + ex.Message));
+      }
+      if (flag1)
+      {
+        flag = importTaskDownload.StartDown(true);
+        ImportInternet.mRunningcount += flag ? 1L : 0L;
+        importTaskDownload.Status = flag ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
+        if (flag)
+        {
+          ImportProgress importProgress = new ImportProgress();
+          importProgress.message = ResourcesMusic.Music_Import_Ready_Internet;
+          importProgress.speed = -1L;
+          importProgress.percent = -1L;
+          this.TaskViewInternetProgress(id, importProgress);
+        }
+        else
+        {
+          LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start failed id #" + (object) id));
+          this.TaskViewInternetFinishTask(id, 1L, ResourcesMusic.Music_Import_Error_Internet);
+        }
+      }
+      else
+      {
+        ImportProgress importProgress = new ImportProgress();
+        importProgress.message = ResourcesMusic.Music_Import_Local_Wait;
+        importProgress.percent = -1L;
+        importProgress.speed = -1L;
+        this.TaskViewInternetProgress(id, importProgress);
+        lock (ImportBase.mImporttasklist)
+        {
+          // As in StartNextDown, only a lone entry in mToimportlist starts transferring at once;
+          // others wait as READYTRANS.
+          ImportBase.mToimportlist.Insert(0, id);
+          if (ImportBase.mToimportlist.Count == 1)
+          {
+            flag = importTaskDownload.StartTrans(true);
+            importTaskDownload.Status = flag ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
+            if (flag)
+            {
+              ImportProgress importProgress1 = new ImportProgress();
+              importProgress1.message = ResourcesMusic.Music_Import_Ready_Local;
+              importProgress1.speed = -1L;
+              importProgress1.percent = -1L;
+              importProgress1.caption = importTaskDownload.Item.caption;
+              this.TaskViewInternetProgress(id, importProgress1);
+            }
+            else
+            {
+              ImportBase.mToimportlist.Remove(id);
+              LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start local failed id #" + (object) id));
+              this.TaskViewInternetFinishTask(id, 1L, ResourcesMusic.Music_Import_Error_Local);
+            }
+          }
+          else
+            importTaskDownload.Status = TaskStatus.READYTRANS;
+        }
+      }
+      if (!flag)
+        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start failed id #" + (object) id));
+      return flag;
+    }
+
+    /// <summary>
+    /// Starts at most one queued READY internet task, either downloading it or, if its file exists,
+    /// handing it to transfer.
+    /// </summary>
+    protected bool StartNextDown()
+    {
+      bool flag = false;
+      foreach (long mImportid in ImportBase.mImportidlist)
+      {
+        ImportTaskDownload importTaskDownload;
+        lock (ImportBase.mImporttasklist)
+        {
+          if (((ImportTask) ImportBase.mImporttasklist[(object) mImportid]).Type != TaskType.INTERNET)
+            continue;
+          importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[(object) mImportid];
+        }
+        if (importTaskDownload == null)
+        {
+          LogEx.WARN("[Music]", (object) ("[music-import]StartNextDown warning : task is null #" + (object) mImportid));
+        }
+        else
+        {
+          if (importTaskDownload.Status == TaskStatus.READY)
+          {
+            if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue((object) importTaskDownload.Item.filename))
+            {
+              int num = 0;
+              while (++num < 50)
+              {
+                string str = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + (object) num + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
+                if (!this.mMapfilenames.ContainsValue((object) str))
+                {
+                  importTaskDownload.Item.filename = str;
+                  break;
+                }
+              }
+            }
+            if (this.mMapfilenames != null)
+            {
+              // A task whose file already exists on disk and is already mapped skips the download
+              // and goes straight to the transfer queue.
+              if (!this.mMapfilenames.ContainsKey((object) mImportid) || !File.Exists(importTaskDownload.Item.filename))
+              {
+                if (!this.mMapfilenames.ContainsKey((object) mImportid))
+                  this.mMapfilenames.Add((object) importTaskDownload.Item.id, (object) importTaskDownload.Item.filename);
+                flag = importTaskDownload.StartDown(true);
+                ImportInternet.mRunningcount += flag ? 1L : 0L;
+                importTaskDownload.Status = flag ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
+                if (flag)
+                {
+                  ImportProgress importProgress = new ImportProgress();
+                  importProgress.message = ResourcesMusic.Music_Import_Ready_Internet;
+                  importProgress.percent = -1L;
+                  importProgress.speed = -1L;
+                  this.TaskViewInternetProgress(mImportid, importProgress);
+                  // Only one new download is started per call, matching the single slot freed by
+                  // the finished or deleted task.
+                  break;
+                }
+                LogEx.WARN("[Music]", (object) ("[music-import]StartOneTask warning : task start failed id #" + (object) mImportid));
+                this.TaskViewInternetFinishTask(mImportid, 1L, ResourcesMusic.Music_Import_Error_Internet);
+              }
+              else
+              {
+                ImportProgress importProgress = new ImportProgress();
+                importProgress.message = ResourcesMusic.Music_Import_Local_Wait;
+                importProgress.percent = -1L;
+                importProgress.speed = -1L;
+                this.TaskViewInternetProgress(mImportid, importProgress);
+                lock (ImportBase.mImporttasklist)
+                {
+                  // The task goes to the head of mToimportlist; a transfer is started only when it
+                  // is the sole entry, otherwise it waits as READYTRANS.
+                  ImportBase.mToimportlist.Insert(0, mImportid);
+                  if (ImportBase.mToimportlist.Count == 1)
+                  {
+                    flag = importTaskDownload.StartTrans(true);
+                    importTaskDownload.Status = flag ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
+                    if (flag)
+                    {
+                      importProgress = new ImportProgress();
+                      importProgress.message = ResourcesMusic.Music_Import_Ready_Local;
+                      importProgress.speed = -1L;
+                      importProgress.percent = -1L;
+                      importProgress.caption = importTaskDownload.Item.caption;
+                      this.TaskViewInternetProgress(mImportid, importProgress);
+                      break;
+                    }
+                    ImportBase.mToimportlist.Remove(mImportid);
+                    LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start local failed id #" + (object) mImportid));
+                    this.TaskViewInternetFinishTask(mImportid, 1L, ResourcesMusic.Music_Import_Error_Local);
+                  }
+                  else
+                    importTaskDownload.Status = TaskStatus.READYTRANS;
+                }
+              }
+            }
+          }
+        }
+      }
+      if (!flag)
+        LogEx.WARN("[Music]", (object) "[music-import]StartNextDown warning : no task started");
+      return flag;
+    }
+
+    protected void DownProgressCallback(long id, ImportProgress p)
+    {
+      this.TaskViewInternetProgress(id, p);
+    }
+
+    /// <summary>
+    /// Called when a download ends. errcode 0 queues the file for device transfer; any other value
+    /// marks the task ERROR.
+    /// </summary>
+    protected void DownFinishedCallback(long id, long errcode)
+    {
+      lock (ImportBase.mImporttasklist)
+      {
+        if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey((object) id))
+        {
+          LogEx.WARN("[Music]", (object) ("[music-import]DownFinishedCallback warning : id not exist #" + (object) id));
+          this.TaskViewInternetFinishTask(id, 0L, (string) null);
+          return;
+        }
+      }
+      LogEx.WARN("[Music]", (object) ("[music-import]DownFinishedCallback trace : download finish id #" + (object) id + "errcode #" + (object) errcode));
+      if (errcode == 0L)
+      {
+        // A task already queued for transfer is not queued twice; note this return also skips the
+        // mRunningcount decrement below.
+        if (this.TaskInToImportList(id))
+          return;
+        ImportProgress importProgress = new ImportProgress();
+        importProgress.message = ResourcesMusic.Music_Import_Local_Wait;
+        // Progress is reported at 100 percent before switching to the indeterminate waiting state
+        // (-1).
+        importProgress.percent = 100L;
+        importProgress.speed = -1L;
+        this.TaskViewInternetProgress(id, importProgress);
+        importProgress.message = ResourcesMusic.Music_Import_Local_Wait;
+        importProgress.percent = -1L;
+        importProgress.speed = -1L;
+        this.TaskViewInternetProgress(id, importProgress);
+        lock (ImportBase.mImporttasklist)
+        {
+          ImportBase.mToimportlist.Insert(0, id);
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+          if (importTask != null)
+          {
+            if (ImportBase.mToimportlist.Count == 1)
+            {
+              bool flag = importTask.StartTrans(true);
+              importTask.Status = flag ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
+              if (!flag)
+              {
+                ImportBase.mToimportlist.Remove(id);
+                LogEx.WARN("[Music]", (object) ("[music-import]DownFinishedCallback warning : task start failed id #" + (object) id));
+                this.TaskViewInternetFinishTask(id, 1L, ResourcesMusic.Music_Import_Error_Local);
+              }
+            }
+            else
+              importTask.Status = TaskStatus.READYTRANS;
+          }
+        }
+      }
+      else
+      {
+        lock (ImportBase.mImporttasklist)
+        {
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+          if (importTask != null)
+            importTask.Status = TaskStatus.ERROR;
+        }
+        // Error code -204 is shown with the timeout message; any other nonzero code gets the
+        // general internet error.
+        this.TaskViewInternetFinishTask(id, errcode, errcode == -204L ? ResourcesMusic.Music_Import_Internet_Timeout : ResourcesMusic.Music_Import_Error_Internet);
+      }
+      // Every finished download, success or failure, frees one of the two slots, and the freed
+      // slot is then offered to the next READY task.
+      --ImportInternet.mRunningcount;
+      LogEx.TRACE("[Music]", (object) ("[music-import]DownFinishedCallback mRunningcount-- id #" + (object) id + " mRunningcount #" + (object) ImportInternet.mRunningcount));
+      try
+      {
+        this.StartNextDown();
+      }
+      catch (Exception ex)
+      {
+        LogEx.TRACE("[Music]", (object) ("[music-import]DownFinishedCallback Exception Message #" + ex.Message));
+      }
+    }
+
+    protected override void ImportDeleteOne(string args)
+    {
+      try
+      {
+        MusicFileItemObject ItemObject = JsonConvert.DeserializeObject<MusicFileItemObject>(args);
+        long id = ItemObject.id;
+        ImportTask importTask;
+        lock (ImportBase.mImporttasklist)
+        {
+          if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey((object) id))
+          {
+            LogEx.WARN("[Music]", (object) ("[music-import]ImportDeleteOne warning : id not exist #" + (object) id));
+            this.TaskViewInternetFinishTask(id, 0L, (string) null);
+            this.TaskViewInternetRemoveTask(id);
+            return;
+          }
+          importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+        }
+        if (importTask == null)
+        {
+          LogEx.WARN("[Music]", (object) ("[music-import]ImportDeleteOne warning : task is null #" + (object) id));
+          this.TaskViewInternetFinishTask(id, 0L, (string) null);
+          this.TaskViewInternetRemoveTask(id);
+        }
+        else
+        {
+          // Tasks in or waiting for transfer release the transfer queue; a downloading task
+          // releases a download slot; others are only removed.
+          if (importTask.Status == TaskStatus.TRANSLATE || importTask.Status == TaskStatus.READYTRANS)
+          {
+            importTask.Stop();
+            importTask.Status = TaskStatus.DELETE;
+            this.RemoveID(id, 0);
+            this.StartNextTrans(id);
+          }
+          else if (importTask.Status == TaskStatus.DOWNLOAD)
+          {
+            importTask.Stop();
+            // Stopping a downloading task releases its slot here, since DownFinishedCallback is
+            // not relied on for deleted tasks.
+            --ImportInternet.mRunningcount;
+            importTask.Status = TaskStatus.DELETE;
+            this.RemoveID(id, 0);
+            this.StartNextDown();
+          }
+          else
+            this.RemoveID(id, 0);
+          this.TaskViewInternetRemoveTask(id);
+        }
+      }
+      catch (Exception ex)
+      {
+        LogEx.WARN("[Music]", (object) ("[music-import]ImportDeleteOne warning : Exception Message #" + ex.Message));
+      }
+    }
+
+    protected override void ImportStartOne(long id)
+    {
+      this.ResetTask(id);
+      // Proceeds when the importer is READY, a download slot is free, or the task is already
+      // waiting for transfer.
+      if (this.mImportstatus != ImportStatus.READY && !this.CanRestartOne() && !this.TaskInToImportList(id))
+        return;
+      if (this.RestartOneTask(id))
+        this.mImportstatus = ImportStatus.BUSY;
+      else
+        LogEx.WARN("[Music]", (object) "[music-import]ImportStartOne warning : RestartOneTask failed");
+    }
+
+    protected bool TaskInToImportList(long id)
+    {
+      foreach (long mToimport in ImportBase.mToimportlist)
+      {
+        if (id == mToimport)
+          return true;
+      }
+      return false;
+    }
+
+    protected void ResetTask(long id)
+    {
+      lock (ImportBase.mImporttasklist)
+      {
+        if (!ImportBase.mImporttasklist.ContainsKey((object) id))
+        {
+          LogEx.WARN("[Music]", (object) ("[music-import]ResetTask warning : task id not exist #" + (object) id));
+        }
+        else
+        {
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+          // An existing file marks the task as past download (DOWNLOAD status) instead of READY.
+          if (File.Exists(importTask.Item.filename))
+            importTask.Status = TaskStatus.DOWNLOAD;
+          else
+            importTask.Status = TaskStatus.READY;
+          ImportProgress importProgress = new ImportProgress();
+          importProgress.message = ResourcesMusic.Music_Import_Internet_Restart;
+          importProgress.percent = -1L;
+          importProgress.speed = -1L;
+          this.TaskViewInternetProgress(id, importProgress);
+        }
+      }
+    }
+
+    private void AddAndStartPortalMusic(string cmd, string args)
+    {
+      try
+      {
+        MusicFileItemObject musicFileItemObject = JsonConvert.DeserializeObject<MusicFileItemObject>(args);
+        if (string.IsNullOrEmpty(musicFileItemObject.url))
+        {
+          LogEx.WARN("[Music]", (object) "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
+        }
+        else
+        {
+          // A URL already queued is not added again; the caller still gets an empty JSON object
+          // back.
+          if (this.mMapsearchurls != null && musicFileItemObject.url != null && this.mMapsearchurls.ContainsValue((object) musicFileItemObject.url))
+          {
+            this.mJscallback(cmd, "{}");
+          }
+          else
+          {
+            // Portal items get fresh ids from the shared counter; any id sent by the portal is
+            // replaced.
+            musicFileItemObject.id = ++ImportBase.mLasttaskid;
+            if (string.IsNullOrEmpty(musicFileItemObject.artist))
+              musicFileItemObject.artist = "unknown";
+            if (string.IsNullOrEmpty(musicFileItemObject.title))
+              musicFileItemObject.title = "unknown";
+            if (string.IsNullOrEmpty(musicFileItemObject.format))
+              musicFileItemObject.format = "mp3";
+            // Default filename is "<artist> - <title>.<format>", with "unknown"/"mp3" filling
+            // empty fields; numbered variants are made at start time if it collides.
+            musicFileItemObject.filename = Config.GetOfflineMusicPath() + ImportInternet.FileNamePart(musicFileItemObject.artist) + " - " + ImportInternet.FileNamePart(musicFileItemObject.title) + "." + ImportInternet.FileNamePart(musicFileItemObject.format);
+            musicFileItemObject.canadd = true;
+            musicFileItemObject.caption = Path.GetFileName(musicFileItemObject.filename);
+            if (this.mMapsearchurls != null && !this.mMapsearchurls.ContainsKey((object) musicFileItemObject.id))
+              this.mMapsearchurls.Add((object) musicFileItemObject.id, (object) musicFileItemObject.url);
+            long id = musicFileItemObject.id;
+            this.AddSelectTaskToList(musicFileItemObject);
+            ImportTask importTask;
+            lock (ImportBase.mImporttasklist)
+              importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+            if (importTask == null)
+            {
+              LogEx.WARN("[Music]", (object) ("[music-import]ImportSelectStartAll warning : task is null id #" + (object) id));
+            }
+            else
+            {
+              importTask.Status = TaskStatus.READY;
+              importTask.Autolrcpic = true;
+              this.TaskViewInternetAddTask(id, importTask.Item);
+              if (this.mImportstatus != ImportStatus.READY && !this.CanRestartOne() || !this.StartFirstTask())
+                return;
+              this.mImportstatus = ImportStatus.BUSY;
+            }
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        LogEx.WARN("[Music]", (object) ("[music-import]AddAndStartPortalMusic warning : Exception Message #" + ex.Message));
+      }
+    }
+
+    private void AddAndStartPortalMusicArray(string cmd, string args)
+    {
+      try
+      {
+        int num = 0;
+        foreach (MusicFileItemObject itemObject in JsonConvert.DeserializeObject<List<MusicFileItemObject>>(args))
+        {
+          if (string.IsNullOrEmpty(itemObject.url))
+          {
+            LogEx.WARN("[Music]", (object) "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
+          }
+          else
+          {
+            if (this.mMapsearchurls != null && itemObject.url != null && this.mMapsearchurls.ContainsValue((object) itemObject.url))
+            {
+              ++num;
+            }
+            else
+            {
+              itemObject.id = ++ImportBase.mLasttaskid;
+              if (string.IsNullOrEmpty(itemObject.artist))
+                itemObject.artist = "unknown";
+              if (string.IsNullOrEmpty(itemObject.title))
+                itemObject.title = "unknown";
+              if (string.IsNullOrEmpty(itemObject.format))
+                itemObject.format = "mp3";
+              itemObject.filename = Config.GetOfflineMusicPath() + ImportInternet.FileNamePart(itemObject.artist) + " - " + ImportInternet.FileNamePart(itemObject.title) + "." + ImportInternet.FileNamePart(itemObject.format);
+              itemObject.canadd = true;
+              itemObject.caption = Path.GetFileName(itemObject.filename);
+              if (this.mMapsearchurls != null && !this.mMapsearchurls.ContainsKey((object) itemObject.id))
+                this.mMapsearchurls.Add((object) itemObject.id, (object) itemObject.url);
+              long id = itemObject.id;
+              this.AddSelectTaskToList(itemObject);
+              ImportTask importTask;
+              lock (ImportBase.mImporttasklist)
+                importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+              if (importTask == null)
+              {
+                LogEx.WARN("[Music]", (object) ("[music-import]ImportSelectStartAll warning : task is null id #" + (object) id));
+                // A missing task ends the whole batch; items after it are not added.
+                break;
+              }
+              importTask.Status = TaskStatus.READY;
+              importTask.Autolrcpic = true;
+              this.TaskViewInternetAddTask(id, importTask.Item);
+              if ((this.mImportstatus == ImportStatus.READY || this.CanRestartOne()) && this.StartFirstTask())
+                this.mImportstatus = ImportStatus.BUSY;
+            }
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        LogEx.WARN("[Music]", (object) ("[music-import]AddAndStartPortalMusicArray warning : Exception Message #" + ex.Message));
+      }
+    }
+
+    private void AddAndStartSearchMusic(string args)
+    {
+      try
+      {
+        string str = args;
+        if (string.IsNullOrEmpty(str))
+        {
+          LogEx.WARN("[Music]", (object) "[music-import]AddAndStartSearchMusic search key IsNullOrEmpty");
+        }
+        else
+        {
+          if (this.mJscallback == null)
+            return;
+          // JsonConvert.ToString quotes and escapes the query so it forms a valid JSON string
+          // value.
+          this.mJscallback("music_portal_search_show", "{\"query\":" + JsonConvert.ToString(str) + "}");
+        }
+      }
+      catch (Exception ex)
+      {
+        LogEx.WARN("[Music]", (object) ("[music-import]AddAndStartSearchMusic warning : Exception Message #" + ex.Message));
+      }
+    }
+  }
+}

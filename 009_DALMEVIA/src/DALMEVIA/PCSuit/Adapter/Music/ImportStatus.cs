@@ -1,0 +1,18 @@
+namespace DALMEVIA.PCSuit.Adapter.Music
+{
+    /// <summary>
+    /// FREE is first, so it is 0 and the default.
+    /// </summary>
+    enum ImportStatus
+    {
+        /// <summary>
+        /// 空闲
+        /// </summary>
+        FREE,
+
+        /// <summary>
+        /// 导入中
+        /// </summary>
+        BUSY
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Windows;
+using CoreUtils.Common;
+using CoreUtils.Common.Event;
+using DALMEVIA.PCSuit.Network.ConnectionService;
+
+namespace DALMEVIA.PCSuit.Cache
+{
+    /// <summary>
+    /// Keeps a byte total of everything downloaded. The total is stored in UserSettings on every
+    /// change so it lasts across runs.
+    /// </summary>
+    class DownloadedHelper
+    {
+        private static DownloadedHelper mInstance = null;
+        private static long mDownloadedSize = 0;
+
+        private DownloadedHelper()
+        {
+            string temp = UserSettings.GetKeyValue(UserSettings.Type.DOWNLOADED);
+
+            // An unreadable stored value leaves the total at 0.
+            if (temp != null)
+            {
+                    long sizeTemp = 0;
+                    if (long.TryParse(temp, out sizeTemp))
+                    {
+                        mDownloadedSize = sizeTemp;
+                    }
+            }
+        }
+        public static DownloadedHelper GetInstance()
+        {
+            if (mInstance == null)
+            {
+                mInstance = new DownloadedHelper();
+            }
+            return mInstance;
+        }
+
+        public long Add(long byteSize)
+        {
+            mDownloadedSize += byteSize;
+            UserSettings.SetKeyValue(UserSettings.Type.DOWNLOADED, mDownloadedSize.ToString());
+
+            return mDownloadedSize;
+        }
+
+        /// <summary>
+        /// Takes a size text such as "3.2M" and returns the new total as text. A null input adds 0
+        /// but still saves the total.
+        /// </summary>
+        public string Add(string byteSize)
+        {
+            long sizeTemp = 0;
+            if (byteSize != null)
+            {
+                sizeTemp = TypeConvert.GetBytesSizefromSizeString(byteSize);
+            }
+            mDownloadedSize += sizeTemp;
+            UserSettings.SetKeyValue(UserSettings.Type.DOWNLOADED, mDownloadedSize.ToString());
+
+            return TypeConvert.SetBytesSizetoSizeString(mDownloadedSize);
+        }
+
+        public string DownloadedSize
+        {
+            get
+            {
+                return TypeConvert.SetBytesSizetoSizeString(DownloadedHelper.mDownloadedSize);
+            }
+        }
+    }
+}

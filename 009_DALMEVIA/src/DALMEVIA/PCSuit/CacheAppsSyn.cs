@@ -1,0 +1,73 @@
+namespace DALMEVIA.PCSuit
+{
+    /// <summary>
+    /// A process-wide cache of the phone's system and user app lists; every change notifies the
+    /// watchers with a null argument.
+    /// </summary>
+    internal class CacheAppsSyn : CacheWatcher
+    {
+        private static CacheAppsSyn mInstance;
+        private AppsInfo sysAppList;
+        private AppsInfo usrAppList;
+
+        private CacheAppsSyn()
+        {
+        }
+
+        /// <summary>
+        /// The lazy creation has no lock, so two threads calling this at the same time could create
+        /// two instances.
+        /// </summary>
+        internal static CacheAppsSyn GetInstance()
+        {
+            if (mInstance == null)
+            {
+                mInstance = new CacheAppsSyn();
+            }
+            return mInstance;
+        }
+
+        internal void ClearCache()
+        {
+            this.sysAppList = null;
+            this.usrAppList = null;
+            this.CallbackEvent(null);
+        }
+
+        internal void ClearUserApps()
+        {
+            this.usrAppList = null;
+            this.CallbackEvent(null);
+        }
+
+        /// <summary>
+        /// Returns null until a list has been set or after it has been cleared; callers must treat
+        /// null as meaning the list has not been loaded.
+        /// </summary>
+        internal AppsInfo GetAppList(bool isSysApps)
+        {
+            if (isSysApps)
+            {
+                return this.sysAppList;
+            }
+            return this.usrAppList;
+        }
+
+        /// <summary>
+        /// The flag chooses which list is replaced, despite the method's name; a null appList
+        /// clears that list.
+        /// </summary>
+        internal void SetSysAppList(bool isSysApps, AppsInfo appList)
+        {
+            if (isSysApps)
+            {
+                this.sysAppList = appList;
+            }
+            else
+            {
+                this.usrAppList = appList;
+            }
+            this.CallbackEvent(null);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace DALMEVIA.PCSuit
+{
+	/// <summary>
+	/// A count of finished items against a total.
+	/// </summary>
+	public class LrcPicFetchObject
+	{
+		public long current;
+
+		public long total;
+	}
+}

@@ -1,0 +1,349 @@
+using System.ComponentModel;
+using System.Globalization;
+using System.Resources;
+using System.Runtime.CompilerServices;
+using System.Diagnostics;
+
+namespace DALMEVIA.PCSuit.Properties
+{
+	[DebuggerNonUserCode]
+	[System.CodeDom.Compiler.GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
+	internal class ResourcesApp
+	{
+		private static ResourceManager resourceMan;
+
+		private static CultureInfo resourceCulture;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal ResourcesApp()
+		{
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Advanced)]
+		internal static ResourceManager ResourceManager
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				if (object.ReferenceEquals(resourceMan, null))
+				{
+					ResourceManager resourceManager = new ResourceManager("DALMEVIA.PCSuit.Properties.ResourcesApp", typeof(ResourcesApp).Assembly);
+					resourceMan = resourceManager;
+				}
+				return resourceMan;
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Advanced)]
+		internal static CultureInfo Culture
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return resourceCulture;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				resourceCulture = value;
+			}
+		}
+
+		internal static string App_Download_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Download_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_Export_Error
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Export_Error", resourceCulture);
+			}
+		}
+
+		internal static string App_Export_Wait
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Export_Wait", resourceCulture);
+			}
+		}
+
+		internal static string App_Import_Error
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Import_Error", resourceCulture);
+			}
+		}
+
+		internal static string App_Init_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Init_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_Install_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Install_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_Loading
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Loading", resourceCulture);
+			}
+		}
+
+		internal static string App_Loading_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Loading_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_Loading_InstalledApp
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Loading_InstalledApp", resourceCulture);
+			}
+		}
+
+		internal static string App_Loading_SysApp
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Loading_SysApp", resourceCulture);
+			}
+		}
+
+		internal static string App_MoveSD_Suggest
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_MoveSD_Suggest", resourceCulture);
+			}
+		}
+
+		internal static string App_No_AdviseApp
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_No_AdviseApp", resourceCulture);
+			}
+		}
+
+		internal static string App_No_Network
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_No_Network", resourceCulture);
+			}
+		}
+
+		internal static string App_Recommend_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Recommend_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_Reloading
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Reloading", resourceCulture);
+			}
+		}
+
+		internal static string App_Security_Checking
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Security_Checking", resourceCulture);
+			}
+		}
+
+		internal static string App_Sign_Cancel
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Sign_Cancel", resourceCulture);
+			}
+		}
+
+		internal static string App_Start_Install_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Start_Install_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_StorageInfo_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_StorageInfo_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_Sys_Uninstall_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Sys_Uninstall_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_Uninstall_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Uninstall_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_Uninstall_Text
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Uninstall_Text", resourceCulture);
+			}
+		}
+
+		internal static string App_Uninstall_Wifi
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Uninstall_Wifi", resourceCulture);
+			}
+		}
+
+		internal static string App_Uninstalling
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_Uninstalling", resourceCulture);
+			}
+		}
+
+		internal static string App_UpgradeApps_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_UpgradeApps_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_UpgradeSysApp_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_UpgradeSysApp_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_WifiTransfer_Failed
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_WifiTransfer_Failed", resourceCulture);
+			}
+		}
+
+		internal static string App_WifiTransfer_Failed_NoSdCard
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_WifiTransfer_Failed_NoSdCard", resourceCulture);
+			}
+		}
+
+		internal static string App_WifiTransfered
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("App_WifiTransfered", resourceCulture);
+			}
+		}
+
+		internal static string Setting_AutoUpgrade_Disable_Text
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("Setting_AutoUpgrade_Disable_Text", resourceCulture);
+			}
+		}
+
+		internal static string Setting_AutoUpgrade_Enable_Text
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("Setting_AutoUpgrade_Enable_Text", resourceCulture);
+			}
+		}
+
+		internal static string Setting_Disable_AutoUpgrade_Text
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("Setting_Disable_AutoUpgrade_Text", resourceCulture);
+			}
+		}
+
+		internal static string Setting_Enable_AutoUpgrade_Text
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return ResourceManager.GetString("Setting_Enable_AutoUpgrade_Text", resourceCulture);
+			}
+		}
+	}
+}

@@ -1,0 +1,492 @@
+namespace DALMEVIA.PCSuit.Properties
+{
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Globalization;
+    using System.Resources;
+    using System.Runtime.CompilerServices;
+
+    [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0"), DebuggerNonUserCode]
+    internal class ResourcesEBook
+    {
+        private static ResourceManager resourceMan;
+        private static CultureInfo resourceCulture;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal ResourcesEBook()
+        {
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        internal static CultureInfo Culture
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return resourceCulture;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                resourceCulture = value;
+            }
+        }
+
+        internal static string BookState_Finished
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("BookState_Finished", resourceCulture);
+            }
+        }
+
+        internal static string BookState_Part
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("BookState_Part", resourceCulture);
+            }
+        }
+
+        internal static string BookState_Unknown
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("BookState_Unknown", resourceCulture);
+            }
+        }
+
+        internal static string BookState_Updating
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("BookState_Updating", resourceCulture);
+            }
+        }
+
+        internal static string DefaultEBookReader
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("DefaultEBookReader", resourceCulture);
+            }
+        }
+
+        internal static string Delete_Failed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("Delete_Failed", resourceCulture);
+            }
+        }
+
+        internal static string EBook_DownloadFailed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("EBook_DownloadFailed", resourceCulture);
+            }
+        }
+
+        internal static string EBook_Downloading
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("EBook_Downloading", resourceCulture);
+            }
+        }
+
+        internal static string EBook_Edit_Failed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("EBook_Edit_Failed", resourceCulture);
+            }
+        }
+
+        internal static string EBook_Importing
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("EBook_Importing", resourceCulture);
+            }
+        }
+
+        internal static string EBook_Waiting_Text
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("EBook_Waiting_Text", resourceCulture);
+            }
+        }
+
+        internal static string Edit_Failed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("Edit_Failed", resourceCulture);
+            }
+        }
+
+        internal static string FetchError_BookformatNotSupport
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("FetchError_BookformatNotSupport", resourceCulture);
+            }
+        }
+
+        internal static string FetchError_BookNotExist
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("FetchError_BookNotExist", resourceCulture);
+            }
+        }
+
+        internal static string FetchError_CreateDirectoryFailed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("FetchError_CreateDirectoryFailed", resourceCulture);
+            }
+        }
+
+        internal static string FetchError_FileAlreadyExist
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("FetchError_FileAlreadyExist", resourceCulture);
+            }
+        }
+
+        internal static string FetchError_GetContentFailed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("FetchError_GetContentFailed", resourceCulture);
+            }
+        }
+
+        internal static string FetchError_OK
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("FetchError_OK", resourceCulture);
+            }
+        }
+
+        internal static string FetchError_ProviderNotExist
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("FetchError_ProviderNotExist", resourceCulture);
+            }
+        }
+
+        internal static string Language_en_us
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("Language_en_us", resourceCulture);
+            }
+        }
+
+        internal static string Language_zh_cn
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("Language_zh_cn", resourceCulture);
+            }
+        }
+
+        internal static string Language_zh_tw
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("Language_zh_tw", resourceCulture);
+            }
+        }
+
+        internal static string NoEBookReader
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("NoEBookReader", resourceCulture);
+            }
+        }
+
+        internal static string Query_Failed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("Query_Failed", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_CategoizeFailed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_CategoizeFailed", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_CategoizeNotSupport
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_CategoizeNotSupport", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_CategoryNotExist
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_CategoryNotExist", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_GetMetadataFailed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_GetMetadataFailed", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_GetMetadataNotSupport
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_GetMetadataNotSupport", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_OK
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_OK", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_ProviderNotExist
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_ProviderNotExist", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_RankFailed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_RankFailed", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_RankNotSupport
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_RankNotSupport", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_RecommendFailed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_RecommendFailed", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_RecommendNotSupport
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_RecommendNotSupport", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_SearchFailed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_SearchFailed", resourceCulture);
+            }
+        }
+
+        internal static string QueryError_SearchNotSupport
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("QueryError_SearchNotSupport", resourceCulture);
+            }
+        }
+
+        internal static string SinaBookState_Finished
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("SinaBookState_Finished", resourceCulture);
+            }
+        }
+
+        internal static string SinaBookState_Part
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("SinaBookState_Part", resourceCulture);
+            }
+        }
+
+        internal static string SinaBookState_Updating
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("SinaBookState_Updating", resourceCulture);
+            }
+        }
+
+        internal static string SinaProviderId
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("SinaProviderId", resourceCulture);
+            }
+        }
+
+        internal static string SinaProviderName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("SinaProviderName", resourceCulture);
+            }
+        }
+
+        internal static string SndaBookState_Finished
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("SndaBookState_Finished", resourceCulture);
+            }
+        }
+
+        internal static string SndaBookState_Updating
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("SndaBookState_Updating", resourceCulture);
+            }
+        }
+
+        internal static string SndaProviderId
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("SndaProviderId", resourceCulture);
+            }
+        }
+
+        internal static string SndaProviderName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("SndaProviderName", resourceCulture);
+            }
+        }
+
+        internal static string TaskExisted
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("TaskExisted", resourceCulture);
+            }
+        }
+
+        internal static string TransferFailed
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("TransferFailed", resourceCulture);
+            }
+        }
+
+        internal static string UnknownError
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return ResourceManager.GetString("UnknownError", resourceCulture);
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        internal static ResourceManager ResourceManager
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                if (ReferenceEquals(resourceMan, null))
+                {
+                    ResourceManager manager = new ResourceManager("DALMEVIA.PCSuit.Properties.ResourcesEBook", typeof(DALMEVIA.PCSuit.Properties.ResourcesEBook).Assembly);
+                    resourceMan = manager;
+                }
+                return resourceMan;
+            }
+        }
+    }
+}

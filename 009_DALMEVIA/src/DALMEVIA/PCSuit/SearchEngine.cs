@@ -1,0 +1,21 @@
+using CoreUtils.Common;
+using PCSuitLibary.Apk;
+using System.Runtime.CompilerServices;
+
+namespace DALMEVIA.PCSuit
+{
+    /// <summary>
+    /// Base for search engines; subclasses hold their progress in state.
+    /// </summary>
+    public abstract class SearchEngine
+    {
+        protected SearchEngineState state;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected SearchEngine()
+        {
+        }
+        public abstract void Search(SearchRequest request);
+        public abstract void BuildIndex();
+}
+}

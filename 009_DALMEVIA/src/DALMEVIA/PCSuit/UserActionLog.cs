@@ -1,0 +1,438 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading;
+using System.IO;
+using Newtonsoft.Json;
+using System.Diagnostics;
+using CoreUtils.Common;
+using System.Net;
+using System.Collections;
+using Newtonsoft.Json.Linq;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.Properties;
+using System.Windows.Forms;
+using DALMEVIA.Modal.Common.Base;
+using System.Security.Cryptography;
+
+namespace DALMEVIA.PCSuit
+{
+  /// <summary>
+  /// class for recording the userAction and send the info to server
+  /// </summary>
+  public class UserActionLog 
+  {
+    private enum UploadStatus
+    {
+      Success = 200,
+      Bad_Encry = 400,
+      Apache_Unable = 502,
+      Services_Unable = 503,
+      Error_Unknowed = -1
+    }
+
+    const Int32 BUFFERMAXSIZE = 1048576;
+    const Int32 OPERATIONCOUNT = 50;
+    const Int32 TRYTIMES = 3;
+
+    private static readonly string LogFilePath = Config.GetExternalAppDataPath() + "UserLog.log";
+    
+    /// <summary>
+    /// a flag
+    /// </summary>
+    private Boolean mIsExited = false;
+    /// <summary>
+    /// an instance of class
+    /// </summary>
+    private static UserActionLog mUserActionLog;
+    /// <summary>
+    /// class used to gather the userAction Log
+    /// </summary>
+    private LogStruct mLogAction = null;
+    /// <summary>
+    /// class used to gather the data Log
+    /// </summary>
+    private LogDataStruct mLogData = null;
+    /// <summary>
+    /// UserActionLog Constructor
+    /// </summary>
+    private UserActionLog()
+    {
+      try
+      {
+        /*零散的写,所以不用加载旧的文档*/
+        mLogAction = new LogStruct();
+        mLogData = new LogDataStruct();
+        mLogData.logPair = new List<DataContentItem>();
+      }
+      catch (Exception exp)
+      {
+        LogEx.ERROR("[General]", "Exception found in UserActionLog.cs while loading old log. Message: " + exp.Message + "; Stack: " + exp.StackTrace);
+      }
+    }
+
+    ~UserActionLog() 
+    {
+      ForceFlushBufferToFile();
+    }
+
+    public void Exit()
+    {
+      mIsExited = true;
+    }
+
+    public void ForceFlushBufferToFile()
+    {
+      try
+      {
+        LogStruct oldLogData = null;
+        ReadLogPair(ref oldLogData);
+        if (oldLogData!=null)
+        {
+          if(oldLogData.logPair==null)
+          {
+            oldLogData.logPair = new List<LogDataItem>();
+          }
+          if (mLogAction!=null && mLogAction.logPair!=null)
+          {
+            foreach (LogDataItem item in mLogAction.logPair)
+            {
+              oldLogData.logPair.Add(item);
+            }
+          }
+          mLogAction = oldLogData;
+        }
+        FlushBufferToFile(LogFilePath,false);
+      }
+      catch (Exception exp)
+      {
+        LogEx.ERROR("[General]", exp.Message + exp.StackTrace);
+      }
+    }
+
+    public static UserActionLog GetInstance()
+    {
+      if (mUserActionLog == null)
+      {
+        mUserActionLog = new UserActionLog();
+      }
+      return mUserActionLog;
+    }
+
+    /// <summary>
+    /// function used to add information to the Log
+    /// </summary>
+    /// <param name="information"></param>
+    public Boolean AddLog(LogDataItem information)
+    {
+      try
+      {
+        if (mIsExited)
+        {
+          return false;
+        }
+        if (information != null)
+        {
+          if (mLogAction == null)
+          {
+            mLogAction = new LogStruct();
+          }
+          if (mLogAction.logPair == null)
+          {
+            mLogAction.logPair = new List<LogDataItem>();
+          }
+          mLogAction.logPair.Add(information);
+
+          //forceTriger
+          DateTime lastTime = DateTime.MinValue;
+          DateTime.TryParse(UserSettings.GetKeyValue(UserSettings.Type.LastTriggerSendLogTime), out lastTime);
+          lastTime = lastTime.Date;
+
+          if (mLogAction != null && mLogAction.logPair != null)
+          {
+            if (mLogAction.logPair.Count > OPERATIONCOUNT || DateTime.Now.Date >= lastTime.AddDays(3))
+            {
+              ForceSendLogtoServer();
+            }
+          }
+        }
+        return true;
+      }
+      catch (Exception exp)
+      {
+        LogEx.ERROR("[General]", "Exception from UserActionLog.cs: " + exp.Message + "; Trace: " + exp.StackTrace);
+        return false;
+      }
+    }
+
+    public LogStruct LogActionStruct { get { return mLogAction; } }
+    
+    private void ReadLogPair(ref LogStruct logData)
+    {
+      if (File.Exists(LogFilePath))
+      {
+        Byte[] byteLogData = new Byte[BUFFERMAXSIZE];
+        using (var fileStream = new FileStream(LogFilePath, FileMode.Open))
+        {
+          using (var binaryReader = new BinaryReader(fileStream,UTF8Encoding.UTF8))
+          {
+            Int32 count = binaryReader.Read(byteLogData, 0, BUFFERMAXSIZE);
+            if (count > 0)
+            {
+              string logContent = UTF8Encoding.UTF8.GetString(byteLogData, 0, count);
+              logData = Newtonsoft.Json.JsonConvert.DeserializeObject<LogStruct>(logContent);
+            }
+          }
+        }
+        File.Delete(LogFilePath);
+      }
+    }
+    
+    public void ForceSendLogtoServer()
+    {
+      Thread mThread = new Thread(new ThreadStart(Trig));
+      mThread.IsBackground = true;
+      mThread.Start();
+
+      mThread = new Thread(new ThreadStart(SendDataToServerThread));
+      mThread.IsBackground = true;
+      mThread.Start();
+    }
+
+    public void SetGUID(string guid)
+    {
+      mLogAction.guid = guid;
+      mLogData.guid = guid;
+    }
+
+    public void SetPhoneOS(DeviceSystemInfo deviceSys)
+    {
+      mLogAction.phoneOS = deviceSys.osVersion;
+      mLogAction.phoneType = deviceSys.modal;
+      mLogAction.phoneBrand = deviceSys.brand;
+      mLogData.phoneOS = deviceSys.osVersion;
+      mLogData.phoneType = deviceSys.modal;
+      mLogData.phoneBrand = deviceSys.brand;
+    }
+
+    public void SetPCOS(string pcOS)
+    {
+      mLogAction.pcOS = pcOS;
+      mLogData.pcOS = pcOS;
+    }
+    
+    public void SetPCOSBits(string pcOSBits)
+    {
+      mLogAction.pcOSBits = pcOSBits;
+      mLogData.pcOSBits = pcOSBits;
+    }
+
+    public void SetClientVersion(string clientVersion)
+    {
+      mLogAction.clientVersion = clientVersion;
+      mLogData.clientVersion = clientVersion;
+    }
+
+    public void SetSource(string source)
+    {
+      mLogAction.source = source;
+      mLogData.source = source;
+    }
+
+    public void SetPCScreenResolution(string pcScreenResolution)
+    {
+      mLogAction.pcScreen = pcScreenResolution;
+      mLogData.pcScreen = pcScreenResolution;
+    }
+
+    public void SetIP(string ipAddress)
+    {
+      mLogAction.ipAddress = ipAddress;
+      mLogData.ipAddress = ipAddress;
+    }
+
+    private void FlushBufferToFile(string path, Boolean needEncry)
+    {
+      using (FileStream saveTo = new FileStream(path, FileMode.Create))
+      {
+        using (BinaryWriter writer = new BinaryWriter(saveTo,UTF8Encoding.UTF8))
+        {
+          if (mLogAction != null)
+          {
+            string s = JsonConvert.SerializeObject(mLogAction);
+            Byte[] dataa = UTF8Encoding.UTF8.GetBytes(s);
+            if (needEncry)
+            {
+              AESEncrypt(ref dataa);
+            }
+            writer.Write(dataa, 0, dataa.Length);
+            mLogAction.logPair.Clear();
+            mLogAction.logPair = null;
+            mLogAction.logPair = new List<LogDataItem>();
+          }
+        }
+      }
+    }
+
+    private void AESEncrypt(ref byte[] data)
+    {
+      try
+      {
+        byte[] key = Encoding.ASCII.GetBytes("KEY_PLACEHOLDER!");
+        byte[] IV = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+        SymmetricAlgorithm sa = Rijndael.Create();
+        sa.Mode = CipherMode.CBC;
+        sa.BlockSize = 128;
+        sa.Key = key;
+        sa.IV = IV;
+        using (MemoryStream ms = new MemoryStream())
+        {
+          using (CryptoStream cs = new CryptoStream(ms, sa.CreateEncryptor(), CryptoStreamMode.Write))
+          {
+            cs.Write(data, 0, data.Length);
+            cs.FlushFinalBlock();
+            data = ms.ToArray();
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        GlobalException.GetInstance().Handle(ex);
+      }
+    }
+
+    private void Trig()
+    {
+      try
+      {
+        string path = Config.GetExternalAppDataPath() + mLogAction.guid + ".log";
+        FlushBufferToFile(path, true);
+        for (int i = 0; i < TRYTIMES; i++)
+        {
+          int status = SendLogToServer(path);
+          LogEx.TRACE("[General]", "Return status after sent userAction Log to server: " + status);
+          if (status.Equals((int)UploadStatus.Success))
+          {
+            File.Delete(path);
+            break;
+          }
+          else if (status.Equals((int)UploadStatus.Bad_Encry))
+          {
+            break;
+          }
+          else if (status.Equals((int)UploadStatus.Apache_Unable) || status.Equals((int)UploadStatus.Services_Unable) || status.Equals((int)UploadStatus.Error_Unknowed))
+          {
+            Thread.Sleep(1000);
+          }
+          else 
+          {
+            Thread.Sleep(1000);
+          }
+        }
+
+      }
+      catch (Exception exp)
+      {
+        LogEx.ERROR("[General]", "Exception from UserActionLog.cs: " + exp.Message + "; Trace: " + exp.StackTrace);
+      }
+
+      //标记最后发送时间
+      UserSettings.SetKeyValue(UserSettings.Type.LastTriggerSendLogTime, DateTime.Now.Date.ToString());
+    }
+    
+    private Int32 SendLogToServer(string filePath)
+    {
+      try
+      {
+        WebClient client = new WebClient();
+        client.Start();
+        int status = client.UploadFile(Properties.Resources.LogUploadAddress, null, new string[] { "file1=" + filePath });
+        return status;
+      }
+      catch (Exception)
+      {
+        return -1;
+      }
+    }
+
+    public void SendDataToServer(DataContentItem content)
+    {
+      if (mIsExited || content == null)
+      {
+        return;
+      }
+
+      bool b = false;
+      lock (mLogData)
+      {
+        mLogData.logPair.Add(content);
+        if (mLogData.logPair.Count > OPERATIONCOUNT)
+        {
+          b = true;
+        }
+      }
+
+      if (b)
+      {
+        new Thread(new ThreadStart(SendDataToServerThread)) { IsBackground = true }.Start();
+      }
+    }
+
+    private void SendDataToServerThread()
+    {
+      try
+      {
+        string path = Config.GetExternalAppDataPath() + mLogData.guid + ".log";
+        if (mLogData != null && mLogData.logPair.Count > 0)
+        {
+          using (var fileStream = new FileStream(path, FileMode.Create))
+          {
+            using (var binaryWriter = new BinaryWriter(fileStream, UTF8Encoding.UTF8))
+            {
+              byte[] dataa = UTF8Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(mLogData));
+              lock (mLogData)
+              {
+                mLogData.logPair.Clear();
+              }
+              AESEncrypt(ref dataa);
+              binaryWriter.Write(dataa, 0, dataa.Length);
+            }
+          }
+
+          //上传
+          WebClient client = new WebClient();
+          client.Start();
+
+          for (int i = 0; i < TRYTIMES; i++)
+          {
+            int status = client.UploadFile(Properties.Resources.DataUploadAddress, null, new string[] { "file1=" + path });
+            CoreUtils.Common.LogEx.TRACE("[General]", "Return status after sent userAction Log to server: " + status);
+            if (status.Equals((int)UploadStatus.Success))
+            {
+              File.Delete(path);
+              break;
+            }
+            else if (status.Equals((int)UploadStatus.Bad_Encry))
+            {
+              break;
+            }
+            else if (status.Equals((int)UploadStatus.Apache_Unable) || status.Equals((int)UploadStatus.Services_Unable) || status.Equals((int)UploadStatus.Error_Unknowed))
+            {
+              Thread.Sleep(1000);
+            }
+            else
+            {
+              Thread.Sleep(1000);
+            }
+          }
+        }
+      }
+      catch (Exception exp)
+      {
+        CoreUtils.Common.LogEx.WARN("[General]", exp.Message + exp.StackTrace);
+      }
+    }
+
+
+  }
+}

@@ -1,0 +1,9 @@
+namespace DALMEVIA.PCSuit
+{
+    /// <summary>
+    /// Video Search Resource
+    /// </summary>
+    public class VideoResourceItem
+    {
+    }
+}

@@ -1,0 +1,38 @@
+using DALMEVIA.PCSuit.Common;
+using CoreUtils.Common;
+using DALMEVIA.PCSuit.Util;
+using VisitFile;
+
+namespace DALMEVIA.PCSuit.View.EBook.Model
+{
+	/// <summary>
+	/// Unknown is zero, the default.
+	/// </summary>
+	public enum BookState { Unknown = 0, Updating, Part, Completed }
+
+	public enum ContentType { Content = 0, Link }
+
+	public enum LicenseType { Authorised = 0, Piracy }
+
+	/// <summary>
+	/// TXT is zero, the default.
+	/// </summary>
+	public enum BookFormat
+	{
+		TXT = 0,
+		JAR,
+		UMD,
+		CHM,
+		EPUB,
+		FB2,
+		LIT,
+		LRF,
+		MOBI,
+		PDB,
+		PDF,
+		PMLZ,
+		RB,
+		RTF,
+		TCR
+	}
+}

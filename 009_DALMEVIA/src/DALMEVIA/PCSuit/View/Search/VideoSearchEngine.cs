@@ -1,0 +1,380 @@
+namespace DALMEVIA.PCSuit.View.Search
+{
+    using Cache;
+    using CacheEvents;
+    using PCSuitLibary.DataStruct;
+    using System;
+    using System.Collections.Generic;
+    using System.Threading;
+    using VideoModels;
+
+    /// <summary>
+    /// Keeps a title index of the bound video list in step with the video cache, and answers
+    /// keyword searches with matched items, highlight ranges and the requested fields.
+    /// </summary>
+    public class VideoSearchEngine : SearchEngine
+    {
+        /// <summary>
+        /// Single shared engine, replaced or rebound only through Initialize.
+        /// </summary>
+        private static VideoSearchEngine mEngine;
+        private readonly FullTextIndex<VideoItem> mIndexByTitle;
+        private List<VideoItem> mData;
+
+        /// <summary>
+        /// Cache handlers are attached once here, so every later rebind reuses the same
+        /// subscriptions.
+        /// </summary>
+        private VideoSearchEngine(List<VideoItem> data)
+        {
+            this.mIndexByTitle = new FullTextIndex<VideoItem>();
+            VideoCache.Current().Inserted += new EventHandler<CacheEventArgs>(this.HandleVideoInsert);
+            VideoCache.Current().Deleted += new EventHandler<CacheEventArgs>(this.HandleVideoDelete);
+            VideoCache.Current().Updated += new EventHandler<CacheEventArgs>(this.HandleVideoUpdate);
+            this.BindData(data);
+        }
+
+        /// <summary>
+        /// A null list always builds a fresh engine over an empty list, replacing any existing one;
+        /// the old instance stays subscribed to the cache events.
+        /// </summary>
+        internal static VideoSearchEngine Initialize(List<VideoItem> data)
+        {
+            if (data == null)
+            {
+                mEngine = new VideoSearchEngine(new List<VideoItem>());
+                return mEngine;
+            }
+            if (mEngine == null)
+            {
+                mEngine = new VideoSearchEngine(data);
+            }
+            else
+            {
+                // Reuses the existing engine: the index is cleared and rebuilt for the new list.
+                mEngine.BindData(data);
+            }
+            return mEngine;
+        }
+
+        private void HandleVideoDelete(object send, CacheEventArgs e)
+        {
+            // Only single-item events touch the index; batch events are ignored here.
+            if (e.Data.Count == 1)
+            {
+                // Search runs only in READY, so searches arriving while the index changes return
+                // without a response.
+                this.state = SearchEngineState.BUILDINDEX;
+                object mData;
+                // Locks on the bound list, the same object BuildIndex locks, so an edit cannot
+                // interleave with a full rebuild.
+                lock (mData = this.mData)
+                {
+                    VideoItem video = e.Data[0];
+                    this.mIndexByTitle.Remove(video);
+                }
+                this.state = SearchEngineState.READY;
+            }
+        }
+
+        private void HandleVideoInsert(object send, CacheEventArgs e)
+        {
+            if (e.Data.Count == 1)
+            {
+                this.state = SearchEngineState.BUILDINDEX;
+                object mData;
+                lock (mData = this.mData)
+                {
+                    VideoItem video = e.Data[0];
+                    this.mIndexByTitle.Insert(video.title, video);
+                }
+                this.state = SearchEngineState.READY;
+            }
+        }
+
+        private void HandleVideoUpdate(object send, CacheEventArgs e)
+        {
+            if (e.Data.Count == 1)
+            {
+                this.state = SearchEngineState.BUILDINDEX;
+                object mData;
+                lock (mData = this.mData)
+                {
+                    VideoItem video = e.Data[0];
+                    this.mIndexByTitle.Update(video.title, video);
+                }
+                this.state = SearchEngineState.READY;
+            }
+        }
+
+        /// <summary>
+        /// The index is cleared at once but refilled on a pool thread, so searches right after
+        /// binding can see an empty or partial index.
+        /// </summary>
+        private void BindData(List<VideoItem> data)
+        {
+            this.mData = data;
+            this.mIndexByTitle.Clear();
+            // No new build job is queued while one is marked as running; that job reads mData
+            // under lock and so picks up the new list.
+            if (this.state != SearchEngineState.BUILDINDEX)
+            {
+                ThreadPool.QueueUserWorkItem(new WaitCallback(this.BuildIndexJob));
+            }
+        }
+
+        public override void Search(SearchRequest request)
+        {
+            // Calls made in any other state return with request.response left as it was.
+            if (this.state == SearchEngineState.READY)
+            {
+                this.state = SearchEngineState.BUSY;
+                request.response = new SearchResponse();
+                List<VideoItem> videos;
+                Dictionary<VideoItem, List<SearchMatch>> d = new Dictionary<VideoItem, List<SearchMatch>>();
+                List<Dictionary<VideoItem, List<SearchMatch>>> matches = new List<Dictionary<VideoItem, List<SearchMatch>>>();
+                if (!string.IsNullOrEmpty(request.keyword))
+                {
+                    List<string> list;
+                    List<string> originalBlocks;
+                    List<bool> chnFlags;
+                    // When the keyword cannot be normalised the search ends with no response set.
+                    if (!TextNormalizer.FormatKeyword(request.keyword, out list, out originalBlocks, out chnFlags))
+                    {
+                        this.state = SearchEngineState.READY;
+                        return;
+                    }
+                    matches = this.Matching(ref d, list, originalBlocks, chnFlags);
+                    videos = new List<VideoItem>();
+                    if (matches.Count > 0)
+                    {
+                        // Collects each matched video once, in the order the keyword blocks first
+                        // found it.
+                        foreach (Dictionary<VideoItem, List<SearchMatch>> dictionary in matches)
+                        {
+                            foreach (VideoItem item in dictionary.Keys)
+                            {
+                                if (!videos.Contains(item))
+                                {
+                                    videos.Add(item);
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    // An empty keyword returns every bound video, with no match data.
+                    videos = this.mData;
+                }
+                List<VideoItem> sourceResult = this.FilterVideos(request, videos);
+                {
+                    List<List<SearchMatch>> finalMatchs = null;
+                    List<VideoItem> result = null;
+                    Matcher<VideoItem>.MergeMatchs(d, sourceResult, out result, out finalMatchs);
+                    ConvertResultToResponse(request, result, finalMatchs);
+                    this.state = SearchEngineState.READY;
+                }
+            }
+        }
+
+        /// <summary>
+        /// For each keyword block, gathers hits in up to three ways and also merges each hit's
+        /// match ranges into orginalMatchResult. A block can add several dictionaries, so the same
+        /// video may appear more than once in the returned list.
+        /// </summary>
+        private List<Dictionary<VideoItem, List<SearchMatch>>> Matching(ref Dictionary<VideoItem, List<SearchMatch>> orginalMatchResult, List<string> keywordBlocks, List<string> orginalBlocks, List<bool> chnFlags)
+        {
+            List<Dictionary<VideoItem, List<SearchMatch>>> list = new List<Dictionary<VideoItem, List<SearchMatch>>>();
+            for (int i = 0; i < keywordBlocks.Count; i++)
+            {
+                // Non-flagged block with its own index key: the indexed entry is used as it
+                // stands.
+                if (this.mIndexByTitle.ContainsKey(keywordBlocks[i]) && !chnFlags[i])
+                {
+                    list.Add(this.mIndexByTitle[keywordBlocks[i]]);
+                    foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair in this.mIndexByTitle[keywordBlocks[i]])
+                    {
+                        Matcher<VideoItem>.AddMatch(ref orginalMatchResult, pair.Key, pair.Value);
+                    }
+                }
+                // Flagged block: index hits are kept only if the lower-cased title contains the
+                // original block, and matches are recomputed against that text.
+                if (this.mIndexByTitle.ContainsKey(keywordBlocks[i]) && chnFlags[i])
+                {
+                    Dictionary<VideoItem, List<SearchMatch>> dictionary2 = new Dictionary<VideoItem, List<SearchMatch>>();
+                    foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair2 in this.mIndexByTitle[keywordBlocks[i]])
+                    {
+                        if (pair2.Key.title.ToLower().Contains(orginalBlocks[i]))
+                        {
+                            List<SearchMatch> list2 = Matcher<VideoItem>.Match(pair2.Key.title, orginalBlocks[i]);
+                            dictionary2.Add(pair2.Key, list2);
+                        }
+                    }
+                    if (dictionary2.Count > 0)
+                    {
+                        list.Add(dictionary2);
+                        foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair5 in dictionary2)
+                        {
+                            Matcher<VideoItem>.AddMatch(ref orginalMatchResult, pair5.Key, pair5.Value);
+                        }
+                    }
+                }
+                // Non-flagged block: titles under the block's first character are scanned for the
+                // whole block. This needs a non-empty block, or Substring throws.
+                if (this.mIndexByTitle.ContainsKey(keywordBlocks[i].Substring(0, 1)) && !chnFlags[i])
+                {
+                    Dictionary<VideoItem, List<SearchMatch>> dictionary3 = this.mIndexByTitle[keywordBlocks[i].Substring(0, 1)];
+                    Dictionary<VideoItem, List<SearchMatch>> dictionary4 = new Dictionary<VideoItem, List<SearchMatch>>();
+                    foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair3 in dictionary3)
+                    {
+                        if (pair3.Key.title.ToLower().Contains(keywordBlocks[i]))
+                        {
+                            List<SearchMatch> list3 = Matcher<VideoItem>.Match(pair3.Key.title, keywordBlocks[i]);
+                            dictionary4.Add(pair3.Key, list3);
+                        }
+                    }
+                    if (dictionary4.Count > 0)
+                    {
+                        list.Add(dictionary4);
+                        foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair6 in dictionary4)
+                        {
+                            Matcher<VideoItem>.AddMatch(ref orginalMatchResult, pair6.Key, pair6.Value);
+                        }
+                    }
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Adds every titled video to the index; videos with a null or empty title are never
+        /// searchable by keyword.
+        /// </summary>
+        public override void BuildIndex()
+        {
+            lock (this.mData)
+            {
+                foreach (VideoItem video in this.mData)
+                {
+                    if (!string.IsNullOrEmpty(video.title))
+                    {
+                        this.mIndexByTitle.Insert(video.title, video);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Marks the engine busy building for the whole run so searches and further build jobs are
+        /// held off.
+        /// </summary>
+        private void BuildIndexJob(object data)
+        {
+            this.state = SearchEngineState.BUILDINDEX;
+            this.BuildIndex();
+            this.state = SearchEngineState.READY;
+        }
+
+        /// <summary>
+        /// With no filters the input list itself is returned, which for an empty keyword is the
+        /// bound list.
+        /// </summary>
+        private List<VideoItem> FilterVideos(SearchRequest d, List<VideoItem> videos)
+        {
+            List<VideoItem> list = null;
+            // A video is dropped as soon as any filter reports it as filtered.
+            if ((d.filters != null) && (d.filters.Count > 0))
+            {
+                list = new List<VideoItem>();
+                foreach (VideoItem video in videos)
+                {
+                    bool flag = false;
+                    foreach (SearchFilter filter in d.filters)
+                    {
+                        if (this.IsFiltered(filter, video))
+                        {
+                            flag = true;
+                            break;
+                        }
+                    }
+                    if (!flag)
+                    {
+                        list.Add(video);
+                    }
+                }
+            }
+            else
+            {
+                list = videos;
+            }
+            return list;
+        }
+
+        private bool IsFiltered(SearchFilter d, VideoItem videos)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Writes a flat list of value/match pairs, one pair per requested field, in fixed bit
+        /// order. Example: projections 0x11 gives id, null, title, title matches for each result.
+        /// </summary>
+        private static void ConvertResultToResponse(SearchRequest d, List<VideoItem> result, List<List<SearchMatch>> finalMatchs)
+        {
+            for (int i = 0; i < result.Count; i++)
+            {
+                if ((d.projections & 1) == 1)
+                {
+                    d.response.results.Add(result[i]._id);
+                    d.response.results.Add(null);
+                }
+                if ((d.projections & 2) == 2)
+                {
+                    d.response.results.Add(result[i].starred);
+                    d.response.results.Add(null);
+                }
+                if ((d.projections & 4) == 4)
+                {
+                    d.response.results.Add(result[i].format);
+                    d.response.results.Add(null);
+                }
+                if ((d.projections & 8) == 8)
+                {
+                    d.response.results.Add(result[i].size);
+                    d.response.results.Add(null);
+                }
+                // Only the title carries match ranges, and finalMatchs must line up with result by
+                // index.
+                if ((d.projections & 0x10) == 0x10)
+                {
+                    d.response.results.Add(result[i].title);
+                    d.response.results.Add(finalMatchs[i]);
+                }
+                if ((d.projections & 0x20) == 0x20)
+                {
+                    d.response.results.Add(result[i].duration);
+                    d.response.results.Add(null);
+                }
+                if ((d.projections & 0x40) == 0x40)
+                {
+                    d.response.results.Add(result[i].resolution);
+                    d.response.results.Add(null);
+                }
+                if ((d.projections & 0x80) == 0x80)
+                {
+                    d.response.results.Add(result[i].category);
+                    d.response.results.Add(null);
+                }
+            }
+        }
+
+        public static VideoSearchEngine Default
+        {
+            get
+            {
+                return mEngine;
+            }
+        }
+    }
+}

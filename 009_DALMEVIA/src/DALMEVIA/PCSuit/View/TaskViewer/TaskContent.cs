@@ -1,0 +1,35 @@
+using System;
+
+namespace DALMEVIA.PCSuit.View.TaskViewer
+{
+    public class TaskContent : ICloneable
+    {
+        public enum Type
+        {
+            Local,
+            Network,
+            NotSet,
+        }
+
+        /// <summary>
+        /// Stays NotSet until the source is known.
+        /// </summary>
+        public Type type = Type.NotSet;  // 文件来源类型
+
+        public String title;
+        public String path;              // 绝对路径，包含文件名
+        public Int64 size;               // 文件大小
+        public Boolean isSuccessFinished;// 判断是否成功完成，用于下载速度为 0 时，判断是下载完成 还是 下载出错
+
+        #region ICloneable 接口类
+        /// <summary>
+        /// Makes a shallow copy. The strings are shared, and since they are immutable the copy
+        /// stays independent.
+        /// </summary>
+        public object Clone()
+        {
+            return (TaskContent)this.MemberwiseClone();
+        }
+        #endregion
+    }
+}

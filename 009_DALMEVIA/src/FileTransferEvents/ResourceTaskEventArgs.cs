@@ -1,0 +1,13 @@
+using PCSuitLibary.DataStruct;
+using StatusEvents;
+
+namespace FileTransferEvents
+{
+    /// <summary>
+    /// File transfer task status event arg
+    /// </summary>
+    internal class ResourceTaskEventArgs : TaskStatusEventArgs
+    {
+        
+    }
+}

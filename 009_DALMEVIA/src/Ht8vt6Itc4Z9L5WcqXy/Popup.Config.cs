@@ -1,0 +1,30 @@
+namespace Ht8vt6Itc4Z9L5WcqXy {
+    /// <summary>
+    /// Pairs a command name with its single argument. Both values are set once in the constructor
+    /// and exposed read-only through CMD and ARG, so an instance never changes after it is built.
+    /// </summary>
+    internal class PopupCommand {
+        private string command;
+        private string argument;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal PopupCommand(string command, string argument) {
+            this.command = command;
+            this.argument = argument;
+        }
+
+        internal string CMD {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return command;
+            }
+        }
+
+        internal string ARG {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return argument;
+            }
+        }
+    }
+}

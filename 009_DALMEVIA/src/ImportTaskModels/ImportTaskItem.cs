@@ -1,0 +1,19 @@
+namespace ImportTaskModels
+{
+    using PCSuitLibary.DataStruct;
+    using PCSuitLibary.Delegates;
+    using System;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Holds everything one queued import needs; the task passes the lists to the importer, which
+    /// empties them as it goes.
+    /// </summary>
+    internal class ImportTaskItem
+    {
+        public List<Contact> ContactsList;
+        public List<Group> GroupsList;
+        public System.EventHandler<ImportProgress2.ImportProgressEventArgs> ImportProgressEvent;
+        public ImportCallback ImportFinishedCallback;
+    }
+}

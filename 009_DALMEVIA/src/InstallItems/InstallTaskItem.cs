@@ -1,0 +1,30 @@
+namespace InstallItems {
+    using PCSuitLibary.DataStruct;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// Describes one APK to install.
+    /// </summary>
+    internal class InstallTaskItem {
+        public string mFileNameWithoutExtension;
+        public string mFileNameWithExtension;
+        public long mSize;
+        public string mPath;
+        public bool mIsAutoStart;
+        public bool mIsFromNetwork;
+        public int mNetworkId;
+        public bool mIsReinstall;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public InstallTaskItem()
+        {
+            // -1 means the size is not known.
+            this.mSize = -1L;
+            this.mIsAutoStart = true;
+            this.mIsFromNetwork = true;
+            // -1 means no network id is assigned.
+            this.mNetworkId = -1;
+            this.mIsReinstall = true;
+        }
+    }
+}

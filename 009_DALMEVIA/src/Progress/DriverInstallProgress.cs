@@ -1,0 +1,17 @@
+namespace Progress {
+    /// <summary>
+    /// Carries the current step of a driver install together with its progress percentage. No range
+    /// check is made on the percentage.
+    /// </summary>
+    internal class DriverInstallProgress {
+        public DALMEVIA.PCSuit.View.Welcome.DriverInstallStep step;
+
+        public int percentage;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public DriverInstallProgress(DALMEVIA.PCSuit.View.Welcome.DriverInstallStep step, int percentage) {
+            this.step = step;
+            this.percentage = percentage;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using DALMEVIA.PCSuit.View.Video;
+
+namespace PullStatus
+{
+    internal class PullStatusInfo
+    {
+        public PullVideoState state;
+        public double progress;
+        public string error;
+
+        /// <summary>
+        /// The empty-string default is overwritten at once by the error argument, which may be
+        /// null.
+        /// </summary>
+        public PullStatusInfo(PullVideoState d, double e, string error)
+        {
+            this.error = string.Empty;
+            this.state = d;
+            this.progress = e;
+            this.error = error;
+        }
+    }
+}

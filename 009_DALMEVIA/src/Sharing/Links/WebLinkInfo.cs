@@ -1,0 +1,21 @@
+using Photos.Export;
+using Photos.ImportProgress2;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Models;
+using DALMEVIA.PCSuit.Utils;
+using DALMEVIA.PCSuit.View.HTML;
+using DALMEVIA.PCSuit.View.Music;
+using DALMEVIA.PCSuit.View.Music.Import;
+
+namespace Sharing.Links
+{
+    /// <summary>
+    /// Pairs a web link's title with its url. Either field may be null.
+    /// </summary>
+    class WebLinkInfo
+    {
+        // Fields
+        public string title;
+        public string url;
+    }
+}

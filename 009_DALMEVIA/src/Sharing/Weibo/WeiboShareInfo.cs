@@ -1,0 +1,15 @@
+using TagLib;
+using DALMEVIA.PCSuit.Models;
+
+namespace Sharing.Weibo
+{
+    /// <summary>
+    /// Holds the status text and the file name for a Weibo share.
+    /// </summary>
+    class WeiboShareInfo
+    {
+        // Fields
+        public string weibostatus;
+        public string filename;
+    }
+}

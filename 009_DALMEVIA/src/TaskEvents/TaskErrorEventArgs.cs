@@ -1,0 +1,16 @@
+using System;
+using n5BNrIeFsaArT9Oy7O;
+
+namespace TaskEvents
+{
+    class TaskErrorEventArgs : EventArgs
+    {     
+        public TaskInfo taskItem = null;
+        /// <summary>
+        /// Stays -1 when no task id was set.
+        /// </summary>
+        public int taskId = -1;
+        public string errorMessage;
+        
+    }
+}

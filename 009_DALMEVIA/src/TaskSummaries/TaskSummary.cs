@@ -1,0 +1,24 @@
+using System.Windows.Forms;
+using DALMEVIA.PCSuit;
+using CoreUtils.Common;
+using DALMEVIA.PCSuit.Model;
+using DALMEVIA.PCSuit.View;
+using DALMEVIA.PCSuit.UIEventProcessor;
+using PCSuitLibary.DataOverView;
+using PCSuitLibary.Task;
+using PCSuitLibary.DataStruct;
+
+namespace TaskSummaries
+{
+    /// <summary>
+    /// Summary for the task display: task count, bandwidth text, whether to show the
+    /// not-all-succeeded state, and the first task's progress.
+    /// </summary>
+    class TaskSummary
+    {
+        public int count;
+        public string bandwidth;
+        public bool isShowNotAllTaskSuccess = false;
+        public FirstTaskWrapping.ProgressInfo firstInfo;
+    }
+}

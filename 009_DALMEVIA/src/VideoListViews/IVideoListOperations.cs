@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using PCSuitLibary.DataStruct;
+
+namespace VideoListViews
+{
+    /// <summary>
+    /// Query, edit and delete operations over a video list.
+    /// </summary>
+    internal interface IVideoListOperations
+    {
+        void QueryVideoList();
+
+        void EditVideoList(List<Video> videoList);
+
+        void DeleteVideoList(List<Video> idList);
+    }
+}

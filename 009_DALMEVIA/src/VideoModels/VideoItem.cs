@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using PCSuitLibary.DataStruct;
+
+namespace VideoModels
+{
+    internal class VideoItem : PCSuitLibary.DataStruct.Video
+    {
+        public bool starred;
+        public string format;
+        public string durationString;
+        public string sizeString;
+        public List<string> tags;
+
+        /// <summary>
+        /// Two items are equal when their _id values match, whatever their other fields hold; the
+        /// cache's Contains and Remove calls rely on this.
+        /// </summary>
+        public override bool Equals(object d)
+        {
+            if (d == null)
+            {
+                return false;
+            }
+            return d is VideoItem && this._id == (d as VideoItem)._id;
+        }
+
+        /// <summary>
+        /// Ids that parse as int hash to that number; any other id, including null, hashes to 0, so
+        /// such items share one bucket but stay distinct through Equals.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            int d = 0;
+            try
+            {
+                d = int.Parse(this._id);
+            }
+            catch
+            {
+                d = 0;
+            }
+            return d;
+        }
+    }
+}
