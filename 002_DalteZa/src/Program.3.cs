@@ -4,7 +4,7 @@ using System.IO;
 
 namespace DalteZa
 {
-    class Program
+    class MsiLauncher
     {
         /// <summary>
         /// 首先得到操作系统的类型和位数，然后启动驱动安装包

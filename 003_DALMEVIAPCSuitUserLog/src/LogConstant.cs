@@ -27,6 +27,8 @@ namespace DALMEVIA.PCSuit.UserLog
             public const String VIDEO = "VideoLog";
             public const String DRIVER = "DriverLog";
             public const String ERROR = "ErrorLog"; 
+            public const String PHOTO = "PhotoLog";
+            public const String EBOOK = "EBookLog";
         }
 
         public class Action
@@ -52,6 +54,41 @@ namespace DALMEVIA.PCSuit.UserLog
             public const String USB_INSERT_LOG = "UsbInsertLog";
             public const String USB_REMOVE_LOG = "UsbRemoveLog";
             public const String DEVICE_IDENTIFICATION_LOG = "DeviceIdentificationLog";
+            public const String CONNECT_RATE = "ConnectRateLog";
+            public const String NEW_CONNECT_UNSUCCESS = "NewConnectUnsuccessLog";
+            public const String DISCONNECT = "DisconnectLog";
+            public const String APP_LOCAL_INSTALL = "AppLocalInstallLog";
+            public const String SMS_SEND = "SmsSendLog";
+            public const String IE_ADDIN = "IEAddinLog";
+            public const String BROWSER_URL_CHANGE = "BrowserUrlChangeLog";
+            public const String CONTACT_LIST_CLICK = "ContactListClickLog";
+            public const String APPMARKET_CATEGORY_CLICK = "AppMarketCategoryClickLog";
+            public const String GIF_MAKER = "GifMakerLog";
+            public const String DOWNLOAD_SIZE = "DownloadSizeLog";
+            public const String VIDEO_DOWNLOAD = "VideoDownloadLog";
+        }
+
+        public class Performance
+        {
+            public const String SWITCH_TAB = "SwitchTabPerformanceLog";
+            public const String CONTENT = "ContentPerformanceLog";
+            public const String BACKUP_RESTORE = "BackupRestorePerformanceLog";
+            public const String MEMORY = "MemoryPerformanceLog";
+            public const String WEBVIEW_DOM_READY = "WebViewDomReadyLog";
+            public const String WEBVIEW_NET_LOAD = "WebViewNetLoadLog";
+        }
+
+        public class General
+        {
+            public const String MAINFORM_SHOWN = "MainFormShownLog";
+            public const String WELCOME_SHOWN = "WelcomeViewShownLog";
+            public const String CONTACTS_SHOWN = "ContactsViewShownLog";
+            public const String SMS_SHOWN = "SMSViewShownLog";
+            public const String APP_SHOWN = "AppViewShownLog";
+            public const String MUSIC_SHOWN = "MusicViewShownLog";
+            public const String VIDEO_SHOWN = "VideoViewShownLog";
+            public const String PHOTO_SHOWN = "PhotoViewShownLog";
+            public const String EBOOK_SHOWN = "EbookViewShownLog";
         }
 
         public class Exception

@@ -3,10 +3,12 @@ using System;
 namespace DALMEVIA.PCSuit.UserLog.Action
 {
     /// <summary>
-    /// Has no fields; the event-type name alone marks an app start.
+    /// The event-type name marks an app start; args holds the command line it started with.
     /// </summary>
     public class AppStartedLog : UserLogBase
     {
+        public String[] args;
+
         public override string GetClassName()
         {
             return LogConstant.Action.APP_STARTED;

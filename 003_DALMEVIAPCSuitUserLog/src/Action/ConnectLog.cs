@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
+using DALMEVIA.PCSuit.Network.ConnectionService;
 
 namespace DALMEVIA.PCSuit.UserLog.Action
 {
     /// <summary>
-    /// Has the same fields as ConnectUnsuccessLog; only the event-type name tells the two apart.
-    /// The lists stay null until assigned.
+    /// Has the fields of ConnectUnsuccessLog plus hasRootPermission; otherwise only the event-type
+    /// name tells the two apart. The lists stay null until assigned.
     /// </summary>
     public class SuccessConnectLog : UserLogBase
     {
@@ -13,7 +14,9 @@ namespace DALMEVIA.PCSuit.UserLog.Action
         public AndroidDevice workingCompositeDevice;
         public List<StorageDevice> massStorageList;
         public List<AndroidDevice> compositeDeviceList;
-        public List<AdbService.Device> adbDeviceList;
+        public List<DeviceInfo> adbDeviceList;
+        public DeviceInfo.TYPE deviceType;
+        public bool hasRootPermission;
 
         public override string GetClassName()
         {
@@ -27,7 +30,8 @@ namespace DALMEVIA.PCSuit.UserLog.Action
         public AndroidDevice workingCompositeDevice;
         public List<StorageDevice> massStorageList;
         public List<AndroidDevice> compositeDeviceList;
-        public List<AdbService.Device> adbDeviceList;
+        public List<DeviceInfo> adbDeviceList;
+        public DeviceInfo.TYPE deviceType;
 
         /// <summary>
         /// Reports UnsuccessConnectLog, which is not this class's own name.

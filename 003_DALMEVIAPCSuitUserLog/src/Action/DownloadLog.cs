@@ -6,6 +6,11 @@ namespace DALMEVIA.PCSuit.UserLog.Action
     {
         public String url;
         public String title;
+        /// <summary>
+        /// One of the DownloadType names; app-market records put the url's domain here.
+        /// </summary>
+        public String type;
+        public String source;
         public String format;
         public Int64 size;
         public DateTime start;
@@ -55,8 +60,39 @@ namespace DALMEVIA.PCSuit.UserLog.Action
         Cancel = 3,
     }
 
+    /// <summary>
+    /// What a download is, as written into DownloadLog.type.
+    /// </summary>
+    public class DownloadType
+    {
+        public const String EBOOK = "EBook";
+        public const String Music = "Music";
+        public const String MUSIC = Music;
+        public const String RINGTONE = "Ringtone";
+        public const String Video = "Video";
+        public const String def = "Default";
+    }
+
     public class AppMarketDownloadLog : DownloadLog
     {
+        public enum SourceType
+        {
+            OTHER,
+            PORTAL,
+            INVOKE,
+            RECOMMEND,
+            PelletorDownload,
+        }
+
+        /// <summary>
+        /// Where the download was started from; hides the base record's text source.
+        /// </summary>
+        public new SourceType source;
+        public String sideNav;
+        public String curPage;
+        public bool isCanceled;
+        public String responseUri;
+
         public override string GetClassName()
         {
             return LogConstant.Action.APPMARKETDOWNLOAD;

@@ -53,4 +53,12 @@ namespace CalviMex
 		}
 	}
 	
+	public class BadCommand:ConnectionException
+	{
+		public BadCommand(String cmd):base("bad command: " + cmd)
+		{
+			
+		}
+	}
+	
 }

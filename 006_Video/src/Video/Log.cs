@@ -3,7 +3,6 @@ using System.Security;
 using System.Runtime.ExceptionServices;
 using CoreUtils;
 using CoreUtils.Network.Utilitis;
-using CoreUtils.Exceptions;
 
 namespace Video
 {

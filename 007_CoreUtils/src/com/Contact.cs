@@ -287,7 +287,6 @@ namespace com {
           #region Builders
 
           public sealed partial class Builder : pb::GeneratedBuilderLite<Contact, Builder> {
-            private Contact result;
 
             protected override Builder ThisBuilder {
               [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

@@ -193,7 +193,7 @@ namespace AccountControl
         {
             UserSettings.SetKeyValue( UserSettings.Type.NorvitecAccount, null );
             AccountRequestUtility.CurrentUser = null;
-            PCSuitLibary.Model.App.AppMarketHelper.ClearUeserCommentCache();
+            DALMEVIA.PCSuit.Model.App.AppMarketHelper.ClearUeserCommentCache();
             SetUser();
         }
     }

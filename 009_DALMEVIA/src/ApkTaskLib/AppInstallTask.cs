@@ -6,15 +6,14 @@ using CoreUtils.Common;
 using CoreUtils.Properties;
 using CoreUtils.TaskMgr;
 using fa9i70uZs3AFH0UeIFI;
-using knke3JunZirGGFFapIO;
+using TaskManagement;
 using Newtonsoft.Json;
-using PCSuitLibary;
-using PCSuitLibary.Cache;
-using PCSuitLibary.CloudServer;
-using PCSuitLibary.Delegates;
-using PCSuitLibary.Model;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action.Performance;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit.CloudServer;
+using DALMEVIA.PCSuit.Model;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
 using ProgressEvents;
 using System;
 using System.Collections.Generic;
@@ -260,7 +259,7 @@ namespace ApkTaskLib
 					{
 						Dictionary<string, string> packages = new Dictionary<string, string>();
 						packages.Add(taskItem.reInstallPackageName, taskItem.reInstallPackageSourcePath);
-						oImhCTu2PBerNRsycNd.GetInstance().UninstallSystemApks(packages, UninstallSysAppCallBack);
+						SystemAdapter.GetInstance().UninstallSystemApks(packages, UninstallSysAppCallBack);
 					}
 					else
 					{
@@ -530,7 +529,7 @@ namespace ApkTaskLib
 		private void TransferTask_TransferSuccessEvent(object sender, TaskEventArgs e)
 		{
 			// After the copy the package is installed from the phone's own storage.
-			if (oImhCTu2PBerNRsycNd.GetInstance().InstallApk(GetTargetPath(taskItem.itemName)))
+			if (SystemAdapter.GetInstance().InstallApk(GetTargetPath(taskItem.itemName)))
 			{
 				mFinishArgs = new InstallFinishedArgs
 				{

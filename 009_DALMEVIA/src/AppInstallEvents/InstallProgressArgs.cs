@@ -20,7 +20,7 @@ namespace AppInstallEvents
 
 		public string defineMessage;
 
-		public List<PCSuitLibary.Model.AppMarketUpgrade.SecurityInfo> secInfo;
+		public List<DALMEVIA.PCSuit.Model.AppMarketUpgrade.SecurityInfo> secInfo;
 
 		public InstallProgressArgs()
 		{

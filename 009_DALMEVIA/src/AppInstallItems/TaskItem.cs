@@ -24,9 +24,9 @@ namespace AppInstallItems
 
 		public string reInstallPackageSourcePath;
 
-		public PCSuitLibary.DataStruct.TaskTypeID.TasksType apkType;
+		public DALMEVIA.PCSuit.TaskTypeID.TasksType apkType;
 
-		public PCSuitLibary.Model.AppMarketUpgrade.SourceAppInfo apkInfo;
+		public DALMEVIA.PCSuit.Model.AppMarketUpgrade.SourceAppInfo apkInfo;
 
 		public bool isShowInTaskView;
 
@@ -34,7 +34,7 @@ namespace AppInstallItems
 		{
 			isSignatureMatch = true;
 			// -1 is outside the named task types and marks the type as not yet chosen.
-			apkType = unchecked((PCSuitLibary.DataStruct.TaskTypeID.TasksType)(-1));
+			apkType = unchecked((DALMEVIA.PCSuit.TaskTypeID.TasksType)(-1));
 			isShowInTaskView = true;
 		}
 	}

@@ -52,7 +52,7 @@ namespace AutoStartTasks {
                     foreach (KeyValuePair<int, Task> pair in base.mTaskRunning)
                     {
                         AppInstallTask installTask = pair.Value as AppInstallTask;
-                        if (((installTask != null) && !installTask.taskItem.isShowInTaskView) && (PCSuitLibary.DataStruct.TaskTypeID.TasksType.RECOVERY == installTask.taskItem.apkType))
+                        if (((installTask != null) && !installTask.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask.taskItem.apkType))
                         {
                             list.Add(pair.Key);
                             installTask.Stop();
@@ -74,7 +74,7 @@ namespace AutoStartTasks {
                 foreach (int num3 in base.mTaskNotReady.Keys)
                 {
                     AppInstallTask installTask2 = base.mTaskNotReady[num3] as AppInstallTask;
-                    if (((installTask2 != null) && !installTask2.taskItem.isShowInTaskView) && (PCSuitLibary.DataStruct.TaskTypeID.TasksType.RECOVERY == installTask2.taskItem.apkType))
+                    if (((installTask2 != null) && !installTask2.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask2.taskItem.apkType))
                     {
                         list2.Add(num3);
                     }
@@ -90,7 +90,7 @@ namespace AutoStartTasks {
                 foreach (int num6 in base.mTaskReady.Keys)
                 {
                     AppInstallTask installTask3 = base.mTaskReady[num6] as AppInstallTask;
-                    if (((installTask3 != null) && !installTask3.taskItem.isShowInTaskView) && (PCSuitLibary.DataStruct.TaskTypeID.TasksType.RECOVERY == installTask3.taskItem.apkType))
+                    if (((installTask3 != null) && !installTask3.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask3.taskItem.apkType))
                     {
                         list3.Add(num6);
                     }

@@ -1,5 +1,4 @@
 using DALMEVIA.PCSuit;
-using DALMEVIA.PCSuit.Resources;
 using CoreUtils.Common;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -10,7 +9,7 @@ namespace BackupRestore
     /// Translates backup and restore page command names into numeric command ids, and reply message
     /// ids back into page command names.
     /// </summary>
-    class BackupRestoreAdapter : JsonAdapter
+    class BackupRestoreAdapter : JSONData
     {
 
         /// <summary>

@@ -1,4 +1,5 @@
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.DataStruct;
 
 namespace BookImportModels
 {

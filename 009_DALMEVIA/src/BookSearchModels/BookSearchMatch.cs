@@ -1,6 +1,7 @@
 using System.Collections.Generic;
-using PCSuitLibary.DataStruct;
 using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.DataStruct;
 
 namespace BookSearchModels
 {

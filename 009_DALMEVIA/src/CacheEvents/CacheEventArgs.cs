@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 
 namespace CacheEvents
 {

@@ -1,5 +1,4 @@
 using System;
-using PCSuitLibary.Contact;
 
 namespace ContactExchange
 {
@@ -25,6 +24,6 @@ namespace ContactExchange
         /// <summary>
         /// CSV is the default export format.
         /// </summary>
-        public PCSuitLibary.Model.Contact.ContactImportExportHelper.Type format = PCSuitLibary.Model.Contact.ContactImportExportHelper.Type.Csv;
+        public DALMEVIA.PCSuit.Contact.ContactImportExportHelper.Type format = DALMEVIA.PCSuit.Contact.ContactImportExportHelper.Type.Csv;
     }
 }

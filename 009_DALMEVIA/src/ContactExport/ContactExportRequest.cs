@@ -1,9 +1,8 @@
 using System;
 using System.Web.Script.Serialization;
-using PCSuitLibary.Database;
-using PCSuitLibary.Model.Contact;
+using static DALMEVIA.PCSuit.Contact;
 using CoreUtils.Common;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 
 namespace ContactExport
 {

@@ -1,9 +1,8 @@
 namespace ContactImportExport
 {
     using CoreUtils.Common;
-    using PCSuitLibary.DataStruct;
-    using PCSuitLibary.Delegates;
-    using PCSuitLibary.Model.Contact;
+    using DALMEVIA.PCSuit;
+    using static DALMEVIA.PCSuit.Contact;
     using System;
     using System.Collections.Generic;
     using System.IO;

@@ -1,7 +1,7 @@
 namespace ContactSorting
 {
     using CoreUtils.Common;
-    using PCSuitLibary.DataStruct;
+    using DALMEVIA.PCSuit;
     using System;
     using System.Collections.Generic;
     using DALMEVIA.PCSuit;

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 
 namespace Details
 {
-    internal class VideoDetail : PCSuitLibary.DataStruct.Video
+    internal class VideoDetail : DALMEVIA.PCSuit.Video
     {
         public string format;
         public List<string> tags;

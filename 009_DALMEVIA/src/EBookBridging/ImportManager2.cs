@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using EBookImportEvents;
-using PCSuitLibary.Cache;
-using PCSuitLibary.CloudServer;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.Model;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit.CloudServer;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Model;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action;
 using System;
 using System.IO;
 using CoreUtils.Common;
@@ -19,7 +19,7 @@ using DALMEVIA.PCSuit.Downloading;
 using DALMEVIA.PCSuit.Network;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.View.EBook.Import;
-using knke3JunZirGGFFapIO;
+using TaskManagement;
 using EBookImportTasks;
 using EBookImportTaskState = DALMEVIA.PCSuit.View.EBook.Import.EBookImportTaskState;
 using Properties = DALMEVIA.PCSuit.Properties;
@@ -425,8 +425,8 @@ namespace EBookBridging
                 // Retrying a transfer while no device or no SD card is connected only shows a
                 // waiting row. The task stays in TRANSFER_ERROR so the next retry checks the
                 // device again.
-                if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == ConnectionService.DeviceConnectionStatus.NO_SD
-                    || CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == ConnectionService.DeviceConnectionStatus.NO_DEVICE)
+                if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.NO_SD
+                    || CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.NO_DEVICE)
                 {
                     FileInfo info = new FileInfo(task.LocalFilePath);
                     ViewFactory.TasksView.UpdateTAsksView(new TasksData()
@@ -454,7 +454,7 @@ namespace EBookBridging
                     task.State = EBookImportTaskState.TRANSFER_ERROR;
                     return false;
                 }
-                else if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == ConnectionService.DeviceConnectionStatus.WAITTING_INITDISK) 
+                else if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.WAITTING_INITDISK) 
                 {
                     FileInfo info = new FileInfo(task.LocalFilePath);
                     ViewFactory.TasksView.UpdateTAsksView(new TasksData()
@@ -591,8 +591,8 @@ namespace EBookBridging
             // With no device or no SD card, the transfer is still registered but not started
             // (AddTask with false). The task is marked TRANSFER_ERROR so that ResumeTask's
             // TRANSFER_ERROR path can start it later with its existing TransferTaskID.
-            if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == ConnectionService.DeviceConnectionStatus.NO_SD
-                || CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == ConnectionService.DeviceConnectionStatus.NO_DEVICE)
+            if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.NO_SD
+                || CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.NO_DEVICE)
             {
                 task.TransferTaskID = this.mTransferManager.AddTask(t, false);
                 ViewFactory.TasksView.UpdateTAsksView(new TasksData()
@@ -619,7 +619,7 @@ namespace EBookBridging
                 });
                 task.State = EBookImportTaskState.TRANSFER_ERROR;
             }
-            else if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == ConnectionService.DeviceConnectionStatus.WAITTING_INITDISK)
+            else if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.WAITTING_INITDISK)
             {
                 task.TransferTaskID = this.mTransferManager.AddTask(t, false);
                 ViewFactory.TasksView.UpdateTAsksView(new TasksData()

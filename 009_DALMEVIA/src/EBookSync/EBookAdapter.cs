@@ -13,13 +13,12 @@ using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using App.FileTransfers;
 using CoreUtils.Common;
+using DALMEVIA.PCSuit.DataStruct;
 
 namespace EBookSync
 {
-    using PCSuitLibary.DataStruct;
-    using PCSuitLibary.Cache;
-    using PCSuitLibary.Delegates;
-    using PCSuitLibary.UserLog.Data;
+    using DALMEVIA.PCSuit.Cache;
+    using DALMEVIA.PCSuit.UserLog.Data;
 
     /// <summary>
     /// Singleton adapter for e-book files. Phone requests get a message id, which is stored in a
@@ -276,7 +275,7 @@ namespace EBookSync
                     if (eBookList != null)
                     {
                         EBookLog eBookLog = DALMEVIA.PCSuit.UserLog.DataLogHelper.GenerateEBookLog(eBookList);
-                        PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(
+                        DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(
                             eBookLog.GetClassName(), Newtonsoft.Json.JsonConvert.SerializeObject(eBookLog)), false);
                     }
                     // When any row failed to parse, the status is DataTableException, but the rows
@@ -905,7 +904,7 @@ namespace EBookSync
             if (eBookList != null)
             {
                 EBookLog eBookLog = DALMEVIA.PCSuit.UserLog.DataLogHelper.GenerateEBookLog(eBookList);
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(
                     eBookLog.GetClassName(), Newtonsoft.Json.JsonConvert.SerializeObject(eBookLog)), false);
             }
 

@@ -9,15 +9,16 @@ using CoreUtils.Network.TCP;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 
 using DALMEVIA.PCSuit.Properties;
-using PCSuitLibary.Model;
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit.Model;
+using DALMEVIA.PCSuit.Cache;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action.Performance;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
 using System.Diagnostics;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService;
+using fa9i70uZs3AFH0UeIFI;
 
 namespace FileTransfer
 {
@@ -67,7 +68,7 @@ namespace FileTransfer
 		/// <summary>
 		/// event when photo transfer to pc
 		/// </summary>
-		fa9i70uZs3AFH0UeIFI.SystemNotificationAdapter systemNotificationAdapter = null;
+		fa9i70uZs3AFH0UeIFI.SystemAdapter systemNotificationAdapter = null;
 
 		CacheMultiDeviceStatus multiDeviceStatus = null;
 		#endregion Member
@@ -144,7 +145,7 @@ namespace FileTransfer
 			// because the adapter field guards the subscription.
 			if (tempConnectMode == DeviceConnectionStatus.Phone && this.systemNotificationAdapter == null)//连接模式初始化
 			{
-				systemNotificationAdapter = fa9i70uZs3AFH0UeIFI.SystemNotificationAdapter.GetInstance();
+				systemNotificationAdapter = fa9i70uZs3AFH0UeIFI.SystemAdapter.GetInstance();
 				systemNotificationAdapter.VideoFileScanCompleted += SyncCentre_UpdateScanProduceCompleted;
 				systemNotificationAdapter.ImageFileScanCompleted += SyncCentre_UpdateScanProduceCompleted;
 			}
@@ -547,7 +548,7 @@ namespace FileTransfer
 						// Entries whose device is "other" are not uploaded.
 						if (mPerformanceLog.device != "other")
 						{
-							PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(
+							DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(
 								new LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)));
 						}
 					}

@@ -1,4 +1,4 @@
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using StatusEvents;
 
 namespace FileTransferEvents

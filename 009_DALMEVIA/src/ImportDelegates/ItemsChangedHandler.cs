@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using PCSuitLibary.MusicUtils;
+using DALMEVIA.PCSuit.Music;
 
 namespace ImportDelegates
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using FileModels;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 
 namespace ImportExportModels
 {

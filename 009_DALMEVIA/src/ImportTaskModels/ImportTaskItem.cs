@@ -1,7 +1,6 @@
 namespace ImportTaskModels
 {
-    using PCSuitLibary.DataStruct;
-    using PCSuitLibary.Delegates;
+    using DALMEVIA.PCSuit;
     using System;
     using System.Collections.Generic;
 

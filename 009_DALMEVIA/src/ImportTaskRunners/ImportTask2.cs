@@ -32,23 +32,23 @@ namespace ImportTaskRunners
         }
         public override void Run()
         {
-            DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus status = PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
+            DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus status = DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
             if (this.mTaskItem != null)
             {
                 // OptimizedCnct takes the same path below; any other status, or a null item, fails
                 // the task with the network error.
                 if ((status == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.Conencted) || (status == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.Smart))
                 {
-                    this.mImportExport.ImportContactsAndGroups(this.mTaskItem.ContactsList, this.mTaskItem.GroupsList, new PCSuitLibary.Delegates.ImportCallback(this.OnImportFinished));
+                    this.mImportExport.ImportContactsAndGroups(this.mTaskItem.ContactsList, this.mTaskItem.GroupsList, new DALMEVIA.PCSuit.ImportCallback(this.OnImportFinished));
                     return;
                 }
                 if (status == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.OptimizedCnct)
                 {
-                    this.mImportExport.ImportContactsAndGroups(this.mTaskItem.ContactsList, this.mTaskItem.GroupsList, new PCSuitLibary.Delegates.ImportCallback(this.OnImportFinished));
+                    this.mImportExport.ImportContactsAndGroups(this.mTaskItem.ContactsList, this.mTaskItem.GroupsList, new DALMEVIA.PCSuit.ImportCallback(this.OnImportFinished));
                     return;
                 }
             }
-            this.FailTask(PCSuitLibary.Delegates.ImportStatus.Failed, DALMEVIA.PCSuit.Properties.Resources.Error_Network);
+            this.FailTask(DALMEVIA.PCSuit.ImportStatus.Failed, DALMEVIA.PCSuit.Properties.Resources.Error_Network);
         }
         public override void Stop()
         {
@@ -59,17 +59,17 @@ namespace ImportTaskRunners
             }
         }
 
-        private void FailTask(PCSuitLibary.Delegates.ImportStatus d, string e)
+        private void FailTask(DALMEVIA.PCSuit.ImportStatus d, string e)
         {
             this.Error();
             this.mTaskItem.ImportFinishedCallback(d, e);
         }
 
-        private void OnImportFinished(PCSuitLibary.Delegates.ImportStatus d, string e)
+        private void OnImportFinished(DALMEVIA.PCSuit.ImportStatus d, string e)
         {
             // A missing callback goes through FailTask, which then calls that null delegate and
             // throws.
-            if (((this.mTaskItem != null) && (this.mTaskItem.ImportFinishedCallback != null)) && (d != PCSuitLibary.Delegates.ImportStatus.Failed))
+            if (((this.mTaskItem != null) && (this.mTaskItem.ImportFinishedCallback != null)) && (d != DALMEVIA.PCSuit.ImportStatus.Failed))
             {
                 this.Finished();
                 this.mTaskItem.ImportFinishedCallback(d, e);

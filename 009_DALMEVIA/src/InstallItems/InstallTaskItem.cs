@@ -1,5 +1,5 @@
 namespace InstallItems {
-    using PCSuitLibary.DataStruct;
+    using DALMEVIA.PCSuit;
     using System.Runtime.CompilerServices;
 
     /// <summary>

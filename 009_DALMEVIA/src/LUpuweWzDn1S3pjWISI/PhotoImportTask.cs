@@ -1,5 +1,6 @@
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View.Photo.Import;
+using DALMEVIA.PCSuit.DataStruct;
 
 namespace LUpuweWzDn1S3pjWISI
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Threading;
 using Newtonsoft.Json;
-using PCSuitLibary.Portal;
 using System.Diagnostics;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Properties;
@@ -208,7 +207,7 @@ namespace Launcher
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void WebPageRetrieveUserRecommendRequest(object behaviorObj)
         {
-            PCSuitLibary.Model.App.AppUserRecommendHelper.RetrieveUserRecommend();
+            DALMEVIA.PCSuit.Model.App.AppUserRecommendHelper.RetrieveUserRecommend();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -229,7 +228,7 @@ namespace Launcher
                     if (System.IO.File.Exists(obliquqFilePath) && System.IO.File.Exists(filePath))
                     {
                         string json = System.IO.File.ReadAllText(filePath);
-                        PCSuitLibary.CloudServer.AutoUpgrade.NewUpgradeCheckInfo v = JsonConvert.DeserializeObject<PCSuitLibary.CloudServer.AutoUpgrade.NewUpgradeCheckInfo>(json);
+                        DALMEVIA.PCSuit.CloudServer.AutoUpgrade.NewUpgradeCheckInfo v = JsonConvert.DeserializeObject<DALMEVIA.PCSuit.CloudServer.AutoUpgrade.NewUpgradeCheckInfo>(json);
 
                         if (info != null && CoreUtils.Common.TypeConvert.CheckIsFileMd5Equal(obliquqFilePath, v.value))
                         {
@@ -237,7 +236,7 @@ namespace Launcher
                             // installer has already run, so both files are deleted.
                             if (DALMEVIA.PCSuit.View.Welcome.WelcomeView.CompareVersion(Application.ProductVersion, info.version) < 0)
                             {
-                                PCSuitLibary.CloudServer.AutoUpgrade.GetInstance().SetNewUpgradeVersion(info.version);
+                                DALMEVIA.PCSuit.CloudServer.AutoUpgrade.GetInstance().SetNewUpgradeVersion(info.version);
                                 restartNow = true;
 
                                 Process p = new Process();
@@ -276,8 +275,8 @@ namespace Launcher
         {
             try
             {
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().StartLog();
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().Start();
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().StartLog();
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().Start();
                 if (CoreUtils.Common.Config.GetGUIDValue() == null)
                 {
                     CoreUtils.Common.Config.InitGUID();
@@ -515,7 +514,7 @@ namespace Launcher
                     var a = arg[i];
                     LogEx.TRACE("[Form]", "Arg " + i + "：" + a);
 
-                    PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem("wdjcommand", a), false);
+                    DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem("wdjcommand", a), false);
 
                     // url
                     if (a.IndexOf("norvitec://") >= 0)
@@ -523,30 +522,30 @@ namespace Launcher
                         if (a.IndexOf("norvitec://type=apk") >= 0)
                         {
                             var url = a.Replace("norvitec://type=apk", "");
-                            PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "AppmanView";
-                            PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = "-appmanurl";
-                            PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = url;
+                            DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "AppmanView";
+                            DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = "-appmanurl";
+                            DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = url;
                         }
                         else if (a.IndexOf("norvitec://type=video") >= 0)
                         {
                             var url = a.Replace("norvitec://type=video", "");
-                            PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "VideoView";
-                            PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = "-videotype";
-                            PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = url;
+                            DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "VideoView";
+                            DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = "-videotype";
+                            DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = url;
                         }
                         else if (a.IndexOf("norvitec://type=music") >= 0)
                         {
                             var url = a.Replace("norvitec://type=music", "");
-                            PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "MusicView";
-                            PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = "-musictype";
-                            PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = url;
+                            DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "MusicView";
+                            DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = "-musictype";
+                            DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = url;
                         }
                         else if (a.IndexOf("norvitec://type=ebook") >= 0)
                         {
                             var url = a.Replace("norvitec://type=ebook", "");
-                            PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "EBookView";
-                            PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = "-ebooktype";
-                            PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = url;
+                            DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "EBookView";
+                            DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = "-ebooktype";
+                            DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = url;
                         }
                         else if (a.IndexOf("norvitec://type=search") >= 0)
                         {
@@ -557,9 +556,9 @@ namespace Launcher
                             switch (kind)
                             {
                                 case "video":
-                                    PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "VideoView";
-                                    PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = "-videotype";
-                                    PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = url;
+                                    DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "VideoView";
+                                    DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = "-videotype";
+                                    DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = url;
                                     break;
                             }
                         }
@@ -570,8 +569,8 @@ namespace Launcher
                         {
                             continue;
                         }
-                        var ieAddinLog = new PCSuitLibary.UserLog.Action.IEAddinLog();
-                        PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(ieAddinLog.GetClassName(), null), false);
+                        var ieAddinLog = new DALMEVIA.PCSuit.UserLog.Action.IEAddinLog();
+                        DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(ieAddinLog.GetClassName(), null), false);
                         var url = arg[i + 1];
                         // When the next token starts with "-", it is treated as the next switch,
                         // not as this one's url.
@@ -582,9 +581,9 @@ namespace Launcher
                         // The url is consumed, so it is not parsed again as a switch.
                         i++;
 
-                        PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "VideoView";
-                        PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = "-videourl";
-                        PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = url;
+                        DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "VideoView";
+                        DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = "-videourl";
+                        DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = url;
                     }
                     else if (a == "-musicurl")
                     {

@@ -2,8 +2,7 @@ namespace MoveTaskRunners
 {
     using CoreUtils.TaskMgr;
     using MoveTaskModels;
-    using PCSuitLibary.DataStruct;
-    using PCSuitLibary.Delegates;
+    using DALMEVIA.PCSuit;
     using System.Collections.Generic;
     using DALMEVIA.PCSuit;
     using DALMEVIA.PCSuit.Network.ConnectionService;
@@ -26,7 +25,7 @@ namespace MoveTaskRunners
 
         public override void Run()
         {
-            PCSuitLibary.Cache.CacheMultiDeviceStatus status = PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance();
+            DALMEVIA.PCSuit.CacheMultiDeviceStatus status = DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance();
             DeviceConnectionStatus connectedStatus = status.GetConnectedStatus();
 
             if (this.mTaskItem != null)

@@ -4,8 +4,6 @@ using CoreUtils.Common;
 using System.Linq;
 using LocalMusic;
 using DALMEVIA.PCSuit;
-using DALMEVIA.PCSuit.JsonAdapter;
-using PCSuitLibary.DataStruct;
 using Newtonsoft.Json;
 using System.Windows.Forms;
 using Conversion;
@@ -22,11 +20,11 @@ namespace MusicBridge
         private const int ErrorJsonParse = 101;
         private const int ErrorFileNotExists = 103;
 
-        private readonly PCSuitLibary.Cache.CacheMultiDeviceStatus mDeviceStatus;
+        private readonly DALMEVIA.PCSuit.CacheMultiDeviceStatus mDeviceStatus;
         private readonly CommandDelegates.CommandHandler mJscallback;        
         private readonly JSONDataCallback mMusiccallback;
         private int mErrcode;
-        private knke3JunZirGGFFapIO.AutoStartTaskManager mTransferManager;
+        private TaskManagement.AutoStartTaskManager mTransferManager;
         private aPZjH0uOuc0t2h1Haao.MusicPlayer mMp;
         private int mCurrentId;
 
@@ -36,8 +34,8 @@ namespace MusicBridge
             {
                 mJscallback = jsCallback;
                 mMusiccallback = musicCallback;
-                mDeviceStatus = PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance();
-                mTransferManager = knke3JunZirGGFFapIO.AutoStartTaskManager.GetInstance();
+                mDeviceStatus = DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance();
+                mTransferManager = TaskManagement.AutoStartTaskManager.GetInstance();
             }
             catch (Exception ex)
             {

@@ -1,17 +1,14 @@
 using CoreUtils.Common;
 using Newtonsoft.Json;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.DataStruct.TaskTypeID;
+using DALMEVIA.PCSuit;
+using static DALMEVIA.PCSuit.TaskTypeID;
 using System.Collections.Generic;
 using DALMEVIA.PCSuit;
-using DALMEVIA.PCSuit.Json;
-using DALMEVIA.PCSuit.JsonAdapter;
-using DALMEVIA.PCSuit.ViewFactory;
 using App.Music.Commands;
 using App.MusicImport;
 using CommandDelegates;
-using KVf3RUjOkdsIxUhcALh;
 using MusicImport.Models;
+using DALMEVIA.PCSuit.View.TaskViewer;
 
 namespace MusicBridging
 {
@@ -96,7 +93,7 @@ namespace MusicBridging
         {
             // The ringtone list is only requested through the daemon when no device connection
             // mode is set; otherwise this returns false without doing anything.
-            var mode = PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
+            var mode = DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
             if (mode == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.DeviceConnectionModeNone)
             {
                 _InitDaemon();
@@ -272,7 +269,7 @@ namespace MusicBridging
                 case "music_import_internet_search":
                     // Searches are logged before they run; the false argument is passed to the
                     // logger as is.
-                    PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem("Music", json), false);
+                    DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem("Music", json), false);
                     mImportinternet.OnSearch(action, json);
                     break;
                 case "music_import_internet_search_select":

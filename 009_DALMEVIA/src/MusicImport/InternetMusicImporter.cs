@@ -6,16 +6,16 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using CoreUtils.Common;
-using PCSuitLibary.MusicUtils;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit.Music;
+using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
-using DALMEVIA.PCSuit.ViewFactory;
 using DALMEVIA.PCSuit.Adapter.Music;
+using MusicImport.Models;
 
 namespace MusicImport
 {
-    internal class InternetMusicImporter : MusicImportManagerBase
+    internal class InternetMusicImporter : MusicImportService
     {
         /// <summary>
         /// Upper bound on downloads running at once. It is compared against mDownloadingcount, so
@@ -57,7 +57,7 @@ namespace MusicImport
         {
             try
             {
-                MusicItem item = JsonConvert.DeserializeObject<MusicItem>(data);
+                SongItem item = JsonConvert.DeserializeObject<SongItem>(data);
                 AddSearchItem(item, "music_import_internet_search_select");
 
                 // The result is reported only after the item has been added. If parsing fails, the
@@ -125,7 +125,7 @@ namespace MusicImport
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected override void AddImportTask(MusicItem item)
+        protected override void OnItemAdded(SongItem item)
         {
             if (item == null)
             {
@@ -168,7 +168,7 @@ namespace MusicImport
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected override bool CanRestartOneTask()
+        protected override bool IsImportBusy()
         {
             LogEx.WARN("[Music]", "[music-import]CanRestartOne trace : mRunningcount #" + mImportcount);
 
@@ -176,7 +176,7 @@ namespace MusicImport
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected override bool IsDownloadFinished()
+        protected override bool IsQueueEmpty()
         {
             // A negative count is logged and clamped to zero, so "finished" is still detected once
             // all downloads end.
@@ -190,7 +190,7 @@ namespace MusicImport
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected override bool StartFirstTask()
+        protected override bool CanStartImport()
         {
             bool bret = false;
             foreach (long id in mImportidlist)
@@ -199,9 +199,9 @@ namespace MusicImport
                 ImportTask task;
                 lock (hashtask)
                 {
-                    // Entries are read as ImportTaskEntry to check the type first. Only INTERNET
+                    // Entries are read as DALMEVIA.PCSuit.Adapter.Music.ImportTask to check the type first. Only INTERNET
                     // entries are cast to ImportTask and started by this class.
-                    if (((ImportTaskEntry)mImporttasklist[id]).Type != TaskType.INTERNET)
+                    if (((DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
                     {
                         continue;
                     }
@@ -293,7 +293,7 @@ namespace MusicImport
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected override bool RestartOneTask(long id)
+        protected override bool IsTaskStartable(long id)
         {
             bool bret = false;
             // This presence check runs outside the lock. The entry is read again under the lock
@@ -308,7 +308,7 @@ namespace MusicImport
             ImportTask task;
             lock (hashtask)
             {
-                if (((ImportTaskEntry)mImporttasklist[id]).Type != TaskType.INTERNET)
+                if (((DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
                 {
                     LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : type wrong id #" + id);
                     return false;
@@ -427,7 +427,7 @@ namespace MusicImport
                 ImportTask task;
                 lock (hashtask)
                 {
-                    if (((ImportTaskEntry)mImporttasklist[id]).Type != TaskType.INTERNET)
+                    if (((DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
                     {
                         continue;
                     }
@@ -614,7 +614,7 @@ namespace MusicImport
                         return;
                     }
 
-                    ImportTaskEntry task = (ImportTaskEntry)mImporttasklist[taskid];
+                    DALMEVIA.PCSuit.Adapter.Music.ImportTask task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[taskid];
                     // Downloads whose url contains TOP100_DOWNLOAD_URL are rewritten before
                     // transfer. The prefix is removed, the text up to the first '&' is kept, and
                     // that text is appended to mTop100. For example, a remainder of "123&k=v"
@@ -630,7 +630,7 @@ namespace MusicImport
                         }
                     }
 
-                    DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus connectStatus = PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
+                    DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus connectStatus = DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
                     // Only the statuses listed here are handled. DISCONNECTED and INIT add a
                     // paused, failed entry whose path holds the serialized item, so it can be
                     // restarted later. Any other status leaves the task without a queue entry.
@@ -683,7 +683,7 @@ namespace MusicImport
                 Hashtable hash = mImporttasklist;
                 lock (hash)
                 {
-                    ImportTaskEntry task = (ImportTaskEntry)mImporttasklist[taskid];
+                    DALMEVIA.PCSuit.Adapter.Music.ImportTask task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[taskid];
                     if (task != null)
                     {
                         task.Status = TaskStatus.DOWNLOADERROR;
@@ -713,15 +713,15 @@ namespace MusicImport
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected override void DeleteImportTask(string data)
+        protected override void OnRequestForwarded(string data)
         {
             try
             {
-                MusicItem item = JsonConvert.DeserializeObject<MusicItem>(data);
+                SongItem item = JsonConvert.DeserializeObject<SongItem>(data);
                 long iid = item.id;
 
                 Hashtable hashtask = mImporttasklist;
-                ImportTaskEntry task;
+                DALMEVIA.PCSuit.Adapter.Music.ImportTask task;
                 lock (hashtask)
                 {
                     if (iid <= 0 || !mImporttasklist.ContainsKey(iid))
@@ -733,7 +733,7 @@ namespace MusicImport
                         DeleteEnd(iid);
                         return;
                     }
-                    task = (ImportTaskEntry)mImporttasklist[iid];
+                    task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[iid];
                 }
 
                 if (task == null)
@@ -781,17 +781,17 @@ namespace MusicImport
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected override void StartImportTask(long id)
+        protected override void OnTaskFailed(long id)
         {
             ResetTask(id);
             // A restart goes ahead when the importer is idle, a download slot is free, or the id
             // is already waiting for transfer.
             if (ImportStatus.IDLE == mImportstatus ||
-                CanRestartOneTask() ||
+                IsImportBusy() ||
                 IsInImportQueue(id)
                 )
             {
-                bool bret = RestartOneTask(id);
+                bool bret = IsTaskStartable(id);
 
                 if (bret)
                 {
@@ -830,7 +830,7 @@ namespace MusicImport
                     return;
                 }
 
-                ImportTaskEntry task = (ImportTaskEntry)mImporttasklist[id];
+                DALMEVIA.PCSuit.Adapter.Music.ImportTask task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[id];
                 // If the file already exists, the status is set to DOWNLOAD rather than READY.
                 // This keeps the scanners, which start only READY tasks, from starting a new
                 // download for it.
@@ -856,7 +856,7 @@ namespace MusicImport
         {
             try
             {
-                MusicItem item = JsonConvert.DeserializeObject<MusicItem>(data);
+                SongItem item = JsonConvert.DeserializeObject<SongItem>(data);
                 if (string.IsNullOrEmpty(item.url))
                 {
                     LogEx.WARN("[Music]", "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
@@ -908,13 +908,13 @@ namespace MusicImport
                 }
 
                 long taskid = item.id;
-                AddImportTask(item);
+                OnItemAdded(item);
 
                 Hashtable hashtask = mImporttasklist;
-                ImportTaskEntry task;
+                DALMEVIA.PCSuit.Adapter.Music.ImportTask task;
                 lock (hashtask)
                 {
-                    task = (ImportTaskEntry)mImporttasklist[taskid];
+                    task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[taskid];
                 }
                 if (task == null)
                 {
@@ -930,9 +930,9 @@ namespace MusicImport
 
                 // Starting is attempted only when idle or when a download slot is free. Otherwise
                 // the READY task waits for a finished download to start it.
-                if (ImportStatus.IDLE == mImportstatus || CanRestartOneTask())
+                if (ImportStatus.IDLE == mImportstatus || IsImportBusy())
                 {
-                    bool bret = StartFirstTask();
+                    bool bret = CanStartImport();
 
                     if (bret)
                     {
@@ -951,8 +951,8 @@ namespace MusicImport
         {
             try
             {
-                List<MusicItem> items = JsonConvert.DeserializeObject<List<MusicItem>>(data);
-                foreach (MusicItem item in items)
+                List<SongItem> items = JsonConvert.DeserializeObject<List<SongItem>>(data);
+                foreach (SongItem item in items)
                 {
                     if (string.IsNullOrEmpty(item.url))
                     {
@@ -999,13 +999,13 @@ namespace MusicImport
                     }
 
                     long taskid = item.id;
-                    AddImportTask(item);
+                    OnItemAdded(item);
 
                     Hashtable hashtask = mImporttasklist;
-                    ImportTaskEntry task;
+                    DALMEVIA.PCSuit.Adapter.Music.ImportTask task;
                     lock (hashtask)
                     {
-                        task = (ImportTaskEntry)mImporttasklist[taskid];
+                        task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[taskid];
                     }
                     if (task == null)
                     {
@@ -1019,9 +1019,9 @@ namespace MusicImport
                     task.Autolrcpic = true;
                     UpdateMusicStatus(taskid, task.Item);
 
-                    if (ImportStatus.IDLE == mImportstatus || CanRestartOneTask())
+                    if (ImportStatus.IDLE == mImportstatus || IsImportBusy())
                     {
-                        bool bret = StartFirstTask();
+                        bool bret = CanStartImport();
 
                         if (bret)
                         {

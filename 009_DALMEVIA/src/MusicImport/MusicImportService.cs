@@ -8,27 +8,19 @@ using System.Runtime.CompilerServices;
 
 using Newtonsoft.Json;
 
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.HTTP;
-using PCSuitLibary.Cache;
-using PCSuitLibary.MusicUtils;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit.Music;
 
 using CoreUtils.Common;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Properties;
-using DALMEVIA.PCSuit.Utils;
-using DALMEVIA.PCSuit.Utils.Data;
-using DALMEVIA.PCSuit.Lang;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.View.TaskViewer;
 using DALMEVIA.PCSuit.Network;
-using DALMEVIA.PCSuit.View.AppViewer;
-using DALMEVIA.PCSuit.Core.TransmissionProtocol;
 using DALMEVIA.PCSuit.Adapter;
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using DALMEVIA.PCSuit.Core.ExceptionManagement;
 using DALMEVIA.PCSuit.Adapter.Music;
-using DALMEVIA.PCSuit.Winforms.Common;
 
 using CommandDelegates;
 using App.Music.Commands;
@@ -37,6 +29,7 @@ using App.MusicImport2;
 using MusicImport.Paging;
 using MusicImport.Models;
 using MusicImport.Requests;
+using TaskManagement;
 
 namespace MusicImport
 {
@@ -216,12 +209,12 @@ namespace MusicImport
             {
                 case DeviceConnectionStatus.ADBUnauthorized:
                     {
-                        PCSuitLibary.DataStruct.TasksData data = new PCSuitLibary.DataStruct.TasksData();
-                        data.type = (tasktype == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)?PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportLocal:PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportInternet;
+                        DALMEVIA.PCSuit.View.TaskViewer.TasksData data = new DALMEVIA.PCSuit.View.TaskViewer.TasksData();
+                        data.type = (tasktype == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)?DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal:DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet;
                         data.id = id.ToString();
                         data.isShowCancelIcon = true;
                         data.isShowRetryIcon = false;
-                        data.status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Pause;
+                        data.status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Pause;
                         data.title = FindTask(id).Item.caption;
                         data.message = Resources.Task_Wait_Device;
                         data.state = Resources.Task_Paused;
@@ -232,12 +225,12 @@ namespace MusicImport
                     }
                 case DeviceConnectionStatus.SDCardMissing:
                     {
-                        PCSuitLibary.DataStruct.TasksData data = new PCSuitLibary.DataStruct.TasksData();
-                        data.type = (tasktype == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL) ? PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportLocal : PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportInternet;
+                        DALMEVIA.PCSuit.View.TaskViewer.TasksData data = new DALMEVIA.PCSuit.View.TaskViewer.TasksData();
+                        data.type = (tasktype == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL) ? DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal : DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet;
                         data.id = id.ToString();
                         data.isShowCancelIcon = true;
                         data.isShowRetryIcon = false;
-                        data.status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Pause;
+                        data.status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Pause;
                         data.title = FindTask(id).Item.caption;
                         data.message = Resources.Task_Insert_SDCard;
                         data.state = Resources.Task_Paused;
@@ -255,9 +248,9 @@ namespace MusicImport
                         // is skipped.
                         if ((null!=t && null != t.Item) && (ViewUtils.GetSDCardAvaibableSize() < t.Item.filesize))
                         {
-                            PCSuitLibary.DataStruct.TasksData data = new PCSuitLibary.DataStruct.TasksData();
-                            data.type = (tasktype == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL) ? PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportLocal : PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportInternet;
-                            data.status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Unknown;
+                            DALMEVIA.PCSuit.View.TaskViewer.TasksData data = new DALMEVIA.PCSuit.View.TaskViewer.TasksData();
+                            data.type = (tasktype == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL) ? DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal : DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet;
+                            data.status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Unknown;
                             data.id = id.ToString();
 
                             data.title = null;
@@ -671,9 +664,9 @@ namespace MusicImport
                 {
                     if ((null!=t3.Item) && (ViewUtils.GetSDCardAvaibableSize() < t3.Item.filesize))
                     {
-                        PCSuitLibary.DataStruct.TasksData data = new PCSuitLibary.DataStruct.TasksData();
-                        data.type = (t3.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL) ? PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportLocal : PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportInternet;
-                        data.status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Unknown;
+                        DALMEVIA.PCSuit.View.TaskViewer.TasksData data = new DALMEVIA.PCSuit.View.TaskViewer.TasksData();
+                        data.type = (t3.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL) ? DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal : DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet;
+                        data.status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Unknown;
                         data.id = id.ToString();
 
                         data.title = null;
@@ -899,16 +892,16 @@ namespace MusicImport
             string caption = task.caption;
             LogEx.TRACE("[Music]", "[music-import]TaskViewInternetAddTask trace : id #" + id + " caption #" + caption);
 
-            ViewFactory.TasksView.AddTask(new PCSuitLibary.DataStruct.TasksData(){ 
-                    type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportInternet, 
+            ViewFactory.TasksView.AddTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData(){ 
+                    type = DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet, 
                     id = id.ToString(),
                     isShowCancelIcon = true,
                     isShowRetryIcon = false,
-                    status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Pending, //等待状态
+                    status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Pending, //等待状态
                     message = Resources.Task_Download,
                     state = Resources.Task_Queuing,
 
-                    dataContent = new PCSuitLibary.DataStruct.TaskContent(){title = caption, path = JsonConvert.SerializeObject(task), size = 0, type = TaskContent.Type.TYPE_MUSIC_INTERNET},
+                    dataContent = new DALMEVIA.PCSuit.View.TaskViewer.TaskContent(){title = caption, path = JsonConvert.SerializeObject(task), size = 0, type = TaskContent.Type.TYPE_MUSIC_INTERNET},
 
                     /* 定制参数 */
                     title = caption,                
@@ -958,11 +951,11 @@ namespace MusicImport
 
             if (errcode != 0)
             {
-                ViewFactory.TasksView.AddTask(new PCSuitLibary.DataStruct.TasksData(){ type=PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportInternet, 
-                    status=PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Error, id=taskid.ToString(), 
+                ViewFactory.TasksView.AddTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData(){ type=DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet, 
+                    status=DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Error, id=taskid.ToString(), 
                     title=null, isShowCancelIcon=true, isShowRetryIcon=false, percentage="0", state= Resources.Task_Failed, 
                     speed=null,  message=msg,
-                    dataContent = new PCSuitLibary.DataStruct.TaskContent(){isSuccessFinished = false, 
+                    dataContent = new DALMEVIA.PCSuit.View.TaskViewer.TaskContent(){isSuccessFinished = false, 
                         type = TaskContent.Type.TYPE_MUSIC_INTERNET, 
                         path = JsonConvert.SerializeObject(task.Item), 
                         title = (null == (task.Item))?"":task.Item.caption}
@@ -979,16 +972,16 @@ namespace MusicImport
                     LogEx.TRACE("[Music]", "[music-import]TaskViewInternetFinishTask trace : bOffline #" + bOffline);
                     if (bOffline)
                     {
-                        ViewFactory.TasksView.AddTask(new PCSuitLibary.DataStruct.TasksData { type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportInternet, 
+                        ViewFactory.TasksView.AddTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData { type = DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet, 
                             id = taskid.ToString(),
                             isShowCancelIcon = true,
                             isShowStartIcon = true,
-                            status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Pause,
+                            status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Pause,
                             message = Resources.Task_Wait_Device,
                             state = Resources.Task_Paused,
                             title = null,
 
-                            dataContent = new PCSuitLibary.DataStruct.TaskContent(){isSuccessFinished = false, 
+                            dataContent = new DALMEVIA.PCSuit.View.TaskViewer.TaskContent(){isSuccessFinished = false, 
                                 type = TaskContent.Type.TYPE_MUSIC_LOCAL, 
                                 path = JsonConvert.SerializeObject(task.Item), 
                                 title = (null == (task.Item))?"":task.Item.caption}
@@ -998,9 +991,9 @@ namespace MusicImport
 
                     // errcode is always zero on this branch, so this always builds the finished
                     // form. buiupdate only matters for the error form.
-                    ViewFactory.TasksView.CompleteTask(new PCSuitLibary.DataStruct.TasksData(){ type=PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportInternet, 
+                    ViewFactory.TasksView.CompleteTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData(){ type=DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet, 
                         id=taskid.ToString(), 
-                        status= (errcode!=0 && !buiupdate)?PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Error:PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Finished, 
+                        status= (errcode!=0 && !buiupdate)?DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Error:DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Finished, 
                         title=null, 
                         isShowCancelIcon=true, 
                         isShowRetryIcon=(errcode!=0 && !buiupdate)?true:false, 
@@ -1008,7 +1001,7 @@ namespace MusicImport
                         percentage=(errcode!=0 && !buiupdate)?"0":"100", 
                         state=(errcode!=0 && !buiupdate)?Resources.Task_Failed:Resources.Task_Finished,
                         speed=null, 
-                        dataContent = new PCSuitLibary.DataStruct.TaskContent(){isSuccessFinished = false, 
+                        dataContent = new DALMEVIA.PCSuit.View.TaskViewer.TaskContent(){isSuccessFinished = false, 
                             type = TaskContent.Type.TYPE_MUSIC_LOCAL, 
                             path = JsonConvert.SerializeObject(task.Item), 
                             title = (null == (task.Item))?"":task.Item.caption}
@@ -1043,8 +1036,8 @@ namespace MusicImport
                 }
             }
             
-            ViewFactory.TasksView.AddTask(new PCSuitLibary.DataStruct.TasksData{ type=PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportInternet, 
-                status=PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Unknown, id=taskid.ToString(),title=record.caption, //status丢失 避免状态显示失败后循环调用的问题
+            ViewFactory.TasksView.AddTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData{ type=DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet, 
+                status=DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Unknown, id=taskid.ToString(),title=record.caption, //status丢失 避免状态显示失败后循环调用的问题
                 isShowCancelIcon=true, isShowRetryIcon=false, percentage=(record.percent > 0)?record.percent.ToString():"0",
                 state=(record.percent > 0)?(record.percent.ToString() + "%"):"0%", 
                 speed=(record.speed >= 0)?(record.speed + "KB/s"):null, message=record.message
@@ -1055,7 +1048,7 @@ namespace MusicImport
         protected void ShowInternetTaskRemoved(long taskid)
         {
             LogEx.TRACE("[Music]", "[music-import]TaskViewInternetRemoveTask trace : id #" + taskid);
-            ViewFactory.TasksView.DeleteTask(new PCSuitLibary.DataStruct.TasksData { type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportInternet, id = taskid.ToString(), status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Finished });
+            ViewFactory.TasksView.DeleteTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData { type = DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet, id = taskid.ToString(), status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Finished });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1066,14 +1059,14 @@ namespace MusicImport
 
             mImportcount++;
             mTotalcount++;
-            ViewFactory.TasksView.AddTask(new PCSuitLibary.DataStruct.TasksData{ type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportLocal, 
+            ViewFactory.TasksView.AddTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData{ type = DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal, 
                 id = id.ToString(),
                 isShowCancelIcon = true,
                 isShowRetryIcon = false,
-                status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Pending, //等待状态
+                status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Pending, //等待状态
                 message = Resources.Task_Paused,
                 state = Resources.Task_Queuing,
-                dataContent = new PCSuitLibary.DataStruct.TaskContent(){title = caption, path = JsonConvert.SerializeObject(task), size = 0, type = TaskContent.Type.TYPE_MUSIC_LOCAL},
+                dataContent = new DALMEVIA.PCSuit.View.TaskViewer.TaskContent(){title = caption, path = JsonConvert.SerializeObject(task), size = 0, type = TaskContent.Type.TYPE_MUSIC_LOCAL},
 
                 /* 定制参数 */
                 title = caption,
@@ -1093,13 +1086,13 @@ namespace MusicImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ShowLocalTaskQueued(long taskid)
         {
-            ViewFactory.TasksView.AddTask(new PCSuitLibary.DataStruct.TasksData{ type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportLocal, 
+            ViewFactory.TasksView.AddTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData{ type = DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal, 
                 id = taskid.ToString(),
 
                 /* 定制参数 */
                 isShowCancelIcon = true,
                 isShowRetryIcon = false,
-                status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Unknown,
+                status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Unknown,
                 title = FindTask(taskid).Item.caption,
                 message = Resources.Task_to_Import,
                 state = Resources.Task_Queuing,
@@ -1128,16 +1121,16 @@ namespace MusicImport
             // mTotalcount drops so the next caption number is not advanced by a failed file.
             if (mErrorcount != 0)
             {
-                ViewFactory.TasksView.AddTask(new PCSuitLibary.DataStruct.TasksData{ type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportLocal, 
-                    status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Error,  id = taskid.ToString(), 
+                ViewFactory.TasksView.AddTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData{ type = DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal, 
+                    status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Error,  id = taskid.ToString(), 
                     title = mImportlocalcaption, isShowCancelIcon = true,  isShowRetryIcon = false,  percentage = "0", 
                     speed = null, message = Resources.Task_Failed});
                 mTotalcount--;
             }
 
-            ViewFactory.TasksView.CompleteTask(new PCSuitLibary.DataStruct.TasksData{ type=PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportLocal, 
+            ViewFactory.TasksView.CompleteTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData{ type=DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal, 
                 id=taskid.ToString(), 
-                status= (mErrorcount!=0)?PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Error:PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Finished, 
+                status= (mErrorcount!=0)?DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Error:DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Finished, 
                 title=mImportlocalcaption,
                 state=(mErrorcount!=0)?Resources.Task_Failed:Resources.Task_Finished,
                 isShowCancelIcon=true, 
@@ -1168,9 +1161,9 @@ namespace MusicImport
 
             long percent = record.percent;
 
-            ViewFactory.TasksView.AddTask(new PCSuitLibary.DataStruct.TasksData{ 
-                        type=PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportLocal, 
-                        status=PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Unknown, 
+            ViewFactory.TasksView.AddTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData{ 
+                        type=DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal, 
+                        status=DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Unknown, 
                         id=taskid.ToString(), 
                         title=mImportlocalcaption, isShowCancelIcon=true, isShowRetryIcon=false, percentage=(percent > 0)?percent.ToString():"0",
                         state=(percent > 0)?(percent.ToString() + "%"):"0%" , speed=null, 
@@ -1181,7 +1174,7 @@ namespace MusicImport
         protected void ShowLocalTaskRemoved(long taskid)
         {
             LogEx.TRACE("[Music]", "[music-import]TaskViewLocalRemoveTask trace : id #" + taskid);
-            ViewFactory.TasksView.DeleteTask(new PCSuitLibary.DataStruct.TasksData{ type=PCSuitLibary.DataStruct.TaskTypeID.TasksType.MusicImportLocal, id=taskid.ToString(), status=PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.Finished});
+            ViewFactory.TasksView.DeleteTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData{ type=DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal, id=taskid.ToString(), status=DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Finished});
         }
         #endregion
     }

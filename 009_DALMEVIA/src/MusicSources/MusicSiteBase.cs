@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
 using CoreUtils.Common;
-using PCSuitLibary.MusicUtils;
+using DALMEVIA.PCSuit.Music;
 
 namespace MusicSources
 {

@@ -6,9 +6,8 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Web;
 
-using PCSuitLibary.MusicUtils;
+using DALMEVIA.PCSuit.Music;
 using DALMEVIA.PCSuit;
-using DALMEVIA.PCSuit.JsonAdapter;
 using CoreUtils.Common;
 
 using WMPLib;
@@ -16,7 +15,6 @@ using System.Runtime.CompilerServices;
 
 using Newtonsoft.Json;
 using System.IO;
-using VideoParser;
 
 using OnlineMusic;
 using SongMetadata;

@@ -9,7 +9,7 @@ namespace MusicSync2
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal MusicMetadataSync()
 		{
-			mTransferManager = knke3JunZirGGFFapIO.AutoStartTaskManager.GetInstance();
+			mTransferManager = TaskManagement.AutoStartTaskManager.GetInstance();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -18,7 +18,7 @@ namespace MusicSync2
 			string result = null;
             try
             {
-                PCSuitLibary.MusicUtils.KuwoLrcResponse kuwoLrcResponse = new PCSuitLibary.MusicUtils.KuwoLrcResponse();
+                DALMEVIA.PCSuit.Music.KuwoLrcResponse kuwoLrcResponse = new DALMEVIA.PCSuit.Music.KuwoLrcResponse();
                 string kuwoLyricFilePath;
                 if (songPath != null)
                 {
@@ -50,7 +50,7 @@ namespace MusicSync2
 			string result = null;
             try
             {
-                PCSuitLibary.MusicUtils.KuwoPicResponse kuwoPicResponse = new PCSuitLibary.MusicUtils.KuwoPicResponse();
+                DALMEVIA.PCSuit.Music.KuwoPicResponse kuwoPicResponse = new DALMEVIA.PCSuit.Music.KuwoPicResponse();
                 string kuwoPicturePath = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + artist + ".jpg";
                 // Artist text containing characters Windows forbids in file names cannot be used
                 // as a name. A fallback name is chosen below instead.
@@ -85,7 +85,7 @@ namespace MusicSync2
 			string result = null;
             try
             {
-                PCSuitLibary.MusicUtils.KuwoPicResponse kuwoPicResponse = new PCSuitLibary.MusicUtils.KuwoPicResponse();
+                DALMEVIA.PCSuit.Music.KuwoPicResponse kuwoPicResponse = new DALMEVIA.PCSuit.Music.KuwoPicResponse();
                 string albumPictureDir = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\";
                 if (songPath != null && System.IO.File.Exists(songPath))
                 {
@@ -518,7 +518,7 @@ namespace MusicSync2
 
 		private const string REMOTE_LYRIC_DIR = "/sdcard/music/";
 
-		private readonly knke3JunZirGGFFapIO.AutoStartTaskManager mTransferManager;
+		private readonly TaskManagement.AutoStartTaskManager mTransferManager;
 
 		private bool mFilepullfinish;
 	}

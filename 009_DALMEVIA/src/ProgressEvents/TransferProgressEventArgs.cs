@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using FileTransfer2;
-using PCSuitLibary.Model.AppMarketUpgrade;
+using static DALMEVIA.PCSuit.Model.AppMarketUpgrade;
 
 namespace ProgressEvents
 {

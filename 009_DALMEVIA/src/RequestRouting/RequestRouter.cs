@@ -3,13 +3,12 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using PCSuitLibary.Delegates;
-using PCSuitLibary;
-using PCSuitLibary.CloudServer;
-using PCSuitLibary.UserLog.Action;
-using PCSuitLibary.UserLog.Action.Performance;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.CloudServer;
+using DALMEVIA.PCSuit.UserLog.Action;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
 using Newtonsoft.Json;
-using PCSuitLibary.UserLog;
+using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.Properties;
@@ -311,9 +310,9 @@ namespace RequestRouting
                     // Media, app, SMS and e-book commands are only queued on the shared command
                     // line for the target view to pick up later, and each new command overwrites
                     // the previous one.
-                    PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "VideoView";
-                    PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = webPageId;
-                    PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = arg;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "VideoView";
+                    DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = webPageId;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = arg;
                     break;
                 case "-musicurl":
                 case "-musicurlarray":
@@ -321,27 +320,27 @@ namespace RequestRouting
                 case "-musicsearch":
                 case "-musicportaladd":
                 case "-musicportaldelete":
-                    PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "MusicView";
-                    PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = webPageId;
-                    PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = arg;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "MusicView";
+                    DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = webPageId;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = arg;
                     break;
                 case "-appmanurl":
                 case "-appmansearch":
                 case "-appmanportaladd":
                 case "-appmanportaldelete":
-                    PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "AppmanView";
-                    PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = webPageId;
-                    PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = arg;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "AppmanView";
+                    DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = webPageId;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = arg;
                     break;
                 case "-smssend":
-                    PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "SmsView";
-                    PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = webPageId;
-                    PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = arg;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "SmsView";
+                    DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = webPageId;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = arg;
                     break;
                 case "-ebooktype":
-                    PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "EBookView";
-                    PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = webPageId;
-                    PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = arg;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "EBookView";
+                    DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = webPageId;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = arg;
                     break;
                 case "-openlink":
                     // Link and clipboard commands act at once, so the "command running" notice is
@@ -379,9 +378,9 @@ namespace RequestRouting
                 case "-settoolbar":
                     // This queues the command for whichever view is currently shown, not a fixed
                     // one.
-                    PCSuitLibary.Model.Portal.CommandLine.ViewToShow = "CurrentView";
-                    PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = webPageId;
-                    PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = arg;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = "CurrentView";
+                    DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = webPageId;
+                    DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = arg;
                     break;
                 default:
                     // Unknown commands are ignored, so no "running" notice is sent.
@@ -578,7 +577,7 @@ namespace RequestRouting
             switch (operation)
             {
                 case "loadsmsview":
-                    DeviceConnectionStatus state = PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
+                    DeviceConnectionStatus state = DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
                     // SMS is not offered for Bluetooth, Windows Phone or Android connection
                     // states; in those states the request is silently ignored.
                     if (state != DeviceConnectionStatus.Blue && state != DeviceConnectionStatus.Wp && state != DeviceConnectionStatus.Android)
@@ -844,8 +843,8 @@ namespace RequestRouting
                     bf.Dispose();
 
                     //备份完成把IMEI添加到备份设备的列表里面
-                    PCSuitLibary.DataStruct.DeviceSystemInfo mInfo =
-                        PCSuitLibary.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
+                    DALMEVIA.PCSuit.DeviceSystemInfo mInfo =
+                        DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
 
                     // Devices without a readable IMEI are not recorded as backed up.
                     if (mInfo != null && mInfo.imei!=null)
@@ -957,7 +956,7 @@ namespace RequestRouting
                 switch (operation)
                 {
                     case "appsendsms":
-                        DeviceConnectionStatus state = PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
+                        DeviceConnectionStatus state = DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
                         // Same connection-state rule as the contact view: no SMS view for
                         // Bluetooth, Windows Phone or Android.
                         if (state != DeviceConnectionStatus.Blue && state != DeviceConnectionStatus.Wp && state != DeviceConnectionStatus.Android)
@@ -995,7 +994,7 @@ namespace RequestRouting
             // Order matters: stop the adapter, drop the stale device cache, then reload so the new
             // view does not show the old device.
             DALMEVIA.PCSuit.AdapterWatcher.GetInstance().StopAdapterNetwork();
-            PCSuitLibary.Cache.CacheDeviceSystemSync.GetInstance().ClearCacheDeviceSystemInfo();
+            DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().ClearCacheDeviceSystemInfo();
             loadView();
         }
 

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DALMEVIA.PCSuit;
-using PCSuitLibary.Cache;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit.Cache;
 
 namespace SmsContactMatching
 {

@@ -7,7 +7,7 @@ namespace SmsEvents
     /// </summary>
     class SmsSendProgressArgs : EventArgs
     {
-        public PCSuitLibary.DataStruct.SMS sentSMS;
+        public DALMEVIA.PCSuit.SMS sentSMS;
         public int sendProgress;
         public int sentSmsCount;
         public int allSmsCount;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using DALMEVIA.PCSuit;
-using PCSuitLibary.DataStruct;
 using DALMEVIA.PCSuit.Properties;
 
 namespace SmsExport
@@ -19,7 +18,7 @@ namespace SmsExport
          /// </summary>
          /// <param name="smsList"></param>
          /// <param name="filePath"></param>
-         internal static bool SaveSmsList(List<PCSuitLibary.DataStruct.SMS> smsList, string filePath)
+         internal static bool SaveSmsList(List<DALMEVIA.PCSuit.SMS> smsList, string filePath)
          {
              try
              {
@@ -51,18 +50,18 @@ namespace SmsExport
 
 
 
-         private static void WriteSmsList(StreamWriter sw, List<PCSuitLibary.DataStruct.SMS> smsList)
+         private static void WriteSmsList(StreamWriter sw, List<DALMEVIA.PCSuit.SMS> smsList)
          {
              if (smsList != null)
              {
                  string strCache;
-                 foreach (PCSuitLibary.DataStruct.SMS sms in smsList)
+                 foreach (DALMEVIA.PCSuit.SMS sms in smsList)
                  {
                      strCache = null;
                      //合并联系人以后可能出现短信合并记录为空的情况
                      if (sms != null)
                      {
-                         if (sms.type == PCSuitLibary.DataStruct.SMS.Type.INBOX)
+                         if (sms.type == DALMEVIA.PCSuit.SMS.Type.INBOX)
                          {
                              // Incoming messages are labelled with the contact name, or with the
                              // raw address when no contact matches.
@@ -73,9 +72,9 @@ namespace SmsExport
                              }
                              strCache = name + "\t" + sms.date.ToShortDateString() + " " + sms.date.ToShortTimeString() + Environment.NewLine + sms.body + Environment.NewLine;
                          }
-                         else if (sms.type == PCSuitLibary.DataStruct.SMS.Type.SENT ||
-                             sms.type == PCSuitLibary.DataStruct.SMS.Type.QUEUED ||
-                             sms.type == PCSuitLibary.DataStruct.SMS.Type.FAILED)
+                         else if (sms.type == DALMEVIA.PCSuit.SMS.Type.SENT ||
+                             sms.type == DALMEVIA.PCSuit.SMS.Type.QUEUED ||
+                             sms.type == DALMEVIA.PCSuit.SMS.Type.FAILED)
                          {
                              strCache = ResourcesSMS.Me + "\t" + sms.date.ToShortDateString() + " " + sms.date.ToShortTimeString() + Environment.NewLine + sms.body + Environment.NewLine;
                          }

@@ -1,4 +1,4 @@
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using CoreUtils.Common;
 
 namespace SmsItems

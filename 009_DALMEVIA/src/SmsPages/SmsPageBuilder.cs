@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.DataOverView.Message;
+using DALMEVIA.PCSuit;
 using CoreUtils.Common;
-using PCSuitLibary.DataOverView.Portal;
 using DALMEVIA.PCSuit;
 
 namespace SmsPages

@@ -1,15 +1,13 @@
 using System;
 using CoreUtils.TaskMgr;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.Delegates;
+using DALMEVIA.PCSuit;
 using CoreUtils.Common;
-using CoreUtils.MemoryMgt;
 using SmsManagement;
 using SmsItems;
 using SmsEvents;
-using PCSuitLibary.UserLog.Action;
-using PCSuitLibary.CloudServer;
-using PCSuitLibary.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action;
+using DALMEVIA.PCSuit.CloudServer;
+using DALMEVIA.PCSuit.UserLog;
 using Newtonsoft.Json;
 
 namespace SmsTasks
@@ -42,7 +40,7 @@ namespace SmsTasks
         public override void Run()
         {
            
-            DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus status = PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
+            DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus status = DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
 
             // USB-only or disconnected status falls through to the error branch, which still
             // reports the current progress.
@@ -84,7 +82,7 @@ namespace SmsTasks
         //处理短信短语
         private void HandleSmsContent(string address, ref string message)
         {
-            PCSuitLibary.UserLog.Action.SmsSendLog SmsSLog = new PCSuitLibary.UserLog.Action.SmsSendLog();
+            DALMEVIA.PCSuit.UserLog.Action.SmsSendLog SmsSLog = new DALMEVIA.PCSuit.UserLog.Action.SmsSendLog();
             if (message != null)
             {
                 string name = null;
@@ -129,7 +127,7 @@ namespace SmsTasks
             // Usage logging must never stop the send, so any failure here is only traced.
             try
             {
-                PCSuitLibary.DataStruct.DeviceSystemInfo deviceSystemInfo = PCSuitLibary.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
+                DALMEVIA.PCSuit.DeviceSystemInfo deviceSystemInfo = DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
 
                 if (deviceSystemInfo != null && (deviceSystemInfo.anotherSmsServiceName != null))
                 {
@@ -141,7 +139,7 @@ namespace SmsTasks
                     SmsSLog.isUseDefaultCard = false;
                 }
 
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(SmsSLog.GetClassName(), JsonConvert.SerializeObject(SmsSLog)), false);
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(SmsSLog.GetClassName(), JsonConvert.SerializeObject(SmsSLog)), false);
             }
             catch (Exception ex)
             {

@@ -2,9 +2,6 @@ using System.Windows.Forms;
 using DALMEVIA.PCSuit.View;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit;
-using DALMEVIA.PCSuit.UIEventProcessor;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.DataOverView.Portal;
 
 namespace SmsUiActions
 {

@@ -1,5 +1,4 @@
 using System;
-using n5BNrIeFsaArT9Oy7O;
 
 namespace TaskEvents
 {

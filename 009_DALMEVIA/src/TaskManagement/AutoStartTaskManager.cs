@@ -5,7 +5,6 @@ using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using CoreUtils.Language;
 using StatusEvents;
 
 namespace TaskManagement
@@ -36,7 +35,7 @@ namespace TaskManagement
             {
                 // mFileprovider stays null unless a device is connected with a usable status;
                 // StopAllTasks checks for null for that reason.
-                switch (PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus())
+                switch (DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus())
                 {
                     case DeviceConnectionStatus.DiffPhoneModel:
                     case DeviceConnectionStatus.Okay:
@@ -88,7 +87,7 @@ namespace TaskManagement
                         // number; the parsed value itself is not compared with the file size.
                         if (task.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
                         {
-                            if (long.TryParse(PCSuitLibary.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo().sdAvailable, out availableMemory))
+                            if (long.TryParse(DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo().sdAvailable, out availableMemory))
                             {
                                 mAutoStartTaskTotalCount++;
                                 return base.AddTask(DI, autoStart);
@@ -96,7 +95,7 @@ namespace TaskManagement
                         }
                         else if (task.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone)
                         {
-                            availableMemory = TypeConvert.GetBytesSizefromSizeString(PCSuitLibary.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo().osStorageAvailable);
+                            availableMemory = TypeConvert.GetBytesSizefromSizeString(DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo().osStorageAvailable);
                             // A send to the phone is refused only when the converted free space is
                             // exactly 0.
                             if (availableMemory != 0)

@@ -40,7 +40,7 @@ namespace TaskManagement
                         ubsco1Wua4PWjOHUP4.ProcessTask task = kvp.Value as ubsco1Wua4PWjOHUP4.ProcessTask;
                         if (task != null && 
                             !task.taskItem.isShowInTaskView && 
-                            PCSuitLibary.DataStruct.TaskTypeID.TasksType.AppUpdate == task.taskItem.apkType)
+                            DALMEVIA.PCSuit.TaskTypeID.TasksType.AppUpdate == task.taskItem.apkType)
                         {
                             // Keys are collected and removed after the loop, because removing from
                             // a dictionary while enumerating it throws.
@@ -71,7 +71,7 @@ namespace TaskManagement
                     ubsco1Wua4PWjOHUP4.ProcessTask task = mTaskNotReady[i] as ubsco1Wua4PWjOHUP4.ProcessTask;
                     if (task != null && 
                         !task.taskItem.isShowInTaskView && 
-                        PCSuitLibary.DataStruct.TaskTypeID.TasksType.AppUpdate == task.taskItem.apkType)
+                        DALMEVIA.PCSuit.TaskTypeID.TasksType.AppUpdate == task.taskItem.apkType)
                     {
                         taskIds.Add(i);
                     }
@@ -89,7 +89,7 @@ namespace TaskManagement
                     ubsco1Wua4PWjOHUP4.ProcessTask task = mTaskReady[i] as ubsco1Wua4PWjOHUP4.ProcessTask;
                     if (task != null && 
                         !task.taskItem.isShowInTaskView && 
-                        PCSuitLibary.DataStruct.TaskTypeID.TasksType.AppUpdate == task.taskItem.apkType)
+                        DALMEVIA.PCSuit.TaskTypeID.TasksType.AppUpdate == task.taskItem.apkType)
                     {
                         taskIds.Add(i);
                     }

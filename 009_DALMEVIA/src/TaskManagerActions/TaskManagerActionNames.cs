@@ -4,11 +4,6 @@ using CoreUtils.Common;
 using DALMEVIA.PCSuit.Model;
 using DALMEVIA.PCSuit.View;
 using SmsPages;
-using DALMEVIA.PCSuit.UIEventProcessor;
-using PCSuitLibary.DataOverView;
-using PCSuitLibary.DataStruct;
-using DALMEVIA.PCSuit.WatchAndEvent;
-using DALMEVIA.PCSuit.View.PCSuitMessageBox;
 
 namespace TaskManagerActions
 {

@@ -4,8 +4,6 @@ using CoreUtils.Common;
 using DALMEVIA.PCSuit.Model;
 using DALMEVIA.PCSuit.View;
 using SmsPages;
-using DALMEVIA.PCSuit.UIEventProcessor;
-using PCSuitLibary.DataOverView;
 
 namespace TaskPortalActions
 {

@@ -1,14 +1,10 @@
 using System.Net.Sockets;
 using System.Windows.Forms;
-using DALMEVIA.PCSuit.UIEventProcessor;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Model;
-using DALMEVIA.PCSuit.Model.Settings;
 using CoreUtils.Common;
 using Newtonsoft.Json;
-using PCSuitLibary.DataStruct;
 using SmsPages;
-using DALMEVIA.PCSuit.View.PCSuitMessageBox;
 
 namespace TaskRequests
 {
@@ -18,7 +14,7 @@ namespace TaskRequests
     /// </summary>
     class TaskRequest
     {
-        public PCSuitLibary.DataStruct.TaskTypeID.TasksType type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.Undefine;
+        public DALMEVIA.PCSuit.TaskTypeID.TasksType type = DALMEVIA.PCSuit.TaskTypeID.TasksType.Undefine;
         public string action;
         public string id;
     }

@@ -3,10 +3,6 @@ using DALMEVIA.PCSuit;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Model;
 using DALMEVIA.PCSuit.View;
-using DALMEVIA.PCSuit.UIEventProcessor;
-using PCSuitLibary.DataOverView;
-using PCSuitLibary.Task;
-using PCSuitLibary.DataStruct;
 
 namespace TaskSummaries
 {

@@ -1,5 +1,5 @@
 using System;
-using PCSuitLibary.DataStruct.TaskTypeID;
+using static DALMEVIA.PCSuit.TaskTypeID;
 
 namespace Tasks
 {

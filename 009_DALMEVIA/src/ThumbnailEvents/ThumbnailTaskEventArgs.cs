@@ -1,4 +1,4 @@
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using System.Collections.Generic;
 using CoreUtils.Common;
@@ -15,7 +15,7 @@ namespace ThumbnailEvents
         /// <summary>
         /// Video list
         /// </summary>
-        public List<PCSuitLibary.DataStruct.Video> videoList;
+        public List<DALMEVIA.PCSuit.Video> videoList;
         /// <summary>
         /// Thumbnail status
         /// </summary>

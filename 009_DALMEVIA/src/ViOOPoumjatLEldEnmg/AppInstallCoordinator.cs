@@ -4,15 +4,15 @@ using System.Collections.Generic;
 using System.IO;
 using CoreUtils.Common;
 using CoreUtils.TaskMgr;
-using PCSuitLibary.Cache;
-using PCSuitLibary.CloudServer;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.DataStruct.TaskTypeID;
-using PCSuitLibary.Model;
-using PCSuitLibary.Model.AppMarketUpgrade;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action;
-using PCSuitLibary.UserLog.Data;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit.CloudServer;
+using DALMEVIA.PCSuit;
+using static DALMEVIA.PCSuit.TaskTypeID;
+using DALMEVIA.PCSuit.Model;
+using static DALMEVIA.PCSuit.Model.AppMarketUpgrade;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action;
+using DALMEVIA.PCSuit.UserLog.Data;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Downloading;
 using DALMEVIA.PCSuit.Network.ConnectionService;
@@ -25,12 +25,13 @@ using ConnectionEvents;
 using ConnectionTasks;
 using ErrorEvents;
 using FileTransferEvents;
-using FileTransferResult;
 using InstallItems;
 using SerialTasks;
-using DataType = PCSuitLibary.UserLog.DataContentItem.DataType;
+using DataType = DALMEVIA.PCSuit.UserLog.DataContentItem.DataType;
 using PCSuit = DALMEVIA.PCSuit;
 using Properties = DALMEVIA.PCSuit.Properties;
+using fa9i70uZs3AFH0UeIFI;
+using FileTransferResult;
 
 namespace ViOOPoumjatLEldEnmg
 {
@@ -91,7 +92,7 @@ namespace ViOOPoumjatLEldEnmg
         /// Wi-Fi side: copies the package to the phone's storage, and the install is triggered in
         /// OnTransferFinished.
         /// </summary>
-        private knke3JunZirGGFFapIO.AutoStartTaskManager mTransferManager = null;
+        private TaskManagement.AutoStartTaskManager mTransferManager = null;
 
         private DALMEVIA.PCSuit.Downloading.DownloadManager mDownloadManager = null;
         private SerialTaskManager mUnknowDeviceManager = null;
@@ -189,7 +190,7 @@ namespace ViOOPoumjatLEldEnmg
 
             mInstallManager = AutoStartTasks.AutoStartTaskManager.GetInstance();
             mInstallManager.TasksFinished += new EventHandler<EventArgs>(OnInstallTasksFinished);
-            mTransferManager = knke3JunZirGGFFapIO.AutoStartTaskManager.GetInstance();
+            mTransferManager = TaskManagement.AutoStartTaskManager.GetInstance();
 
             mUnknowDeviceManager = SerialTaskManager.GetInstance();
 
@@ -656,7 +657,7 @@ namespace ViOOPoumjatLEldEnmg
 
                     bool isFinished = false;
                     if (args.taskItem != null
-                        && fa9i70uZs3AFH0UeIFI.oImhCTu2PBerNRsycNd.GetInstance().InstallApk(args.taskItem.destPath))
+                        && fa9i70uZs3AFH0UeIFI.SystemAdapter.GetInstance().InstallApk(args.taskItem.destPath))
                     {
                         LogEx.TRACE(LOG_MODULE, "Install ************** sid=" + taskId + "; title=" + args.taskItem.fileName + "; finished");
                         isFinished = true;

@@ -432,11 +432,11 @@ namespace VideoAnalysis
                         }
                     }
                     // Only a retry also reports the task to the tasks view as analyzing at 0%.
-                    DALMEVIA.PCSuit.ViewFactory.TasksView.vrd33GLQXv(new PCSuitLibary.DataStruct.TasksData
+                    DALMEVIA.PCSuit.ViewFactory.TasksView.vrd33GLQXv(new DALMEVIA.PCSuit.View.TaskViewer.TasksData
                     {
-                        type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.VIDEO,
+                        type = DALMEVIA.PCSuit.TaskTypeID.TasksType.VIDEO,
                         id = tid.ToString(),
-                        status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.ANALYZING,
+                        status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.ANALYZING,
                         title = vTask.url,
                         state = "0%",
                         message = ResourcesVideo.Video_Add_Task_Analyzing,

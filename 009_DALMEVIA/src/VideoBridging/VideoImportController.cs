@@ -6,9 +6,8 @@ using System.IO;
 using Newtonsoft.Json;
 using DALMEVIA.PCSuit.Adapter.Utils;
 using CoreUtils.Common;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.Cache;
-using DALMEVIA.PCSuit.ViewFactory;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.View.Video;
 using DALMEVIA.PCSuit.Properties;
@@ -25,9 +24,10 @@ using VideoConversion2;
 using VideoModels;
 using FileNaming;
 using Tasks;
-using TasksType = PCSuitLibary.DataStruct.TaskTypeID.TasksType;
-using TasksStatus = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus;
+using TasksType = DALMEVIA.PCSuit.TaskTypeID.TasksType;
+using TasksStatus = DALMEVIA.PCSuit.TaskTypeID.TasksStatus;
 using DeviceConnectionStatus = DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus;
+using DALMEVIA.PCSuit.View.TaskViewer;
 
 namespace VideoBridging
 {

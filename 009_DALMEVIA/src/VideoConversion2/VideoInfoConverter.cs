@@ -1,5 +1,5 @@
 using CoreUtils.Common;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,10 +11,11 @@ using DALMEVIA.PCSuit.View.Video;
 using DALMEVIA.PCSuit.Properties;
 using Details;
 using FileNaming;
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit.Cache;
 
 namespace VideoConversion2
 {
+    using Video = DALMEVIA.PCSuit.Video;
     /// <summary>
     /// Converts video records between the phone's Video form and the PC's VideoItem form, and holds
     /// the resolution and format rules used before transcoding.

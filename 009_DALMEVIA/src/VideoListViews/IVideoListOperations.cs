@@ -1,8 +1,9 @@
 using System.Collections.Generic;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 
 namespace VideoListViews
 {
+    using Video = DALMEVIA.PCSuit.Video;
     /// <summary>
     /// Query, edit and delete operations over a video list.
     /// </summary>

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 
 namespace VideoModels
 {
-    internal class VideoItem : PCSuitLibary.DataStruct.Video
+    internal class VideoItem : DALMEVIA.PCSuit.Video
     {
         public bool starred;
         public string format;

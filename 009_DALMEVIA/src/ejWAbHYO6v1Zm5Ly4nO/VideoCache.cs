@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using PCSuitLibary.DataStruct;
-using GBEDjWYfxdfKp8Uo8K3;
-using tXgZwkYJM7BPmsT6ipt;
+using DALMEVIA.PCSuit;
+using VideoModels;
+using CacheEvents;
 
 namespace ejWAbHYO6v1Zm5Ly4nO
 {
@@ -63,13 +63,13 @@ namespace ejWAbHYO6v1Zm5Ly4nO
             index = new Dictionary<string, VideoItem>();
         }
 
-        internal event EventHandler<VideoListEventArgs> Refreshed;
+        internal event EventHandler<CacheEventArgs> Refreshed;
 
-        internal event EventHandler<VideoListEventArgs> Inserted;
+        internal event EventHandler<CacheEventArgs> Inserted;
 
-        internal event EventHandler<VideoListEventArgs> Updated;
+        internal event EventHandler<CacheEventArgs> Updated;
 
-        internal event EventHandler<VideoListEventArgs> Deleted;
+        internal event EventHandler<CacheEventArgs> Deleted;
 
         /// <summary>
         /// Replaces the whole list and rebuilds the index; a null list becomes empty. For duplicate
@@ -90,7 +90,7 @@ namespace ejWAbHYO6v1Zm5Ly4nO
             }
             if (Refreshed != null)
             {
-                Refreshed(this, new VideoListEventArgs(Cache));
+                Refreshed(this, new CacheEventArgs(Cache));
             }
         }
         internal void AddVideos(List<VideoItem> videos)
@@ -118,7 +118,7 @@ namespace ejWAbHYO6v1Zm5Ly4nO
             // No event fires when nothing was added, even for a non-empty input.
             if (inserts.Count > 0 && Inserted != null)
             {
-                Inserted(this, new VideoListEventArgs(inserts));
+                Inserted(this, new CacheEventArgs(inserts));
             }
         }
         internal void UpdateVideos(List<VideoItem> videos)
@@ -147,7 +147,7 @@ namespace ejWAbHYO6v1Zm5Ly4nO
             }
             if (updates.Count > 0 && Updated != null)
             {
-                Updated(this, new VideoListEventArgs(updates));
+                Updated(this, new CacheEventArgs(updates));
             }
         }
         internal void RemoveVideos(List<VideoItem> videos)
@@ -172,7 +172,7 @@ namespace ejWAbHYO6v1Zm5Ly4nO
             }
             if (deletes.Count > 0 && Deleted != null)
             {
-                Deleted(this, new VideoListEventArgs(deletes));
+                Deleted(this, new CacheEventArgs(deletes));
             }
         }
 

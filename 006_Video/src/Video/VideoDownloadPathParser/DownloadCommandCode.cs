@@ -29,6 +29,23 @@ namespace Video.VideoDownloadPathParser
         /// <summary>
         /// 信息获取
         /// </summary>
-        VIDEO_INFO_EXTRACT=4
+        VIDEO_INFO_EXTRACT=4,
+
+        /// <summary>
+        /// 最终地址, handled as VIDEO_DOWNLOAD_ALL
+        /// </summary>
+        RESULT = VIDEO_DOWNLOAD_ALL,
+
+        /// <summary>
+        /// 重新获取并分析页面, as VIDEO_DOWNLOAD_BACK
+        /// </summary>
+        RELOCATION_PAGE_ANALIZE = VIDEO_DOWNLOAD_BACK,
+        VIDEO_GET_YOUTUBE_VIDEO = VIDEO_DOWNLOAD_BACK,
+
+        /// <summary>
+        /// {url, content, id, code}, the layout of VIDEO_INFO_EXTRACT
+        /// </summary>
+        ANALIZE_IKU_FOR_VIDEO_PATH = VIDEO_INFO_EXTRACT,
+        VIDEO_PARSE_YOUTUBE_VMAP = VIDEO_INFO_EXTRACT
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CoreUtils.Network.Utilitis;
-using CoreUtils.Exceptions;
 
 namespace Video.VideoDownloadPathParser
 {

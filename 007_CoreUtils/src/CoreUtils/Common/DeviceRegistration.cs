@@ -72,7 +72,7 @@ namespace CoreUtils.Common
                     using (RegistryKey shellOpenKey = key.CreateSubKey(@"Shell\Open\Command"))
                     {
                         string shellOpenStr = string.Format(CultureInfo.InvariantCulture, "explorer.exe {0}",
-                                                            string.Format("ftp://fenvilia:PASSWORD@{0}:2123", CoreUtils.Network.Utilitis.InternetUtils.DecodeIpAddress(device)));
+                                                            string.Format("ftp://fenvilia:PASSWORD@{0}:2123", DALMEVIA.PCSuit.Network.InternetUtils.DecodeIpAddress(device)));
                         shellOpenKey.SetValue(string.Empty, shellOpenStr);
                     }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using CoreUtils.Adb;
 using System.Data.SqlClient;
 
 namespace CoreUtils.Consts

@@ -6,7 +6,6 @@ using CoreUtils.DeviceMgr.Exception;
 using CoreUtils.DeviceMgr.Model;
 using CoreUtils.DeviceMgr.Utility;
 using CoreUtils.DeviceMgr.Install;
-using CoreUtils.Helper;
 using CoreUtils.Network.Protocols;
 
 using DALMEVIA.PCSuit.Downloading;

@@ -179,7 +179,7 @@ namespace CoreUtils.DeviceMgr
                         DeleteResource(driverDir);
                     }
                 }
-                catch (Exception)
+                catch (System.Exception)
                 {
                     LogEx.TRACE("[Driver]", "Backup drivers failed!");
                 }
@@ -218,7 +218,7 @@ namespace CoreUtils.DeviceMgr
                         DeleteResource(driverDir);
                     }
                 }
-                catch (Exception)
+                catch (System.Exception)
                 {
                     LogEx.TRACE("[Driver]", "Backup drivers failed!");
                 }
@@ -270,7 +270,7 @@ namespace CoreUtils.DeviceMgr
                 LogEx.TRACE("[Driver]", "Copy local drivers successfully");
                 return true;
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 LogEx.TRACE("[Driver]", "Copy local drivers failed!");
                 return false;
@@ -306,7 +306,7 @@ namespace CoreUtils.DeviceMgr
                 LogEx.TRACE("[Driver]", "Write backup driver log successfully!");
                 return true;
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 LogEx.TRACE("[Driver]", "Write backup driver log failed!");
                 return false;
@@ -369,7 +369,7 @@ namespace CoreUtils.DeviceMgr
                 LogEx.TRACE("[Driver]", string.Format("{0} delete successfully", resName));
                 return true;
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 LogEx.TRACE("[Driver]", string.Format("{0} delete failed", resName));
                 return false;
@@ -389,7 +389,7 @@ namespace CoreUtils.DeviceMgr
                 }
                 return true;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 LogEx.TRACE("[HTTP]", string.Format("Check driverId error:{0}", ex.Message));
                 return true;
@@ -407,7 +407,7 @@ namespace CoreUtils.DeviceMgr
                 LogEx.TRACE("[HTTP]", string.Format("Driver has sent, the result is {0}", uploadResult));
                 return uploadResult;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 LogEx.TRACE("[HTTP]", string.Format("Driver send failed! the error is {0}", ex.Message));
                 return -1;

@@ -11,6 +11,8 @@ using CoreUtils.DeviceMgr.Install;
 using CoreUtils.DeviceMgr.Utility;
 using CoreUtils.Network.Protocols;
 using DALMEVIA.PCSuit;
+using LogEx = CoreUtils.Common.LogEx;
+using TypeConvert = CoreUtils.Common.TypeConvert;
 
 
 namespace CoreUtils.DeviceMgr
@@ -198,7 +200,7 @@ namespace CoreUtils.DeviceMgr
                 remoteFile.HttpResponse = HttpService.GetHttpResponse(url);
 
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 DALMEVIA.PCSuit.Downloading.DownloadLog.E(" GetHttpResponse error: " + e.Message);
                 //如果出现异常, 不升级
@@ -329,7 +331,7 @@ namespace CoreUtils.DeviceMgr
                     Win32Api.Wow64RevertWow64FsRedirection(redirected);
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // trace错误
                 LogEx.TRACE("[Driver]", e.Message + e.StackTrace);
@@ -626,7 +628,7 @@ namespace CoreUtils.DeviceMgr
                     {
                         File.Delete(driverBufferName);
                     }
-                    catch (Exception)
+                    catch (System.Exception)
                     {
                         LogEx.TRACE("[Driver]", "Delete failed!");
                     }

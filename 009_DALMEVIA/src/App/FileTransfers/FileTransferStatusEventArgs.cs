@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
+using DALMEVIA.PCSuit.DataStruct;
 namespace App.FileTransfers
 {
 	internal class FileTransferStatusEventArgs : EventArgs

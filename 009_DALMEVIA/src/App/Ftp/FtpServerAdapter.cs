@@ -1,6 +1,6 @@
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network;
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit.Cache;
 
 namespace App.Ftp
 {

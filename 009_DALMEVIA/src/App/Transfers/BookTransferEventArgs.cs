@@ -1,6 +1,7 @@
+using DALMEVIA.PCSuit.DataStruct;
 namespace App.Transfers
 {
-    using PCSuitLibary.DataStruct;
+    using DALMEVIA.PCSuit;
     using System;
     using System.Runtime.CompilerServices;
     using DALMEVIA.PCSuit.Network.ConnectionService.SD;

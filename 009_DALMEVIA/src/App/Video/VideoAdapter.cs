@@ -16,16 +16,15 @@ using DALMEVIA.PCSuit.Properties;
 using CoreUtils.Common;
 using CoreUtils.Consts;
 using Newtonsoft.Json;
-using PCSuitLibary.Cache;
-using PCSuitLibary.CloudServer;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action.Performance;
-using PCSuitLibary.UserLog.Data;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit.CloudServer;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
+using DALMEVIA.PCSuit.UserLog.Data;
 
 namespace App.Video
 {
-	using Video = PCSuitLibary.DataStruct.Video;
+	using Video = DALMEVIA.PCSuit.Video;
 
 	internal class VideoAdapter : AdapterParent, IVideoAdapter
 	{

@@ -1,6 +1,10 @@
 namespace DALMEVIA.PCSuit
 {
     using DALMEVIA.PCSuit.Consts;
+    using DALMEVIA.PCSuit.Network.ConnectionService;
+    using CoreUtils.Network.ConnectionService;
+    using CoreUtils.Network.TCP;
+    using CoreUtils.Network.WDDataTable;
     using System;
 
     /// <summary>
@@ -20,9 +24,119 @@ namespace DALMEVIA.PCSuit
         {
         }
 
-        public abstract void ReconnectNetwork();
+        /// <summary>
+        /// Errors thrown while a reply is dispatched go to this handler (set by GlobalException).
+        /// </summary>
+        private static GlobalExceptionCallback globalExceptionCallback;
+
+        public static void SetGlobalExceptionCallback(GlobalExceptionCallback callback)
+        {
+            globalExceptionCallback = callback;
+        }
+
+        /// <summary>
+        /// Command and query builders of the current connection (ConnectionMgr).
+        /// </summary>
+        protected ICmdDataTableBuildService CmdBuilder
+        {
+            get { return ConnectionMgr.GetInstance().GetCmdBuildService(); }
+        }
+
+        protected ISQLDataTableBuildService SQLBuilder
+        {
+            get { return ConnectionMgr.GetInstance().GetSQLBuildService(); }
+        }
+
+        /// <summary>
+        /// Adapters without their own link do nothing on reconnect and stop.
+        /// </summary>
+        public virtual void ReconnectNetwork()
+        {
+        }
+
         public abstract void Refresh();
-        public abstract void StopNetworkConnection();
+
+        public virtual void StopNetworkConnection()
+        {
+        }
+
+        /// <summary>
+        /// Sends one frame over the pooled connection; the reply comes back through
+        /// DataTransferStatusCallbak. False when no connection service exists.
+        /// </summary>
+        protected virtual bool SendData(byte[] d)
+        {
+            IConnectionService connectionService = ConnectionMgr.GetInstance().GetConnectionService();
+            return connectionService != null && connectionService.SendData(d, this.DataTransferStatusCallbak);
+        }
+
+        /// <summary>
+        /// Hands each transfer status to the matching handler: received data as is, the other
+        /// states with the message id read from the frame header (-1 if there is none).
+        /// </summary>
+        public virtual void DataTransferStatusCallbak(IConnectionService.DataTransferStatus status, byte[] data)
+        {
+            try
+            {
+                switch (status)
+                {
+                    case IConnectionService.DataTransferStatus.DATARECEIVED_OK:
+                        OnDataReceived(data);
+                        break;
+                    case IConnectionService.DataTransferStatus.DATARECEIVED_FAIL:
+                        OnDataReceivedError(GetMessageID(data));
+                        break;
+                    case IConnectionService.DataTransferStatus.DATASEND_OK:
+                        OnDataSent(GetMessageID(data));
+                        break;
+                    case IConnectionService.DataTransferStatus.DATASEND_FAIL:
+                        OnDataSendError(GetMessageID(data));
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                if (globalExceptionCallback != null)
+                {
+                    globalExceptionCallback(e);
+                }
+            }
+        }
+
+        private static int GetMessageID(byte[] data)
+        {
+            int messageID = -1, type, row, col;
+            if (data != null && data.Length > 0)
+            {
+                DataTableMarshal marshal = new DataTableMarshal();
+                marshal.SetBytes(data);
+                marshal.ParseHeader(out messageID, out type, out row, out col);
+            }
+            return messageID;
+        }
+
+        public virtual void OnDataReceived(byte[] data)
+        {
+        }
+
+        public virtual void OnDataReceivedError(int messageId)
+        {
+        }
+
+        public virtual void OnDataSent(int messageId)
+        {
+        }
+
+        public virtual void OnDataSendError(int messageId)
+        {
+        }
+
+        /// <summary>
+        /// Called when the device link goes away; adapters with pending work cancel it here.
+        /// </summary>
+        public virtual void DoNetworkTaskCancellation()
+        {
+        }
 
         public virtual void SetAPILevel(AndroidOS.APILevel level)
         {

@@ -1,12 +1,8 @@
 using CoreUtils.Common;
 using CoreUtils.Consts;
 using Google.ProtocolBuffers;
-using PCSuitLibary;
-using PCSuitLibary.Adapter;
-using PCSuitLibary.Cache;
-using PCSuitLibary.Delegates;
-using PCSuitLibary.Protobuf.Serialise;
-using PCSuitLibary.Serialise;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Cache;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +15,7 @@ namespace DALMEVIA.PCSuit
     public class AllContactDeleteAdapter : AdapterParent
     {
         #region Internal variable
-        private PCSuitLibary.Delegates.BasicCallback deleteCallback;
+        private DALMEVIA.PCSuit.BasicCallback deleteCallback;
         private EditGroupMemberCallback deleteGroupMemberCallback;
         private ContactProgressCallback deleteProgressCallback;
         private AndroidDataTables contactsItemValue;
@@ -33,7 +29,7 @@ namespace DALMEVIA.PCSuit
         private List<String> batchDeletePersonIDList;
         private Boolean isBatchDeletingPerson = false;
 
-        private List<PCSuitLibary.DataStruct.Contact.GroupMember> batchDeleteGroupMemberList;
+        private List<DALMEVIA.PCSuit.Contact.GroupMember> batchDeleteGroupMemberList;
         private Boolean isBatchDeletingGroupMember = false;
 
         private int batchDeletingCount = 0;
@@ -181,18 +177,18 @@ namespace DALMEVIA.PCSuit
         /// the reply that is still pending arrives. Cancelling a group batch only sets its flag,
         /// and the flag is checked before the next member is sent.
         /// </summary>
-        public void CancelDeleteBatchPerson(PCSuitLibary.DataStruct.TaskTypeID.ContackTypeTaskID type)
+        public void CancelDeleteBatchPerson(DALMEVIA.PCSuit.TaskTypeID.ContackTypeTaskID type)
         {
             switch (type)
             {
-                case PCSuitLibary.DataStruct.TaskTypeID.ContackTypeTaskID.Det_Person:
+                case DALMEVIA.PCSuit.TaskTypeID.ContackTypeTaskID.Det_Person:
                     isBatchDeletingCancel = true;
                     lock (batchDeletePersonIDList)
                     {
                         batchDeletePersonIDList.Clear();
                     }
                     break;
-                case PCSuitLibary.DataStruct.TaskTypeID.ContackTypeTaskID.Det_Group_Memebr:
+                case DALMEVIA.PCSuit.TaskTypeID.ContackTypeTaskID.Det_Group_Memebr:
                     isBatchDeletingCancel_Group = true;
                     break;
                 default:
@@ -214,22 +210,22 @@ namespace DALMEVIA.PCSuit
                     //Delete_All_Person_Success
                     if (mErrorMessage == null)
                     {
-                        deleteProgressCallback(new PCSuitLibary.DataStruct.TasksData()
+                        deleteProgressCallback(new DALMEVIA.PCSuit.View.TaskViewer.TasksData()
                         {
-                            id = (int)PCSuitLibary.DataStruct.TaskTypeID.ContackTypeTaskID.Det_Person + "",
-                            type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.Single,
-                            status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.COMPLETED
+                            id = (int)DALMEVIA.PCSuit.TaskTypeID.ContackTypeTaskID.Det_Person + "",
+                            type = DALMEVIA.PCSuit.TaskTypeID.TasksType.Single,
+                            status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.COMPLETED
                         });
 
                     }
                     else
                     {
-                        deleteProgressCallback(new PCSuitLibary.DataStruct.TasksData()
+                        deleteProgressCallback(new DALMEVIA.PCSuit.View.TaskViewer.TasksData()
                         {
-                            id = (int)PCSuitLibary.DataStruct.TaskTypeID.ContackTypeTaskID.Det_Person + "",
-                            type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.Single,
+                            id = (int)DALMEVIA.PCSuit.TaskTypeID.ContackTypeTaskID.Det_Person + "",
+                            type = DALMEVIA.PCSuit.TaskTypeID.TasksType.Single,
                             message = mErrorMessage,
-                            status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.FAILED,
+                            status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.FAILED,
                             isShowCancelIcon = true
                         });
                     }
@@ -354,7 +350,7 @@ namespace DALMEVIA.PCSuit
         /// Unlike the person batch, the caller's list is used directly as the queue. Members are
         /// removed from it as they are sent, so the caller's list shrinks too.
         /// </summary>
-        public void DeleteGroupMembers(List<PCSuitLibary.DataStruct.Contact.GroupMember> groupMembers, EditGroupMemberCallback func, ContactProgressCallback progress)
+        public void DeleteGroupMembers(List<DALMEVIA.PCSuit.Contact.GroupMember> groupMembers, EditGroupMemberCallback func, ContactProgressCallback progress)
         {
             if (groupMembers != null)
             {
@@ -392,7 +388,7 @@ namespace DALMEVIA.PCSuit
         {
             if (batchDeleteGroupMemberList.Count > 0 && !isBatchDeletingCancel_Group)
             {
-                PCSuitLibary.DataStruct.Contact.GroupMember deletingGroup = null;
+                DALMEVIA.PCSuit.Contact.GroupMember deletingGroup = null;
                 lock (batchDeleteGroupMemberList)
                 {
                     deletingGroup = batchDeleteGroupMemberList[0];
@@ -407,21 +403,21 @@ namespace DALMEVIA.PCSuit
             {
                 if (errorMessage_Group == null)
                 {
-                    deleteProgressCallback(new PCSuitLibary.DataStruct.TasksData()
+                    deleteProgressCallback(new DALMEVIA.PCSuit.View.TaskViewer.TasksData()
                     {
-                        id = (int)PCSuitLibary.DataStruct.TaskTypeID.ContackTypeTaskID.Det_Group_Memebr + "",
-                        type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.Single,
-                        status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.COMPLETED
+                        id = (int)DALMEVIA.PCSuit.TaskTypeID.ContackTypeTaskID.Det_Group_Memebr + "",
+                        type = DALMEVIA.PCSuit.TaskTypeID.TasksType.Single,
+                        status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.COMPLETED
                     });
                 }
                 else
                 {
-                    deleteProgressCallback(new PCSuitLibary.DataStruct.TasksData()
+                    deleteProgressCallback(new DALMEVIA.PCSuit.View.TaskViewer.TasksData()
                     {
-                        id = (int)PCSuitLibary.DataStruct.TaskTypeID.ContackTypeTaskID.Det_Group_Memebr + "",
-                        type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.Single,
+                        id = (int)DALMEVIA.PCSuit.TaskTypeID.ContackTypeTaskID.Det_Group_Memebr + "",
+                        type = DALMEVIA.PCSuit.TaskTypeID.TasksType.Single,
                         message = mErrorMessage,
-                        status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.FAILED,
+                        status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.FAILED,
                         isShowCancelIcon = true
                     });
 
@@ -459,7 +455,7 @@ namespace DALMEVIA.PCSuit
         /// Delete the person and all of its details (companies, phones, addresses, emails, ims, group memberships) on the phone
         /// </summary>
         /// <param name="func">Delegate function to call back</param>
-        public void DeleteContact(PCSuitLibary.DataStruct.Contact contact, BasicCallback func)
+        public void DeleteContact(DALMEVIA.PCSuit.Contact contact, BasicCallback func)
         {
             LogEx.TRACE("[Contact]", "Trace from Model: Invoke DeleteContact");
             this.deleteCallback = func;
@@ -486,7 +482,7 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         private void DeleteContactThread(object o)
         {
-            PCSuitLibary.DataStruct.Contact contact = (PCSuitLibary.DataStruct.Contact)o;
+            DALMEVIA.PCSuit.Contact contact = (DALMEVIA.PCSuit.Contact)o;
 
             LogEx.TRACE("[Contact]", "Trace from Model: Invoke DeleteContactThread");
             this.mErrorMessage = "";
@@ -505,14 +501,14 @@ namespace DALMEVIA.PCSuit
 
                     if (contact.companies != null)
                     {
-                        foreach (PCSuitLibary.DataStruct.Contact.Company company in contact.companies)
+                        foreach (DALMEVIA.PCSuit.Contact.Company company in contact.companies)
                         {
                             DeleteTables(GetCompanyTable(), "vnd.android.cursor.item/organization", company._id, ref deleteMessageID);
                         }
                     }
                     if (contact.phones != null)
                     {
-                        foreach (PCSuitLibary.DataStruct.Contact.Phone phone in contact.phones)
+                        foreach (DALMEVIA.PCSuit.Contact.Phone phone in contact.phones)
                         {
                             DeleteTables(GetPhoneTable(), "vnd.android.cursor.item/phone_v2", phone._id, ref deleteMessageID);
                         }
@@ -520,7 +516,7 @@ namespace DALMEVIA.PCSuit
                     }
                     if (contact.addresses != null)
                     {
-                        foreach (PCSuitLibary.DataStruct.Contact.Address address in contact.addresses)
+                        foreach (DALMEVIA.PCSuit.Contact.Address address in contact.addresses)
                         {
                             DeleteTables(GetContactMethodsTable(), "vnd.android.cursor.item/postal-address_v2", address._id, ref deleteMessageID);
                         }
@@ -528,7 +524,7 @@ namespace DALMEVIA.PCSuit
                     }
                     if (contact.emails != null)
                     {
-                        foreach (PCSuitLibary.DataStruct.Contact.Email email in contact.emails)
+                        foreach (DALMEVIA.PCSuit.Contact.Email email in contact.emails)
                         {
                             DeleteTables(GetContactMethodsTable(), "vnd.android.cursor.item/email_v2", email._id, ref deleteMessageID);
                         }
@@ -536,14 +532,14 @@ namespace DALMEVIA.PCSuit
                     }
                     if (contact.ims != null)
                     {
-                        foreach (PCSuitLibary.DataStruct.Contact.InstanceMessage im in contact.ims)
+                        foreach (DALMEVIA.PCSuit.Contact.InstanceMessage im in contact.ims)
                         {
                             DeleteTables(GetContactMethodsTable(), "vnd.android.cursor.item/im", im._id, ref deleteMessageID);
                         }
                     }
                     if (contact.groupsMember != null)
                     {
-                        foreach (PCSuitLibary.DataStruct.Contact.GroupMember groupMember in contact.groupsMember)
+                        foreach (DALMEVIA.PCSuit.Contact.GroupMember groupMember in contact.groupsMember)
                         {
                             DeleteTables(GetGroupMemberTable(), "vnd.android.cursor.item/group_membership", groupMember._id, ref deleteMessageID);
                         }
@@ -630,7 +626,7 @@ namespace DALMEVIA.PCSuit
                 else if (deleteMessageID_Group != null && deleteMessageID_Group.Contains(messageID))
                 {
                     batchDeletingIndex_Group++;
-                    deleteCallBackProcess(dataTable, messageID, batchDeletingIndex_Group, batchDeletingCount_Group, isBatchDeletingGroupMember, PCSuitLibary.DataStruct.TaskTypeID.ContackTypeTaskID.Det_Group_Memebr, true, ref errorMessage_Group);
+                    deleteCallBackProcess(dataTable, messageID, batchDeletingIndex_Group, batchDeletingCount_Group, isBatchDeletingGroupMember, DALMEVIA.PCSuit.TaskTypeID.ContackTypeTaskID.Det_Group_Memebr, true, ref errorMessage_Group);
 
 
                     bool isAllMessageDeleteDone = false;
@@ -656,7 +652,7 @@ namespace DALMEVIA.PCSuit
                     // The counter moves forward once per reply, success or failure, so the
                     // progress count follows the replies rather than the successes.
                     batchDeletingIndex++;
-                    deleteCallBackProcess(dataTable, messageID, batchDeletingIndex, batchDeletingCount, isBatchDeletingPerson, PCSuitLibary.DataStruct.TaskTypeID.ContackTypeTaskID.Det_Person, false, ref mErrorMessage);
+                    deleteCallBackProcess(dataTable, messageID, batchDeletingIndex, batchDeletingCount, isBatchDeletingPerson, DALMEVIA.PCSuit.TaskTypeID.ContackTypeTaskID.Det_Person, false, ref mErrorMessage);
 
                     bool isAllMessageDeleteDone = false;
                     lock (deleteMessageID)
@@ -711,7 +707,7 @@ namespace DALMEVIA.PCSuit
         /// recorded for this message id are removed. An empty error string is turned into null
         /// here, and the batch threads read null as "finished without error".
         /// </summary>
-        private void deleteCallBackProcess(DataTable dataTable, Int32 messageID, int batchDeletingIndex, int batchDeletingCount, bool isBatchDeleting, PCSuitLibary.DataStruct.TaskTypeID.ContackTypeTaskID taskType, Boolean isGroup, ref string errorMessage)
+        private void deleteCallBackProcess(DataTable dataTable, Int32 messageID, int batchDeletingIndex, int batchDeletingCount, bool isBatchDeleting, DALMEVIA.PCSuit.TaskTypeID.ContackTypeTaskID taskType, Boolean isGroup, ref string errorMessage)
         {
             if (TypeConvert.BinaryObjectToString(dataTable.Rows[0][0]) == "0")
             {
@@ -744,16 +740,16 @@ namespace DALMEVIA.PCSuit
             }
             if (isBatchDeleting == true)
             {
-                deleteProgressCallback(new PCSuitLibary.DataStruct.TasksData()
+                deleteProgressCallback(new DALMEVIA.PCSuit.View.TaskViewer.TasksData()
                 {
                     id = (int)taskType + "",
-                    type = PCSuitLibary.DataStruct.TaskTypeID.TasksType.Single,
+                    type = DALMEVIA.PCSuit.TaskTypeID.TasksType.Single,
                     title = isGroup ? ResourcesContact.Contact_Removing_Contact_Group : ResourcesContact.Contact_Deleting,
                     speed = batchDeletingIndex + "/" + batchDeletingCount,
                     percentage = Math.Round((float)batchDeletingIndex / (float)batchDeletingCount * 100, 1) + "",
                     isShowCancelIcon = true,
                     isShowRetryIcon = false,
-                    status = PCSuitLibary.DataStruct.TaskTypeID.TasksStatus.COMPLETED
+                    status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.COMPLETED
                 });
             }
             // After this, null marks a clean run and any text marks a failure. Both batch threads

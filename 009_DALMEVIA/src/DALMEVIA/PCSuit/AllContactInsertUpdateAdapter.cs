@@ -5,15 +5,11 @@ using System.Text;
 using System.Data;
 using System.Threading;
 
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 
-using CoreUtils.Consts.AndroidOS;
 using CoreUtils.Common;
-using PCSuitLibary.Delegates;
 using CoreUtils.Network.TCP;
-using CoreUtils.Common.Protocol;
-using PCSuitLibary;
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit.Cache;
 
 namespace DALMEVIA.PCSuit
 {
@@ -584,7 +580,7 @@ namespace DALMEVIA.PCSuit
                         // Progress is returned as a percentage with one decimal, e.g. 3 done of 8
                         // gives 37.5.
                         double percentage = Math.Round((float)batchAddGroupMemberIndex / batchAddGroupMemberCount * 100, 1);
-                        addContactsGroupMemberProgressCallback(new PCSuitLibary.DataStruct.TasksData()
+                        addContactsGroupMemberProgressCallback(new DALMEVIA.PCSuit.View.TaskViewer.TasksData()
                         {
                             id = 7.ToString(),
                             type = TaskTypeID.TasksType.Contact,
@@ -931,7 +927,7 @@ namespace DALMEVIA.PCSuit
                     // mErrorMessage is null here unless a failure text was added during the batch.
                     if (mErrorMessage == null)
                     {
-                        buff(new PCSuitLibary.DataStruct.TasksData()
+                        buff(new DALMEVIA.PCSuit.View.TaskViewer.TasksData()
                         {
                             id = 7.ToString(),
                             type = TaskTypeID.TasksType.Contact,
@@ -940,7 +936,7 @@ namespace DALMEVIA.PCSuit
                     }
                     else
                     {
-                        buff(new PCSuitLibary.DataStruct.TasksData()
+                        buff(new DALMEVIA.PCSuit.View.TaskViewer.TasksData()
                         {
                             id = 7.ToString(),
                             type = TaskTypeID.TasksType.Contact,

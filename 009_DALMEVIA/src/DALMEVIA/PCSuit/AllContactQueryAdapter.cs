@@ -1,13 +1,12 @@
 namespace DALMEVIA.PCSuit
 {
+    using CacheStatus = DALMEVIA.PCSuit.CacheWatcher.CacheStatus;
     using CoreUtils.Common;
-    using CoreUtils.Consts.AndroidDataTables;
-    using CoreUtils.Consts.AndroidOS;
     using Newtonsoft.Json;
-    using PCSuitLibary.CloudServer;
-    using PCSuitLibary.Cache;
-    using PCSuitLibary.Delegates;
-    using PCSuitLibary.UserLog;
+    using DALMEVIA.PCSuit.CloudServer;
+    using DALMEVIA.PCSuit.Cache;
+    using DALMEVIA.PCSuit;
+    using DALMEVIA.PCSuit.UserLog;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -17,8 +16,7 @@ namespace DALMEVIA.PCSuit
     using DALMEVIA.PCSuit.Properties;
     using DALMEVIA.PCSuit.UserLog;
     using Type = CoreUtils.Consts.AndroidDataTables.Type;
-    using PCSuitLibary.UserLog.Data;
-    using PCSuitLibary.DataStruct;
+    using DALMEVIA.PCSuit.UserLog.Data;
 
     /// <summary>
     /// Class for a Quaries of All Contacts

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using PCSuitLibary.Util;
 
 namespace DALMEVIA.PCSuit
 {

@@ -60,7 +60,7 @@ namespace DALMEVIA.PCSuit
                 InitWebKit();
 
                 this.upgradeMessageLabel.Text = DALMEVIA.PCSuit.Properties.Resources.AutoUpgrade_NewPririlor_Text + " " 
-               + PCSuitLibary.CloudServer.AutoUpgrade.GetInstance().GetNewUpgradeVersion() + " " + DALMEVIA.PCSuit.Properties.Resources.AutoUpgrade_InstallNow_Text;
+               + DALMEVIA.PCSuit.CloudServer.AutoUpgrade.GetInstance().GetNewUpgradeVersion() + " " + DALMEVIA.PCSuit.Properties.Resources.AutoUpgrade_InstallNow_Text;
             }
             catch (Exception ex)
             {
@@ -77,7 +77,7 @@ namespace DALMEVIA.PCSuit
                 InitWebKitFunc();
                 // The change-log query carries both versions, e.g. "new=2.1&old=2.0", so the page
                 // can show the changes between them.
-                mBrowser.Url = new Uri(DALMEVIA.PCSuit.Properties.Resources.AutoUpgrade_ChangeLog + "new=" + PCSuitLibary.CloudServer.AutoUpgrade.GetInstance().GetNewUpgradeVersion()
+                mBrowser.Url = new Uri(DALMEVIA.PCSuit.Properties.Resources.AutoUpgrade_ChangeLog + "new=" + DALMEVIA.PCSuit.CloudServer.AutoUpgrade.GetInstance().GetNewUpgradeVersion()
                     + "&old=" + CoreUtils.Common.Config.GetApplicationVersion());
                 CoreUtils.Network.Utilitis.ProxyMgr.ProxyType type = CoreUtils.Network.Utilitis.ProxyMgr.GetProxyType();
                 // The proxy is applied only after the worker completes. With no proxy configured
@@ -262,7 +262,7 @@ namespace DALMEVIA.PCSuit
             if (this.omitUpgrade.Checked)
             {
                 CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.OmitUpgrade, bool.TrueString);
-                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.OmitUpgradeVersion, PCSuitLibary.CloudServer.AutoUpgrade.GetInstance().GetNewUpgradeVersion());
+                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.OmitUpgradeVersion, DALMEVIA.PCSuit.CloudServer.AutoUpgrade.GetInstance().GetNewUpgradeVersion());
             }
             else
             {

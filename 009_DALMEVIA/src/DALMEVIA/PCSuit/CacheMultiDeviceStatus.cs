@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using CoreUtils.Common.Event;
 using CoreUtils.Common;
 namespace DALMEVIA.PCSuit
 {

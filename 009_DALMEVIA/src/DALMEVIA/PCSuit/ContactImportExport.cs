@@ -4,8 +4,6 @@ using System.Text;
 using System.IO;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Model;
-using DALMEVIA.PCSuit.Model.Event;
-using DALMEVIA.PCSuit.Common;
 using DALMEVIA.PCSuit.Adapter.Contacts.ImportExport;
 
 namespace DALMEVIA.PCSuit

@@ -9,7 +9,7 @@ using CoreUtils.Network.TCP;
 using CoreUtils.Network;
 using CoreUtils.Common;
 
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 
 namespace DALMEVIA.PCSuit
 {

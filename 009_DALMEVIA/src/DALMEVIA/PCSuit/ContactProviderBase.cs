@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-using UI;
 using CoreUtils.Network.TCP;
 using DALMEVIA.PCSuit.Network;
 using CoreUtils.Common;
 using Newtonsoft.Json;
-using DALMEVIA.PCSuit.Moodel;
-using DALMEVIA.PCSuit.Data;
-using CoreUtils.DAL.SQLite;
-using DALMEVIA.PCSuit.Common;
 using DALMEVIA.PCSuit.Model;
 using System.Drawing.Imaging;
 

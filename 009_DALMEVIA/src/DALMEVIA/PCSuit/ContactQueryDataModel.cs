@@ -4,19 +4,18 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
 using CoreUtils.Common;
-using CoreUtils.Network.TCP.IConnectionService;
 using CoreUtils.Consts;
-using PCSuitLibary.Cache;
-using PCSuitLibary.UserLog.Action.Performance;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.Delegates;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit;
 using Newtonsoft.Json;
-using PCSuitLibary.CloudServer;
+using DALMEVIA.PCSuit.CloudServer;
 using System.Collections;
 
 namespace DALMEVIA.PCSuit
 {
+    using CacheStatus = DALMEVIA.PCSuit.CacheWatcher.CacheStatus;
     #region ContactQueryDataModel
 
     public class ContactQueryDataModel : AdapterParent

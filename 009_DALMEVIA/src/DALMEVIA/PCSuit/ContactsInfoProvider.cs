@@ -7,10 +7,9 @@ using System.Collections.Generic;
 using CoreUtils.Common;
 
 
-using PCSuitLibary.Delegates;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit.Cache;
 
 using DALMEVIA.PCSuit.View.Contacts;
 

@@ -1,4 +1,5 @@
 using System.Data;
+using CoreUtils.Consts;
 
 namespace DALMEVIA.PCSuit
 {

@@ -62,7 +62,7 @@ namespace DALMEVIA.PCSuit {
             log.type = (int)d;
             // The GetClassName value is the log item's category and the JSON body carries only the
             // type field, e.g. {"type":3} for a phone.
-            PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(log.GetClassName(),
+            DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(log.GetClassName(),
                 Newtonsoft.Json.JsonConvert.SerializeObject(log)), false);
         }
         /// <summary>
@@ -426,7 +426,7 @@ namespace DALMEVIA.PCSuit {
         }
 
         #region Log
-        public class DeviceGuidLog : PCSuitLibary.UserLog.UserLogBase {
+        public class DeviceGuidLog : DALMEVIA.PCSuit.UserLog.UserLogBase {
             public int type;
 
             public override string GetClassName() {

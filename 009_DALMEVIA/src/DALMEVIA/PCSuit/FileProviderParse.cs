@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using CoreUtils.Common;
-using CoreUtils.Memory;
 using CoreUtils.Network.TCP;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService;

@@ -1,12 +1,12 @@
 using System;
 
-using DALMEVIA.PCSuit.Network.TCP;
-using DALMEVIA.PCSuit.Network.Data;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
-using DALMEVIA.PCSuit.Network.ConnectionService.Packet;
 using CoreUtils.Network.TCP;
 using System.Management;
+using ProgressEvents;
+using StatusEvents;
+using fa9i70uZs3AFH0UeIFI;
 
 namespace DALMEVIA.PCSuit
 {
@@ -43,7 +43,7 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         internal LocalDiskModel localDiskModel;
 
-        private SystemNotificationAdapter systemNotificationAdapter;
+        private SystemAdapter systemNotificationAdapter;
 
         private CacheMultiDeviceStatus multiDeviceStatus;
 
@@ -90,7 +90,7 @@ namespace DALMEVIA.PCSuit
             DeviceConnectionStatus connectStatus = multiDeviceStatus.GetConnectedStatus();
             if (connectStatus == DeviceConnectionStatus.WifiConnected && systemNotificationAdapter == null)
             {
-                systemNotificationAdapter = SystemNotificationAdapter.GetInstance();
+                systemNotificationAdapter = SystemAdapter.GetInstance();
                 systemNotificationAdapter.ScanVideoFileCompleted += new EventHandler<VideoStatusEventArgs>(adapter_ScanFileCompleted);
                 systemNotificationAdapter.ScanImageFileCompleted += new EventHandler<PhoneImageStatusEventArgs>(adapter_ScanFileCompleted);
             }
@@ -217,7 +217,7 @@ namespace DALMEVIA.PCSuit
                 GlobalException.GetInstance().Handle(e);
                 // Any failure while starting is reported as status -100 carrying the exception
                 // message.
-                mErrorArgs = new FileTransStatusArgs { statusCode = (FileTransferStatusCode)(-100), 
+                mErrorArgs = new TaskStatusEventArgs { statusCode = (FileTransferStatusCode)(-100), 
                                                        statusString = e.Message };
                 Error();
             }
@@ -304,7 +304,7 @@ namespace DALMEVIA.PCSuit
                 // path that a completed transfer uses.
                 if (mFinishArgs == null)
                 {
-                    FileTransStatusArgs arg = new FileTransStatusArgs();
+                    TaskStatusEventArgs arg = new TaskStatusEventArgs();
                     arg.statusCode = FileTransferStatusCode.USER_CANCEL;
                     arg.statusString = null;
 
@@ -334,7 +334,7 @@ namespace DALMEVIA.PCSuit
                 // Marks a finish as pending so that the scan event, or the direct call below, can
                 // complete the task exactly once.
                 isScanCallbackCompleted = false;
-                FileTransStatusArgs arg = new FileTransStatusArgs();
+                TaskStatusEventArgs arg = new TaskStatusEventArgs();
                 arg.taskItem = taskItem;
                 arg.statusCode = FileTransferStatusCode.UNKNOWN_STATUS;
                 arg.statusString = null;
@@ -375,7 +375,7 @@ namespace DALMEVIA.PCSuit
                     else 
                     {
                         // Any other status code ends the task as an error, with that code.
-                        mErrorArgs = new FileTransStatusArgs { statusCode = errcode, statusString = null };
+                        mErrorArgs = new TaskStatusEventArgs { statusCode = errcode, statusString = null };
                         Error();
                     }
                 }
@@ -400,7 +400,7 @@ namespace DALMEVIA.PCSuit
                     }
                     else
                     {
-                        mErrorArgs = new FileTransStatusArgs { statusCode = errcode, statusString = null };
+                        mErrorArgs = new TaskStatusEventArgs { statusCode = errcode, statusString = null };
                         Error();
                     }
                 }
@@ -431,7 +431,7 @@ namespace DALMEVIA.PCSuit
             }
             catch (Exception e)
             {
-                mErrorArgs = new FileTransStatusArgs { statusCode = (FileTransferStatusCode)(-100), 
+                mErrorArgs = new TaskStatusEventArgs { statusCode = (FileTransferStatusCode)(-100), 
                                                        statusString = e.Message };
             }
 
@@ -448,7 +448,7 @@ namespace DALMEVIA.PCSuit
             {
                 if (TransferProgressEvent != null)
                 {
-                    FileTransProgressArgs args = new FileTransProgressArgs();
+                    TransferProgressEventArgs args = new TransferProgressEventArgs();
                     args.taskItem = taskItem;
                     args.progress = percent;
                     args.totalBytes = taskItem.fileSize;
@@ -495,7 +495,7 @@ namespace DALMEVIA.PCSuit
                     GlobalException.GetInstance().Handle(new Exception(Properties.Resources.Error_Network + " : " + ErrorCode.ToString()));
                     break;
             }
-            mErrorArgs = new FileTransStatusArgs { taskItem = taskItem, statusCode = (FileTransferStatusCode)(-105),
+            mErrorArgs = new TaskStatusEventArgs { taskItem = taskItem, statusCode = (FileTransferStatusCode)(-105),
                                                    statusString = ErrorCode.ToString()};
             // If Error does not accept the error, the completion callback is still told about it
             // with status -100 and null paths.

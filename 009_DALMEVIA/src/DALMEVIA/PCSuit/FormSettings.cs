@@ -12,7 +12,7 @@ using DALMEVIA.PCSuit.Adapter.Utils;
 using CoreUtils.Consts;
 using System.Text.RegularExpressions;
 using CoreUtils.Network.Protocols;
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 
 namespace DALMEVIA.PCSuit

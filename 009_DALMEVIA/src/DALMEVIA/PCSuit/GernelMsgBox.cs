@@ -1,6 +1,6 @@
 namespace DALMEVIA.PCSuit
 {
-    using PCSuitLibary.Components;
+    using DALMEVIA.PCSuit.Components;
     using System;
     using System.ComponentModel;
     using System.Drawing;

@@ -3,17 +3,15 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using DALMEVIA.PCSuit.Commanders.Mobile;
 using System.Drawing.Drawing2D;
 using DALMEVIA.PCSuit.View.Welcome;
 using DALMEVIA.PCSuit.Components;
-using PCSuitLibary.ImageUtils.Gif;
-using PCSuitLibary.Components;
+using DALMEVIA.PCSuit.ImageUtils.Gif;
 using System.IO;
 using Newtonsoft.Json;
 using CoreUtils.Common;
-using PCSuitLibary.UserLog.Action;
-using PCSuitLibary.CloudServer;
+using DALMEVIA.PCSuit.UserLog.Action;
+using DALMEVIA.PCSuit.CloudServer;
 
 namespace DALMEVIA.PCSuit
 {
@@ -540,8 +538,8 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         private void InitFirstPage()
         {
-            ibRecord = new PCSuitLibary.Components.ImageButton();
-            ibCaputure = new PCSuitLibary.Components.ImageButton();
+            ibRecord = new DALMEVIA.PCSuit.Components.ImageButton();
+            ibCaputure = new DALMEVIA.PCSuit.Components.ImageButton();
             lbRecord = new System.Windows.Forms.Label();
             lbCapture = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(ibRecord)).BeginInit();
@@ -1280,7 +1278,7 @@ namespace DALMEVIA.PCSuit
                         mHandler(this, new ScreenCallbackMessageEventArgs() { Operation = WEI_BO, Arg = e.Result });
                     }
                 }
-                UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(log.GetClassName(), JsonConvert.SerializeObject(log)), false);
+                UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(log.GetClassName(), JsonConvert.SerializeObject(log)), false);
             }
             Close();
         }
@@ -1507,7 +1505,7 @@ namespace DALMEVIA.PCSuit
             this.lblCaption = new System.Windows.Forms.Label();
             this.panelMain = new System.Windows.Forms.Panel();
             this.plPreview = new System.Windows.Forms.Panel();
-            this.ibPreview = new PCSuitLibary.Components.ImageButton();
+            this.ibPreview = new DALMEVIA.PCSuit.Components.ImageButton();
             this.plPhoto = new System.Windows.Forms.Panel();
             this.panelCaption.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.btnClose)).BeginInit();

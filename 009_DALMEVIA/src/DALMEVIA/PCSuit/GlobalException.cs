@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using CoreUtils.Common;
 using System.Windows.Forms;
-using PCSuitLibary.UserLog.Exception;
-using PCSuitLibary.CloudServer;
+using DALMEVIA.PCSuit.UserLog.Exception;
+using DALMEVIA.PCSuit.CloudServer;
 using Newtonsoft.Json;
-using PCSuitLibary.UserLog;
-using PCSuitLibary;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit;
 
 namespace DALMEVIA.PCSuit
 {
@@ -32,8 +32,8 @@ namespace DALMEVIA.PCSuit
 
         private GlobalException()
         {
-            AdapterWatcher.SetGlobalExceptionCallback(new PCSuitLibary.Delegates.GlobalExceptionCallback(this.Handle));
-            AdapterParent.SetGlobalExceptionCallback(new PCSuitLibary.Delegates.GlobalExceptionCallback(this.Handle));
+            AdapterWatcher.SetGlobalExceptionCallback(new DALMEVIA.PCSuit.GlobalExceptionCallback(this.Handle));
+            AdapterParent.SetGlobalExceptionCallback(new DALMEVIA.PCSuit.GlobalExceptionCallback(this.Handle));
         }
 
         /// <summary>

@@ -8,28 +8,28 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// 插入组操作的回调函数
         /// </summary>
-        private PCSuitLibary.Delegates.InsertContactCallback insertCallback = null;
+        private DALMEVIA.PCSuit.InsertContactCallback insertCallback = null;
 
         /// <summary>
         /// 修改组操作的回调函数
         /// </summary>
-        private PCSuitLibary.Delegates.BasicCallback updateCallback = null;
+        private DALMEVIA.PCSuit.BasicCallback updateCallback = null;
 
         /// <summary>
         /// 删除组操作的回调函数
         /// </summary>
-        private PCSuitLibary.Delegates.BasicCallback deleteCallback = null;
+        private DALMEVIA.PCSuit.BasicCallback deleteCallback = null;
 
         private GlobalException globalException;
 
-        private PCSuitLibary.Cache.CacheContactsSyn cacheContactsSyn;
+        private DALMEVIA.PCSuit.CacheContactsSyn cacheContactsSyn;
 
         private System.Collections.Generic.List<int> insertMessageID;
         private System.Collections.Generic.List<int> updateMessageID;
         private System.Collections.Generic.List<int> deleteMessageID;
 
-        private PCSuitLibary.DataStruct.Group tmpInsertGroup;
-        private PCSuitLibary.DataStruct.Group tmpUpdateGroup;
+        private DALMEVIA.PCSuit.Group tmpInsertGroup;
+        private DALMEVIA.PCSuit.Group tmpUpdateGroup;
 
         private string errorMessage;
 
@@ -52,7 +52,7 @@ namespace DALMEVIA.PCSuit
             {
 
                 globalException = GlobalException.GetInstance();
-                cacheContactsSyn = PCSuitLibary.Cache.CacheContactsSyn.GetInstance();
+                cacheContactsSyn = DALMEVIA.PCSuit.CacheContactsSyn.GetInstance();
                 messageMapID = new System.Collections.Hashtable();
             }
             catch (System.Exception err)
@@ -132,7 +132,7 @@ namespace DALMEVIA.PCSuit
             {
                 // Each callback is cleared before it is invoked with the network error. A late
                 // device answer therefore finds no callback to report to again.
-                PCSuitLibary.Delegates.BasicCallback tmpCallback = updateCallback;
+                DALMEVIA.PCSuit.BasicCallback tmpCallback = updateCallback;
                 updateCallback = null;
                 // Cancelling only detaches the callers with a network error. Messages already sent
                 // may still complete on the device.
@@ -140,13 +140,13 @@ namespace DALMEVIA.PCSuit
             }
             if (deleteCallback != null)
             {
-                PCSuitLibary.Delegates.BasicCallback tmpCallback = deleteCallback;
+                DALMEVIA.PCSuit.BasicCallback tmpCallback = deleteCallback;
                 deleteCallback = null;
                 tmpCallback(DALMEVIA.PCSuit.Properties.ResourcesContact.Error_Network);
             }
             if (insertCallback != null)
             {
-                PCSuitLibary.Delegates.InsertContactCallback tmpCallback = insertCallback;
+                DALMEVIA.PCSuit.InsertContactCallback tmpCallback = insertCallback;
                 insertCallback = null;
                 tmpCallback(DALMEVIA.PCSuit.Properties.ResourcesContact.Error_Network, null);
             }
@@ -180,7 +180,7 @@ namespace DALMEVIA.PCSuit
                 {
                     if (insertCallback != null)
                     {
-                        PCSuitLibary.Delegates.InsertContactCallback tmp = insertCallback;
+                        DALMEVIA.PCSuit.InsertContactCallback tmp = insertCallback;
                         insertCallback = null;
                         tmp(DALMEVIA.PCSuit.Properties.ResourcesContact.Contact_Add_Group_Failed, null);
                     }
@@ -200,7 +200,7 @@ namespace DALMEVIA.PCSuit
                 {
                     if (updateCallback != null)
                     {
-                        PCSuitLibary.Delegates.BasicCallback tmp = updateCallback;
+                        DALMEVIA.PCSuit.BasicCallback tmp = updateCallback;
                         updateCallback = null;
                         tmp(DALMEVIA.PCSuit.Properties.ResourcesContact.Contact_Edit_Group_Failed);
                     }
@@ -220,7 +220,7 @@ namespace DALMEVIA.PCSuit
                 {
                     if (deleteCallback != null)
                     {
-                        PCSuitLibary.Delegates.BasicCallback tmp = deleteCallback;
+                        DALMEVIA.PCSuit.BasicCallback tmp = deleteCallback;
                         deleteCallback = null;
                         tmp(DALMEVIA.PCSuit.Properties.ResourcesContact.Contact_Delete_Group_Failed);
                     }
@@ -238,7 +238,7 @@ namespace DALMEVIA.PCSuit
         /// <param name="group">插入的待插入组对象</param>
         /// <param name="func">回调函数</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void InsertGroup(PCSuitLibary.DataStruct.Group group, PCSuitLibary.Delegates.InsertContactCallback func)
+        public void InsertGroup(DALMEVIA.PCSuit.Group group, DALMEVIA.PCSuit.InsertContactCallback func)
         {
             if (group != null)
             {
@@ -263,7 +263,7 @@ namespace DALMEVIA.PCSuit
             /* add new group */
             try
             {
-                PCSuitLibary.DataStruct.Group group = (PCSuitLibary.DataStruct.Group)obj;
+                DALMEVIA.PCSuit.Group group = (DALMEVIA.PCSuit.Group)obj;
                 // The group is kept in a field so that OnData, which runs on another thread when
                 // the answer arrives, can fill in its device ID and cache it.
                 tmpInsertGroup = group;
@@ -287,7 +287,7 @@ namespace DALMEVIA.PCSuit
         /// <param name="group">更新的组对象</param>
         /// <param name="func">回调函数</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void UpdateGroup(PCSuitLibary.DataStruct.Group group, PCSuitLibary.Delegates.BasicCallback func)
+        public void UpdateGroup(DALMEVIA.PCSuit.Group group, DALMEVIA.PCSuit.BasicCallback func)
         {
             if (group != null)
             {
@@ -309,7 +309,7 @@ namespace DALMEVIA.PCSuit
         {
             try
             {
-                PCSuitLibary.DataStruct.Group group = (PCSuitLibary.DataStruct.Group)obj;
+                DALMEVIA.PCSuit.Group group = (DALMEVIA.PCSuit.Group)obj;
                 // Messages are built and sent on a thread-pool thread so the calling thread is not
                 // blocked by device I/O.
                 if (group != null)
@@ -335,7 +335,7 @@ namespace DALMEVIA.PCSuit
         /// <param name="groupID">待删除组的ID数组</param>
         /// <param name="func">回调函数</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeleteGroup(System.Collections.Generic.List<string> groupID, PCSuitLibary.Delegates.BasicCallback func)
+        public void DeleteGroup(System.Collections.Generic.List<string> groupID, DALMEVIA.PCSuit.BasicCallback func)
         {
             if (groupID != null)
             {
@@ -397,7 +397,7 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         /// <param name="groupID">待删除组的ID</param>
         /// <param name="func">回调函数</param>
-        public void DeleteGroup(string groupID, PCSuitLibary.Delegates.BasicCallback func)
+        public void DeleteGroup(string groupID, DALMEVIA.PCSuit.BasicCallback func)
         {
             if (groupID != null)
             {
@@ -411,7 +411,7 @@ namespace DALMEVIA.PCSuit
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeleteAllGroups(PCSuitLibary.Delegates.BasicCallback func)
+        public void DeleteAllGroups(DALMEVIA.PCSuit.BasicCallback func)
         {
             DeleteGroup((string)null, func);
         }
@@ -556,7 +556,7 @@ namespace DALMEVIA.PCSuit
                             // invoking it. This way each request reports at most once, even if
                             // another path such as a failure or cancellation reaches the same
                             // callback.
-                            PCSuitLibary.Delegates.InsertContactCallback tmp = insertCallback;
+                            DALMEVIA.PCSuit.InsertContactCallback tmp = insertCallback;
                             insertCallback = null;
                             // Only the ID from the answer that completed the batch is passed back.
                             // With a single insert message, that is the new group's ID.
@@ -601,7 +601,7 @@ namespace DALMEVIA.PCSuit
                     {
                         if (updateCallback != null)
                         {
-                            PCSuitLibary.Delegates.BasicCallback tmp = updateCallback;
+                            DALMEVIA.PCSuit.BasicCallback tmp = updateCallback;
                             updateCallback = null;
                             tmp(errorMessage);
                         }
@@ -650,7 +650,7 @@ namespace DALMEVIA.PCSuit
                     {
                         if (deleteCallback != null)
                         {
-                            PCSuitLibary.Delegates.BasicCallback tmp = deleteCallback;
+                            DALMEVIA.PCSuit.BasicCallback tmp = deleteCallback;
                             deleteCallback = null;
                             tmp(errorMessage);
                         }
@@ -756,7 +756,7 @@ namespace DALMEVIA.PCSuit
         /// <param name="group">待添加或修改的组</param>
         /// <param name="selection">筛选器</param>
         /// <param name="messageIDList"></param>
-        private void InsertUpdateGroup(PCSuitLibary.DataStruct.Group group, string selection, ref System.Collections.Generic.List<int> messageIDList)
+        private void InsertUpdateGroup(DALMEVIA.PCSuit.Group group, string selection, ref System.Collections.Generic.List<int> messageIDList)
         {
             try
             {
@@ -772,13 +772,13 @@ namespace DALMEVIA.PCSuit
                         CoreUtils.Common.LogEx.ERROR("[Contact]", DALMEVIA.PCSuit.Properties.ResourcesContact.Contact_Group_Existed);
                         if (insertCallback != null)
                         {
-                            PCSuitLibary.Delegates.InsertContactCallback tmpInsert = insertCallback;
+                            DALMEVIA.PCSuit.InsertContactCallback tmpInsert = insertCallback;
                             insertCallback = null;
                             tmpInsert(null, null);
                         }
                         if (updateCallback != null)
                         {
-                            PCSuitLibary.Delegates.BasicCallback tmpUpdate = updateCallback;
+                            DALMEVIA.PCSuit.BasicCallback tmpUpdate = updateCallback;
                             updateCallback = null;
                             tmpUpdate(null);
                         }

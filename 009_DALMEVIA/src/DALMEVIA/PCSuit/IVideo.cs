@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 
-using DALMEVIA.PCSuit.Video;
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using DALMEVIA.PCSuit.Common;
 using CoreUtils.Common;
 using CoreUtils.Network.TCP;
-using CoreUtils.DAL.SQLite;
 
 namespace DALMEVIA.PCSuit
 {
@@ -15,7 +12,7 @@ namespace DALMEVIA.PCSuit
 	interface IVideo
 	{
 		void QueryVideoList();
-		void EditVideoList(List<Video.Video> videoList);
-		void DeleteVideoList(List<Video.Video> idList);
+		void EditVideoList(List<Video> videoList);
+		void DeleteVideoList(List<Video> idList);
     }
 }

@@ -13,36 +13,18 @@ using Google.ProtocolBuffers;
 using CoreUtils.Common;
 using CoreUtils.DeviceMgr.Connection;
 
-using DALMEVIA.PCSuit.Node.Messages;
 using DALMEVIA.PCSuit.Network;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.View.Welcome;
 using DALMEVIA.PCSuit.View.Toolbar;
-using DALMEVIA.PCSuit.View.Resources;
 using DALMEVIA.PCSuit.View.Photo;
 using DALMEVIA.PCSuit.View.Sms;
-using DALMEVIA.PCSuit.View.Contact;
-using DALMEVIA.PCSuit.Bll;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.View.EBook;
-using DALMEVIA.PCSuit.View.Syncandroid.Win32Proxies;
-using DALMEVIA.PCSuit.View.Syncandroid.Registrykeys;
-using DALMEVIA.PCSuit.View.ExternalPlay;
-using PCSuitLibary.Managers.WebContextManager;
-using DALMEVIA.PCSuit.View.EarthGoose;
-using CloudStorage;
-using PCSuitLibary.Managers.CloudStatus;
-using PCSuitLibary;
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit.View.Music;
-using DALMEVIA.PCSuit.View.String;
-using DALMEVIA.PCSuit.FileManage;
-using DALMEVIA.PCSuit.SyncBackupRestoreDynamic;
-using DALMEVIA.PCSuit.View.Apps;
-using DALMEVIA.PCSuit.Appman;
 using DALMEVIA.PCSuit.View.Video;
-using DALMEVIA.PCSuit.Network.Service.BroadcastService;
-using DALMEVIA.PCSuit.Model.Virtuals;
 using EBookBridging;
 using MusicImport.Models;
 
@@ -53,14 +35,14 @@ namespace DALMEVIA.PCSuit
         #region Methods
 		private void ProcessCommandLine()
 		{
-			if ( PCSuitLibary.Model.Portal.CommandLine.ViewToShow == "VideoView" && this.buttonVideo.Enabled )
+			if ( DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow == "VideoView" && this.buttonVideo.Enabled )
 			{
-				string strcmd = PCSuitLibary.Model.Portal.CommandLine.CmdToProcess;
-				string strarg = PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess;
+				string strcmd = DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess;
+				string strarg = DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess;
 
-				PCSuitLibary.Model.Portal.CommandLine.ViewToShow = null;
-				PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = null;
-				PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = null;
 
 				this.OnVideoClick(null, null);
 
@@ -119,14 +101,14 @@ namespace DALMEVIA.PCSuit
 					}
 				}
 			}
-			else if ( PCSuitLibary.Model.Portal.CommandLine.ViewToShow == "SmsView" && this.buttonSMS.Enabled )
+			else if ( DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow == "SmsView" && this.buttonSMS.Enabled )
 			{
-				string strcmd = PCSuitLibary.Model.Portal.CommandLine.CmdToProcess;
-				string strarg = PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess;
+				string strcmd = DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess;
+				string strarg = DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess;
 
-				PCSuitLibary.Model.Portal.CommandLine.ViewToShow = null;
-				PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = null;
-				PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = null;
 
 				if ( this.mCurrentView is SMSListView )
 				{  
@@ -145,14 +127,14 @@ namespace DALMEVIA.PCSuit
 					}
 				}
 			}
-			else if ( PCSuitLibary.Model.Portal.CommandLine.ViewToShow == "AppmanView" )
+			else if ( DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow == "AppmanView" )
 			{
-				string strcmd = PCSuitLibary.Model.Portal.CommandLine.CmdToProcess;
-				string strarg = PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess;
+				string strcmd = DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess;
+				string strarg = DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess;
 
-				PCSuitLibary.Model.Portal.CommandLine.ViewToShow = null;
-				PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = null;
-				PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = null;
 
 				switch( strcmd )
 				{
@@ -166,18 +148,18 @@ namespace DALMEVIA.PCSuit
 						    if ( strurl.StartsWith( "file:///" ) )
 						    {
 						        String strPath = strurl.Substring( 8 );
-						        var tinstalllog = new PCSuitLibary.UserLog.Action.AppLocalInstallLog
+						        var tinstalllog = new DALMEVIA.PCSuit.UserLog.Action.AppLocalInstallLog
 						            {
 						                name = Path.GetFileNameWithoutExtension( strPath ),
-						                source = PCSuitLibary.UserLog.Action.AppLocalInstallLog.Type.PORTAL
+						                source = DALMEVIA.PCSuit.UserLog.Action.AppLocalInstallLog.Type.PORTAL
 						            };
-						        PCSuitLibary.CloudServer.InstanceLog.GetInstace().AddLog( new PCSuitLibary.UserLog.LogDataItem( tinstalllog.GetClassName(), JsonConvert.SerializeObject( tinstalllog )));
+						        DALMEVIA.PCSuit.CloudServer.InstanceLog.GetInstace().AddLog( new DALMEVIA.PCSuit.UserLog.LogDataItem( tinstalllog.GetClassName(), JsonConvert.SerializeObject( tinstalllog )));
 
 						        AppInstallCoordinator.GetInstance().InstallApkFile(strPath, true, false, 0, true, true);
 						    }
 						    else
 						    {
-						        AppInstallCoordinator.GetInstance().DownloadApp(strurl, strname, true, PCSuitLibary.UserLog.Action.AppMarketDownloadLog.SourceType.PORTAL);
+						        AppInstallCoordinator.GetInstance().DownloadApp(strurl, strname, true, DALMEVIA.PCSuit.UserLog.Action.AppMarketDownloadLog.SourceType.PORTAL);
 						    }
 						}
 
@@ -185,14 +167,14 @@ namespace DALMEVIA.PCSuit
 					}
 				}
 			}
-			else if ( PCSuitLibary.Model.Portal.CommandLine.ViewToShow == "MusicView" && this.buttonMusic.Enabled )
+			else if ( DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow == "MusicView" && this.buttonMusic.Enabled )
 			{
-				string strcmd = PCSuitLibary.Model.Portal.CommandLine.CmdToProcess;
-				string strarg = PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess;
+				string strcmd = DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess;
+				string strarg = DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess;
 
-				PCSuitLibary.Model.Portal.CommandLine.ViewToShow = null;
-				PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = null;
-				PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = null;
 
 				this.OnMusicButtonClick(null, null);
 
@@ -264,14 +246,14 @@ namespace DALMEVIA.PCSuit
 					}
 				}
 			}
-			else if ( PCSuitLibary.Model.Portal.CommandLine.ViewToShow == "EBookView" && this.buttonEBook.Enabled )
+			else if ( DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow == "EBookView" && this.buttonEBook.Enabled )
 			{
-				string strcmd = PCSuitLibary.Model.Portal.CommandLine.CmdToProcess;
-				string strarg = PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess;
+				string strcmd = DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess;
+				string strarg = DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess;
 
-				PCSuitLibary.Model.Portal.CommandLine.ViewToShow = null;
-				PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = null;
-				PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = null;
 
 				this.OnEbookClick( null, null );
 
@@ -293,14 +275,14 @@ namespace DALMEVIA.PCSuit
 					}
 				}
 			}
-			else if ( PCSuitLibary.Model.Portal.CommandLine.ViewToShow == "CurrentView" )
+			else if ( DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow == "CurrentView" )
 			{
-				string strcmd = PCSuitLibary.Model.Portal.CommandLine.CmdToProcess;
-				string strarg = PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess;
+				string strcmd = DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess;
+				string strarg = DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess;
 
-				PCSuitLibary.Model.Portal.CommandLine.ViewToShow = null;
-				PCSuitLibary.Model.Portal.CommandLine.CmdToProcess = null;
-				PCSuitLibary.Model.Portal.CommandLine.ArgtoProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ViewToShow = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = null;
+				DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = null;
 
 				switch( strcmd )
 				{
@@ -518,7 +500,7 @@ namespace DALMEVIA.PCSuit
                             {
                                 RelayStateChange(MainFormState.Offline);
                                 RelayWelcomeView(WelcomeComponent.DeviceSelector);
-                                LogNewConnectFailure(PCSuitLibary.UserLog.Action.FailReason.USB_CONNECTION_CHECK,
+                                LogNewConnectFailure(DALMEVIA.PCSuit.UserLog.Action.FailReason.USB_CONNECTION_CHECK,
                                                         mDeviceMonitor.ConnectedAndroidDevice.Type);
                                 return;
                             }

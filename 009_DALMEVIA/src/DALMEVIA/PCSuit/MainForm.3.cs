@@ -6,10 +6,9 @@ using System.Windows.Forms;
 using CoreUtils.Common;
 using CoreUtils.DeviceMgr;
 using CoreUtils.DeviceMgr.Utility;
-using PCSuitLibary.Cache;
-using PCSuitLibary.Delegates;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.UserLog.Action;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.UserLog.Action;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.Adapter.SystemNotification;
@@ -17,6 +16,7 @@ using DALMEVIA.PCSuit.View.Welcome;
 using DALMEVIA.PCSuit.View.Toolbar;
 using ApkTaskLib;
 using Diagnostics2;
+using fa9i70uZs3AFH0UeIFI;
 
 namespace DALMEVIA.PCSuit
 {
@@ -467,12 +467,12 @@ namespace DALMEVIA.PCSuit
             {
                 // On a reconnect, the existing system link is released only if a device is still
                 // marked connected, and the adapter network is always stopped.
-                fa9i70uZs3AFH0UeIFI.oImhCTu2PBerNRsycNd sys;
+                fa9i70uZs3AFH0UeIFI.SystemAdapter sys;
                 if (isReconnect)
                 {
                     if (DeviceConnected)
                     {
-                        sys = fa9i70uZs3AFH0UeIFI.oImhCTu2PBerNRsycNd.GetInstance();
+                        sys = fa9i70uZs3AFH0UeIFI.SystemAdapter.GetInstance();
                         sys.wShjFligou();
                     }
                     //Initial again
@@ -792,7 +792,7 @@ namespace DALMEVIA.PCSuit
         {
             try
             {
-                mSysModel = fa9i70uZs3AFH0UeIFI.oImhCTu2PBerNRsycNd.GetInstance();
+                mSysModel = fa9i70uZs3AFH0UeIFI.SystemAdapter.GetInstance();
                 // The callback is registered as the link is opened. Notifications arrive through
                 // OnSystemNotification.
                 if (mSysModel.lk3j1Inkyy(new NormalSystemNotificationCallBack(OnSystemNotification)))

@@ -16,12 +16,12 @@ namespace DALMEVIA.PCSuit
 
     using Newtonsoft.Json;
     using System.Diagnostics;
-    using PCSuitLibary.CloudServer;
-    using PCSuitLibary.Cache;
-    using PCSuitLibary.UserLog.Action;
-    using PCSuitLibary.UserLog.Action.Performance;
-    using PCSuitLibary.UserLog;
-    using PCSuitLibary;
+    using DALMEVIA.PCSuit.CloudServer;
+    using DALMEVIA.PCSuit.Cache;
+    using DALMEVIA.PCSuit.UserLog.Action;
+    using DALMEVIA.PCSuit.UserLog.Action.Performance;
+    using DALMEVIA.PCSuit.UserLog;
+    using DALMEVIA.PCSuit;
     using System.Timers;
     using DALMEVIA.PCSuit.Network.ConnectionService;
     using DALMEVIA.PCSuit.View;

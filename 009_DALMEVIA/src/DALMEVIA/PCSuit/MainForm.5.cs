@@ -13,15 +13,15 @@ using DALMEVIA.PCSuit.View.Sms;
 using CoreUtils;
 using CoreUtils.Common;
 using CoreUtils.Async;
-using PCSuitLibary;
+using DALMEVIA.PCSuit;
 using Newtonsoft.Json;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action;
-using PCSuitLibary.UserLog.Data;
-using PCSuitLibary.Model;
-using FileTransferResult;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action;
+using DALMEVIA.PCSuit.UserLog.Data;
+using DALMEVIA.PCSuit.Model;
 
 using DALMEVIA.PCSuit.View.Contacts;
+using FileTransferResult;
 
 namespace DALMEVIA.PCSuit
 {

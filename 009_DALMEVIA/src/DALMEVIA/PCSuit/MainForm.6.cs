@@ -8,32 +8,17 @@ using System.Management;
 
 using Google.ProtocolBuffers;
 
-using DALMEVIA.PCSuit.Common;
-using DALMEVIA.PCSuit.Connect.PCConnection;
-using DALMEVIA.PCSuit.Connect.PhoneConnection;
-using DALMEVIA.PCSuit.Logic;
 using DALMEVIA.PCSuit.Model;
 using DALMEVIA.PCSuit.Properties;
-using DALMEVIA.PCSuit.Remote.Login;
 using DALMEVIA.PCSuit.View.Toolbar;
 
-using PCSuitLibary.UserLog.Action.Performance;
-using PCSuitLibary.CloudServer;
-using PCSuitLibary.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
+using DALMEVIA.PCSuit.CloudServer;
+using DALMEVIA.PCSuit.UserLog;
 
 using CoreUtils.Common;
-using CoreUtils.Common.Log;
-using CoreUtils.Network.Connect;
-using CoreUtils.Network.Port.Suit;
-using CoreUtils.Package;
 
-using CoreUtils.Asynchronous;
-using CoreUtils.Network.Port.Suit.Protocol;
 using DALMEVIA.PCSuit.View.Info;
-using PCSuitLibary.UserLog.Action.Program;
-using PCSuitLibary.UserLog.Action.Module;
-using DALMEVIA.PCSuit.Logic.DBUtils;
-using DALMEVIA.SelfUpgrade;
 namespace DALMEVIA.PCSuit
 {
     public partial class MainForm : Form, IToolbarImp

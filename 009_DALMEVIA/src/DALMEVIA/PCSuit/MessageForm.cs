@@ -6,11 +6,9 @@ using System.Linq;
 using System.Windows.Forms;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.Properties;
-using PCSuitLibary.Components;
-using SharpLib;
+using DALMEVIA.PCSuit.Components;
 using Newtonsoft.Json;
 using System.IO;
-using CoreUtils.DeviceMgr.DTO;
 using System.Threading;
 using System.Timers;
 using CoreUtils.DeviceMgr.Utility;
@@ -143,14 +141,14 @@ namespace DALMEVIA.PCSuit
         private System.Windows.Forms.Label lbTime;
         private System.Windows.Forms.PictureBox pbAvatar;
         private System.Windows.Forms.Label lbContent;
-        private PCSuitLibary.Components.ImageButton ibReply;
-        private PCSuitLibary.Components.GTextBox gtbReply;
+        private DALMEVIA.PCSuit.Components.ImageButton ibReply;
+        private DALMEVIA.PCSuit.Components.GTextBox gtbReply;
         private System.Windows.Forms.LinkLabel lkSeeAllMsg;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label lbStatus;
         private System.Windows.Forms.LinkLabel lkNext;
         private System.Windows.Forms.LinkLabel lkPreview;
-        private PCSuitLibary.Components.ImageButton ibClose;
+        private DALMEVIA.PCSuit.Components.ImageButton ibClose;
 
         #endregion
 
@@ -771,13 +769,13 @@ namespace DALMEVIA.PCSuit
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MessageForm));
             this.headerpanel = new System.Windows.Forms.Panel();
-            this.ibClose = new PCSuitLibary.Components.ImageButton();
+            this.ibClose = new DALMEVIA.PCSuit.Components.ImageButton();
             this.lbCaption = new System.Windows.Forms.Label();
             this.pbIcon = new System.Windows.Forms.PictureBox();
             this.mainpanel = new System.Windows.Forms.Panel();
             this.panel1 = new System.Windows.Forms.Panel();
-            this.ibReply = new PCSuitLibary.Components.ImageButton();
-            this.gtbReply = new PCSuitLibary.Components.GTextBox();
+            this.ibReply = new DALMEVIA.PCSuit.Components.ImageButton();
+            this.gtbReply = new DALMEVIA.PCSuit.Components.GTextBox();
             this.lbStatus = new System.Windows.Forms.Label();
             this.lkNext = new System.Windows.Forms.LinkLabel();
             this.lkPreview = new System.Windows.Forms.LinkLabel();

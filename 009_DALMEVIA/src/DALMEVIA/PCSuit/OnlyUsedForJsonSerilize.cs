@@ -1,11 +1,9 @@
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using System.Collections.Generic;
 using CoreUtils.Common;
-using PCSuitLibary.Content.Impl.Contacts;
 using Newtonsoft.Json;
 using System.Drawing;
 using System;
-using PCSuitLibary.API;
 
 namespace DALMEVIA.PCSuit
 {

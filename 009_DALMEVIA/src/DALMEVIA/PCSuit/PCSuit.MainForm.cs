@@ -416,9 +416,9 @@ namespace DALMEVIA.PCSuit
                 this.handleToolbarClick(buttonWelcome);
                 LoadWelcomeView((int)PCSuit.View.Welcome.WelcomeView.CurrentComponent);
                 //stopwatch
-                PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
-                switchTabPerformanceLog.type = PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Welcome;
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
+                DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
+                switchTabPerformanceLog.type = DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Welcome;
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
                     JsonConvert.SerializeObject(switchTabPerformanceLog)));
                 stopwatch.Stop();
             }
@@ -468,9 +468,9 @@ namespace DALMEVIA.PCSuit
 
                 this.handleToolbarClick(buttonContacts);
                 //stopwatch
-                PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
-                switchTabPerformanceLog.type = PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Contact;
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
+                DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
+                switchTabPerformanceLog.type = DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Contact;
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
                     JsonConvert.SerializeObject(switchTabPerformanceLog)));
                 stopwatch.Stop();
             }
@@ -520,9 +520,9 @@ namespace DALMEVIA.PCSuit
                 this.handleToolbarClick(buttonSMS);
 
                 //stopwatch
-                PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
-                switchTabPerformanceLog.type = PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Sms;
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
+                DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
+                switchTabPerformanceLog.type = DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Sms;
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
                     JsonConvert.SerializeObject(switchTabPerformanceLog)));
                 stopwatch.Stop();
             }
@@ -621,9 +621,9 @@ namespace DALMEVIA.PCSuit
                 this.handleToolbarClick(buttonApp);
 
                 //stopwatch
-                PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
-                switchTabPerformanceLog.type = PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.App;
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
+                DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
+                switchTabPerformanceLog.type = DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.App;
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
                     JsonConvert.SerializeObject(switchTabPerformanceLog)));
                 stopwatch.Stop();
             }
@@ -646,9 +646,9 @@ namespace DALMEVIA.PCSuit
                 this.handleToolbarClick(buttonMusic);
 
                 //stopwatch
-                PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
-                switchTabPerformanceLog.type = PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Music;
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
+                DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
+                switchTabPerformanceLog.type = DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Music;
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
                     JsonConvert.SerializeObject(switchTabPerformanceLog)));
                 stopwatch.Stop();
             }
@@ -666,9 +666,9 @@ namespace DALMEVIA.PCSuit
                 this.handleToolbarClick(buttonVideo);
 
                 //stopwatch
-                PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
-                switchTabPerformanceLog.type = PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Video;
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
+                DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
+                switchTabPerformanceLog.type = DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Video;
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
                     JsonConvert.SerializeObject(switchTabPerformanceLog)));
                 stopwatch.Stop();
             }
@@ -700,9 +700,9 @@ namespace DALMEVIA.PCSuit
                 this.handleToolbarClick(buttonEBook);
 
                 //stopwatch
-                PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
-                switchTabPerformanceLog.type = PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.EBook;
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
+                DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
+                switchTabPerformanceLog.type = DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.EBook;
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
                     JsonConvert.SerializeObject(switchTabPerformanceLog)));
                 stopwatch.Stop();
             }
@@ -720,9 +720,9 @@ namespace DALMEVIA.PCSuit
                 this.handleToolbarClick(buttonPhoto);
 
                 //stopwatch
-                PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
-                switchTabPerformanceLog.type = PCSuitLibary.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Photo;
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
+                DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
+                switchTabPerformanceLog.type = DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Photo;
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(switchTabPerformanceLog.GetClassName(),
                     JsonConvert.SerializeObject(switchTabPerformanceLog)));
                 stopwatch.Stop();
             }

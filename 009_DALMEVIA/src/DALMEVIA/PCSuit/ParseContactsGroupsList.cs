@@ -9,11 +9,10 @@ using CoreUtils.Consts;
 using CoreUtils.Network.TCP;
 using CoreUtils.Network.ConnectionService;
 
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using PCSuitLibary.Cache;
-using PCSuitLibary.ItemManagers;
+using DALMEVIA.PCSuit.Cache;
 using System.Drawing;
 using System.Drawing.Imaging;
 
@@ -277,7 +276,7 @@ namespace DALMEVIA.PCSuit
                     contact.raw_id = TypeConvert.BinaryObjectToString(contactsDataBase.Rows[i][0]);
 
 
-                    contact.person = new PCSuitLibary.DataStruct.Contact.Person();
+                    contact.person = new DALMEVIA.PCSuit.Contact.Person();
                     contact.person._id = TypeConvert.BinaryObjectToString(contactsDataBase.Rows[i][0]);
                     contact.person.starred = TypeConvert.BinaryObjectToString(contactsDataBase.Rows[i][3]);
                     contact.person.times_contacted = TypeConvert.BinaryObjectToString(contactsDataBase.Rows[i][4]);

@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DALMEVIA.PCSuit;
-using DALMEVIA.PCSuit.ConnectionServiceLib;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
-using DALMEVIA.PCSuit.Network.ConnectionService.SD.API.EventArg;
-using DALMEVIA.PCSuit.Network.NetworkInterface;
-using DALMEVIA.PCSuit.Utils;
 using DALMEVIA.PCSuit.DataStruct;
 using CoreUtils.Cloud;
 

@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using CoreUtils.Async;
 using Microsoft.Win32;
-using DALMEVIA.PCSuit.CoreForms;
 using System.Diagnostics;
 using System.IO;
-using DALMEVIA.PCSuit.BusinessLogic;
 using System.Management;
 
 namespace DALMEVIA.PCSuit

@@ -5,7 +5,6 @@ using CoreUtils.Common;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using CoreUtils.Network.TCP;
 using DALMEVIA.PCSuit.Model;
-using DALMEVIA.PCSuit.Common;
 using DALMEVIA.PCSuit.Adapter;
 using DALMEVIA.PCSuit.Network;
 using UserLogSpace = DALMEVIA.PCSuit.UserLog;

@@ -1,7 +1,6 @@
 namespace DALMEVIA.PCSuit
 {
     using CoreUtils.Common;
-    using CoreUtils.CommunicationEnums.Android;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

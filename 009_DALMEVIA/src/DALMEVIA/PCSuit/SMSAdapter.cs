@@ -1,17 +1,13 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DALMEVIA.PCSuit.View.TaskViewer;
-using DALMEVIA.PCSuit.Common;
 using CoreUtils.Common;
 using Newtonsoft.Json.Linq;
-using CoreUtils.Network.HTTP.v2;
 using CoreUtils.Network.TCP;
-using CoreUtils.DAL.SQLite;
 using System.Data.SqlClient;
 using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit.Model;
 using DALMEVIA.PCSuit.UserLog.Data;
-using TransferData;
 using Newtonsoft.Json;
 
 namespace DALMEVIA.PCSuit

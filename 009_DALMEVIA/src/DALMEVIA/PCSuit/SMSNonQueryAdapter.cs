@@ -5,13 +5,8 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
-using Key;
-using Key.Attributes;
-using PCSuitLibary.Cache;
-using PCSuitLibary.Delegates;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.Connection;
-using CoreUtils.Consts.AndroidDataTables;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Properties;
 
@@ -41,8 +36,8 @@ namespace DALMEVIA.PCSuit
         private NormalSMSCallBack mInsertSmsCallback;
         private NormalSMSCallBack mUpdateSmsCallback;
         private SendSMSCallBack mSendSmsCallback;
-        private PCSuitLibary.Delegates.BatcheDeleteSMSCallBack mDeleteSmsCallback;
-        private PCSuitLibary.Delegates.SMSProgressCallback mDeleteProgress;
+        private DALMEVIA.PCSuit.BatcheDeleteSMSCallBack mDeleteSmsCallback;
+        private DALMEVIA.PCSuit.SMSProgressCallback mDeleteProgress;
         
         private SMSNonQueryAdapter()
         {
@@ -85,7 +80,7 @@ namespace DALMEVIA.PCSuit
         {
             if (mDeleteSmsCallback != null)
             {
-                PCSuitLibary.Delegates.BatcheDeleteSMSCallBack bsCallback = mDeleteSmsCallback;
+                DALMEVIA.PCSuit.BatcheDeleteSMSCallBack bsCallback = mDeleteSmsCallback;
                 mDeleteSmsCallback = null;
                 bsCallback(false, Properties.Resources.Unsuccess_Operation);
             }
@@ -145,7 +140,7 @@ namespace DALMEVIA.PCSuit
         /// Starts StartDelete on the thread pool with the id list as it currently stands. It sets
         /// no new ids, counters or tracking tables.
         /// </summary>
-        public bool DeleteSMSAll(PCSuitLibary.Delegates.BatcheDeleteSMSCallBack callback)
+        public bool DeleteSMSAll(DALMEVIA.PCSuit.BatcheDeleteSMSCallBack callback)
         {
             this.mDeleteSmsCallback = callback;
             ThreadPool.QueueUserWorkItem(new WaitCallback(StartDelete), null);
@@ -156,7 +151,7 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         /// <param name="idList">短信数据ID的列表</param>
         /// <param name="callback">操作的回调函数</param>
-        public bool DeleteSMS(List<string> idList, PCSuitLibary.Delegates.BatcheDeleteSMSCallBack callback, SMSProgressCallback progress)
+        public bool DeleteSMS(List<string> idList, DALMEVIA.PCSuit.BatcheDeleteSMSCallBack callback, SMSProgressCallback progress)
         {
             if (idList != null)
             {
@@ -257,7 +252,7 @@ namespace DALMEVIA.PCSuit
                     tmpProgress(tasksData);
                 }
                 //处理Callback
-                PCSuitLibary.Delegates.BatcheDeleteSMSCallBack tmpCallback = mDeleteSmsCallback;
+                DALMEVIA.PCSuit.BatcheDeleteSMSCallBack tmpCallback = mDeleteSmsCallback;
                 mDeleteSmsCallback = null;
                 tmpCallback(this.mIsBatchDeletingSmsCancel, null);
                 this.mIsBatchDeletingSmsCancel = false;
@@ -786,7 +781,7 @@ namespace DALMEVIA.PCSuit
                     }
                     if (hasFound)
                     {
-                        PCSuitLibary.Cache.CacheSMSSyn.GetInstance().InsertSendSMStoCache(tSMS);
+                        DALMEVIA.PCSuit.CacheSMSSyn.GetInstance().InsertSendSMStoCache(tSMS);
                     }
                 }
 
@@ -835,7 +830,7 @@ namespace DALMEVIA.PCSuit
 
                     if (hasFound)
                     {
-                        PCSuitLibary.Cache.CacheSMSSyn.GetInstance().UpdateSMStoCache(tSMS);
+                        DALMEVIA.PCSuit.CacheSMSSyn.GetInstance().UpdateSMStoCache(tSMS);
                     }
                 }
 
@@ -865,7 +860,7 @@ namespace DALMEVIA.PCSuit
                     }
                     if (hasFound)
                     {
-                        PCSuitLibary.Cache.CacheSMSSyn.GetInstance().DeleteSMStoCache(id);
+                        DALMEVIA.PCSuit.CacheSMSSyn.GetInstance().DeleteSMStoCache(id);
                     }
                 }
 
@@ -913,7 +908,7 @@ namespace DALMEVIA.PCSuit
                         // exactly these partial objects.
                         foreach (SMS item in updateList)
                         {
-                            PCSuitLibary.Cache.CacheSMSSyn.GetInstance().UpdateSMStoCache(item);
+                            DALMEVIA.PCSuit.CacheSMSSyn.GetInstance().UpdateSMStoCache(item);
                         }
                     }
                 }
@@ -943,7 +938,7 @@ namespace DALMEVIA.PCSuit
                     {
                         // Inserted items go into the cache as they were submitted, without a
                         // phone-side id.
-                        PCSuitLibary.Cache.CacheSMSSyn.GetInstance().InsertSendSMStoCache(tSMS);
+                        DALMEVIA.PCSuit.CacheSMSSyn.GetInstance().InsertSendSMStoCache(tSMS);
                     }
                 }
                 NormalSMSCallBack tmpCallback = mInsertSmsCallback;
@@ -960,7 +955,7 @@ namespace DALMEVIA.PCSuit
         /// Completion handling for send and resend. The SMS passed on is the one rebuilt from the
         /// phone's reply, or null if no matching entry was found.
         /// </summary>
-        private void SMSCallBackLogic(int opType, SMS tSMS, PCSuitLibary.Delegates.SendSMSCallBack tmpReSendCallback, int msgType, ref List<int> mMSGList)
+        private void SMSCallBackLogic(int opType, SMS tSMS, DALMEVIA.PCSuit.SendSMSCallBack tmpReSendCallback, int msgType, ref List<int> mMSGList)
         {
 
             try
@@ -1020,7 +1015,7 @@ namespace DALMEVIA.PCSuit
         /// Completion handling for insert, update and delete. The flag marks a batch delete, where
         /// completion starts the next delete instead of calling back.
         /// </summary>
-        private void SMSCallBackLogic(int opType, NormalSMSCallBack normalCallback, PCSuitLibary.Delegates.BatcheDeleteSMSCallBack deleteCallback, int msgType, ref List<int> mMSGList, bool flag)
+        private void SMSCallBackLogic(int opType, NormalSMSCallBack normalCallback, DALMEVIA.PCSuit.BatcheDeleteSMSCallBack deleteCallback, int msgType, ref List<int> mMSGList, bool flag)
         {
 
             try

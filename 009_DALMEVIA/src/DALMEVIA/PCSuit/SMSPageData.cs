@@ -1,6 +1,6 @@
 namespace DALMEVIA.PCSuit
 {
-    using PCSuitLibary.Delegates;
+    using DALMEVIA.PCSuit;
     using System.Collections.Generic;
     using DALMEVIA.PCSuit.View.Contacts;
     using DALMEVIA.PCSuit.View.Search;

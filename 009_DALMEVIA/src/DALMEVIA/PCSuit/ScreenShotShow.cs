@@ -1,15 +1,11 @@
 using System;
-using PCSuitLibary;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.Service;
+using DALMEVIA.PCSuit;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Net.Sockets;
 using System.Threading;
-using PCSuitLibary.Task;
 using System.Timers;
 
-using TaskTypes = PCSuitLibary.Task.Type;
 using ErrorCode = CoreUtils.Common.ErrorCode;
 using WDServerCommand = CoreUtils.Common.WDServerCommand;
 using WDP2pCommand = CoreUtils.Common.WDP2pCommand;
@@ -56,7 +52,7 @@ namespace DALMEVIA.PCSuit
             // The form opens in the playing state, matching the pause button shown below.
             mIsPlaying = true;
             mIsControlVisible = true;
-            PCSuitLibary.DataStruct.DeviceSystemInfo sys = PCSuitLibary.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
+            DALMEVIA.PCSuit.DeviceSystemInfo sys = DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
              if(sys != null)
             {
                 int width;

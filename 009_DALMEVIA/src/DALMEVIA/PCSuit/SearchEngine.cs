@@ -1,5 +1,4 @@
 using CoreUtils.Common;
-using PCSuitLibary.Apk;
 using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit

@@ -65,7 +65,7 @@ namespace DALMEVIA.PCSuit
         public double timestamp;
         public string canReply;
         public string canAddtoContact;
-        public PCSuitLibary.DataStruct.SMS.Type type;
+        public DALMEVIA.PCSuit.SMS.Type type;
 
         public bool isMms;
         public string threadId;

@@ -8,7 +8,6 @@ using CoreUtils.Network.TCP;
 using DALMEVIA.PCSuit.Adapter.Contacts;
 using DALMEVIA.PCSuit.Adapter.SMS;
 using DALMEVIA.PCSuit.Adapter.Utils;
-using DALMEVIA.PCSuit.LogModel;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.View;
@@ -1241,7 +1240,7 @@ namespace DALMEVIA.PCSuit
         }
         #endregion
 
-        public override void SwitchMode(DeviceConnectionStatus mode)
+        public override void DoSwitchMode(DeviceConnectionStatus mode)
         {
         }
         #region Jsrequest

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DALMEVIA.PCSuit;
-using PCSuitLibary.DataStruct;
 using CoreUtils.Common;
 
 namespace DALMEVIA.PCSuit

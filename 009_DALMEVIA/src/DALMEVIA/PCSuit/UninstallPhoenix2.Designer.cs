@@ -35,7 +35,7 @@ namespace DALMEVIA.PCSuit
             this.panelCaption = new System.Windows.Forms.Panel();
             this.lblCaption = new System.Windows.Forms.Label();
             this.panelMain = new System.Windows.Forms.Panel();
-            this.ibPreview = new PCSuitLibary.Components.ImageButton();
+            this.ibPreview = new DALMEVIA.PCSuit.Components.ImageButton();
             this.label3 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
@@ -159,7 +159,7 @@ namespace DALMEVIA.PCSuit
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label label1;
-        private PCSuitLibary.Components.ImageButton ibPreview;  
+        private DALMEVIA.PCSuit.Components.ImageButton ibPreview;  
 
 
 

@@ -12,7 +12,6 @@ using Newtonsoft.Json.Linq;
 using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit.Properties;
 using System.Windows.Forms;
-using DALMEVIA.Modal.Common.Base;
 using System.Security.Cryptography;
 
 namespace DALMEVIA.PCSuit
@@ -52,7 +51,7 @@ namespace DALMEVIA.PCSuit
     /// <summary>
     /// class used to gather the data Log
     /// </summary>
-    private LogDataStruct mLogData = null;
+    private LogStruct mLogData = null;
     /// <summary>
     /// UserActionLog Constructor
     /// </summary>
@@ -62,7 +61,7 @@ namespace DALMEVIA.PCSuit
       {
         /*零散的写,所以不用加载旧的文档*/
         mLogAction = new LogStruct();
-        mLogData = new LogDataStruct();
+        mLogData = new LogStruct();
         mLogData.logPair = new List<DataContentItem>();
       }
       catch (Exception exp)

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using CoreUtils.Common;
 
 namespace DALMEVIA.PCSuit

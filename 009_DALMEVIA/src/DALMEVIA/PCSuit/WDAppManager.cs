@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.Model.App;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Model.App;
 
 namespace DALMEVIA.PCSuit
 {

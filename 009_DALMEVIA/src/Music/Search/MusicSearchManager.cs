@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PCSuitLibary.MusicUtils;
+using DALMEVIA.PCSuit.Music;
 using Music.Parsers.Soso;
 using Search;
 using Newtonsoft.Json;

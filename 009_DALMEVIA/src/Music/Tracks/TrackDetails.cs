@@ -4,8 +4,7 @@ namespace Music.Tracks {
 	using tag = TagLib;
 	using wsz = System.Text.UnicodeEncoding;
 	using CoreUtils.Common;
-	using CoreUtils.MyForms;
-	using PCSuitLibary;
+	using DALMEVIA.PCSuit;
 	using Music.Metadata;
 
 	/// <summary>

@@ -9,10 +9,10 @@ using System.Threading;
 using System.Web.Security;
 using System.IO;
 using Newtonsoft.Json;
-using PCSuitLibary.CloudServer;
-using PCSuitLibary.Model;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action;
+using DALMEVIA.PCSuit.CloudServer;
+using DALMEVIA.PCSuit.Model;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action;
 
 namespace MusicImport.Tasks
 {

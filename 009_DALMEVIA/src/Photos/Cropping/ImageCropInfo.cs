@@ -1,8 +1,6 @@
 using Photos.Export;
 using Photos.ImportProgress2;
 using DALMEVIA.PCSuit;
-using DALMEVIA.PCSuit.Models;
-using DALMEVIA.PCSuit.Services;
 
 namespace Photos.Cropping
 {

@@ -1,7 +1,6 @@
 using Photos.Export;
 using Photos.ImportProgress2;
 using DALMEVIA.PCSuit;
-using DALMEVIA.PCSuit.Utils;
 using DALMEVIA.PCSuit.View.Photo;
 using DALMEVIA.PCSuit.View.Photo.Import;
 

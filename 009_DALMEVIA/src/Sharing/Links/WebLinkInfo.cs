@@ -1,11 +1,7 @@
 using Photos.Export;
 using Photos.ImportProgress2;
 using DALMEVIA.PCSuit;
-using DALMEVIA.PCSuit.Models;
-using DALMEVIA.PCSuit.Utils;
-using DALMEVIA.PCSuit.View.HTML;
 using DALMEVIA.PCSuit.View.Music;
-using DALMEVIA.PCSuit.View.Music.Import;
 
 namespace Sharing.Links
 {

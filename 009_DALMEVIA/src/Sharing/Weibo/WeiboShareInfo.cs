@@ -1,5 +1,4 @@
 using TagLib;
-using DALMEVIA.PCSuit.Models;
 
 namespace Sharing.Weibo
 {

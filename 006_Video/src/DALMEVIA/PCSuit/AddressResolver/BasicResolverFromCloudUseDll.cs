@@ -4,12 +4,10 @@ using VideoDownloader.Downloader.AddressResolver;
 using System.Web;
 using System.Text.RegularExpressions;
 using Video;
-using AddressResolver.DataToCloud;
 using CoreUtils.Network.Protocols;
 using DALMEVIA.PCSuit.Downloading;
 using Video.VideoDownloadPathParser;
 using CoreUtils.Network.Utilitis;
-using DALMEVIA.PCSuit.Datas;
 using VideoDownloader.Downloader;
 using Video.VideoParserTemplate;
 

@@ -6,6 +6,11 @@ namespace DALMEVIA.PCSuit.AddressResolver
     public enum VideoFormat
     {
         /// <summary>
+        /// 未判断
+        /// </summary>
+        UNKNOWN = 0,
+
+        /// <summary>
         /// mp4
         /// </summary>
         MP4 = 1,

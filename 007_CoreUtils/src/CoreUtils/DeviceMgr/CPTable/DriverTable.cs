@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using CoreUtils.DeviceMgr.Model;
 using CoreUtils.DeviceMgr.Utility;
+using XMLHelper = DALMEVIA.PCSuit.DeviceConnectionLayer.Utility.XMLHelper;
 using System.IO;
 using System.Xml;
 

@@ -10,10 +10,11 @@ namespace CoreUtils.DeviceMgr.DTable
     using System.Management;
 
     using CoreUtils.Common;
-    using DALMEVIA.PCSuit.DeviceConnectionLayer;
+    using DeviceType = DALMEVIA.PCSuit.DeviceConnectionLayer.DeviceType;
     using CoreUtils.DeviceMgr.Model;
     using Microsoft.Win32;
     using CoreUtils.DeviceMgr.Utility;
+    using XMLHelper = DALMEVIA.PCSuit.DeviceConnectionLayer.Utility.XMLHelper;
 
     /// <summary>
     /// Looks devices up in a catalogue read from an encrypted, compressed XML file. Every search

@@ -87,7 +87,7 @@ namespace CoreUtils.DeviceMgr.Install
                                 DeviceProperties prop = deviceProperties[device.DeviceInstanceId];
                                 // A failed .exe or .msi run still counts as success when the
                                 // device already reports an available driver.
-                                if (prop.adbDriverState == DriverState.Availble)
+                                if (prop.adbDriverState == DeviceProperties.CompatibleIdItem.DriverState.Installed)
                                 {
                                     driverInfoInstallResult = true;
                                 }
@@ -115,7 +115,7 @@ namespace CoreUtils.DeviceMgr.Install
                         if (deviceProperties.ContainsKey(device.DeviceInstanceId)) 
                         {
                             DeviceProperties prop = deviceProperties[device.DeviceInstanceId];
-                            if (prop.adbDriverState == DriverState.Availble)
+                            if (prop.adbDriverState == DeviceProperties.CompatibleIdItem.DriverState.Installed)
                             {
                                 return true;
                             }
@@ -142,7 +142,7 @@ namespace CoreUtils.DeviceMgr.Install
                     if (deviceProperties.ContainsKey(device.DeviceInstanceId))
                     {
                         DeviceProperties prop = deviceProperties[device.DeviceInstanceId];
-                        if (prop.adbDriverState == DriverState.Availble)
+                        if (prop.adbDriverState == DeviceProperties.CompatibleIdItem.DriverState.Installed)
                         {
                             return true;
                         }

@@ -1,8 +1,6 @@
 using System;   
 using System.Diagnostics;   
-using Util.Tracer;   
 using System.ServiceProcess;   
-using Util.Sys;   
 using System.Management;   
 using CoreUtils.Common;   
  

@@ -6,7 +6,6 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.IO;     
 using System.Security.Cryptography;     
 using CoreUtils.DeviceMgr.Model;     
-using Util.Sys;   
    
 using CoreUtils.Common;     
 using System.Net.NetworkInformation;   
@@ -18,14 +17,14 @@ namespace CoreUtils.DeviceMgr.Utility
         private const int PROCESSOR_ARCHITECTURE_IA64 = 6;
         private const int PROCESSOR_ARCHITECTURE_AMD64 = 9;
 
-        protected static OSVersion version = OSVersion.Unknown;
+        protected static OSVersion version = OSVersion.None;
         /// <summary>    
         /// Get windows version. include xp, win7    
         /// </summary>    
         /// <returns></returns>    
         public static OSVersion GetWindowsVersion()     
         {     
-            if (version != OSVersion.Unknown)     
+            if (version != OSVersion.None)     
                 return version;     
             var osVersion = Environment.OSVersion;     
             // Major version 6 covers every 6.x release, not just Win7; any other major stays
@@ -53,14 +52,14 @@ namespace CoreUtils.DeviceMgr.Utility
                 Win32Api.GlobalMemoryStatus(ref mi);     
                 return mi.dwTotalPhys;     
             }     
-            catch (Exception e)   
+            catch (System.Exception e)   
             {     
                 LogEx.WARN("[General]", "GetPhysicMemory Exception " + e.Message);     
             }     
             return 0;     
         }     
           
-        private static OSBit bit = OSBit.OSUnknown;     
+        private static OSBit bit = OSBit.None;     
           
         /// <summary>     
         /// Get windows bits, include 32 bits and 64 bits.     
@@ -70,7 +69,7 @@ namespace CoreUtils.DeviceMgr.Utility
         {     
             // Cached after the first call; the native query means a 32-bit process on a 64-bit OS
             // still reports 64 bits.
-            if (bit != OSBit.OSUnknown)     
+            if (bit != OSBit.None)     
                 return bit;     
 
             var si = new Win32Api.SYSTEM_INFO();     
@@ -133,7 +132,7 @@ namespace CoreUtils.DeviceMgr.Utility
                             }     
                         }            
                     }     
-                    catch (Exception e)    
+                    catch (System.Exception e)    
                     {   
                         LogEx.TRACE("WindowsHelper ", "Get mac Addr failed  " + e.Message); 
                     }     

@@ -585,7 +585,7 @@ namespace CoreUtils.Network.TCP
                 TCPLog.e(" @@OnError invoked");
                 if (mReceiver != null)
                 {
-                    mReceiver.OnError(ConnectionError.SocketError);
+                    mReceiver.OnError(ErrorCodes.CONNECTION_LOST);
                 }
             }
         }

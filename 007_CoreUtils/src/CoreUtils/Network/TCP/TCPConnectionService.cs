@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using CoreUtils.Common;
-using CoreUtils.Wrappers;
-using CoreUtils.Command;
 
 namespace CoreUtils.Network.TCP
 {
@@ -566,7 +564,7 @@ namespace CoreUtils.Network.TCP
                 {   // tf卡本地设备，没有自挂载任何服务，故此函数无作用，直接返回成功
                     return ResetConnResult.OK;
                 }
-                else if(type == DALMEVIA.PCSuit.Network.ConnectionService.DeviceInfo.TYPE.USBDEVICE 
+                else if(type == DALMEVIA.PCSuit.Network.ConnectionService.DeviceInfo.TYPE.HANDSET 
                         || type == DALMEVIA.PCSuit.Network.ConnectionService.DeviceInfo.TYPE.EMULATOR)
                 {
                     DALMEVIA.PCSuit.Network.ConnectionService.IDeviceMgr adb = DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.GetInstance().GetAdbDeviceMgr();

@@ -1,3 +1,4 @@
+using DeviceHelper = CoreUtils.DeviceMgr.Utility.DeviceHelper;
 using DALMEVIA.PCSuit.DeviceConnectionLayer.Utility;
 
 namespace DALMEVIA.PCSuit.DeviceConnectionLayer

@@ -4,8 +4,6 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer
     using System.Runtime.InteropServices;
     using System.Timers;
     using CoreUtils.Common;
-    using CoreUtils.DataModel;
-    using CoreUtils.Utils;
     using System.Management;
 
     /// <summary>

@@ -6,8 +6,6 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer
     using System.Management;
     using System.Net.Sockets;
     using CoreUtils.Common;
-    using CoreUtils.DataModel;
-    using CoreUtils.Utils;
 
     /// <summary>
     /// 连接设备类

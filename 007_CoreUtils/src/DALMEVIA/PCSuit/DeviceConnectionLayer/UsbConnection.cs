@@ -1,5 +1,4 @@
 using System;
-using DeviceLayer.DataUtilities;
 using System.Collections.Generic;
 
 namespace DALMEVIA.PCSuit.DeviceConnectionLayer

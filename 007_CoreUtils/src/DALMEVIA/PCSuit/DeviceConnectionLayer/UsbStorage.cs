@@ -3,8 +3,6 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer
     using System.Timers;
 
     using CoreUtils.Common;
-    using CoreUtils.DataModel;
-    using CoreUtils.Utils;
 
     public class UsbStorage : Device
     {

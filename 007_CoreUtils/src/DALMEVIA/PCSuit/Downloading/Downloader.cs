@@ -9,7 +9,6 @@ using System.IO;
 using CoreUtils.Network.Utilitis;
 using CoreUtils.Common;
 using CoreUtils.Network.Protocols;
-using CoreUtils.Logging;
 
 public class Downloader
 {
@@ -378,6 +377,24 @@ public class Downloader
 		}
 	}
 
+	/// <summary>
+	/// Continues a paused download where it stopped (ResumeMainThread: the kept DownloadFile,
+	/// reopened at its received bytes).
+	/// </summary>
+	public void Resume()
+	{
+		LogD("Enter: Resume()");
+		if (State != DownloadState.PAUSED)
+		{
+			LogE("Can not Resume in current status:" + State);
+			return;
+		}
+		OnDownloadingStarting();
+		mMainThread = new Thread(ResumeMainThread);
+		mMainThread.IsBackground = true;
+		mMainThread.Start();
+	}
+
 	// Event sink
 	protected void OnDownloadingStarting()
 	{
@@ -469,7 +486,7 @@ public class Downloader
 		// times per Downloader. The counter is never reset here.
 		if (retry)
 		{
-			if (InternetUtils.IsNetworkAvailable())
+			if (DALMEVIA.PCSuit.Network.InternetUtils.IsNetworkAvailable())
 			{
 				LogD("mRetriedTimes:" + mRetriedTimes + " DEFAULT_RETRY_DOWNLOAD_TIMES:" + DEFAULT_RETRY_DOWNLOAD_TIMES);
 				if (mRetriedTimes < DEFAULT_RETRY_DOWNLOAD_TIMES)
@@ -1055,7 +1072,7 @@ public class Downloader
 	{
 		LogD("Enter: RestoreDownloadFile()");
 		mDownloadFile = new DownloadFile();
-		return mDownloadFile.RestoreFromLocalFile(this.mLocalFile);
+		return mDownloadFile.InitFromFile(this.mLocalFile);
 
 	}
 

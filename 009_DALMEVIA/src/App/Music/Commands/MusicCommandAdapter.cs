@@ -7,7 +7,7 @@ namespace App.Music.Commands
     /// Maps music request names to device command codes and maps reply codes back to request names.
     /// Commands are refused unless the device reports Connected.
     /// </summary>
-    class MusicCommandAdapter : JsonAdapter
+    class MusicCommandAdapter : JSONData
     {
         protected override bool DisableExcuteCommand()
         {

@@ -299,7 +299,7 @@ namespace App.Music.LrcPic
                         LogEx.TRACE("[Music]", "BatchLrcPicCallback ExecuteJsonCmd jsonstr : " + jsonstr);
                         // The insert result is ignored. Any reply ends the fetch through
                         // FinishOne.
-                        MusicCommand.ExecuteJsonCmd("music_insert_lrcpic", jsonstr, new JsonAdapter.JSONDataCallback(InsertLrcPicCallback));
+                        MusicCommand.ExecuteJsonCmd("music_insert_lrcpic", jsonstr, new JSONDataCallback(InsertLrcPicCallback));
                     }
                     else
                     {

@@ -1,8 +1,9 @@
 using System;
 using DALMEVIA.PCSuit.Network;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Cache;
 using FileTransferStatusCode = DALMEVIA.PCSuit.Network.ConnectionService.SD.FileTransferStatusCode;
+using DALMEVIA.PCSuit.DataStruct;
 
 
 namespace App.Transfer.EBookEvents

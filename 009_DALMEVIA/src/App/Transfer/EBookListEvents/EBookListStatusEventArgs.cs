@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DALMEVIA.PCSuit.Network;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Cache;
 using FileTransferStatusCode = DALMEVIA.PCSuit.Network.ConnectionService.SD.FileTransferStatusCode;
+using DALMEVIA.PCSuit.DataStruct;
 
 
 namespace App.Transfer.EBookListEvents

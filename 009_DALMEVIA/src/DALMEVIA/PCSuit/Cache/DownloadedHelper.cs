@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using CoreUtils.Common;
-using CoreUtils.Common.Event;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 
 namespace DALMEVIA.PCSuit.Cache

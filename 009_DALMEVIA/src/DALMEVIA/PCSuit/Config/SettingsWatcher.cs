@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Configuration;
 using System.Runtime.CompilerServices;
 
-namespace DALMEVIA.PCSuit.Config
+namespace DALMEVIA.PCSuit.Properties
 {
     /// <summary>
     /// Holds empty handlers whose signatures fit the settings saving and setting-changing events,

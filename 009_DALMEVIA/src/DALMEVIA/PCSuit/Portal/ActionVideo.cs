@@ -1,10 +1,6 @@
 using DALMEVIA.PCSuit.Model;
-using DALMEVIA.PCSuit.Connection;
 
-using DALMEVIA.PCSuit.VideoParser;
 
-using DALMEVIA.PCSuit.Connection.ADB;
-using DALMEVIA.PCSuit.Model.SDKDTO;
 using CoreUtils.Common;
 
 namespace DALMEVIA.PCSuit.Portal

@@ -1,5 +1,4 @@
 using DALMEVIA.PCSuit.View;
-using DALMEVIA.PCSuit.Event;
 
 namespace DALMEVIA.PCSuit.Portal
 {

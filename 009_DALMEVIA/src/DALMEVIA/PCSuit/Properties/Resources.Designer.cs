@@ -1086,5 +1086,165 @@ namespace DALMEVIA.PCSuit.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        internal static System.Drawing.Bitmap ButtonLong_Disable
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("ButtonLong_Disable", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap ButtonLong_active
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("ButtonLong_active", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap ButtonLong_hover
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("ButtonLong_hover", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap ButtonLong_normal
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("ButtonLong_normal", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap ButtonShort_Disable
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("ButtonShort_Disable", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap ButtonShort_active
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("ButtonShort_active", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap ButtonShort_hover
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("ButtonShort_hover", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap ButtonShort_normal
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("ButtonShort_normal", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap CaptureString
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("CaptureString", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static string DataUploadAddress
+        {
+            get
+            {
+                return ResourceManager.GetString("DataUploadAddress", resourceCulture);
+            }
+        }
+
+        internal static string LogUploadAddress
+        {
+            get
+            {
+                return ResourceManager.GetString("LogUploadAddress", resourceCulture);
+            }
+        }
+
+        internal static System.Drawing.Bitmap avatar
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("avatar", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap close_hover1
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("close_hover1", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap close_normal
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("close_normal", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap delete_frame
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("delete_frame", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap large_button_disable
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("large_button_disable", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap large_button_normal
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("large_button_normal", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap small_icon
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("small_icon", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

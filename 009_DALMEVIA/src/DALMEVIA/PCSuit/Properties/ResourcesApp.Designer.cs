@@ -345,5 +345,77 @@ namespace DALMEVIA.PCSuit.Properties
 				return ResourceManager.GetString("Setting_Enable_AutoUpgrade_Text", resourceCulture);
 			}
 		}
+
+		internal static string AppMan_Install_Error
+		{
+			get
+			{
+				return ResourceManager.GetString("AppMan_Install_Error", resourceCulture);
+			}
+		}
+
+		internal static string AppMan_Install_Ready
+		{
+			get
+			{
+				return ResourceManager.GetString("AppMan_Install_Ready", resourceCulture);
+			}
+		}
+
+		internal static string AppMan_Install_Text
+		{
+			get
+			{
+				return ResourceManager.GetString("AppMan_Install_Text", resourceCulture);
+			}
+		}
+
+		internal static string AppMan_Installing_Text
+		{
+			get
+			{
+				return ResourceManager.GetString("AppMan_Installing_Text", resourceCulture);
+			}
+		}
+
+		internal static string AppMan_Waiting_Text
+		{
+			get
+			{
+				return ResourceManager.GetString("AppMan_Waiting_Text", resourceCulture);
+			}
+		}
+
+		internal static string AppMan_WifiError
+		{
+			get
+			{
+				return ResourceManager.GetString("AppMan_WifiError", resourceCulture);
+			}
+		}
+
+		internal static string AppMan_WifiTransfer_Failed
+		{
+			get
+			{
+				return ResourceManager.GetString("AppMan_WifiTransfer_Failed", resourceCulture);
+			}
+		}
+
+		internal static string AppMan_WifiTransfered
+		{
+			get
+			{
+				return ResourceManager.GetString("AppMan_WifiTransfered", resourceCulture);
+			}
+		}
+
+		internal static string Task_Download_Failed
+		{
+			get
+			{
+				return ResourceManager.GetString("Task_Download_Failed", resourceCulture);
+			}
+		}
 	}
 }

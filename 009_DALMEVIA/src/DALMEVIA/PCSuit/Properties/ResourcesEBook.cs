@@ -488,5 +488,37 @@ namespace DALMEVIA.PCSuit.Properties
                 return resourceMan;
             }
         }
+
+        internal static string BaiYue
+        {
+            get
+            {
+                return ResourceManager.GetString("BaiYue", resourceCulture);
+            }
+        }
+
+        internal static string IReader
+        {
+            get
+            {
+                return ResourceManager.GetString("IReader", resourceCulture);
+            }
+        }
+
+        internal static string XiongMao
+        {
+            get
+            {
+                return ResourceManager.GetString("XiongMao", resourceCulture);
+            }
+        }
+
+        internal static string ZhangShang
+        {
+            get
+            {
+                return ResourceManager.GetString("ZhangShang", resourceCulture);
+            }
+        }
     }
 }

@@ -644,5 +644,13 @@ namespace DALMEVIA.PCSuit.Properties {
                 return ResourceManager.GetString("Video_x", resourceCulture);
             }
         }
+
+        internal static string Video_Converting
+        {
+            get
+            {
+                return ResourceManager.GetString("Video_Converting", resourceCulture);
+            }
+        }
     }
 }

@@ -384,5 +384,69 @@ namespace DALMEVIA.PCSuit.Properties
                 return ResourceManager.GetString("Welcome_Year_Ago", resourceCulture);
             }
         }
+
+        internal static string Welcome_WeiBo_Login_Except
+        {
+            get
+            {
+                return ResourceManager.GetString("Welcome_WeiBo_Login_Except", resourceCulture);
+            }
+        }
+
+        internal static string Welcome_WeiBo_Login_NoNetwork
+        {
+            get
+            {
+                return ResourceManager.GetString("Welcome_WeiBo_Login_NoNetwork", resourceCulture);
+            }
+        }
+
+        internal static string Welcome_WeiBo_Login_Null
+        {
+            get
+            {
+                return ResourceManager.GetString("Welcome_WeiBo_Login_Null", resourceCulture);
+            }
+        }
+
+        internal static string Welcome_WeiBo_Norvitec_Phone
+        {
+            get
+            {
+                return ResourceManager.GetString("Welcome_WeiBo_Norvitec_Phone", resourceCulture);
+            }
+        }
+
+        internal static string Welcome_WeiBo_Norvitec_Tag
+        {
+            get
+            {
+                return ResourceManager.GetString("Welcome_WeiBo_Norvitec_Tag", resourceCulture);
+            }
+        }
+
+        internal static string Welcome_WeiBo_Send_Except
+        {
+            get
+            {
+                return ResourceManager.GetString("Welcome_WeiBo_Send_Except", resourceCulture);
+            }
+        }
+
+        internal static string Welcome_WeiBo_Send_NoNetwork
+        {
+            get
+            {
+                return ResourceManager.GetString("Welcome_WeiBo_Send_NoNetwork", resourceCulture);
+            }
+        }
+
+        internal static string Welcome_WeiBo_Send_Null
+        {
+            get
+            {
+                return ResourceManager.GetString("Welcome_WeiBo_Send_Null", resourceCulture);
+            }
+        }
     }
 }

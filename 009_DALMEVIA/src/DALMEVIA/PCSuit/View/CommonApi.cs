@@ -1,5 +1,4 @@
 using System;
-using DALMEVIA.PCSuit.Model.Foundation;
 using System.Windows.Forms;
 
 namespace DALMEVIA.PCSuit.View

@@ -1,10 +1,9 @@
 using System;
 using System.IO;
-using PCSuitLibary.Utilities;
 
 
 using Newtonsoft.Json;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using System.Runtime.CompilerServices;
 using StorageModels;
 using App.Music.Commands;
@@ -189,7 +188,7 @@ namespace DALMEVIA.PCSuit.View
                 return devInfo.availableFreeSpace;
             }
 
-            var sysInfo = PCSuitLibary.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
+            var sysInfo = DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
             long rt = 0;
             if (sysInfo != null && !String.IsNullOrEmpty(sysInfo.sdAvailable))
             {
@@ -207,7 +206,7 @@ namespace DALMEVIA.PCSuit.View
         {
             // Asks the phone for SD card info only while it is connected. The answer comes back
             // through SdInfoCallback, which updates the cache that GetSDCardAvaibableSize reads.
-            var status = PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
+            var status = DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
             if (status == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.CONNECTED)
             {
                 try
@@ -231,7 +230,7 @@ namespace DALMEVIA.PCSuit.View
                 if (errcode == 0)
                 {
                     var info = JsonConvert.DeserializeObject<Music.SDCardInfoObject>(obj);
-                    var deviceSysInfo = PCSuitLibary.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
+                    var deviceSysInfo = DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
                     if (deviceSysInfo != null)
                     {
                         deviceSysInfo.sdAvailable = info.available.ToString();

@@ -12,19 +12,17 @@ using Newtonsoft.Json;
 
 using WebKit;
 
-using PCSuitLibary.Main;
 
 using DALMEVIA.PCSuit.Properties;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.CloudServer;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action.Performance;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.CloudServer;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
 
 using CoreUtils.Common;
 using CoreUtils.Network.Utilitis;
 
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using PCSuitLibary.UserLog.Action.General;
 
 namespace DALMEVIA.PCSuit.View
 {
@@ -620,7 +618,7 @@ namespace DALMEVIA.PCSuit.View
                     address += "&phone=" + physicalDevice.ProductId;
                 }
             }
-            DeviceSystemInfo systemInfo = PCSuitLibary.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
+            DeviceSystemInfo systemInfo = DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
             if (systemInfo != null)
             {
                 // Device parameters are appended only when the device or its system info is

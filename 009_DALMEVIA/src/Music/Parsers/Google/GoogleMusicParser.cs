@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using PCSuitLibary.MusicUtils;
+using DALMEVIA.PCSuit.Music;
 using System.Web;
 
 namespace Music.Parsers.Google
@@ -30,7 +30,7 @@ namespace Music.Parsers.Google
         /// Appends to result rather than replacing it, so repeated calls build up one list across
         /// pages. count is not used here; page size comes from GetPageSize.
         /// </summary>
-        internal override int Search2(string keyword, int count, ref List<PCSuitLibary.MusicUtils.MusicFileItemInfo> result)
+        internal override int Search2(string keyword, int count, ref List<DALMEVIA.PCSuit.Music.MusicFileItemInfo> result)
         {
             try
             {
@@ -68,7 +68,7 @@ namespace Music.Parsers.Google
                 }
 
                 CoreUtils.Common.LogEx.TRACE("[Music]", "GetSongIds");
-                List<PCSuitLibary.MusicUtils.MusicFileItemInfo> songs = ParseSongIds(page);
+                List<DALMEVIA.PCSuit.Music.MusicFileItemInfo> songs = ParseSongIds(page);
                 if (songs == null || songs.Count == 0)
                 {
                     return (int)Error.nGETSEARCH;
@@ -76,7 +76,7 @@ namespace Music.Parsers.Google
                 CoreUtils.Common.LogEx.TRACE("[Music]", "GetSongIds Count " + songs.Count);
 
                 int found = 0;
-                foreach (PCSuitLibary.MusicUtils.MusicFileItemInfo song in songs)
+                foreach (DALMEVIA.PCSuit.Music.MusicFileItemInfo song in songs)
                 {
                     CoreUtils.Common.LogEx.TRACE("[Music]", "songid " + song.songid);
                     url = String.Format(MUSIC_INFO_LINK_GG, song.songid);
@@ -84,7 +84,7 @@ namespace Music.Parsers.Google
                     if (!String.IsNullOrEmpty(page))
                     {
                         CoreUtils.Common.LogEx.TRACE("[Music]", "GetSongItems");
-                        PCSuitLibary.MusicUtils.MusicFileItemInfo info = ParseSongItem(page, song);
+                        DALMEVIA.PCSuit.Music.MusicFileItemInfo info = ParseSongItem(page, song);
                         if (info != null && info.url != null && info.title != null)
                         {
                             CoreUtils.Common.LogEx.TRACE("[Music]", "title " + info.title);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Web;
-using PCSuitLibary.MusicUtils;
+using DALMEVIA.PCSuit.Music;
 
 namespace Music.Parsers.Soso
 {
@@ -25,7 +25,7 @@ namespace Music.Parsers.Soso
         /// Song lists come from one page fetch. Each URL is then taken from the data already in
         /// that listing, with no detail page fetch.
         /// </summary>
-        internal override int Search2(string keyword, int count, ref List<PCSuitLibary.MusicUtils.MusicFileItemInfo> result)
+        internal override int Search2(string keyword, int count, ref List<DALMEVIA.PCSuit.Music.MusicFileItemInfo> result)
         {
             try
             {
@@ -58,15 +58,15 @@ namespace Music.Parsers.Soso
                     mLaststart = 0;
                 }
 
-                List<PCSuitLibary.MusicUtils.MusicFileItemInfo> songs = ParseSongList(page);
+                List<DALMEVIA.PCSuit.Music.MusicFileItemInfo> songs = ParseSongList(page);
                 if (songs == null || songs.Count == 0)
                 {
                     return (int)Error.nGETSEARCH;
                 }
                 int found = 0;
-                foreach (PCSuitLibary.MusicUtils.MusicFileItemInfo song in songs)
+                foreach (DALMEVIA.PCSuit.Music.MusicFileItemInfo song in songs)
                 {
-                    PCSuitLibary.MusicUtils.MusicFileItemInfo music = ResolveSongUrl(song);
+                    DALMEVIA.PCSuit.Music.MusicFileItemInfo music = ResolveSongUrl(song);
                     if (music != null && music.url != null && music.title != null)
                     {
                         CoreUtils.Common.LogEx.TRACE("[Music]", "title " + music.title);

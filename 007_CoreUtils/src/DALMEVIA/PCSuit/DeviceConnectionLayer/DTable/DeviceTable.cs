@@ -4,6 +4,8 @@ using System.IO;
 using System.Xml.Schema;
 
 using DALMEVIA.PCSuit.DeviceConnectionLayer.Utility;
+using DeviceHelper = CoreUtils.DeviceMgr.Utility.DeviceHelper;
+using DeviceEnumerator = CoreUtils.DeviceMgr.Utility.DeviceEnumerator;
 
 namespace DALMEVIA.PCSuit.DeviceConnectionLayer.DTable
 {

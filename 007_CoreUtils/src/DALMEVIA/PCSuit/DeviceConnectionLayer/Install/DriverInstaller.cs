@@ -5,6 +5,7 @@ using System.Threading;
 using CoreUtils.Common;
 
 using DALMEVIA.PCSuit.DeviceConnectionLayer.Utility;
+using ProcessHelper = CoreUtils.DeviceMgr.Utility.ProcessHelper;
 
 namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Install
 {

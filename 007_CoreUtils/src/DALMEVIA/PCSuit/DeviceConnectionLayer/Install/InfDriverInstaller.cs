@@ -5,14 +5,13 @@ using System.Reflection;
 using System.Diagnostics;
 using System.Management;
 using System.Runtime.InteropServices;
-using DeviceLayer.DataUtilities;
 using System.Collections.Generic;
 
 using DALMEVIA.PCSuit.DeviceConnectionLayer.Utility;
-using DALMEVIA.PCSuit.DeviceConnectionLayer.Install.InfTrigger;
 using CoreUtils.DeviceMgr;
+using Win32Api = CoreUtils.DeviceMgr.Utility.Win32Api;
+using DeviceHelper = CoreUtils.DeviceMgr.Utility.DeviceHelper;
 using CoreUtils.Common;
-using CoreUtils.Setting;
 
 namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Install
 {

@@ -1,3 +1,4 @@
+using DeviceHelper = CoreUtils.DeviceMgr.Utility.DeviceHelper;
 using Microsoft.Win32;
 using System;
 

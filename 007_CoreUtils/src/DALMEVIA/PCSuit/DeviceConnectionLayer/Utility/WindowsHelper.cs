@@ -1,6 +1,6 @@
 using System;
 using System.Management;
-using DALMEVIA.PCSuit.DeviceConnectionLayer.Utility.Win32Api;
+using static CoreUtils.DeviceMgr.Utility.Win32Api;
 namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Utility
 {
     public class WindowsHelper

@@ -102,6 +102,23 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Utility
         }
 
 
+        /// <summary>
+        /// Reads a table file (device or driver table): a zip archive whose first entry is the
+        /// encrypted XML; unpacks it and decrypts it with DecryptXml.
+        /// </summary>
+        public static XmlDocument Decryptdecompress(string path)
+        {
+            using (System.IO.FileStream fs = System.IO.File.OpenRead(path))
+            using (ICSharpCode.SharpZipLib.Zip.ZipInputStream zip = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(fs))
+            {
+                zip.GetNextEntry();
+                using (XmlReader reader = XmlReader.Create(zip))
+                {
+                    return DecryptXml(reader);
+                }
+            }
+        }
+
         private static byte[] GetKey()
         {
             return new byte[] { 0x00,  0x00,  0x00,  0x00,  0x00,  0x00,  0x00,  0x00,  0x00,  0x00, 0x00,  0x00,  0x00,  0x00,  0x00,  0x00 };

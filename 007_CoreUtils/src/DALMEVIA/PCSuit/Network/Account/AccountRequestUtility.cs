@@ -24,7 +24,7 @@ namespace DALMEVIA.PCSuit.Network.Account
             string response;
             NameValueCollection values = new NameValueCollection();
             values.Add("email", email);
-            values.Add("password", TypeConvert.ComputeStringMd5(password).ToLower());
+            values.Add("password", CoreUtils.Common.TypeConvert.ComputeStringMd5(password).ToLower());
 
             HttpWebResponse localResponse = HttpService.GetHttpResponse(
                 string.Format(REQUEST_URL, CMD_LOGIN),
@@ -64,7 +64,7 @@ namespace DALMEVIA.PCSuit.Network.Account
             string response;
             NameValueCollection values = new NameValueCollection();
             values.Add("email", "test.user@example.com");
-            values.Add("password", TypeConvert.ComputeStringMd5("<REGISTER_PASSWORD>").ToLower());
+            values.Add("password", CoreUtils.Common.TypeConvert.ComputeStringMd5("<REGISTER_PASSWORD>").ToLower());
 
             HttpWebResponse localResponse = HttpService.GetHttpResponse(
                 string.Format(REQUEST_URL, CMD_REGISTER),

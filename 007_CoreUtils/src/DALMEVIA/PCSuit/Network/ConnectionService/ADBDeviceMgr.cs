@@ -1,9 +1,7 @@
-using CoreUtils.Network.Type;
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using DALMEVIA.PCSuit.Network.ADB;
-using DALMEVIA.PCSuit.Network.Log;
 
 namespace DALMEVIA.PCSuit.Network.ConnectionService
 {

@@ -2,15 +2,10 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using DALMEVIA.PCSuit.Network.ADB;
 using CoreUtils.Network.TCP;
-using DALMEVIA.PCSuit.Network.HtcSwitch;
-using DALMEVIA.PCSuit.Network.Log;
-using DALMEVIA.PCSuit.Network.Model;
 using CoreUtils.Network.Transfer;
 using CoreUtils.Network.WDDataTable;
-using DALMEVIA.PCSuit.Network.DataDriver;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using CoreUtils.Network.ConnectionService;
-using CoreUtils.Network.Type;
 
 namespace DALMEVIA.PCSuit.Network.ConnectionService
 {
@@ -124,6 +119,21 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
         public IConnectionService GetConnectionService()
         {
             return mTCPConnecctionMgr;
+        }
+
+        /// <summary>
+        /// A V1 connection (TCPConnectionClient) to the phone at the current address, started with
+        /// the receiver; null when it cannot connect.
+        /// </summary>
+        public ITCPConnection GetConnection(ITCPReceiver receiver)
+        {
+            TCPConnectionClient client = TCPConnectionClient.Create(mIp, mPort);
+            if (client.Start(receiver) < 0)
+            {
+                client.Stop();
+                return null;
+            }
+            return client;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

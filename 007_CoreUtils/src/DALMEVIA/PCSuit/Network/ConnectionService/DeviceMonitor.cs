@@ -7,7 +7,6 @@ using System.IO;
 
 using DALMEVIA.PCSuit.Model;
 using CoreUtils.Common;
-using CoreUtils.HelpUtils;
 using CoreUtils.DeviceMgr;
 using System.Threading;
 using CoreUtils.DeviceMgr.Utility;

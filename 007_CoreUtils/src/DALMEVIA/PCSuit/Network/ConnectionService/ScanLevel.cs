@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using CoreUtils.Common;
-using CoreUtils.Extensions;
 using CoreUtils.Network.TCP;
 
 namespace DALMEVIA.PCSuit.Network.ConnectionService

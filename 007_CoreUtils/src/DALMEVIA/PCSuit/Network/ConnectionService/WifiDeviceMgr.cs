@@ -306,7 +306,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                     this.mSuspendDeviceList = new Dictionary<string, ConntectedDevice>();
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 this.mSuspendDeviceList = new Dictionary<string, ConntectedDevice>();
                 
@@ -325,7 +325,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                     this.mAutoConnectList = new Dictionary<string, string>();
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 this.mAutoConnectList = new Dictionary<string, string>();
                 
@@ -446,7 +446,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                     // next.
                     response = Response.ParseFrom(data);
                 }
-                catch (Exception)
+                catch (System.Exception)
                 { }
                 if (response != null)
                 {
@@ -549,7 +549,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
 
 
                             }
-                            catch (Exception e)
+                            catch (System.Exception e)
                             {
                                 CoreUtils.Common.LogEx.ERROR("[Connection]", "OnDeviceInfo failed  " + e.Message);
                             }
@@ -568,7 +568,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                     }
                 }                
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 CoreUtils.Common.LogEx.TRACE("[" + this.GetType().Name + "]", "OnDeviceInfo failed: " + e.Message);
             }
@@ -633,7 +633,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                 CoreUtils.Common.UserSettings.RefreshContent();
                 LoadWifiDeviceList();
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
             }
         }

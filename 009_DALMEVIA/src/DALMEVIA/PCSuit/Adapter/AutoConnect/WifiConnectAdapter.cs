@@ -3,7 +3,6 @@ using System.Text;
 using System.Net.Sockets;
 using CoreUtils.Common;
 using CoreUtils.Network;
-using DALMEVIA.PCSuit.Network.USB;
 using System.Data;
 using CoreUtils.Network.WDDataTable;
 

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using CoreUtils.Network.TCP;
-using CoreUtils.Network.Upnp.Msstdmp;
 using CoreUtils.Common;
 using System.IO;
-using DALMEVIA.PCSuit.Consts.MediaFormats;
 using System.Data;
 using DALMEVIA.PCSuit.DataStruct;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;

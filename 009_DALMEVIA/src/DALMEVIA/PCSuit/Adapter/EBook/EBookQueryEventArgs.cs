@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using DALMEVIA.PCSuit.DataStruct;
 using DALMEVIA.PCSuit.View.EBook.BookProvider;
-using DALMEVIA.PCSuit.Util;
 using DALMEVIA.PCSuit.View.EBook.Model;
 
 namespace DALMEVIA.PCSuit.Adapter.EBook

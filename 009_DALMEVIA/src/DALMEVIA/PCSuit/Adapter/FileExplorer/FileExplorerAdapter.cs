@@ -1,6 +1,5 @@
 using CoreUtils.Network.TCP;
 using DALMEVIA.PCSuit.Model;
-using DALMEVIA.PCSuit.Model.DataProvider;
 using CoreUtils.Common;
 
 namespace DALMEVIA.PCSuit.Adapter.FileExplorer

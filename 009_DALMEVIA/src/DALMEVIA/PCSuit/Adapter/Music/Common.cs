@@ -1,14 +1,12 @@
 using System.Collections.Generic;
 
 using CoreUtils.Network.TCP;
-using DALMEVIA.PCSuit.Common;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Model;
 using CoreUtils.Network;
 using DALMEVIA.PCSuit.Network;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using System.Drawing.Imaging;
-using CoreUtils.DAL.SQLite;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {

@@ -5,11 +5,12 @@ using Newtonsoft.Json;
 using CoreUtils.Common;
 
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using DALMEVIA.PCSuit.Network.ConnectionService.Module.Music;
 using DALMEVIA.PCSuit.Music;
 using System.Collections.Generic;
-using DALMEVIA.PCSuit.Util;
 using DALMEVIA.PCSuit.Properties;
+using MusicImport.Models;
+using MusicImport.Paging;
+using MusicImport.Requests;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {
@@ -23,7 +24,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         protected const int COUNT_TO_REFRESH_LIST = 2;
 
         protected CallJsCallback mJscallback;
-        protected MusicFileObject mCurselectedlist;
+        protected SongListPage mCurselectedlist;
         protected ImportStatus mImportstatus;
 
         //key: id value: filename
@@ -73,7 +74,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 mMapfilenames = new Hashtable();
                 mMapsearchurls = new Hashtable();
 
-                mCurselectedlist = new MusicFileObject();
+                mCurselectedlist = new SongListPage();
 
                 // 导入任务
                 if (null == mImporttasklist)
@@ -132,7 +133,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         internal void ImportSelectDelete(string cmd, string args)
         {
-            MusicFileItemObject obj = JsonConvert.DeserializeObject<MusicFileItemObject>(args);
+            SongItem obj = JsonConvert.DeserializeObject<SongItem>(args);
             long id = obj.id;
             ImportSelectDeleteOne(id);
         }
@@ -144,7 +145,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         internal void ImportSelectStart(string cmd, string args)
         {
-            MusicImportSelObject obj = JsonConvert.DeserializeObject<MusicImportSelObject>(args);
+            SongImportRequest obj = JsonConvert.DeserializeObject<SongImportRequest>(args);
             bool kuwo = obj.kuwo;
             string listname = obj.listname;
             ImportSelectStartAll(kuwo, listname);
@@ -157,7 +158,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         internal void TaskViewRetry(string cmd, string args)
         {
-            MusicFileItemObject obj = JsonConvert.DeserializeObject<MusicFileItemObject>(args);
+            SongItem obj = JsonConvert.DeserializeObject<SongItem>(args);
             long id = obj.id;
             ImportStartOne(id);
         }
@@ -171,7 +172,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         protected void ClearCurSelected()
         {
             mCurselectedlist = null;
-            mCurselectedlist = new MusicFileObject();
+            mCurselectedlist = new SongListPage();
         }
 
         /// <summary>
@@ -187,7 +188,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 return;
             }
 
-            MusicFileItemObject msg = new MusicFileItemObject();
+            SongItem msg = new SongItem();
 
             if (existItem == null)
             {
@@ -244,7 +245,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         /// A url that is already selected answers the page at once with an empty object and is not
         /// added twice.
         /// </summary>
-        protected void AddSearchSelectedTask(MusicFileItemObject item, string cmd)
+        protected void AddSearchSelectedTask(SongItem item, string cmd)
         {
 
             if (item == null)
@@ -283,7 +284,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 {
                     if (info != null)
                     {
-                        MusicFileItemObject item = new MusicFileItemObject();
+                        SongItem item = new SongItem();
                         item.title = info.title;
                         item.artist = info.artist;
                         item.album = info.album;
@@ -469,7 +470,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
         }
 
-        protected virtual void AddSelectTaskToList(MusicFileItemObject item)
+        protected virtual void AddSelectTaskToList(SongItem item)
         {
         }
 
@@ -759,7 +760,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             return mImportidlist.Count;
         }
 
-        public void TaskViewInternetAddTask(long id, MusicFileItemObject item)
+        public void TaskViewInternetAddTask(long id, SongItem item)
         {
             // 更新UI组件
             string caption = item.caption;

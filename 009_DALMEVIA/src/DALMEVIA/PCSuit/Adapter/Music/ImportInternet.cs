@@ -6,6 +6,7 @@ using CoreUtils.Common;
 using Newtonsoft.Json;
 using DALMEVIA.PCSuit.Music;
 using DALMEVIA.PCSuit.Properties;
+using MusicImport.Models;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {
@@ -54,7 +55,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       try
       {
-        MusicFileItemObject itemObject = JsonConvert.DeserializeObject<MusicFileItemObject>(args);
+        SongItem itemObject = JsonConvert.DeserializeObject<SongItem>(args);
         this.AddSearchSelectedTask(itemObject, "music_import_internet_search_select");
         this.SendSelectedTask("music_import_internet_search_select");
       }
@@ -106,7 +107,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       this.AddSearchResult(existItems, pre, next);
     }
 
-    protected override void AddSelectTaskToList(MusicFileItemObject item)
+    protected override void AddSelectTaskToList(SongItem item)
     {
       if (item == null)
       {
@@ -533,7 +534,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       try
       {
-        MusicFileItemObject ItemObject = JsonConvert.DeserializeObject<MusicFileItemObject>(args);
+        SongItem ItemObject = JsonConvert.DeserializeObject<SongItem>(args);
         long id = ItemObject.id;
         ImportTask importTask;
         lock (ImportBase.mImporttasklist)
@@ -637,7 +638,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       try
       {
-        MusicFileItemObject musicFileItemObject = JsonConvert.DeserializeObject<MusicFileItemObject>(args);
+        SongItem musicFileItemObject = JsonConvert.DeserializeObject<SongItem>(args);
         if (string.IsNullOrEmpty(musicFileItemObject.url))
         {
           LogEx.WARN("[Music]", (object) "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
@@ -700,7 +701,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       try
       {
         int num = 0;
-        foreach (MusicFileItemObject itemObject in JsonConvert.DeserializeObject<List<MusicFileItemObject>>(args))
+        foreach (SongItem itemObject in JsonConvert.DeserializeObject<List<SongItem>>(args))
         {
           if (string.IsNullOrEmpty(itemObject.url))
           {

@@ -3,10 +3,9 @@ using System.IO;
 using System.Collections;
 using System.ComponentModel;
 using CoreUtils.Common;
-using DALMEVIA.PCSuit.Event;
-using DALMEVIA.PCSuit.DeviceInterface;
 using DALMEVIA.PCSuit.Adapter.Utils;
 using DALMEVIA.PCSuit.Properties;
+using MusicImport.Models;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {
@@ -178,7 +177,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         /// Ids of 0 or less and ids already queued are dropped with a warning, which stops the same
         /// file being added twice.
         /// </summary>
-        protected override void AddSelectTaskToList(MusicFileItemObject item)
+        protected override void AddSelectTaskToList(SongItem item)
         {
             if (item == null)
             {
@@ -300,7 +299,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             }
             // The args JSON must carry the id of the item to drop from the view; it is removed
             // after the bulk delete.
-            MusicFileItemObject item = Newtonsoft.Json.JsonConvert.DeserializeObject<MusicFileItemObject>(args);
+            SongItem item = Newtonsoft.Json.JsonConvert.DeserializeObject<SongItem>(args);
             TaskViewLocalRemoveTask(item.id);
             StartNextTrans(item.id);
             mImportstatus = ImportStatus.FREE;

@@ -7,6 +7,9 @@ using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.UserLog.Action;
 using Newtonsoft.Json;
+using Music.Tracks;
+using MusicImport.Models;
+using SongSaving;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {
@@ -51,7 +54,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         /// </summary>
         private int mTranstaskid = -1;
 
-        internal ImportTask(MusicFileItemObject it)
+        internal ImportTask(SongItem it)
         {
             // 先上传music_kuwo_params,再上传filetransdb,最后上传music_insert_song.
 
@@ -205,7 +208,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         private void FindLyricAndPic(long id, string filename, string title, string artist, string album)
         {
-            MusicKuwoRequestObject requstobj = new MusicKuwoRequestObject();
+            TrackDetails requstobj = new TrackDetails();
             // The GUID with its dashes removed; its first 16 characters serve as the user id (a
             // standard GUID has 32 hex digits left).
             string userid = Config.GetGUIDValue().Replace("-", "");
@@ -247,7 +250,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             // the import carries on without lyric or artwork.
             try
             {
-                var result = JsonConvert.DeserializeObject<MusicKuwoRequestObject>(obj);
+                var result = JsonConvert.DeserializeObject<TrackDetails>(obj);
                 if (string.IsNullOrEmpty(result.localfile))
                 {
                     LogEx.WARN("[Music]", "[music-import]" + "KuwoParamsCallback localfile is empty");
@@ -348,7 +351,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                     if (conned == DeviceConnectionStatus.CONNECTED)
                     {
                         // music_insert_song放在music_kuwo_params之后执行。
-                        var song = new MusicImportSongObject();
+                        var song = new SongSaveInfo();
                         song.title = Item.title;
                         song.artist = Item.artist;
                         song.album = Item.album;
@@ -455,6 +458,6 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         internal TaskProgressCallback Downprogresscall { get; set; }
         internal TaskFinishedCallback Finishedcall { get; set; }
         internal long ID { get; set; }
-        internal MusicFileItemObject Item { get; set; }
+        internal SongItem Item { get; set; }
     }
 }

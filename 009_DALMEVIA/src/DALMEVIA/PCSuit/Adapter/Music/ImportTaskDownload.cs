@@ -11,6 +11,7 @@ using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.UserLog.Action;
 using Newtonsoft.Json;
 using System.Web.Security;
+using MusicImport.Models;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {
@@ -30,7 +31,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         private long mDowntaskid = -1;
 
-        internal ImportTaskDownload(MusicFileItemObject it)
+        internal ImportTaskDownload(SongItem it)
             : base(it)
         {
             mDownload = new DownloadManager();

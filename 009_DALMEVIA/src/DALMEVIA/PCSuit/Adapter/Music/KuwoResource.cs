@@ -9,7 +9,6 @@ using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Consts;
 
 using DALMEVIA.PCSuit.Music;
-using DALMEVIA.PCSuit.Adapter.Update;
 using System.Management;
 using System.Windows.Forms;
 

@@ -5,6 +5,9 @@ using System.ComponentModel;
 using CoreUtils.Common;
 using System.Timers;
 using Newtonsoft.Json;
+using Music.Tracks;
+using OnlineMusic;
+using SongSaving;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {
@@ -28,7 +31,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         private const String REMOTE_MUSIC_DIR = "/sdcard/music/";
         private const String REMOTE_RINGTONE_DIR = "/sdcard/ringtones/";
 
-        public MusicLrcPicObject LrcPicObject;
+        public OnlineSongInfo LrcPicObject;
         public MusicDaemonCommand MusicCommand;
         public LrcPicFetchCallback mCallBack = null;
 
@@ -136,7 +139,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                     LogEx.TRACE("[Music]", "BgworkerDoWork album : " + LrcPicObject.album);
                     LogEx.TRACE("[Music]", "BgworkerDoWork filename : " + LrcPicObject.filename);
 
-                    MusicKuwoRequestObject kuworeqobj = new MusicKuwoRequestObject();
+                    TrackDetails kuworeqobj = new TrackDetails();
                     // Dashes are stripped, then the first 16 characters are kept, so the GUID must
                     // give at least 16 characters or Substring throws and the song is finished as
                     // failed.
@@ -197,7 +200,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback cmd : " + cmd);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback errcode : " + errcode);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback obj : " + obj);
-                    MusicKuwoRequestObject kuworeqobj = JsonConvert.DeserializeObject<MusicKuwoRequestObject>(obj);
+                    TrackDetails kuworeqobj = JsonConvert.DeserializeObject<TrackDetails>(obj);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback kuworeqobj.lrcfile : " + kuworeqobj.lrcfile);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback kuworeqobj.albumpic : " + kuworeqobj.albumpic);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback kuworeqobj.artistpic : " + kuworeqobj.artistpic);
@@ -315,7 +318,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
                         // Tells the phone which pushed files belong to the song;
                         // InsertLrcPicCallback then finishes this song.
-                        MusicImportSongObject strobj = new MusicImportSongObject();
+                        SongSaveInfo strobj = new SongSaveInfo();
                         strobj.music_id = kuworeqobj.music_id;
                         strobj.title = kuworeqobj.title;
                         strobj.artist = kuworeqobj.artist;

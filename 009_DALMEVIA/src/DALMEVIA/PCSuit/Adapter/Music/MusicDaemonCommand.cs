@@ -1,21 +1,13 @@
 using CoreUtils.Common;
 using System.Windows.Forms;
-using DALMEVIA.PCSuit.CoreForms;
-using DALMEVIA.PCSuit.UserControls;
-using DALMEVIA.PCSuit.DAO;
-using DALMEVIA.PCSuit.BusinessLogic;
-using DALMEVIA.PCSuit.Network.ProtocolService;
 using System.Web;
 using System.Drawing.Imaging;
 using CoreUtils.Async;
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using DALMEVIA.PCSuit.NetApplication;
 using DALMEVIA.PCSuit.Network;
-using DALMEVIA.PCSuit.Adapter.ChartVideo;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
 using DALMEVIA.PCSuit.Adapter.Music;
-using DALMEVIA.PCSuit.Adapter.Media;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {

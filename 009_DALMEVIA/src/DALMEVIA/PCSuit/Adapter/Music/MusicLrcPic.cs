@@ -7,9 +7,11 @@ using System.Drawing;
 using System.IO;
 
 using CoreUtils.Common;
-using CoreUtils.Fetcher;
 using Newtonsoft.Json;
 using System.Net.Sockets;
+using Music.Tracks;
+using OnlineMusic;
+using SongSaving;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {
@@ -67,7 +69,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             try
             {
-                MusicLrcPicObject jsobj = JsonConvert.DeserializeObject<MusicLrcPicObject>(args);
+                OnlineSongInfo jsobj = JsonConvert.DeserializeObject<OnlineSongInfo>(args);
                 // Needs an artist id and an artist name that passes the validity check, otherwise
                 // nothing is reported back.
                 if (jsobj.artist_id == null || !KuwoResource.CheckAttriValid(jsobj.artist))
@@ -78,7 +80,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 String artistpath = mKwres.FindLocalArtistPic(null, jsobj.artist);
                 if (artistpath == null)
                 {
-                    MusicKuwoRequestObject requestobj = new MusicKuwoRequestObject
+                    TrackDetails requestobj = new TrackDetails
                     {
                         user = Config.GetGUIDValue().Replace("-", "").Substring(0, 16),
                         artist = jsobj.artist,
@@ -104,7 +106,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             try
             {
-                MusicLrcPicObject jsobj = JsonConvert.DeserializeObject<MusicLrcPicObject>(args);
+                OnlineSongInfo jsobj = JsonConvert.DeserializeObject<OnlineSongInfo>(args);
                 // Ids of zero or below are ignored, with no reply.
                 if (jsobj.id <= 0)
                     return;
@@ -124,7 +126,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 // album picture does.
                 if (picfile == null || lrcfile == null)
                 {
-                    MusicKuwoRequestObject requestobj = new MusicKuwoRequestObject
+                    TrackDetails requestobj = new TrackDetails
                     {
                         user = Config.GetGUIDValue().Replace("-", "").Substring(0, 16),
                         music_id = jsobj.id,
@@ -213,7 +215,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             try
             {
                 BackgroundWorker worker = sender as BackgroundWorker;
-                List<MusicLrcPicObject> jsobjs = JsonConvert.DeserializeObject<List<MusicLrcPicObject>>((string)e.Argument);
+                List<OnlineSongInfo> jsobjs = JsonConvert.DeserializeObject<List<OnlineSongInfo>>((string)e.Argument);
                 if (jsobjs == null || jsobjs.Count <= 0)
                     return;
 
@@ -226,7 +228,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
                 // Each song gets its own fetch worker; cancellation is checked only between
                 // starts, so workers already started keep running.
-                foreach (MusicLrcPicObject jsobj in jsobjs)
+                foreach (OnlineSongInfo jsobj in jsobjs)
                 {
                     //Determine whether to cancel the operation.
                     if (worker == null || worker.CancellationPending == true)
@@ -300,7 +302,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             try
             {
-                MusicKuwoRequestObject jsobj = JsonConvert.DeserializeObject<MusicKuwoRequestObject>(obj);
+                TrackDetails jsobj = JsonConvert.DeserializeObject<TrackDetails>(obj);
                 
                 #region kuwo req for local pic/lrc
                 // Handles replies to ShowLrcPic, but only when the phone's reply names both a
@@ -401,7 +403,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                     else
                         SetJsShowLrcPic(false, jsobj.title, jsobj.artist, jsobj.album, ftplrc, ftpartistpic);
 
-                    MusicImportSongObject importsong = new MusicImportSongObject
+                    SongSaveInfo importsong = new SongSaveInfo
                     {
                         music_id = jsobj.music_id,
                         title = jsobj.title,
@@ -460,7 +462,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         private void SetJsArtistPic(String artistID, String artist, String filename)
         {
-            MusicLrcPicObject jsobj = new MusicLrcPicObject
+            OnlineSongInfo jsobj = new OnlineSongInfo
             {
                 arpic = CopyPicture(filename),
                 artist_id = artistID,
@@ -476,7 +478,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             if (mLastremotetitle != title)
                 return;
 
-            MusicLrcPicObject jsobj = new MusicLrcPicObject
+            OnlineSongInfo jsobj = new OnlineSongInfo
             {
                 title = title,
                 artist = artist,

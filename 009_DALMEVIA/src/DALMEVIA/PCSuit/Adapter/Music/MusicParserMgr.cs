@@ -4,6 +4,7 @@ using Newtonsoft.Json;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Music;
+using Search.Query;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {
@@ -49,7 +50,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             bool cannext = false;
             try
             {
-                MusicSearchSongObject @object = JsonConvert.DeserializeObject<MusicSearchSongObject>(args);
+                SearchQuery @object = JsonConvert.DeserializeObject<SearchQuery>(args);
                 string keyword = @object.keyword;
                 int start = @object.start;
                 int reqcount = @object.reqcount;

@@ -3,7 +3,10 @@ using System.Linq;
 using CoreUtils.Common;
 using Newtonsoft.Json;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
-using VideoParser;
+using Music.Playback;
+using Conversion;
+using LocalMusic;
+using Playback;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {
@@ -51,11 +54,11 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 mMp = null;
             }
 
-            MusicPlaySongObject temp;
+            LocalTrackInfo temp;
             string target;
             try
             {
-                temp = JsonConvert.DeserializeObject<MusicPlaySongObject>(args);
+                temp = JsonConvert.DeserializeObject<LocalTrackInfo>(args);
                 target = Config.GetExternalMusicPath() + "Temp\\";
                 //判断下载文件在手机上保存的文件名是否为合法字符
                 if (!String.IsNullOrEmpty(temp.artist))
@@ -222,7 +225,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         internal void TransFileProgress(String localfile, String remotefile, int percent)
         {
             //将percentage,filename打包,以protocol:"music_pull_progress",errcode:0发送出去
-            MusicPlaySongRetObject ret = new MusicPlaySongRetObject();
+            ConvertStatus ret = new ConvertStatus();
             ret.percent = percent;
             ret.filename = System.IO.Path.GetFileName(localfile);
             string jsonString = JsonConvert.SerializeObject(ret);
@@ -259,7 +262,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             if (mJscallback != null)
             {
-                MusicPlaySongRetObject obj = new MusicPlaySongRetObject();
+                ConvertStatus obj = new ConvertStatus();
                 obj.errcode = errcode;
                 obj.filename = filename;
                 obj.duration = duration;
@@ -270,10 +273,10 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         internal void PlayLocalSong(String id, String args)
         {
-            MusicPlaySongObject temp;
+            LocalTrackInfo temp;
             try
             {
-                temp = JsonConvert.DeserializeObject<MusicPlaySongObject>(args);
+                temp = JsonConvert.DeserializeObject<LocalTrackInfo>(args);
 
             }
             catch (System.Exception)
@@ -309,7 +312,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             if (mJscallback != null)
             {
-                MusicPlaySongRetObject obj = new MusicPlaySongRetObject();
+                ConvertStatus obj = new ConvertStatus();
                 obj.errcode = errcode;
                 obj.filename = filename;
                 obj.duration = duration;
@@ -323,10 +326,10 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             if (mMp != null)
             {
-                MusicPlaySongControlObject temp;
+                PlayerState temp;
                 try
                 {
-                    temp = JsonConvert.DeserializeObject<MusicPlaySongControlObject>(args);
+                    temp = JsonConvert.DeserializeObject<PlayerState>(args);
                 }
                 catch (System.Exception e)
                 {
@@ -344,7 +347,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             if (mMp != null)
             {
-                MusicPlaySongControlObject ret = new MusicPlaySongControlObject();
+                PlayerState ret = new PlayerState();
                 ret.volume = mMp.Volume;
                 if (ret.volume < 0)
                 {
@@ -366,10 +369,10 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             if (mMp != null)
             {
-                MusicPlaySongControlObject temp;
+                PlayerState temp;
                 try
                 {
-                    temp = JsonConvert.DeserializeObject<MusicPlaySongControlObject>(args);
+                    temp = JsonConvert.DeserializeObject<PlayerState>(args);
                 }
                 catch (System.Exception e)
                 {
@@ -388,7 +391,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             if (mMp != null && mMp.Duration > 0)
             {
-                MusicPlaySongControlObject ret = new MusicPlaySongControlObject();
+                PlayerState ret = new PlayerState();
                 ret.position = mMp.CurrentPosition * 100 / mMp.Duration;
                 string jsonString = JsonConvert.SerializeObject(ret);
                 if (jsonString != null)
@@ -399,7 +402,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         }
         internal void PositionChanged(int position)//以百分比方式返回播放进度
         {
-            MusicPlaySongControlObject ret = new MusicPlaySongControlObject();
+            PlayerState ret = new PlayerState();
             ret.position = position;
             string jsonString = JsonConvert.SerializeObject(ret);
             if (jsonString != null)

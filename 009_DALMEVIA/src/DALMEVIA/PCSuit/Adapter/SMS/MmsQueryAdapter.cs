@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using CoreUtils.Common;
 using System.Web;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Adapter.SMS;
 
 namespace DALMEVIA.PCSuit.Adapter.SMS {
@@ -17,7 +17,7 @@ namespace DALMEVIA.PCSuit.Adapter.SMS {
         /// The list of SMS callbacks is handed back unchanged to the caller's callback once the MMS
         /// list has been cached.
         /// </summary>
-        public delegate void MmsCallback(List<PCSuitLibary.Delegates.GetSMSCallback> callbacks);
+        public delegate void MmsCallback(List<DALMEVIA.PCSuit.GetSMSCallback> callbacks);
         #endregion
 
         #region field
@@ -30,7 +30,7 @@ namespace DALMEVIA.PCSuit.Adapter.SMS {
         private const int HeaderTypeShowMms = 17;
 
         private MmsCallback mCallback;
-        private List<PCSuitLibary.Delegates.GetSMSCallback> mSmsCallback;
+        private List<DALMEVIA.PCSuit.GetSMSCallback> mSmsCallback;
         private static MmsQueryAdapter mInstance;
         #endregion
 
@@ -52,7 +52,7 @@ namespace DALMEVIA.PCSuit.Adapter.SMS {
 
         private MmsQueryAdapter() 
         {
-            mSmsCallback = new List<PCSuitLibary.Delegates.GetSMSCallback>();
+            mSmsCallback = new List<DALMEVIA.PCSuit.GetSMSCallback>();
         }
         #endregion
 
@@ -86,7 +86,7 @@ namespace DALMEVIA.PCSuit.Adapter.SMS {
 
         #region interface
 
-        public void GetMmsList(MmsCallback callback, List<PCSuitLibary.Delegates.GetSMSCallback> smsCallback)
+        public void GetMmsList(MmsCallback callback, List<DALMEVIA.PCSuit.GetSMSCallback> smsCallback)
         {
             // Each request replaces the previous callback and callback list. If a request is still
             // pending, its reply goes to the newest caller.
@@ -154,13 +154,13 @@ namespace DALMEVIA.PCSuit.Adapter.SMS {
                 // logged as an empty result.
                 if ((dt == null) || (dt.Rows.Count == 0))//the data table have no data mean have errors or wrong
                 {
-                    string errorMsg = PCSuitLibary.Properties.ResourceLibary.App_Retrieve_Failed;
+                    string errorMsg = DALMEVIA.PCSuit.Properties.ResourceLibary.App_Retrieve_Failed;
                     LogEx.WARN("[Contact]", "Trace from Model: Null Table Exception: " + errorMsg);
                     return;
                 }
                 else if (type == HeaderTypeException)
                 {
-                    string errorMsg = PCSuitLibary.Properties.ResourceLibary.App_Retrieve_Failed;
+                    string errorMsg = DALMEVIA.PCSuit.Properties.ResourceLibary.App_Retrieve_Failed;
                     LogEx.ERROR("[Contact]", "Trace from Model: DataTableHeaderType.Type.Exception: " + errorMsg);
                     // Exception replies carry the error type in column 0 and the details in column
                     // 1 of the first row.
@@ -172,23 +172,23 @@ namespace DALMEVIA.PCSuit.Adapter.SMS {
                 {
                     // The MMS rows use a fixed column order: id, thread, date in seconds, read,
                     // subject, address, type, person, body, count.
-                    List<PCSuitLibary.DataStruct.SMS> list = new List<PCSuitLibary.DataStruct.SMS>();
+                    List<DALMEVIA.PCSuit.SMS> list = new List<DALMEVIA.PCSuit.SMS>();
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         try
                         {
-                            PCSuitLibary.DataStruct.SMS sms = new PCSuitLibary.DataStruct.SMS();
+                            DALMEVIA.PCSuit.SMS sms = new DALMEVIA.PCSuit.SMS();
 
                             sms.isMMS = true;
-                            ((PCSuitLibary.DataStruct.IDAttribute)sms)._id = CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][0]) + "-mms";
+                            ((DALMEVIA.PCSuit.IDAttribute)sms)._id = CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][0]) + "-mms";
                             sms.thread_id = CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][1]);
                             // Appending "000" turns seconds into milliseconds. For example,
                             // 1500000000 becomes 1500000000000.
                             sms.date = TypeConvert.GetStandardLocalTime(Int64.Parse(CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][2]) + "000"));
-                            sms.read = (PCSuitLibary.DataStruct.SMS.ReadState)(Convert.ToInt32(CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][3])));
+                            sms.read = (DALMEVIA.PCSuit.SMS.ReadState)(Convert.ToInt32(CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][3])));
                             sms.subject = CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][4]);
                             sms.address = CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][5]);
-                            sms.type = (PCSuitLibary.DataStruct.SMS.Type)(Convert.ToInt32(CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][6])));
+                            sms.type = (DALMEVIA.PCSuit.SMS.Type)(Convert.ToInt32(CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][6])));
                             sms.person = CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][7]);
                             sms.body = CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][8]);
 
@@ -209,7 +209,7 @@ namespace DALMEVIA.PCSuit.Adapter.SMS {
                     }
                     // The cache is filled before the callback runs, so listeners read the new
                     // list.
-                    PCSuitLibary.Cache.CacheSMSSyn.GetInstance().InsertMMStoCache(list);
+                    DALMEVIA.PCSuit.CacheSMSSyn.GetInstance().InsertMMStoCache(list);
                     if (mCallback != null)
                     {
                         mCallback(mSmsCallback);

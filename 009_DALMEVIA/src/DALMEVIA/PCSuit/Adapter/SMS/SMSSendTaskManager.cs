@@ -1,7 +1,5 @@
 using System;
-using CoreUtils.ProcessTask;
 using System.Security.Permissions;
-using DALMEVIA.PCSuit.Model.Assistant;
 
 namespace DALMEVIA.PCSuit.Adapter.SMS
 {

@@ -1,7 +1,5 @@
 using System.IO;
 using CoreUtils.Common;
-using DALMEVIA.PCSuit.Adapter.PhoneBook;
-using DALMEVIA.PCSuit.Exceptions;
 using DALMEVIA.PCSuit.Properties;
 using System.Collections.Generic;
 

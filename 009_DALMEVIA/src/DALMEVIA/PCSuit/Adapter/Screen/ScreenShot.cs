@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using DALMEVIA.PCSuit.Adapter;
+using CoreUtils.Consts;
 
 
 namespace DALMEVIA.PCSuit.Adapter.Screen

@@ -2,11 +2,11 @@ using System;
 using CoreUtils.Common;
 using System.Threading;
 using System.Net;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action;
-using PCSuitLibary.CloudServer;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action;
+using DALMEVIA.PCSuit.CloudServer;
 using Newtonsoft.Json;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using CoreUtils.DeviceMgr;
 using CoreUtils.DeviceMgr.Utility;
 using System.Net.NetworkInformation;
@@ -89,7 +89,7 @@ namespace DALMEVIA.PCSuit.Adapter.SystemNotification
         ///</summary>
         ///<param name="destIP">要检测的目标主机IP</param>
         ///<returns>FailReason</returns>
-        private PCSuitLibary.UserLog.Action.FailReason CheckNetwork(IPAddress destIP)
+        private DALMEVIA.PCSuit.UserLog.Action.FailReason CheckNetwork(IPAddress destIP)
         {
             if (destIP == null)
             {

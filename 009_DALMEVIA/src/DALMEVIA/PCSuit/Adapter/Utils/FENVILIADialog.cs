@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Web.UI;
 using System.ComponentModel;
 using System.Collections.Generic;
-using Global.Globals;
 using Vista_Api;
 
 namespace DALMEVIA.PCSuit.Adapter.Utils

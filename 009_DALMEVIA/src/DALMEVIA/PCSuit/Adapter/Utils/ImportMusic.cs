@@ -1,7 +1,5 @@
 using CoreUtils.Common;
 
-using DALMEVIA.PCSuit.Common.Task;
-using DALMEVIA.PCSuit.Common;
 using DALMEVIA.PCSuit.Model;
 
 using taglib = TagLib;
@@ -9,11 +7,9 @@ using DALMEVIA.PCSuit.Adapter.Music;
 using DALMEVIA.PCSuit.Music;
 
 using CoreUtils.Network.TCP;
-using CoreUtils.DAL.SQLite;
 
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using VisitFile;
 
 namespace DALMEVIA.PCSuit.Adapter.Utils
 {

@@ -10,10 +10,8 @@ using DALMEVIA.PCSuit.Adapter.AppMan;
 using DALMEVIA.PCSuit.Consts;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.View;
-using DALMEVIA.PCSuit.View.Dialogs;
 using DALMEVIA.PCSuit.View.TaskViewer;
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using DALMEVIA.PCSuit.Network.Core;
 using DALMEVIA.PCSuit.Network;
 using DALMEVIA.PCSuit.Downloading;
 
@@ -21,6 +19,9 @@ using CoreUtils.Common;
 using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit.UserLog.Action;
 using Newtonsoft.Json;
+using ProgressEvents;
+using StatusEvents;
+using fa9i70uZs3AFH0UeIFI;
 
 namespace DALMEVIA.PCSuit.View.AppMan
 {
@@ -350,7 +351,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
         {
             if ((e != null) && (e.Args != null))
             {
-                FileTransProgressArgs e2 = (FileTransProgressArgs)e.Args;
+                TransferProgressEventArgs e2 = (TransferProgressEventArgs)e.Args;
                 int taskID = e.TaskID;
                 lock (mInstallIDMapDownloadID)
                 {
@@ -378,7 +379,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
         }
         private void task_WifiTaskFinishedEvent(object sender, TaskEventArgs e)
         {
-            FileTransStatusArgs args = (FileTransStatusArgs)e.Args;
+            TaskStatusEventArgs args = (TaskStatusEventArgs)e.Args;
             if ((args != null) && (args.taskItem != null))
             {
                 int taskID = e.TaskID;
@@ -409,7 +410,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
                 // Transfer success alone is not enough: the row is shown as finished only if the
                 // install command for the copied file was also sent, otherwise it is marked
                 // failed.
-                if ((args.taskItem != null) && SystemNotificationAdapter.GetInstance().SendApkInstallCommand(args.taskItem.destPath))
+                if ((args.taskItem != null) && SystemAdapter.GetInstance().SendApkInstallCommand(args.taskItem.destPath))
                 {
                     LogEx.TRACE("[APP]", string.Concat(new object[] { "Install ************** sid=", taskID, "; title=", args.taskItem.fileName, "; finished" }));
                     flag = true;
@@ -457,7 +458,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
         /// <param name="e"></param>
         private void task_WifiTaskErrorEvent(object sender, TaskEventArgs e)
         {
-            FileTransStatusArgs args = (FileTransStatusArgs)e.Args;
+            TaskStatusEventArgs args = (TaskStatusEventArgs)e.Args;
             if ((args != null) && (args.taskItem != null))
             {
                 int taskID = e.TaskID;

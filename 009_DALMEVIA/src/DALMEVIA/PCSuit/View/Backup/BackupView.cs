@@ -4,16 +4,15 @@ using System.Windows.Forms;
 using System.IO;
 using Newtonsoft.Json;
 using CoreUtils.Common;
-using PCSuitLibary.UserLog.Action;
+using DALMEVIA.PCSuit.UserLog.Action;
 using CoreUtils;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Network;
-using PCSuitLibary;
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit.Adapter;
 using CoreUtils.TaskMgr;
-using DALMEVIA.PCSuit.Adapter.TaskMgr;
-using PCSuitLibary.UserLog.Action.Performance;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
 using System.Diagnostics;
 using System.Threading;
 using DALMEVIA.PCSuit.Properties;
@@ -23,7 +22,7 @@ using DALMEVIA.PCSuit.Adapter.Utils;
 using BrService;
 using ProgressEvents;
 using FileTransferEvents;
-using knke3JunZirGGFFapIO;
+using TaskManagement;
 using fa9i70uZs3AFH0UeIFI;
 
 namespace DALMEVIA.PCSuit.View.Backup
@@ -350,7 +349,7 @@ namespace DALMEVIA.PCSuit.View.Backup
             if (mPerformanceLog != null && mPerformanceLog.device != "other")
             {
                 mPerformanceLog.RefreshTimeConsume(mBackupStopwatch);
-                PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false);
+                DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false);
             }
             if (mBackupStopwatch != null && mBackupStopwatch.IsRunning)
             {
@@ -1055,7 +1054,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                     if (info.infos != null)
                     {
                         BackupRestoreLog startLog = new BackupRestoreLog(BackupRestoreLog.Type.BackupBegin);
-                        PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(startLog.GetClassName(), JsonConvert.SerializeObject(startLog)), false);
+                        DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(startLog.GetClassName(), JsonConvert.SerializeObject(startLog)), false);
                         mBackupStopwatch = new Stopwatch();
                         mBackupStopwatch.Start();
                         mPerformanceLog = new BackupRestorePerformanceLog(mBackupStopwatch);
@@ -1082,7 +1081,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                     if (isSettingExisted)
                     {
                         BackupRestoreLog settingLog = new BackupRestoreLog(BackupRestoreLog.Type.BackupWithSetting);
-                        PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(settingLog.GetClassName(), JsonConvert.SerializeObject(settingLog)), false);
+                        DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(settingLog.GetClassName(), JsonConvert.SerializeObject(settingLog)), false);
                     }
                     break;
                 case "open_setting":
@@ -1232,7 +1231,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                     if (mPerformanceLog != null && mPerformanceLog.device != "other")
                     {
                         mPerformanceLog.RefreshTimeConsume(mBackupStopwatch);
-                        PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false);
+                        DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false);
                     }
                     if (mBackupStopwatch != null && mBackupStopwatch.IsRunning)
                     {

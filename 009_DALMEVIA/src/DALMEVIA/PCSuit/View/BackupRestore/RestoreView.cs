@@ -8,16 +8,16 @@ using Newtonsoft.Json;
 using System.Diagnostics;
 using DALMEVIA.PCSuit.Adapter.Utils;
 using System.Windows.Forms;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using System.Threading;
 using System.ComponentModel;
 using System.Timers;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action;
-using PCSuitLibary.UserLog.Action.Performance;
-using PCSuitLibary.CloudServer;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
+using DALMEVIA.PCSuit.CloudServer;
 using DALMEVIA.PCSuit.Downloading;
 using Google.ProtocolBuffers;
 using com.norvitec.pmp.brservice;
@@ -26,10 +26,10 @@ using CoreUtils.TaskMgr;
 using BrService;
 using BackupRestore;
 using FileTransferProgress;
-using FileTransferResult;
-using knke3JunZirGGFFapIO;
+using TaskManagement;
 using ViOOPoumjatLEldEnmg;
 using fa9i70uZs3AFH0UeIFI;
+using FileTransferResult;
 
 namespace DALMEVIA.PCSuit.View.BackupRestore
 {
@@ -487,11 +487,11 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                     #endregion
                     isBooleanReturn = false;
                     BackupRestoreLog restoreLog = new BackupRestoreLog(BackupRestoreLog.Type.Restore);
-                    PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new LogDataItem(restoreLog.GetClassName(), JsonConvert.SerializeObject(restoreLog)), false);
+                    DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new LogDataItem(restoreLog.GetClassName(), JsonConvert.SerializeObject(restoreLog)), false);
                     if (isRestoreSetting)
                     {
                         restoreLog = new BackupRestoreLog(BackupRestoreLog.Type.RestoreSetting);
-                        PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new LogDataItem(restoreLog.GetClassName(), JsonConvert.SerializeObject(restoreLog)), false);
+                        DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new LogDataItem(restoreLog.GetClassName(), JsonConvert.SerializeObject(restoreLog)), false);
                     }
                     break;
                 case "do_showrestorecheck":
@@ -759,7 +759,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                     // Exactly one line is forwarded per "read_line" request. At the end of the
                     // file the line is null, and the adapter is expected to answer with
                     // "read_end".
-                    bs_data.ExecuteJsonCmd("read_line", line, new JsonAdapter.JSONDataCallback(Json_OnData));
+                    bs_data.ExecuteJsonCmd("read_line", line, new JSONDataCallback(Json_OnData));
                 }
                 else
                 {
@@ -788,7 +788,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             // The downloaded cloud file is read line by line with the same stream that the read
             // callbacks use.
             backupfile = new StreamReader(File.Open(path, System.IO.FileMode.OpenOrCreate));
-            this.bs_data.ExecuteJsonCmd("read_first_line", backupfile.ReadLine(), new JsonAdapter.JSONDataCallback(Json_OnData));
+            this.bs_data.ExecuteJsonCmd("read_first_line", backupfile.ReadLine(), new JSONDataCallback(Json_OnData));
         }
 
         public void CloudFileDownloadError()
@@ -829,7 +829,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                 Json_OnError(ResourcesRestore.ReadBackupFileFailed, true);
                 return;
             }
-            bs_data.ExecuteJsonCmd("read_first_line", backupfile.ReadLine(), new JsonAdapter.JSONDataCallback(Json_OnData));
+            bs_data.ExecuteJsonCmd("read_first_line", backupfile.ReadLine(), new JSONDataCallback(Json_OnData));
         }
 
         private string GetBackupFileName(string rPath)
@@ -861,7 +861,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 
         private void readfromcloud(string args)
         {
-            bs_data.ExecuteJsonCmd("readfromcloud", backupfile.ReadLine(), new JsonAdapter.JSONDataCallback(Json_OnData));
+            bs_data.ExecuteJsonCmd("readfromcloud", backupfile.ReadLine(), new JSONDataCallback(Json_OnData));
         }
 
         private void PageNetWork(string args)
@@ -1285,7 +1285,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                     if (this.mPerformanceLog != null && mPerformanceLog.device != "other")
                     {
                         this.mPerformanceLog.RefreshTimeConsume(this.mRestoreStopwatch);
-                        PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false, PCSuitLibary.CloudServer.UserActionLog.LogType.ActionLogType.Object);
+                        DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false, DALMEVIA.PCSuit.UserActionLog.LogType.ActionLogType.Object);
                     }
                     if (this.mRestoreStopwatch != null && this.mRestoreStopwatch.IsRunning)
                     {
@@ -1559,7 +1559,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 			// "do_showrestorecheck" always goes to the adapter, whatever the file type, because it
 			// only builds the confirm list.
 			if(isSendIntercom || "do_showrestorecheck".Equals(id)){
-                bs_data.ExecuteJsonCmd(id, args, new JsonAdapter.JSONDataCallback(Json_OnData));
+                bs_data.ExecuteJsonCmd(id, args, new JSONDataCallback(Json_OnData));
 			}else{
                 RestoreCheckInfo re = JsonConvert.DeserializeObject<RestoreCheckInfo>(args);
 				this.mRestoreCheckInfo= re;
@@ -2090,6 +2090,11 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             progress.operation = ResourcesRestore.Downloading + downloader.Progress + "%";
             progress.percentage = downloader.Progress;
             WebView.NotifyMainForm(this, eventHandler, "updatedownloading", JsonConvert.SerializeObject(progress), null);
+        }
+
+        // Page calls reach the restore view through ExternalCall, as with BackupView.
+        public override void ProcessRequest(string action, string json)
+        {
         }
 
         public override void DoSwitchMode(DeviceConnectionStatus mode)

@@ -1,14 +1,6 @@
 using System.Windows.Forms;
-using DALMEVIA.PCSuit.CoreForms;
-using DALMEVIA.PCSuit.UserControls;
-using DALMEVIA.PCSuit.DAO;
-using WebKitBrowserLibrary;
-using DALMEVIA.PCSuit.BusinessLogic;
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using DALMEVIA.PCSuit.Network.ProtocolService;
-using DALMEVIA.PCSuit.CoreForms.AppmanView;
 
-using DALMEVIA.PCSuit.Network.ClientService;
 
 
 namespace DALMEVIA.PCSuit.View.Cloud

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using CoreUtils.Common;
 using CoreUtils.Network.TCP;
-using VistaControlApi;
 using CoreUtils.Cloud;
 using Newtonsoft.Json;
 using System.Drawing;
@@ -570,7 +569,7 @@ namespace DALMEVIA.PCSuit.View.Cloud
             this.ce.Invoke(callbackEventArgs);
         }
 
-        public override void SwitchMode(Network.ConnectionService.DeviceConnectionStatus mode)
+        public override void DoSwitchMode(Network.ConnectionService.DeviceConnectionStatus mode)
         {
             
         }

@@ -1,7 +1,5 @@
 using System;
-using DALMEVIA.Modal.Common.Base.Fusion;
 using DALMEVIA.PCSuit.Model;
-using DALMEVIA.PCSuit.Model.POCO;
 
 namespace DALMEVIA.PCSuit.View.Contacts
 {

@@ -19,11 +19,9 @@ using MoveTaskManagement;
 using MoveTaskModels;
 using MoveTaskRunners;
 using MusicBridging;
-using PCSuitLibary.CloudServer;
-using PCSuitLibary.Delegates;
-using PCSuitLibary.Model.Contact;
-using PCSuitLibary.PCService.DataResolver;
-using PCSuitLibary.Utils;
+using DALMEVIA.PCSuit.CloudServer;
+using DALMEVIA.PCSuit;
+using static DALMEVIA.PCSuit.Contact;
 using RemoteSongs;
 using SmsEvents;
 using SmsItems;
@@ -32,19 +30,17 @@ using SmsPages;
 using SmsTasks;
 using TaskRequests;
 using DALMEVIA.PCSuit.Adapter.Contacts;
-using DALMEVIA.PCSuit.Adapter.Sms;
 using DALMEVIA.PCSuit.Adapter.Utils;
 using DALMEVIA.PCSuit.View.Sms;
+using DALMEVIA.PCSuit.View.TaskViewer;
 
 namespace DALMEVIA.PCSuit.View.Contacts
 {
+    using CacheStatus = DALMEVIA.PCSuit.CacheWatcher.CacheStatus;
     using Newtonsoft.Json;
-    using PCSuitLibary;
-    using PCSuitLibary.Cache;
-    using PCSuitLibary.DataStruct;
-    using PCSuitLibary.UserLog.Action;
-    using PCSuitLibary.UserLog.Action.Performance;
-    using PCSuitLibary.Utils;
+    using DALMEVIA.PCSuit.Cache;
+    using DALMEVIA.PCSuit.UserLog.Action;
+    using DALMEVIA.PCSuit.UserLog.Action.Performance;
     using DALMEVIA.PCSuit.Network.ConnectionService;
     using DALMEVIA.PCSuit.Properties;
     using System.Diagnostics;
@@ -560,7 +556,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
         {
             // When the music manager does not accept the request, only the cached built-in
             // ringtones are sent, without waiting for the phone.
-            if (!MusicImportManager.GetInstance().TryShowRingtoneList(new JsonAdapter.JSONDataCallback(OnRingtonesReceived)))
+            if (!MusicImportManager.GetInstance().TryShowRingtoneList(new JSONDataCallback(OnRingtonesReceived)))
             {
                 List<Contact.Ringtone> list = new List<Contact.Ringtone>();
                 if (CacheContactsSyn.GetInstance().GetRingtoneInternalList() != null)
@@ -603,7 +599,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                     {
                         // Phone songs are given media-store content URIs built from their ids and
                         // are listed after the built-in ringtones.
-                        list2.Add(new PCSuitLibary.DataStruct.Contact.Ringtone
+                        list2.Add(new DALMEVIA.PCSuit.Contact.Ringtone
                         {
                             uri_id = "content://media/external/audio/media/" + ring.id,
                             title = ring.title,
@@ -1160,7 +1156,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                     // Performance entries are logged only for devices not reported as "other".
                     if (mPerformanceLog.device != "other")
                     {
-                        UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false);
+                        UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false);
                     }
                     NewContactId=contactId;
                     // A successful insert is followed by a fetch of the stored contact, so the
@@ -1556,7 +1552,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                             }
                         }
                     }
-                    UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(clickLog.GetClassName(), JsonConvert.SerializeObject(clickLog)), false);
+                    UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(clickLog.GetClassName(), JsonConvert.SerializeObject(clickLog)), false);
                 }
             }
             catch (Exception exception)
@@ -1565,7 +1561,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
             }
         }
 
-        private void ShowContactSummaries(string json, PCSuitLibary.Delegates.GetContactsCallback callback)
+        private void ShowContactSummaries(string json, DALMEVIA.PCSuit.GetContactsCallback callback)
         {
             if (mAllContactQueryAdapter != null)
             {
@@ -3059,7 +3055,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                                 }
                                 if (!isInGroup)
                                 {
-                                    PCSuitLibary.DataStruct.Contact.GroupMember groupMember = new PCSuitLibary.DataStruct.Contact.GroupMember()
+                                    DALMEVIA.PCSuit.Contact.GroupMember groupMember = new DALMEVIA.PCSuit.Contact.GroupMember()
                                         {
                                             group_id = contactInfo.group_id
                                         };
@@ -3117,7 +3113,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                         mPerformanceLog.RefreshTimeConsume(this.mContactStopwatch);
                         if (mPerformanceLog.device != "other")
                         {
-                            UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false);
+                            UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false);
                         }
                     }
                     ContactView.ContactImportProgress finishedInfo = new ContactView.ContactImportProgress
@@ -3524,7 +3520,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                 // A missing starred flag is sent as "0", so the page always receives either the
                 // flag as stored or "0".
                 string starred = string.IsNullOrEmpty(current.person.starred) ? "0" : current.person.starred;
-                PCSuitLibary.DataStruct.Contact.GroupMember[] groupsMember = (new List<PCSuitLibary.DataStruct.Contact.GroupMember>()).ToArray();
+                DALMEVIA.PCSuit.Contact.GroupMember[] groupsMember = (new List<DALMEVIA.PCSuit.Contact.GroupMember>()).ToArray();
                 if (current.groupsMember != null)
                 {
                     groupsMember = current.groupsMember.ToArray();

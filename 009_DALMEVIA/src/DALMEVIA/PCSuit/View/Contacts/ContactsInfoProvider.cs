@@ -1,8 +1,8 @@
 using System;
 using System.Web.Script.Serialization;
 using System.Collections.Generic;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.DataStruct.Contact;
+using DALMEVIA.PCSuit;
+using static DALMEVIA.PCSuit.Contact;
 
 namespace DALMEVIA.PCSuit.View.Contacts
 {

@@ -1,4 +1,4 @@
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using System.Collections.Generic;
 using System;
 using System.Globalization;
@@ -159,7 +159,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                 return CompareString(traName.value, svrName.value);
             }
 
-            if (x is List<PCSuitLibary.DataStruct.Contact.Phone> && y is List<PCSuitLibary.DataStruct.Contact.Phone>)
+            if (x is List<DALMEVIA.PCSuit.Contact.Phone> && y is List<DALMEVIA.PCSuit.Contact.Phone>)
             {
                 List<Contact.Phone> traPhones = (List<Contact.Phone>)x;
                 List<Contact.Phone> svrPhones = (List<Contact.Phone>)y;
@@ -192,7 +192,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
 
             // Same rule as phones: empty list first when ascending, then only the first address is
             // compared.
-            if (x is List<PCSuitLibary.DataStruct.Contact.Email> && y is List<PCSuitLibary.DataStruct.Contact.Email>)
+            if (x is List<DALMEVIA.PCSuit.Contact.Email> && y is List<DALMEVIA.PCSuit.Contact.Email>)
             {
                 List<Contact.Email> traEmails = (List<Contact.Email>)x;
                 List<Contact.Email> svrEmails = (List<Contact.Email>)y;
@@ -219,7 +219,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                 return CompareString(traEmails[0].address, svrEmails[0].address);
             }
 
-            if (x is List<PCSuitLibary.DataStruct.Contact.InstanceMessage> && y is List<PCSuitLibary.DataStruct.Contact.InstanceMessage>)
+            if (x is List<DALMEVIA.PCSuit.Contact.InstanceMessage> && y is List<DALMEVIA.PCSuit.Contact.InstanceMessage>)
             {
                 List<Contact.InstanceMessage> traIms = (List<Contact.InstanceMessage>)x;
                 List<Contact.InstanceMessage> svrIms = (List<Contact.InstanceMessage>)y;
@@ -246,7 +246,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                 return CompareString(traIms[0].msg, svrIms[0].msg);
             }
 
-            if (x is List<PCSuitLibary.DataStruct.Contact.Company> && y is List<PCSuitLibary.DataStruct.Contact.Company>)
+            if (x is List<DALMEVIA.PCSuit.Contact.Company> && y is List<DALMEVIA.PCSuit.Contact.Company>)
             {
                 List<Contact.Company> traCompanies = (List<Contact.Company>)x;
                 List<Contact.Company> svrCompanies = (List<Contact.Company>)y;
@@ -273,7 +273,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                 return CompareString(traCompanies[0].name, svrCompanies[0].name);
             }
 
-            if (x is List<PCSuitLibary.DataStruct.Contact.Address> && y is List<PCSuitLibary.DataStruct.Contact.Address>)
+            if (x is List<DALMEVIA.PCSuit.Contact.Address> && y is List<DALMEVIA.PCSuit.Contact.Address>)
             {
                 List<Contact.Address> traAddresses = (List<Contact.Address>)x;
                 List<Contact.Address> svrAddresses = (List<Contact.Address>)y;

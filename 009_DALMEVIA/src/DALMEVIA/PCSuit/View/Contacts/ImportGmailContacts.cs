@@ -1,12 +1,7 @@
-using DALMEVIA.Modal.Common.Base.Fusion;
 using DALMEVIA.PCSuit.Model;
-using DALMEVIA.PCSuit.Model.POCO;
 using System.Net.Sockets;
 using CoreUtils.Common;
-using DALMEVIA.PCSuit.Model.IO;
 using DALMEVIA.PCSuit.Properties;
-using DALMEVIA.Modal.Common.Base;
-using DALMEVIA.PCSuit.ExternalHelper;
 
 namespace DALMEVIA.PCSuit.View.Contacts
 {

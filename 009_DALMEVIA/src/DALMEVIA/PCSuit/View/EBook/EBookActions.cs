@@ -1,7 +1,6 @@
 using System.Web.Script.Serialization;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using CoreUtils.Common;
-using PCSuitLibary.Model.EBook;
 namespace DALMEVIA.PCSuit.View.EBook
 {
     /// <summary>

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
-using DALMEVIA.PCSuit.Common;
 using System.IO;
 using CoreUtils.Common;
-using DALMEVIA.PCSuit.View.EBook.BookStore;
 
 namespace DALMEVIA.PCSuit.View.EBook
 {

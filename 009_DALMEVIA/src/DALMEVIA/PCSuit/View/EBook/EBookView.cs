@@ -9,27 +9,24 @@ using System.Web;
 //
 using Newtonsoft.Json;
 //
-using DALMEVIA.PCSuit.Adapter.CommonAPI;
 using DALMEVIA.PCSuit.Adapter.Utils;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.View.EBook.Import;
 using DALMEVIA.PCSuit.View.Search;
-using PCSuitLibary.Cache;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action;
-using PCSuitLibary.UserLog.Action.Performance;
-using PCSuitLibary.CloudServer;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
+using DALMEVIA.PCSuit.CloudServer;
 using CoreUtils.Common;
 using CoreUtils.Consts;
 using CoreUtils.TaskMgr;
 //
 using System.Runtime.CompilerServices;
 using TaskManagement;
-using EBookAdapters;
-using AppInstall;
 using BookImportModels;
 using EBookImportEvents;
 using App.Transfer.EBookListEvents;

@@ -391,7 +391,7 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
             throw new NotSupportedException();
         }
 
-        public override void SwitchMode(Network.ConnectionService.DeviceConnectionStatus mode)
+        public override void DoSwitchMode(Network.ConnectionService.DeviceConnectionStatus mode)
         {
             
         }

@@ -1,5 +1,4 @@
 using CoreUtils.Cloud;
-using CoreUtils.Cloud.Model;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -380,7 +379,7 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
         {
         }
 
-        public override void SwitchMode(DeviceConnectionStatus mode)
+        public override void DoSwitchMode(DeviceConnectionStatus mode)
         {
         } 
     }

@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using System.Windows.Forms;
-using DALMEVIA.PCSuit.Utils;
 using System.Diagnostics;
 using System.IO;
 using DALMEVIA.PCSuit.Model;
 using DALMEVIA.PCSuit;
 using CoreUtils.Common;
-using Class4Verify;
-using DALMEVIA.PCSuit.Network.NetworkInterface;
 using CoreUtils.Cloud;
-using DALMEVIA.PCSuit.Network.USBProtocol;
 using Newtonsoft.Json;
 
 namespace DALMEVIA.PCSuit.View.LoginAndSettings
@@ -598,7 +594,7 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
 
         #endregion
 
-        public override void SwitchMode(DeviceConnectionStatus mode)
+        public override void DoSwitchMode(DeviceConnectionStatus mode)
         {
             
         }

@@ -7,7 +7,7 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using PCSuitLibary.Model.Portal;
+using DALMEVIA.PCSuit.Portal;
 
 namespace DALMEVIA.PCSuit.View.Music
 {

@@ -1,11 +1,7 @@
 using DALMEVIA.PCSuit.Model;
-using DALMEVIA.PCSuit.Model.POCO;
 using CoreUtils.Common;
-using WindowsFormsAero;
-using WindowsFormsAero.Dwm;
 using System.Windows.Forms;
 using DALMEVIA.PCSuit.Properties;
-using DALMEVIA.Modal.Common.Base;
 using DALMEVIA.PCSuit.AddressResolver;
 
 namespace DALMEVIA.PCSuit.View.Photo

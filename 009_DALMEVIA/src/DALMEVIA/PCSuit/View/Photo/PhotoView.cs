@@ -9,15 +9,16 @@ using System.IO;
 using System.Threading;
 using CoreUtils.Common;
 using Newtonsoft.Json;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.UserLog.Action.Performance;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
 using CoreUtils.TaskMgr;
-using PCSuitLibary.Model.WeiBo;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using DALMEVIA.PCSuit.Adapter.Utils;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.View.Photo.Import;
 using CoreUtils.Consts;
+using DALMEVIA.PCSuit.DataStruct;
+using TaskManagement;
 
 namespace DALMEVIA.PCSuit.View.Photo
 {
@@ -136,7 +137,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                 BranchConfig_UpdateConfigCompleted(null, null);
             }
 
-            SwitchMode(PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus()); 
+            SwitchMode(DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus()); 
         }
 
         public override void SynchronizeData()
@@ -294,7 +295,7 @@ namespace DALMEVIA.PCSuit.View.Photo
         {
             if (mImageListHandleAdapter != null)
             {
-                if (PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.RECONNECTED)
+                if (DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.RECONNECTED)
                 {
                     mPhotoStopwatch = new Stopwatch();
                     mPhotoStopwatch.Start();
@@ -336,7 +337,7 @@ namespace DALMEVIA.PCSuit.View.Photo
             if (e.thumbnailStatus == ImageThumbnailStatus.ThumbnailCompleted)
             {
                 FinishAction();
-                if (PCSuitLibary.Cache.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.RECONNECTED)
+                if (DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.RECONNECTED)
                 {
                     mPerformanceLog = new ContentPerformanceLog(mPhotoStopwatch);
                     mPerformanceLog.type = OpreationType.photo;
@@ -349,7 +350,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     // Performance logs from devices reported as "other" are not uploaded.
                     if (mPerformanceLog.device != "other")
                     {
-                        PCSuitLibary.CloudServer.UserActionLog.GetInstance().AddLog(new PCSuitLibary.UserLog.LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false, PCSuitLibary.CloudServer.UserActionLog.LogType.ActionLogType.DEFALT);
+                        DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false, DALMEVIA.PCSuit.UserActionLog.LogType.ActionLogType.DEFALT);
                     }
                     if (mPhotoStopwatch != null && mPhotoStopwatch.IsRunning)
                     {
@@ -368,7 +369,7 @@ namespace DALMEVIA.PCSuit.View.Photo
         {
             // The incoming list is merged into the photo cache, and the merged result is what the
             // page receives.
-            e.imageList = PCSuitLibary.Cache.CachePhotoSyn.GetInstance().FeedData(e.imageList);
+            e.imageList = DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().FeedData(e.imageList);
             ProcessResponse(Response.CreateNormalResponse("refreshphotos", e));
         }
 
@@ -419,7 +420,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                 return;
             }
 
-            PhoneImage image = PCSuitLibary.Cache.CachePhotoSyn.GetInstance().GetImageById(id);
+            PhoneImage image = DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().GetImageById(id);
 
             if (image != null && !string.IsNullOrEmpty(image.path))
             {
@@ -446,7 +447,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     image._id + System.IO.Path.GetExtension(image.path));
                 // If a pull to this local path is already pending, the request is dropped without
                 // calling the handler. The pending pull's completion answers the page instead.
-                if (PCSuitLibary.Cache.CachePullImageSyn.GetInstance().Contains(localPath))
+                if (DALMEVIA.PCSuit.Cache.CachePullImageSyn.GetInstance().Contains(localPath))
                 {
                     CoreUtils.Common.LogEx.TRACE("[Image]", ("Find Redundant Request" + localPath));
                     return;
@@ -528,7 +529,7 @@ namespace DALMEVIA.PCSuit.View.Photo
         /// </summary>
         void LoadPhotoCompleted(PhoneImage pi)
         {
-            PCSuitLibary.Cache.CachePullImageSyn.GetInstance().FetchImageComplete(pi.local_Path);
+            DALMEVIA.PCSuit.Cache.CachePullImageSyn.GetInstance().FetchImageComplete(pi.local_Path);
             ProcessResponse(Response.CreateNormalResponse("loadphoto", pi));
         }
 
@@ -579,9 +580,9 @@ namespace DALMEVIA.PCSuit.View.Photo
             List<string> idlist = JsonConvert.DeserializeObject<List<string>>(json);
             // The images are looked up before the cache entries are deleted, because the lookup
             // needs those entries.
-            List<PhoneImage> imagelist = PCSuitLibary.Cache.CachePhotoSyn.GetInstance().GetImagesByIds(idlist);
+            List<PhoneImage> imagelist = DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().GetImagesByIds(idlist);
             // The ids leave the cache at once, before the phone confirms the delete.
-            PCSuitLibary.Cache.CachePhotoSyn.GetInstance().DeleteData(idlist);
+            DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().DeleteData(idlist);
             mImageListHandleAdapter.DeleteImageList(imagelist);
         }
 
@@ -871,7 +872,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     List<string> list = parameter as List<string>;
                     if (list != null && list.Count > 0)
                     {
-                        List<PhoneImage> selectList = PCSuitLibary.Cache.CachePhotoSyn.GetInstance().GetImagesByIds(list);
+                        List<PhoneImage> selectList = DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().GetImagesByIds(list);
                         if (selectList != null && selectList.Count > 0)
                         {
                             ProcessResponse(Response.CreateProgressResponse("exportfiles", "0"));
@@ -1025,7 +1026,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     };
                     List<PhoneImage> imageList = new List<PhoneImage>();
                     imageList.Add(image);
-                    PCSuitLibary.Cache.CachePhotoSyn.GetInstance().FeedData(imageList);
+                    DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().FeedData(imageList);
                 }
             }
         }
@@ -1105,9 +1106,9 @@ namespace DALMEVIA.PCSuit.View.Photo
         {
             // Clears the photo, thumbnail and pull caches together, so GetPhoto will not skip a
             // pull for a path left in the pull cache.
-            PCSuitLibary.Cache.CachePhotoSyn.GetInstance().Clear();
-            PCSuitLibary.Cache.CacheThumbnailSyn.GetInstance().Clear();
-            PCSuitLibary.Cache.CachePullImageSyn.GetInstance().Clear();
+            DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().Clear();
+            DALMEVIA.PCSuit.Cache.CacheThumbnailSyn.GetInstance().Clear();
+            DALMEVIA.PCSuit.Cache.CachePullImageSyn.GetInstance().Clear();
             ProcessResponse(Response.CreateNormalResponse("cleanupphotos", null));
         }
 
@@ -1158,7 +1159,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                 string cropImagePath = mPhotoMaker.MakePhoto(parameter.src, parameter.width, parameter.height, parameter.StartX,
                                                        parameter.StartY, parameter.EndX, parameter.EndY, false);
 
-                PhoneImage image = PCSuitLibary.Cache.CachePhotoSyn.GetInstance().GetImageById(parameter.id);
+                PhoneImage image = DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().GetImageById(parameter.id);
                 string dirPath = System.IO.Path.GetDirectoryName(image.path);
                 string name = System.IO.Path.GetFileNameWithoutExtension(image.path);
                 string extension = System.IO.Path.GetExtension(image.path);
@@ -1204,7 +1205,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     string photoid = para[1];
                     string photopath = para[2];
                     myresult[0] = photoid;
-                    PhoneImage image = PCSuitLibary.Cache.CachePhotoSyn.GetInstance().GetImageById(photoid);
+                    PhoneImage image = DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().GetImageById(photoid);
                     if (image != null && !String.IsNullOrEmpty(image.local_Path)
                         && !string.IsNullOrEmpty(photopath))
                     {
@@ -1347,7 +1348,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     List<string> ziplist = JsonConvert.DeserializeObject<List<string>>(json);
                     string myphotoid = ziplist[0];
                     string mylocalpath = ziplist[1];
-                    PhoneImage myimage = PCSuitLibary.Cache.CachePhotoSyn.GetInstance().GetImageById(myphotoid);
+                    PhoneImage myimage = DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().GetImageById(myphotoid);
 
                     TransferAndBackupDownloadedPhoto(myimage, mylocalpath, uiFinishedSavePhoto, null);
                 }
@@ -1423,7 +1424,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     List<string> ziplist = JsonConvert.DeserializeObject<List<string>>(json);
                     string myphotoid = ziplist[0];
                     string mylocalpath = ziplist[1];
-                    context.phoneImage = PCSuitLibary.Cache.CachePhotoSyn.GetInstance().GetImageById(myphotoid);
+                    context.phoneImage = DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().GetImageById(myphotoid);
 
                     // A local path that differs from the cached copy means an edited version. It
                     // is uploaded first, and the wallpaper is set once that upload finishes.
@@ -1475,7 +1476,7 @@ namespace DALMEVIA.PCSuit.View.Photo
         private void LoginBackgroundWorkerDoWork(object sender, DoWorkEventArgs e)
         {
             string json = e.Argument as string;
-            string error = PCSuitLibary.Properties.ResourcesWeibo.WeiBo_Login_Unknown;
+            string error = DALMEVIA.PCSuit.Properties.ResourcesWeibo.WeiBo_Login_Unknown;
             if (!string.IsNullOrEmpty(json))
             {
                 try
@@ -1496,12 +1497,12 @@ namespace DALMEVIA.PCSuit.View.Photo
                 catch (Exception ec)
                 {
                     LogEx.EXCEPT("[Image]", "WeiBo Login Except : " + ec.Message);
-                    error = PCSuitLibary.Properties.ResourcesWeibo.WeiBo_Login_Except;
+                    error = DALMEVIA.PCSuit.Properties.ResourcesWeibo.WeiBo_Login_Except;
                 }
             }
             else
             {
-                error = PCSuitLibary.Properties.ResourcesWeibo.WeiBo_Login_Null;
+                error = DALMEVIA.PCSuit.Properties.ResourcesWeibo.WeiBo_Login_Null;
             }
             ProcessResponse(Response.CreateErrorResponse("weiboscreenshowlogin", error));
         }
@@ -1525,7 +1526,7 @@ namespace DALMEVIA.PCSuit.View.Photo
         private void SendBackgroundWorkerDoWork(object sender, DoWorkEventArgs e)
         {
             string json = e.Argument as string;
-            string error = PCSuitLibary.Properties.ResourcesWeibo.WeiBo_Send_Unknown;
+            string error = DALMEVIA.PCSuit.Properties.ResourcesWeibo.WeiBo_Send_Unknown;
             if (!string.IsNullOrEmpty(json))
             {
                 try
@@ -1546,12 +1547,12 @@ namespace DALMEVIA.PCSuit.View.Photo
                 catch (Exception ec)
                 {
                     LogEx.EXCEPT("[Image]", "WeiBo Send Except : " + ec.Message);
-                    error = PCSuitLibary.Properties.ResourcesWeibo.WeiBo_Send_Except;
+                    error = DALMEVIA.PCSuit.Properties.ResourcesWeibo.WeiBo_Send_Except;
                 }
             }
             else
             {
-                error = PCSuitLibary.Properties.ResourcesWeibo.WeiBo_Send_Null;
+                error = DALMEVIA.PCSuit.Properties.ResourcesWeibo.WeiBo_Send_Null;
             }
             ProcessResponse(Response.CreateErrorResponse("weiboscreenshowsend", error));
         }
@@ -1592,14 +1593,14 @@ namespace DALMEVIA.PCSuit.View.Photo
             string destPath = System.IO.Path.Combine(dirPath, name + extension).Replace("/", "\\");
 
             #region To check the path exist or not
-            if (PCSuitLibary.Cache.CachePhotoSyn.GetInstance().Contains(destPath))
+            if (DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().Contains(destPath))
             {
                 for (int i = 1; i < 1000; i++)
                 {
                     string fname = String.Format("{0}-{1}{2}", name, i, extension).Replace("/", "\\");
                     string fpath = System.IO.Path.Combine(dirPath, fname);
 
-                    if (!PCSuitLibary.Cache.CachePhotoSyn.GetInstance().Contains(fpath))
+                    if (!DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().Contains(fpath))
                     {
                         return fpath;
                     }
@@ -1695,7 +1696,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                         }
                         // Downloads go to "<common download folder>Photo\<renamed title>". The
                         // download-name cache gets a chance to adjust the name first.
-                        mImportManager.DownloadFile(api.url, null, PCSuitLibary.Cache.CacheDownloadFileName.GetInstance()
+                        mImportManager.DownloadFile(api.url, null, DALMEVIA.PCSuit.Cache.CacheDownloadFileName.GetInstance()
                             .DownloadStart(CommonUtil.GetCommonDownloadFolder()
                             + @"Photo\" + ViewUtils.SmartRename(api.title)), true);
                     }

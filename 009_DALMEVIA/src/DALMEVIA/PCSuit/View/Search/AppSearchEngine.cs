@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CoreUtils;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 
 namespace DALMEVIA.PCSuit.View.Search
 {

@@ -7,8 +7,8 @@ namespace DALMEVIA.PCSuit.View.Search
     using System.Linq;
     using System.Threading;
     using CoreUtils.Common;
-    using PCSuitLibary.Cache;
-    using PCSuitLibary.DataStruct;
+    using DALMEVIA.PCSuit.Cache;
+    using DALMEVIA.PCSuit;
 
     #endregion
 
@@ -177,12 +177,12 @@ namespace DALMEVIA.PCSuit.View.Search
                     {
                         nameFilteredMatches = GetNameFilteredMatches(ref nameMatches, FullBlocks, OriginalBlocks, ChnFlags);
 
-                        if ((request.projections & (int)ContactProjection.PHONE) == (int)ContactProjection.PHONE)
+                        if ((request.projections & (int)ContactSearchProjection.PHONE) == (int)ContactSearchProjection.PHONE)
                         {
                             phonesFilteredMatches = GetPhonesFilteredMatches(OriginalBlocks);
                         }
 
-                        if ((request.projections & (int)ContactProjection.EMAIL) == (int)ContactProjection.EMAIL)
+                        if ((request.projections & (int)ContactSearchProjection.EMAIL) == (int)ContactSearchProjection.EMAIL)
                         {
                             emailsFilteredMatches = GetEmailsFilteredMatches(OriginalBlocks);
                         }
@@ -922,13 +922,13 @@ namespace DALMEVIA.PCSuit.View.Search
             // strides, and the field order here sets the layout.
             for (int i = 0; i < result.Count; i++)
             {
-                if ((request.projections & (int)ContactProjection.PERSONSUMMARY) == (int)ContactProjection.PERSONSUMMARY)
+                if ((request.projections & (int)ContactSearchProjection.PERSONSUMMARY) == (int)ContactSearchProjection.PERSONSUMMARY)
                 {
                     request.response.results.Add(result[i].person);
                     request.response.results.Add(null);
                 }
 
-                if ((request.projections & (int)ContactProjection.NAME) == (int)ContactProjection.NAME)
+                if ((request.projections & (int)ContactSearchProjection.NAME) == (int)ContactSearchProjection.NAME)
                 {
                     request.response.results.Add(result[i].name);
                     // nameFinalMatchs must line up index for index with result. Rank rebuilds it
@@ -936,13 +936,13 @@ namespace DALMEVIA.PCSuit.View.Search
                     request.response.results.Add(nameFinalMatchs[i]);
                 }
 
-                if ((request.projections & (int)ContactProjection.COMPANY) == (int)ContactProjection.COMPANY)
+                if ((request.projections & (int)ContactSearchProjection.COMPANY) == (int)ContactSearchProjection.COMPANY)
                 {
                     request.response.results.Add(result[i].companies);
                     request.response.results.Add(null);
                 }
 
-                if ((request.projections & (int)ContactProjection.PHONE) == (int)ContactProjection.PHONE)
+                if ((request.projections & (int)ContactSearchProjection.PHONE) == (int)ContactSearchProjection.PHONE)
                 {
                     request.response.results.Add(result[i].phones);
                     List<List<SearchMatch>> phonesFilteredMatches = null;
@@ -954,7 +954,7 @@ namespace DALMEVIA.PCSuit.View.Search
                     request.response.results.Add(phonesFilteredMatches);
                 }
 
-                if ((request.projections & (int)ContactProjection.EMAIL) == (int)ContactProjection.EMAIL)
+                if ((request.projections & (int)ContactSearchProjection.EMAIL) == (int)ContactSearchProjection.EMAIL)
                 {
                     request.response.results.Add(result[i].emails);
                     List<List<SearchMatch>> emailsFilteredMatches = null;
@@ -966,37 +966,37 @@ namespace DALMEVIA.PCSuit.View.Search
                     request.response.results.Add(emailsFilteredMatches);
                 }
 
-                if ((request.projections & (int)ContactProjection.ADDRESS) == (int)ContactProjection.ADDRESS)
+                if ((request.projections & (int)ContactSearchProjection.ADDRESS) == (int)ContactSearchProjection.ADDRESS)
                 {
                     request.response.results.Add(result[i].addresses);
                     request.response.results.Add(null);
                 }
 
-                if ((request.projections & (int)ContactProjection.IM) == (int)ContactProjection.IM)
+                if ((request.projections & (int)ContactSearchProjection.IM) == (int)ContactSearchProjection.IM)
                 {
                     request.response.results.Add(result[i].ims);
                     request.response.results.Add(null);
                 }
 
-                if ((request.projections & (int)ContactProjection.PHOTO) == (int)ContactProjection.PHOTO)
+                if ((request.projections & (int)ContactSearchProjection.PHOTO) == (int)ContactSearchProjection.PHOTO)
                 {
                     request.response.results.Add(result[i].photos);
                     request.response.results.Add(null);
                 }
 
-                if ((request.projections & (int)ContactProjection.GROUPMEMBER) == (int)ContactProjection.GROUPMEMBER)
+                if ((request.projections & (int)ContactSearchProjection.GROUPMEMBER) == (int)ContactSearchProjection.GROUPMEMBER)
                 {
                     request.response.results.Add(result[i].groupsMember);
                     request.response.results.Add(null);
                 }
 
-                if ((request.projections & (int)ContactProjection.NOTE) == (int)ContactProjection.NOTE)
+                if ((request.projections & (int)ContactSearchProjection.NOTE) == (int)ContactSearchProjection.NOTE)
                 {
                     request.response.results.Add(result[i].note);
                     request.response.results.Add(null);
                 }
 
-                if ((request.projections & (int)ContactProjection.NICKNAME) == (int)ContactProjection.NICKNAME)
+                if ((request.projections & (int)ContactSearchProjection.NICKNAME) == (int)ContactSearchProjection.NICKNAME)
                 {
                     request.response.results.Add(result[i].nickname);
                     request.response.results.Add(null);

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using CoreUtils;
 
 namespace DALMEVIA.PCSuit.View.Search
 {
+    using EBook = DALMEVIA.PCSuit.DataStruct.EBook;
     public class EBookSearchEngine : SearchEngine
     {
         #region attributes

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using PCSuitLibary.Cache;
-using PCSuitLibary.DataStruct;
-using Email = PCSuitLibary.DataStruct.Contact.Email;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit;
+using Email = DALMEVIA.PCSuit.Contact.Email;
 
 namespace DALMEVIA.PCSuit.View.Search
 {
@@ -303,22 +303,22 @@ namespace DALMEVIA.PCSuit.View.Search
         {
             for (int i = 0; i < emails.Count; i++)
             {
-                if ((request.projections & (int)EmailProjection._ID) == (int)EmailProjection._ID)
+                if ((request.projections & (int)EmailSearchProjection._ID) == (int)EmailSearchProjection._ID)
                 {
                     request.response.results.Add(emails[i]._id);
                     request.response.results.Add(null);
                 }
-                if ((request.projections & (int)EmailProjection.TYPE) == (int)EmailProjection.TYPE)
+                if ((request.projections & (int)EmailSearchProjection.TYPE) == (int)EmailSearchProjection.TYPE)
                 {
                     request.response.results.Add(emails[i].type);
                     request.response.results.Add(null);
                 }
-                if ((request.projections & (int)EmailProjection.ADDRESS) == (int)EmailProjection.ADDRESS)
+                if ((request.projections & (int)EmailSearchProjection.ADDRESS) == (int)EmailSearchProjection.ADDRESS)
                 {
                     request.response.results.Add(emails[i].address);
                     request.response.results.Add(matchs[i]);
                 }
-                if ((request.projections & (int)EmailProjection.LABEL) == (int)EmailProjection.LABEL)
+                if ((request.projections & (int)EmailSearchProjection.LABEL) == (int)EmailSearchProjection.LABEL)
                 {
                     request.response.results.Add(emails[i].label);
                     request.response.results.Add(null);

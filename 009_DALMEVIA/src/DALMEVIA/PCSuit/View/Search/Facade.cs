@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using PCSuitLibary.Cache;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit;
 
 namespace DALMEVIA.PCSuit.View.Search
 {
@@ -62,7 +62,7 @@ namespace DALMEVIA.PCSuit.View.Search
             }
         }
 
-        public static void StartAppEngine(List<PCSuitLibary.DataStruct.AppItemInfo> data)
+        public static void StartAppEngine(List<DALMEVIA.PCSuit.AppItemInfo> data)
         {
             appEngine = AppSearchEngine.Load(data);
         }

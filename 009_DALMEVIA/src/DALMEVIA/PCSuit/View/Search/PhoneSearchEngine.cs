@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Runtime.CompilerServices;
-using PCSuitLibary.DataStruct.Contact;
+using static DALMEVIA.PCSuit.Contact;
 
 namespace DALMEVIA.PCSuit.View.Search
 {
@@ -23,13 +23,13 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <summary>
         /// the key is the phone's id
         /// </summary>
-        ///<see cref="PCSuitLibary.DataStruct.Contact.Phone"/>
-        private readonly Dictionary<string, PCSuitLibary.DataStruct.Contact.Phone> mIndexById = null;
+        ///<see cref="DALMEVIA.PCSuit.Contact.Phone"/>
+        private readonly Dictionary<string, DALMEVIA.PCSuit.Contact.Phone> mIndexById = null;
 
         /// <summary>
         /// phones list
         /// </summary>
-        private List<PCSuitLibary.DataStruct.Contact.Phone> mData = null;
+        private List<DALMEVIA.PCSuit.Contact.Phone> mData = null;
 
         #endregion
 
@@ -43,10 +43,10 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         /// <param name="data">The data.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private PhoneSearchEngine(List<PCSuitLibary.DataStruct.Contact.Phone> data)
+        private PhoneSearchEngine(List<DALMEVIA.PCSuit.Contact.Phone> data)
         {            
             //initialize index            
-            mIndexById = new Dictionary<string,PCSuitLibary.DataStruct.Contact.Phone>();
+            mIndexById = new Dictionary<string,DALMEVIA.PCSuit.Contact.Phone>();
           
             //build index
             loadData(data);
@@ -71,12 +71,12 @@ namespace DALMEVIA.PCSuit.View.Search
         /// load data to PhoneSearchEngine.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static PhoneSearchEngine Load(List<PCSuitLibary.DataStruct.Contact.Phone> data)
+        public static PhoneSearchEngine Load(List<DALMEVIA.PCSuit.Contact.Phone> data)
         {
             //condition 1
             if (data == null)
             {               
-                mEngine = new PhoneSearchEngine(new List<PCSuitLibary.DataStruct.Contact.Phone>());               
+                mEngine = new PhoneSearchEngine(new List<DALMEVIA.PCSuit.Contact.Phone>());               
                 return mEngine;
             }
             
@@ -99,7 +99,7 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         /// <param name="data">The data.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void loadData(List<PCSuitLibary.DataStruct.Contact.Phone> data)
+        private void loadData(List<DALMEVIA.PCSuit.Contact.Phone> data)
         {
             mData = data;
             mIndexById.Clear();           
@@ -129,7 +129,7 @@ namespace DALMEVIA.PCSuit.View.Search
                 //define response
                 request.response = new SearchResponse();
 
-                List<PCSuitLibary.DataStruct.Contact.Phone> final = new List<PCSuitLibary.DataStruct.Contact.Phone>();             
+                List<DALMEVIA.PCSuit.Contact.Phone> final = new List<DALMEVIA.PCSuit.Contact.Phone>();             
                 Dictionary<string, List<SearchMatch>> numberMatchSet = new Dictionary<string, List<SearchMatch>>();
                 
                 long number = 0;
@@ -138,7 +138,7 @@ namespace DALMEVIA.PCSuit.View.Search
                 if (!string.IsNullOrEmpty(request.keyword) && long.TryParse(request.keyword, out number))
                 {
                     //get phones whose number contains the keyword into the final
-                    foreach (PCSuitLibary.DataStruct.Contact.Phone phone in mData)
+                    foreach (DALMEVIA.PCSuit.Contact.Phone phone in mData)
                     {
                         // Phones without an _id are never matched, because their highlights are
                         // stored by _id; an _id seen twice keeps only the first phone.
@@ -146,7 +146,7 @@ namespace DALMEVIA.PCSuit.View.Search
                             && !string.IsNullOrEmpty(phone._id) && !numberMatchSet.ContainsKey(phone._id))
                         {
                             final.Add(phone);
-                            List<SearchMatch> matches = Matcher<PCSuitLibary.DataStruct.Contact.Phone>.Match(phone.number, request.keyword);
+                            List<SearchMatch> matches = Matcher<DALMEVIA.PCSuit.Contact.Phone>.Match(phone.number, request.keyword);
                             numberMatchSet.Add(phone._id, matches);
                         }
                     }                                      
@@ -154,13 +154,13 @@ namespace DALMEVIA.PCSuit.View.Search
                               
                
                 //filter phone
-                List<PCSuitLibary.DataStruct.Contact.Phone> result = filter(request, final);
+                List<DALMEVIA.PCSuit.Contact.Phone> result = filter(request, final);
                               
                 //project match phone to client list by request's projection
                 List<List<SearchMatch>> matchs = new List<List<SearchMatch>>();
                 // matchs has the same order as result only when every phone in result has its _id
                 // in numberMatchSet, which holds because result is drawn from final.
-                foreach (PCSuitLibary.DataStruct.Contact.Phone phone in result)
+                foreach (DALMEVIA.PCSuit.Contact.Phone phone in result)
                 {
                     if (!string.IsNullOrEmpty(phone._id) && numberMatchSet.ContainsKey(phone._id))
                     {
@@ -182,7 +182,7 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="id">The id.</param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public PCSuitLibary.DataStruct.Contact.Phone SearchById(string id)
+        public DALMEVIA.PCSuit.Contact.Phone SearchById(string id)
         {
             if (!string.IsNullOrEmpty(id) && mIndexById.ContainsKey(id))
             {
@@ -198,16 +198,16 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="phones">The phones.</param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private List<PCSuitLibary.DataStruct.Contact.Phone> filter(SearchRequest request, List<PCSuitLibary.DataStruct.Contact.Phone> phones)
+        private List<DALMEVIA.PCSuit.Contact.Phone> filter(SearchRequest request, List<DALMEVIA.PCSuit.Contact.Phone> phones)
         {
             //filter
-            List<PCSuitLibary.DataStruct.Contact.Phone> result = null;
+            List<DALMEVIA.PCSuit.Contact.Phone> result = null;
             // A phone is kept only if it passes every filter; null or empty filters return the
             // list unfiltered.
             if (request.filters != null && request.filters.Count != 0)
             {
-                result = new List<PCSuitLibary.DataStruct.Contact.Phone>();
-                foreach (PCSuitLibary.DataStruct.Contact.Phone phone in phones)
+                result = new List<DALMEVIA.PCSuit.Contact.Phone>();
+                foreach (DALMEVIA.PCSuit.Contact.Phone phone in phones)
                 {
                     bool discard = false;
                     foreach (SearchFilter filter in request.filters)
@@ -240,7 +240,7 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="phone"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool isInFilterBloack(SearchFilter filter, PCSuitLibary.DataStruct.Contact.Phone phone)
+        private bool isInFilterBloack(SearchFilter filter, DALMEVIA.PCSuit.Contact.Phone phone)
         {
             // The int is read as a PhoneFilter; values it does not handle, and operators other
             // than EQ and NEQ, let every phone through.
@@ -270,7 +270,7 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="content">The content.</param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool eq(PCSuitLibary.DataStruct.Contact.Phone phone, string content)
+        private bool eq(DALMEVIA.PCSuit.Contact.Phone phone, string content)
         {
             int value = 0;
             // Content that is not an integer counts as equal, so NEQ with such content drops every
@@ -295,7 +295,7 @@ namespace DALMEVIA.PCSuit.View.Search
             //build id index for mIndexById
             lock (mData)
             {
-                foreach (PCSuitLibary.DataStruct.Contact.Phone phone in mData)
+                foreach (DALMEVIA.PCSuit.Contact.Phone phone in mData)
                 {
                     // The first phone with a given _id wins; later duplicates and empty ids are
                     // not indexed.
@@ -330,7 +330,7 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="phones">The result.</param>
         /// <param name="matchs">The match set of number of phone.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void project(SearchRequest request, List<PCSuitLibary.DataStruct.Contact.Phone> phones, List<List<SearchMatch>> matchs)
+        private static void project(SearchRequest request, List<DALMEVIA.PCSuit.Contact.Phone> phones, List<List<SearchMatch>> matchs)
         {
             //project results        
             for (int i = 0; i < phones.Count; i++)

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit;
 using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit.View.Search

@@ -2,7 +2,7 @@ namespace DALMEVIA.PCSuit.View.Search
 {
     using Cache;
     using CacheEvents;
-    using PCSuitLibary.DataStruct;
+    using DALMEVIA.PCSuit;
     using System;
     using System.Collections.Generic;
     using System.Threading;

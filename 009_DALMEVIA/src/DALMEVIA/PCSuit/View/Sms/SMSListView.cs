@@ -8,12 +8,11 @@ using CoreUtils.Common;
 using CoreUtils.Network.TCP;
 using CoreUtils.TaskMgr;
 using Newtonsoft.Json;
-using PCSuitLibary.Cache;
-using PCSuitLibary.CloudServer;
-using PCSuitLibary.DataStruct;
-using PCSuitLibary.Delegates;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.UserLog.Action.Performance;
+using DALMEVIA.PCSuit.Cache;
+using DALMEVIA.PCSuit.CloudServer;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action.Performance;
 using SmsContactMatching;
 using SmsEvents;
 using SmsExport;
@@ -26,8 +25,9 @@ using DALMEVIA.PCSuit.Adapter.Utils;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.View.Search;
-using SMS = PCSuitLibary.DataStruct.SMS;
-using TaskTypeID = PCSuitLibary.DataStruct.TaskTypeID;
+using SMS = DALMEVIA.PCSuit.SMS;
+using TaskTypeID = DALMEVIA.PCSuit.TaskTypeID;
+using DALMEVIA.PCSuit.View.TaskViewer;
 
 namespace DALMEVIA.PCSuit.View.Sms
 {

@@ -1,12 +1,7 @@
 using CoreUtils;
-using PCSuitWebKitBrowser;
 using System;
 using DALMEVIA.PCSuit.Model;
 using System.Windows.Forms;
-using DALMEVIA.PCSuit.Util;
-using DALMEVIA.PCSuit.Common;
-using DALMEVIA.PCSuit.Model.Assistant;
-using DALMEVIA.PCSuit.Controller;
 namespace DALMEVIA.PCSuit.View.TaskViewer
 {
     public class TasksData

@@ -1,8 +1,8 @@
 namespace DALMEVIA.PCSuit.View.TaskViewer
 {
     using CoreUtils.Common;
-    using PCSuitLibary;
-    using PCSuitLibary.Model;
+    using DALMEVIA.PCSuit;
+    using DALMEVIA.PCSuit.Model;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
@@ -13,8 +13,6 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
     using DALMEVIA.PCSuit.Network;
     using DALMEVIA.PCSuit.View.Video;
     using Newtonsoft.Json;
-    using PCSuitLibary.DataStruct;
-    using AppBridging;
     using EBookBridging;
     using FirstTaskWrapping;
     using MusicBridging;
@@ -1240,7 +1238,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
             }
         }
 
-        public override void DoSwitchMode(ConnectionService.DeviceConnectionStatus mode)
+        public override void DoSwitchMode(Network.ConnectionService.DeviceConnectionStatus mode)
         {
         }
 

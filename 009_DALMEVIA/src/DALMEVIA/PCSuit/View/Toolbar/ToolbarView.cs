@@ -90,7 +90,7 @@ namespace DALMEVIA.PCSuit.View.Toolbar
             }
         }
 
-        public override void DoSwitchMode(ConnectionService.DeviceConnectionStatus mode)
+        public override void DoSwitchMode(Network.ConnectionService.DeviceConnectionStatus mode)
         {
         }
 

@@ -10,12 +10,12 @@ using DALMEVIA.PCSuit.Network;
 using System.IO;
 using DALMEVIA.PCSuit.Downloading.FlvCore;
 using Newtonsoft.Json;
-using PCSuitLibary.UserLog.Action;
-using PCSuitLibary.UserLog;
-using PCSuitLibary.CloudServer;
+using DALMEVIA.PCSuit.UserLog.Action;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.CloudServer;
 using DALMEVIA.PCSuit.AddressResolver;
 using DALMEVIA.PCSuit.Properties;
-using PCSuitLibary.Cache;
+using DALMEVIA.PCSuit.Cache;
 using VideoConversion;
 using VideoConversion2;
 using ConvertEvents;
@@ -23,7 +23,7 @@ using CombineManagement;
 using CombineEvents;
 using ProgressEvents;
 using FileTransferEvents;
-using TransferScheduling;
+using TaskManagement;
 
 namespace DALMEVIA.PCSuit.View.Video {
     public class ImportManager

@@ -1,15 +1,10 @@
 using System;
-using DALMEVIA.PCSuit.Controls;
-using DALMEVIA.PCSuit.Video;
-using DALMEVIA.PCSuit.Frame;
 using System.Windows.Forms;
 using CoreUtils.Common;
 using Newtonsoft.Json;
 using DALMEVIA.PCSuit.Properties;
-using DALMEVIA.PCSuit.Frame.Util;
 using System.Runtime.InteropServices;
 using CoreUtils;
-using CoreUtils.Agent;
 
 namespace DALMEVIA.PCSuit.View.Video
 {

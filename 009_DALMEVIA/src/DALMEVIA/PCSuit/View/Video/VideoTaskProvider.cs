@@ -6,20 +6,11 @@ using System.IO;
 using System.Collections.Generic;
 
 using DALMEVIA.PCSuit.Downloading.FlvCore;
-using DALMEVIA.PCSuit.Common.Configurations;
-using DALMEVIA.PCSuit.Common.Datas;
-using DALMEVIA.PCSuit.Connection.Tool.PCSuit;
-using DALMEVIA.PCSuit.Connection.Tool.PCSuit.Enum;
 using CoreUtils.Common;
-using DALMEVIA.PCSuit.Adapter.Device;
 using DALMEVIA.PCSuit.Adapter.Utils;
-using DALMEVIA.PCSuit.Connection.Tool;
-using DALMEVIA.PCSuit.Downloading.Core;
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using DALMEVIA.PCSuit.Notification;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.View.TaskViewer;
-using DALMEVIA.PCSuit.View.Utils;
 using DALMEVIA.PCSuit.View.Video;
 using Newtonsoft.Json;
 

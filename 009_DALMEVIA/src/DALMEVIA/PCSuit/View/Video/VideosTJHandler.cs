@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DALMEVIA.PCSuit.View.Video;
-using PCSuitWebKitBrowser;
 using System.Windows.Forms;
-using DALMEVIA.PCSuit.Util;
 using DALMEVIA.PCSuit.Model;
 using CoreUtils;
 namespace DALMEVIA.PCSuit.View.Video

@@ -2,14 +2,13 @@ using System;
 
 
 using DALMEVIA.PCSuit.View.Music;
-using DALMEVIA.PCSuit.Win32Func;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DALMEVIA.PCSuit.View.Welcome;
 using CoreUtils.Common;
 using System.Runtime.CompilerServices;
-using PCSuitLibary.Model.App;
-using PCSuitLibary.DataStruct;
+using DALMEVIA.PCSuit.Model.App;
+using DALMEVIA.PCSuit;
 using StorageModels;
 using ProgressModels;
 using UpdateModels;
@@ -25,7 +24,6 @@ using ConfigOptionModels;
 using WifiModels;
 using OptionModels;
 using AdwordModels;
-using DALMEVIA.PCSuit.View.Music.Utils;
 namespace DALMEVIA.PCSuit.View.Welcome
 {
     #region Json返回定义

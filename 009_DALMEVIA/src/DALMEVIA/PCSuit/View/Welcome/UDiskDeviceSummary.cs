@@ -1,4 +1,3 @@
-using DALMEVIA.PCSuit.ConnectionServiceLib;
 
 namespace DALMEVIA.PCSuit.View.Welcome
 {

@@ -1,37 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using FlashNet.Marshaling;
 using System.Drawing.Imaging;
 using System.Timers;
 
 using Newtonsoft.Json;
 
-using CoreUtils.Win32;
 using CoreUtils.Cloud;
 using CoreUtils.Common;
-using CoreUtils.Tracking;
-using CoreUtils.Network.Protocols.Http;
-using CoreUtils.Network.Protocols.Wifi;
-using CoreUtils.Network.Protocols.Wifi.Driver;
 using WebKit;
 
-using DALMEVIA.PCSuit.Utils;
-using DALMEVIA.PCSuit.Network.NetworkInterface;
-using DALMEVIA.PCSuit.Network.USBProtocol;
-using DALMEVIA.PCSuit.UPnPDevice;
 using DALMEVIA.PCSuit.DeviceConnectionLayer;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
-using DALMEVIA.PCSuit.Network.ConnectionService.SD.API.EventArg;
-using DALMEVIA.PCSuit.Network.ConnectionService.SD.ResponsedParams;
-using DALMEVIA.PCSuit.Network.ConnectionService.Wifi;
-using DALMEVIA.PCSuit.Network.ConnectionService.Wifi.Responsed;
-using DriverInstaller;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Properties;
-using Class4Verify;
-using InstallerAPI;
+using CoreUtils.DeviceMgr.Connection;
 
 namespace DALMEVIA.PCSuit.View.Welcome
 {

@@ -71,7 +71,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService.SD
                             // automatically renamed path.
                             if (File.Exists(remotefile))
                             {
-                                remotefile = TypeConvert.GetAutoReNameSameFile(remotefile);
+                                remotefile = CoreUtils.Common.TypeConvert.GetAutoReNameSameFile(remotefile);
                             }
                             using (FileStream nfs = new FileStream(remotefile, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
                             {

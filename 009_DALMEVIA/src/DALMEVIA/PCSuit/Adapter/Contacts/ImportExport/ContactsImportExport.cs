@@ -4,13 +4,9 @@ using System.Collections.Generic;
 using Google.GData.Client;
 using Google.GData.Contacts;
 using Google.GData.Extensions;
-using PCSClient.Connectivity.ContactsManager;
 using Microsoft.Office.Interop.Outlook;
-using PCSClient.Connectivity.DatabaseManager.DataModel;
-using PCSClient.Common;
 using LogEx = PCSClient.Log.LogEx;
 using _Exception = System.Exception;
-using DALMEVIA.PCSuit.Adapter.Contacts.Service;
 
 namespace DALMEVIA.PCSuit.Adapter.Contacts.ImportExport
 {

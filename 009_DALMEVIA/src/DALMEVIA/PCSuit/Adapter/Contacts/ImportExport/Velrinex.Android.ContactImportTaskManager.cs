@@ -1,4 +1,3 @@
-using Velrinex.CoreFramework;
 
 namespace DALMEVIA.PCSuit.Adapter.Contacts.ImportExport
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DALMEVIA.PCSuit.Common;
-using DALMEVIA.PCSuit.View.EBook.BookProvider.Quabelor;
 
 namespace DALMEVIA.PCSuit.View.EBook.BookProvider
 {

@@ -1,5 +1,3 @@
-using DALMEVIA.Framework.Models;
-using DALMEVIA.Framework;
 using DALMEVIA.PCSuit.View.EBook.Import;
 
 namespace DALMEVIA.PCSuit.View.EBook.Import
@@ -7,7 +5,7 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
     /// <summary>
     /// EBook import task states
     /// </summary>
-    enum EBookImportTaskState
+    enum EBookImportTaskStatus
     {
         /// <summary>
         /// Failed
@@ -72,7 +70,7 @@ namespace EBookImportTasks
         /// <summary>
         /// Task state
         /// </summary>
-        public EBookImportTaskState State = EBookImportTaskState.Pending;
+        public EBookImportTaskState State = EBookImportTaskState.NEW;
 
         /// <summary>
         /// Downloader task ID

@@ -12,6 +12,7 @@ using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit.UserLog.Action;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.View.TaskViewer;
+using ProgressEvents;
 
 namespace DALMEVIA.PCSuit.View.EBook.Import
 {
@@ -665,7 +666,7 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
 
             if (ret && transferTask.State == ImportTaskState.TRANSFERRING && e.Args != null)
             {
-                FileTransProgressArgs pArgs = e.Args as FileTransProgressArgs;
+                TransferProgressEventArgs pArgs = e.Args as TransferProgressEventArgs;
                 if (pArgs != null)
                 {
                     // Transfer progress is forwarded unscaled, so in TRANSFERRING the Percentage

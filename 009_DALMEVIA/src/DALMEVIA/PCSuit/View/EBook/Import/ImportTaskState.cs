@@ -1,11 +1,9 @@
 using System.Web;
 using CoreUtils.Common;
-using DALMEVIA.PCSuit.Common;
 using DALMEVIA.PCSuit.Model;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.View.EBook.BookProvider;
 using DALMEVIA.PCSuit.View.EBook.Model;
-using CoreUtils.Network.HTTP;
 
 namespace DALMEVIA.PCSuit.View.EBook.Import
 {

@@ -1,7 +1,4 @@
-using DALMEVIA.PCSuit.Common;
 using CoreUtils.Common;
-using DALMEVIA.PCSuit.Util;
-using VisitFile;
 
 namespace DALMEVIA.PCSuit.View.EBook.Model
 {

@@ -8,9 +8,9 @@ using DALMEVIA.PCSuit.Consts;
 using DALMEVIA.PCSuit.Model;
 using DALMEVIA.PCSuit.DataStruct;
 using Newtonsoft.Json;
-using DALMEVIA.PCSuit.View.Graph;
 using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit.UserLog.Action;
+using ProgressEvents;
 
 namespace DALMEVIA.PCSuit.View.Photo.Import
 {
@@ -422,7 +422,7 @@ namespace DALMEVIA.PCSuit.View.Photo.Import
                 {
                     if (e.Args != null)
                     {
-                        FileTransProgressArgs fpa = (e.Args as FileTransProgressArgs);
+                        TransferProgressEventArgs fpa = (e.Args as TransferProgressEventArgs);
                         if (fpa != null)
                         {
                             // Progress goes on as the raw value; the task list shows it as a

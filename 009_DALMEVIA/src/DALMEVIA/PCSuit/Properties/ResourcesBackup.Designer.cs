@@ -1,0 +1,77 @@
+// Strongly typed accessor for the ResourcesBackup string table (ResourcesBackup.resx beside this file), written in the
+// style of the generated resource classes with the members the program reads.
+namespace DALMEVIA.PCSuit.Properties
+{
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class ResourcesBackup
+    {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        internal ResourcesBackup()
+        {
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (object.ReferenceEquals(resourceMan, null))
+                {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("DALMEVIA.PCSuit.Properties.ResourcesBackup", typeof(ResourcesBackup).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture
+        {
+            get
+            {
+                return resourceCulture;
+            }
+            set
+            {
+                resourceCulture = value;
+            }
+        }
+
+        internal static string Backup_Failed
+        {
+            get
+            {
+                return ResourceManager.GetString("Backup_Failed", resourceCulture);
+            }
+        }
+
+        internal static string LogInStateInvalid
+        {
+            get
+            {
+                return ResourceManager.GetString("LogInStateInvalid", resourceCulture);
+            }
+        }
+
+        internal static string Uploading
+        {
+            get
+            {
+                return ResourceManager.GetString("Uploading", resourceCulture);
+            }
+        }
+
+        internal static string ZipBackupFileError
+        {
+            get
+            {
+                return ResourceManager.GetString("ZipBackupFileError", resourceCulture);
+            }
+        }
+    }
+}

@@ -1,0 +1,70 @@
+// The APK installer window (CalviMex.AppForm) as ApkInstallerLauncher.Program opens it. The
+// package details come from aapt through the bundled ApkHelper resource (stubs/aapt).
+// demo.apk: a 1 KB package "Demo App" 1.2.3, minSdkVersion 8, INTERNET and SEND_SMS, made with aapt.
+using System;
+using System.IO;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DALMEVIA.Tests.ApkInstaller
+{
+    public class ApkInstallerTests
+    {
+        private static readonly string Apk = Path.Combine(Path.GetDirectoryName(typeof(ApkInstallerTests).Assembly.Location), "apkinstaller", "demo.apk");
+
+        private static string Text(Form form, string control)
+        {
+            return ((Control)typeof(CalviMex.AppForm).GetField(control, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text;
+        }
+
+        [Fact]
+        public void WindowShowsNameVersionAndMinimumAndroidOfTheApkArgument()
+        {
+            using (CalviMex.AppForm form = new CalviMex.AppForm(Apk))
+            {
+                form.Show();
+                Assert.Equal("Demo App", Text(form, "label_filename"));
+                Assert.Equal("1.2.3 - 1.23K", Text(form, "label_version"));
+                Assert.Equal("最低要求 Android 2.2", Text(form, "label_reqversion"));
+            }
+        }
+
+        [Fact]
+        public void WdjapkLinkIsDownloadedAndShown()
+        {
+            Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath());
+            HttpListener server = new HttpListener();
+            int port = new Random().Next(20000, 40000);
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            Thread serve = new Thread(() =>
+            {
+                HttpListenerContext ctx = server.GetContext();
+                byte[] body = File.ReadAllBytes(Apk);
+                ctx.Response.OutputStream.Write(body, 0, body.Length);
+                ctx.Response.Close();
+            });
+            serve.Start();
+            try
+            {
+                using (CalviMex.AppForm form = new CalviMex.AppForm("wdjapk://http://127.0.0.1:" + port + "/demo.apk"))
+                {
+                    form.Show();
+                    for (int i = 0; i < 300 && Text(form, "label_filename") != "Demo App"; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+                    Assert.Equal("Demo App", Text(form, "label_filename"));
+                }
+            }
+            finally
+            {
+                server.Close();
+            }
+        }
+    }
+}
