@@ -24,6 +24,8 @@ HERE = os.path.dirname(os.path.abspath(__file__))
 SEED = os.path.join(HERE, "seed")
 DATA = os.environ.get("CLOUD_STUB_DATA", "/tmp/cloud-stub-data")
 PORT = int(os.environ.get("CLOUD_STUB_PORT", "18080"))
+# The HTTPS certificate stays in one place across runs, so a client trusts it once.
+CERTS = os.environ.get("CLOUD_STUB_CERTS", os.path.join(os.path.expanduser("~"), ".cloud-stub"))
 LOCK = threading.Lock()
 
 
@@ -773,13 +775,14 @@ _TLS = []
 
 
 def tls_context():
-    """A self-signed certificate for the HTTPS hosts, made once with openssl in DATA."""
+    """A self-signed certificate for the HTTPS hosts, made once with openssl in CERTS."""
     with LOCK:
         if _TLS:
             return _TLS[0]
-        cert, key = os.path.join(DATA, "stub-cert.pem"), os.path.join(DATA, "stub-key.pem")
+        cert, key = os.path.join(CERTS, "stub-cert.pem"), os.path.join(CERTS, "stub-key.pem")
         if not os.path.exists(cert):
             try:
+                os.makedirs(CERTS, exist_ok=True)
                 subprocess.run(["openssl", "req", "-x509", "-newkey", "rsa:2048", "-nodes", "-days", "3650",
                                 "-keyout", key, "-out", cert, "-subj", "/CN=cloud-stub",
                                 "-addext", "subjectAltName=DNS:api.t.sina.com.cn,DNS:account.example"],
@@ -800,6 +803,9 @@ def main():
     srv = ThreadingHTTPServer(("127.0.0.1", PORT), Handler)
     srv.daemon_threads = True
     print("cloud stand-in on 127.0.0.1:%d, data in %s" % (PORT, DATA), flush=True)
+    cert = os.path.join(CERTS, "stub-cert.pem")
+    print("HTTPS (CONNECT) certificate: " + ("%s; a Mono client trusts it after: cert-sync --user %s" % (cert, cert)
+                                              if tls_context() else "none (openssl missing)"), flush=True)
     try:
         srv.serve_forever()
     except KeyboardInterrupt:

@@ -7,4 +7,4 @@ if [ "$1" = "--test" ]; then
     CLOUD_STUB_DATA=$(mktemp -d /tmp/cloud-stub-test.XXXXXX)
     export CLOUD_STUB_DATA
 fi
-exec python3 server.py
+exec python3 server.py "$@"

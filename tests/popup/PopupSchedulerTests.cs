@@ -101,6 +101,7 @@ namespace DALMEVIA.Tests.Popup
         public void Dispose()
         {
             CoreProxy.SetProxyType(CoreProxy.ProxyType.NONE);
+            File.Delete(Config.GetExternalAppDataPath() + "Popup.Setting");
             mServer.Dispose();
         }
     }

@@ -342,6 +342,7 @@ namespace CalviMex
                     this.label_msg.Text = output;
                     return;
                 }
+                apkfilepath = output;
                 readApk_andShow(output);
             }
             catch (Exception e)

@@ -222,7 +222,7 @@ namespace CoreUtils.Common
                         // The whole file is read into memory with a single Read call. The size and
                         // CRC must be known before PutNextEntry when the entry is Stored.
                         fs.Read(bytes, 0, bytes.Length);
-                        string strFileName = strEntry.Substring(strEntry.LastIndexOf('\\') + 1);
+                        string strFileName = Path.GetFileName(strEntry);
                         ZipEntry ze = new ZipEntry(strFileName);
 
                         // Stored entries are not compressed, so Size and Crc have to be set before

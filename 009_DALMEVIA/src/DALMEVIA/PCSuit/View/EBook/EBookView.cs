@@ -45,6 +45,8 @@ using DownloadModels;
 using DownloadRequestModels;
 using NamedDownloadModels;
 
+using DALMEVIA.PCSuit.Adapter.EBook;
+
 namespace DALMEVIA.PCSuit.View.EBook
 {
     public class EBookView : WebView
@@ -73,7 +75,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        LocalEBookAdapter mLocalAdapter;
+        EBookLocalAdapter mLocalAdapter;
         AutoStartTaskManager mTransferManager;
 
         static int localAddEBookIndex = 0;
@@ -93,7 +95,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             mImportTasks = new List<int>();
             mImportManager = ImportManager2.GetInstance();
             AddBranchConfigWatcher();
-            mLocalAdapter = LocalEBookAdapter.GetInstance();
+            mLocalAdapter = EBookLocalAdapter.GetInstance();
             mLocalAdapter.EBookListQuery += OnEBookListQuery;//EBookListQuery
             mLocalAdapter.EBookInfoEdit += OnEBookInfoEdit;//EBookInfoEdit
             mLocalAdapter.EBookInfoMultiDelete += OnEBookInfoMultiDelete;//EBookInfoMultiDelete
@@ -111,7 +113,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             mImportTasks = new List<int>();
             mImportManager = ImportManager2.GetInstance();
             AddBranchConfigWatcher();
-            mLocalAdapter = LocalEBookAdapter.GetInstance();
+            mLocalAdapter = EBookLocalAdapter.GetInstance();
             mLocalAdapter.EBookListQuery += OnEBookListQuery;//EBookListQuery
             mLocalAdapter.EBookInfoEdit += OnEBookInfoEdit;//EBookInfoEdit
             mLocalAdapter.EBookInfoMultiDelete += OnEBookInfoMultiDelete;//EBookInfoMultiDelete

@@ -1,0 +1,255 @@
+using System;
+using System.Data;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using CoreUtils.Common;
+using CoreUtils.Network.TCP;
+using CoreUtils.Network.Transfer;
+using CoreUtils.Network.WDDataTable;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Network.ConnectionService;
+using Xunit;
+
+namespace DALMEVIA.Tests.Core
+{
+    /// <summary>
+    /// CoreUtils' own jobs: the data-table wire format, the V2 phone link, zip, hashing, APK
+    /// metadata and settings.
+    /// </summary>
+    public class CoreUtilsJobTests
+    {
+        static CoreUtilsJobTests()
+        {
+            ConnectionMgr.GetInstance();
+        }
+
+        static string NewDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "coretest_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        static string Cell(DataTable dt, int row, int col)
+        {
+            return TypeConvert.BinaryObjectToString(dt.Rows[row][col]);
+        }
+
+        [Fact]
+        public void QueryRequestDecodesWithByteToData()
+        {
+            int id = 41;
+            byte[] request = new SQLDataTableBuildService().BuildQueryRawData("content://sms",
+                new[] { "_id", "body" }, "read=?", new[] { "0" }, "date DESC", new[] { "int", "string" }, ref id);
+
+            int msgId, type;
+            DataTable dt;
+            Assert.True(TypeConvert.ByteToData(request, out msgId, out type, out dt));
+            Assert.Equal(id, msgId);
+            Assert.Equal(2, type);
+            Assert.Equal(6, dt.Columns.Count);
+            Assert.Equal("content://sms", Cell(dt, 0, 0));
+            Assert.Equal("read=?", Cell(dt, 0, 2));
+            Assert.Equal("date DESC", Cell(dt, 0, 4));
+        }
+
+        static byte[] Frame(byte[] body)
+        {
+            byte[] frame = new byte[body.Length + 5];
+            int len = frame.Length;
+            frame[0] = (byte)(len >> 24); frame[1] = (byte)(len >> 16); frame[2] = (byte)(len >> 8); frame[3] = (byte)len;
+            Array.Copy(body, 0, frame, 4, body.Length);
+            frame[frame.Length - 1] = (byte)'^';
+            return frame;
+        }
+
+        static byte[] ReadFrameBody(NetworkStream s)
+        {
+            byte[] head = new byte[4];
+            ReadFully(s, head);
+            int len = (head[0] << 24) | (head[1] << 16) | (head[2] << 8) | head[3];
+            byte[] rest = new byte[len - 4];
+            ReadFully(s, rest);
+            Assert.Equal((byte)'^', rest[rest.Length - 1]);
+            byte[] body = new byte[rest.Length - 1];
+            Array.Copy(rest, body, body.Length);
+            return body;
+        }
+
+        static void ReadFully(NetworkStream s, byte[] buf)
+        {
+            for (int got = 0; got < buf.Length; )
+            {
+                int n = s.Read(buf, got, buf.Length - got);
+                if (n <= 0) throw new IOException("closed");
+                got += n;
+            }
+        }
+
+        /// <summary>
+        /// A reply table as the phone sends it: [msgId][gzip(type rows cols cells)] (gzip = true),
+        /// or uncompressed.
+        /// </summary>
+        static byte[] ReplyBody(int msgId, string cell, bool gzip)
+        {
+            DataTableMarshal table = new DataTableMarshal();
+            table.AddHeader(ref msgId, 1, 1, 1);
+            table.AddString(cell);
+            byte[] all = table.GetBytes();
+            byte[] payload = new byte[all.Length - 4];
+            Array.Copy(all, 4, payload, 0, payload.Length);
+            if (gzip)
+            {
+                MemoryStream ms = new MemoryStream();
+                using (GZipStream gz = new GZipStream(ms, CompressionMode.Compress)) gz.Write(payload, 0, payload.Length);
+                payload = ms.ToArray();
+            }
+            byte[] body = new byte[4 + payload.Length];
+            Array.Copy(all, 0, body, 0, 4);
+            Array.Copy(payload, 0, body, 4, payload.Length);
+            return body;
+        }
+
+        /// <summary>
+        /// One V2 exchange with a listener on 127.0.0.1: the request arrives framed, each reply
+        /// (gzip and plain) reaches OnData decoded, and the finish frame reaches OnFinish.
+        /// </summary>
+        [Fact]
+        public void TcpClientV2ExchangesFramedMessages()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            byte[] request = Encoding.UTF8.GetBytes("request-body");
+            byte[] received = null;
+            Thread phone = new Thread(() =>
+            {
+                using (TcpClient c = listener.AcceptTcpClient())
+                {
+                    NetworkStream s = c.GetStream();
+                    received = ReadFrameBody(s);
+                    byte[] replies = Combine(Frame(ReplyBody(7, "zipped", true)), Frame(ReplyBody(7, "plain", false)),
+                        Frame(new[] { (byte)'^' }));
+                    s.Write(replies, 0, replies.Length);
+                    Thread.Sleep(500);
+                }
+            });
+            phone.Start();
+
+            var cells = new System.Collections.Generic.List<string>();
+            var finished = new ManualResetEvent(false);
+            TCPConnectionClientV2 client = TCPConnectionClientV2.Create("127.0.0.1", port);
+            try
+            {
+                Assert.True(client.Start(
+                    (data, conn) =>
+                    {
+                        int msgId, type; DataTable dt;
+                        TypeConvert.ByteToData(data, out msgId, out type, out dt);
+                        lock (cells) cells.Add(msgId + ":" + type + ":" + Cell(dt, 0, 0));
+                    },
+                    (error, conn) => { },
+                    conn => finished.Set()));
+                Assert.True(client.Send(request));
+                Assert.True(finished.WaitOne(5000));
+            }
+            finally
+            {
+                client.Stop();
+                listener.Stop();
+            }
+            Assert.Equal(request, received);
+            Assert.Equal(new[] { "7:1:zipped", "7:1:plain" }, cells.ToArray());
+        }
+
+        static byte[] Combine(params byte[][] parts)
+        {
+            MemoryStream ms = new MemoryStream();
+            foreach (byte[] p in parts) ms.Write(p, 0, p.Length);
+            return ms.ToArray();
+        }
+
+        /// <summary>
+        /// An error reply (type -1) carries the phone's exception class and message: RawDataTable
+        /// raises them instead of reading it as data.
+        /// </summary>
+        [Fact]
+        public void ErrorReplyRaisesRawDataTableException()
+        {
+            RawDataTable reply = new RawDataTable(RawDataTable.DT_ERROR, 1, 2);
+            reply.AddData("java.lang.SecurityException");
+            reply.AddData("permission denied");
+            RawDataTableException ex = Assert.Throws<RawDataTableException>(() => new RawDataTable(reply.mData));
+            Assert.Equal("java.lang.SecurityException", ex.ErrCode);
+            Assert.Equal("permission denied", ex.ErrMessage);
+        }
+
+        [Fact]
+        public void ZipAndUnzipFolder()
+        {
+            string src = NewDir(), outDir = NewDir();
+            File.WriteAllText(Path.Combine(src, "a.txt"), "alpha");
+            File.WriteAllBytes(Path.Combine(src, "b.bin"), new byte[] { 1, 2, 3, 0, 255 });
+            string zip = Path.Combine(outDir, "folder.zip");
+
+            Assert.True(ZipandUnZip.ZipDirectory(src, zip, null));
+            string err;
+            Assert.True(ZipandUnZip.UnZipFile(zip, null, Path.Combine(outDir, "x"), null, out err), err);
+            Assert.Equal("alpha", File.ReadAllText(Path.Combine(outDir, "x", "a.txt")));
+            Assert.Equal(new byte[] { 1, 2, 3, 0, 255 }, File.ReadAllBytes(Path.Combine(outDir, "x", "b.bin")));
+        }
+
+        [Fact]
+        public void FileHashVerifiesAndRejectsChangedFile()
+        {
+            string file = Path.Combine(NewDir(), "data.bin");
+            File.WriteAllText(file, "some content");
+            string hash = CryptoUtil.GetFileHashAsHexString(file);
+            CryptoUtil.VerifyFileHash(hash.ToUpperInvariant(), file);
+
+            File.AppendAllText(file, "!");
+            Assert.Throws<InvalidStringHashException>(() => CryptoUtil.VerifyFileHash(hash, file));
+        }
+
+        /// <summary>
+        /// ApkHelper unpacks its embedded dump tool (the aapt stand-in) and parses its output.
+        /// </summary>
+        [Fact]
+        public void ApkHelperReadsPackageAndVersion()
+        {
+            string apk = Path.GetFullPath("tests/apkinstaller/demo.apk");
+            Assert.True(File.Exists(apk), apk);
+            string package, versionCode, label;
+            Assert.True(ApkHelper.GetApkManifestInfo(apk, out package, out versionCode, out label));
+            Assert.Equal("org.example.demo", package);
+            Assert.Equal("7", versionCode);
+        }
+
+        /// <summary>
+        /// A committed setting comes back after the file is read again; the user's file is put back.
+        /// </summary>
+        [Fact]
+        public void UserSettingsCommitAndReload()
+        {
+            string path = Config.GetExternalAppDataPath() + "UserSettings.Setting";
+            byte[] original = File.Exists(path) ? File.ReadAllBytes(path) : null;
+            try
+            {
+                Assert.True(UserSettings.SetKeyValue(UserSettings.Type.Common_Language, "xx-TEST"));
+                UserSettings.Commit();
+                UserSettings.SetKeyValue(UserSettings.Type.Common_Language, "changed-in-memory");
+                UserSettings.RefreshContent();
+                Assert.Equal("xx-TEST", UserSettings.GetKeyValue(UserSettings.Type.Common_Language));
+            }
+            finally
+            {
+                if (original != null) File.WriteAllBytes(path, original); else File.Delete(path);
+                UserSettings.RefreshContent();
+            }
+        }
+    }
+}
