@@ -636,7 +636,8 @@ def dispatch(method, host, path, query, form, headers, body):
     if bare == "data.3g.sina.com.cn" and path == "/oem/index.php":
         return sina_books(q)
     if bare == "cgi.music.soso.com" and path == "/fcgi-bin/m.q":
-        return soso_search(q)
+        # The keyword arrives URL-encoded in GBK, as the site expects.
+        return soso_search({k: v[0] for k, v in urllib.parse.parse_qs(query, encoding="gbk").items()})
     if bare == "music.soso.com" and path.startswith("/portal/hit/"):
         return soso_rank(urllib.parse.unquote(path[len("/portal/hit/"):]))
     if bare == "www.google.cn":
@@ -654,6 +655,9 @@ def dispatch(method, host, path, query, form, headers, body):
         return xml("<?xml version=\"1.0\" encoding=\"utf-8\"?><rss version=\"2.0\"><channel><title>youku</title>"
                    "<item><title>Seed clip (Youku)</title><link>http://v.youku.com/v_show/id_XMTIzNDU2.html</link>"
                    "<description>seed</description></item></channel></rss>")
+    if bare.endswith("suite-host.example") and method == "GET":
+        # Help, home, forum and crash-report pages the program opens in a browser.
+        return page(bare, "<p>%s stand-in page: %s</p>" % (html.escape(bare), html.escape(path)))
     page_reply = site_page(url)
     if page_reply is not None:
         return page_reply

@@ -1,6 +1,6 @@
 # Stands in for adb (adb.exe beside the program): answers the command lines the program runs, with
 # the output text it parses, against the phone stand-in's data (store.py).
-import os, sys, time, shutil
+import os, time, shutil
 import store as st
 
 SERIAL = "STUB0001"

@@ -1,14 +1,26 @@
-# Stands in for the phone-side daemon (com.wd.AndroidDaemon) listening on 127.0.0.1:10101, and for
-# the adb server's framebuffer service on 127.0.0.1:5037. Answers every request type from the
-# stand-in's SQLite tables and storage folder (store.py).
-import os, socket, socketserver, struct, threading, time, json, gzip, zipfile, base64, sqlite3, re, shutil
+# Stands in for the phone-side daemon (com.wd.AndroidDaemon) that listens on 127.0.0.1:10101: answers
+# every request type from the stand-in's SQLite tables and storage folder (store.py).
+import os, struct, time, json, gzip, zipfile, base64, sqlite3, re
 import store as st
 import wire as w
 
 EBOOK_EXT = {".txt", ".chm", ".umd", ".ndz", ".jar", ".epub", ".fb2", ".lit", ".lrf", ".pdf", ".ebk"}
 V1_TYPES = {34, 35, 100, 101, 102}       # sent on the PC's V1 sockets, which take no FINISH frame
+# The photo page's adapter (ImageListHandleAdapter, via DataProviderParse) also talks on a V1 socket.
+V1_IMAGE_TYPES = {601, 602}
 LONG_TYPES = {0, 10000, 400, 801, 802, 803, 100000, 100001}   # sent on the long connection (no FINISH there)
 PULL_CHUNK = 512 * 1024
+
+
+def is_v1(payload):
+    """Whether a connection opened with this request is one of the PC's V1 sockets (judged by its first request)."""
+    typ = struct.unpack_from("<i", payload, 4)[0]
+    if typ in V1_TYPES or typ in V1_IMAGE_TYPES:
+        return True
+    if typ in (2, 9):
+        cells = w.parse_request(payload)[4]
+        return bool(cells) and (w.text(cells[0]) or "").startswith("content://media/external/images")
+    return False
 
 
 def log(*a):
@@ -39,7 +51,7 @@ class Phone:
             except OSError:
                 self.long_conns.remove((sock, lock, mid))
 
-    def storage_stats(self, exts=None, kinds=None):
+    def storage_stats(self, exts=None):
         n = size = 0
         for d, _, fs in os.walk(os.path.join(self.s.dir, "storage")):
             for f in fs:

@@ -7,8 +7,9 @@
 #   phone.py sms-receive ADDRESS BODY
 # Data dir: --data, else $PHONE_STUB_DIR, else ~/.phone-stub (--test: a fresh seed in /tmp/phone-stub-test);
 # sms-receive uses the running stand-in's.
-import os, sys, socket, socketserver, struct, threading, time, shutil, zipfile
+import os, sys, socket, socketserver, struct, threading, time, zipfile
 
+sys.dont_write_bytecode = True
 sys.path.insert(0, os.path.dirname(os.path.abspath(__file__)))
 import store as st
 import wire as w
@@ -41,7 +42,7 @@ def daemon_handler(phone):
                         continue
                     typ = struct.unpack_from("<i", p, 4)[0]
                     if conn["v1"] is None:
-                        conn["v1"] = typ in d.V1_TYPES
+                        conn["v1"] = d.is_v1(p)
                     for reply in phone.handle(p, conn):
                         with conn["lock"]:
                             sock.sendall(w.frame(reply))

@@ -15,9 +15,22 @@ namespace DALMEVIA.Tests.Core
     /// Cloud sign-in through CloudApi, with the program's proxy setting pointed at the cloud
     /// stand-in (stubs/cloud, seed user demo@example.com / demo123).
     /// </summary>
-    public class CloudLoginTests
+    public class CloudLoginTests : IDisposable
     {
-        internal static void PointProgramAtCloudStandIn()
+        private readonly IWebProxy mDefaultProxy = WebRequest.DefaultWebProxy;
+
+        public CloudLoginTests()
+        {
+            PointProgramAtCloudStandIn();
+        }
+
+        public void Dispose()
+        {
+            WebRequest.DefaultWebProxy = mDefaultProxy;
+            ProxyMgr.SetProxyType(ProxyMgr.ProxyType.NONE);
+        }
+
+        private static void PointProgramAtCloudStandIn()
         {
             string port = Environment.GetEnvironmentVariable("CLOUD_STUB_PORT") ?? "18080";
             if (!Listening(int.Parse(port)) && File.Exists("stubs/cloud/start.sh"))
@@ -41,8 +54,6 @@ namespace DALMEVIA.Tests.Core
         [Fact]
         public void CloudLogin_KnownUser_KeepsKeyThatVerifies_WrongPasswordRefused()
         {
-            PointProgramAtCloudStandIn();
-
             Assert.False(CloudApi.CloudLogin("demo@example.com", "wrong"));
             Assert.True(CloudApi.CloudLogin("demo@example.com", "demo123"));
             Assert.False(string.IsNullOrEmpty(UserSettings.GetKeyValue(UserSettings.Type.Cloud_Key)));
@@ -53,7 +64,6 @@ namespace DALMEVIA.Tests.Core
         [Fact]
         public void Logout_EndsTheKey_StatusFollowsEachReply()
         {
-            PointProgramAtCloudStandIn();
             Assert.True(CloudApi.CloudLogin("demo@example.com", "demo123"));
             Assert.True(LoginStatus.GetLoginStatus());
 

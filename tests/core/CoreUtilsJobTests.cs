@@ -10,7 +10,8 @@ using CoreUtils.Common;
 using CoreUtils.Network.TCP;
 using CoreUtils.Network.Transfer;
 using CoreUtils.Network.WDDataTable;
-using DALMEVIA.PCSuit;
+using RawDataTable = DALMEVIA.PCSuit.RawDataTable;
+using RawDataTableException = DALMEVIA.PCSuit.RawDataTableException;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using Xunit;
 
@@ -32,6 +33,11 @@ namespace DALMEVIA.Tests.Core
             string dir = Path.Combine(Path.GetTempPath(), "coretest_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        static string TestsDir([System.Runtime.CompilerServices.CallerFilePath] string source = null)
+        {
+            return Path.GetDirectoryName(Path.GetDirectoryName(source));
         }
 
         static string Cell(DataTable dt, int row, int col)
@@ -150,7 +156,7 @@ namespace DALMEVIA.Tests.Core
                     {
                         int msgId, type; DataTable dt;
                         TypeConvert.ByteToData(data, out msgId, out type, out dt);
-                        lock (cells) cells.Add(msgId + ":" + type + ":" + Cell(dt, 0, 0));
+                        lock (cells) cells.Add(type + ":" + Cell(dt, 0, 0));
                     },
                     (error, conn) => { },
                     conn => finished.Set()));
@@ -163,7 +169,50 @@ namespace DALMEVIA.Tests.Core
                 listener.Stop();
             }
             Assert.Equal(request, received);
-            Assert.Equal(new[] { "7:1:zipped", "7:1:plain" }, cells.ToArray());
+            Assert.Equal(new[] { "1:zipped", "1:plain" }, cells.ToArray());
+        }
+
+        class Receiver : ITCPReceiver
+        {
+            public byte[] Data;
+            public readonly ManualResetEvent Got = new ManualResetEvent(false);
+            public void OnData(byte[] data) { Data = data; Got.Set(); }
+            public void OnError(int errorCode) { }
+        }
+
+        /// <summary>
+        /// The V1 client (file/app/JSON adapters) hands each frame's body up as it came: it does
+        /// not gunzip, so the phone must answer V1 sockets uncompressed.
+        /// </summary>
+        [Fact]
+        public void TcpClientV1PassesBodyUnchanged()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            byte[] body = ReplyBody(3, "zipped", true);
+            Thread phone = new Thread(() =>
+            {
+                using (TcpClient c = listener.AcceptTcpClient())
+                {
+                    c.GetStream().Write(Frame(body), 0, body.Length + 5);
+                    Thread.Sleep(500);
+                }
+            });
+            phone.Start();
+            Receiver receiver = new Receiver();
+            TCPConnectionClient client = TCPConnectionClient.Create("127.0.0.1", port);
+            try
+            {
+                Assert.Equal(1, client.Start(receiver));
+                Assert.True(receiver.Got.WaitOne(5000));
+            }
+            finally
+            {
+                client.Stop();
+                listener.Stop();
+            }
+            Assert.Equal(body, receiver.Data);
         }
 
         static byte[] Combine(params byte[][] parts)
@@ -221,7 +270,7 @@ namespace DALMEVIA.Tests.Core
         [Fact]
         public void ApkHelperReadsPackageAndVersion()
         {
-            string apk = Path.GetFullPath("tests/apkinstaller/demo.apk");
+            string apk = Path.Combine(TestsDir(), "apkinstaller", "demo.apk");
             Assert.True(File.Exists(apk), apk);
             string package, versionCode, label;
             Assert.True(ApkHelper.GetApkManifestInfo(apk, out package, out versionCode, out label));

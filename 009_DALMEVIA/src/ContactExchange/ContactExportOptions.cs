@@ -24,6 +24,6 @@ namespace ContactExchange
         /// <summary>
         /// CSV is the default export format.
         /// </summary>
-        public DALMEVIA.PCSuit.Contact.ContactImportExportHelper.Type format = DALMEVIA.PCSuit.Contact.ContactImportExportHelper.Type.Csv;
+        public DALMEVIA.PCSuit.ContactImportExportHelper.Type format = DALMEVIA.PCSuit.ContactImportExportHelper.Type.Csv;
     }
 }

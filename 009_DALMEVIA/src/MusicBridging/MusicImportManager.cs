@@ -9,6 +9,7 @@ using App.MusicImport;
 using CommandDelegates;
 using MusicImport.Models;
 using DALMEVIA.PCSuit.View.TaskViewer;
+using MusicImport;
 
 namespace MusicBridging
 {
@@ -23,7 +24,7 @@ namespace MusicBridging
         private const int OFFLINE_TASK_ID_BASE = 17465368;
         //实例
         private static MusicImportManager mInstance;
-        private InternetImportManager mImportinternet;
+        private InternetMusicImporter mImportinternet;
         private MusicImporter mImportlocal;
         public CommandHandler mJscallback;
         /// <summary>
@@ -199,7 +200,7 @@ namespace MusicBridging
             if (mImportinternet == null)
             {
                 LogEx.TRACE("[Music]", "Create Music Import Internet");
-                mImportinternet = new InternetImportManager(new CommandHandler(_JSCallBack));
+                mImportinternet = new InternetMusicImporter(new CommandHandler(_JSCallBack));
                 LogEx.TRACE("[Music]", "Finish Create Music Import Internet");
             }
         }

@@ -12,6 +12,8 @@ using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.Adapter.Music;
 using MusicImport.Models;
+using Music.Search;
+using CommandDelegates;
 
 namespace MusicImport
 {
@@ -26,16 +28,16 @@ namespace MusicImport
 
         private readonly BackgroundWorker mBgworkersearch;
 
-        private readonly UrlParser mUrlparser;
+        private readonly MusicSearchManager mUrlparser;
         private readonly string mMusicdownloadpath;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal InternetMusicImporter(ImportContext bar)
+        internal InternetMusicImporter(CommandHandler bar)
             : base(bar)
         {
             // The parser reports items that were already added through this callback, which shows
             // them in the view.
-            mUrlparser = new UrlParser(bar, delegate(List<MusicFileItemInfo> existItems, bool b, bool d)
+            mUrlparser = new MusicSearchManager(bar, delegate(List<MusicFileItemInfo> existItems, bool b, bool d)
             {
                 this.ShowHasAddedMusicTasks(existItems, b, d);
             });

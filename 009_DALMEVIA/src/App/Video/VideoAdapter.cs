@@ -21,12 +21,14 @@ using DALMEVIA.PCSuit.CloudServer;
 using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit.UserLog.Action.Performance;
 using DALMEVIA.PCSuit.UserLog.Data;
+using ThumbnailEvents;
+using StatusEvents;
 
 namespace App.Video
 {
 	using Video = DALMEVIA.PCSuit.Video;
 
-	internal class VideoAdapter : AdapterParent, IVideoAdapter
+	internal class VideoAdapter : AdapterParent, IVideo
 	{
 		private VideoAdapter()
 		{
@@ -243,45 +245,45 @@ namespace App.Video
 		/// Accessors are synchronized so that adding and removing handlers from several threads
 		/// does not lose a handler.
 		/// </summary>
-		public event EventHandler<QueryResultEventArgs> QueryCompleted
+		public event EventHandler<ThumbnailTaskEventArgs> QueryCompleted
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				QueryDataCompleted = (EventHandler<QueryResultEventArgs>)Delegate.Combine(QueryDataCompleted, value);
+				QueryDataCompleted = (EventHandler<ThumbnailTaskEventArgs>)Delegate.Combine(QueryDataCompleted, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				QueryDataCompleted = (EventHandler<QueryResultEventArgs>)Delegate.Remove(QueryDataCompleted, value);
+				QueryDataCompleted = (EventHandler<ThumbnailTaskEventArgs>)Delegate.Remove(QueryDataCompleted, value);
 			}
 		}
 
-		public event EventHandler<OperationResultEventArgs> DeleteCompleted
+		public event EventHandler<TaskStatusEventArgs> DeleteCompleted
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				DeleteDataCompleted = (EventHandler<OperationResultEventArgs>)Delegate.Combine(DeleteDataCompleted, value);
+				DeleteDataCompleted = (EventHandler<TaskStatusEventArgs>)Delegate.Combine(DeleteDataCompleted, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				DeleteDataCompleted = (EventHandler<OperationResultEventArgs>)Delegate.Remove(DeleteDataCompleted, value);
+				DeleteDataCompleted = (EventHandler<TaskStatusEventArgs>)Delegate.Remove(DeleteDataCompleted, value);
 			}
 		}
 
-		public event EventHandler<OperationResultEventArgs> EditCompleted
+		public event EventHandler<TaskStatusEventArgs> EditCompleted
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				EditDataCompleted = (EventHandler<OperationResultEventArgs>)Delegate.Combine(EditDataCompleted, value);
+				EditDataCompleted = (EventHandler<TaskStatusEventArgs>)Delegate.Combine(EditDataCompleted, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				EditDataCompleted = (EventHandler<OperationResultEventArgs>)Delegate.Remove(EditDataCompleted, value);
+				EditDataCompleted = (EventHandler<TaskStatusEventArgs>)Delegate.Remove(EditDataCompleted, value);
 			}
 		}
 
@@ -333,7 +335,7 @@ namespace App.Video
 		/// empties the list, so one result is reported per batch of ids rather than per message.
 		/// Ids that are unknown or already removed do nothing.
 		/// </summary>
-		private void CompleteMessage(ref List<int> messageIds, int messageId, FileTransferStatusCode statusCode, string statusString, List<Video> videoList, EventHandler<QueryResultEventArgs> queryEvent, EventHandler<OperationResultEventArgs> normalEvent)
+		private void CompleteMessage(ref List<int> messageIds, int messageId, FileTransferStatusCode statusCode, string statusString, List<Video> videoList, EventHandler<ThumbnailTaskEventArgs> queryEvent, EventHandler<TaskStatusEventArgs> normalEvent)
 		{
 			bool allCompleted = false;
 			if (messageIds != null)
@@ -356,7 +358,7 @@ namespace App.Video
 			{
 				if (queryEvent != null)
 				{
-					queryEvent(this, new QueryResultEventArgs
+					queryEvent(this, new ThumbnailTaskEventArgs
 					{
 						statusCode = statusCode,
 						statusString = statusString,
@@ -379,7 +381,7 @@ namespace App.Video
 				}
 				if (normalEvent != null)
 				{
-					normalEvent(this, new OperationResultEventArgs
+					normalEvent(this, new TaskStatusEventArgs
 					{
 						statusCode = statusCode,
 						statusString = statusString
@@ -468,7 +470,7 @@ namespace App.Video
 				}
 				if (QueryDataCompleted != null)
 				{
-					QueryDataCompleted(this, new QueryResultEventArgs
+					QueryDataCompleted(this, new ThumbnailTaskEventArgs
 					{
 						videoList = videos,
 						statusCode = FileTransferStatusCode.success,
@@ -624,7 +626,7 @@ namespace App.Video
 				}
 				if (QueryDataCompleted != null)
 				{
-					QueryDataCompleted(this, new QueryResultEventArgs
+					QueryDataCompleted(this, new ThumbnailTaskEventArgs
 					{
 						videoList = videos,
 						statusCode = FileTransferStatusCode.success,
@@ -696,7 +698,7 @@ namespace App.Video
 				GlobalException.GetInstance().Handle(ex);
 				if (QueryDataCompleted != null)
 				{
-					QueryDataCompleted(this, new QueryResultEventArgs
+					QueryDataCompleted(this, new ThumbnailTaskEventArgs
 					{
 						statusCode = FileTransferStatusCode.fileError,
 						statusString = null,
@@ -710,7 +712,7 @@ namespace App.Video
 		{
 			if (QueryDataCompleted != null)
 			{
-				QueryDataCompleted(this, new QueryResultEventArgs
+				QueryDataCompleted(this, new ThumbnailTaskEventArgs
 				{
 					statusCode = FileTransferStatusCode.notConnected,
 					statusString = null,
@@ -786,7 +788,7 @@ namespace App.Video
 					// follows.
 					if (QueryDataCompleted != null && i > 0 && i % 2 == 0)
 					{
-						QueryDataCompleted(this, new QueryResultEventArgs
+						QueryDataCompleted(this, new ThumbnailTaskEventArgs
 						{
 							statusCode = FileTransferStatusCode.success,
 							videoList = list,
@@ -808,7 +810,7 @@ namespace App.Video
 			}
 			if (QueryDataCompleted != null)
 			{
-				QueryDataCompleted(this, new QueryResultEventArgs
+				QueryDataCompleted(this, new ThumbnailTaskEventArgs
 				{
 					statusCode = FileTransferStatusCode.success,
 					videoList = list,
@@ -919,7 +921,7 @@ namespace App.Video
 						}
 						if (EditDataCompleted != null)
 						{
-							EditDataCompleted(this, new OperationResultEventArgs
+							EditDataCompleted(this, new TaskStatusEventArgs
 							{
 								statusCode = FileTransferStatusCode.success,
 								statusString = null
@@ -937,7 +939,7 @@ namespace App.Video
 				GlobalException.GetInstance().Handle(ex);
 				if (EditDataCompleted != null)
 				{
-					EditDataCompleted(this, new OperationResultEventArgs
+					EditDataCompleted(this, new TaskStatusEventArgs
 					{
 						statusCode = FileTransferStatusCode.fileError,
 						statusString = null
@@ -1001,7 +1003,7 @@ namespace App.Video
 						}
 						if (DeleteDataCompleted != null)
 						{
-							DeleteDataCompleted(this, new OperationResultEventArgs
+							DeleteDataCompleted(this, new TaskStatusEventArgs
 							{
 								statusCode = FileTransferStatusCode.success,
 								statusString = null
@@ -1019,7 +1021,7 @@ namespace App.Video
 				GlobalException.GetInstance().Handle(ex);
 				if (DeleteDataCompleted != null)
 				{
-					DeleteDataCompleted(this, new OperationResultEventArgs
+					DeleteDataCompleted(this, new TaskStatusEventArgs
 					{
 						statusCode = FileTransferStatusCode.fileError,
 						statusString = null
@@ -1058,10 +1060,10 @@ namespace App.Video
 
 		private List<Video> mVideoList;
 
-		private EventHandler<QueryResultEventArgs> QueryDataCompleted;
+		private EventHandler<ThumbnailTaskEventArgs> QueryDataCompleted;
 
-		private EventHandler<OperationResultEventArgs> DeleteDataCompleted;
+		private EventHandler<TaskStatusEventArgs> DeleteDataCompleted;
 
-		private EventHandler<OperationResultEventArgs> EditDataCompleted;
+		private EventHandler<TaskStatusEventArgs> EditDataCompleted;
 	}
 }

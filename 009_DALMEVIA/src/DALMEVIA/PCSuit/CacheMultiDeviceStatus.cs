@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using CoreUtils.Common;
+using DALMEVIA.PCSuit.Cache;
 namespace DALMEVIA.PCSuit
 {
     /// <summary>

@@ -146,7 +146,7 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// Null until it is filled from a successful accounts fetch.
         /// </summary>
-        public DALMEVIA.PCSuit.Model.AccountInfo[] AccInfo;
+        public DALMEVIA.PCSuit.View.LoginAndSettings.BindSnsInfo[] AccInfo;
         /// <summary>
         /// Keys take the form type_login, matching CloudSnsDataModel.
         /// </summary>

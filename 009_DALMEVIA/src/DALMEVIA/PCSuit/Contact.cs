@@ -1127,7 +1127,37 @@ namespace DALMEVIA.PCSuit
 
         }
 
+        public NickName nickname;
+        public Ringtone ringtone;
 
+        /// <summary>
+        /// Nickname row of a contact; type is the phone's nickname type column.
+        /// </summary>
+        public class NickName : IDAttribute
+        {
+            public String name;
+            public Type type;
+            public String label;
 
+            public enum Type
+            {
+                CUSTOM = 0,
+                CUSTOM_TYPE = 1,
+                USER_DEFINE = 2
+            }
+        }
+
+        /// <summary>
+        /// A ringtone of the phone (internal or external storage), or the one set for a contact.
+        /// </summary>
+        public class Ringtone
+        {
+            public String ringtone_id;
+            public String uri_id;
+            public String title;
+            public String displayName;
+            public bool isInternal;
+            public String contact_id;
+        }
     }
 }

@@ -14,6 +14,18 @@ namespace DALMEVIA.PCSuit
     /// </summary>
     internal class ContactImportExport
     {
+        /// <summary>
+        /// CSV layouts of contact files, by the program that wrote them.
+        /// </summary>
+        public enum FileType
+        {
+            CSV_OTHERS,
+            CSV_MS_OUTLOOK,
+            CSV_WINDOWS_MAIL,
+            CSV_GMAIL_TO_OUTLOOK,
+            CSV_NOKIA
+        }
+
         #region event
 
         public event EventHandler<ContactImportTaskProgressEventArgs> ContactImportProgress;

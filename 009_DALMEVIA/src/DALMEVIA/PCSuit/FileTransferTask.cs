@@ -91,7 +91,7 @@ namespace DALMEVIA.PCSuit
             if (connectStatus == DeviceConnectionStatus.WifiConnected && systemNotificationAdapter == null)
             {
                 systemNotificationAdapter = SystemAdapter.GetInstance();
-                systemNotificationAdapter.ScanVideoFileCompleted += new EventHandler<VideoStatusEventArgs>(adapter_ScanFileCompleted);
+                systemNotificationAdapter.ScanVideoFileCompleted += new EventHandler<TaskStatusEventArgs>(adapter_ScanFileCompleted);
                 systemNotificationAdapter.ScanImageFileCompleted += new EventHandler<PhoneImageStatusEventArgs>(adapter_ScanFileCompleted);
             }
 
@@ -311,7 +311,7 @@ namespace DALMEVIA.PCSuit
                     mFinishArgs = arg;
 
                     isScanCallbackCompleted = false;
-                    adapter_ScanFileCompleted(this, new VideoStatusEventArgs() { statusCode = FileTransferStatusCode.USER_CANCEL, statusString = null });
+                    adapter_ScanFileCompleted(this, new TaskStatusEventArgs() { statusCode = FileTransferStatusCode.USER_CANCEL, statusString = null });
                 }
             }
             catch (Exception e)
@@ -365,7 +365,7 @@ namespace DALMEVIA.PCSuit
                         else
                         {
                             adapter_ScanFileCompleted(
-                                this, new VideoStatusEventArgs()
+                                this, new TaskStatusEventArgs()
                                 {
                                     statusCode = errcode,
                                     statusString = null
@@ -409,7 +409,7 @@ namespace DALMEVIA.PCSuit
                     taskItem.transType == FileTransferStruct.Type.EBook)
                 {
                     adapter_ScanFileCompleted(
-                        this, new VideoStatusEventArgs()
+                        this, new TaskStatusEventArgs()
                         {
                             statusCode = errcode,
                             statusString = null

@@ -1046,7 +1046,7 @@ namespace DALMEVIA.PCSuit
         /// The parameter gives the screen size and its offset inside the phone shell. path is the
         /// shell image file and may be missing.
         /// </summary>
-        public GifMakerForm(ScreenShotParameter parameter, string path)
+        internal GifMakerForm(ScreenShotParameter parameter, string path)
         {
             pbView = new PictureBox();
             InitForm();

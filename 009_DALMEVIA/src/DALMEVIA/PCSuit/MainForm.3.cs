@@ -473,7 +473,7 @@ namespace DALMEVIA.PCSuit
                     if (DeviceConnected)
                     {
                         sys = fa9i70uZs3AFH0UeIFI.SystemAdapter.GetInstance();
-                        sys.wShjFligou();
+                        sys.StopService();
                     }
                     //Initial again
                     AdapterWatcher.GetInstance().StopAdapterNetwork();
@@ -795,7 +795,7 @@ namespace DALMEVIA.PCSuit
                 mSysModel = fa9i70uZs3AFH0UeIFI.SystemAdapter.GetInstance();
                 // The callback is registered as the link is opened. Notifications arrive through
                 // OnSystemNotification.
-                if (mSysModel.lk3j1Inkyy(new NormalSystemNotificationCallBack(OnSystemNotification)))
+                if (mSysModel.RequestSystemNotification(new NormalSystemNotificationCallBack(OnSystemNotification)))
                 {
                     return true;
                 }

@@ -78,7 +78,7 @@ namespace DALMEVIA.PCSuit {
 		private IDeviceMgr mDeviceMgr;
 		private IDeviceMonitor mDeviceMonitor;
 		private bool mIsMainFormClosing;
-		private SysModel mSysModel;
+		private fa9i70uZs3AFH0UeIFI.SystemAdapter mSysModel;
 		private static Boolean mDeviceConnected;
 		private GeneralDevice mCurrentDevice = null;
 		private GeneralDevice mPriviousAndroidDevice = null;
@@ -94,7 +94,7 @@ namespace DALMEVIA.PCSuit {
 		private bool mIsDefaultMainformSize = true;
 		private bool mIsShowingConnectPhoneTips;
 		private CursorState mCursorState = CursorState.Normal;
-		private InfoTabInfo mInfoTabPara;
+		private BranchConfig.InfoTabInfo mInfoTabPara;
 		private System.Timers.Timer mFormTopMostTimer;
 		private bool mIsJsDebugable = false;
 		private bool mNetViewsPreloaded;

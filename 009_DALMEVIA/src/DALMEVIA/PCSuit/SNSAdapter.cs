@@ -473,7 +473,7 @@ namespace DALMEVIA.PCSuit
         /// Returns the cloud model's current accounts, which can differ from the cached
         /// CloudSnsData.
         /// </summary>
-        public  Model.AccountInfo[] GetAccounts()
+        public  DALMEVIA.PCSuit.View.LoginAndSettings.BindSnsInfo[] GetAccounts()
         {
             return snsCloudModel.GetAccounts();
         }
@@ -604,7 +604,7 @@ namespace DALMEVIA.PCSuit
             Dictionary<String, SNS_Accounts> phone_accounts = new Dictionary<String, SNS_Accounts>();
             Dictionary<String, SNS_Friends> phone_friends = new Dictionary<String, SNS_Friends>();
             Dictionary<String, SNS_Relation> phone_bindings = new Dictionary<String, SNS_Relation>();
-            Dictionary<String, Model.AccountInfo> cloud_accounts = new Dictionary<String, Model.AccountInfo>();
+            Dictionary<String, DALMEVIA.PCSuit.View.LoginAndSettings.BindSnsInfo> cloud_accounts = new Dictionary<String, DALMEVIA.PCSuit.View.LoginAndSettings.BindSnsInfo>();
             Dictionary<String, Model.FriendInfo> cloud_friends_merged = new Dictionary<String, Model.FriendInfo>();
             int i;
             // If keys repeat, the later entry replaces the earlier one, so each map holds the last

@@ -6,9 +6,6 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Timers;
 
-using ErrorCode = CoreUtils.Common.ErrorCode;
-using WDServerCommand = CoreUtils.Common.WDServerCommand;
-using WDP2pCommand = CoreUtils.Common.WDP2pCommand;
 using DALMEVIA.PCSuit.Properties;
 using CoreUtils.Common;
 

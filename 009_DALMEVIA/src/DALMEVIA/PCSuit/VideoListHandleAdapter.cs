@@ -15,6 +15,8 @@ using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit.UserLog.Data;
+using ThumbnailEvents;
+using StatusEvents;
 
 namespace DALMEVIA.PCSuit
 {
@@ -22,10 +24,10 @@ namespace DALMEVIA.PCSuit
 	{
 		#region IVideo interface
 
-		public event EventHandler<VideoEventArgs> QueryDataCompleted;
-		public event EventHandler<VideoStatusEventArgs> DeleteDataCompleted;
-		public event EventHandler<VideoStatusEventArgs> EditDataCompleted;
-		public event EventHandler<VideoStatusEventArgs> NormalActionCompleted;
+		public event EventHandler<ThumbnailTaskEventArgs> QueryDataCompleted;
+		public event EventHandler<TaskStatusEventArgs> DeleteDataCompleted;
+		public event EventHandler<TaskStatusEventArgs> EditDataCompleted;
+		public event EventHandler<TaskStatusEventArgs> NormalActionCompleted;
 
 		#endregion IVideo interface
 
@@ -241,7 +243,7 @@ namespace DALMEVIA.PCSuit
 		/// Removes one finished message id and raises the completion event only when the list
 		/// becomes empty, so a batch of requests reports once, after its last reply.
 		/// </summary>
-		private void MessageListCallBack(ref List<int> messageIDList, int messageID, FileTransferStatusCode statusCode, string errorMessage, List<Video> videoList, EventHandler<VideoEventArgs> queryEvent, EventHandler<VideoStatusEventArgs> normalEvent)
+		private void MessageListCallBack(ref List<int> messageIDList, int messageID, FileTransferStatusCode statusCode, string errorMessage, List<Video> videoList, EventHandler<ThumbnailTaskEventArgs> queryEvent, EventHandler<TaskStatusEventArgs> normalEvent)
 		{
 			bool invoke = false;
 
@@ -261,7 +263,7 @@ namespace DALMEVIA.PCSuit
 				}
 			if (invoke) {
 				if (queryEvent != null) {
-					queryEvent(this, new VideoEventArgs()
+					queryEvent(this, new ThumbnailTaskEventArgs()
 					{
 						statusCode = statusCode,
 						statusString = errorMessage,
@@ -278,7 +280,7 @@ namespace DALMEVIA.PCSuit
 					UserActionLog.GetInstance().AddLog(new LogDataItem(log.GetClassName(), Newtonsoft.Json.JsonConvert.SerializeObject(log)));
 				}
 				if (normalEvent != null) {
-					normalEvent(this, new VideoStatusEventArgs()
+					normalEvent(this, new TaskStatusEventArgs()
 					{
 						statusCode = statusCode,
 						statusString = errorMessage
@@ -363,7 +365,7 @@ namespace DALMEVIA.PCSuit
 				// rows at once.
 				if (QueryDataCompleted != null)
 				{
-					QueryDataCompleted(this, new VideoEventArgs()
+					QueryDataCompleted(this, new ThumbnailTaskEventArgs()
 					{
 						videoList = videoList,
 						statusCode = FileTransferStatusCode.FILE_TRANSFER_OK,
@@ -474,7 +476,7 @@ namespace DALMEVIA.PCSuit
 				}
 
 				if (QueryDataCompleted != null) {
-					QueryDataCompleted(this, new VideoEventArgs()
+					QueryDataCompleted(this, new ThumbnailTaskEventArgs()
 					{
 						videoList = videoList,
 						statusCode = FileTransferStatusCode.FILE_TRANSFER_OK,
@@ -538,7 +540,7 @@ namespace DALMEVIA.PCSuit
 			} catch (Exception ex) {
 				GlobalException.GetInstance().Handle(ex);
 				if (QueryDataCompleted != null) {
-					QueryDataCompleted(this, new VideoEventArgs() { statusCode = FileTransferStatusCode.FILE_TRANSFER_ERROR, statusString = null, videoList = null });
+					QueryDataCompleted(this, new ThumbnailTaskEventArgs() { statusCode = FileTransferStatusCode.FILE_TRANSFER_ERROR, statusString = null, videoList = null });
 				}
 			}
 		}
@@ -546,7 +548,7 @@ namespace DALMEVIA.PCSuit
 		private void SendBackNoSDCard()
 		{
 			if (QueryDataCompleted != null) {
-				QueryDataCompleted(this, new VideoEventArgs()
+				QueryDataCompleted(this, new ThumbnailTaskEventArgs()
 				{
 					statusCode = FileTransferStatusCode.FILE_TRANSFER_NO_SD,
 					statusString = null,
@@ -608,7 +610,7 @@ namespace DALMEVIA.PCSuit
 
 					// pass the list to the client in batches
 					if (QueryDataCompleted != null && i > 0 && i % 2 == 0) {
-						QueryDataCompleted(this, new VideoEventArgs()
+						QueryDataCompleted(this, new ThumbnailTaskEventArgs()
 						{
 							statusCode = FileTransferStatusCode.FILE_TRANSFER_OK,
 							videoList = videoList,
@@ -627,7 +629,7 @@ namespace DALMEVIA.PCSuit
 				}
 			}
 			if (QueryDataCompleted != null) {
-				QueryDataCompleted(this, new VideoEventArgs()
+				QueryDataCompleted(this, new ThumbnailTaskEventArgs()
 				{
 					statusCode = FileTransferStatusCode.FILE_TRANSFER_OK,
 					videoList = videoList,
@@ -703,7 +705,7 @@ namespace DALMEVIA.PCSuit
 							}
 
 							if (EditDataCompleted != null) {
-								EditDataCompleted(this, new VideoStatusEventArgs()
+								EditDataCompleted(this, new TaskStatusEventArgs()
 								{
 									statusCode = FileTransferStatusCode.FILE_TRANSFER_OK,
 									statusString = null
@@ -721,7 +723,7 @@ namespace DALMEVIA.PCSuit
 			} catch (Exception ex) {
 				GlobalException.GetInstance().Handle(ex);
 				if (EditDataCompleted != null) {
-					EditDataCompleted(this, new VideoStatusEventArgs() { statusCode = FileTransferStatusCode.FILE_TRANSFER_ERROR, statusString = null });
+					EditDataCompleted(this, new TaskStatusEventArgs() { statusCode = FileTransferStatusCode.FILE_TRANSFER_ERROR, statusString = null });
 				}
 			}
 		}
@@ -771,7 +773,7 @@ namespace DALMEVIA.PCSuit
 							}
 
 							if (DeleteDataCompleted != null) {
-								DeleteDataCompleted(this, new VideoStatusEventArgs()
+								DeleteDataCompleted(this, new TaskStatusEventArgs()
 								{
 									statusCode = FileTransferStatusCode.FILE_TRANSFER_OK,
 									statusString = null
@@ -787,7 +789,7 @@ namespace DALMEVIA.PCSuit
 			} catch (Exception ex) {
 				GlobalException.GetInstance().Handle(ex);
 				if (DeleteDataCompleted != null) {
-					DeleteDataCompleted(this, new VideoStatusEventArgs() { statusCode = FileTransferStatusCode.FILE_TRANSFER_ERROR, statusString = null });
+					DeleteDataCompleted(this, new TaskStatusEventArgs() { statusCode = FileTransferStatusCode.FILE_TRANSFER_ERROR, statusString = null });
 				}
 			}
 		}

@@ -27,7 +27,7 @@ namespace Music.Playback {
 			STOP = 0x3
 		}
 
-		private readonly dPcSXI3NfVIUR0Wt4hX.PositionCallback mPoscallback;
+		private readonly PositionDelegates.PositionChangedHandler mPoscallback;
 		private readonly Timer mPositiontimer;
 		private readonly Timer mVolumetimer;
 		private int mPosition;
@@ -41,7 +41,7 @@ namespace Music.Playback {
 		/// If the player cannot be created, wmp stays null, the callback and timer handlers are
 		/// never attached, and every member falls back to its null-player result.
 		/// </summary>
-		internal MusicPlayer(dPcSXI3NfVIUR0Wt4hX.PositionCallback b) {
+		internal MusicPlayer(PositionDelegates.PositionChangedHandler b) {
 			mPositiontimer = new Timer();
 			mVolumetimer = new Timer();
 			try {

@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Net;
 using System.Net.Cache;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using CoreUtils.Common;
@@ -74,6 +75,17 @@ namespace CoreUtils.Network.Protocols
             request.CachePolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.NoCacheNoStore);
         }
 
+        /// <summary>
+        /// A negative bytesLeft asks for the last that-many bytes ("Range: bytes=-n"). Mono's
+        /// AddRange writes a negative value as "bytes=0-n" (the first bytes), so the header is set
+        /// as .NET's AddRange writes it.
+        /// </summary>
+        private static void AddSuffixRange(HttpWebRequest request, int bytesLeft)
+        {
+            typeof(WebHeaderCollection).GetMethod("ChangeInternal", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(request.Headers, new object[] { "Range", "bytes=" + bytesLeft });
+        }
+
         private static HttpWebRequest CreateRequest(string url)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
@@ -100,7 +112,7 @@ namespace CoreUtils.Network.Protocols
                 HttpWebRequest request = CreateRequest(url);
                 if (bytesLeft < 0)
                 {
-                    request.AddRange(bytesLeft);
+                    AddSuffixRange(request, bytesLeft);
                 }
                 return (HttpWebResponse)request.GetResponse();
             }
@@ -395,7 +407,7 @@ namespace CoreUtils.Network.Protocols
                 }
                 if (bytesLeft < 0)
                 {
-                    request.AddRange(bytesLeft);
+                    AddSuffixRange(request, bytesLeft);
                 }
                 remoteFileInfo.HttpResponse = (HttpWebResponse)request.GetResponse();
             }

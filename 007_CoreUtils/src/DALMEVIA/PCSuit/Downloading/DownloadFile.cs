@@ -297,6 +297,11 @@ namespace DALMEVIA.PCSuit.Downloading
                             result = true;
                         }
                     }
+                    else
+                    {
+                        // Paused or stopped: the temporary file keeps the data and its tail for a resume.
+                        result = true;
+                    }
 
                     return result;
                 }
@@ -326,7 +331,7 @@ namespace DALMEVIA.PCSuit.Downloading
             {
                 try
                 {
-                    if (TempFile != null)
+                    if (finished && TempFile != null)
                     {
                         File.Delete(TempFile);
                     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using CoreUtils.Cloud;
 using Newtonsoft.Json;
+using DALMEVIA.PCSuit.View.LoginAndSettings;
 
 namespace DALMEVIA.PCSuit.Model
 {
@@ -14,7 +15,7 @@ namespace DALMEVIA.PCSuit.Model
     {
         private static CloudSnsDataModel instance;
 
-        private AccountInfo[] AccInfo;
+        private BindSnsInfo[] AccInfo;
         private Dictionary<string, FriendsInfo> FriInfo;
         private BindingInfo[ ]BindInfo;
 
@@ -217,7 +218,7 @@ namespace DALMEVIA.PCSuit.Model
         /// <summary>
         /// Returns the cached array itself, which is null until an accounts refresh succeeds.
         /// </summary>
-        public AccountInfo[] GetAccounts()
+        public BindSnsInfo[] GetAccounts()
         {
             return CloudSnsDataModel.GetInstance().AccInfo;
         }

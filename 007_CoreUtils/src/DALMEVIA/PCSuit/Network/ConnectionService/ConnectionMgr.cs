@@ -86,6 +86,8 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             if (mConnType == ConnectionType.ADB)
             {
                 mTCPConnecctionMgr.SetIpPort("127.0.0.1", 10101);
+                mIp = "127.0.0.1";
+                mPort = 10101;
                 // Builds a new ADBDeviceMgr, so GetDeviceMgr and GetAdbDeviceMgr now return
                 // different objects, though both use the same AdbService.
                 mDeviceMgr = new ADBDeviceMgr();
@@ -93,6 +95,8 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             if (mConnType == ConnectionType.WIFI)
             {
                 mTCPConnecctionMgr.SetIpPort(ip, port);
+                mIp = ip;
+                mPort = port;
                 mDeviceMgr = WifiDeviceMgr.GetInstance();
             }
         }

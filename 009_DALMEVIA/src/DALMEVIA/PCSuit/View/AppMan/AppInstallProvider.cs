@@ -74,7 +74,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
         //
         // 摘要:
         //     安装管理实例
-        private AppInstallTaskManager mInstallManager;
+        private FileTransferTaskManager mInstallManager;
         //
         // 摘要:
         //     下载管理实例
@@ -132,7 +132,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
         }
         private AppInstallProvider()
         {
-            mInstallManager = AppInstallTaskManager.GetInstance();
+            mInstallManager = FileTransferTaskManager.GetInstance();
             mInstallIDMapDownloadID = new Hashtable();
             mDownloadIDMapInstallID = new Hashtable();
 
@@ -731,7 +731,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
             if (this.bw != null)
             {
                 AppInstallProviderProgressArgs args2 = new AppInstallProviderProgressArgs();
-                AppInstallTaskManager.GetInstance().GetTaskRunningState(out args2.index, out args2.count, out args2.precent);
+                FileTransferTaskManager.GetInstance().GetTaskRunningState(out args2.index, out args2.count, out args2.precent);
                 this.bw(this, args2);
             }
         }

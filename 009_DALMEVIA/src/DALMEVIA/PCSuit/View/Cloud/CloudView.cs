@@ -8,7 +8,7 @@ using CoreUtils.Cloud;
 using Newtonsoft.Json;
 using System.Drawing;
 using System.Net;
-using Contact = DALMEVIA.PCSuit.Model.Contact;
+using Contact = DALMEVIA.PCSuit.Contact;
 using System.Drawing.Imaging;
 
 

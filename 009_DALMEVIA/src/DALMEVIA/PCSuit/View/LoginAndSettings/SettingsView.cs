@@ -35,7 +35,7 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
         /// Keyed by account type, filled on each successful account refresh; unbinding looks
         /// entries up here.
         /// </summary>
-        private Dictionary<string, AccountInfo> SnsAccounts;
+        private Dictionary<string, BindSnsInfo> SnsAccounts;
 
         /// <summary>
         /// 同步界面与数据
@@ -94,9 +94,9 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
             if (done)
             {
                 // Rebuilt from scratch each time, so accounts unbound on the server drop out.
-                SnsAccounts = new Dictionary<string, AccountInfo>();
+                SnsAccounts = new Dictionary<string, BindSnsInfo>();
                 //缓存绑定账号。
-                AccountInfo[] Accounts = SnsAdapter.GetAccounts();
+                BindSnsInfo[] Accounts = SnsAdapter.GetAccounts();
 
                 for (int i = 0; i < Accounts.Length; i++)
                 {

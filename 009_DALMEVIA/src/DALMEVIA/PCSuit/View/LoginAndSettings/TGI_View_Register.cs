@@ -152,7 +152,7 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
         /// Bound social accounts keyed by type, filled by GetAccount_Callback; unbinding looks up
         /// entries here.
         /// </summary>
-        private Dictionary<string, DALMEVIA.PCSuit.Model.AccountInfo> SnsAccounts;
+        private Dictionary<string, DALMEVIA.PCSuit.View.LoginAndSettings.BindSnsInfo> SnsAccounts;
 
         public RegisterView(Panel f, MainForm.MessageHandler h, MainForm.JSExternalCall j, string p)
             : base(f, h, j, p)
@@ -324,8 +324,8 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
             if (done)
             {
                 // Rebuilt from scratch on each refresh so that unbound accounts disappear.
-                SnsAccounts = new System.Collections.Generic.Dictionary<string, DALMEVIA.PCSuit.Model.AccountInfo>();
-                DALMEVIA.PCSuit.Model.AccountInfo[] accs = SnsAdapter.GetAccounts();
+                SnsAccounts = new System.Collections.Generic.Dictionary<string, DALMEVIA.PCSuit.View.LoginAndSettings.BindSnsInfo>();
+                DALMEVIA.PCSuit.View.LoginAndSettings.BindSnsInfo[] accs = SnsAdapter.GetAccounts();
                 for (int i = 0; i < accs.Length; i++)
                 {
                     // Duplicate types are kept once, with the last account of each type winning,

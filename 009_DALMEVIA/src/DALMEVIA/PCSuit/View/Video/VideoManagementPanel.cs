@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using ExceptionEx = System.Windows.Forms.ExceptionEx;
 
 using System.Dynamic;
 using Microsoft.Win32;

@@ -43,7 +43,7 @@ namespace DALMEVIA.PCSuit.View.Video
         private CacheMultiDeviceStatus mDeviceManager = CacheMultiDeviceStatus.GetInstance();
         private DeviceConnectionStatus mCurrentStatus = DeviceConnectionStatus.Disconnect;
         private VideoImportController mTaskProvider;
-        private VideoQueryModel mVideoQueryModel;
+        private VideoListHandleAdapter mVideoQueryModel;
         private List<VideoItem> mProcessingVideoInfos;
         private Dictionary<string, int> mUrl2SubTasks = new Dictionary<string, int>();
         private DeviceConnectionStatus mCurrentMode = DeviceConnectionStatus.Disconnect;
@@ -83,7 +83,7 @@ namespace DALMEVIA.PCSuit.View.Video
         private void InitializeView()
         {
             this.AddBranchConfigWatcher();
-            mVideoQueryModel = VideoQueryModel.GetInstance();
+            mVideoQueryModel = VideoListHandleAdapter.GetInstance();
             mVideoQueryModel.QueryVideoListCompletedEvent += new EventHandler<ThumbnailTaskEventArgs>(VideoView_QueryVideoListCompletedEvent);
             mVideoQueryModel.DeleteVideoListCompletedEvent += new EventHandler<TaskStatusEventArgs>(VideoView_DeleteVideoListCompletedEvent);
             mVideoQueryModel.EditVideoListCompletedEvent += new EventHandler<TaskStatusEventArgs>(VideoView_EditVideoListCompletedEvent);

@@ -5,7 +5,7 @@ using Google.GData.Client;
 using Google.GData.Contacts;
 using Google.GData.Extensions;
 using Microsoft.Office.Interop.Outlook;
-using LogEx = PCSClient.Log.LogEx;
+using LogEx = CoreUtils.Common.LogEx;
 using _Exception = System.Exception;
 
 namespace DALMEVIA.PCSuit.Adapter.Contacts.ImportExport
@@ -790,7 +790,7 @@ namespace DALMEVIA.PCSuit.Adapter.Contacts.ImportExport
                 catch (_Exception e)
                 {
                     // Only this item is skipped; the loop goes on to the next index.
-                    PCSClient.Log.GlobalException.GetInstance().Handle(e);
+                    GlobalException.GetInstance().Handle(e);
                 }
                 }
             }

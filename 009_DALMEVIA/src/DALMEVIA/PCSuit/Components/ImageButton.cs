@@ -1,0 +1,107 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DALMEVIA.PCSuit.Components
+{
+    /// <summary>
+    /// A flat button drawn with one image per state: normal, mouse over, pressed and disabled.
+    /// A state without its own image shows the normal one.
+    /// </summary>
+    public class ImageButton : Button
+    {
+        private Image mNormalImage;
+        private Image mHoverImage;
+        private Image mDownImage;
+        private Image mDisableImage;
+        private bool mHover;
+        private bool mDown;
+
+        public ImageButton()
+        {
+            FlatStyle = FlatStyle.Flat;
+            FlatAppearance.BorderSize = 0;
+            FlatAppearance.MouseOverBackColor = Color.Transparent;
+            FlatAppearance.MouseDownBackColor = Color.Transparent;
+            BackColor = Color.Transparent;
+            BackgroundImageLayout = ImageLayout.Stretch;
+        }
+
+        public Image NormalImage
+        {
+            get { return mNormalImage; }
+            set { mNormalImage = value; UpdateImage(); }
+        }
+
+        public Image HoverImage
+        {
+            get { return mHoverImage; }
+            set { mHoverImage = value; UpdateImage(); }
+        }
+
+        public Image DownImage
+        {
+            get { return mDownImage; }
+            set { mDownImage = value; UpdateImage(); }
+        }
+
+        public Image DisableImage
+        {
+            get { return mDisableImage; }
+            set { mDisableImage = value; UpdateImage(); }
+        }
+
+        protected override void OnMouseEnter(EventArgs e)
+        {
+            mHover = true;
+            UpdateImage();
+            base.OnMouseEnter(e);
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            mHover = false;
+            mDown = false;
+            UpdateImage();
+            base.OnMouseLeave(e);
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            mDown = true;
+            UpdateImage();
+            base.OnMouseDown(e);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            mDown = false;
+            UpdateImage();
+            base.OnMouseUp(e);
+        }
+
+        protected override void OnEnabledChanged(EventArgs e)
+        {
+            UpdateImage();
+            base.OnEnabledChanged(e);
+        }
+
+        private void UpdateImage()
+        {
+            Image image = null;
+            if (!Enabled)
+            {
+                image = mDisableImage;
+            }
+            else if (mDown)
+            {
+                image = mDownImage;
+            }
+            else if (mHover)
+            {
+                image = mHoverImage;
+            }
+            BackgroundImage = image ?? mNormalImage;
+        }
+    }
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using CoreUtils.Network.Utilitis;
+using DALMEVIA.PCSuit.Downloading;
+using Xunit;
+
+namespace DALMEVIA.Tests.Core
+{
+    /// <summary>
+    /// DownloadManager against a local HTTP listener that honours Range requests: a download is
+    /// paused part way, resumed, and ends with the whole file.
+    /// </summary>
+    public class DownloadResumeTests
+    {
+        private readonly byte[] mContent = new byte[256 * 1024];
+        private readonly List<string> mRanges = new List<string>();
+        private volatile bool mSlow = true;
+
+        private void Serve(HttpListenerContext ctx)
+        {
+            try
+            {
+                int start = 0, end = mContent.Length - 1;
+                string range = ctx.Request.Headers["Range"];
+                lock (mRanges) mRanges.Add(range ?? "");
+                if (range != null)
+                {
+                    string[] se = range.Substring("bytes=".Length).Split('-');
+                    if (se[0].Length == 0) start = mContent.Length - int.Parse(se[1]); // suffix: the last N bytes
+                    else start = int.Parse(se[0]);
+                    if (se[0].Length > 0 && se[1].Length > 0) end = Math.Min(end, int.Parse(se[1]));
+                    ctx.Response.StatusCode = 206;
+                    ctx.Response.AddHeader("Content-Range", "bytes " + start + "-" + end + "/" + mContent.Length);
+                }
+                ctx.Response.AddHeader("Accept-Ranges", "bytes");
+                ctx.Response.ContentLength64 = end - start + 1;
+                Stream o = ctx.Response.OutputStream;
+                for (int pos = start; pos <= end; pos += 4096)
+                {
+                    o.Write(mContent, pos, Math.Min(4096, end - pos + 1));
+                    if (mSlow) Thread.Sleep(30);
+                }
+                o.Close();
+            }
+            catch (Exception)
+            {
+                // the client went away (pause)
+            }
+        }
+
+        [Fact]
+        public void PausedDownloadResumesWithRangeAndCompletes()
+        {
+            new Random(5).NextBytes(mContent);
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener http = new HttpListener();
+            http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            http.Start();
+            new Thread(() =>
+            {
+                while (http.IsListening)
+                {
+                    try { HttpListenerContext c = http.GetContext(); ThreadPool.QueueUserWorkItem(_ => Serve(c)); }
+                    catch (Exception) { }
+                }
+            }) { IsBackground = true }.Start();
+
+            // Straight to the listener: no proxy from the settings or the process.
+            IWebProxy oldProxy = WebRequest.DefaultWebProxy;
+            ProxyMgr.ProxyType oldType = ProxyMgr.GetProxyType();
+            WebRequest.DefaultWebProxy = null;
+            ProxyMgr.SetProxyType(ProxyMgr.ProxyType.NONE);
+
+            string local = Path.Combine(Path.GetTempPath(), "coretest_" + Guid.NewGuid().ToString("N") + ".bin");
+            DownloadManager manager = new DownloadManager();
+            DownloadState state = DownloadState.READY;
+            int progress = 0;
+            manager.DownloadStateChangeListener += (s, a) => { state = a.state; progress = a.progress; };
+            try
+            {
+                int sid = manager.AddTask("http://127.0.0.1:" + port + "/file.bin", local, true);
+                Assert.True(Wait(() => state == DownloadState.DOWNLOADING && progress > 0), "no progress");
+                manager.PauseTask(sid);
+                Assert.True(Wait(() => state == DownloadState.PAUSED), "not paused: " + state);
+                Assert.False(File.Exists(local));
+
+                mSlow = false;
+                manager.ResumeTask(sid);
+                Assert.True(Wait(() => state == DownloadState.FINISHED), "not finished: " + state);
+                Assert.Equal(mContent, File.ReadAllBytes(local));
+                // The resume asked only for the bytes still missing (a suffix range).
+                lock (mRanges) Assert.StartsWith("bytes=-", mRanges[mRanges.Count - 1]);
+            }
+            finally
+            {
+                http.Stop();
+                WebRequest.DefaultWebProxy = oldProxy;
+                ProxyMgr.SetProxyType(oldType);
+                File.Delete(local);
+            }
+        }
+
+        static bool Wait(Func<bool> condition)
+        {
+            for (int i = 0; i < 300 && !condition(); i++) Thread.Sleep(50);
+            return condition();
+        }
+    }
+}
