@@ -11,17 +11,25 @@ PIDS=()
 [ -x stubs/cloud/start.sh ] && { stubs/cloud/start.sh --test >/tmp/cloud-stub.log 2>&1 & PIDS+=($!); }
 sleep 2
 RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-OUT=$(mktemp)
-timeout 1500 xvfb-run -a mono "$RUNNER" build/tests/DALMEVIA.Tests.dll -noappdomain -parallel none -xml build/tests/results.xml 2>&1 | tee "$OUT"
+# Each part's tests run in a Mono process of their own: WinForms under Mono keeps one UI state a process.
+PARTS=$(sed -n 's|.*<EnabledParts>\(.*\)</EnabledParts>.*|\1|p' tests/parts.props | tr ';' ' ')
+declare -A NS=([drivers]=Drivers [dalteza]=DalteZa [apkinstaller]=ApkInstaller [core]=Core [userlog]=UserLog [video]=Video [popup]=Popup [main]=Main)
+rm -f build/tests/results-*.xml
+for part in $PARTS; do
+  timeout 600 xvfb-run -a mono "$RUNNER" build/tests/DALMEVIA.Tests.dll -noappdomain -parallel none \
+    -namespace "DALMEVIA.Tests.${NS[$part]}" -xml "build/tests/results-$part.xml" 2>&1
+done
 for p in "${PIDS[@]}"; do kill "$p" 2>/dev/null; done
-python3 - build/tests/results.xml <<'PY'
+python3 - $PARTS <<'PY'
 import sys, xml.etree.ElementTree as ET
-try:
-    a = ET.parse(sys.argv[1]).getroot().find("assembly")
-    total, failed = int(a.get("total")), int(a.get("failed")) + int(a.get("errors", "0"))
-    passed = total - failed - int(a.get("skipped"))
-except Exception:
-    passed, failed = 0, 1
+passed = failed = 0
+for part in sys.argv[1:]:
+    try:
+        a = ET.parse(f"build/tests/results-{part}.xml").getroot().find("assembly")
+        f = int(a.get("failed")) + int(a.get("errors", "0"))
+        passed += int(a.get("total")) - f - int(a.get("skipped")); failed += f
+    except Exception:
+        print(f"{part}: no results (the runner did not finish)"); failed += 1
 print(f"{passed} passed, {failed} failed")
 sys.exit(1 if failed else 0)
 PY

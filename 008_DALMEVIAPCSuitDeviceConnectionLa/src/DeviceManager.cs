@@ -6,8 +6,10 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Reflection;
 using DALMEVIA.PCSuit.DeviceConnectionLayer.DTable;
-using DALMEVIA.PCSuit.DeviceConnectionLayer.Download;
+using DALMEVIA.PCSuit.Downloading;
 using DALMEVIA.PCSuit.DeviceConnectionLayer.Utility;
+using DeviceHelper = CoreUtils.DeviceMgr.Utility.DeviceHelper;
+using DeviceEnumerator = CoreUtils.DeviceMgr.Utility.DeviceEnumerator;
 
 namespace DALMEVIA.PCSuit.DeviceConnectionLayer
 {

@@ -21,7 +21,7 @@ namespace Google.ProtocolBuffers
             get { return empty; }
         }
 
-        internal int Length
+        public int Length
         {
             get { return bytes.Length; }
         }

@@ -413,7 +413,8 @@ EXPORT int GetShortPathName(const char *longPath, char *shortPath, int size)
 /* ---- user32.dll ----
  * Mono's WinForms windows are X11 windows, not Win32 ones: the calls on a window handle report
  * the neutral success the callers expect. FindWindow looks for a top-level X window with that
- * title on $DISPLAY (so a running copy of the program is found); 0 when there is none. */
+ * title on $DISPLAY (so a running copy of the program is found; the callers pass no class name,
+ * and none is compared); 0 when there is none. */
 #define ERROR_PRIVILEGE_NOT_HELD 1314
 
 EXPORT int ExitWindowsEx(int flags, int reason)

@@ -1,6 +1,7 @@
-// The APK installer window (CalviMex.AppForm) as ApkInstallerLauncher.Program opens it. The
+// The APK installer window (calvimex::CalviMex.AppForm) as ApkInstallerLauncher.Program opens it. The
 // package details come from aapt through the bundled ApkHelper resource (stubs/aapt).
 // demo.apk: a 1 KB package "Demo App" 1.2.3, minSdkVersion 8, INTERNET and SEND_SMS, made with aapt.
+extern alias calvimex;
 using System;
 using System.IO;
 using System.Net;
@@ -17,13 +18,13 @@ namespace DALMEVIA.Tests.ApkInstaller
 
         private static string Text(Form form, string control)
         {
-            return ((Control)typeof(CalviMex.AppForm).GetField(control, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text;
+            return ((Control)typeof(calvimex::CalviMex.AppForm).GetField(control, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text;
         }
 
         [Fact]
         public void WindowShowsNameVersionAndMinimumAndroidOfTheApkArgument()
         {
-            using (CalviMex.AppForm form = new CalviMex.AppForm(Apk))
+            using (calvimex::CalviMex.AppForm form = new calvimex::CalviMex.AppForm(Apk))
             {
                 form.Show();
                 Assert.Equal("Demo App", Text(form, "label_filename"));
@@ -50,7 +51,7 @@ namespace DALMEVIA.Tests.ApkInstaller
             serve.Start();
             try
             {
-                using (CalviMex.AppForm form = new CalviMex.AppForm("wdjapk://http://127.0.0.1:" + port + "/demo.apk"))
+                using (calvimex::CalviMex.AppForm form = new calvimex::CalviMex.AppForm("wdjapk://http://127.0.0.1:" + port + "/demo.apk"))
                 {
                     form.Show();
                     for (int i = 0; i < 300 && Text(form, "label_filename") != "Demo App"; i++)

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using AutoRunNorviTec;
 using CoreUtils.Common;
 using Xunit;
@@ -19,12 +22,16 @@ namespace DALMEVIA.Tests.Popup
     {
         private static readonly Type SchedulerType = typeof(PopWinObject).Assembly.GetType("PopupNotice.PopupScheduler");
         private readonly LocalWebServer mServer;
+        private readonly CoreProxy.ProxyType mSavedType;
+        private readonly CoreProxy.Proxy mSavedProxy;
         private readonly List<CallbackMessageEventArgs> mCalls = new List<CallbackMessageEventArgs>();
         private string mNotice;
 
         public PopupSchedulerTests()
         {
             mServer = new LocalWebServer(Answer);
+            mSavedType = CoreProxy.GetProxyType();
+            mSavedProxy = CoreProxy.GetProxy();
             CoreProxy.SetProxy(new CoreProxy.Proxy { Ip = "127.0.0.1", Port = mServer.Port.ToString() });
             CoreProxy.SetProxyType(CoreProxy.ProxyType.USER_PROXY);
             File.Delete(Config.GetExternalAppDataPath() + "Popup.Setting");
@@ -57,7 +64,50 @@ namespace DALMEVIA.Tests.Popup
         private static string Notice(long id, int display)
         {
             return "{\"id\":" + id + ",\"checkfrequency\":300,\"display\":" + display + ",\"winWidth\":320,\"winHeight\":200,"
-                + "\"left\":-10,\"top\":-10,\"topmost\":1,\"duration\":2,\"contenturl\":\"http://content.popservice.example/n" + id + ".html\"}";
+                + "\"left\":-10,\"top\":-10,\"topmost\":1,\"duration\":1,\"contenturl\":\"http://content.popservice.example/n" + id + ".html\"}";
+        }
+
+        [Fact]
+        public void HostOpensTheNoticeAtItsPlaceAndClosesItAfterItsDuration()
+        {
+            // The host program's own callback (AutoRunNorviTec.Program) on a UI thread of its own.
+            Type program = typeof(PopWinObject).Assembly.GetType("AutoRunNorviTec.Program");
+            string state = Config.GetExternalAppDataPath() + "Popup.Setting";
+            mNotice = Notice(42, 1);
+            Rectangle shown = Rectangle.Empty;
+            Exception error = null;
+            Thread ui = new Thread(() =>
+            {
+                try
+                {
+                    Control uiControl = new Control();
+                    uiControl.CreateControl();
+                    program.GetField("mUiThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, uiControl);
+                    MessageHandler handler = (MessageHandler)Delegate.CreateDelegate(typeof(MessageHandler),
+                        program.GetMethod("OnSchedulerMessage", BindingFlags.NonPublic | BindingFlags.Static));
+                    object scheduler = SchedulerType.GetMethod("GetInstance").Invoke(null, new object[] { handler });
+                    DateTime end = DateTime.Now.AddSeconds(20);
+                    System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer { Interval = 50 };
+                    watch.Tick += (s, e) =>
+                    {
+                        foreach (Form form in Application.OpenForms)
+                            if (form is PopupForm && form.Visible) shown = form.Bounds;
+                        if (File.Exists(state) || DateTime.Now > end) Application.ExitThread();
+                    };
+                    watch.Start();
+                    ThreadPool.QueueUserWorkItem(_ => Poll(scheduler, mNotice));
+                    Application.Run();
+                }
+                catch (Exception e) { error = e; }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ui.Join();
+
+            Assert.Null(error);
+            Rectangle area = Screen.PrimaryScreen.WorkingArea;
+            Assert.Equal(new Rectangle(area.Right - 330, area.Bottom - 210, 320, 200), shown);
+            Assert.StartsWith("42", File.ReadAllText(state));   // remembered once closed
         }
 
         [Fact]
@@ -100,7 +150,8 @@ namespace DALMEVIA.Tests.Popup
 
         public void Dispose()
         {
-            CoreProxy.SetProxyType(CoreProxy.ProxyType.NONE);
+            if (mSavedProxy != null) CoreProxy.SetProxy(mSavedProxy);
+            CoreProxy.SetProxyType(mSavedType);
             File.Delete(Config.GetExternalAppDataPath() + "Popup.Setting");
             mServer.Dispose();
         }

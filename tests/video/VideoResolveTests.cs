@@ -35,10 +35,14 @@ namespace DALMEVIA.Tests.Video
         };
 
         private readonly LocalWebServer mServer;
+        private readonly CoreProxy.ProxyType mSavedType;
+        private readonly CoreProxy.Proxy mSavedProxy;
 
         public VideoResolveTests()
         {
             mServer = new LocalWebServer(Answer);
+            mSavedType = CoreProxy.GetProxyType();
+            mSavedProxy = CoreProxy.GetProxy();
             CoreProxy.SetProxy(new CoreProxy.Proxy { Ip = "127.0.0.1", Port = mServer.Port.ToString() });
             CoreProxy.SetProxyType(CoreProxy.ProxyType.USER_PROXY);
         }
@@ -91,7 +95,8 @@ namespace DALMEVIA.Tests.Video
 
         public void Dispose()
         {
-            CoreProxy.SetProxyType(CoreProxy.ProxyType.NONE);
+            if (mSavedProxy != null) CoreProxy.SetProxy(mSavedProxy);
+            CoreProxy.SetProxyType(mSavedType);
             mServer.Dispose();
         }
     }

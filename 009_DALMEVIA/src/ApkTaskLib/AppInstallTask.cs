@@ -23,6 +23,8 @@ using System.Threading;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Properties;
+using LogEx = CoreUtils.Common.LogEx;
+using TypeConvert = CoreUtils.Common.TypeConvert;
 
 namespace ApkTaskLib
 {
@@ -344,7 +346,7 @@ namespace ApkTaskLib
 				LogEx.TRACE("[APP]", "AppInstallTask Run.... Status = " + ((object)deviceConnectStatus).ToString());
 				if (deviceConnectStatus == DeviceConnectionStatus.CONNECTED_SDCARD_MOUNTED || deviceConnectStatus == DeviceConnectionStatus.CONNECTED || deviceConnectStatus == DeviceConnectionStatus.CONNECTED_PURE_PHONE)
 				{
-					string installLocation = UserSettings.GetKeyValue(UserSettings.Type.APP_INSTALL_LOCATION);
+					string installLocation = UserSettings.GetKeyValue(UserSettings.Type.App_DefaultInstalledLocation);
 					// A storage-card location is unusable below API 8, while storage is mounted to
 					// the PC or on a pure phone connection, so the phone's internal location is
 					// used.
@@ -434,7 +436,7 @@ namespace ApkTaskLib
 				};
 				Finished();
 			}
-			else if (e.State != INSTALL_STATE.CANCELED)
+			else if (e.State != INSTALL_STATE.CANCEL)
 			{
 				LogEx.TRACE("[APP]", "AppInstallUninstallSuccess:" + adbService.GetError() + "; id = " + taskItem.itemName);
 				mRunErrorMessage = adbService.GetError();

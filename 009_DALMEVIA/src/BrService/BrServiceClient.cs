@@ -14,6 +14,8 @@ namespace BrService
     using System.Threading;
     using System.Timers;
     using DALMEVIA.PCSuit;
+    using LogEx = CoreUtils.Common.LogEx;
+    using TypeConvert = CoreUtils.Common.TypeConvert;
 
     /// <summary>
     /// Singleton client that frames protobuf requests for the phone's backup/restore service and
@@ -229,7 +231,7 @@ namespace BrService
         {
             int msgId = -1;
             string[] pathArray = new string[] { path };
-            byte[] msgBuffer = base.CmdBuilder.BuildDeleteEBookItemCmd(pathArray, out msgId);
+            byte[] msgBuffer = base.CmdBuilder.BuildDeleteEBookItemCmd(pathArray, ref msgId);
             return base.SendData(msgBuffer);
         }
 
@@ -621,7 +623,7 @@ namespace BrService
             builder2.SetAllCount(1);
             builder2.SetFinishedCount(0);
             builder2.SetStartId(0L);
-            builder2.SetStatus(BRProgressItem.Types.Status.PAUSED);
+            builder2.SetStatus(BRProgressItem.Types.Status.READY);
             builder2.SetType(BRItemType.CONTACT);
             builder.AddItem(builder2.Build());
             builder.SetCurItemIndex(0);

@@ -296,7 +296,7 @@ namespace CombineManagement
                             task.State = DALMEVIA.PCSuit.View.Video.CombineState.STOPPED;
                             data.state = DALMEVIA.PCSuit.View.Video.CombineState.STOPPED;
                             break;
-                        case VideoCombineState.Faild:
+                        case VideoCombineState.Failed:
                             task.State = DALMEVIA.PCSuit.View.Video.CombineState.ERROR;
                             data.state = DALMEVIA.PCSuit.View.Video.CombineState.ERROR;
                             break;

@@ -9,6 +9,7 @@ namespace ContactImportExport
     using System.Runtime.CompilerServices;
     using System.Text;
     using DALMEVIA.PCSuit;
+    using LogEx = CoreUtils.Common.LogEx;
 
     /// <summary>
     /// Imports groups first, then contacts, one at a time; each adapter callback starts the next
@@ -107,7 +108,7 @@ namespace ContactImportExport
                             case ContactImportExportHelper.Type.CSV_Nokia:
                             case ContactImportExportHelper.Type.CSV_None:
                             {
-                                ContactsCSV.ImportCSV(j, file, ref e, ref f);
+                                ContactsCSV.ImportCSV(ContactImportExportHelper.ToFileType(j), file, ref e, ref f);
                                 break;
                             }
                             case ContactImportExportHelper.Type.vCard:
@@ -158,7 +159,7 @@ namespace ContactImportExport
                         {
                             using (StreamWriter sw = new StreamWriter(stream, Encoding.Default))
                             {
-                                ContactsCSV.ExportCSV(sw, d, e, contactsList, groupsList);
+                                ContactsCSV.ExportCSV(sw, ContactImportExportHelper.ToFileType(d), e, contactsList, groupsList);
                             }
                             break;
                         }

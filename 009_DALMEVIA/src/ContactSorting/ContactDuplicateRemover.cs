@@ -6,6 +6,7 @@ namespace ContactSorting
     using System.Collections.Generic;
     using DALMEVIA.PCSuit;
     using DALMEVIA.PCSuit.View.Contacts;
+    using LogEx = CoreUtils.Common.LogEx;
 
     internal class ContactDuplicateRemover
     {

@@ -162,9 +162,9 @@ ProcessResponse(args.Arg);
             // Which music view method runs depends only on whether ErrCode is set.
             if (args.View != null) {
                 if (args.ErrCode != null) {
-                    ((DALMEVIA.PCSuit.View.Music.MusicView)args.View).cYiV05gEaa(args);
+                    ((DALMEVIA.PCSuit.View.Music.MusicView)args.View).XHIu8A0REi(args);
                 } else {
-                    ((DALMEVIA.PCSuit.View.Music.MusicView)args.View).HqqVEmSDhc(args);
+                    ((DALMEVIA.PCSuit.View.Music.MusicView)args.View).US8uNomJ1f(args);
                 }
             }
         }

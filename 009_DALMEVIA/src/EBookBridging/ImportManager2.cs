@@ -23,6 +23,10 @@ using TaskManagement;
 using EBookImportTasks;
 using EBookImportTaskState = DALMEVIA.PCSuit.View.EBook.Import.EBookImportTaskState;
 using Properties = DALMEVIA.PCSuit.Properties;
+using DownloadLog = DALMEVIA.PCSuit.UserLog.Action.DownloadLog;
+using TypeConvert = CoreUtils.Common.TypeConvert;
+using DALMEVIA.PCSuit.View.TaskViewer;
+using MediaFormats = CoreUtils.Consts.MediaFormats;
 
 namespace EBookBridging
 {
@@ -168,7 +172,7 @@ namespace EBookBridging
                     {
                         if (mDownloadLog.ContainsKey(e.sid))
                         {
-                            mDownloadLog[e.sid].status = DownloadStatus.FAILED;
+                            mDownloadLog[e.sid].status = DownloadStatus.Error;
                             mDownloadLog[e.sid].Finish();
                             UserActionLog.GetInstance().AddLog(new LogDataItem(mDownloadLog[e.sid].GetClassName(), JsonConvert.SerializeObject(mDownloadLog[e.sid])), false);
                             mDownloadLog.Remove(e.sid);
@@ -177,7 +181,7 @@ namespace EBookBridging
                     }
                 }
             }
-            else if (e.state == DownloadState.FINISH)
+            else if (e.state == DownloadState.FINISHED)
             {
                 bool b = false;
                 EBookImportTask task = null;
@@ -205,7 +209,7 @@ namespace EBookBridging
                     {
                         if (mDownloadLog.ContainsKey(e.sid))
                         {
-                            mDownloadLog[e.sid].status = DownloadStatus.SUCCEED;
+                            mDownloadLog[e.sid].status = DownloadStatus.Success;
                             // This reads the size of the file on disk after the transfer has been
                             // queued. The file must still exist at this point, or FileInfo.Length
                             // throws inside the callback.
@@ -840,7 +844,7 @@ namespace EBookBridging
                         {
                             if (mDownloadLog.ContainsKey(taskID))
                             {
-                                mDownloadLog[taskID].status = DownloadStatus.CANCEL;
+                                mDownloadLog[taskID].status = DownloadStatus.Cancel;
                                 mDownloadLog[taskID].Finish();
                                 UserActionLog.GetInstance().AddLog(new LogDataItem(mDownloadLog[taskID].GetClassName(), JsonConvert.SerializeObject(mDownloadLog[taskID])), false);
                                 mDownloadLog.Remove(taskID);

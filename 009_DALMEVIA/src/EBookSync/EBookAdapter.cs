@@ -14,11 +14,19 @@ using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using App.FileTransfers;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.DataStruct;
+using QueryResultArgs = App.Transfer.EBookListEvents.EBookListStatusEventArgs;
+using EditResultArgs = App.Transfer.EBookEvents.EBookStatusEventArgs;
+using FileTransferStatusEventArgs = App.Transfer.DeletedEBookEvents.DeletedEBookListEventArgs;
+using EditRequest = DALMEVIA.PCSuit.View.EBook.EditEBookData;
 
 namespace EBookSync
 {
+    using CacheStatus = DALMEVIA.PCSuit.CacheWatcher.CacheStatus;
+    using CacheEBookSyn = DALMEVIA.PCSuit.CacheEBookSyn;
     using DALMEVIA.PCSuit.Cache;
     using DALMEVIA.PCSuit.UserLog.Data;
+    using LogEx = CoreUtils.Common.LogEx;
+    using TypeConvert = CoreUtils.Common.TypeConvert;
 
     /// <summary>
     /// Singleton adapter for e-book files. Phone requests get a message id, which is stored in a
@@ -227,7 +235,7 @@ namespace EBookSync
             {
                 int messageId = 0;
                 int statusCode = 0;
-                TypeConvert.ByteToData(data, ref messageId, ref statusCode, ref dataTable);
+                TypeConvert.ByteToData(data, out messageId, out statusCode, out dataTable);
 
                 bool isQuery;
                 bool isEdit;
@@ -307,8 +315,7 @@ namespace EBookSync
                         {
                             if (rs != null)
                             {
-                                item = CacheEBookSyn.GetInstance().UpdateEBookItemName(sourData.id,
-                                    sourData.newName);
+                                item = CacheEBookSyn.GetInstance().UpdateEBookItemName(sourData);
                             }
                             else
                             {
@@ -437,7 +444,7 @@ namespace EBookSync
                             // days does not.
                             if ((DateTime.Now.Subtract(dtModified)).Days <= 14)
                             {
-                                eBook.type = EBook.Type.New;
+                                eBook.type = EBook.Type.Recent;
                             }
                         }
 
@@ -630,7 +637,7 @@ namespace EBookSync
                             if (mLocalDiskModel.Rename(ref item.path, mBook.newName + item.extension))
                             {
                                 isModify = true;
-                                localItem = CacheEBookSyn.GetInstance().UpdateEBookItemName(mBook.id, mBook.newName);
+                                localItem = CacheEBookSyn.GetInstance().UpdateEBookItemName(mBook);
                             }
                             else
                             {
@@ -887,7 +894,7 @@ namespace EBookSync
                         eBook.date_modified = file.LastWriteTime.ToString();
                         if ((DateTime.Now.Subtract(file.LastWriteTime)).Days <= 14)
                         {
-                            eBook.type = EBook.Type.New;
+                            eBook.type = EBook.Type.Recent;
                         }
                     }
                     catch (Exception ex)

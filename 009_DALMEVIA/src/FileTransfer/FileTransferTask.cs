@@ -19,6 +19,8 @@ using System.Diagnostics;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using fa9i70uZs3AFH0UeIFI;
+using LogEx = CoreUtils.Common.LogEx;
+using TypeConvert = CoreUtils.Common.TypeConvert;
 
 namespace FileTransfer
 {
@@ -414,7 +416,7 @@ namespace FileTransfer
 			// 添加try...catch语句，防止异常造成界面卡死
 			try
 			{
-				if (this.taskState == TaskState.Running)
+				if (this.taskState == TaskState.RUNNING)
 				{
 					DeviceConnectionStatus tempConnectMode = this.multiDeviceStatus.GetConnectedStatus();
 					if (tempConnectMode == DeviceConnectionStatus.WLAN
@@ -689,7 +691,7 @@ namespace FileTransfer
 						base.Error();
 					}
 				}
-				else if (this.taskItem.transType == FileTransfer2.FileTransferTask.Type.Unknown
+				else if (this.taskItem.transType == FileTransfer2.FileTransferTask.Type.NotSet
 					|| this.taskItem.transType == FileTransfer2.FileTransferTask.Type.App
 					|| this.taskItem.transType == FileTransfer2.FileTransferTask.Type.EBook)
 				{

@@ -13,6 +13,7 @@ using CoreUtils.Common;
 using System.Runtime.InteropServices;
 using System.Globalization;
 using System.Runtime.CompilerServices;
+using LogEx = CoreUtils.Common.LogEx;
 
 namespace Launcher
 {

@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using System.Windows.Forms;
 using Conversion;
 using Playback;
+using LogEx = CoreUtils.Common.LogEx;
 
 namespace MusicBridge
 {

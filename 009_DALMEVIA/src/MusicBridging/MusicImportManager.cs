@@ -10,6 +10,7 @@ using CommandDelegates;
 using MusicImport.Models;
 using DALMEVIA.PCSuit.View.TaskViewer;
 using MusicImport;
+using LogEx = CoreUtils.Common.LogEx;
 
 namespace MusicBridging
 {
@@ -271,13 +272,13 @@ namespace MusicBridging
                     // Searches are logged before they run; the false argument is passed to the
                     // logger as is.
                     DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem("Music", json), false);
-                    mImportinternet.OnSearch(action, json);
+                    mImportinternet.StartInternetSearch(action, json);
                     break;
                 case "music_import_internet_search_select":
-                    mImportinternet.OnSelect(action, json);
+                    mImportinternet.SelectSearchItem(action, json);
                     break;
                 case "music_import_internet_search_quit":
-                    mImportinternet.OnSearchQuit(action, json);
+                    mImportinternet.ResetSearchState(action, json);
                     break;
                 case "music_import_internet_delete":
                     mImportinternet.HandleDeleteTaskRequest(action, json);
@@ -292,13 +293,13 @@ namespace MusicBridging
                     mImportinternet.HandleClearUnstartedListRequest(action, json);
                     break;
                 case "music_portal_music_url":
-                    mImportinternet.OnParseUrl(action, json);
+                    mImportinternet.AddAndStartPortalItem(action, json);
                     break;
                 case "music_portal_music_url_array":
-                    mImportinternet.OnParseUrlArray(action, json);
+                    mImportinternet.AddAndStartPortalItems(action, json);
                     break;
                 case "music_portal_music_search":
-                    mImportinternet.OnNetVoiceSearch(action, json);
+                    mImportinternet.ImportSearchShow(action, json);
                     break;
                 case "music_taskview_internet_retry":
                     _OnIternetTaskViewRetry(action, json);

@@ -12,8 +12,12 @@ using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.Adapter.Music;
 using MusicImport.Models;
+using MusicImport.Tasks;
 using Music.Search;
 using CommandDelegates;
+using LogEx = CoreUtils.Common.LogEx;
+using DALMEVIA.PCSuit.View.TaskViewer;
+using ImportStatus = DALMEVIA.PCSuit.Adapter.Music.ImportStatus;
 
 namespace MusicImport
 {
@@ -60,11 +64,11 @@ namespace MusicImport
             try
             {
                 SongItem item = JsonConvert.DeserializeObject<SongItem>(data);
-                AddSearchItem(item, "music_import_internet_search_select");
+                AddSearchResult(item, "music_import_internet_search_select");
 
                 // The result is reported only after the item has been added. If parsing fails, the
                 // exception is logged and nothing is reported.
-                NotifyImportResult("music_import_internet_search_select");
+                SendSelectedList("music_import_internet_search_select");
             }
             catch (Exception ex)
             {
@@ -76,9 +80,9 @@ namespace MusicImport
         internal void ResetSearchState(string id, string data)
         {
             // Both the search tasks and the url parser are stopped when the search state is reset.
-            StopSearchTasks();
+            OnImportReset();
 
-            mUrlparser.Stop();
+            mUrlparser.Cancel();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -104,7 +108,7 @@ namespace MusicImport
         {
             BackgroundWorker worker = sender as BackgroundWorker;
             string searchKey = (string)e.Argument;
-            e.Result = mUrlparser.DoWorkParser(searchKey);
+            e.Result = mUrlparser.HandleSearchRequest(searchKey);
             // Cancellation is checked only after parsing has finished. A cancelled search still
             // sets e.Result.
             if (worker != null && worker.CancellationPending)
@@ -117,13 +121,13 @@ namespace MusicImport
         private void RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Completion is reported whether the search finished, was cancelled or failed.
-            NotifyImportResult("music_import_internet_search");
+            SendSelectedList("music_import_internet_search");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowHasAddedMusicTasks(List<MusicFileItemInfo> existItems, bool b, bool d)
         {
-            ShowExistItems(existItems, b, d);
+            AddSearchResults(existItems, b, d);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -149,11 +153,11 @@ namespace MusicImport
                 }
             }
 
-            ImportTask task = new ImportTask(item);
+            MusicImportDownloadTask task = new MusicImportDownloadTask(item);
             task.Transfer = mTransferManager;
             task.Usicdata = mMusicdata;
-            task.Progresscall = OnTaskProgress;
-            task.Finishedcall = OnTaskFinished;
+            task.Progresscall = UpdateTaskProgress;
+            task.Finishedcall = OnTranslateFinished;
             task.Downprogresscall = DownProgressCallback;
             task.Downfinishedcall = OnDownloadFinished;
             task.ID = id;
@@ -198,16 +202,16 @@ namespace MusicImport
             foreach (long id in mImportidlist)
             {
                 Hashtable hashtask = mImporttasklist;
-                ImportTask task;
+                MusicImportDownloadTask task;
                 lock (hashtask)
                 {
-                    // Entries are read as DALMEVIA.PCSuit.Adapter.Music.ImportTask to check the type first. Only INTERNET
-                    // entries are cast to ImportTask and started by this class.
-                    if (((DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
+                    // Entries are read as App.MusicImport2.MusicImportTask to check the type first. Only INTERNET
+                    // entries are cast to MusicImportDownloadTask and started by this class.
+                    if (((App.MusicImport2.MusicImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
                     {
                         continue;
                     }
-                    task = (ImportTask)mImporttasklist[id];
+                    task = (MusicImportDownloadTask)mImporttasklist[id];
                 }
 
                 if (task == null)
@@ -249,7 +253,7 @@ namespace MusicImport
                     mMapfilenames.Add(task.Item.id, task.Item.filename);
                 }
 
-                bool bstart = task.Start(true);
+                bool bstart = task.StartDownload(true);
                 // The counter only rises when the start succeeds. It must stay balanced with the
                 // decrements in OnDownloadFinished and DeleteImportTask, or CanRestartOneTask will
                 // block new downloads or allow too many.
@@ -261,12 +265,12 @@ namespace MusicImport
                     progress.message = DALMEVIA.PCSuit.Properties.Resources.Task_Download;
                     progress.percent = -1;
                     progress.speed = -1;
-                    UpdateProgress(id, progress);
+                    ShowInternetTaskProgress(id, progress);
                 }
                 else
                 {
                     LogEx.WARN("[Music]", "[music-import]StartFirstTask warning : task start failed id #" + id);
-                    DownloadErrorFinished(id, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Internet);
+                    ShowInternetTaskFinished(id, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Internet);
                 }
                 // bret reports whether at least one task started. A later failed start does not
                 // clear it.
@@ -307,15 +311,15 @@ namespace MusicImport
             }
 
             Hashtable hashtask = mImporttasklist;
-            ImportTask task;
+            MusicImportDownloadTask task;
             lock (hashtask)
             {
-                if (((DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
+                if (((App.MusicImport2.MusicImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
                 {
                     LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : type wrong id #" + id);
                     return false;
                 }
-                task = (ImportTask)mImporttasklist[id];
+                task = (MusicImportDownloadTask)mImporttasklist[id];
             }
 
             if (task == null)
@@ -346,7 +350,7 @@ namespace MusicImport
 
             if (NeedDownload)
             {
-                bret = task.Start(true);
+                bret = task.StartDownload(true);
                 mDownloadingcount += bret ? 1 : 0;
                 task.Status = bret ? TaskStatus.DOWNLOAD : TaskStatus.DOWNLOADERROR;
                 if (bret)
@@ -355,12 +359,12 @@ namespace MusicImport
                     progress.message = DALMEVIA.PCSuit.Properties.Resources.Task_Download;
                     progress.speed = -1;
                     progress.percent = -1;
-                    UpdateProgress(id, progress);
+                    ShowInternetTaskProgress(id, progress);
                 }
                 else
                 {
                     LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task start failed id #" + id);
-                    DownloadErrorFinished(id, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Internet);
+                    ShowInternetTaskFinished(id, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Internet);
                 }
             }
             else
@@ -369,7 +373,7 @@ namespace MusicImport
                 progress.message = DALMEVIA.PCSuit.Properties.Resources.Task_Waiting;
                 progress.percent = -1;
                 progress.speed = -1;
-                UpdateProgress(id, progress);
+                ShowInternetTaskProgress(id, progress);
 
                 Hashtable hash = mImporttasklist;
                 lock (hash)
@@ -383,7 +387,7 @@ namespace MusicImport
                     }
                     if (mToimportlist.Count == 1)
                     {
-                        bret = task.TransStart(true);
+                        bret = task.StartTransfer(true);
                         task.Status = bret ? TaskStatus.TRANSLATE : TaskStatus.TRANSERROR;
                         if (bret)
                         {
@@ -392,7 +396,7 @@ namespace MusicImport
                             progress.speed = -1;
                             progress.percent = -1;
                             progress.caption = task.Item.caption;
-                            UpdateProgress(id, progress);
+                            ShowInternetTaskProgress(id, progress);
                         }
                         else
                         {
@@ -402,7 +406,7 @@ namespace MusicImport
                             mToimportlist.Remove(id);
 
                             LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task start local failed id #" + id);
-                            DownloadErrorFinished(id, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Local);
+                            ShowInternetTaskFinished(id, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Local);
                         }
                     }
                     else
@@ -426,14 +430,14 @@ namespace MusicImport
             foreach (long id in mImportidlist)
             {
                 Hashtable hashtask = mImporttasklist;
-                ImportTask task;
+                MusicImportDownloadTask task;
                 lock (hashtask)
                 {
-                    if (((DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
+                    if (((App.MusicImport2.MusicImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
                     {
                         continue;
                     }
-                    task = (ImportTask)mImporttasklist[id];
+                    task = (MusicImportDownloadTask)mImporttasklist[id];
                 }
                 if (task == null)
                 {
@@ -470,7 +474,7 @@ namespace MusicImport
                         {
                             mMapfilenames.Add(task.Item.id, task.Item.filename);
                         }
-                        bret = task.Start(true);
+                        bret = task.StartDownload(true);
                         mDownloadingcount += bret ? 1 : 0;
 
                         task.Status = bret ? TaskStatus.DOWNLOAD : TaskStatus.DOWNLOADERROR;
@@ -480,7 +484,7 @@ namespace MusicImport
                             progress.message = DALMEVIA.PCSuit.Properties.Resources.Task_Download;
                             progress.percent = -1;
                             progress.speed = -1;
-                            UpdateProgress(id, progress);
+                            ShowInternetTaskProgress(id, progress);
                             // Only one download is started per call, because a call follows the
                             // release of one slot. A failed start falls through and the scan tries
                             // the next READY task.
@@ -489,7 +493,7 @@ namespace MusicImport
                         else
                         {
                             LogEx.WARN("[Music]", "[music-import]StartOneTask warning : task start failed id #" + id);
-                            DownloadErrorFinished(id, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Internet);
+                            ShowInternetTaskFinished(id, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Internet);
                         }
                     }
                     else
@@ -498,7 +502,7 @@ namespace MusicImport
                         progress.message = DALMEVIA.PCSuit.Properties.Resources.Task_Waiting;
                         progress.percent = -1;
                         progress.speed = -1;
-                        UpdateProgress(id, progress);
+                        ShowInternetTaskProgress(id, progress);
 
                         Hashtable hash = mImporttasklist;
                         lock (hash)
@@ -509,7 +513,7 @@ namespace MusicImport
                             if (task.Item != null && ViewUtils.GetSDCardAvaibableSize() < task.Item.filesize)
                             {
                                 TasksData mTasksParameter = new TasksData() { @type = TaskTypeID.TasksType.MUSICBACKUP, status = TaskTypeID.TasksStatus.FAILED, id = id.ToString(), title = null, isShowCancelIcon = true, percentage = "0", speed = null, isShowStartIcon = true, message = DALMEVIA.PCSuit.Properties.Resources.Task_SD_NO_SPACE, state = DALMEVIA.PCSuit.Properties.Resources.Task_Paused, dataContent = new TaskContent() { isSuccessFinished = false, @type = TaskContent.Type.WBX, path = JsonConvert.SerializeObject(task.Item), title = task.Item.caption } };
-                                TasksView.AddTask(mTasksParameter);
+                                ViewFactory.TasksView.AddTask(mTasksParameter);
                             }
                             else
                             {
@@ -518,7 +522,7 @@ namespace MusicImport
                                 mToimportlist.Insert(0, id);
                                 if (mToimportlist.Count == 1)
                                 {
-                                    bret = task.TransStart(true);
+                                    bret = task.StartTransfer(true);
                                     task.Status = bret ? TaskStatus.TRANSLATE : TaskStatus.TRANSERROR;
                                     if (bret)
                                     {
@@ -527,7 +531,7 @@ namespace MusicImport
                                         progress.speed = -1;
                                         progress.percent = -1;
                                         progress.caption = task.Item.caption;
-                                        UpdateProgress(id, progress);
+                                        ShowInternetTaskProgress(id, progress);
                                         // Once a transfer has started, scanning stops. When the
                                         // transfer cannot start now, the loop continues looking
                                         // for a task to download.
@@ -538,7 +542,7 @@ namespace MusicImport
                                         mToimportlist.Remove(id);
 
                                         LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task start local failed id #" + id);
-                                        DownloadErrorFinished(id, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Local);
+                                        ShowInternetTaskFinished(id, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Local);
                                     }
                                 }
                                 else
@@ -562,7 +566,7 @@ namespace MusicImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void DownProgressCallback(long taskid, ImportProgress progress)
         {
-            UpdateProgress(taskid, progress);
+            ShowInternetTaskProgress(taskid, progress);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -571,12 +575,12 @@ namespace MusicImport
             Hashtable hashtask = mImporttasklist;
             lock (hashtask)
             {
-                // Unknown or non-positive ids are reported through DownloadErrorFinished and
+                // Unknown or non-positive ids are reported through ShowInternetTaskFinished and
                 // return here. The running count is not decremented on this path.
                 if (taskid <= 0 || !mImporttasklist.ContainsKey(taskid))
                 {
                     LogEx.WARN("[Music]", "[music-import]DownFinishedCallback warning : id not exist #" + taskid);
-                    DownloadErrorFinished(taskid, 0, null);
+                    ShowInternetTaskFinished(taskid, 0, null);
                     return;
                 }
             }
@@ -599,12 +603,12 @@ namespace MusicImport
                 progress2.message = DALMEVIA.PCSuit.Properties.Resources.Task_Waiting;
                 progress2.percent = 100;
                 progress2.speed = -1;
-                UpdateProgress(taskid, progress2);
+                ShowInternetTaskProgress(taskid, progress2);
 
                 progress2.message = DALMEVIA.PCSuit.Properties.Resources.Task_Waiting;
                 progress2.percent = -1;
                 progress2.speed = -1;
-                UpdateProgress(taskid, progress2);
+                ShowInternetTaskProgress(taskid, progress2);
 
                 Hashtable hash = mImporttasklist;
                 lock (hash)
@@ -616,7 +620,7 @@ namespace MusicImport
                         return;
                     }
 
-                    DALMEVIA.PCSuit.Adapter.Music.ImportTask task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[taskid];
+                    App.MusicImport2.MusicImportTask task = (App.MusicImport2.MusicImportTask)mImporttasklist[taskid];
                     // Downloads whose url contains TOP100_DOWNLOAD_URL are rewritten before
                     // transfer. The prefix is removed, the text up to the first '&' is kept, and
                     // that text is appended to mTop100. For example, a remainder of "123&k=v"
@@ -640,11 +644,11 @@ namespace MusicImport
                     {
                         case DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.DISCONNECTED:
                             TasksData mTasksParameter = new TasksData() { @type = TaskTypeID.TasksType.MUSICBACKUP, status = TaskTypeID.TasksStatus.FAILED, id = taskid.ToString(), title = null, isShowCancelIcon = true, percentage = "0", speed = null, isShowStartIcon = true, message = DALMEVIA.PCSuit.Properties.Resources.Task_Wait_Device, state = DALMEVIA.PCSuit.Properties.Resources.Task_Paused, dataContent = new TaskContent() { isSuccessFinished = false, @type = TaskContent.Type.WBX, path = JsonConvert.SerializeObject(task.Item), title = task.Item.caption } };
-                            TasksView.AddTask(mTasksParameter);
+                            ViewFactory.TasksView.AddTask(mTasksParameter);
                             break;
                         case DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.INIT:
                             TasksData mTasksParameterSD = new TasksData() { @type = TaskTypeID.TasksType.MUSICBACKUP, status = TaskTypeID.TasksStatus.FAILED, id = taskid.ToString(), title = null, isShowCancelIcon = true, percentage = "0", speed = null, isShowStartIcon = true, message = DALMEVIA.PCSuit.Properties.Resources.Task_Insert_SDCard, state = DALMEVIA.PCSuit.Properties.Resources.Task_Paused, dataContent = new TaskContent() { isSuccessFinished = false, @type = TaskContent.Type.WBX, path = JsonConvert.SerializeObject(task.Item), title = task.Item.caption } };
-                            TasksView.AddTask(mTasksParameterSD);
+                            ViewFactory.TasksView.AddTask(mTasksParameterSD);
                             break;
                         case DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.CONNECTED:
                         case DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.UNAUTHORIZED:
@@ -654,21 +658,21 @@ namespace MusicImport
                             if (task.Item != null && ViewUtils.GetSDCardAvaibableSize() < task.Item.filesize)
                             {
                                 TasksData mTasksParameter2 = new TasksData() { @type = TaskTypeID.TasksType.MUSICBACKUP, status = TaskTypeID.TasksStatus.FAILED, id = taskid.ToString(), title = null, isShowCancelIcon = true, percentage = "0", speed = null, isShowStartIcon = true, message = DALMEVIA.PCSuit.Properties.Resources.Task_SD_NO_SPACE, state = DALMEVIA.PCSuit.Properties.Resources.Task_Paused, dataContent = new TaskContent() { isSuccessFinished = false, @type = TaskContent.Type.WBX, path = JsonConvert.SerializeObject(task.Item), title = task.Item.caption } };
-                                TasksView.AddTask(mTasksParameter2);
+                                ViewFactory.TasksView.AddTask(mTasksParameter2);
                             }
                             else
                             {
                                 mToimportlist.Insert(0, taskid);
                                 if (mToimportlist.Count == 1)
                                 {
-                                    bool bret = task.TransStart(true);
+                                    bool bret = task.StartTransfer(true);
                                     task.Status = bret ? TaskStatus.TRANSLATE : TaskStatus.TRANSERROR;
                                     if (!bret)
                                     {
                                         mToimportlist.Remove(taskid);
 
                                         LogEx.WARN("[Music]", "[music-import]DownFinishedCallback warning : task start failed id #" + taskid);
-                                        DownloadErrorFinished(taskid, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Local);
+                                        ShowInternetTaskFinished(taskid, 1, DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Local);
                                     }
                                 }
                                 else
@@ -685,7 +689,7 @@ namespace MusicImport
                 Hashtable hash = mImporttasklist;
                 lock (hash)
                 {
-                    DALMEVIA.PCSuit.Adapter.Music.ImportTask task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[taskid];
+                    App.MusicImport2.MusicImportTask task = (App.MusicImport2.MusicImportTask)mImporttasklist[taskid];
                     if (task != null)
                     {
                         task.Status = TaskStatus.DOWNLOADERROR;
@@ -694,7 +698,7 @@ namespace MusicImport
 
                 // Error code -204 is shown with the timeout message. Every other non-zero code
                 // gets the generic internet error.
-                DownloadErrorFinished(taskid, errorcode, errorcode == -204 ? DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Internet_Timeout : DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Internet);
+                ShowInternetTaskFinished(taskid, errorcode, errorcode == -204 ? DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Internet_Timeout : DALMEVIA.PCSuit.Properties.ResourcesMusic.Music_Import_Error_Internet);
             }
 
             // One slot is released per finished download, whether it succeeded or failed, except
@@ -723,40 +727,40 @@ namespace MusicImport
                 long iid = item.id;
 
                 Hashtable hashtask = mImporttasklist;
-                DALMEVIA.PCSuit.Adapter.Music.ImportTask task;
+                App.MusicImport2.MusicImportTask task;
                 lock (hashtask)
                 {
                     if (iid <= 0 || !mImporttasklist.ContainsKey(iid))
                     {
                         LogEx.WARN("[Music]", "[music-import]ImportDeleteOne warning : id not exist #" + iid);
-                        // Unknown ids are still finished and passed to DeleteEnd, so the caller's
+                        // Unknown ids are still finished and passed to ShowInternetTaskRemoved, so the caller's
                         // view is cleared.
-                        DownloadErrorFinished(iid, 0, null);
-                        DeleteEnd(iid);
+                        ShowInternetTaskFinished(iid, 0, null);
+                        ShowInternetTaskRemoved(iid);
                         return;
                     }
-                    task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[iid];
+                    task = (App.MusicImport2.MusicImportTask)mImporttasklist[iid];
                 }
 
                 if (task == null)
                 {
                     LogEx.WARN("[Music]", "[music-import]ImportDeleteOne warning : task is null #" + iid);
-                    DownloadErrorFinished(iid, 0, null);
-                    DeleteEnd(iid);
+                    ShowInternetTaskFinished(iid, 0, null);
+                    ShowInternetTaskRemoved(iid);
                     return;
                 }
 
                 // A queued or running transfer is stopped, and the queue moves on through
-                // FindNextTask. The download counter is not touched, because this task no longer
+                // StartNextTrans. The download counter is not touched, because this task no longer
                 // holds a download slot.
                 if (task.Status == TaskStatus.TRANSLATE || task.Status == TaskStatus.READYTRANS)
                 {
                     task.Stop();
                     task.Status = TaskStatus.DELETE;
 
-                    RefreshProgressByTaskType(iid, 0);
+                    CompleteTask(iid, 0);
 
-                    FindNextTask(iid);
+                    StartNextTrans(iid);
                 }
                 else if (task.Status == TaskStatus.DOWNLOAD)
                 {
@@ -765,16 +769,16 @@ namespace MusicImport
                     task.Stop();
                     mDownloadingcount--;
                     task.Status = TaskStatus.DELETE;
-                    RefreshProgressByTaskType(iid, 0);
+                    CompleteTask(iid, 0);
 
                     StartNextDownload();
                 }
                 else
                 {
-                    RefreshProgressByTaskType(iid, 0);
+                    CompleteTask(iid, 0);
                 }
 
-                DeleteEnd(iid);
+                ShowInternetTaskRemoved(iid);
             }
             catch (Exception ex)
             {
@@ -832,7 +836,7 @@ namespace MusicImport
                     return;
                 }
 
-                DALMEVIA.PCSuit.Adapter.Music.ImportTask task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[id];
+                App.MusicImport2.MusicImportTask task = (App.MusicImport2.MusicImportTask)mImporttasklist[id];
                 // If the file already exists, the status is set to DOWNLOAD rather than READY.
                 // This keeps the scanners, which start only READY tasks, from starting a new
                 // download for it.
@@ -849,7 +853,7 @@ namespace MusicImport
                 progress.message = DALMEVIA.PCSuit.Properties.Resources.Task_Waiting;
                 progress.percent = -1;
                 progress.speed = -1;
-                UpdateProgress(id, progress);
+                ShowInternetTaskProgress(id, progress);
             }
         }
 
@@ -913,10 +917,10 @@ namespace MusicImport
                 OnItemAdded(item);
 
                 Hashtable hashtask = mImporttasklist;
-                DALMEVIA.PCSuit.Adapter.Music.ImportTask task;
+                App.MusicImport2.MusicImportTask task;
                 lock (hashtask)
                 {
-                    task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[taskid];
+                    task = (App.MusicImport2.MusicImportTask)mImporttasklist[taskid];
                 }
                 if (task == null)
                 {
@@ -928,7 +932,7 @@ namespace MusicImport
                 task.Status = TaskStatus.READY;
 
                 task.Autolrcpic = true;
-                UpdateMusicStatus(taskid, task.Item);
+                ShowInternetTaskAdded(taskid, task.Item);
 
                 // Starting is attempted only when idle or when a download slot is free. Otherwise
                 // the READY task waits for a finished download to start it.
@@ -1004,10 +1008,10 @@ namespace MusicImport
                     OnItemAdded(item);
 
                     Hashtable hashtask = mImporttasklist;
-                    DALMEVIA.PCSuit.Adapter.Music.ImportTask task;
+                    App.MusicImport2.MusicImportTask task;
                     lock (hashtask)
                     {
-                        task = (DALMEVIA.PCSuit.Adapter.Music.ImportTask)mImporttasklist[taskid];
+                        task = (App.MusicImport2.MusicImportTask)mImporttasklist[taskid];
                     }
                     if (task == null)
                     {
@@ -1019,7 +1023,7 @@ namespace MusicImport
                     task.Status = TaskStatus.READY;
 
                     task.Autolrcpic = true;
-                    UpdateMusicStatus(taskid, task.Item);
+                    ShowInternetTaskAdded(taskid, task.Item);
 
                     if (ImportStatus.IDLE == mImportstatus || IsImportBusy())
                     {

@@ -30,6 +30,9 @@ using MusicImport.Paging;
 using MusicImport.Models;
 using MusicImport.Requests;
 using TaskManagement;
+using ImportStatus = DALMEVIA.PCSuit.Adapter.Music.ImportStatus;
+using LogEx = CoreUtils.Common.LogEx;
+using MusicInfo = DALMEVIA.PCSuit.Adapter.Music.MusicInfo;
 
 namespace MusicImport
 {

@@ -17,6 +17,19 @@ namespace MusicSources
     /// </summary>
     class MusicSiteBase
     {
+        /// <summary>
+        /// Result codes of a search.
+        /// </summary>
+        internal enum Error
+        {
+            nSUCCESS = 0,
+            nException = -1,
+            nPARA = -10,
+            nGETWAPPAGE = -20,
+            nGETSEARCH = -30,
+            nUNKOWNPARSERING = -40,
+        }
+
         protected enum Type
         {
             Unknown,

@@ -23,6 +23,7 @@ using App.Music.Commands;
 using App.Music.LrcPic;
 using TitleDelegates;
 using MusicSync2;
+using LogEx = CoreUtils.Common.LogEx;
 
 namespace MusicSync
 {

@@ -1,6 +1,7 @@
 using DALMEVIA.PCSuit.DataStruct;
 using LUpuweWzDn1S3pjWISI;
 using TaskManagement;
+using DALMEVIA.PCSuit.View.TaskViewer;
 namespace PhotoBridging {
     using System;
     using System.Collections.Generic;
@@ -27,6 +28,9 @@ namespace PhotoBridging {
     using TransferTask = FileTransfer.FileTransferTask;
     using TransferInfo = FileTransfer2.FileTransferTask;
 
+    using DownloadLog = DALMEVIA.PCSuit.UserLog.Action.DownloadLog;
+    using TypeConvert = CoreUtils.Common.TypeConvert;
+    using MediaFormats = CoreUtils.Consts.MediaFormats;
     internal class PhotoImportManager {
         private static int mCurrentTaskID;
         private static object mLockObj = new object();
@@ -89,7 +93,7 @@ namespace PhotoBridging {
             bool found;
             PhotoImportTask task;
             DownloadLog log;
-            if (args.state == DownloadState.Loading) {
+            if (args.state == DownloadState.DOWNLOADING) {
                 found = false;
                 task = null;
                 Monitor.Enter(mDownload2Import);
@@ -124,7 +128,7 @@ namespace PhotoBridging {
                         Monitor.Exit(mDownloadLog);
                     }
                 }
-            } else if (args.state == DownloadState.Error) {
+            } else if (args.state == DownloadState.ERROR) {
                 bool errorFound = false;
                 PhotoImportTask errorTask = null;
                 Monitor.Enter(mDownload2Import);
@@ -143,7 +147,7 @@ namespace PhotoBridging {
                     Monitor.Enter(mDownloadLog);
                     try {
                         if (mDownloadLog.ContainsKey(args.sid)) {
-                            mDownloadLog[args.sid].status = DownloadStatus.Failed;
+                            mDownloadLog[args.sid].status = DownloadStatus.Error;
                             mDownloadLog[args.sid].Finish();
                             UserActionLog.GetInstance().AddLog(new LogDataItem(mDownloadLog[args.sid].GetClassName(),
                                 JsonConvert.SerializeObject(mDownloadLog[args.sid])), false);
@@ -153,7 +157,7 @@ namespace PhotoBridging {
                         Monitor.Exit(mDownloadLog);
                     }
                 }
-            } else if (args.state == DownloadState.Complete) {
+            } else if (args.state == DownloadState.FINISHED) {
                 bool completeFound = false;
                 PhotoImportTask completeTask = null;
                 CacheDownloadFileName.GetInstance().DownloadComplete(args.localFile);
@@ -182,7 +186,7 @@ namespace PhotoBridging {
                     Monitor.Enter(mDownloadLog);
                     try {
                         if (mDownloadLog.ContainsKey(args.sid)) {
-                            mDownloadLog[args.sid].status = DownloadStatus.Successed;
+                            mDownloadLog[args.sid].status = DownloadStatus.Success;
                             mDownloadLog[args.sid].size = new FileInfo(completeTask.LocalFilePath).Length;
                             mDownloadLog[args.sid].Finish();
                             UserActionLog.GetInstance().AddLog(new LogDataItem(mDownloadLog[args.sid].GetClassName(),
@@ -717,7 +721,7 @@ namespace PhotoBridging {
                     Monitor.Enter(mDownloadLog);
                     try {
                         if (mDownloadLog.ContainsKey(args.TaskID)) {
-                            mDownloadLog[args.TaskID].status = DownloadStatus.Failed;
+                            mDownloadLog[args.TaskID].status = DownloadStatus.Error;
                             mDownloadLog[args.TaskID].Finish();
                             UserActionLog.GetInstance().AddLog(new LogDataItem(mDownloadLog[args.TaskID].GetClassName(),
                                 JsonConvert.SerializeObject(mDownloadLog[args.TaskID])), true);

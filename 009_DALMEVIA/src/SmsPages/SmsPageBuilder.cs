@@ -5,6 +5,7 @@ using System.Web;
 using DALMEVIA.PCSuit;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit;
+using LogEx = CoreUtils.Common.LogEx;
 
 namespace SmsPages
 {

@@ -9,6 +9,7 @@ using DALMEVIA.PCSuit.UserLog.Action;
 using DALMEVIA.PCSuit.CloudServer;
 using DALMEVIA.PCSuit.UserLog;
 using Newtonsoft.Json;
+using LogEx = CoreUtils.Common.LogEx;
 
 namespace SmsTasks
 {

@@ -6,6 +6,9 @@ using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using StatusEvents;
+using LogEx = CoreUtils.Common.LogEx;
+using TypeConvert = CoreUtils.Common.TypeConvert;
+using FileTransferTask = FileTransfer.FileTransferTask;
 
 namespace TaskManagement
 {

@@ -37,7 +37,7 @@ namespace TaskManagement
                     foreach (KeyValuePair<int, Task> kvp in mTaskRunning)
                     {
                         // Entries that are not ProcessTask give null here and are left in place.
-                        ubsco1Wua4PWjOHUP4.ProcessTask task = kvp.Value as ubsco1Wua4PWjOHUP4.ProcessTask;
+                        ApkTaskLib.AppInstallTask task = kvp.Value as ApkTaskLib.AppInstallTask;
                         if (task != null && 
                             !task.taskItem.isShowInTaskView && 
                             DALMEVIA.PCSuit.TaskTypeID.TasksType.AppUpdate == task.taskItem.apkType)
@@ -68,7 +68,7 @@ namespace TaskManagement
                 List<int> taskIds = new List<int>();
                 foreach (int i in mTaskNotReady.Keys)
                 {
-                    ubsco1Wua4PWjOHUP4.ProcessTask task = mTaskNotReady[i] as ubsco1Wua4PWjOHUP4.ProcessTask;
+                    ApkTaskLib.AppInstallTask task = mTaskNotReady[i] as ApkTaskLib.AppInstallTask;
                     if (task != null && 
                         !task.taskItem.isShowInTaskView && 
                         DALMEVIA.PCSuit.TaskTypeID.TasksType.AppUpdate == task.taskItem.apkType)
@@ -86,7 +86,7 @@ namespace TaskManagement
                 List<int> taskIds = new List<int>();
                 foreach (int i in mTaskReady.Keys)
                 {
-                    ubsco1Wua4PWjOHUP4.ProcessTask task = mTaskReady[i] as ubsco1Wua4PWjOHUP4.ProcessTask;
+                    ApkTaskLib.AppInstallTask task = mTaskReady[i] as ApkTaskLib.AppInstallTask;
                     if (task != null && 
                         !task.taskItem.isShowInTaskView && 
                         DALMEVIA.PCSuit.TaskTypeID.TasksType.AppUpdate == task.taskItem.apkType)

@@ -19,6 +19,6 @@ namespace ThumbnailEvents
         /// <summary>
         /// Thumbnail status
         /// </summary>
-        public ImageThumbnailStatus thumbnailStatus = ImageThumbnailStatus.error;
+        public ImageThumbnailStatus thumbnailStatus = ImageThumbnailStatus.Invalid;
     }
 }

@@ -32,6 +32,9 @@ using PCSuit = DALMEVIA.PCSuit;
 using Properties = DALMEVIA.PCSuit.Properties;
 using fa9i70uZs3AFH0UeIFI;
 using FileTransferResult;
+using LogEx = CoreUtils.Common.LogEx;
+using TypeConvert = CoreUtils.Common.TypeConvert;
+using DALMEVIA.PCSuit.View.TaskViewer;
 
 namespace ViOOPoumjatLEldEnmg
 {
@@ -1360,7 +1363,7 @@ namespace ViOOPoumjatLEldEnmg
 
         /// <summary>
         /// Downloads a market app to the offline folder and installs it when the download ends (see
-        /// OnDownloadStateChanged, FINISHED2).
+        /// OnDownloadStateChanged, FINISHED).
         /// </summary>
         public void DownloadAppFromMarket(string url, string name, bool isAutoInstall, string cpageurl, AppMarketDownloadLog.SourceType sourceType)
         {
@@ -1540,11 +1543,11 @@ namespace ViOOPoumjatLEldEnmg
 
                 if (isInsert)
                 {
-                    UserActionLog.GetInstance().AddLog(new DataContentItem()
+                    UserActionLog.GetInstance().SendDataToServer(new DataContentItem()
                     {
                         type = appType,
                         content = Newtonsoft.Json.JsonConvert.SerializeObject(detail)
-                    }, true);
+                    });
 
                     return null;
                 }
@@ -1558,7 +1561,7 @@ namespace ViOOPoumjatLEldEnmg
         }
 
         /// <summary>
-        /// Events from the download manager, handled by state. FINISHED starts the log. FINISHED2
+        /// Events from the download manager, handled by state. STARTING starts the log. FINISHED
         /// means the file is complete: it is logged and counted, then installed. DOWNLOADING
         /// updates the row. ERROR and STOPPED write the log with the outcome.
         /// </summary>
@@ -1568,7 +1571,7 @@ namespace ViOOPoumjatLEldEnmg
             {
                 if (e != null)
                 {
-                    if (e.state == DownloadState.FINISHED)
+                    if (e.state == DownloadState.STARTING)
                     {
                         lock (mDownloadTaskMapDownloadingLog)
                         {
@@ -1576,12 +1579,12 @@ namespace ViOOPoumjatLEldEnmg
                             {
                                 AppMarketDownloadLog reslog = (AppMarketDownloadLog)mDownloadTaskMapDownloadingLog[e.sid];
                                 // Starts the log entry for this download. It is completed later in
-                                // FINISHED2.
+                                // FINISHED.
                                 reslog.Start();
                             }
                         }
                     }
-                    else if (e.state == DownloadState.FINISHED2)
+                    else if (e.state == DownloadState.FINISHED)
                     {
                         // When the file is missing, only the outstanding entry is cleared. Nothing
                         // is logged, shown or installed.
@@ -1600,7 +1603,7 @@ namespace ViOOPoumjatLEldEnmg
                                 {
                                     AppMarketDownloadLog reslog = (AppMarketDownloadLog)mDownloadTaskMapDownloadingLog[e.sid];
                                     reslog.size = fileInfo.Length;
-                                    reslog.status = DownloadStatus.SUCCESS;
+                                    reslog.status = DownloadStatus.Success;
                                     reslog.isCanceled = false;
                                     reslog.responseUri = e.ResponseUri;
                                     reslog.Finish();
@@ -1633,14 +1636,14 @@ namespace ViOOPoumjatLEldEnmg
                                 {
                                     LocalApp app = new LocalApp();
                                     ApkHelper.GetApkManifestInfo(e.localFile
-                                        , ref app.version
-                                        , ref app.versionCode
-                                        , ref app.minSDKVersion
-                                        , ref app.packageName
-                                        , ref app.name
-                                        , ref app.appIconPath
-                                        , ref app.perssion
-                                        , ref app.permissionDescription
+                                        , out app.version
+                                        , out app.versionCode
+                                        , out app.minSDKVersion
+                                        , out app.packageName
+                                        , out app.name
+                                        , out app.appIconPath
+                                        , out app.perssion
+                                        , out app.permissionDescription
                                         );
                                     if (app.packageName != null)
                                     {
@@ -1697,7 +1700,7 @@ namespace ViOOPoumjatLEldEnmg
                             if (mDownloadTaskMapDownloadingLog != null && mDownloadTaskMapDownloadingLog.ContainsKey(e.sid))
                             {
                                 AppMarketDownloadLog reslog = (AppMarketDownloadLog)mDownloadTaskMapDownloadingLog[e.sid];
-                                reslog.status = DownloadStatus.ERROR;
+                                reslog.status = DownloadStatus.Error;
                                 reslog.isCanceled = false;
                                 reslog.responseUri = e.ResponseUri;
                                 reslog.Stop();
@@ -1717,7 +1720,7 @@ namespace ViOOPoumjatLEldEnmg
                             status = TasksStatus.FAILD
                         });
                     }
-                    else if (e.state == DownloadState.STOPED)
+                    else if (e.state == DownloadState.STOPPED)
                     {
                         // A stop is logged as an error with isCanceled set, which tells it apart
                         // from a real failure.
@@ -1727,7 +1730,7 @@ namespace ViOOPoumjatLEldEnmg
                             if (mDownloadTaskMapDownloadingLog != null && mDownloadTaskMapDownloadingLog.ContainsKey(e.sid))
                             {
                                 AppMarketDownloadLog reslog = (AppMarketDownloadLog)mDownloadTaskMapDownloadingLog[e.sid];
-                                reslog.status = DownloadStatus.ERROR;
+                                reslog.status = DownloadStatus.Error;
                                 reslog.isCanceled = true;
                                 reslog.responseUri = e.ResponseUri;
                                 reslog.Stop();

@@ -11,6 +11,7 @@ using AnalysisModels;
 using Details;
 using Downloads;
 using FileNaming;
+using AnalyzeTask = AnalysisModels.AnalyzeTask;
 
 namespace VideoAnalysis
 {
@@ -432,7 +433,7 @@ namespace VideoAnalysis
                         }
                     }
                     // Only a retry also reports the task to the tasks view as analyzing at 0%.
-                    DALMEVIA.PCSuit.ViewFactory.TasksView.vrd33GLQXv(new DALMEVIA.PCSuit.View.TaskViewer.TasksData
+                    DALMEVIA.PCSuit.ViewFactory.TasksView.AddTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData
                     {
                         type = DALMEVIA.PCSuit.TaskTypeID.TasksType.VIDEO,
                         id = tid.ToString(),

@@ -28,6 +28,8 @@ using TasksType = DALMEVIA.PCSuit.TaskTypeID.TasksType;
 using TasksStatus = DALMEVIA.PCSuit.TaskTypeID.TasksStatus;
 using DeviceConnectionStatus = DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus;
 using DALMEVIA.PCSuit.View.TaskViewer;
+using LogEx = CoreUtils.Common.LogEx;
+using TypeConvert = CoreUtils.Common.TypeConvert;
 
 namespace VideoBridging
 {
@@ -313,7 +315,7 @@ namespace VideoBridging
         {
             // Appending "" turns a null argument into an empty string instead of throwing here.
             string dir = e.Argument + "";
-            UserSettings.SetKeyValue(UserSettings.Type.SelectPathForVideoFolder, dir);
+            UserSettings.SetKeyValue(UserSettings.Type.Video_FolderPath, dir);
             // Only files directly in the folder are read; subfolders are not scanned. This runs on
             // the worker thread, so the response callbacks below are called from that thread.
             string[] files = Directory.GetFiles(dir);
@@ -860,7 +862,7 @@ namespace VideoBridging
 
         private void AddFile()
         {
-            string currPath = UserSettings.GetKeyValue(UserSettings.Type.SelectFilePathForVideo);
+            string currPath = UserSettings.GetKeyValue(UserSettings.Type.Video_FilePath);
             // A remembered path is used only if its folder still exists; otherwise the dialog
             // opens in Documents.
             if (string.IsNullOrEmpty(currPath) || (!Directory.Exists(Path.GetDirectoryName(currPath))))
@@ -879,7 +881,7 @@ namespace VideoBridging
                     bool existOneFile = false;
                     if ((filenames != null) && (filenames.Length > 0))
                     {
-                        UserSettings.SetKeyValue(UserSettings.Type.SelectFilePathForVideo, path);
+                        UserSettings.SetKeyValue(UserSettings.Type.Video_FilePath, path);
                         long existCount = 0;
                         foreach (string file in filenames)
                         {
@@ -934,7 +936,7 @@ namespace VideoBridging
 
         private void AddFolder()
         {
-            string currPath = UserSettings.GetKeyValue(UserSettings.Type.SelectPathForVideoFolder);
+            string currPath = UserSettings.GetKeyValue(UserSettings.Type.Video_FolderPath);
             if (string.IsNullOrEmpty(currPath) || (!Directory.Exists(Path.GetDirectoryName(currPath))))
             {
                 currPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
@@ -972,7 +974,7 @@ namespace VideoBridging
             IsRepeat = false;
             FileInfo fileInfo = new FileInfo(filename);
             ImportTask importTask = new ImportTask();
-            string mp4Format = VideoInfoConverter.GetOutputFormat();
+            string mp4Format = VideoInfoConverter.GetVideoFormatSetting();
             string matchFormats = VideoInfoConverter.GetResolutionSetting();
             string suffix = (Path.GetExtension(filename) ?? "").ToLower();
             string videoDir = VideoInfoConverter.ResolveResolution(filename);
@@ -1233,7 +1235,7 @@ namespace VideoBridging
                     else
                     {
                         _ProcessResponse(Response.CreateNormalResponse("removetask", item));
-                        TasksView.DeleteTask(new TasksData
+                        TasksView.RemoveTask(new TasksData
                         {
                             type = TasksType.Video,
                             id = item.TaskId + "",
@@ -1248,10 +1250,25 @@ namespace VideoBridging
             }
         }
 
+        /// <summary>
+        /// "removealltask": both managers drop every task, and the offline tasks leave the map and
+        /// the task list.
+        /// </summary>
+        private void RemoveAllTask()
+        {
+            mAnalyzeManager.ClearTasks();
+            mImportManager.RemoveAll();
+            foreach (int taskId in new List<int>(id2OfflineTask.Keys))
+            {
+                DeleteOfflineTask(taskId);
+            }
+            _ProcessResponse(Response.CreateNormalResponse("removealltask", null));
+        }
+
         private void DeleteOfflineTask(int taskId)
         {
             id2OfflineTask.Remove(taskId);
-            TasksView.DeleteTask(new TasksData
+            TasksView.RemoveTask(new TasksData
             {
                 type = TasksType.Video,
                 id = taskId + "",

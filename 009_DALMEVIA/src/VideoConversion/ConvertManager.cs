@@ -12,6 +12,7 @@ using ConvertEvents;
 using ConvertTasks;
 using TaskExceptions;
 using VideoConversion2;
+using ConvertTask = ConvertTasks.ConvertTask;
 
 
 namespace VideoConversion
@@ -181,7 +182,7 @@ namespace VideoConversion
                 if (!string.IsNullOrEmpty(task.originalFile) && File.Exists(task.originalFile))
                 {
                     //format
-                    string format = VideoInfoConverter.GetFormatSetting();
+                    string format = VideoInfoConverter.GetVideoFormatSetting();
                     string video_resolution = VideoInfoConverter.GetResolutionSetting();
                     VideoManager.VideoFormat f = VideoInfoConverter.ParseVideoFormat(format);
 

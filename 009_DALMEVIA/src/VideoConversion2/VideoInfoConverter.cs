@@ -16,6 +16,8 @@ using DALMEVIA.PCSuit.Cache;
 namespace VideoConversion2
 {
     using Video = DALMEVIA.PCSuit.Video;
+    using LogEx = CoreUtils.Common.LogEx;
+    using TypeConvert = CoreUtils.Common.TypeConvert;
     /// <summary>
     /// Converts video records between the phone's Video form and the PC's VideoItem form, and holds
     /// the resolution and format rules used before transcoding.
@@ -276,7 +278,7 @@ namespace VideoConversion2
 
         internal static string GetVideoFormatSetting()
         {
-            return UserSettings.GetKeyValue(UserSettings.Type.KEY_SETTING_VIDEO_FORMAT) ?? ResourcesVideo.Video_MP4;
+            return UserSettings.GetKeyValue(UserSettings.Type.Video_ConvertFormat) ?? ResourcesVideo.Video_MP4;
         }
 
         /// <summary>
@@ -292,12 +294,12 @@ namespace VideoConversion2
 
         internal static string GetResolutionSetting()
         {
-            return UserSettings.GetKeyValue(UserSettings.Type.KEY_SETTING_VIDEO_RESOLUTION) ?? ResourcesVideo.Video_Resolution_AutoScreen;
+            return UserSettings.GetKeyValue(UserSettings.Type.Video_Resolution) ?? ResourcesVideo.Video_Resolution_AutoScreen;
         }
 
         internal static string GetDefaultResolution()
         {
-            return UserSettings.GetKeyValue(UserSettings.Type.KEY_SETTING_VIDEO_RESOLUTION_DEFAULT) ?? ResourcesVideo.Video_Resolution_Default;
+            return UserSettings.GetKeyValue(UserSettings.Type.VideoResolutionCustom) ?? ResourcesVideo.Video_Resolution_Default;
         }
 
         /// <summary>

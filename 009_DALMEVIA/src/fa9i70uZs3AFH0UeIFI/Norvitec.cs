@@ -22,6 +22,8 @@ using FileTransfer2;
 using LogEx = CoreUtils.Common.LogEx;
 using TypeConvert = CoreUtils.Common.TypeConvert;
 using Consts = CoreUtils.Consts;
+using FileTransferTask = FileTransfer2.FileTransferTask;
+using DataTableHeaderType = CoreUtils.Network.WDDataTable.DataTableHeaderType;
 
 namespace fa9i70uZs3AFH0UeIFI
 {
@@ -103,11 +105,11 @@ namespace fa9i70uZs3AFH0UeIFI
         /// </summary>
         private void OnConnectionStatusChanged(IConnectionService.ConnectionStatus status)
         {
-            if (status != IConnectionService.ConnectionStatus.ConnectionFailed)
+            if (status != IConnectionService.ConnectionStatus.CONNECTION_NOK)
             {
-                if (status != IConnectionService.ConnectionStatus.ConnectionDisconnected)
+                if (status != IConnectionService.ConnectionStatus.CONNECTION_FIN)
                 {
-                    if (status == IConnectionService.ConnectionStatus.ConnectionSuccessfully)
+                    if (status == IConnectionService.ConnectionStatus.CONNECTION_RESET)
                     {
                         if (IsUpdatingApk)
                         {
@@ -329,7 +331,7 @@ namespace fa9i70uZs3AFH0UeIFI
             {
                 try
                 {
-                    TypeConvert.ByteToData(d, ref messageID, ref dtType, ref dataTable);
+                    TypeConvert.ByteToData(d, out messageID, out dtType, out dataTable);
                     bool scanVideoSDcardMessage = false;
                     bool scanImageSDcardMessage = false;
                     FileTransferTask.Type transType = FileTransferTask.Type.NotSet;

@@ -105,6 +105,15 @@ namespace CoreUtils.Common {
             Last_Backup_Restore_File_Name,
 
             BackupRestore_Last_DeviceID,  // 备份目标设备ID
+            SYNC_DOWNLOAD,  // "True": details of apps downloaded from the market are reported
+            UserSetting_ClearUnsentSMS,  // "True": the page confirms before a send clears the unsent messages
+            APP_EXIT_SIGNAL,  // "True" while an exit was asked for; cleared on the way out
+            REMOVE_OFFLINE_UPGRADE_FILE,  // "True": the downloaded upgrade package is deleted at exit
+            temporaryMissionInfo,  // the backup/restore mission being resumed ("R|" or "B|" + mission)
+            CollectSettingShowDay,  // the date the launcher last started the action log
+            NorvitecAccount,  // the remembered market account session (JSON)
+            Backup_IMEI,  // JSON list of the IMEIs of the phones backed up
+            Phone_IMEI,  // IMEI of the phone last connected (from its system info)
         }
 
         /// <summary>
@@ -342,6 +351,30 @@ namespace CoreUtils.Common {
                 }
                 if (InsertTypeIfNotExit(Type.SMS_BatchSendTipsShow)) {
                     AddTypeValueToCollection(Type.SMS_BatchSendTipsShow, true.ToString());
+                }
+                if (InsertTypeIfNotExit(Type.UserSetting_ClearUnsentSMS)) {
+                    AddTypeValueToCollection(Type.UserSetting_ClearUnsentSMS, false.ToString());
+                }
+                if (InsertTypeIfNotExit(Type.APP_EXIT_SIGNAL)) {
+                    AddTypeValueToCollection(Type.APP_EXIT_SIGNAL, false.ToString());
+                }
+                if (InsertTypeIfNotExit(Type.REMOVE_OFFLINE_UPGRADE_FILE)) {
+                    AddTypeValueToCollection(Type.REMOVE_OFFLINE_UPGRADE_FILE, false.ToString());
+                }
+                if (InsertTypeIfNotExit(Type.temporaryMissionInfo)) {
+                    AddTypeValueToCollection(Type.temporaryMissionInfo, null);
+                }
+                if (InsertTypeIfNotExit(Type.CollectSettingShowDay)) {
+                    AddTypeValueToCollection(Type.CollectSettingShowDay, DateTime.MinValue.ToString());
+                }
+                if (InsertTypeIfNotExit(Type.NorvitecAccount)) {
+                    AddTypeValueToCollection(Type.NorvitecAccount, null);
+                }
+                if (InsertTypeIfNotExit(Type.Backup_IMEI)) {
+                    AddTypeValueToCollection(Type.Backup_IMEI, null);
+                }
+                if (InsertTypeIfNotExit(Type.Phone_IMEI)) {
+                    AddTypeValueToCollection(Type.Phone_IMEI, null);
                 }
 
                 if (InsertTypeIfNotExit(Type.EBook_PathKind)) {

@@ -26,6 +26,33 @@ namespace CoreUtils.Consts
             , SNS_Accouts, SNS_Friends, SNS_Relation
             , CallLogs, RingTone_External, RingTone_Internal
             , Invalid
+            // The same tables under the names the main program's contact code uses (added for 009
+            // by mainContacts): people, organizations, phones, contact methods, photos, groups and
+            // members (level 3), contacts-contract data, raw contacts, groups, accounts and
+            // contacts (level 5), ringtones.
+            , PEOPLE = L3_People, CONTACT_ALL = L3_People, Contact = L3_People, WD_CONTACTS = L3_People
+            , Android2_0_and_1_6_PersonList = L3_People
+            , COMPANY = L3_Company, ORGANIZATION = L3_Company, ContactOrg = L3_Company, WD_COMPANIES = L3_Company
+            , Android2_0_and_1_6_CompanyList = L3_Company
+            , PHONE = L3_Phone, ContactPhone = L3_Phone, WD_PHONES = L3_Phone, Android2_0_and_1_6_PhoneList = L3_Phone
+            , CONTACT_METHODS = L3_Contact_Methods, CONTACTMETHODS = L3_Contact_Methods, ContactEmail = L3_Contact_Methods
+            , ContactIm = L3_Contact_Methods, WD_EMAILS = L3_Contact_Methods, Android2_0_and_1_6_ContactMethodsList = L3_Contact_Methods
+            , PHOTO = L3_Photo, ContactPhoto = L3_Photo, WD_PHOTO = L3_Photo, Android2_0_and_1_6_PhotoList = L3_Photo
+            , GROUP_NAME = L3_GroupName, Groups = L3_GroupName, WD_GROUPS = L3_GroupName, Android2_0_and_1_6_GroupList = L3_GroupName
+            , GROUP_MEMBER = L3_GroupMember, GROUPMEMBERS = L3_GroupMember, WD_CONTACT_GROUPS = L3_GroupMember
+            , Android2_0_and_1_6_GroupMembershipList = L3_GroupMember
+            , WHATSAPP = L5_ContactsContractData, CONTACT_METHODS_DELETED = L5_ContactsContractData, WD_DATA = L5_ContactsContractData
+            , DataInfo = L5_ContactsContractData, DataOrganization = L5_ContactsContractData, DataImage = L5_ContactsContractData
+            , Android_2_2_DataList = L5_ContactsContractData, Android4CompanyList = L5_ContactsContractData
+            , RAW_CONTACT = L5_RawContacts, RawContact = L5_RawContacts, CONTACT_ENTITY_DELETED = L5_RawContacts
+            , WD_RAW_CONTACTS = L5_RawContacts, PhoneInfo = L5_RawContacts, Android_2_2_RawContactList = L5_RawContacts
+            , GroupsV2 = L5_ContactsGroup, GROUP_NAME_DELETED = L5_ContactsGroup, WD_ACCOUNT_GROUPS = L5_ContactsGroup
+            , Android_2_2_GroupList = L5_ContactsGroup
+            , ContactsAccount = L5_ContactsAccount, ContactsAccountMine = L5_ContactsAccount, WD_ACCOUNTS = L5_ContactsAccount
+            , CONTACTS = L5_Contacts
+            , ContactCall = CallLogs
+            , RINGTONE = RingTone_External, WD_RINGTONE = RingTone_External
+            , RINGTONE_SETTING = RingTone_Internal, WD_RINGTONE_INTERNAL = RingTone_Internal
         }
         /// <summary>
         /// Group names listed here are skipped by callers; this list is public and mutable, so

@@ -22,6 +22,27 @@ namespace CoreUtils.Consts
             , Night = 9
             , Ten = 10
             , Eleven = 11
+            // The same levels under the release names the main program uses (added for 009 by main1).
+            , ANDROID_1_5 = Three
+            , APILEVEL_ANDROID_1_5 = Three
+            , ANDROID_1_6 = Four
+            , Eclair = Five
+            , MOTO_ANDROID_2_0_1 = Six
+            , EclairMr1 = Seven
+            , Froyo = Eight
+            , FROYO = Eight
+            , GIngerbread = Night
+            , GIngerbreadMr1 = Ten
+            , Honeycomb = Eleven
+            , IceCreamSandwich = 14
+            , Android_14 = IceCreamSandwich
+            // The contact adapters' names (added by mainContacts): Unknown is the level before the
+            // phone reports one.
+            , Unknown = Loading
+            , Level3 = Three
+            , CUPCAKE = Three
+            , Level4 = Four
+            , DONUT = Four
         }
         /// <summary>
         /// Expects the API level as a digit string, not a release name. Anything else, null

@@ -120,5 +120,9 @@ namespace CoreUtils.DeviceMgr
 		/// 搜索CP服务出错
 		/// </summary>
 		ErrorSearchCP,
+		/// <summary>
+		/// 驱动已装好，手机未打开USB调试
+		/// </summary>
+		USB_NODEBUG,
 	}
 }

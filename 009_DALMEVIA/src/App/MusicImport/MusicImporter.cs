@@ -16,6 +16,9 @@ using ErrorDelegates;
 using MusicImport;
 using MusicImport.Models;
 using App.MusicImport2;
+using LogEx = CoreUtils.Common.LogEx;
+using DALMEVIA.PCSuit.View.TaskViewer;
+using ImportStatus = DALMEVIA.PCSuit.Adapter.Music.ImportStatus;
 
 namespace App.MusicImport
 {
@@ -54,7 +57,7 @@ namespace App.MusicImport
             string folderpath = null;
             // A saved location is used only if it still exists on disk. Otherwise the dialog opens
             // with no start folder.
-            string text = UserSettings.GetKeyValue(UserSettings.Type.Music_File_Location);
+            string text = UserSettings.GetKeyValue(UserSettings.Type.Music_FilePath);
             if (!string.IsNullOrEmpty(text) && File.Exists(text))
             {
                 folderpath = text;
@@ -69,7 +72,7 @@ namespace App.MusicImport
                 if (files != null && files.Length > 0)
                 {
                     // The chosen location is saved only after at least one file was picked.
-                    UserSettings.SetKeyValue(UserSettings.Type.Music_File_Location, path);
+                    UserSettings.SetKeyValue(UserSettings.Type.Music_FilePath, path);
                     for (int i = 0; i < files.Length; i++)
                     {
                         FileInfo fileInfo = new FileInfo(files[i]);
@@ -87,7 +90,7 @@ namespace App.MusicImport
         private void SelectMusicFolder()
         {
             string text;
-            string keyValue = UserSettings.GetKeyValue(UserSettings.Type.Music_Folder_Location);
+            string keyValue = UserSettings.GetKeyValue(UserSettings.Type.Music_FolderPath);
             if (!string.IsNullOrEmpty(keyValue))
             {
                 text = keyValue;
@@ -130,7 +133,7 @@ namespace App.MusicImport
         private void OnScanFolderDoWork(object d, DoWorkEventArgs e)
         {
             string text = "" + e.Argument;
-            UserSettings.SetKeyValue(UserSettings.Type.Music_Folder_Location, text);
+            UserSettings.SetKeyValue(UserSettings.Type.Music_FolderPath, text);
             // The trailing backslash is what lets FindMusicFiles append child names directly.
             this.FindMusicFiles(text + "\\");
         }
@@ -222,7 +225,7 @@ namespace App.MusicImport
                 return;
             }
             // The task is listed as ready and paused until a device is available to receive it.
-            TasksView.AddTask(new TasksData
+            ViewFactory.TasksView.AddTask(new TasksData
             {
                 type = TaskTypeID.TasksType.music_local_to_device,
                 id = num.ToString(),
@@ -362,7 +365,7 @@ namespace App.MusicImport
                 }
                 this.CompleteTask(id, 0);
                 musicImportTask.RemoveTask();
-                this.RemoveFromImportList(songItem.id);
+                this.ShowLocalTaskRemoved(songItem.id);
                 // With the removed task gone, the importer is marked free so another task can be
                 // started.
                 this.mImportstatus = ImportStatus.FREE;

@@ -18,6 +18,8 @@ using DALMEVIA.PCSuit.Adapter.Music;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using DALMEVIA.PCSuit.Properties;
+using LogEx = CoreUtils.Common.LogEx;
+using TypeConvert = CoreUtils.Common.TypeConvert;
 
 namespace App.MusicImport2
 {

@@ -27,6 +27,9 @@ using StatusEvents;
 namespace App.Video
 {
 	using Video = DALMEVIA.PCSuit.Video;
+	using LogEx = CoreUtils.Common.LogEx;
+	using TypeConvert = CoreUtils.Common.TypeConvert;
+	using MediaFormats = CoreUtils.Consts.MediaFormats;
 
 	internal class VideoAdapter : AdapterParent, IVideo
 	{
@@ -82,7 +85,7 @@ namespace App.Video
 			bool isQuery;
 			try
 			{
-				TypeConvert.ByteToData(data, ref messageId, ref headerType, ref table);
+				TypeConvert.ByteToData(data, out messageId, out headerType, out table);
 				isQuery = false;
 				bool isEdit = false;
 				bool isDelete = false;
@@ -131,7 +134,7 @@ namespace App.Video
 							// with the new list.
 							errorText += ParseVideoList(table, ref mVideoList);
 						}
-						else if (tableType == AndroidDataTables.Type.VideoThumbnail)
+						else if (tableType == AndroidDataTables.Type.VideoImageThumbnail)
 						{
 							errorText += ParseVideoThumbnails(table, ref mVideoList);
 						}
@@ -363,7 +366,7 @@ namespace App.Video
 						statusCode = statusCode,
 						statusString = statusString,
 						videoList = videoList,
-						thumbnailStatus = ImageThumbnailStatus.LOADED
+						thumbnailStatus = ImageThumbnailStatus.Finished
 					});
 					if (statusCode == FileTransferStatusCode.success)
 					{
@@ -475,7 +478,7 @@ namespace App.Video
 						videoList = videos,
 						statusCode = FileTransferStatusCode.success,
 						statusString = null,
-						thumbnailStatus = ImageThumbnailStatus.LOADING
+						thumbnailStatus = ImageThumbnailStatus.StillQuerying
 					});
 					// A performance entry is logged only when a listener is attached; the
 					// stopwatch is started by QueryVideoListWorker.
@@ -541,7 +544,7 @@ namespace App.Video
 						}
 						lock (mEssageIDMapDatatableType)
 						{
-							mEssageIDMapDatatableType.Add(messageID, AndroidDataTables.Type.VideoThumbnail);
+							mEssageIDMapDatatableType.Add(messageID, AndroidDataTables.Type.VideoImageThumbnail);
 						}
 						if (!SendData(getVideoThumbnailCmd))
 						{
@@ -631,7 +634,7 @@ namespace App.Video
 						videoList = videos,
 						statusCode = FileTransferStatusCode.success,
 						statusString = null,
-						thumbnailStatus = ImageThumbnailStatus.LOADING
+						thumbnailStatus = ImageThumbnailStatus.StillQuerying
 					});
 				}
 				RequestNextThumbnails();
@@ -793,7 +796,7 @@ namespace App.Video
 							statusCode = FileTransferStatusCode.success,
 							videoList = list,
 							statusString = null,
-							thumbnailStatus = ImageThumbnailStatus.LOADING
+							thumbnailStatus = ImageThumbnailStatus.StillQuerying
 						});
 						VideoLog videoLog = new VideoLog();
 						if (list == null)
@@ -815,7 +818,7 @@ namespace App.Video
 					statusCode = FileTransferStatusCode.success,
 					videoList = list,
 					statusString = null,
-					thumbnailStatus = ImageThumbnailStatus.LOADED
+					thumbnailStatus = ImageThumbnailStatus.Finished
 				});
 			}
 		}

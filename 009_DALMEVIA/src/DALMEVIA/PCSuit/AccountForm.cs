@@ -208,7 +208,7 @@ namespace DALMEVIA.PCSuit
         {
             if (e.View != null)
             {
-                ErrorCode errCode = e.ErrCode;
+                string errCode = e.ErrCode;
             }
         }
 

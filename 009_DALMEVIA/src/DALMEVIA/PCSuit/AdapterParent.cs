@@ -1,6 +1,6 @@
 namespace DALMEVIA.PCSuit
 {
-    using DALMEVIA.PCSuit.Consts;
+    using CoreUtils.Consts;
     using DALMEVIA.PCSuit.Network.ConnectionService;
     using CoreUtils.Network.ConnectionService;
     using CoreUtils.Network.TCP;

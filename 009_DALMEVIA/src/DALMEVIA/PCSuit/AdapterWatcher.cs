@@ -11,6 +11,15 @@ namespace DALMEVIA.PCSuit
         }
         private static AdapterWatcher instance;
         private static List<AdapterParent> adapterList;
+        private static GlobalExceptionCallback globalExceptionCallback;
+
+        /// <summary>
+        /// Where adapter exceptions go, as for AdapterParent.
+        /// </summary>
+        public static void SetGlobalExceptionCallback(GlobalExceptionCallback callback)
+        {
+            globalExceptionCallback = callback;
+        }
         public static AdapterWatcher GetInstance()
         {
             // The instance is created lazily without locking, so concurrent first calls may build

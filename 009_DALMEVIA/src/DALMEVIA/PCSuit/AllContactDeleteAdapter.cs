@@ -808,7 +808,7 @@ namespace DALMEVIA.PCSuit
                 {
                     Int32 messageId = -1;
                     LogEx.TRACE("[Contact]", "Trace from Model: DeleteTables Invoke: Uri:" + table.URI);
-                    byte[] bFrame = this.SQLBuilder.BuildDeleteRawData(table.URI, identityStr, selectionArgs.ToArray(), out messageId);
+                    byte[] bFrame = this.SQLBuilder.BuildDeleteRawData(table.URI, identityStr, selectionArgs.ToArray(), ref messageId);
                     // A message id of -1 means no frame was built, so nothing is registered or
                     // sent.
                     if (messageId != -1)
@@ -874,7 +874,7 @@ namespace DALMEVIA.PCSuit
                 }
                 Int32 messageId = -1;
                 LogEx.TRACE("[Contact]", "Trace from Model: DeleteTables Invoke: Uri:" + uriValue + "");
-                byte[] bFrame = this.SQLBuilder.BuildDeleteRawData(uriValue, null, null, out messageId);
+                byte[] bFrame = this.SQLBuilder.BuildDeleteRawData(uriValue, null, null, ref messageId);
                 if (messageId != -1)
                 {
                     lock (msgIDList)

@@ -1,3 +1,4 @@
+using APILevel = CoreUtils.Consts.AndroidOS.APILevel;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -472,7 +473,7 @@ namespace DALMEVIA.PCSuit
             int errorFlag = 0;
             try
             {
-                TypeConvert.ByteToData(data, ref d, ref errorFlag, ref dt);
+                TypeConvert.ByteToData(data, out d, out errorFlag, out dt);
                 #region diffTaskType
                 bool dataInsertOrUpdateUpdateType = false;
                 bool dataInsertOrUpdateMultiPhoneType = false;

@@ -16,6 +16,7 @@ namespace DALMEVIA.PCSuit
     using DALMEVIA.PCSuit.Properties;
     using DALMEVIA.PCSuit.UserLog;
     using Type = CoreUtils.Consts.AndroidDataTables.Type;
+    using APILevel = CoreUtils.Consts.AndroidOS.APILevel;
     using DALMEVIA.PCSuit.UserLog.Data;
 
     /// <summary>

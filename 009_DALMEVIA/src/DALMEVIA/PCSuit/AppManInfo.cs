@@ -65,6 +65,13 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         public SIMSTATE simState;
 
+        // Daemon version, phone identity and root state, read with the system info.
+        public int apkVerCode;
+        public string imei;
+        public string anotherSmsServiceName;
+        public bool isRoot;
+        public string idByMac;
+
         public enum SIMSTATE
         {
             UNKNOWN = 0,
@@ -135,6 +142,11 @@ namespace DALMEVIA.PCSuit
 
         public List<string> perssion;
 
+        public string labelName;
+        public string packageName;
+        public string signature;
+        public bool isSys;
+
         /// <summary>
         /// Memory is 0, so a new AppItemInfo defaults to installing in device memory.
         /// </summary>
@@ -155,6 +167,7 @@ namespace DALMEVIA.PCSuit
         public AppListInfo appList;
         public AppListInfo systemAppList;
         public LocalAppInfo appDir;
+        public List<AppItemInfo> sysAppList;
     }
 
     /// <summary>

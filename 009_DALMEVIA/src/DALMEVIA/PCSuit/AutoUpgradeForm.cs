@@ -82,7 +82,7 @@ namespace DALMEVIA.PCSuit
                 CoreUtils.Network.Utilitis.ProxyMgr.ProxyType type = CoreUtils.Network.Utilitis.ProxyMgr.GetProxyType();
                 // The proxy is applied only after the worker completes. With no proxy configured
                 // the worker never starts, and the page loads directly.
-                if (type != CoreUtils.Network.Utilitis.ProxyMgr.ProxyType.None)
+                if (type != CoreUtils.Network.Utilitis.ProxyMgr.ProxyType.NONE)
                 {
                     StartSetProxy();
                 }
@@ -152,7 +152,7 @@ namespace DALMEVIA.PCSuit
                 {
                     host = host.Substring(0, portStart);
                 }
-                if (!String.IsNullOrEmpty(host) && CoreUtils.Network.Utilitis.InternetUtils.PingHost(host))
+                if (!String.IsNullOrEmpty(host) && DALMEVIA.PCSuit.Network.InternetUtils.PingHost(host))
                 {
                     e.Result = address;
                 }
@@ -173,7 +173,7 @@ namespace DALMEVIA.PCSuit
                     //默认情况认为代理是80端口
                     int port = 80;
                     CoreUtils.Network.Utilitis.ProxyMgr.ProxyType type = CoreUtils.Network.Utilitis.ProxyMgr.GetProxyType();
-                    if (type == CoreUtils.Network.Utilitis.ProxyMgr.ProxyType.Manual)
+                    if (type == CoreUtils.Network.Utilitis.ProxyMgr.ProxyType.USER_PROXY)
                     {
                         //如果是手动代理服务器，默认80端口
                         CoreUtils.Network.Utilitis.ProxyMgr.Proxy proxy = CoreUtils.Network.Utilitis.ProxyMgr.GetProxy();
@@ -261,13 +261,13 @@ namespace DALMEVIA.PCSuit
             // is disabled, so this always takes the unchecked branch.
             if (this.omitUpgrade.Checked)
             {
-                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.OmitUpgrade, bool.TrueString);
-                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.OmitUpgradeVersion, DALMEVIA.PCSuit.CloudServer.AutoUpgrade.GetInstance().GetNewUpgradeVersion());
+                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.Common_AutoUpgrade_NotNotifyThis, bool.TrueString);
+                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.Common_AutoUpgrade_NotNofityVersion, DALMEVIA.PCSuit.CloudServer.AutoUpgrade.GetInstance().GetNewUpgradeVersion());
             }
             else
             {
-                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.OmitUpgrade, bool.FalseString);
-                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.OmitUpgradeVersion, null);
+                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.Common_AutoUpgrade_NotNotifyThis, bool.FalseString);
+                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.Common_AutoUpgrade_NotNofityVersion, null);
             }
         }
         #endregion

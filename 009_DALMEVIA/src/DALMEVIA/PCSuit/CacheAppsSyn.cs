@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+
 namespace DALMEVIA.PCSuit
 {
     /// <summary>
@@ -51,6 +54,55 @@ namespace DALMEVIA.PCSuit
                 return this.sysAppList;
             }
             return this.usrAppList;
+        }
+
+        /// <summary>
+        /// The cached lists as the installer reads them: counts and the system apps.
+        /// </summary>
+        internal AppManInfo GetAppList()
+        {
+            AppManInfo info = new AppManInfo();
+            if (this.sysAppList != null)
+            {
+                info.sysAppNum = this.sysAppList.sysAppsNum;
+                info.sysAppList = ToItems(this.sysAppList, true);
+            }
+            if (this.usrAppList != null)
+            {
+                info.usrAppNum = this.usrAppList.usrAppsNum;
+            }
+            return info;
+        }
+
+        /// <summary>
+        /// The cached app with this package, user apps first; null when none is cached.
+        /// </summary>
+        internal AppItemInfo GetAppInfoByPackage(string packageName)
+        {
+            foreach (AppItemInfo item in ToItems(this.usrAppList, false).Concat(ToItems(this.sysAppList, true)))
+            {
+                if (item.packageName == packageName)
+                {
+                    return item;
+                }
+            }
+            return null;
+        }
+
+        private static List<AppItemInfo> ToItems(AppsInfo list, bool isSys)
+        {
+            List<AppItemInfo> items = new List<AppItemInfo>();
+            if (list != null && list.apps != null)
+            {
+                foreach (AppAttribute app in list.apps)
+                {
+                    if (app != null)
+                    {
+                        items.Add(new AppItemInfo { appName = app.appName, labelName = app.appName, packageName = app.packageName, package = app.packageName, appVersion = app.versionName, versionCode = app.versionCode, sourcePath = app.sourcePath, size = app.pkgSize, isSys = isSys || app.isSysPkg != 0 });
+                    }
+                }
+            }
+            return items;
         }
 
         /// <summary>

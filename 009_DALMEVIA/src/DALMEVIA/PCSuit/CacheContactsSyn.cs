@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using CoreUtils.Common;
-using DALMEVIA.PCSuit.Consts;
+using CoreUtils.Consts;
 
 namespace DALMEVIA.PCSuit
 {
@@ -34,6 +34,8 @@ namespace DALMEVIA.PCSuit
         /// edits it.
         /// </summary>
         private List<ContactAccount> contactAcountsList = null;
+
+        private List<Contact.Ringtone> ringtonesList = null;
 
         /// <summary>
         /// Taken around each change to the lists and to the contacts inside them, so those changes
@@ -145,7 +147,7 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         /// <param name="errorMessage"></param>
         /// <param name="newContact"></param>
-        public void UpdateCacheContacts(string errorMessage, Contact newContact, AndroidOS.APILevel apiLevel)
+        public void UpdateCacheContacts(string errorMessage, Contact newContact, bool isRemoveRingtone, AndroidOS.APILevel apiLevel)
         {
             if (errorMessage == null)
             {
@@ -168,6 +170,12 @@ namespace DALMEVIA.PCSuit
                                     // rather than replacing it, so data missing from the update is
                                     // kept.
                                     UpdateCacheContact(ref contacts, newContact, apiLevel);
+                                    // A ringtone set with the update replaces the cached one; a
+                                    // removed ringtone clears it.
+                                    if (newContact.ringtone != null || isRemoveRingtone)
+                                    {
+                                        contacts.ringtone = isRemoveRingtone ? null : newContact.ringtone;
+                                    }
                                 }
                                 CallbackEvent(null);
                             }
@@ -1258,7 +1266,7 @@ namespace DALMEVIA.PCSuit
         /// <param name="newContactsList"></param>
         /// <param name="newGroupsList"></param>
         /// <param name="newContactAccountsList"></param>
-        public void ReplaceExistList(List<Contact> newContactsList, List<Group> newGroupsList, List<ContactAccount> newContactAccountsList)
+        public void ReplaceExistList(List<Contact> newContactsList, List<Group> newGroupsList, List<ContactAccount> newContactAccountsList, List<Contact.Ringtone> newRingtones)
         {
             // All three lists are swapped under one lock, so they change together. Passing null
             // for any of them empties that cache.
@@ -1267,6 +1275,7 @@ namespace DALMEVIA.PCSuit
                 contactsList = newContactsList;
                 groupsList = newGroupsList;
                 this.contactAcountsList = newContactAccountsList;
+                this.ringtonesList = newRingtones;
             }
 
             // Watchers are notified once, after the swap.
@@ -1279,7 +1288,7 @@ namespace DALMEVIA.PCSuit
         /// <param name="newContacts"></param>
         /// <param name="newGroups"></param>
         /// <param name="newAccounts"></param>
-        public void InsertBatchContacts(List<Contact> newContacts, List<Group> newGroups, List<ContactAccount> newAccounts)
+        public void InsertBatchContacts(List<Contact> newContacts, List<Group> newGroups, List<ContactAccount> newAccounts, List<Contact.Ringtone> newRingtones)
         {
 
             // Each list is appended as it comes, with no duplicate check or name sort. A null
@@ -1312,6 +1321,15 @@ namespace DALMEVIA.PCSuit
                         contactAcountsList = new List<ContactAccount>();
                     }
                     contactAcountsList.AddRange(newAccounts);
+                }
+
+                if (newRingtones != null)
+                {
+                    if (ringtonesList == null)
+                    {
+                        ringtonesList = new List<Contact.Ringtone>();
+                    }
+                    ringtonesList.AddRange(newRingtones);
                 }
             }
 
@@ -1349,6 +1367,28 @@ namespace DALMEVIA.PCSuit
         public List<ContactAccount> GetContactAccountsList()
         {
             return this.contactAcountsList;
+        }
+
+        /// <summary>
+        /// The phone's ringtones, internal and external storage (Ringtone.isInternal).
+        /// </summary>
+        public List<Contact.Ringtone> GetRingtoneList()
+        {
+            return this.ringtonesList;
+        }
+
+        public List<Contact.Ringtone> GetRingtoneInternalList()
+        {
+            List<Contact.Ringtone> ringtones = this.ringtonesList;
+            return ringtones == null ? null : ringtones.FindAll(r => r != null && r.isInternal);
+        }
+
+        /// <summary>
+        /// The lock taken around changes to the lists, for readers that enumerate them.
+        /// </summary>
+        public object GetLockObject()
+        {
+            return lockObj;
         }
         #endregion
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CoreUtils.Common;
+using DALMEVIA.PCSuit.Cache;
 
 namespace DALMEVIA.PCSuit
 {
@@ -174,6 +175,33 @@ namespace DALMEVIA.PCSuit
         /// Stores the caller's list as is, without copying it, so later edits to either one show up
         /// in the other.
         /// </summary>
+        /// <summary>
+        /// Puts the phone's multimedia messages into the list in place of the ones held before,
+        /// keeping the list newest first.
+        /// </summary>
+        public void InsertMMStoCache(List<SMS> mmsList)
+        {
+            try
+            {
+                if (mSmsList == null)
+                {
+                    mSmsList = new List<SMS>();
+                }
+                mSmsList.RemoveAll(s => s != null && s.isMMS);
+                if (mmsList != null)
+                {
+                    mSmsList.AddRange(mmsList);
+                }
+                mSmsList.Sort((a, b) => b.date.CompareTo(a.date));
+                UpdateCacheDevicesSMSCount();
+                CallbackEvent(null);
+            }
+            catch (Exception ex)
+            {
+                LogEx.ERROR("[SMS]", "Message: " + ex.Message + "; Stack: " + ex.StackTrace);
+            }
+        }
+
         public void SetSMSList(List<SMS> smsList)
         {
             mSmsList = smsList;

@@ -1131,6 +1131,34 @@ namespace DALMEVIA.PCSuit
         public Ringtone ringtone;
 
         /// <summary>
+        /// Clears the row ids of the contact and of all its parts, so that each part is written as
+        /// a new row.
+        /// </summary>
+        public static void CleanContactsInfoId(ref Contact contact)
+        {
+            if (contact == null)
+            {
+                return;
+            }
+            contact.raw_id = null;
+            List<IDAttribute> parts = new List<IDAttribute> { contact.person, contact.name, contact.note, contact.nickname };
+            foreach (System.Collections.IEnumerable list in new System.Collections.IEnumerable[] { contact.companies, contact.phones, contact.emails, contact.addresses, contact.ims, contact.photos, contact.groupsMember })
+            {
+                if (list != null)
+                {
+                    parts.AddRange(list.Cast<IDAttribute>());
+                }
+            }
+            foreach (IDAttribute part in parts)
+            {
+                if (part != null)
+                {
+                    part._id = null;
+                }
+            }
+        }
+
+        /// <summary>
         /// Nickname row of a contact; type is the phone's nickname type column.
         /// </summary>
         public class NickName : IDAttribute

@@ -11,5 +11,14 @@ namespace DALMEVIA.PCSuit
         public String account_type;
         public String should_sync;
         public String ungrouped_visible;
+        public bool isReadOnly;
+        public bool isVisible;
+
+        /// <summary>
+        /// The program's own account ("com.norvitec"): it stands for all accounts, holds the
+        /// contacts that have none, and takes the id wandou_id.
+        /// </summary>
+        public static readonly String ALL_ACCOUNT_NAME = "All";
+        public static readonly int wandou_id = -1;
     }
 }

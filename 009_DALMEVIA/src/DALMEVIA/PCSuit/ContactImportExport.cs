@@ -109,6 +109,34 @@ namespace DALMEVIA.PCSuit
             this.ExportContacts(type, filePath, temp, tempgroup);
         }
 
+        /// <summary>
+        /// Adds a group of that name to the import list unless it is there already. Imported
+        /// members name their group until the group is inserted and gets its id.
+        /// </summary>
+        internal static void InitGroups(ref List<Group> groupsList, string groupName)
+        {
+            if (groupsList == null)
+            {
+                groupsList = new List<Group>();
+            }
+            if (!string.IsNullOrEmpty(groupName) && !groupsList.Exists(g => g.name == groupName))
+            {
+                groupsList.Add(new Group { name = groupName });
+            }
+        }
+
+        internal static string GetGroupNameFromID(List<Group> groupsList, string groupID)
+        {
+            Group group = groupsList == null ? null : groupsList.Find(g => g != null && g._id == groupID);
+            return group == null ? null : group.name;
+        }
+
+        internal static string GetGroupSystemIDFromID(List<Group> groupsList, string groupID)
+        {
+            Group group = groupsList == null ? null : groupsList.Find(g => g != null && g._id == groupID);
+            return group == null ? null : group.system_id;
+        }
+
         #endregion
 
         #region Private
@@ -138,7 +166,7 @@ namespace DALMEVIA.PCSuit
                         case ContactImportExportHelper.Type.CSV_WINDOWS_MAIL:
                         case ContactImportExportHelper.Type.CSV_NOKIA:
                         case ContactImportExportHelper.Type.CSV_MOTORAL:
-                            ContactsCSV.ImportCSV(type, path, ref contactsList, ref groupsList);
+                            ContactsCSV.ImportCSV(ContactImportExportHelper.ToFileType(type), path, ref contactsList, ref groupsList);
                             break;
                         case ContactImportExportHelper.Type.VCARD:
                             ContactsVCard.ImportVCard(path, ref contactsList, ref groupsList);
@@ -183,7 +211,7 @@ namespace DALMEVIA.PCSuit
                                 // CSV is written in the system ANSI code page, vCard in UTF-8.
                                 using (StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.Default))
                                 {
-                                    ContactsCSV.ExportCSV(streamWriter, type, filePath, contactsList, groupsList);
+                                    ContactsCSV.ExportCSV(streamWriter, ContactImportExportHelper.ToFileType(type), filePath, contactsList, groupsList);
                                 }
                             }
                             break;
@@ -299,7 +327,7 @@ namespace DALMEVIA.PCSuit
                     mIsCancelContactImported = false;
                     // Removes contacts equal to ones already cached from the phone before
                     // inserting, so duplicates are not created.
-                    ContactsCompare.RemoveValueEqualWithCache(ref mContactsList);
+                    ContactSorting.ContactDuplicateRemover.RemoveDuplicates(ref mContactsList);
                     this.InsertContact();
                 }
             }

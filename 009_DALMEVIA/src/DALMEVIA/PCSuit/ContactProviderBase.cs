@@ -34,7 +34,17 @@ namespace DALMEVIA.PCSuit
 	/// <summary>
 	/// Invalid is the not-set value.
 	/// </summary>
-	public enum ImportStatus { Success, Error, Canceled, Invalid };
+	/// <summary>
+	/// Outcome of a contact import or batch group-member change; the other spellings name the
+	/// same outcomes. A capacity stop and a finish with contacts left over have values of their own.
+	/// </summary>
+	public enum ImportStatus
+	{
+		Success, Error, Canceled, Invalid, IMPORT_ERROR_CAPACITY_EXCEPTION, IMPORT_FINISHED_RETAINED_LICENSE,
+		Sucessful = Success, Done = Success, Normal = Success,
+		Failed = Error, Abnormal = Error, IMPORT_ERROR_COMMON = Error,
+		Cancelled = Canceled, Cancel = Canceled, WorkCancel = Canceled
+	};
 	public enum ExportStatus { Success, Error, Invalid }
 
 	interface IContactsQuery

@@ -815,8 +815,8 @@ namespace DALMEVIA.PCSuit
                                 break;
                             case AndroidDataTables.Type.PHOTO:
                                 // Photo rows are limited further to non-deleted entries with a
-                                // non-empty photo.
-                                r = ParseContactsGroupsList.QueryAndSendTable(DataTransferStatusCallbak, mQueryTableNames[i], conditionString, "deleted=0  AND photo IS NOT NULL AND photo <> ''", null, ref mMessageIDType, ref mAllMessageID);
+                                // non-empty photo, joined to the id condition.
+                                r = ParseContactsGroupsList.QueryAndSendTable(DataTransferStatusCallbak, mQueryTableNames[i], conditionString + " AND deleted=0  AND photo IS NOT NULL AND photo <> ''", null, null, ref mMessageIDType, ref mAllMessageID);
                                 LogEx.TRACE("[Contact]", mQueryTableNames[i].ToString() + " sent for query");
                                 break;
                             case AndroidDataTables.Type.COMPANY:

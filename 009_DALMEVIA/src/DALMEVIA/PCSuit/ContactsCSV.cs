@@ -4,6 +4,7 @@ using System.Data.OleDb;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
+using CoreUtils.Common;
 
 namespace DALMEVIA.PCSuit
 {
@@ -443,7 +444,7 @@ namespace DALMEVIA.PCSuit
                     if (row[index[i]] != System.DBNull.Value)
                     {
                         c.name = c.name + row[index[i]].ToString() + ",";
-                        c.type = (int)Contact.AvailableAttributes.ValueEnum.Work;
+                        c.type = (int)Contact.Company.Type.WORK;
                     }
                 }
 

@@ -20,7 +20,7 @@ namespace DALMEVIA.PCSuit
                 if (!System.IO.File.Exists(vcardFilePathList)) return;
                 // The encoding is detected before reading; the reader may still switch to a byte
                 // order mark if one is present.
-                System.Text.Encoding encoding = DALMEVIA.PCSuit.FileEncoding.GetType(vcardFilePathList);
+                System.Text.Encoding encoding = CoreUtils.Common.FileEncoding.GetType(vcardFilePathList);
                 using (System.IO.StreamReader reader = new System.IO.StreamReader(vcardFilePathList, encoding, true))
                 {
                     string contents = reader.ReadToEnd();
@@ -140,11 +140,11 @@ namespace DALMEVIA.PCSuit
                     lableString = null;
                     if (company != null)
                     {
-                        if (company.type == (int)Contact.Company.Aux_Type.WORK)
+                        if (company.type == (int)Contact.Company.Type.WORK)
                         {
-                            typeString = VCardProperties.Type.TYPE + Contact.Company.Aux_Type.WORK;
+                            typeString = VCardProperties.Type.TYPE + Contact.Company.Type.WORK;
                         }
-                        else if (company.type == (int)Contact.Company.Aux_Type.CUSTOM)
+                        else if (company.type == (int)Contact.Company.Type.CUSTOM)
                         {
                             lableString = VCardProperties.Type.TYPE + company.label;
                         }
@@ -161,19 +161,19 @@ namespace DALMEVIA.PCSuit
                     lableString = null;
                     if (phone != null)
                     {
-                        if (phone.type == (int)Contact.Phone.Aux_Type.HOME)
+                        if (phone.type == (int)Contact.Phone.Type.HOME)
                         {
-                            typeString = VCardProperties.Type.TYPE + Contact.Phone.Aux_Type.HOME;
+                            typeString = VCardProperties.Type.TYPE + Contact.Phone.Type.HOME;
                         }
-                        else if (phone.type == (int)Contact.Phone.Aux_Type.MOBILE)
+                        else if (phone.type == (int)Contact.Phone.Type.MOBILE)
                         {
                             typeString = VCardProperties.Type.TYPE + VCardProperties.Type.CELL;
                         }
-                        else if (phone.type == (int)Contact.Phone.Aux_Type.WORK)
+                        else if (phone.type == (int)Contact.Phone.Type.WORK)
                         {
-                            typeString = VCardProperties.Type.TYPE + Contact.Phone.Aux_Type.WORK;
+                            typeString = VCardProperties.Type.TYPE + Contact.Phone.Type.WORK;
                         }
-                        else if (phone.type == (int)Contact.Phone.Aux_Type.CUSTOM)
+                        else if (phone.type == (int)Contact.Phone.Type.CUSTOM)
                         {
                             lableString = VCardProperties.Type.TYPE + phone.label;
                         }
@@ -190,15 +190,15 @@ namespace DALMEVIA.PCSuit
                     lableString = null;
                     if (addr != null)
                     {
-                        if (addr.type == (int)Contact.Address.Aux_Type.HOME)
+                        if (addr.type == (int)Contact.Address.Type.HOME)
                         {
-                            typeString = VCardProperties.Type.TYPE + Contact.Address.Aux_Type.HOME;
+                            typeString = VCardProperties.Type.TYPE + Contact.Address.Type.HOME;
                         }
-                        else if (addr.type == (int)Contact.Address.Aux_Type.WORK)
+                        else if (addr.type == (int)Contact.Address.Type.WORK)
                         {
-                            typeString = VCardProperties.Type.TYPE + Contact.Address.Aux_Type.WORK;
+                            typeString = VCardProperties.Type.TYPE + Contact.Address.Type.WORK;
                         }
-                        else if (addr.type == (int)Contact.Address.Aux_Type.CUSTOM)
+                        else if (addr.type == (int)Contact.Address.Type.CUSTOM)
                         {
                             lableString = VCardProperties.Type.TYPE + addr.label;
                         }
@@ -215,15 +215,15 @@ namespace DALMEVIA.PCSuit
                     lableString = null;
                     if (email != null)
                     {
-                        if (email.type == (int)Contact.Email.Aux_Type.HOME)
+                        if (email.type == (int)Contact.Email.Type.HOME)
                         {
-                            typeString = VCardProperties.Type.TYPE + Contact.Email.Aux_Type.HOME;
+                            typeString = VCardProperties.Type.TYPE + Contact.Email.Type.HOME;
                         }
-                        else if (email.type == (int)Contact.Email.Aux_Type.WORK)
+                        else if (email.type == (int)Contact.Email.Type.WORK)
                         {
-                            typeString = VCardProperties.Type.TYPE + Contact.Email.Aux_Type.WORK;
+                            typeString = VCardProperties.Type.TYPE + Contact.Email.Type.WORK;
                         }
-                        else if (email.type == (int)Contact.Email.Aux_Type.CUSTOM)
+                        else if (email.type == (int)Contact.Email.Type.CUSTOM)
                         {
                             lableString = VCardProperties.Type.TYPE + email.label;
                         }
@@ -569,21 +569,21 @@ namespace DALMEVIA.PCSuit
                                         {
                                             if (typeString.Equals(VCardProperties.Type.HOME))
                                             {
-                                                typeInt = (int)Contact.Address.Aux_Type.HOME;
+                                                typeInt = (int)Contact.Address.Type.HOME;
                                             }
                                             else if (typeString.Equals(VCardProperties.Type.WORK))
                                             {
-                                                typeInt = (int)Contact.Address.Aux_Type.WORK;
+                                                typeInt = (int)Contact.Address.Type.WORK;
                                             }
                                             else
                                             {
-                                                typeInt = (int)Contact.Address.Aux_Type.CUSTOM;
+                                                typeInt = (int)Contact.Address.Type.CUSTOM;
                                                 labelString = typeString;
                                             }
                                         }
                                         else if (labelString == null)
                                         {
-                                            typeInt = (int)Contact.Address.Aux_Type.OTHER;
+                                            typeInt = (int)Contact.Address.Type.OTHER;
                                         }
                                         Contact.Address addr = new Contact.Address { addr = values.Replace(@"\n", Environment.NewLine), type = typeInt, label = labelString };
                                         contact.addresses.Add(addr);
@@ -596,21 +596,21 @@ namespace DALMEVIA.PCSuit
                                         {
                                             if (typeString.Equals(VCardProperties.Type.HOME))
                                             {
-                                                typeInt = (int)Contact.Email.Aux_Type.HOME;
+                                                typeInt = (int)Contact.Email.Type.HOME;
                                             }
                                             else if (typeString.Equals(VCardProperties.Type.WORK))
                                             {
-                                                typeInt = (int)Contact.Email.Aux_Type.WORK;
+                                                typeInt = (int)Contact.Email.Type.WORK;
                                             }
                                             else
                                             {
-                                                typeInt = (int)Contact.Email.Aux_Type.CUSTOM;
+                                                typeInt = (int)Contact.Email.Type.CUSTOM;
                                                 labelString = typeString;
                                             }
                                         }
                                         else if (labelString == null)
                                         {
-                                            typeInt = (int)Contact.Email.Aux_Type.OTHER;
+                                            typeInt = (int)Contact.Email.Type.OTHER;
                                         }
                                         Contact.Email email = new Contact.Email { address = values.Replace(@"\n", Environment.NewLine), type = typeInt, label = labelString };
                                         contact.emails.Add(email);
@@ -631,17 +631,17 @@ namespace DALMEVIA.PCSuit
                                         {
                                             if (typeString.Equals(VCardProperties.Type.WORK))
                                             {
-                                                typeInt = (int)Contact.Company.Aux_Type.WORK;
+                                                typeInt = (int)Contact.Company.Type.WORK;
                                             }
                                             else
                                             {
-                                                typeInt = (int)Contact.Company.Aux_Type.CUSTOM;
+                                                typeInt = (int)Contact.Company.Type.CUSTOM;
                                                 labelString = typeString;
                                             }
                                         }
                                         else if (labelString == null)
                                         {
-                                            typeInt = (int)Contact.Company.Aux_Type.OTHER;
+                                            typeInt = (int)Contact.Company.Type.OTHER;
                                         }
                                         Contact.Company company = new Contact.Company { name = values.Replace(@"\n", Environment.NewLine), type = typeInt, label = labelString };
                                         contact.companies.Add(company);
@@ -654,17 +654,17 @@ namespace DALMEVIA.PCSuit
                                         {
                                             if (typeString.Equals(VCardProperties.Type.WORK))
                                             {
-                                                typeInt = (int)Contact.Company.Aux_Type.WORK;
+                                                typeInt = (int)Contact.Company.Type.WORK;
                                             }
                                             else
                                             {
-                                                typeInt = (int)Contact.Company.Aux_Type.CUSTOM;
+                                                typeInt = (int)Contact.Company.Type.CUSTOM;
                                                 labelString = typeString;
                                             }
                                         }
                                         else if (labelString == null)
                                         {
-                                            typeInt = (int)Contact.Company.Aux_Type.OTHER;
+                                            typeInt = (int)Contact.Company.Type.OTHER;
                                         }
                                         Contact.Company company = new Contact.Company { name = values.Replace(@"\n", Environment.NewLine), type = typeInt, label = labelString };
                                         contact.companies.Add(company);
@@ -733,25 +733,25 @@ namespace DALMEVIA.PCSuit
                                         {
                                             if (typeString.Equals(VCardProperties.Type.HOME))
                                             {
-                                                typeInt = (int)Contact.Phone.Aux_Type.HOME;
+                                                typeInt = (int)Contact.Phone.Type.HOME;
                                             }
                                             else if (typeString.Equals(VCardProperties.Type.WORK))
                                             {
-                                                typeInt = (int)Contact.Phone.Aux_Type.WORK;
+                                                typeInt = (int)Contact.Phone.Type.WORK;
                                             }
                                             else if (typeString.Equals(VCardProperties.Type.CELL))
                                             {
-                                                typeInt = (int)Contact.Phone.Aux_Type.MOBILE;
+                                                typeInt = (int)Contact.Phone.Type.MOBILE;
                                             }
                                             else
                                             {
-                                                typeInt = (int)Contact.Phone.Aux_Type.CUSTOM;
+                                                typeInt = (int)Contact.Phone.Type.CUSTOM;
                                                 labelString = typeString;
                                             }
                                         }
                                         else if (labelString == null)
                                         {
-                                            typeInt = (int)Contact.Phone.Aux_Type.OTHER;
+                                            typeInt = (int)Contact.Phone.Type.OTHER;
                                         }
                                         Contact.Phone phone = new Contact.Phone { number = values.Replace(@"\n", Environment.NewLine), type = typeInt, label = labelString };
                                         contact.phones.Add(phone);

@@ -7,6 +7,7 @@ using System.Management;
 using ProgressEvents;
 using StatusEvents;
 using fa9i70uZs3AFH0UeIFI;
+using CoreUtils.TaskMgr;
 
 namespace DALMEVIA.PCSuit
 {
@@ -28,8 +29,8 @@ namespace DALMEVIA.PCSuit
         public TransFileProgress TransferProgressCallback;
         public event EventHandler<TaskEventArgs> TransferProgressEvent;
 
-        private FileTransferStruct taskItem;
-        public FileTransferStruct TaskItem
+        private FileTransfer2.FileTransferTask taskItem;
+        public FileTransfer2.FileTransferTask TaskItem
         {
             get { return taskItem; }
         }
@@ -52,7 +53,7 @@ namespace DALMEVIA.PCSuit
         private DateTime startTransTime = DateTime.MinValue;
         private bool isScanCallbackCompleted = true;
 
-        public FileTransferTask(FileTransferStruct taskItem)
+        public FileTransferTask(FileTransfer2.FileTransferTask taskItem)
         {
             this.taskItem = taskItem;
             localDiskModel = new LocalDiskModel();
@@ -91,8 +92,8 @@ namespace DALMEVIA.PCSuit
             if (connectStatus == DeviceConnectionStatus.WifiConnected && systemNotificationAdapter == null)
             {
                 systemNotificationAdapter = SystemAdapter.GetInstance();
-                systemNotificationAdapter.ScanVideoFileCompleted += new EventHandler<TaskStatusEventArgs>(adapter_ScanFileCompleted);
-                systemNotificationAdapter.ScanImageFileCompleted += new EventHandler<PhoneImageStatusEventArgs>(adapter_ScanFileCompleted);
+                systemNotificationAdapter.VideoFileScanCompleted += new EventHandler<TaskStatusEventArgs>(adapter_ScanFileCompleted);
+                systemNotificationAdapter.ImageFileScanCompleted += new EventHandler<PhoneImageStatusEventArgs>(adapter_ScanFileCompleted);
             }
 
             if (fileProvider == null)
@@ -134,7 +135,7 @@ namespace DALMEVIA.PCSuit
                     // At this API level phone paths need the "/mnt" prefix, so "/sdcard/a.mp4"
                     // becomes "/mnt/sdcard/a.mp4". Only one path is changed, and localPath is
                     // checked first.
-                    if(AdapterParent.GetApiLevel() == Consts.AndroidOS.APILevel.API_LEVELEND)
+                    if(AdapterParent.GetApiLevel() == CoreUtils.Consts.AndroidOS.APILevel.Eight)
                     {
                         if(taskItem.localPath.StartsWith("/sdcard"))
                         {
@@ -151,14 +152,14 @@ namespace DALMEVIA.PCSuit
                 // go through the phone's file provider.
                 if (connectStatus == DeviceConnectionStatus.WifiConnected)
                 {
-                    if (taskItem.transMode == FileTransferStruct.Mode.SendtoPhone
-                        || taskItem.transMode == FileTransferStruct.Mode.SendtoSDCard)
+                    if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone
+                        || taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
                     {
                         fileProvider.PushFile(taskItem.localPath,
                             taskItem.destPath, TransFileCallback, TransFileProgress, ErrorCallback);
                     }
-                    else if (taskItem.transMode == FileTransferStruct.Mode.GetFromPhone
-                        || taskItem.transMode == FileTransferStruct.Mode.GetFromSDCard)
+                    else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone
+                        || taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromSDCard)
                     {
                         fileProvider.PullFile(taskItem.destPath,
                             taskItem.localPath, TransFileCallback, TransFileProgress, ErrorCallback);
@@ -172,17 +173,17 @@ namespace DALMEVIA.PCSuit
                     || connectStatus == DeviceConnectionStatus.MTPConnected
                     || connectStatus == DeviceConnectionStatus.StorageModeConnected)
                 {
-                    if (taskItem.transMode == FileTransferStruct.Mode.SendtoPhone)
+                    if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone)
                     {
                         fileProvider.PushFile(taskItem.localPath,
                             taskItem.destPath, TransFileCallback, TransFileProgress, ErrorCallback);
                     }
-                    else if (taskItem.transMode == FileTransferStruct.Mode.GetFromPhone)
+                    else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone)
                     {
                         fileProvider.PullFile(taskItem.destPath,
                             taskItem.localPath, TransFileCallback, TransFileProgress, ErrorCallback);
                     }
-                    else if (taskItem.transMode == FileTransferStruct.Mode.SendtoSDCard)
+                    else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
                     {
                         string destpath = taskItem.destPath;
 
@@ -196,7 +197,7 @@ namespace DALMEVIA.PCSuit
                         localDiskModel.TransferFile(taskItem.localPath, destpath,
                             TransFileCallback, TransFileProgress, ErrorCallback);
                     }
-                    else if (taskItem.transMode == FileTransferStruct.Mode.GetFromSDCard)
+                    else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromSDCard)
                     {
                         string localpath = taskItem.localPath;
                         if (taskItem.localPath.StartsWith("/sdcard"))
@@ -271,7 +272,7 @@ namespace DALMEVIA.PCSuit
                     {
                         // The direction is taken from transMode. A null task item is treated as a
                         // pull.
-                        if (taskItem != null && (taskItem.transMode == FileTransferStruct.Mode.SendtoPhone || taskItem.transMode == FileTransferStruct.Mode.SendtoSDCard))
+                        if (taskItem != null && (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone || taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard))
                         {
                             fileProvider.StopPushFile();
                         }
@@ -283,14 +284,14 @@ namespace DALMEVIA.PCSuit
                 }
                 else if (connectStatus == DeviceConnectionStatus.MTPConnected)
                 {
-                    if (taskItem != null && (taskItem.transMode == FileTransferStruct.Mode.SendtoPhone))
+                    if (taskItem != null && (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone))
                     {
                         if (fileProvider != null)
                         {
                             fileProvider.StopPushFile();
                         }
                     }
-                    else if (taskItem != null && taskItem.transMode == FileTransferStruct.Mode.GetFromPhone)
+                    else if (taskItem != null && taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone)
                     {
                         if (fileProvider != null)
                         {
@@ -350,7 +351,7 @@ namespace DALMEVIA.PCSuit
 
                 mFinishArgs = arg;
 
-                if (taskItem.transType == FileTransferStruct.Type.Video)
+                if (taskItem.transType == FileTransfer2.FileTransferTask.Type.Video)
                 {
                     if(errcode== FileTransferStatusCode.FILE_SAVE_SUCCESS || errcode == FileTransferStatusCode.FILE_NOT_EXIST)
                     {
@@ -360,7 +361,7 @@ namespace DALMEVIA.PCSuit
                         // that the scan is done. Otherwise it finishes here.
                         if (systemNotificationAdapter != null && status == DeviceConnectionStatus.WifiConnected)
                         {
-                            systemNotificationAdapter.ScanSDCardFile(remotefile,FileTransferStruct.Type.Video);
+                            systemNotificationAdapter.ScanSdCardFiles(remotefile, FileTransfer2.FileTransferTask.Type.Video);
                         }
                         else
                         {
@@ -379,14 +380,14 @@ namespace DALMEVIA.PCSuit
                         Error();
                     }
                 }
-                else if (taskItem.transType == FileTransferStruct.Type.Photo)
+                else if (taskItem.transType == FileTransfer2.FileTransferTask.Type.Photo)
                 {
                     if (errcode == FileTransferStatusCode.FILE_SAVE_SUCCESS || errcode == FileTransferStatusCode.FILE_NOT_EXIST)
                     {
                         DeviceConnectionStatus status = multiDeviceStatus.GetConnectedStatus();
                         if (systemNotificationAdapter != null && status == DeviceConnectionStatus.WifiConnected)
                         {
-                            systemNotificationAdapter.ScanSDCardFile(remotefile, FileTransferStruct.Type.Photo);
+                            systemNotificationAdapter.ScanSdCardFiles(remotefile, FileTransfer2.FileTransferTask.Type.Photo);
                         }
                         else
                         {
@@ -404,9 +405,9 @@ namespace DALMEVIA.PCSuit
                         Error();
                     }
                 }
-                else if (taskItem.transType == FileTransferStruct.Type.Others ||
-                    taskItem.transType == FileTransferStruct.Type.App ||
-                    taskItem.transType == FileTransferStruct.Type.EBook)
+                else if (taskItem.transType == FileTransfer2.FileTransferTask.Type.NotSet ||
+                    taskItem.transType == FileTransfer2.FileTransferTask.Type.App ||
+                    taskItem.transType == FileTransfer2.FileTransferTask.Type.EBook)
                 {
                     adapter_ScanFileCompleted(
                         this, new TaskStatusEventArgs()

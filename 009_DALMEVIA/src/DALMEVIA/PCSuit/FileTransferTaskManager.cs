@@ -1,6 +1,8 @@
 using System;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Network.ConnectionService;
+using CoreUtils.TaskMgr;
+using DALMEVIA.PCSuit.Cache;
 
 namespace DALMEVIA.PCSuit
 {
@@ -56,7 +58,7 @@ namespace DALMEVIA.PCSuit
                         FileTransferTask item = task as FileTransferTask;
 
                         long sizeavailable = -1L;
-                        if (item.TaskItem.transMode == FileTransferStruct.Mode.SendtoSDCard)
+                        if (item.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
                         {
                             if (long.TryParse(CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo().sdAvailable, out sizeavailable))
                             {
@@ -64,7 +66,7 @@ namespace DALMEVIA.PCSuit
                                 return base.AddTask(task, isAutoStart);
                             }
                         }
-                        else if (item.TaskItem.transMode == FileTransferStruct.Mode.SendtoPhone)
+                        else if (item.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone)
                         {
                             if (long.TryParse(CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo().osStorageAvailable, out sizeavailable))
                             {
@@ -72,8 +74,8 @@ namespace DALMEVIA.PCSuit
                                 return base.AddTask(task, isAutoStart);
                             }
                         }
-                        else if (item.TaskItem.transMode == FileTransferStruct.Mode.GetFromPhone ||
-                            item.TaskItem.transMode == FileTransferStruct.Mode.GetFromSDCard)
+                        else if (item.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone ||
+                            item.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromSDCard)
                         {
                             mAutoStartTaskTotalCount++;
                             return base.AddTask(task, isAutoStart);

@@ -99,7 +99,7 @@ namespace DALMEVIA.PCSuit
             {
                 // A setting counts as off only when it equals Boolean.FalseString. A missing or
                 // unrecognised value leaves auto start on.
-                string autoStart = UserSettings.GetKeyValue(UserSettings.Type.PLAY_IPOD_WHEN_CONNECT);
+                string autoStart = UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStart);
                 if (Boolean.FalseString == autoStart)
                 {
                     this.AutoStart.Checked = false;
@@ -111,7 +111,7 @@ namespace DALMEVIA.PCSuit
 
                 // CLOSE_EXIT is inverted relative to its name: FalseString means the window close
                 // button exits, and anything else means minimise to the tray.
-                string closeExit = UserSettings.GetKeyValue(UserSettings.Type.CLOSE_EXIT);
+                string closeExit = UserSettings.GetKeyValue(UserSettings.Type.Common_CloseIntoTaskIcon);
                 if (Boolean.FalseString == closeExit)
                 {
                     this.CloseWithoutExit.Checked = false;
@@ -125,7 +125,7 @@ namespace DALMEVIA.PCSuit
 
                 // AUTO_TRANS and AUTO_INSTALL are the opposite of AUTO_START: they are on only
                 // when they equal Boolean.TrueString exactly, so a missing value means off.
-                if (UserSettings.GetKeyValue(UserSettings.Type.AUTO_TRANS) == Boolean.TrueString)
+                if (UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStartTaskStarted) == Boolean.TrueString)
                 {
                     this.AutoTransferWhileStarted.Checked = true;
                 }
@@ -134,7 +134,7 @@ namespace DALMEVIA.PCSuit
                     this.AutoTransferWhileStarted.Checked = false;
                 }
 
-                if (UserSettings.GetKeyValue(UserSettings.Type.AUTO_INSTALL) == Boolean.TrueString)
+                if (UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStartTransferConnected) == Boolean.TrueString)
                 {
                     this.AutoTransferWhileConnect.Checked = true;
                 }
@@ -163,7 +163,7 @@ namespace DALMEVIA.PCSuit
                 // mAppAutoUpgrade holds the pending choice as a string. It is only persisted in
                 // SettingSubmit_Click, so cancelling discards toggles made with
                 // SetAutoUpgradeState.
-                this.mAppAutoUpgrade = UserSettings.GetKeyValue(UserSettings.Type.APP_AUTO_UPGRADE);
+                this.mAppAutoUpgrade = UserSettings.GetKeyValue(UserSettings.Type.App_AutoUpgrade);
                 if (mAppAutoUpgrade == Boolean.TrueString)
                 {
                     this.AutoUpgradeState.Text = ResourcesApp.Setting_AutoUpgrade_Enable_Text;
@@ -225,11 +225,11 @@ namespace DALMEVIA.PCSuit
             try
             {
 
-                UserSettings.SetKeyValue(UserSettings.Type.PLAY_IPOD_WHEN_CONNECT, AutoStart.Checked.ToString());
-                UserSettings.SetKeyValue(UserSettings.Type.CLOSE_EXIT, CloseWithoutExit.Checked.ToString());
-                UserSettings.SetKeyValue(UserSettings.Type.AUTO_TRANS, AutoTransferWhileStarted.Checked.ToString());
-                UserSettings.SetKeyValue(UserSettings.Type.AUTO_INSTALL, AutoTransferWhileConnect.Checked.ToString());
-                UserSettings.SetKeyValue(UserSettings.Type.APP_AUTO_UPGRADE, this.mAppAutoUpgrade);
+                UserSettings.SetKeyValue(UserSettings.Type.Common_AutoStart, AutoStart.Checked.ToString());
+                UserSettings.SetKeyValue(UserSettings.Type.Common_CloseIntoTaskIcon, CloseWithoutExit.Checked.ToString());
+                UserSettings.SetKeyValue(UserSettings.Type.Common_AutoStartTaskStarted, AutoTransferWhileStarted.Checked.ToString());
+                UserSettings.SetKeyValue(UserSettings.Type.Common_AutoStartTransferConnected, AutoTransferWhileConnect.Checked.ToString());
+                UserSettings.SetKeyValue(UserSettings.Type.App_AutoUpgrade, this.mAppAutoUpgrade);
 
                 this.SaveVideoConfig();
                 this.SaveEBookConfig();
@@ -240,7 +240,7 @@ namespace DALMEVIA.PCSuit
                 // only when the user picked a new folder in this session.
                 if (mCustomDir != null)
                 {
-                    UserSettings.SetKeyValue(UserSettings.Type.CUSTOM_DIR, mCustomDir);
+                    UserSettings.SetKeyValue(UserSettings.Type.Common_DownloadFolder, mCustomDir);
 
                     string appDir = "";
                     // This adds "Download\\" under the chosen folder and avoids a doubled
@@ -255,7 +255,7 @@ namespace DALMEVIA.PCSuit
                         appDir = mCustomDir + "\\Download\\";
                     }
 
-                    UserSettings.SetKeyValue(UserSettings.Type.APP_DEFAULT_SAVE_DIR, appDir);
+                    UserSettings.SetKeyValue(UserSettings.Type.App_DownloadFolder, appDir);
 
                     // The video import controller is told after the new save folder is stored, so
                     // it picks up the updated directory.
@@ -344,10 +344,10 @@ namespace DALMEVIA.PCSuit
                 case ProxyMgr.ProxyType.NONE:
                     this.radioBtn_None.Checked = true;
                     break;
-                case ProxyMgr.ProxyType.CUSTOM:
+                case ProxyMgr.ProxyType.USER_PROXY:
                     this.radioBtn_Custom.Checked = true;
                     break;
-                case ProxyMgr.ProxyType.SYSTEM:
+                case ProxyMgr.ProxyType.IE_PROXY:
                 default:
                     this.radioBtn_None.Checked = true;
                     break;
@@ -375,7 +375,7 @@ namespace DALMEVIA.PCSuit
         {
             bool ret = false;
 
-            if (this.mType == ProxyMgr.ProxyType.CUSTOM)
+            if (this.mType == ProxyMgr.ProxyType.USER_PROXY)
             {
                 //validate 
                 if (this.textBox_Host.Text == null || this.textBox_Host.Text.Equals("") ||
@@ -465,7 +465,7 @@ namespace DALMEVIA.PCSuit
         {
             this.SetProxyCustom(true);
             ProxyTest.Enabled = true; ;
-            this.mType = ProxyMgr.ProxyType.CUSTOM;
+            this.mType = ProxyMgr.ProxyType.USER_PROXY;
         }
 
         private void SetProxyCustom(bool isEnable)
@@ -603,7 +603,7 @@ namespace DALMEVIA.PCSuit
             }
 
             // init convert format
-            _videoConvertFormat = VideoInfoConverter.GetConvertFormatSetting();
+            _videoConvertFormat = VideoInfoConverter.GetVideoFormatSetting();
             // Format matching works the same way: an unrecognised stored format falls back to
             // plain MP4.
             if (ResourcesVideo.Video_NoTran.Equals(_videoConvertFormat))
@@ -622,20 +622,20 @@ namespace DALMEVIA.PCSuit
             }
 
             // init scan directory
-            PathKind videoScanDirKind = (PathKind)int.Parse(UserSettings.GetKeyValue(UserSettings.Type.WD_VIDEO_DIR_KIND));
+            PathKind videoScanDirKind = (PathKind)int.Parse(UserSettings.GetKeyValue(UserSettings.Type.Video_Scan_PathKind));
             // The video custom path is loaded into the text box whatever kind is stored. Switching
             // to the custom option later then shows the last saved folder rather than an empty
             // box.
-            String customVideoPath = UserSettings.GetKeyValue(UserSettings.Type.WD_VIDEO_CUSTOM_PATH);
+            String customVideoPath = UserSettings.GetKeyValue(UserSettings.Type.Video_Scan_CustomPath);
             this.mVideoCustomPath.Text = customVideoPath;
             // A kind that is neither DEFAULT_PATH nor CUSTOM_PATH leaves both radio buttons
             // unchecked. On save, an unchecked videoDefault is treated as the custom choice.
             switch (videoScanDirKind)
             {
-                case PathKind.DEFAULT_PATH:
+                case PathKind.Default:
                     this.videoDefault.Checked = true;
                     break;
-                case PathKind.CUSTOM_PATH:
+                case PathKind.CustomPath:
                     this.videoCustom.Checked = true;
                     break;
             }
@@ -658,56 +658,56 @@ namespace DALMEVIA.PCSuit
         {
             if (this.radioButtonCurrent.Checked)
             {
-                this.SaveUserSettings(UserSettings.Type.VIDEO_CONVERT_RESOLUTION, ResourcesVideo.Video_Resolution_Current);
+                this.SaveUserSettings(UserSettings.Type.Video_Resolution, ResourcesVideo.Video_Resolution_Current);
             }
             else if (this.radioButtonCustom.Checked)
             {
                 // The custom value is saved as width, separator and height. This is the same form
                 // InitVideoConfig splits back apart, so for example "480", "x" and "320" give
                 // "480x320".
-                this.SaveUserSettings(UserSettings.Type.VIDEO_CONVERT_RESOLUTION_CUSTOM_VALUE, this.textBoxWidth.Text + ResourcesVideo.Video_x + this.textBoxHeight.Text);
-                this.SaveUserSettings(UserSettings.Type.VIDEO_CONVERT_RESOLUTION, ResourcesVideo.Video_Resolution_Custom);
+                this.SaveUserSettings(UserSettings.Type.VideoResolutionCustom, this.textBoxWidth.Text + ResourcesVideo.Video_x + this.textBoxHeight.Text);
+                this.SaveUserSettings(UserSettings.Type.Video_Resolution, ResourcesVideo.Video_Resolution_Custom);
             }
             else if (this.radioButtonAutoScreen.Checked)
             { 
-                this.SaveUserSettings(UserSettings.Type.VIDEO_CONVERT_RESOLUTION, ResourcesVideo.Video_Resolution_AutoScreen);
+                this.SaveUserSettings(UserSettings.Type.Video_Resolution, ResourcesVideo.Video_Resolution_AutoScreen);
             }
 
             if (this.radioButtonNoTran.Checked)
             {
-                this.SaveUserSettings(UserSettings.Type.VIDEO_CONVERT_FORMAT, ResourcesVideo.Video_NoTran);
+                this.SaveUserSettings(UserSettings.Type.Video_ConvertFormat, ResourcesVideo.Video_NoTran);
             }
             else if (this.radioButtonAVI.Checked)
             {
-                this.SaveUserSettings(UserSettings.Type.VIDEO_CONVERT_FORMAT, ResourcesVideo.Video_AVI);
+                this.SaveUserSettings(UserSettings.Type.Video_ConvertFormat, ResourcesVideo.Video_AVI);
             }
             else if (this.radioButtonMp4Libx264.Checked)
             {
-                this.SaveUserSettings(UserSettings.Type.VIDEO_CONVERT_FORMAT, ResourcesVideo.Video_MP4_Libx264);
+                this.SaveUserSettings(UserSettings.Type.Video_ConvertFormat, ResourcesVideo.Video_MP4_Libx264);
             }
             else if (this.radioButtonMP4.Checked)
             {
-                this.SaveUserSettings(UserSettings.Type.VIDEO_CONVERT_FORMAT, ResourcesVideo.Video_MP4);
+                this.SaveUserSettings(UserSettings.Type.Video_ConvertFormat, ResourcesVideo.Video_MP4);
             }
 
             if (videoDefault.Checked)
             {
-                SaveUserSettings(UserSettings.Type.WD_VIDEO_DIR_KIND, ((int)PathKind.DEFAULT_PATH).ToString());
-                SaveUserSettings(UserSettings.Type.WD_VIDEO_PATH, String.Join(";", MediaFormats.Video.videoDefaultDirectory));
+                SaveUserSettings(UserSettings.Type.Video_Scan_PathKind, ((int)PathKind.Default).ToString());
+                SaveUserSettings(UserSettings.Type.Video_Scan_Path, String.Join(";", CoreUtils.Consts.MediaFormats.Video.videoDefaultDirectory));
             }
             else
             {
-                SaveUserSettings(UserSettings.Type.WD_VIDEO_DIR_KIND, ((int)PathKind.CUSTOM_PATH).ToString());
-                SaveUserSettings(UserSettings.Type.WD_VIDEO_CUSTOM_PATH, this.mVideoCustomPath.Text);
+                SaveUserSettings(UserSettings.Type.Video_Scan_PathKind, ((int)PathKind.CustomPath).ToString());
+                SaveUserSettings(UserSettings.Type.Video_Scan_CustomPath, this.mVideoCustomPath.Text);
                 // This turns a phone-relative folder typed with backslashes into an absolute path
                 // on the card. For example, "Movies\\Kids" becomes "/sdcard/Movies/Kids/".
-                SaveUserSettings(UserSettings.Type.WD_VIDEO_PATH, String.Format("/sdcard/{0}/", this.mVideoCustomPath.Text.Replace('\\', '/')));
+                SaveUserSettings(UserSettings.Type.Video_Scan_Path, String.Format("/sdcard/{0}/", this.mVideoCustomPath.Text.Replace('\\', '/')));
             }
             // The scan list is read back from the store instead of being built from the values
             // just written, so it reflects exactly what was persisted. The default entry is a
             // ";"-joined list, and empty pieces are dropped. For example, "a;;b" becomes { "a",
             // "b" }.
-            MediaFormats.Video.videoScanDirectory = UserSettings.GetKeyValue(UserSettings.Type.WD_VIDEO_PATH).Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+            CoreUtils.Consts.MediaFormats.Video.videoScanDirectory = UserSettings.GetKeyValue(UserSettings.Type.Video_Scan_Path).Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         /// <summary>
@@ -717,7 +717,7 @@ namespace DALMEVIA.PCSuit
         {
             // The e-book kind is parsed like the video kind and throws on a non-numeric value. Any
             // value other than READER falls through to the custom-path branch below.
-            EBookPathKind ebookScanDirKind = (EBookPathKind)int.Parse(UserSettings.GetKeyValue(UserSettings.Type.WD_EBOOK_DIR_KIND));
+            EBookPathKind ebookScanDirKind = (EBookPathKind)int.Parse(UserSettings.GetKeyValue(UserSettings.Type.EBook_PathKind));
             EBookReader currentReader = EBookReaderCollection.GetInstance().CurrentReader;
             List<EBookReader> readerList = EBookReaderCollection.GetInstance().GetEBookReaders();
             foreach(EBookReader reader in readerList) {
@@ -727,15 +727,15 @@ namespace DALMEVIA.PCSuit
             // GetEBookReaders returns the readers in id order starting at 0, so that Items[id] is
             // that reader.
             this.ebookReaderList.SelectedIndex = currentReader.id;
-            string customPath = UserSettings.GetKeyValue(UserSettings.Type.WD_EBOOK_CUSTOM_PATH);
+            string customPath = UserSettings.GetKeyValue(UserSettings.Type.EBook_CustomPath);
             this.mCustomPath.Text = customPath;
             switch (ebookScanDirKind)
             {
-                case EBookPathKind.READER:
+                case EBookPathKind.EBookReader:
                     this.byReader.Checked = true;
                     this.ebookReaderList.Enabled = true;
                     break;
-                case EBookPathKind.CUSTOM:
+                case EBookPathKind.CustomPath:
                 default:
                     this.byCustomPath.Checked = true;
                     this.mCustomPath.Enabled = true;
@@ -750,26 +750,26 @@ namespace DALMEVIA.PCSuit
         {
             if (this.byReader.Checked)
             {
-                SaveUserSettings(UserSettings.Type.WD_EBOOK_DIR_KIND, ((int)EBookPathKind.READER).ToString());
+                SaveUserSettings(UserSettings.Type.EBook_PathKind, ((int)EBookPathKind.EBookReader).ToString());
                 // The selected index is mapped back through the collection indexer. It has to
                 // match the order in which names were added to ebookReaderList in InitEBookConfig.
                 EBookReader selectReader = EBookReaderCollection.GetInstance()[this.ebookReaderList.SelectedIndex];
                 EBookReaderCollection.GetInstance().CurrentReader = selectReader;
-                SaveUserSettings(UserSettings.Type.WD_EBOOK_READER_ID, selectReader.id.ToString());
-                SaveUserSettings(UserSettings.Type.WD_EBOOK_PATH, selectReader.location);
+                SaveUserSettings(UserSettings.Type.EBook_CurrentReader, selectReader.id.ToString());
+                SaveUserSettings(UserSettings.Type.EBook_Path, selectReader.location);
             }
             else
             {
-                SaveUserSettings(UserSettings.Type.WD_EBOOK_DIR_KIND, ((int)EBookPathKind.CUSTOM).ToString());
-                SaveUserSettings(UserSettings.Type.WD_EBOOK_CUSTOM_PATH, this.mCustomPath.Text);
-                SaveUserSettings(UserSettings.Type.WD_EBOOK_PATH, String.Format("/sdcard/{0}/", this.mCustomPath.Text.Replace('\\', '/')));
+                SaveUserSettings(UserSettings.Type.EBook_PathKind, ((int)EBookPathKind.CustomPath).ToString());
+                SaveUserSettings(UserSettings.Type.EBook_CustomPath, this.mCustomPath.Text);
+                SaveUserSettings(UserSettings.Type.EBook_Path, String.Format("/sdcard/{0}/", this.mCustomPath.Text.Replace('\\', '/')));
             }
             // The e-book scan directory and the save directory both take the single WD_EBOOK_PATH
             // value. That value is the reader's location or the "/sdcard/<name>/" form built
             // above.
-            MediaFormats.EBook.currentScanDir = new string [] {UserSettings.GetKeyValue(UserSettings.Type.WD_EBOOK_PATH)};
+            CoreUtils.Consts.MediaFormats.EBook.currentScanDir = new string [] {UserSettings.GetKeyValue(UserSettings.Type.EBook_Path)};
             // 指定保存目录
-            MediaFormats.EBook.saveDir = UserSettings.GetKeyValue(UserSettings.Type.WD_EBOOK_PATH);
+            CoreUtils.Consts.MediaFormats.EBook.saveDir = UserSettings.GetKeyValue(UserSettings.Type.EBook_Path);
         }
 
         /// <summary>
@@ -841,28 +841,28 @@ namespace DALMEVIA.PCSuit
             // The camera and album kinds are parsed with int.Parse and throw on non-numeric
             // values. An unknown kind leaves both radio buttons unchecked, which SavePhotoConfig
             // then saves as custom.
-            PathKind cameraScanDirKind = (PathKind)int.Parse(UserSettings.GetKeyValue(UserSettings.Type.WD_CAMERA_DIR_KIND));
-            String cameraCustomPath = UserSettings.GetKeyValue(UserSettings.Type.WD_CAMERA_CUSTOM_PATH);
+            PathKind cameraScanDirKind = (PathKind)int.Parse(UserSettings.GetKeyValue(UserSettings.Type.Photo_Camera_PathKind));
+            String cameraCustomPath = UserSettings.GetKeyValue(UserSettings.Type.Photo_Camera_CustomPath);
             this.mCameraCustomPath.Text = cameraCustomPath;
             switch (cameraScanDirKind)
             {
-                case PathKind.DEFAULT_PATH:
+                case PathKind.Default:
                     this.cameraDefault.Checked = true;
                     break;
-                case PathKind.CUSTOM_PATH:
+                case PathKind.CustomPath:
                     this.cameraCustom.Checked = true;
                     break;
             }
 
-            PathKind albumScanDirKind = (PathKind)int.Parse(UserSettings.GetKeyValue(UserSettings.Type.WD_ALBUM_DIR_KIND));
-            String albumCustomPath = UserSettings.GetKeyValue(UserSettings.Type.WD_ALBUM_CUSTOM_PATH);
+            PathKind albumScanDirKind = (PathKind)int.Parse(UserSettings.GetKeyValue(UserSettings.Type.Photo_Album_PathKind));
+            String albumCustomPath = UserSettings.GetKeyValue(UserSettings.Type.Photo_Album_CustomPath);
             this.mAlbumCustomPath.Text = albumCustomPath;
             switch (albumScanDirKind)
             {
-                case PathKind.DEFAULT_PATH:
+                case PathKind.Default:
                     this.albumDefalut.Checked = true;
                     break;
-                case PathKind.CUSTOM_PATH:
+                case PathKind.CustomPath:
                     this.albumCustom.Checked = true;
                     break;
             }
@@ -875,44 +875,44 @@ namespace DALMEVIA.PCSuit
         {
             if (this.cameraDefault.Checked)
             {
-                SaveUserSettings(UserSettings.Type.WD_CAMERA_DIR_KIND, ((int)PathKind.DEFAULT_PATH).ToString());
-                SaveUserSettings(UserSettings.Type.WD_CAMERA_PATH, String.Join(";", MediaFormats.Photo.cameraDefaultDirectories));
+                SaveUserSettings(UserSettings.Type.Photo_Camera_PathKind, ((int)PathKind.Default).ToString());
+                SaveUserSettings(UserSettings.Type.Photo_Camera_Path, String.Join(";", CoreUtils.Consts.MediaFormats.Photo.cameraDefaultDirectories));
             }
             else
             {
-                SaveUserSettings(UserSettings.Type.WD_CAMERA_DIR_KIND, ((int)PathKind.CUSTOM_PATH).ToString());
-                SaveUserSettings(UserSettings.Type.WD_CAMERA_CUSTOM_PATH, this.mCameraCustomPath.Text);
-                SaveUserSettings(UserSettings.Type.WD_CAMERA_PATH, String.Format("/sdcard/{0}/", this.mCameraCustomPath.Text.Replace('\\', '/')));
+                SaveUserSettings(UserSettings.Type.Photo_Camera_PathKind, ((int)PathKind.CustomPath).ToString());
+                SaveUserSettings(UserSettings.Type.Photo_Camera_CustomPath, this.mCameraCustomPath.Text);
+                SaveUserSettings(UserSettings.Type.Photo_Camera_Path, String.Format("/sdcard/{0}/", this.mCameraCustomPath.Text.Replace('\\', '/')));
             }
 
             if (this.albumDefalut.Checked)
             {
-                SaveUserSettings(UserSettings.Type.WD_ALBUM_DIR_KIND, ((int)PathKind.DEFAULT_PATH).ToString());
-                SaveUserSettings(UserSettings.Type.WD_ALBUM_PATH, MediaFormats.Photo.albumDefaultDirectory);
+                SaveUserSettings(UserSettings.Type.Photo_Album_PathKind, ((int)PathKind.Default).ToString());
+                SaveUserSettings(UserSettings.Type.Photo_Album_Path, CoreUtils.Consts.MediaFormats.Photo.albumDefaultDirectory);
             }
             else
             {
-                SaveUserSettings(UserSettings.Type.WD_ALBUM_DIR_KIND, ((int)PathKind.CUSTOM_PATH).ToString());
-                SaveUserSettings(UserSettings.Type.WD_ALBUM_CUSTOM_PATH, this.mAlbumCustomPath.Text);
-                SaveUserSettings(UserSettings.Type.WD_ALBUM_PATH, String.Format("/sdcard/{0}/", this.mAlbumCustomPath.Text.Replace('\\', '/')));
+                SaveUserSettings(UserSettings.Type.Photo_Album_PathKind, ((int)PathKind.CustomPath).ToString());
+                SaveUserSettings(UserSettings.Type.Photo_Album_CustomPath, this.mAlbumCustomPath.Text);
+                SaveUserSettings(UserSettings.Type.Photo_Album_Path, String.Format("/sdcard/{0}/", this.mAlbumCustomPath.Text.Replace('\\', '/')));
             }
 
             // Camera paths may be several ";"-separated folders, while the album is always one
             // folder. The combined WD_PHOTO_PATH is camera folders first, then the album. For
             // example, "/sdcard/DCIM/;/sdcard/image/".
-            String[] cameraScan = UserSettings.GetKeyValue(UserSettings.Type.WD_CAMERA_PATH).Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
-            String[] albumScan = new string[] { UserSettings.GetKeyValue(UserSettings.Type.WD_ALBUM_PATH) };
+            String[] cameraScan = UserSettings.GetKeyValue(UserSettings.Type.Photo_Camera_Path).Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+            String[] albumScan = new string[] { UserSettings.GetKeyValue(UserSettings.Type.Photo_Album_Path) };
             List<string> photoScan = new List<string>();
             photoScan.AddRange(cameraScan);
             photoScan.AddRange(albumScan);
-            SaveUserSettings(UserSettings.Type.WD_PHOTO_PATH, String.Join(";", photoScan.ToArray()));
+            SaveUserSettings(UserSettings.Type.Photo_Path, String.Join(";", photoScan.ToArray()));
 
-            MediaFormats.Photo.currentScanDirectories = photoScan.ToArray();
-            MediaFormats.Photo.albumScanDirectories = albumScan;
-            MediaFormats.Photo.cameraScanDirectories = cameraScan;
+            CoreUtils.Consts.MediaFormats.Photo.currentScanDirectories = photoScan.ToArray();
+            CoreUtils.Consts.MediaFormats.Photo.albumScanDirectories = albumScan;
+            CoreUtils.Consts.MediaFormats.Photo.cameraScanDirectories = cameraScan;
 
             // 指定保存目录
-            MediaFormats.Photo.saveDir = UserSettings.GetKeyValue(UserSettings.Type.WD_ALBUM_PATH);
+            CoreUtils.Consts.MediaFormats.Photo.saveDir = UserSettings.GetKeyValue(UserSettings.Type.Photo_Album_Path);
         }
 
         /// <summary>
@@ -1006,7 +1006,7 @@ namespace DALMEVIA.PCSuit
         {
             // INSTALL_APP_TO is stored as "0" for default, "1" for phone and "2" for SD card.
             // SaveInstallConfig writes these same codes.
-            string appInstallType = UserSettings.GetKeyValue(UserSettings.Type.INSTALL_APP_TO);
+            string appInstallType = UserSettings.GetKeyValue(UserSettings.Type.App_DefaultInstalledLocation);
             // 目前强制安装到SD卡功能只支持 android api大于等于8
             if (AdapterParent.GetApiValue() >= 8 &&
                     CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.Connected)
@@ -1056,13 +1056,13 @@ namespace DALMEVIA.PCSuit
                 installConfig = "2";
             }
 
-            string oldInstallConfig = UserSettings.GetKeyValue(UserSettings.Type.INSTALL_APP_TO);
+            string oldInstallConfig = UserSettings.GetKeyValue(UserSettings.Type.App_DefaultInstalledLocation);
             // The value is written only when it differs from the stored one. On an incapable or
             // disconnected device, the forced default therefore overwrites any earlier phone or SD
             // choice once the dialog is saved.
             if (installConfig != oldInstallConfig)
             {
-                this.SaveUserSettings(UserSettings.Type.INSTALL_APP_TO, installConfig);
+                this.SaveUserSettings(UserSettings.Type.App_DefaultInstalledLocation, installConfig);
             }
         }
 

@@ -24,7 +24,7 @@ namespace DALMEVIA.PCSuit
         public const string WEI_BO = "weibo";
         private const string SHOW_RECORDING = "recording";
         private const string GIF_SAVED = "saved";
-        private ScreenMessageHandler mHandler;
+        private EventHandler<ScreenCallbackMessageEventArgs> mHandler;
         private ScreenShotParameter mParameter;
         private Image mCurrentImage;
         private PictureBox pbView;
@@ -94,7 +94,7 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// 监听截屏消息
         /// </summary>
-        public event ScreenMessageHandler ShowStateChaged
+        public event EventHandler<ScreenCallbackMessageEventArgs> ShowStateChaged
         {
             add
             {
@@ -1327,7 +1327,7 @@ namespace DALMEVIA.PCSuit
                 // With the phone frame, frame 0 is first composed into the shell image so the GIF
                 // width follows the framed aspect ratio rather than the bare screen's, and every
                 // later frame is composed the same way before scaling.
-                Image image = ScreenShot.GetScreenShot(mImageCollection[0],  mParameter.top ,  mParameter.left,  mParameter.width ,  mParameter.height, true, mPhoneShapeImage, 0);
+                Image image = Model.ScreenShot.GetScreenShot(mImageCollection[0],  mParameter.top ,  mParameter.left,  mParameter.width ,  mParameter.height, true, mPhoneShapeImage, 0);
                 width = (int)((FIXED_HEIGH * image.Width) / (image.Height * 1.0));
             }
             string outPath = path;
@@ -1355,7 +1355,7 @@ namespace DALMEVIA.PCSuit
                 }
                 else
                 {
-                    image = ScreenShot.GetScreenShot(item, mParameter.top, mParameter.left, mParameter.width, mParameter.height, true, mPhoneShapeImage, 0);
+                    image = Model.ScreenShot.GetScreenShot(item, mParameter.top, mParameter.left, mParameter.width, mParameter.height, true, mPhoneShapeImage, 0);
                     image = PhotoMaker.CompressImage(image, width, FIXED_HEIGH, true);
                 }
                 gif.AddFrame(image);
@@ -1699,7 +1699,7 @@ namespace DALMEVIA.PCSuit
                 // thread. Invoke blocks the caller until OnMessage returns.
                 if (this.InvokeRequired)
                 {
-                    ScreenMessageHandler d = new ScreenMessageHandler(OnMessage);
+                    EventHandler<ScreenCallbackMessageEventArgs> d = new EventHandler<ScreenCallbackMessageEventArgs>(OnMessage);
                     Invoke(d, new object[] { this, e });
                 }
                 else

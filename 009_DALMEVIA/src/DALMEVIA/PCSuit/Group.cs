@@ -18,6 +18,22 @@ namespace DALMEVIA.PCSuit
         public String account_name;
         public String account_type;
 
+        /// <summary>
+        /// Display colour of the group (one of ContactsInfoProvider.GROUP_COLOR_RGB).
+        /// </summary>
+        public String color_rgb;
+
+        /// <summary>
+        /// The phone's system groups (system_id column); Contacts is "My Contacts".
+        /// </summary>
+        public enum SystemID
+        {
+            Contacts,
+            Friends,
+            Family,
+            Coworkers
+        }
+
 
         /// <summary>
         /// A null list equals an empty list; otherwise same length and pairwise order are required.

@@ -468,7 +468,7 @@ namespace DALMEVIA.PCSuit
 
             try
             {
-                CoreUtils.Common.TypeConvert.ByteToData(data, ref messageId, ref outputType, ref dataTable);
+                CoreUtils.Common.TypeConvert.ByteToData(data, out messageId, out outputType, out dataTable);
                 // An empty or missing table counts as a failed answer. HandleFailedMessage drops
                 // the ID, so the batch can still complete.
                 if (dataTable == null || dataTable.Rows.Count == 0)

@@ -1,3 +1,4 @@
+using CoreUtils.Consts;
 using System.Collections.Generic;
 
 namespace DALMEVIA.PCSuit

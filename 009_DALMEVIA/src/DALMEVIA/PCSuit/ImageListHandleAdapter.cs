@@ -297,7 +297,7 @@ namespace DALMEVIA.PCSuit
 
                             lock (this.messageIDMapDatatableType)
                             {
-                                this.messageIDMapDatatableType.Add(messageID, AndroidDataTables.Type.IMAGE_LIST);
+                                this.messageIDMapDatatableType.Add(messageID, AndroidDataTables.Type.ImageList);
                             }
                             if (dataProvider.SendData(resultData) == -1)
                             {
@@ -448,7 +448,7 @@ namespace DALMEVIA.PCSuit
                 if (bQuery)
                 {
                     bool messageIDExisted = false;
-                    AndroidDataTables.Type type = AndroidDataTables.Type.PHONE_INFO;
+                    AndroidDataTables.Type type = AndroidDataTables.Type.Invalid;
 
                     // The lock is taken on the map instance. The map is replaced by each new list
                     // query, so a reply belonging to an earlier query finds no type and gets only
@@ -465,7 +465,7 @@ namespace DALMEVIA.PCSuit
 
                     if (messageIDExisted)
                     {
-                        if (type == AndroidDataTables.Type.IMAGE_LIST)
+                        if (type == AndroidDataTables.Type.ImageList)
                         {
                             // InitQueryList raises a StillQuerying event and queues the next
                             // thumbnail request before it returns. That request's id is added to
@@ -473,7 +473,7 @@ namespace DALMEVIA.PCSuit
                             // not empty here and Finished waits for the last thumbnail batch.
                             errorMessage += InitQueryList(dt); 
                         }
-                        else if (type == AndroidDataTables.Type.IMAGE_THUMBNAIL)
+                        else if (type == AndroidDataTables.Type.ImageThumbnail)
                         {
                             // As with the list reply, InitQueryThumbnail queues the next batch
                             // before this reply's id is removed. Only the reply that arrives with
@@ -667,7 +667,7 @@ namespace DALMEVIA.PCSuit
                         }
                         lock (this.messageIDMapDatatableType)
                         {
-                            this.messageIDMapDatatableType.Add(messageID, AndroidDataTables.Type.IMAGE_THUMBNAIL);
+                            this.messageIDMapDatatableType.Add(messageID, AndroidDataTables.Type.ImageThumbnail);
                         }
                         if (dataProvider.SendData(resultData) == -1)
                         {
@@ -771,7 +771,7 @@ namespace DALMEVIA.PCSuit
 
         private List<FileInfo> GetLocalImageList()
         {
-            return this.localDiskModel.GetFiles(MediaFormats.Image.value, true);
+            return this.localDiskModel.GetFiles(CoreUtils.Consts.MediaFormats.Photo.extensions, true);
         }
 
         private void InitQueryImageList()

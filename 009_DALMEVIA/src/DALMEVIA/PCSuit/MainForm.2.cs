@@ -27,6 +27,7 @@ using DALMEVIA.PCSuit.View.Music;
 using DALMEVIA.PCSuit.View.Video;
 using EBookBridging;
 using MusicImport.Models;
+using ViOOPoumjatLEldEnmg;
 
 namespace DALMEVIA.PCSuit
 {
@@ -320,7 +321,7 @@ namespace DALMEVIA.PCSuit
 		{
             case MainFormState.ConnectGuide:
 			{
-                CurrentConnectionMode = ConnectionMode.NONE;
+                CurrentConnectionMode = ConnectionMode.None;
 				DeviceConnected = false;
 				SetTabEnable( true, true, false, false );
 				UpdateSwitchDevicesLabel();
@@ -332,7 +333,7 @@ namespace DALMEVIA.PCSuit
 			} 
             case MainFormState.Offline:
 			{
-                CurrentConnectionMode = ConnectionMode.NONE;
+                CurrentConnectionMode = ConnectionMode.None;
 				DeviceConnected = false;
                 SetTabEnable(true, true, false, true);
 				UpdateSwitchDevicesLabel();
@@ -367,7 +368,7 @@ namespace DALMEVIA.PCSuit
 			}
 			case MainFormState.StorageConnected:
 			{
-                CurrentConnectionMode = ConnectionMode.UDISK_Caijing;
+                CurrentConnectionMode = ConnectionMode.Usb;
 				DeviceConnected = true;
 				if (ConnectionMgr.GetInstance().GetDeviceMonitor().ConnectedStorageDevice != null && !ConnectionMgr.GetInstance().GetDeviceMonitor().ConnectedStorageDevice.clusterred )
 				{
@@ -384,7 +385,7 @@ namespace DALMEVIA.PCSuit
 			}
 			case MainFormState.AndroidPhoneConnected:
 			{
-                CurrentConnectionMode = ConnectionMode.USB;
+                CurrentConnectionMode = ConnectionMode.Android;
 				UpdateSwitchDevicesLabel();
                 if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.UDISK_Caijing)
 				{
@@ -400,7 +401,7 @@ namespace DALMEVIA.PCSuit
 			}
 			case MainFormState.WifiPhoneConnected:
 			{
-                CurrentConnectionMode = ConnectionMode.WIFI;
+                CurrentConnectionMode = ConnectionMode.Wifi;
 				SetTabEnable( true, true, true, true );
 				UpdateSwitchDevicesLabel();
 				if ( CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.UDISK_Caijing )
@@ -484,7 +485,7 @@ namespace DALMEVIA.PCSuit
                     if (deviceAmount == 1)
                     {
                         RelayStateChange(MainFormState.Connecting);
-                        if (GetCurrentDeviceType() != DeviceInfo.TYPE.UNSUPPORTED)
+                        if (GetCurrentDeviceType() != DeviceInfo.TYPE.UNKNOWN)
                         {
                             RelayWelcomeView(WelcomeComponent.Connecting);
                         }
@@ -506,7 +507,7 @@ namespace DALMEVIA.PCSuit
                             }
                         } 
                         ConnectionResult result = ConnectToDevice(false);
-                        if (result == ConnectionResult.SUCCESSFUL)
+                        if (result == ConnectionResult.OK)
                         {
                             if (mDeviceMonitor.ConnectedAndroidDevice != null)
                             {

@@ -161,7 +161,7 @@ namespace DALMEVIA.PCSuit
                             || currentComponent == WelcomeComponent.ConnectionModeSelector
                             || currentComponent == WelcomeComponent.MountGuide)
                         {
-                            if (GetCurrentDeviceType() != DeviceInfo.TYPE.STORAGE)
+                            if (GetCurrentDeviceType() != DeviceInfo.TYPE.USBSTORAGE)
                             {
                                 RelayWelcomeView(WelcomeComponent.Connecting);
                             }
@@ -322,10 +322,10 @@ namespace DALMEVIA.PCSuit
         {
             // Only Android and storage devices are handled. Each insert or remove runs under
             // mUsbEventObject, and logging runs after the lock is released.
-            if (deviceType == DeviceInfo.TYPE.ANDROID
-                || deviceType == DeviceInfo.TYPE.STORAGE)
+            if (deviceType == DeviceInfo.TYPE.HANDSET
+                || deviceType == DeviceInfo.TYPE.USBSTORAGE)
             {
-                if (eventType == EventType.INSERTED)    //Insert
+                if (eventType == EventType.Arrival)    //Insert
                 {
                     LogEx.TRACE("[Connection]", "ENTER: USBInserted");
                     lock (mUsbEventObject)
@@ -335,7 +335,7 @@ namespace DALMEVIA.PCSuit
                     LogUsbEvent(true);
                     LogEx.TRACE("[Connection]", "LEAVE: USBInserted");
                 }
-                else if (eventType == EventType.REMOVED)    //Remove
+                else if (eventType == EventType.Removed)    //Remove
                 {
                     LogEx.TRACE("[Connection]", "ENTER: USBRemoved");
                     lock (mUsbEventObject)
@@ -397,7 +397,7 @@ namespace DALMEVIA.PCSuit
             DeviceInfo.TYPE type = GetCurrentDeviceType();
 
             //Create adb connection
-            if (type == DeviceInfo.TYPE.ANDROID
+            if (type == DeviceInfo.TYPE.HANDSET
                  || type == DeviceInfo.TYPE.EMULATOR)
             {
                 // Checks both the monitor's view of the device and adb's work-device state. If
@@ -421,7 +421,7 @@ namespace DALMEVIA.PCSuit
                         AdapterWatcher.GetInstance().StopAdapterNetwork();
                     }
                     ConnectionMgr.SetConnectionType(
-                        ConnectionMgr.ConnectionType.CABLE, null, 0);
+                        ConnectionMgr.ConnectionType.ADB, null, 0);
                     if (CreateSystemConnection())
                     {
                         LogEx.TRACE("[Form]", " create system connection successed ");
@@ -463,7 +463,7 @@ namespace DALMEVIA.PCSuit
                 // count as reconnects.
                 mDeviceEverConnected = true;
             }
-            else if (type == DeviceInfo.TYPE.WIFI)
+            else if (type == DeviceInfo.TYPE.WIFIDEVICE)
             {
                 // On a reconnect, the existing system link is released only if a device is still
                 // marked connected, and the adapter network is always stopped.
@@ -518,7 +518,7 @@ namespace DALMEVIA.PCSuit
                 RegisterWifiDevice(wifiDevice);
                 mDeviceEverConnected = true;
             }
-            else if (type == DeviceInfo.TYPE.STORAGE)
+            else if (type == DeviceInfo.TYPE.USBSTORAGE)
             {
                 // Storage needs no daemon or link and always counts as connected.
                 connectionResult = ConnectionResult.OK;
@@ -705,10 +705,10 @@ namespace DALMEVIA.PCSuit
                 // not stay on the phone. An uninstall failure is only a warning.
                 if (ApkHelper.GetApkManifestInfo(localApkPath, out packageName, out versionCode, out versionName))
 	            {
-                    savedPackageName = UserSettings.GetKeyValue(UserSettings.Type.DAEMON_PACKAGE_NAME);
+                    savedPackageName = UserSettings.GetKeyValue(UserSettings.Type.DAEMON_PACKAGENAME);
                     if (string.IsNullOrEmpty(savedPackageName))
                     {
-                        UserSettings.SetKeyValue(UserSettings.Type.DAEMON_PACKAGE_NAME,
+                        UserSettings.SetKeyValue(UserSettings.Type.DAEMON_PACKAGENAME,
                             packageName);
                     }
                     else if (savedPackageName != packageName)
@@ -718,7 +718,7 @@ namespace DALMEVIA.PCSuit
                             LogEx.WARN("[Form]",
                                 "Uninstalled old daemon failed. NOT AN ERROR");
                         }
-                        UserSettings.SetKeyValue(UserSettings.Type.DAEMON_PACKAGE_NAME,
+                        UserSettings.SetKeyValue(UserSettings.Type.DAEMON_PACKAGENAME,
                             packageName);
                     }
 	            }
@@ -833,7 +833,7 @@ namespace DALMEVIA.PCSuit
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private bool StartDaemon()
         {
-            string daemonName = UserSettings.GetKeyValue(UserSettings.Type.DAEMON_SCRNAME);
+            string daemonName = UserSettings.GetKeyValue(UserSettings.Type.DAEMON_INTENT_CMD);
             if (string.IsNullOrEmpty(daemonName))
             {
                 // Falls back to DEAMON_INTENT when no saved name exists. On failure, adb is reset

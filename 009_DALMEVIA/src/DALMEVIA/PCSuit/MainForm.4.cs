@@ -1,3 +1,4 @@
+using DALMEVIA.PCSuit.UserLog.Action.General;
 namespace DALMEVIA.PCSuit
 {
     using System;
@@ -42,7 +43,7 @@ namespace DALMEVIA.PCSuit
             // devices, so no stale data remains when the disconnected view appears.
             AdapterWatcher.GetInstance().StopAdapterNetwork();
             CacheDeviceSystemSync.GetInstance().ClearCacheDeviceSystemInfo();
-            this.ClearKnownDevices();
+            ClearKnownDevices();
             LogEx.TRACE("[Form]", "NotificationNoDevices");
             this.SwitchToDisconnectView();
         }
@@ -65,7 +66,7 @@ namespace DALMEVIA.PCSuit
 
                 // A device is marked as ever connected only once; the marker key is the device
                 // name plus "_ever" and feeds isEverSuccessConnected used by the connect rate log.
-                if (deviceType == DeviceInfo.TYPE.ANDROID || deviceType == DeviceInfo.TYPE.MASS_STORAGE)
+                if (deviceType == DeviceInfo.TYPE.HANDSET || deviceType == DeviceInfo.TYPE.USBSTORAGE)
                 {
                     if (null != mDeviceMonitor.ConnectedAndroidDevice
                         && Config.GetConfigValue(mDeviceMonitor.ConnectedAndroidDevice.physicalDevice.DeviceName + "_ever") == null)
@@ -131,7 +132,7 @@ namespace DALMEVIA.PCSuit
                     log.isFinalSuccess = isFinalSuccess;
                     log.isConnectionGuide = isConnectionGuide;
                     log.failReason = failReason;
-                    log.connectionType = DeviceInfo.TYPE.ANDROID;
+                    log.connectionType = DeviceInfo.TYPE.HANDSET;
                     UserActionLog.GetInstance().AddLog(new LogDataItem(log.GetClassName(), JsonConvert.SerializeObject(log)), true);
                 }
             }
@@ -152,7 +153,7 @@ namespace DALMEVIA.PCSuit
                 log.isFinalSuccess = isFinalSuccess;
                 log.isConnectionGuide = false;
                 log.failReason = failReason;
-                log.connectionType = DeviceInfo.TYPE.MASS_STORAGE;
+                log.connectionType = DeviceInfo.TYPE.USBSTORAGE;
                 UserActionLog.GetInstance().AddLog(new LogDataItem(log.GetClassName(), JsonConvert.SerializeObject(log)), true);
             }
             catch (Exception ex)
@@ -165,15 +166,15 @@ namespace DALMEVIA.PCSuit
         private void LogDisconnect(ConnectCondition condition)
         {
             if (null == WelcomeView.ConnectDevice
-                || WelcomeView.ConnectDevice.Type == DeviceInfo.TYPE.WIFI
-                || WelcomeView.ConnectDevice.Type == DeviceInfo.TYPE.NONE)
+                || WelcomeView.ConnectDevice.Type == DeviceInfo.TYPE.WIFIDEVICE
+                || WelcomeView.ConnectDevice.Type == DeviceInfo.TYPE.UNKNOWN)
             {
                 return;
             }
 
             // An Android device still listed by the monitor is not really gone, so no disconnect
             // is logged and the remembered device is kept.
-            if (WelcomeView.ConnectDevice.Type == DeviceInfo.TYPE.ANDROID)
+            if (WelcomeView.ConnectDevice.Type == DeviceInfo.TYPE.HANDSET)
             {
                 List<AndroidDevice> androidDevices = mDeviceMonitor.GetAndroidDevices(true);
                 bool found = false;
@@ -522,7 +523,7 @@ namespace DALMEVIA.PCSuit
             // dereferences it.
             if (null != mDeviceMonitor)
             {
-                mDeviceMonitor.ScanDevicesAsync(DALMEVIA.PCSuit.Network.ConnectionService.ScanLevel.Single);//scan device infolist after mainwindow showed
+                mDeviceMonitor.ScanDevicesAsync(DALMEVIA.PCSuit.Network.ConnectionService.ScanLevel.DeviceList);//scan device infolist after mainwindow showed
             }
             mDeviceMonitor.DeviceChangedEventHandler = new DeviceChangedEvent(HandleUsbDeviceChanged);
             

@@ -22,6 +22,8 @@ using DALMEVIA.PCSuit.Model;
 
 using DALMEVIA.PCSuit.View.Contacts;
 using FileTransferResult;
+using DALMEVIA.PCSuit.Cache;
+using ViOOPoumjatLEldEnmg;
 
 namespace DALMEVIA.PCSuit
 {
@@ -355,7 +357,7 @@ namespace DALMEVIA.PCSuit
         private void HandleApkUpdateNeeded(CallbackMessageEventArgs e)
         {
             DeviceInfo.TYPE type = GetCurrentDeviceType();
-            if (type == DeviceInfo.TYPE.wifi)
+            if (type == DeviceInfo.TYPE.WIFIDEVICE)
             {
                 MessageBox.Show(Properties.ResourcesMainform.NorvitecApkUpdationNeeded, Properties.ResourcesMainform.NorvitecApkUpdationCaption, MessageBoxButtons.OK);
             }
@@ -399,7 +401,7 @@ namespace DALMEVIA.PCSuit
             try
             {
 			    ConnectionResult rst = InstallAndLaunchDaemon(true);
-                if (rst == ConnectionResult.SUCCESS)
+                if (rst == ConnectionResult.OK)
                 {
                     info.isSuccess = true;
                 }
@@ -474,12 +476,12 @@ namespace DALMEVIA.PCSuit
             DeviceInfo.TYPE type = GetCurrentDeviceType();
             // USB and tool connections reconnect in place. Wi-Fi drops the connection and tells
             // the user to reconnect by hand.
-            if (type == DeviceInfo.TYPE.usb || type == DeviceInfo.TYPE.androidTool)
+            if (type == DeviceInfo.TYPE.HANDSET || type == DeviceInfo.TYPE.EMULATOR)
             {
                 ViewFactory.WelcomeView.ReconnectToDevice();
                 mDeviceMgr.GetWorkDevice();
             }
-            else if (type == DeviceInfo.TYPE.wifi)
+            else if (type == DeviceInfo.TYPE.WIFIDEVICE)
             {
                 ViewFactory.WelcomeView.ProcessRequest("disconnectdevice", null);
                 SwitchToDisconnectView();
@@ -569,7 +571,7 @@ namespace DALMEVIA.PCSuit
 		{
 			ButtonClickLog buttonClickModel = new ButtonClickLog(buttonFunctionName);
 
-	        CloudServer.UserActionLog.GetInstance().AddLog(new LogDataItem(buttonClickModel.GetClassName(), JsonConvert.SerializeObject(buttonClickModel)), true);
+	        UserActionLog.GetInstance().AddLog(new LogDataItem(buttonClickModel.GetClassName(), JsonConvert.SerializeObject(buttonClickModel)), true);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -578,7 +580,7 @@ namespace DALMEVIA.PCSuit
 			AppStartedLog appStartedLog = new AppStartedLog();
 			appStartedLog.args = Launcher.AppBootstrap.Arguments;
 			
-			CloudServer.UserActionLog.GetInstance().AddLog(new LogDataItem(appStartedLog.GetClassName(), JsonConvert.SerializeObject(appStartedLog)), true);
+			UserActionLog.GetInstance().AddLog(new LogDataItem(appStartedLog.GetClassName(), JsonConvert.SerializeObject(appStartedLog)), true);
 		}
 
         #endregion
@@ -739,7 +741,7 @@ namespace DALMEVIA.PCSuit
 
                 if (DeviceConnected)
                 {
-                    fa9i70uZs3AFH0UeIFI.DeviceMonitor vDeviceMonitor = fa9i70uZs3AFH0UeIFI.DeviceMonitor.GetInstance();
+                    DALMEVIA.PCSuit.Network.ConnectionService.DeviceMonitor vDeviceMonitor = DALMEVIA.PCSuit.Network.ConnectionService.DeviceMonitor.GetInstance();
                     vDeviceMonitor.Stop();
                 }
 
@@ -748,14 +750,14 @@ namespace DALMEVIA.PCSuit
 
                 // The download-size and app-stopped entries are added before UserActionLog.Exit.
                 // Entries added after Exit would come too late.
-                CloudServer.UserActionLog.GetInstance().AddLog(new LogDataItem(downloadSizeLog.GetClassName(), JsonConvert.SerializeObject(downloadSizeLog)), false);
+                UserActionLog.GetInstance().AddLog(new LogDataItem(downloadSizeLog.GetClassName(), JsonConvert.SerializeObject(downloadSizeLog)), false);
 
  
                 DALMEVIA.PCSuit.UserLog.Action.AppStoppedLog log = new DALMEVIA.PCSuit.UserLog.Action.AppStoppedLog();
 
-                CloudServer.UserActionLog.GetInstance().AddLog(new LogDataItem(log.GetClassName(), null), false);
+                UserActionLog.GetInstance().AddLog(new LogDataItem(log.GetClassName(), null), false);
 
-                CloudServer.UserActionLog.GetInstance().Exit();
+                UserActionLog.GetInstance().Exit();
 
                 ClearKnownDevices();
 
@@ -832,6 +834,40 @@ namespace DALMEVIA.PCSuit
             if (!(mCurrentView is ContactView))
             {
                 SMSListView smsView = mCurrentView as SMSListView;
+            }
+        }
+
+        /// <summary>
+        /// Start-up, while the splash is up: the welcome view takes its data, then the main window
+        /// is shown and the splash closes.
+        /// </summary>
+        private void FetchWelcomeViewData(object state)
+        {
+            try
+            {
+                if (ViewFactory.WelcomeView != null)
+                {
+                    ViewFactory.WelcomeView.RetrieveData();
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalException.GetInstance().Handle(ex);
+            }
+            showMainForm_Click(state);
+        }
+
+        /// <summary>
+        /// A device was connected: the open views are marked outdated and the current one switches
+        /// to the new connection status.
+        /// </summary>
+        private void RefreshDeviceViews()
+        {
+            DeviceConnectionStatus status = CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
+            ViewFactory.MarkViewsOutdated(status);
+            if (mCurrentView != null)
+            {
+                mCurrentView.SwitchMode(status);
             }
         }
 

@@ -171,13 +171,13 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         private void ToggleLanguage(object d, EventArgs e)
         {
-            if ("en-US".Equals(UserSettings.GetKeyValue(UserSettings.Type.Language)))
+            if ("en-US".Equals(UserSettings.GetKeyValue(UserSettings.Type.Common_Language)))
             {
-                UserSettings.SetKeyValue(UserSettings.Type.Language, "zh-CN");
+                UserSettings.SetKeyValue(UserSettings.Type.Common_Language, "zh-CN");
             }
             else
             {
-                UserSettings.SetKeyValue(UserSettings.Type.Language, "en-US");
+                UserSettings.SetKeyValue(UserSettings.Type.Common_Language, "en-US");
             }
             if (DialogResult.OK == MessageBox.Show(Resources.Language_Changed_Restart_Text, Resources.Language_Changed_Restart_Title, MessageBoxButtons.OKCancel))
             {
@@ -233,7 +233,7 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         private void OnCloseClick(object d, EventArgs e)
         {
-            string option = UserSettings.GetKeyValue(UserSettings.Type.CloseOptionRemember);
+            string option = UserSettings.GetKeyValue(UserSettings.Type.Common_Closeoption);
             if (null == option)
             {
                 CloseOptionResult result = new CloseOptionResult();
@@ -242,7 +242,7 @@ namespace DALMEVIA.PCSuit
 
                 if (result.RememberOption)
                 {
-                    UserSettings.SetKeyValue(UserSettings.Type.CloseOptionRemember, (!result.ExitWhenClose).ToString());
+                    UserSettings.SetKeyValue(UserSettings.Type.Common_Closeoption, (!result.ExitWhenClose).ToString());
                 }
                 // When remember is not ticked, this choice applies to this close only. It uses the
                 // same negated text so the check below treats both paths alike.

@@ -18,7 +18,7 @@ namespace DALMEVIA.PCSuit
         static MainForm()
         {
             mApi = null;
-            mConnectionMode = ConnectionMode.NONE;
+            mConnectionMode = ConnectionMode.None;
             // Both debug and log-file switches read the same resource value, so changing that
             // resource toggles them together.
             DEBUG_OPEN_CODE = Properties.ResourcesMainform.NorvitecDebug;
@@ -474,7 +474,7 @@ namespace DALMEVIA.PCSuit
             // 
             this.OpenNorvitecToolStripMenuItem.Name = "OpenNorvitecToolStripMenuItem";
             resources.ApplyResources(this.OpenNorvitecToolStripMenuItem, "OpenNorvitecToolStripMenuItem");
-            this.OpenNorvitecToolStripMenuItem.Click += new EventHandler(this.OnOpenMainWindowClick);
+            this.OpenNorvitecToolStripMenuItem.Click += new EventHandler(this.OnTrayIconDoubleClick);
             // 
             // toolStripMenuItem1
             // 
@@ -496,7 +496,7 @@ namespace DALMEVIA.PCSuit
             this.WindowState = FormWindowState.Minimized;
             this.Deactivate += new EventHandler(this.HandleNoOp);
             this.Load += new EventHandler(this.InitializeViews);
-            this.MouseCaptureChanged += new EventHandler(this.OnMouseCaptureChanged);
+            this.MouseCaptureChanged += new EventHandler(this.MainForm_MouseCaptureChanged);
             this.Shown += new EventHandler(this.OnFormShown);
             this.FormClosed += new FormClosedEventHandler(this.OnMainFormClosed);
             this.FormClosing += new FormClosingEventHandler(this.OnMainFormClosing);

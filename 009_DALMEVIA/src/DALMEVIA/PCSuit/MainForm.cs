@@ -93,7 +93,7 @@ namespace DALMEVIA.PCSuit {
 		private PictureBox mButtonFocused;
 		private bool mIsDefaultMainformSize = true;
 		private bool mIsShowingConnectPhoneTips;
-		private CursorState mCursorState = CursorState.Normal;
+		private CursorState mCursorState = CursorState.None;
 		private BranchConfig.InfoTabInfo mInfoTabPara;
 		private System.Timers.Timer mFormTopMostTimer;
 		private bool mIsJsDebugable = false;

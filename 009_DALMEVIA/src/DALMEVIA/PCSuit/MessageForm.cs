@@ -474,11 +474,11 @@ namespace DALMEVIA.PCSuit
         {
             SetReadSmsState();
             sendedMsg = this.currentsms;
-            ViewFactory.SMSListView.SendSms(new SmsSender()
+            ViewFactory.SMSListView.SendSms(JsonConvert.SerializeObject(new SmsSender()
             {
                 content = gtbReply.Text,
                 numbers = new List<string>() { currentsms.address }
-            });
+            }));
             SwitchState("sending");
         }
 

@@ -309,8 +309,8 @@ namespace DALMEVIA.PCSuit
                 SetTaskViewVisible(!taskViewPanel.Visible);
             }
 
-            ExternalCallHost.MainFormNetProcese.GetInstance().
-                Process(page, id, argv, mBackupForm, mRestoreForm, mCurrentView,
+            RequestRouting.RequestRouter.GetInstance().
+                RouteRequest(page, id, argv, mBackupForm, mRestoreForm, mCurrentView,
                 mPreviousView, this.LoadWelcomeView,
                 this.SwitchToContactTab, this.SwitchToSmsTab, this.SwitchToAppTab,
                 this.handleToMusicTab, this.SwitchToVideoTab, this.SwitchToEBookTab, this.SwitchToPhotoTab,
@@ -413,7 +413,7 @@ namespace DALMEVIA.PCSuit
                 // same pattern is used in the other tab switches.
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
-                this.handleToolbarClick(buttonWelcome);
+                this.SetFocusedButton(buttonWelcome);
                 LoadWelcomeView((int)PCSuit.View.Welcome.WelcomeView.CurrentComponent);
                 //stopwatch
                 DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
@@ -434,7 +434,7 @@ namespace DALMEVIA.PCSuit
             LogEx.TRACE("[Connection]", "ENTER: LoadWelcomeView");
             if (!(mCurrentView is PCSuit.View.Welcome.WelcomeView))
             {
-                this.handleToolbarClick(buttonWelcome);
+                this.SetFocusedButton(buttonWelcome);
             }
 
             PCSuit.View.Welcome.WelcomeView.CurrentComponent = pad;
@@ -466,7 +466,7 @@ namespace DALMEVIA.PCSuit
                 ShowView(ViewFactory.ViewType.CONTACT, null);
                 mPreviousView = null;
 
-                this.handleToolbarClick(buttonContacts);
+                this.SetFocusedButton(buttonContacts);
                 //stopwatch
                 DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
                 switchTabPerformanceLog.type = DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog.TabType.Contact;
@@ -517,7 +517,7 @@ namespace DALMEVIA.PCSuit
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
                 ShowView(ViewFactory.ViewType.SMS, null);
-                this.handleToolbarClick(buttonSMS);
+                this.SetFocusedButton(buttonSMS);
 
                 //stopwatch
                 DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
@@ -543,7 +543,7 @@ namespace DALMEVIA.PCSuit
             // Backup and restore dialogs open only for a connected mode other than UsbDebugging.
             // In the other modes the request is only logged.
             if (mConnectionMode != ConnectionMode.None &&
-                mConnectionMode != ConnectionMode.UsbDebugging)
+                mConnectionMode != ConnectionMode.Usb)
             {
                 // A new dialog replaces the field each time. ShowDialog blocks until the dialog
                 // closes, but the field keeps pointing at it afterwards, and it is still passed to
@@ -560,7 +560,7 @@ namespace DALMEVIA.PCSuit
         private void OpenRestoreDialog()
         {
             if (mConnectionMode != ConnectionMode.None &&
-                mConnectionMode != ConnectionMode.UsbDebugging)
+                mConnectionMode != ConnectionMode.Usb)
             {
                 mRestoreForm = new RestoreForm(this.RelayMsgToForm, this.EnqueueExternalCall, mFenviliaFolderName);
                 mRestoreForm.ShowDialog();
@@ -574,7 +574,7 @@ namespace DALMEVIA.PCSuit
         private void ResumeBackup()
         {
             if (mConnectionMode != ConnectionMode.None &&
-                mConnectionMode != ConnectionMode.UsbDebugging)
+                mConnectionMode != ConnectionMode.Usb)
             {
                 mBackupForm = new BackupForm(this.RelayMsgToForm, this.EnqueueExternalCall,mFenviliaFolderName);
                 // The last mission is saved with an "R|" prefix before the backup dialog opens, so
@@ -593,7 +593,7 @@ namespace DALMEVIA.PCSuit
         private void ResumeRestore()
         {
             if (mConnectionMode != ConnectionMode.None &&
-                mConnectionMode != ConnectionMode.UsbDebugging)
+                mConnectionMode != ConnectionMode.Usb)
             {
                 mRestoreForm = new RestoreForm(this.RelayMsgToForm, this.EnqueueExternalCall, mFenviliaFolderName);
                
@@ -618,7 +618,7 @@ namespace DALMEVIA.PCSuit
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
                 ShowView(ViewFactory.ViewType.APP, null);
-                this.handleToolbarClick(buttonApp);
+                this.SetFocusedButton(buttonApp);
 
                 //stopwatch
                 DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
@@ -643,7 +643,7 @@ namespace DALMEVIA.PCSuit
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
                 ShowView(ViewFactory.ViewType.MUSIC, null);
-                this.handleToolbarClick(buttonMusic);
+                this.SetFocusedButton(buttonMusic);
 
                 //stopwatch
                 DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
@@ -663,7 +663,7 @@ namespace DALMEVIA.PCSuit
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
                 ShowView(ViewFactory.ViewType.VIDEO, null);
-                this.handleToolbarClick(buttonVideo);
+                this.SetFocusedButton(buttonVideo);
 
                 //stopwatch
                 DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
@@ -697,7 +697,7 @@ namespace DALMEVIA.PCSuit
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
                 ShowView(ViewFactory.ViewType.EBOOK, null);
-                this.handleToolbarClick(buttonEBook);
+                this.SetFocusedButton(buttonEBook);
 
                 //stopwatch
                 DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
@@ -717,7 +717,7 @@ namespace DALMEVIA.PCSuit
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
                 ShowView(ViewFactory.ViewType.PHOTO, null);
-                this.handleToolbarClick(buttonPhoto);
+                this.SetFocusedButton(buttonPhoto);
 
                 //stopwatch
                 DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog switchTabPerformanceLog = new DALMEVIA.PCSuit.UserLog.Action.Performance.SwitchTabPerformanceLog(stopwatch);
@@ -734,7 +734,7 @@ namespace DALMEVIA.PCSuit
             if (!(mCurrentView is PCSuit.View.Info.InfoView))
             {
                 this.ShowView(ViewFactory.ViewType.INFO,null);
-                this.handleToolbarClick(buttonInfo);
+                this.SetFocusedButton(buttonInfo);
             }
             mCurrentView.Focus();
         }

@@ -237,7 +237,7 @@ namespace DALMEVIA.PCSuit
                         // returned. Its id is kept so that its members can be skipped later.
                         if (!AndroidDataTables.UnHandleGroupName.Contains(system_id) && !AndroidDataTables.UnHandleGroupName.Contains(title))
                         {
-                            group.name = AndroidMimeType.ChangeGroupShowName(system_id, title);
+                            group.name = CoreUtils.Consts.AndroidMimeType.ChangeGroupShowName(system_id, title);
                             returnGroups.Add(group);
                         }
                         else
@@ -750,7 +750,7 @@ namespace DALMEVIA.PCSuit
                         Group group = new Group();
                         group._id = TypeConvert.BinaryObjectToString(groupsData.Rows[i][0]);
                         group.system_id = TypeConvert.BinaryObjectToString(groupsData.Rows[i][2]);
-                        group.name = AndroidMimeType.ChangeGroupShowName(group.system_id, TypeConvert.BinaryObjectToString(groupsData.Rows[i][1]));
+                        group.name = CoreUtils.Consts.AndroidMimeType.ChangeGroupShowName(group.system_id, TypeConvert.BinaryObjectToString(groupsData.Rows[i][1]));
                         group.should_sync = TypeConvert.BinaryObjectToString(groupsData.Rows[i][4]);
                         group.account_name = TypeConvert.BinaryObjectToString(groupsData.Rows[i][5]);
                         group.account_type = TypeConvert.BinaryObjectToString(groupsData.Rows[i][6]);

@@ -47,5 +47,11 @@ namespace DALMEVIA.PCSuit
         public Type type = Type.NotSet;
         public string subject;
         public string body;
+
+        /// <summary>
+        /// True for a multimedia message (id ending in "-mms"); count is its number of parts.
+        /// </summary>
+        public bool isMMS;
+        public int count;
     }
 }

@@ -23,7 +23,8 @@ namespace DALMEVIA.PCSuit
 		/// </summary>
 		FirstPartReady,
 		StillQuerying,
-		NotSet
+		NotSet,
+		CACHE_STATUS_ALREADY = AllReady
 	}
 
 	public delegate void GetSMSCallback(string errorMessage, List<SMS> smsList, QuerySmsState state);

@@ -9,6 +9,7 @@ using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Properties;
+using DALMEVIA.PCSuit.View.TaskViewer;
 
 
 namespace DALMEVIA.PCSuit
@@ -638,7 +639,7 @@ namespace DALMEVIA.PCSuit
                 int msgType = 0, opType = 0;
                 // Unpacks the message id, operation type and table from the raw reply. The table
                 // is disposed after handling, so handlers must not keep it.
-                CoreUtils.Common.TypeConvert.ByteToData(data, ref msgType, ref opType, ref dataTable);
+                CoreUtils.Common.TypeConvert.ByteToData(data, out msgType, out opType, out dataTable);
                 OnData(opType, msgType, dataTable);
             }
             catch (Exception ex)
@@ -767,7 +768,7 @@ namespace DALMEVIA.PCSuit
                                 // clock is used instead.
                                 if (null != timeLong)
                                 {
-                                    tSMS.date = TypeConvert.GetStandardLocalTime(long.Parse(timeLong));
+                                    tSMS.date = CoreUtils.Common.TypeConvert.GetStandardLocalTime(long.Parse(timeLong));
                                 }
                                 else
                                 {
@@ -814,7 +815,7 @@ namespace DALMEVIA.PCSuit
                                 string timeLong = TypeConvert.BinaryObjectToString(dataTable.Rows[0][1]);
                                 if (null != timeLong)
                                 {
-                                    tSMS.date = TypeConvert.GetStandardLocalTime(long.Parse(timeLong));
+                                    tSMS.date = CoreUtils.Common.TypeConvert.GetStandardLocalTime(long.Parse(timeLong));
                                 }
                                 else
                                 {

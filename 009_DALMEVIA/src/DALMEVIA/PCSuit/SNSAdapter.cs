@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using DALMEVIA.PCSuit.Cache;
 
 namespace DALMEVIA.PCSuit
 {

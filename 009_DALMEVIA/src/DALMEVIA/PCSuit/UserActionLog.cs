@@ -30,6 +30,22 @@ namespace DALMEVIA.PCSuit
       Error_Unknowed = -1
     }
 
+    /// <summary>
+    /// Kinds of log entry (user action, performance, transfer, object data); DEFALT when the
+    /// caller does not say.
+    /// </summary>
+    public class LogType
+    {
+      public enum ActionLogType
+      {
+        DEFALT,
+        UserAction,
+        Performance,
+        TRANSFER,
+        Object
+      }
+    }
+
     const Int32 BUFFERMAXSIZE = 1048576;
     const Int32 OPERATIONCOUNT = 50;
     const Int32 TRYTIMES = 3;
@@ -51,7 +67,7 @@ namespace DALMEVIA.PCSuit
     /// <summary>
     /// class used to gather the data Log
     /// </summary>
-    private LogStruct mLogData = null;
+    private LogDataStruct mLogData = null;
     /// <summary>
     /// UserActionLog Constructor
     /// </summary>
@@ -61,7 +77,7 @@ namespace DALMEVIA.PCSuit
       {
         /*零散的写,所以不用加载旧的文档*/
         mLogAction = new LogStruct();
-        mLogData = new LogStruct();
+        mLogData = new LogDataStruct();
         mLogData.logPair = new List<DataContentItem>();
       }
       catch (Exception exp)
@@ -78,6 +94,81 @@ namespace DALMEVIA.PCSuit
     public void Exit()
     {
       mIsExited = true;
+    }
+
+    /// <summary>
+    /// Fills the header every uploaded log carries: GUID, source, PC OS and bits, screen,
+    /// client version and the PC's addresses.
+    /// </summary>
+    public void StartLog()
+    {
+      try
+      {
+        if (string.IsNullOrEmpty(Config.GetGUIDValue()))
+        {
+          Config.InitGUID();
+        }
+        SetGUID(Config.GetGUIDValue());
+        string source = Config.GetFirstSource();
+        if (string.IsNullOrEmpty(source))
+        {
+          source = Config.GetLastSource();
+          Config.SetFirstSource(source);
+        }
+        SetSource(source);
+        SetPCOS(Environment.OSVersion.VersionString);
+        SetPCOSBits(Environment.Is64BitOperatingSystem ? "64" : "32");
+        SetPCScreenResolution(SystemInformation.PrimaryMonitorSize.Width + "*" + SystemInformation.PrimaryMonitorSize.Height);
+        SetClientVersion(Application.ProductVersion);
+        string ip = null;
+        foreach (IPAddress address in Dns.GetHostAddresses(Dns.GetHostName()))
+        {
+          ip = ip + address + ";";
+        }
+        SetIP(ip);
+      }
+      catch (Exception exp)
+      {
+        LogEx.ERROR("[General]", "Exception from UserActionLog.cs: " + exp.Message);
+      }
+    }
+
+    /// <summary>
+    /// Takes up the log kept on disk by the last run and sends it.
+    /// </summary>
+    public void Start()
+    {
+      try
+      {
+        mIsExited = false;
+        LogStruct oldLog = null;
+        ReadLogPair(ref oldLog);
+        if (oldLog != null && oldLog.logPair != null && oldLog.logPair.Count > 0)
+        {
+          mLogAction.logPair = mLogAction.logPair ?? new List<LogDataItem>();
+          mLogAction.logPair.InsertRange(0, oldLog.logPair);
+          ForceSendLogtoServer();
+        }
+      }
+      catch (Exception exp)
+      {
+        LogEx.ERROR("[General]", "Exception from UserActionLog.cs: " + exp.Message);
+      }
+    }
+
+    /// <summary>
+    /// Once the main window is up: sends what was collected when the last send is three days old.
+    /// </summary>
+    public static void NotifyHelper()
+    {
+      UserActionLog log = GetInstance();
+      DateTime lastTime = DateTime.MinValue;
+      DateTime.TryParse(UserSettings.GetKeyValue(UserSettings.Type.Log_LastSentDate), out lastTime);
+      if (log.mLogAction != null && log.mLogAction.logPair != null && log.mLogAction.logPair.Count > 0
+          && DateTime.Now.Date >= lastTime.Date.AddDays(3))
+      {
+        log.ForceSendLogtoServer();
+      }
     }
 
     public void ForceFlushBufferToFile()
@@ -144,7 +235,7 @@ namespace DALMEVIA.PCSuit
 
           //forceTriger
           DateTime lastTime = DateTime.MinValue;
-          DateTime.TryParse(UserSettings.GetKeyValue(UserSettings.Type.LastTriggerSendLogTime), out lastTime);
+          DateTime.TryParse(UserSettings.GetKeyValue(UserSettings.Type.Log_LastSentDate), out lastTime);
           lastTime = lastTime.Date;
 
           if (mLogAction != null && mLogAction.logPair != null)
@@ -162,6 +253,28 @@ namespace DALMEVIA.PCSuit
         LogEx.ERROR("[General]", "Exception from UserActionLog.cs: " + exp.Message + "; Trace: " + exp.StackTrace);
         return false;
       }
+    }
+
+    /// <summary>
+    /// Adds the entry; sendNow uploads the collected log at once (connection results), otherwise
+    /// it waits for the usual trigger.
+    /// </summary>
+    public Boolean AddLog(LogDataItem information, Boolean sendNow)
+    {
+      Boolean added = AddLog(information);
+      if (added && sendNow)
+      {
+        ForceSendLogtoServer();
+      }
+      return added;
+    }
+
+    /// <summary>
+    /// The same; the kind of entry is carried by the entry's own type name.
+    /// </summary>
+    public Boolean AddLog(LogDataItem information, Boolean sendNow, LogType.ActionLogType logType)
+    {
+      return AddLog(information, sendNow);
     }
 
     public LogStruct LogActionStruct { get { return mLogAction; } }
@@ -336,16 +449,14 @@ namespace DALMEVIA.PCSuit
       }
 
       //标记最后发送时间
-      UserSettings.SetKeyValue(UserSettings.Type.LastTriggerSendLogTime, DateTime.Now.Date.ToString());
+      UserSettings.SetKeyValue(UserSettings.Type.Log_LastSentDate, DateTime.Now.Date.ToString());
     }
     
     private Int32 SendLogToServer(string filePath)
     {
       try
       {
-        WebClient client = new WebClient();
-        client.Start();
-        int status = client.UploadFile(Properties.Resources.LogUploadAddress, null, new string[] { "file1=" + filePath });
+        int status = CoreUtils.Network.Protocols.HttpService.UploadFileEx(filePath, Properties.Resources.LogUploadAddress);
         return status;
       }
       catch (Exception)
@@ -399,12 +510,10 @@ namespace DALMEVIA.PCSuit
           }
 
           //上传
-          WebClient client = new WebClient();
-          client.Start();
 
           for (int i = 0; i < TRYTIMES; i++)
           {
-            int status = client.UploadFile(Properties.Resources.DataUploadAddress, null, new string[] { "file1=" + path });
+            int status = CoreUtils.Network.Protocols.HttpService.UploadFileEx(path, Properties.Resources.DataUploadAddress);
             CoreUtils.Common.LogEx.TRACE("[General]", "Return status after sent userAction Log to server: " + status);
             if (status.Equals((int)UploadStatus.Success))
             {

@@ -125,7 +125,7 @@ namespace DALMEVIA.PCSuit
 				if (isQueryResponse) {
 					string errMsg = null;
 					bool hasValue = false;
-					AndroidDataTables.Type type = AndroidDataTables.Type.VIDEO_LIST;
+					AndroidDataTables.Type type = AndroidDataTables.Type.VideoList;
 					if (mEssageIDMapDatatableType != null)
 						lock (mEssageIDMapDatatableType)
 						{
@@ -138,9 +138,9 @@ namespace DALMEVIA.PCSuit
 					// Only ids recorded with a table type are parsed; an unmapped query id is
 					// still removed and reported with the current list.
 					if (hasValue) {
-						if (type == AndroidDataTables.Type.VIDEO_LIST) {
+						if (type == AndroidDataTables.Type.VideoList) {
 							errMsg += InitQueryList(dt, ref mVideoList);
-						} else if (type == AndroidDataTables.Type.VIDEO_THUMBNAIL) {
+						} else if (type == AndroidDataTables.Type.VideoImageThumbnail) {
 							errMsg += InitQueryThumbnail(dt, ref mVideoList);
 						}
 					}
@@ -331,7 +331,7 @@ namespace DALMEVIA.PCSuit
 						// The thumbnail key is taken before the "/mnt" prefix is removed, so on
 						// this API level the path-based lookup compares against the unstripped
 						// path.
-						if (apiLevel == AndroidOS.APILevel.MOTO_ANDROID_2_0_1) {
+						if (apiLevel == CoreUtils.Consts.AndroidOS.APILevel.MOTO_ANDROID_2_0_1) {
 							if (video.path != null && video.path.StartsWith(@"/mnt")) {
 								video.path = video.path.Substring(@"/mnt".Length);
 							}
@@ -402,7 +402,7 @@ namespace DALMEVIA.PCSuit
 							mQueryMessageID.Add(messageID);
 						}
 						lock (mEssageIDMapDatatableType) {
-							mEssageIDMapDatatableType.Add(messageID, AndroidDataTables.Type.VIDEO_THUMBNAIL);
+							mEssageIDMapDatatableType.Add(messageID, AndroidDataTables.Type.VideoImageThumbnail);
 						}
 
 						// send query thumbnail command
@@ -518,7 +518,7 @@ namespace DALMEVIA.PCSuit
 								mQueryMessageID.Add(messageID);
 							}
 							lock (mEssageIDMapDatatableType) {
-								mEssageIDMapDatatableType.Add(messageID, AndroidDataTables.Type.VIDEO_LIST);
+								mEssageIDMapDatatableType.Add(messageID, AndroidDataTables.Type.VideoList);
 							}
 
 							// send query filelist command

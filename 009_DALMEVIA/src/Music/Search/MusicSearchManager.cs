@@ -56,7 +56,7 @@ namespace Music.Search
                 // The site is only fetched again when the cache cannot fill the window. The second
                 // site gets a slack of 9 extra items.
                 if (!mTostopsearch && mItemsall.Count <= (start + count) &&
-                    !mParsergg.i2WFuxktp3() && mParsergg.O2lFx6gjmY())
+                    !mParsergg.IsDump() && mParsergg.HasMore())
                 {
                     string sourceTag = ParseSourceTag(keyword);
                     if (sourceTag == null)
@@ -64,7 +64,7 @@ namespace Music.Search
                         // When both sites run, code holds the second site's result only.
                         code = mParsergg.Search2(keyword, count, ref mItemsall);
                     }
-                    else if (sourceTag == mParsergg.eMVF3XE16S())
+                    else if (sourceTag == mParsergg.GetSiteDesc())
                     {
                         // A tagged keyword has the form "@@xx__rest". Example: "@@gg__love" gives
                         // the tag "gg" and the keyword "love" (6 characters stripped).
@@ -73,14 +73,14 @@ namespace Music.Search
                     }
                 }
                 if (!mTostopsearch && mItemsall.Count <= (start + count + 9) &&
-                    !mParserss.i2WFuxktp3() && mParserss.O2lFx6gjmY())
+                    !mParserss.IsDump() && mParserss.HasMore())
                 {
                     string sourceTag = ParseSourceTag(keyword);
                     if (sourceTag == null)
                     {
                         code = mParserss.Search2(keyword, count, ref mItemsall);
                     }
-                    else if (sourceTag == mParserss.eMVF3XE16S())
+                    else if (sourceTag == mParserss.GetSiteDesc())
                     {
                         string realkeyword = keyword.Substring(6, keyword.Length - 6);
                         code = mParserss.Search2(realkeyword, count, ref mItemsall);
@@ -148,16 +148,16 @@ namespace Music.Search
         {
             mTostopsearch = true;
             mItemsall.Clear();
-            mParsergg.mWrFoO9isb();
-            mParserss.mWrFoO9isb();
+            mParsergg.Reset();
+            mParserss.Reset();
         }
 
         internal void Reset()
         {
             mTostopsearch = true;
             mItemsall.Clear();
-            mParsergg.mWrFoO9isb();
-            mParserss.mWrFoO9isb();
+            mParsergg.Reset();
+            mParserss.Reset();
         }
     }
 }

@@ -13,6 +13,9 @@ using DALMEVIA.PCSuit.CloudServer;
 using DALMEVIA.PCSuit.Model;
 using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit.UserLog.Action;
+using DownloadLog = DALMEVIA.PCSuit.UserLog.Action.DownloadLog;
+using LogEx = CoreUtils.Common.LogEx;
+using DALMEVIA.PCSuit.Cache;
 
 namespace MusicImport.Tasks
 {
@@ -107,7 +110,7 @@ namespace MusicImport.Tasks
 					{
 						this.mDownloadLogs[this.mDowntaskid].Finish();
 						this.mDownloadLogs[this.mDowntaskid].size = base.Item.filesize;
-						this.mDownloadLogs[this.mDowntaskid].status = DownloadStatus.UNFINISH;
+						this.mDownloadLogs[this.mDowntaskid].status = DownloadStatus.Cancel;
 						UserActionLog.GetInstance().AddLog(new LogDataItem(this.mDownloadLogs[this.mDowntaskid].GetClassName(), JsonConvert.SerializeObject(this.mDownloadLogs[this.mDowntaskid])), true);
 						this.mDownloadLogs.Remove(this.mDowntaskid);
 					}
@@ -206,7 +209,7 @@ namespace MusicImport.Tasks
 				{
 					this.mDownloadLogs[this.mDowntaskid].Finish();
 					this.mDownloadLogs[this.mDowntaskid].size = base.Item.filesize;
-					this.mDownloadLogs[this.mDowntaskid].status = ((resultCode != 0) ? DownloadStatus.FAILED : DownloadStatus.SUCCESS);
+					this.mDownloadLogs[this.mDowntaskid].status = ((resultCode != 0) ? DownloadStatus.Error : DownloadStatus.Success);
 					// The URL is kept in the log only for failures; successful entries keep the
 					// empty string.
 					if (resultCode != 0)

@@ -165,6 +165,7 @@ namespace CoreUtils.Network.Utilitis
         public enum ProxyType
         {
             NONE,
+            IE_PROXY = 1,  // the system (browser) proxy; GetProxyType never answers it
             USER_PROXY = 2
         }
     }

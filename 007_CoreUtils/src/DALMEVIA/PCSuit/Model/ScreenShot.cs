@@ -20,7 +20,7 @@ namespace DALMEVIA.PCSuit.Model
     /// <summary>
     /// Grabs the device framebuffer through the local debug bridge server on port 5037.
     /// </summary>
-    class ScreenShot
+    public class ScreenShot
     {
         private static bool IsOkay(byte[] reply)
         {
@@ -201,6 +201,31 @@ namespace DALMEVIA.PCSuit.Model
             {
                 LogEx.ERROR("[ScreenShot]", e.Message + e.StackTrace);
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// The same composition for a frame already captured (GIF maker): the frame is scaled into
+        /// a copy of the shell at left/top and the caption goes gap pixels below the shell.
+        /// </summary>
+        public static Image GetScreenShot(Image screen, int top, int left, int width, int height, bool isUseShell, Image shell, int gap)
+        {
+            if (!isUseShell || shell == null)
+            {
+                return screen;
+            }
+            using (Image frame = PhotoMaker.CompressImage(screen, width, height, true))
+            using (Image captureString = CommonProperties.ResourcesCoreUtils.CaptureString)
+            {
+                Bitmap bitmap = new Bitmap(shell.Width, shell.Height + gap + captureString.Height);
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(Color.White);
+                    graphics.DrawImage(shell, 0, 0, shell.Width, shell.Height);
+                    graphics.DrawImage(frame, left, top, frame.Width, frame.Height);
+                    graphics.DrawImage(captureString, (shell.Width > captureString.Width) ? (shell.Width - captureString.Width) / 2 : 0, shell.Height + gap, captureString.Width, captureString.Height);
+                }
+                return bitmap;
             }
         }
 

@@ -1,5 +1,6 @@
 using CoreUtils.Common;
 using DALMEVIA.PCSuit;
+using LogEx = CoreUtils.Common.LogEx;
 
 namespace App.Music.Commands
 {

@@ -11,6 +11,7 @@ using SongSaving;
 using MusicSync2;
 using DALMEVIA.PCSuit;
 using TitleDelegates;
+using LogEx = CoreUtils.Common.LogEx;
 
 namespace App.Music.LrcPic
 {

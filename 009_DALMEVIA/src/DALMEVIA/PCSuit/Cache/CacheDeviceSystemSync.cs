@@ -31,6 +31,16 @@ namespace DALMEVIA.PCSuit.Cache
             return mDeviceSystemInfo;
         }
 
+        /// <summary>
+        /// The status the views read: Connected while the phone's system information is held
+        /// (the daemon link is up), none otherwise.
+        /// </summary>
+        internal DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus GetDeviceStatus()
+        {
+            return mDeviceSystemInfo != null ? DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.Connected
+                : DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.none;
+        }
+
         internal void SetDeviceSystemInfo(DeviceSystemInfo info)
         {
             mDeviceSystemInfo = info;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DALMEVIA.PCSuit.Consts;
+using CoreUtils.Consts;
 
 namespace DALMEVIA.PCSuit.Cache
 {

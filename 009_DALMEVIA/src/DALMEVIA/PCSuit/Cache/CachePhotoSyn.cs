@@ -160,6 +160,29 @@ namespace DALMEVIA.PCSuit.Cache
             CallbackEvent(null);
         }
 
+        /// <summary>
+        /// Whether a cached photo already has this path on the phone ("\" and "/" count alike).
+        /// </summary>
+        public bool Contains(string path)
+        {
+            if (string.IsNullOrEmpty(path) || mId2data == null)
+            {
+                return false;
+            }
+            string wanted = path.Replace('\\', '/');
+            lock (mId2data)
+            {
+                foreach (PhoneImage image in mId2data.Values)
+                {
+                    if (image.path != null && string.Equals(image.path.Replace('\\', '/'), wanted, System.StringComparison.OrdinalIgnoreCase))
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
         public void Clear()
         {
             if (mId2data != null)

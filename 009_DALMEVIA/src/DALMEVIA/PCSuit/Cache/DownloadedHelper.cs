@@ -62,6 +62,14 @@ namespace DALMEVIA.PCSuit.Cache
             return TypeConvert.SetBytesSizetoSizeString(mDownloadedSize);
         }
 
+        /// <summary>
+        /// At exit: the total set on each change is made durable.
+        /// </summary>
+        public static void Exit()
+        {
+            UserSettings.Commit();
+        }
+
         public string DownloadedSize
         {
             get

@@ -11,6 +11,14 @@ namespace DALMEVIA.PCSuit.CloudServer
 {
     public class AutoUpgrade
     {
+        /// <summary>
+        /// The check file written beside a downloaded upgrade package: value is the package MD5.
+        /// </summary>
+        public class NewUpgradeCheckInfo
+        {
+            public string value;
+        }
+
         private readonly Random mRand;
         private static AutoUpgrade mInstance;
         private AutoUpgrade()
@@ -24,6 +32,21 @@ namespace DALMEVIA.PCSuit.CloudServer
         public string GetDownloadFileName()
         {
             return mDownloadFileName;
+        }
+
+        string mNewUpgradeVersion;
+
+        /// <summary>
+        /// The version the server (or the branch upgrade policy) offers; shown on the upgrade form.
+        /// </summary>
+        public string GetNewUpgradeVersion()
+        {
+            return mNewUpgradeVersion;
+        }
+
+        public void SetNewUpgradeVersion(string version)
+        {
+            mNewUpgradeVersion = version;
         }
 
         public static AutoUpgrade GetInstance()
@@ -71,7 +94,7 @@ namespace DALMEVIA.PCSuit.CloudServer
         void downloader_StateListener(object sender, EventArgs e)
         {
             DownloadState lState = ((Downloader)sender).State;
-            if (lState == DownloadState.COMPLETE)
+            if (lState == DownloadState.FINISHED)
             {
                 using (StreamReader stream = new StreamReader(((Downloader)sender).LocalFile, Encoding.UTF8))
                 {
@@ -83,6 +106,7 @@ namespace DALMEVIA.PCSuit.CloudServer
                     if (needUpdate && !string.IsNullOrEmpty(downloadurl))
                     {
                         mDownloadUrl = downloadurl;
+                        mNewUpgradeVersion = serverObj.version;
                         this.mCheckUpdateCallback(Boolean.TrueString);
                     }
                     else

@@ -16,6 +16,7 @@ namespace DALMEVIA.PCSuit.Components
         private Image mDisableImage;
         private bool mHover;
         private bool mDown;
+        private PictureBoxSizeMode mSizeMode;
 
         public ImageButton()
         {
@@ -49,6 +50,19 @@ namespace DALMEVIA.PCSuit.Components
         {
             get { return mDisableImage; }
             set { mDisableImage = value; UpdateImage(); }
+        }
+
+        /// <summary>How the state image is laid out, as on a PictureBox.</summary>
+        public PictureBoxSizeMode SizeMode
+        {
+            get { return mSizeMode; }
+            set
+            {
+                mSizeMode = value;
+                BackgroundImageLayout = value == PictureBoxSizeMode.StretchImage ? ImageLayout.Stretch
+                    : value == PictureBoxSizeMode.Zoom ? ImageLayout.Zoom
+                    : value == PictureBoxSizeMode.CenterImage ? ImageLayout.Center : ImageLayout.None;
+            }
         }
 
         protected override void OnMouseEnter(EventArgs e)

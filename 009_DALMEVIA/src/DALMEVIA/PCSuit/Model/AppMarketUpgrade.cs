@@ -26,5 +26,20 @@ namespace DALMEVIA.PCSuit.Model
         public class SecurityInfo
         {
         }
+
+        /// <summary>
+        /// Asks the market about the APK before it is installed. Returns false only when the
+        /// market cannot be reached; an APK the market does not know has no findings.
+        /// </summary>
+        public static bool RetrieveAppSecurityInfo(SourceAppInfo apkInfo, ref List<SecurityInfo> secInfo)
+        {
+            secInfo = new List<SecurityInfo>();
+            if (apkInfo == null || string.IsNullOrEmpty(apkInfo.packageName))
+            {
+                return true;
+            }
+            string param = Newtonsoft.Json.JsonConvert.SerializeObject(new { type = "detail", package = apkInfo.packageName });
+            return CoreUtils.Cloud.CloudApi.CallCloudAPI(CoreUtils.Cloud.CloudApi.API_MARKET_PCMARKET, false, param) != null;
+        }
     }
 }

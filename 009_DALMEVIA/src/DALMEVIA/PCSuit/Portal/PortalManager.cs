@@ -119,6 +119,23 @@ namespace DALMEVIA.PCSuit.Portal
             }
         }
 
+        /// <summary>
+        /// Records how many downloads a local portal entry (by title) has started.
+        /// </summary>
+        public void UpdateAmountLocal(string type, string title, int amount)
+        {
+            if (string.IsNullOrEmpty(title))
+            {
+                return;
+            }
+            lock (mAmountLocal)
+            {
+                mAmountLocal[type + "/" + title] = amount;
+            }
+        }
+
+        private static readonly Dictionary<string, int> mAmountLocal = new Dictionary<string, int>();
+
         #endregion
 
         /// <summary>

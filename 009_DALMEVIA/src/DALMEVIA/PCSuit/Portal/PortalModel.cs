@@ -41,6 +41,11 @@ namespace DALMEVIA.PCSuit.Portal
         /// 是否具有hot属性
         /// </summary>
         public bool ishot;
+
+        /// <summary>
+        /// Title the page sends with a local portal; empty means the name.
+        /// </summary>
+        public string Title;
     }
     /// <summary>
     /// 每个树类

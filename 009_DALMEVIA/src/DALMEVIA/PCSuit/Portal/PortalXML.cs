@@ -110,7 +110,7 @@ namespace DALMEVIA.PCSuit.Portal
 		private void downloaderCallback(object sender, EventArgs e)
 		{
 			DownloadState state = (sender as Downloader).State;
-			if (state == Downloading.DownloadState.COMPLETE)
+			if (state == Downloading.DownloadState.FINISHED)
 			{
 				// Reached from the downloader's notification while GetRemotePortalList polls this
 				// field under the same lock.

@@ -73,7 +73,7 @@ namespace DALMEVIA.PCSuit.View
             settingForm.StartPosition = FormStartPosition.CenterParent;
             // The section is selected before ShowDialog, because ShowDialog blocks until the
             // dialog closes and anything set afterwards would apply to a closed form.
-            settingForm.OpenSetting(setting);
+            settingForm.OpenSetting((FormSettings.Setting)Enum.Parse(typeof(FormSettings.Setting), setting.ToString(), true));
             // Modal: the caller does not regain control until the user closes the settings dialog.
             settingForm.ShowDialog();
         }

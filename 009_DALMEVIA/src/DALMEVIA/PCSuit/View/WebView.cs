@@ -23,6 +23,8 @@ using CoreUtils.Common;
 using CoreUtils.Network.Utilitis;
 
 using DALMEVIA.PCSuit.Network.ConnectionService;
+using DALMEVIA.PCSuit.UserLog.Action.General;
+using DALMEVIA.PCSuit.Network;
 
 namespace DALMEVIA.PCSuit.View
 {
@@ -277,7 +279,7 @@ namespace DALMEVIA.PCSuit.View
                 this.Load();
                 // add wd proxy config
                 ProxyMgr.ProxyType et = ProxyMgr.GetProxyType();
-                if (et != ProxyMgr.ProxyType.NoneProxy)
+                if (et != ProxyMgr.ProxyType.NONE)
                 {
                     ApplyProxySettings();
                 }
@@ -704,7 +706,7 @@ namespace DALMEVIA.PCSuit.View
                     int port = 80;
                     ProxyMgr.ProxyType et = ProxyMgr.GetProxyType();
 
-                    if (et == ProxyMgr.ProxyType.BrandProxy)
+                    if (et == ProxyMgr.ProxyType.USER_PROXY)
                     {
                         ProxyMgr.Proxy proxy = ProxyMgr.GetProxy();
                         if (proxy != null)

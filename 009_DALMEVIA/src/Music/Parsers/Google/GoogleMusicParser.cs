@@ -48,7 +48,7 @@ namespace Music.Parsers.Google
 
                 // One listing page fetch, then one more fetch per song id below, so a 25-row chart
                 // costs 26 requests.
-                string page = MusicSources.MusicSiteBase.hbaFykFcnf(url, Encoding.UTF8);
+                string page = MusicSources.MusicSiteBase.HttpGetString(url, Encoding.UTF8);
                 if (string.IsNullOrEmpty(page))
                 {
                     return (int)Error.nGETWAPPAGE;
@@ -80,7 +80,7 @@ namespace Music.Parsers.Google
                 {
                     CoreUtils.Common.LogEx.TRACE("[Music]", "songid " + song.songid);
                     url = String.Format(MUSIC_INFO_LINK_GG, song.songid);
-                    page = MusicSources.MusicSiteBase.hbaFykFcnf(url, Encoding.UTF8);
+                    page = MusicSources.MusicSiteBase.HttpGetString(url, Encoding.UTF8);
                     if (!String.IsNullOrEmpty(page))
                     {
                         CoreUtils.Common.LogEx.TRACE("[Music]", "GetSongItems");
@@ -177,7 +177,7 @@ namespace Music.Parsers.Google
                     break;
                 }
                 pos = end;
-                string songid = oi7FtTgUfJ(html, start, end, "value=\"", "\" onclick=\"");
+                string songid = ExtractBetween(html, start, end, "value=\"", "\" onclick=\"");
                 if (!string.IsNullOrEmpty(songid))
                 {
                     info.songid = songid;
@@ -229,7 +229,7 @@ namespace Music.Parsers.Google
                 pos = end;
                 // The album is read from the fourth cell, between 《 and 》 marks; the second and
                 // third cells are skipped.
-                string album = XfUFYpjqUk(oi7FtTgUfJ(html, start, end, "《", "》"));
+                string album = CleanHtmlText(ExtractBetween(html, start, end, "《", "》"));
                 if (!string.IsNullOrEmpty(album))
                 {
                     info.album = album;
@@ -294,7 +294,7 @@ namespace Music.Parsers.Google
                     pos = thumbEnd;
                     // The thumbnail is optional. When it is found, the later searches start after
                     // it, so the metadata row must come after the thumbnail block.
-                    info.alpic = vQGFTcvX6H(oi7FtTgUfJ(html, start, thumbEnd,
+                    info.alpic = DecodeAmp(ExtractBetween(html, start, thumbEnd,
                         "src=\"http://music.googleusercontent.cn/base_media?q=", ".jpg")) + ".jpg";
                 }
             }
@@ -313,12 +313,12 @@ namespace Music.Parsers.Google
             }
             pos = end;
 
-            info.title = XfUFYpjqUk(oi7FtTgUfJ(html, start, end, "<td class=\"td-song-name\">", "</td>"));
-            info.artist = XfUFYpjqUk(oi7FtTgUfJ(html, start, end, "<td class=\"td-singer\">", "</td>"));
-            info.size = XfUFYpjqUk(oi7FtTgUfJ(html, start, end, "<td class=\"td-size\">", "</td>"));
+            info.title = CleanHtmlText(ExtractBetween(html, start, end, "<td class=\"td-song-name\">", "</td>"));
+            info.artist = CleanHtmlText(ExtractBetween(html, start, end, "<td class=\"td-singer\">", "</td>"));
+            info.size = CleanHtmlText(ExtractBetween(html, start, end, "<td class=\"td-size\">", "</td>"));
             // filesize is derived from the size text here, so both must be set together.
-            info.filesize = USKFGQrhbi(info.size);
-            info.format = XfUFYpjqUk(oi7FtTgUfJ(html, start, end, "<td class=\"td-format\">", "</td>"));
+            info.filesize = ParseFileSize(info.size);
+            info.format = CleanHtmlText(ExtractBetween(html, start, end, "<td class=\"td-format\">", "</td>"));
 
             startTag = "<div class=\"download\">";
             endTag = "<span class=\"download-hint\">";
@@ -330,7 +330,7 @@ namespace Music.Parsers.Google
                 {
                     return null;
                 }
-                info.url = "http://www.google.cn/music/top100/url?" + vQGFTcvX6H(oi7FtTgUfJ(html, start, end, "/music/top100/url?", "\">"));
+                info.url = "http://www.google.cn/music/top100/url?" + DecodeAmp(ExtractBetween(html, start, end, "/music/top100/url?", "\">"));
                 // mIsdump records whether the last search detail page lacked a download block.
                 // Chart items without one are still returned, with an empty url.
                 mIsdump = false;

@@ -40,7 +40,7 @@ namespace Music.Parsers.Soso
                     return (int)Error.nSUCCESS;
                 }
 
-                string page = MusicSources.MusicSiteBase.hbaFykFcnf(url, Encoding.GetEncoding("GBK"));
+                string page = MusicSources.MusicSiteBase.HttpGetString(url, Encoding.GetEncoding("GBK"));
                 if (string.IsNullOrEmpty(page))
                 {
                     return (int)Error.nGETWAPPAGE;
@@ -154,7 +154,7 @@ namespace Music.Parsers.Soso
                 pos = end;
                 // songid holds the raw data cell text. ResolveSearchUrl later extracts the
                 // download addresses from it.
-                string songid = oi7FtTgUfJ(html, start, end, "<td class=\"data\">", "</td>");
+                string songid = ExtractBetween(html, start, end, "<td class=\"data\">", "</td>");
                 if (!string.IsNullOrEmpty(songid))
                 {
                     info.songid = songid;
@@ -171,7 +171,7 @@ namespace Music.Parsers.Soso
                     break;
                 }
                 pos = end;
-                string title = XfUFYpjqUk(oi7FtTgUfJ(html, start, end, "class=\"s_name\">", "</a>"));
+                string title = CleanHtmlText(ExtractBetween(html, start, end, "class=\"s_name\">", "</a>"));
                 if (!string.IsNullOrEmpty(title))
                 {
                     info.title = title;
@@ -188,7 +188,7 @@ namespace Music.Parsers.Soso
                     break;
                 }
                 pos = end;
-                string artist = XfUFYpjqUk(oi7FtTgUfJ(html, start, end, "title=\"", "\">"));
+                string artist = CleanHtmlText(ExtractBetween(html, start, end, "title=\"", "\">"));
                 if (!string.IsNullOrEmpty(artist))
                 {
                     info.artist = artist;
@@ -205,7 +205,7 @@ namespace Music.Parsers.Soso
                     break;
                 }
                 pos = end;
-                string album = XfUFYpjqUk(oi7FtTgUfJ(html, start, end, "title=\"", "\">"));
+                string album = CleanHtmlText(ExtractBetween(html, start, end, "title=\"", "\">"));
                 if (!string.IsNullOrEmpty(album))
                 {
                     info.album = album;
@@ -222,7 +222,7 @@ namespace Music.Parsers.Soso
                     break;
                 }
                 pos = end;
-                string format = XfUFYpjqUk(oi7FtTgUfJ(html, start, end, "class=\"format\">", "</td>"));
+                string format = CleanHtmlText(ExtractBetween(html, start, end, "class=\"format\">", "</td>"));
                 if (!string.IsNullOrEmpty(format))
                 {
                     info.format = format;
@@ -239,13 +239,13 @@ namespace Music.Parsers.Soso
                     break;
                 }
                 pos = end;
-                string size = XfUFYpjqUk(oi7FtTgUfJ(html, start, end, "class=\"size\">", "</td>"));
+                string size = CleanHtmlText(ExtractBetween(html, start, end, "class=\"size\">", "</td>"));
                 if (!string.IsNullOrEmpty(size))
                 {
                     info.size = size;
                 }
 
-                info.filesize = USKFGQrhbi(info.size);
+                info.filesize = ParseFileSize(info.size);
 
                 if (info != null)
                 {
@@ -298,7 +298,7 @@ namespace Music.Parsers.Soso
                     {
                         break;
                     }
-                    string songid = oi7FtTgUfJ(html, start, end,
+                    string songid = ExtractBetween(html, start, end,
                         "<span class=\"data\"", "</span>");
                     if (!string.IsNullOrEmpty(songid))
                     {
@@ -317,7 +317,7 @@ namespace Music.Parsers.Soso
                     {
                         break;
                     }
-                    string title = XfUFYpjqUk(oi7FtTgUfJ(html, start, end,
+                    string title = CleanHtmlText(ExtractBetween(html, start, end,
                         "title=\"", "\""));
                     if (!string.IsNullOrEmpty(title))
                     {
@@ -335,7 +335,7 @@ namespace Music.Parsers.Soso
                         break;
                     }
                     pos = end;
-                    string artist = XfUFYpjqUk(oi7FtTgUfJ(html, start, end,
+                    string artist = CleanHtmlText(ExtractBetween(html, start, end,
                         "title=\"", "\""));
                     if (!string.IsNullOrEmpty(artist))
                     {
@@ -388,7 +388,7 @@ namespace Music.Parsers.Soso
 
             MusicFileItemInfo music = item;
             string js = item.songid;
-            string sonturl = oi7FtTgUfJ(js, 0, js.Length, "|SIhttp://", ";");
+            string sonturl = ExtractBetween(js, 0, js.Length, "|SIhttp://", ";");
             List<string> li = new List<string>();
             int ia = 0;
             int icout = js.IndexOf(";http://", ia);
@@ -405,13 +405,13 @@ namespace Music.Parsers.Soso
                 icout = js.IndexOf(";http://", ia);
             }
 
-            // The mGBFUBt68a and WglFKhurb9 calls with "SOSO" are made on each candidate. The
-            // first candidate for which mGBFUBt68a returns false is chosen and passed to
-            // WglFKhurb9.
+            // The ContainsApUrl and AddApUrl calls with "SOSO" are made on each candidate. The
+            // first candidate for which ContainsApUrl returns false is chosen and passed to
+            // AddApUrl.
             if (!string.IsNullOrEmpty(sonturl)
-                && !mGBFUBt68a(sonturl, "SOSO"))
+                && !ContainsApUrl(sonturl, "SOSO"))
             {
-                WglFKhurb9(sonturl, "SOSO");
+                AddApUrl(sonturl, "SOSO");
                 sonturl = "http://" + sonturl;
             }
             else if (li.Count > 0)
@@ -419,9 +419,9 @@ namespace Music.Parsers.Soso
                 sonturl = null;
                 foreach (string s in li)
                 {
-                    if (!mGBFUBt68a(s, "SOSO"))
+                    if (!ContainsApUrl(s, "SOSO"))
                     {
-                        WglFKhurb9(s, "SOSO");
+                        AddApUrl(s, "SOSO");
                         sonturl = "http://" + s;
                         break;
                     }
@@ -449,7 +449,7 @@ namespace Music.Parsers.Soso
 
             MusicFileItemInfo music = item;
             string js = item.songid;
-            string sonturl = oi7FtTgUfJ(js, 0, js.Length, "@@http://", ".wma");
+            string sonturl = ExtractBetween(js, 0, js.Length, "@@http://", ".wma");
 
             // A host at index 0 fails this check; the address must contain the host after some
             // prefix.

@@ -34,8 +34,33 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
         /// <summary>
         /// 无效值
         /// </summary>
-        Invalid
+        Invalid,
+        // States, connection kinds and device kinds the photo, video and e-book code reads.
+        ANDROID_PAD, ANDROID_PHONE, ConnectError, Connected,
+        DiskDrive, Initialization, LIMIT_MODE, MTP, MassStorage, NO_SD,
+        NetworkConnected, Offline_ConnectPullOut, Online_Local,
+        OtgConnect, OtgConnectFailed, OtgConnectStatus, RECONNECTED, SDMode, SD_MODE,
+        SD_MODE_SUCCESS, UNINITIALIZED, USB_DK, WAITTING_INITDISK, WINDOWS_PHONE,
+        WithoutNetwork,
+        // The same for the rest of the main program (connection, transfer, backup, welcome, music, apps).
+        ADBUnauthorized, ANDROID, Android, Blue, CONNECTDISABLED,
+        CONNECTED_CONFIRMED_DIFFERENT_SD, CONNECTED_DIRECT, CONNECTED_DIRECT_NOSDCARD, CONNECTED_NOSDCARD,
+        CONNECTED_PURE_PHONE,
+        CONNECTED_SDCARD_MOUNTED, CONNECTED_WITHOUTPHONE, ConnectedAfterRestart,
+        ConnectedFormSuspend, DeviceConnectionModeNone, DiffPhoneModel,
+        Disconnecting, INIT, INSTALLING, IdleOrBusy, MTPDeviceAndADBDevice, NO_SDCARD,
+        NO_USB_DEBUG, Normal, ON_LINE, OfflineSwitching2Wifi, Okay, OptimizedCnct, PHONE_ONLY_NO_MOUNT,
+        PHONE_ONLY_WITH_SDCARD, PhoneTesting, SDCardMissing, SDK_NOT_4_2_2, SamePhoneModel,
+        SdCardNormalCanTransfer, SdCardNormalNoSpace, Smart, StorageModeConnected, UDISK_Caijing,
+        UNAUTHORIZED, USB_DEBUG, USB_WIFI_ALL, USB_WIFI_BUT, WIFI_ONLY, WLAN_Testing,
+        WifiConnected, Wp, android, error, none, normal, sdcardNotMounted, storage,
+        // Other names for the same states: phone linked through the daemon (USB/adb), over Wi-Fi, on MTP, not linked.
+        USB = Connected, ADB = Connected, SUCCESS = Connected, Online_Adb = Connected, USBConnected = Connected, CONNECTED = Connected, CONNECTED_ON_USB = Connected, CONNECT_BY_USB = Connected, AUTHENTIATED = Connected, Phone = Connected,
+        Online_Wifi = WifiConnected, CONNECTED_ON_WIFI = WifiConnected, WLAN = WifiConnected, ANDROID_WIFI = WifiConnected,
+        MTPConnected = MTP, CONNECTED_ON_MTP = MTP, WPD = MTP,
+        Disconnect = Offline, Disconnected = Offline, DISCONNECTED = Offline, DeviceDisConnected = Offline, NotConnected = Offline, NO_DEVICE = Offline, OFFLINE = Offline, DeviceNotConnect = Offline,
+        Conneted = Connected, Conencted = Connected
 
     }
-    
+
 }

@@ -70,6 +70,14 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             set { mDeviceChangedEventHandler = value; }
         }
 
+        /// <summary>
+        /// Stops reporting device changes (the program is closing).
+        /// </summary>
+        public void Stop()
+        {
+            mDeviceChangedEventHandler = null;
+        }
+
         #region constructor
         private DeviceMonitor()
         {

@@ -4,6 +4,7 @@ using CoreUtils.Common;
 using DALMEVIA.PCSuit.Properties;
 using System.IO;
 using System.Threading;
+using CoreUtils.TaskMgr;
 
 namespace DALMEVIA.PCSuit.Adapter.AppMan
 {
@@ -165,7 +166,7 @@ namespace DALMEVIA.PCSuit.Adapter.AppMan
             LogEx.TRACE("[APP]", "AppInstallTask Run.... id = " + TaskID);
             try
             {
-                string location = UserSettings.GetKeyValue(UserSettings.Type.AppInstallLocation);
+                string location = UserSettings.GetKeyValue(UserSettings.Type.App_DefaultInstalledLocation);
                 AppInstallTask.UpdateInstallLocation(location);
             }
             catch (Exception exc)
@@ -202,7 +203,7 @@ namespace DALMEVIA.PCSuit.Adapter.AppMan
                 || curStatus == DeviceConnectionStatus.IdleOrBusy || curStatus == DeviceConnectionStatus.Connected))
                 {
                     #region 发送Adb安装命令
-                    isInstallSuccess = this.adbService.Install(tempPath, taskItem.isReinstall);
+                    isInstallSuccess = this.adbService.Install(tempPath, taskItem.isReinstall, false);
                     if (!isInstallSuccess)
                     {
                         // Status is checked again after a failure so a dropped connection gives

@@ -8,6 +8,7 @@ using CoreUtils.Common;
 using CoreUtils.DeviceMgr.Utility;
 using Google.ProtocolBuffers;
 using DALMEVIA.PCSuit.Network.ConnectionService;
+using Exception = System.Exception;
 
 namespace DALMEVIA.PCSuit.Adapter.AutoConnect
 {
@@ -296,7 +297,7 @@ namespace DALMEVIA.PCSuit.Adapter.AutoConnect
                 Response response = Response.ParseFrom(data);
                 // Only status 200 is handled. Other statuses are ignored without an event, leave
                 // the timer running, and keep the id mapped.
-                if (response.Header.StatusCode == 200)
+                if (response.Header.StatusCode == StatusCode.OK)
                 {
                     if (response.HasBody)
                     {

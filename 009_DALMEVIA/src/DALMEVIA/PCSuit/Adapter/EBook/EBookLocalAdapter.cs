@@ -714,7 +714,7 @@ namespace DALMEVIA.PCSuit.Adapter.EBook
                         // On FROYO devices the scan folders sit under /mnt, for example
                         // "/sdcard/x" becomes "/mnt/sdcard/x". A copy is changed so the shared
                         // constant stays as it is.
-                        if (GetApiLevel() == DALMEVIA.PCSuit.Consts.AndroidOS.APILevel.FROYO)
+                        if (GetApiLevel() == CoreUtils.Consts.AndroidOS.APILevel.FROYO)
                         {
                             for (int i = 0; i < scanDir.Length; i++)
                             {

@@ -67,7 +67,7 @@ namespace DALMEVIA.PCSuit.Adapter.FileExplorer
             int requestID = -1;
             LogEx.TRACE("START FTP APK ", "Begin to Get APK request id =" + requestID);
             // mDataProvider is null when constructed while disconnected and not yet reconnected.
-            byte[] request = mDataProvider.StartFtpServer(out requestID);
+            byte[] request = mDataProvider.StartFtpServer(ref requestID);
 
             if (requestID != -1)
             {
@@ -83,7 +83,7 @@ namespace DALMEVIA.PCSuit.Adapter.FileExplorer
         {
             int requestID = -1;
             LogEx.TRACE("STOP FTP APK ", "Begin to Get APK request id =" + requestID);
-            byte[] request = mDataProvider.StopFtpServer(out requestID);
+            byte[] request = mDataProvider.StopFtpServer(ref requestID);
 
             if (requestID != -1)
             {

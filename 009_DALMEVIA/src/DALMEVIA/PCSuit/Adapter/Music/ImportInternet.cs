@@ -150,21 +150,21 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
     protected override bool CanRestartOne()
     {
-      LogEx.WARN("[Music]", (object) ("[music-import]CanRestartOne trace : mRunningcount #" + (object) ImportInternet.mRunningcount));
+      LogEx.WARN("[Music]", (object) ("[music-import]CanRestartOne trace : mRunningcount #" + (object) mRunningcount));
       // Two is the limit on simultaneous downloads, the same value as MAX_TASK_COUNT.
-      return ImportInternet.mRunningcount < 2L;
+      return mRunningcount < 2L;
     }
 
     protected override bool DownloadFinished()
     {
       // A negative count means more decrements than increments; it is clamped to 0 so the queue
       // counts as idle again.
-      if (ImportInternet.mRunningcount < 0L)
+      if (mRunningcount < 0L)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]DownloadFinished warning : mRunningcount wrong #" + (object) ImportInternet.mRunningcount));
-        ImportInternet.mRunningcount = 0L;
+        LogEx.WARN("[Music]", (object) ("[music-import]DownloadFinished warning : mRunningcount wrong #" + (object) mRunningcount));
+        mRunningcount = 0L;
       }
-      return ImportInternet.mRunningcount == 0L;
+      return mRunningcount == 0L;
     }
 
     protected override bool StartFirstTask()
@@ -213,7 +213,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             int num1 = importTaskDownload.StartDown(true) ? 1 : 0;
             // mRunningcount rises only when StartDown returns true, so a failed start never takes
             // one of the two download slots.
-            ImportInternet.mRunningcount += (long) num1;
+            mRunningcount += (long) num1;
             importTaskDownload.Status = num1 != 0 ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
             if (num1 != 0)
             {
@@ -232,7 +232,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
               flag = true;
             // Scanning stops once two downloads are running; remaining READY tasks wait for a
             // DownFinishedCallback to call StartNextDown.
-            if (ImportInternet.mRunningcount >= 2L)
+            if (mRunningcount >= 2L)
               break;
           }
         }
@@ -282,7 +282,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       if (flag1)
       {
         flag = importTaskDownload.StartDown(true);
-        ImportInternet.mRunningcount += flag ? 1L : 0L;
+        mRunningcount += flag ? 1L : 0L;
         importTaskDownload.Status = flag ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
         if (flag)
         {
@@ -385,7 +385,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 if (!this.mMapfilenames.ContainsKey((object) mImportid))
                   this.mMapfilenames.Add((object) importTaskDownload.Item.id, (object) importTaskDownload.Item.filename);
                 flag = importTaskDownload.StartDown(true);
-                ImportInternet.mRunningcount += flag ? 1L : 0L;
+                mRunningcount += flag ? 1L : 0L;
                 importTaskDownload.Status = flag ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
                 if (flag)
                 {
@@ -518,8 +518,8 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       }
       // Every finished download, success or failure, frees one of the two slots, and the freed
       // slot is then offered to the next READY task.
-      --ImportInternet.mRunningcount;
-      LogEx.TRACE("[Music]", (object) ("[music-import]DownFinishedCallback mRunningcount-- id #" + (object) id + " mRunningcount #" + (object) ImportInternet.mRunningcount));
+      --mRunningcount;
+      LogEx.TRACE("[Music]", (object) ("[music-import]DownFinishedCallback mRunningcount-- id #" + (object) id + " mRunningcount #" + (object) mRunningcount));
       try
       {
         this.StartNextDown();
@@ -570,7 +570,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             importTask.Stop();
             // Stopping a downloading task releases its slot here, since DownFinishedCallback is
             // not relied on for deleted tasks.
-            --ImportInternet.mRunningcount;
+            --mRunningcount;
             importTask.Status = TaskStatus.DELETE;
             this.RemoveID(id, 0);
             this.StartNextDown();

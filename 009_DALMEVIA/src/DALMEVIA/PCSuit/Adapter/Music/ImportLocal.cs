@@ -47,7 +47,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         private void SelectFiles()
         {
             string usedir = null;
-            string lastdir = UserSettings.GetKeyValue(UserSettings.Type.MusicImportFile);
+            string lastdir = UserSettings.GetKeyValue(UserSettings.Type.Music_FilePath);
             // The setting holds a file path, so it is used only while that file still exists.
             if (!string.IsNullOrEmpty(lastdir) && File.Exists(lastdir))
             {
@@ -56,12 +56,12 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             FENVILIADialog.SelectMultiFiles(MUSIC_TYPE_FILTTER, usedir, SelectFilesCallback);
         }
 
-        private void SelectFilesCallback(string[] filenames, string filename)
+        private void SelectFilesCallback(bool isSuccess, string[] filenames, string filename)
         {
             if (filenames != null && filenames.Length > 0)
             {
                 // Stores the dialog's single filename as the starting point for the next dialog.
-                UserSettings.SetKeyValue(UserSettings.Type.MusicImportFile, filename);
+                UserSettings.SetKeyValue(UserSettings.Type.Music_FilePath, filename);
                 FileInfo info;
                 foreach (string file in filenames)
                 {
@@ -76,7 +76,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         private void SelectDirAndFiles()
         {
             string path;
-            string lastdir = UserSettings.GetKeyValue(UserSettings.Type.MusicImportDir);
+            string lastdir = UserSettings.GetKeyValue(UserSettings.Type.Music_FolderPath);
             if (!string.IsNullOrEmpty(lastdir))
             {
                 path = lastdir;
@@ -92,7 +92,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         /// A null path means the folder dialog was cancelled; the task list is still sent so the
         /// view gets a reply.
         /// </summary>
-        private void SelectDirAndFilesCallback(string path, object argv)
+        private void SelectDirAndFilesCallback(bool isSuccess, string path, object argv)
         {
             if (path != null)
             {
@@ -110,7 +110,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             // Joining with "" turns a null argument into an empty string instead of throwing.
             string dir = "" + e.Argument;
-            UserSettings.SetKeyValue(UserSettings.Type.MusicImportDir, dir);
+            UserSettings.SetKeyValue(UserSettings.Type.Music_FolderPath, dir);
             FindMusicFile(dir + "\\");
         }
 

@@ -13,6 +13,10 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         /// <summary>
         /// 导入中
         /// </summary>
-        BUSY
+        BUSY,
+
+        // The other names the importers give the free state.
+        IDLE = FREE,
+        READY = FREE
     }
 }

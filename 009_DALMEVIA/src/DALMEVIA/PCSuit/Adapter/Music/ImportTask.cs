@@ -182,12 +182,12 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             //AddTask>>ExecuteTask>>fileTransferTask.Process>>Helper.substartTransfer>>(new thread)process>>
             //App.CONN_SERVICE.SD.sendFileToSDCard>>connFileTransfer.startTransfer>>connectionManager.SendStartTransferReq>>(wait)
 
-            FileTransferTask task = new FileTransferTask(new FileTransferStruct()
+            FileTransferTask task = new FileTransferTask(new FileTransfer2.FileTransferTask()
                                                 {
                                                localPath=mLocalfilename , destPath = mRemotefilename ,
                                                          fileName= System.IO.Path.GetFileName(mLocalfilename),
                                                  fileSize= new System.IO.FileInfo(mLocalfilename).Length , 
-                                                transMode= FileTransferStruct.Mode.SendtoSDCard,   transType= FileTransferStruct.Type.Music 
+                                                transMode= FileTransfer2.FileTransferTask.Mode.SendtoSDCard,   transType= FileTransfer2.FileTransferTask.Type.Music 
                                                         });
             task.TransferCompleteCallback = TransFileCallback;
             task.TransferProgressCallback = TransFileProgress;
@@ -379,7 +379,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                         {
                             // On Android 1.5 each non-empty path gets "/mnt" put in front, e.g.
                             // "/sdcard/music/a.mp3" becomes "/mnt/sdcard/music/a.mp3".
-                            if (AdapterParent.GetApiLevel() == AndroidOS.APILevel.APILEVEL_ANDROID_1_5)
+                            if (AdapterParent.GetApiLevel() == CoreUtils.Consts.AndroidOS.APILevel.APILEVEL_ANDROID_1_5)
                             {
                                 if(!string.IsNullOrEmpty(song.filename))
                                     song.filename = "/mnt" + song.filename;

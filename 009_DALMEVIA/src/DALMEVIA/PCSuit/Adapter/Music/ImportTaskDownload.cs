@@ -12,6 +12,8 @@ using DALMEVIA.PCSuit.UserLog.Action;
 using Newtonsoft.Json;
 using System.Web.Security;
 using MusicImport.Models;
+using DownloadLog = DALMEVIA.PCSuit.UserLog.Action.DownloadLog;
+using DALMEVIA.PCSuit.UserLog;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {
@@ -95,7 +97,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                         mDownloadLogs[mDowntaskid].Finish();
                         // 跳过文件时，挂断时的下载记录里没有文件的size信息。
                         mDownloadLogs[mDowntaskid].size = Item.filesize;
-                        mDownloadLogs[mDowntaskid].status = DownloadStatus.Canceled;
+                        mDownloadLogs[mDowntaskid].status = DownloadStatus.Cancel;
                         // 更新下载log结束
                         UserActionLog.GetInstance().AddLog(
                             new LogDataItem(mDownloadLogs[mDowntaskid].GetClassName(),
@@ -156,7 +158,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                         Finish((int) EErrorCode.DOWNLOAD_ITUNES_ERROR);
                         break;
                     }
-                case DownloadState.WAIT:
+                case DownloadState.STARTING:
                     {
                         break;
                     }
@@ -181,8 +183,8 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                     mDownloadLogs[mDowntaskid].Finish();
                     mDownloadLogs[mDowntaskid].size = Item.filesize;
                     mDownloadLogs[mDowntaskid].status = (errcode == 0)
-                                                            ? DownloadStatus.Finished
-                                                            : DownloadStatus.Interrupted;
+                                                            ? DownloadStatus.Success
+                                                            : DownloadStatus.Error;
                     // 更新下载log结束
                     UserActionLog.GetInstance().AddLog(
                         new LogDataItem(mDownloadLogs[mDowntaskid].GetClassName(),

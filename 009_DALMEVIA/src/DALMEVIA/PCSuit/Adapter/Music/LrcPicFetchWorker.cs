@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using Music.Tracks;
 using OnlineMusic;
 using SongSaving;
+using DALMEVIA.PCSuit.View.Music;
 
 namespace DALMEVIA.PCSuit.Adapter.Music
 {

@@ -112,15 +112,15 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             Boolean pullStart = false;
             try
             {
-                DALMEVIA.PCSuit.Network.ConnectionService.SD.FileTransferTask task = new Network.ConnectionService.SD.FileTransferTask(
-                    new Network.ConnectionService.SD.FileTransferStruct()
+                DALMEVIA.PCSuit.FileTransferTask task = new DALMEVIA.PCSuit.FileTransferTask(
+                    new FileTransfer2.FileTransferTask()
                     {
                         localPath = temp.filename,
                         destPath = target,
                         fileName = KuwoResource.GetLocalFileName(target),
                         fileSize = 0,
-                        transMode = Network.ConnectionService.SD.FileTransferStruct.Mode.GetFromSDCard,
-                        transType = Network.ConnectionService.SD.FileTransferStruct.Type.Music
+                        transMode = FileTransfer2.FileTransferTask.Mode.GetFromSDCard,
+                        transType = FileTransfer2.FileTransferTask.Type.Music
                     });
                 task.TransferCompleteCallback = new DALMEVIA.PCSuit.Network.ConnectionService.SD.TransFileCallback(TransFileCallback);
                 task.TransferProgressCallback = new DALMEVIA.PCSuit.Network.ConnectionService.SD.TransFileProgress(TransFileProgress);
@@ -246,7 +246,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 mMp = null;
             }
 
-            mMp = new MusicPlayer(new PositionChangeCallback(PositionChanged));
+            mMp = new MusicPlayer(PositionChanged);
             mMp.FileName = args;
             int errcode = mMp.Play();
             int duration = 0;
@@ -297,7 +297,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 mMp = null;
             }
 
-            mMp = new MusicPlayer(new PositionChangeCallback(PositionChanged));
+            mMp = new MusicPlayer(PositionChanged);
             mMp.FileName = temp.filename;
             int errcode = mMp.Play();
             int duration = 0;

@@ -45,6 +45,11 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         /// <summary>
         /// 该任务已经被删除
         /// </summary>
-        DELETE
+        DELETE,
+
+        // The other names the importers give a failed transfer.
+        TRANSERROR = ERROR,
+        TRANSLATEFAIL = ERROR,
+        FAILED = ERROR
     }
 }

@@ -148,7 +148,7 @@ namespace DALMEVIA.PCSuit.Adapter.SMS {
             System.Data.DataTable dt = null;
             try
             {
-                CoreUtils.Common.TypeConvert.ByteToData(data, ref id, ref type, ref dt);
+                CoreUtils.Common.TypeConvert.ByteToData(data, out id, out type, out dt);
 
                 // An empty table is checked before the type, so an exception reply with no rows is
                 // logged as an empty result.
@@ -184,7 +184,7 @@ namespace DALMEVIA.PCSuit.Adapter.SMS {
                             sms.thread_id = CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][1]);
                             // Appending "000" turns seconds into milliseconds. For example,
                             // 1500000000 becomes 1500000000000.
-                            sms.date = TypeConvert.GetStandardLocalTime(Int64.Parse(CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][2]) + "000"));
+                            sms.date = CoreUtils.Common.TypeConvert.GetStandardLocalTime(Int64.Parse(CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][2]) + "000"));
                             sms.read = (DALMEVIA.PCSuit.SMS.ReadState)(Convert.ToInt32(CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][3])));
                             sms.subject = CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][4]);
                             sms.address = CoreUtils.Common.TypeConvert.BinaryObjectToString(dt.Rows[i][5]);

@@ -1,5 +1,6 @@
 using System;
 using CoreUtils.Common;
+using CoreUtils.TaskMgr;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 
 namespace DALMEVIA.PCSuit.Adapter.SMS
@@ -58,7 +59,7 @@ namespace DALMEVIA.PCSuit.Adapter.SMS
             DeviceConnectionStatus stutas = CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
             if (mTaskItem != null && (stutas == DeviceConnectionStatus.Connected || stutas == DeviceConnectionStatus.ConnectedAfterRestart || stutas == DeviceConnectionStatus.ConnectedFormSuspend))
             {
-                mSmsAdapter.SendSMS(mTaskItem.address, mTaskItem.message, mTaskItem.date, mTaskItem.isReSend, mTaskItem.reSendSmsId, SentCallback);
+                mSmsAdapter.SendSMS(mTaskItem.address, mTaskItem.message, null, mTaskItem.isReSend, mTaskItem.reSendSmsId, false, null, null, SentCallback);
             }
             else
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Security.Permissions;
+using CoreUtils.TaskMgr;
 
 namespace DALMEVIA.PCSuit.Adapter.SMS
 {

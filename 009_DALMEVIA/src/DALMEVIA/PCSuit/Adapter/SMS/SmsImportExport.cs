@@ -58,7 +58,7 @@ namespace DALMEVIA.PCSuit.Adapter.SMS
                         // Messages whose type is none of those listed are skipped.
                         if (sms.type == DALMEVIA.PCSuit.SMS.Type.Received)
                         {
-                            string contactName = PhoneBook.ContactsInfoProvider.GetInstance().GetPersonNameByPhone(sms.address);
+                            string contactName = DALMEVIA.PCSuit.ContactsInfoProvider.GetInstance().GetPersonNameByPhone(sms.address);
                             // Falls back to the raw number when no contact matches.
                             if (contactName == null)
                             {

@@ -198,7 +198,7 @@ namespace DALMEVIA.PCSuit.Adapter.SystemNotification
                 Log.failReason = reason;
                 Log.failReason2 = reason2;
                 // The local record always says WIFI, whatever type this helper was created with.
-                Log.connectionType = DALMEVIA.PCSuit.Network.ConnectionService.DeviceInfo.TYPE.WIFI;
+                Log.connectionType = DALMEVIA.PCSuit.Network.ConnectionService.DeviceInfo.TYPE.WIFIDEVICE;
 
                 UserActionLog.GetInstance().AddLog(new LogDataItem(Log.GetClassName(), JsonConvert.SerializeObject(Log)), true);
             }

@@ -374,14 +374,14 @@ namespace DALMEVIA.PCSuit.Adapter.WeiBo
         private static void downloader_Header(object sender, EventArgs e)
         {
             DownloadState state = ((Downloader)sender).State;
-            if (state == DownloadState.Completed)
+            if (state == DownloadState.FINISHED)
             {
                 using (StreamReader sr = new StreamReader(((Downloader)sender).LocalFile, Encoding.UTF8))
                 {
                     mHeaderWord = sr.ReadToEnd();
                 }
             }
-            else if (state == DownloadState.Error)
+            else if (state == DownloadState.ERROR)
             {
                 mHeaderWord = mTag;
             }
@@ -390,14 +390,14 @@ namespace DALMEVIA.PCSuit.Adapter.WeiBo
         private static void downloader_Footer(object sender, EventArgs e)
         {
             DownloadState state = ((Downloader)sender).State;
-            if (state == DownloadState.Completed)
+            if (state == DownloadState.FINISHED)
             {
                 using (StreamReader sr = new StreamReader(((Downloader)sender).LocalFile, Encoding.UTF8))
                 {
                     mFooterWord = sr.ReadToEnd();
                 }
             }
-            else if (state == DownloadState.Error)
+            else if (state == DownloadState.ERROR)
             {
                 mFooterWord = "";
             }

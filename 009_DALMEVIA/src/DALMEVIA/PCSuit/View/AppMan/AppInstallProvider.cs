@@ -22,6 +22,7 @@ using Newtonsoft.Json;
 using ProgressEvents;
 using StatusEvents;
 using fa9i70uZs3AFH0UeIFI;
+using CoreUtils.TaskMgr;
 
 namespace DALMEVIA.PCSuit.View.AppMan
 {
@@ -217,7 +218,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
                     isAutoStart = false;
                 }
 
-                IDevice device = ConnectionMgr.GetInstance().GetDeviceMonitor().CurrentDevice;
+                GeneralDevice device = ConnectionMgr.GetInstance().GetDeviceMonitor().CurrentDevice;
                 if (device is WifiDevice)
                 {
                     this.task_WifiInstall(name, size, path, isAutoStart, isFromNetwork, networkId, isReInstall);
@@ -249,18 +250,18 @@ namespace DALMEVIA.PCSuit.View.AppMan
             string destPath = "/sdcard/download/";
             // On this API level the SD card is addressed through the /mnt mount point, so the
             // destination prefix differs.
-            if (AdapterParent.GetApiLevel() == AndroidOS.APILevel.Android_14)
+            if (AdapterParent.GetApiLevel() == CoreUtils.Consts.AndroidOS.APILevel.Android_14)
             {
                 destPath = "/mnt/sdcard/download/";
             }
-            FileTransferTask task = new FileTransferTask(new FileTransferStruct
+            FileTransferTask task = new FileTransferTask(new FileTransfer2.FileTransferTask
             {
                 destPath = destPath + name,
                 fileName = name,
                 fileSize = size == null ? 0L : TypeConvert.GetBytesSizefromSizeString(size),
                 localPath = path,
-                transMode = FileTransferStruct.Mode.SendtoSDCard,
-                transType = FileTransferStruct.Type.App,
+                transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard,
+                transType = FileTransfer2.FileTransferTask.Type.App,
                 taskType = isFromNetwork ? TaskTypeID.TasksType.Market_App : TaskTypeID.TasksType.Local_App
             });
             task.TransferProgressEvent += new EventHandler<TaskEventArgs>(task_WifiTransferProgressEvent);
@@ -410,7 +411,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
                 // Transfer success alone is not enough: the row is shown as finished only if the
                 // install command for the copied file was also sent, otherwise it is marked
                 // failed.
-                if ((args.taskItem != null) && SystemAdapter.GetInstance().SendApkInstallCommand(args.taskItem.destPath))
+                if ((args.taskItem != null) && SystemAdapter.GetInstance().InstallApk(args.taskItem.destPath))
                 {
                     LogEx.TRACE("[APP]", string.Concat(new object[] { "Install ************** sid=", taskID, "; title=", args.taskItem.fileName, "; finished" }));
                     flag = true;
@@ -731,7 +732,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
             if (this.bw != null)
             {
                 AppInstallProviderProgressArgs args2 = new AppInstallProviderProgressArgs();
-                FileTransferTaskManager.GetInstance().GetTaskRunningState(out args2.index, out args2.count, out args2.precent);
+                FileTransferTaskManager.GetInstance().GetTransferState(out args2.index, out args2.count, out args2.precent);
                 this.bw(this, args2);
             }
         }
@@ -924,7 +925,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
                         if ((this.mDownloadTaskMapDownloadingLog != null) && this.mDownloadTaskMapDownloadingLog.ContainsKey(e.sid))
                         {
                             log = (AppMarketDownloadLog)this.mDownloadTaskMapDownloadingLog[e.sid];
-                            log.status = DownloadStatus.Failure;
+                            log.status = DownloadStatus.Error;
                             log.Stop();
                             logItem = new LogDataItem(log.GetClassName(), JsonConvert.SerializeObject(log));
                             mDownloadTaskMapDownloadingLog.Remove(e.sid);

@@ -75,7 +75,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                     string appNameString = Config.GetApplicationName();
                     string myDocumentString = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), appNameString);
                     mLocalDir = System.IO.Path.Combine(myDocumentString, "Backup\\");
-                    UserSettings.SetKeyValue(UserSettings.Type.SyncNewLocation, mLocalDir);
+                    UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_BackupPath, mLocalDir);
                 }
 
                 mUnreadableApp = new List<BRAppInfo>();
@@ -100,7 +100,7 @@ namespace DALMEVIA.PCSuit.View.Backup
         void CheckContinueToBackup(string mission)
         {
             mIsResume = true;
-            string output = UserSettings.GetKeyValue(UserSettings.Type.LastBackupFile);
+            string output = UserSettings.GetKeyValue(UserSettings.Type.Last_Backup_Restore_File_Name);
             // A "*" in LastBackupFile marks a backup that included apps. BackupView_StartBRManager
             // writes this marker.
             if (output.Contains("*"))
@@ -119,7 +119,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                 Directory.CreateDirectory(tempFileDir);
             }
             //需要判断一下获取到的progress是不是在传输，防止因为其他项目导致重试之前失败的
-            BRProgress progress = BrServiceClient.GetInstance().TakePausedProgress(BRServiceType.BackupRestore);
+            BRProgress progress = BrServiceClient.GetInstance().TakePausedProgress(BRServiceType.BACKUP);
             if (progress != null)
             {
                 // With more than one item the phone-side backup is still running, so the current
@@ -305,7 +305,7 @@ namespace DALMEVIA.PCSuit.View.Backup
             // Zipping is tried up to 7 times, one second apart, before giving up.
             while (!bZip)
             {
-                bZip = ZipandUnZip.ZipDirectory(Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4), mBackupFileDir, "<ZIP_PASSWORD>");
+                bZip = CoreUtils.Common.ZipandUnZip.ZipDirectory(Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4), mBackupFileDir, "<ZIP_PASSWORD>");
                 if (!bZip)
                 {
                     Thread.Sleep(1000);
@@ -370,7 +370,7 @@ namespace DALMEVIA.PCSuit.View.Backup
             JSONCallback("backup_finish", 0, JsonConvert.SerializeObject(btp));
 
             //Set Backup Date
-            UserSettings.SetKeyValue(UserSettings.Type.LastBackupDate, DateTime.Now.ToString());
+            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_LastBackupTime, DateTime.Now.ToString());
             UserSettings.Commit();
         }
 
@@ -412,30 +412,30 @@ namespace DALMEVIA.PCSuit.View.Backup
             }
             switch (progress.Status)
             {
-                case BRProgress.Types.Status.ING:
+                case BRProgress.Types.Status.RUNNING:
                     ProgressPara para = new ProgressPara();
                     foreach(BRProgressItem item in progress.ItemList)
                     {
-                        if (item.Status == BRProgressItem.Types.Status.ING)
+                        if (item.Status == BRProgressItem.Types.Status.RUNNING)
                         {
                             switch (item.Type)
                             {
-                                case BRItemType.Bookmark:
+                                case BRItemType.BOOKMARK:
                                     para.module = BOOKMARK_MODULE;
                                     break;
-                                case BRItemType.CallLog:
+                                case BRItemType.CALLLOG:
                                     para.module = CALLLOG_MODULE;
                                     break;
-                                case BRItemType.Contact:
+                                case BRItemType.CONTACT:
                                     para.module = CONTACT_MODULE;
                                     break;
-                                case BRItemType.SettingItem:
+                                case BRItemType.SETTING:
                                     para.module = SETTINGS_MODULE;
                                     break;
-                                case BRItemType.Sms:
+                                case BRItemType.SMS:
                                     para.module = SMS_MODULE;
                                     break;
-                                case BRItemType.GroupContact:
+                                case BRItemType.CONTACTGROUP:
                                     para.module = CONTACTGROUP_MODULE;
                                     break;
                                 default:
@@ -448,13 +448,13 @@ namespace DALMEVIA.PCSuit.View.Backup
                     string value = JsonConvert.SerializeObject(para);
                     JSONCallback("refresh_progress", 0, value);
                     break;
-                case BRProgress.Types.Status.Success:
+                case BRProgress.Types.Status.FINISHED:
                     BackupView_HandleGetPathResp();
                     break;
-                case BRProgress.Types.Status.Fail:
+                case BRProgress.Types.Status.ERROR:
                     DeleteTempBackupDirectory();
                     break;
-                case BRProgress.Types.Status.TimeOut:
+                case BRProgress.Types.Status.STOPPED:
                     DeleteTempBackupDirectory();
                     break;
                 default:
@@ -531,7 +531,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                 {
                     string propertiePath = Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\";
                     string password = "";
-                    bool b = ZipandUnZip.UnZipFile(Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\" + Path.GetFileName(mBackupFileDir), ".properties", Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\", null, ref password);
+                    bool b = CoreUtils.Common.ZipandUnZip.UnZipFile(Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\" + Path.GetFileName(mBackupFileDir), ".properties", Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\", null, out password);
                     if (b)
                     {
                         byte[] buffer;
@@ -547,53 +547,53 @@ namespace DALMEVIA.PCSuit.View.Backup
                         if (progress.HasContactGroupCount)
                         {
                             BRSpecItem.Builder groupItem = new BRSpecItem.Builder();
-                            groupItem.SetType(BRItemType.GroupContact);
+                            groupItem.SetType(BRItemType.CONTACTGROUP);
                             groupItem.SetCount(progress.ContactGroupCount);
                             spec.AddItem(groupItem.Build());
                         }
                         if (progress.HasContactCount)
                         {
                             BRSpecItem.Builder contactItem = new BRSpecItem.Builder();
-                            contactItem.SetType(BRItemType.Contact);
+                            contactItem.SetType(BRItemType.CONTACT);
                             contactItem.SetCount(progress.ContactCount);
                             spec.AddItem(contactItem.Build());
                         }
                         if (progress.HasCalllogCount)
                         {
                             BRSpecItem.Builder callItem = new BRSpecItem.Builder();
-                            callItem.SetType(BRItemType.CallLog);
+                            callItem.SetType(BRItemType.CALLLOG);
                             callItem.SetCount(progress.CalllogCount);
                             spec.AddItem(callItem.Build());
                         }
                         if (progress.HasSmsCount)
                         {
                             BRSpecItem.Builder smsItem = new BRSpecItem.Builder();
-                            smsItem.SetType(BRItemType.Sms);
+                            smsItem.SetType(BRItemType.SMS);
                             smsItem.SetCount(progress.SmsCount);
                             spec.AddItem(smsItem.Build());
                         }
                         if (progress.HasBookmarkCount)
                         {
                             BRSpecItem.Builder bookmarkItem = new BRSpecItem.Builder();
-                            bookmarkItem.SetType(BRItemType.Bookmark);
+                            bookmarkItem.SetType(BRItemType.BOOKMARK);
                             bookmarkItem.SetCount(progress.BookmarkCount);
                             spec.AddItem(bookmarkItem.Build());
                         }
                         if (progress.HasSettingCount)
                         {
                             BRSpecItem.Builder settingItem = new BRSpecItem.Builder();
-                            settingItem.SetType(BRItemType.SettingItem);
+                            settingItem.SetType(BRItemType.SETTING);
                             settingItem.SetCount(progress.SettingCount);
                             spec.AddItem(settingItem.Build());
                         }
                         if (progress.HasAppCount)
                         {
                             BRSpecItem.Builder appItem = new BRSpecItem.Builder();
-                            appItem.SetType(BRItemType.App);
+                            appItem.SetType(BRItemType.APP);
                             appItem.SetCount(progress.AppCount);
                             spec.AddItem(appItem.Build());
                         }
-                        spec.SetType(BRServiceType.BackupRestore);
+                        spec.SetType(BRServiceType.BACKUP);
 
                         mContactCount = 0;
                         mGroupCount = 0;
@@ -611,7 +611,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                         for (int i = 0; i < data1.ItemList.Count; i++)
                         {
                             BRSpecItem backupItem = data1.GetItem(i);
-                            if ((backupItem.Type == BRItemType.Contact || backupItem.Type == BRItemType.GroupContact) && backupItem.Count == 0)
+                            if ((backupItem.Type == BRItemType.CONTACT || backupItem.Type == BRItemType.CONTACTGROUP) && backupItem.Count == 0)
                             {
                                 break;
                             }
@@ -623,32 +623,32 @@ namespace DALMEVIA.PCSuit.View.Backup
                             BRSpecItem backupItem = data1.GetItem(i);
                             switch (backupItem.Type)
                             {
-                                case BRItemType.Contact:
+                                case BRItemType.CONTACT:
                                     info1.type = CONTACT_MODULE;
                                     info1.name = "联系人";
                                     mContactCount = backupItem.Count;
                                     continue;
-                                case BRItemType.SettingItem:
+                                case BRItemType.SETTING:
                                     info1.type = SETTINGS_MODULE;
                                     info1.name = "手机设置（测试版）";
                                     break;
-                                case BRItemType.Sms:
+                                case BRItemType.SMS:
                                     info1.type = SMS_MODULE;
                                     info1.name = "短信";
                                     break;
-                                case BRItemType.Bookmark:
+                                case BRItemType.BOOKMARK:
                                     info1.type = BOOKMARK_MODULE;
                                     info1.name = "书签";
                                     break;
-                                case BRItemType.CallLog:
+                                case BRItemType.CALLLOG:
                                     info1.type = CALLLOG_MODULE;
                                     info1.name = "通话记录";
                                     break;
-                                case BRItemType.App:
+                                case BRItemType.APP:
                                     info1.type = APP_MODULE;
                                     info1.name = "应用程序";
                                     break;
-                                case BRItemType.GroupContact:
+                                case BRItemType.CONTACTGROUP:
                                     info1.type = CONTACTGROUP_MODULE;
                                     info1.name = "联系人组";
                                     mGroupCount = backupItem.Count;
@@ -695,22 +695,22 @@ namespace DALMEVIA.PCSuit.View.Backup
                             {
                                 switch (item.Type)
                                 {
-                                    case BRItemType.Bookmark:
+                                    case BRItemType.BOOKMARK:
                                         progress1.module = BOOKMARK_MODULE;
                                         break;
-                                    case BRItemType.CallLog:
+                                    case BRItemType.CALLLOG:
                                         progress1.module = CALLLOG_MODULE;
                                         break;
-                                    case BRItemType.Contact:
+                                    case BRItemType.CONTACT:
                                         progress1.module = CONTACT_MODULE;
                                         break;
-                                    case BRItemType.SettingItem:
+                                    case BRItemType.SETTING:
                                         progress1.module = SETTINGS_MODULE;
                                         break;
-                                    case BRItemType.Sms:
+                                    case BRItemType.SMS:
                                         progress1.module = SMS_MODULE;
                                         break;
-                                    case BRItemType.GroupContact:
+                                    case BRItemType.CONTACTGROUP:
                                         progress1.module = CONTACTGROUP_MODULE;
                                         break;
                                     default:
@@ -755,7 +755,7 @@ namespace DALMEVIA.PCSuit.View.Backup
             for (int i = 0; i < arg.ItemList.Count; i++)
             {
                 BRSpecItem backupItem = arg.GetItem(i);
-                if ((backupItem.Type == BRItemType.Contact || backupItem.Type == BRItemType.GroupContact) && backupItem.Count == 0)
+                if ((backupItem.Type == BRItemType.CONTACT || backupItem.Type == BRItemType.CONTACTGROUP) && backupItem.Count == 0)
                 {
                     break;
                 }
@@ -767,32 +767,32 @@ namespace DALMEVIA.PCSuit.View.Backup
                 BRSpecItem backupItem = arg.GetItem(i);
                 switch (backupItem.Type)
                 {
-                    case BRItemType.Contact:
+                    case BRItemType.CONTACT:
                         info.type = CONTACT_MODULE;
                         info.name = "联系人";
                         mContactCount = backupItem.Count;
                         continue;
-                    case BRItemType.SettingItem:
+                    case BRItemType.SETTING:
                         info.type = SETTINGS_MODULE;
                         info.name = "手机设置（测试版）";
                         break;
-                    case BRItemType.Sms:
+                    case BRItemType.SMS:
                         info.type = SMS_MODULE;
                         info.name = "短信";
                         break;
-                    case BRItemType.Bookmark:
+                    case BRItemType.BOOKMARK:
                         info.type = BOOKMARK_MODULE;
                         info.name = "书签";
                         break;
-                    case BRItemType.CallLog:
+                    case BRItemType.CALLLOG:
                         info.type = CALLLOG_MODULE;
                         info.name = "通话记录";
                         break;
-                    case BRItemType.App:
+                    case BRItemType.APP:
                         info.type = APP_MODULE;
                         info.name = "应用程序";
                         break;
-                    case BRItemType.GroupContact:
+                    case BRItemType.CONTACTGROUP:
                         info.type = CONTACTGROUP_MODULE;
                         info.name = "联系人组";
                         mGroupCount = backupItem.Count;
@@ -935,7 +935,7 @@ namespace DALMEVIA.PCSuit.View.Backup
         /// </summary>
         private void DeleteTempBackupDirectory()
         {
-            string lastFile = UserSettings.GetKeyValue(UserSettings.Type.LastBackupFile);
+            string lastFile = UserSettings.GetKeyValue(UserSettings.Type.Last_Backup_Restore_File_Name);
             // Values of three characters or fewer hold no usable file name, and nothing is
             // deleted.
             if (lastFile.Length > 3)
@@ -1402,7 +1402,7 @@ namespace DALMEVIA.PCSuit.View.Backup
         {
             BackupCmd info = JsonConvert.DeserializeObject<BackupCmd>(args);
             BRSpec.Builder spec = new BRSpec.Builder();
-            spec.SetType(BRServiceType.BackupRestore);
+            spec.SetType(BRServiceType.BACKUP);
             foreach (Info inf in info.infos)
             {
                 // Rows the user did not select are not sent to the phone.
@@ -1415,7 +1415,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                     case SETTINGS_MODULE:
                         {
                             BRSpecItem.Builder testItem = new BRSpecItem.Builder();
-                            testItem.SetType(BRItemType.SettingItem);
+                            testItem.SetType(BRItemType.SETTING);
                             // int.Parse throws on non-numeric text, so these rows must carry a
                             // plain count.
                             testItem.SetCount(int.Parse(inf.text));
@@ -1425,13 +1425,13 @@ namespace DALMEVIA.PCSuit.View.Backup
                     case CONTACT_MODULE:
                         {
                             BRSpecItem.Builder contactItem1 = new BRSpecItem.Builder();
-                            contactItem1.SetType(BRItemType.GroupContact);
+                            contactItem1.SetType(BRItemType.CONTACTGROUP);
                             // The counts come from the last spec reply. Groups are added before
                             // contacts, which the merged progress in Json_OnData relies on.
                             contactItem1.SetCount(mGroupCount);
                             spec.AddItem(contactItem1.Build());
                             BRSpecItem.Builder contactItem2 = new BRSpecItem.Builder();
-                            contactItem2.SetType(BRItemType.Contact);
+                            contactItem2.SetType(BRItemType.CONTACT);
                             contactItem2.SetCount(mContactCount);
                             spec.AddItem(contactItem2.Build());
                             break;
@@ -1439,7 +1439,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                     case SMS_MODULE:
                         {
                             BRSpecItem.Builder contactItem = new BRSpecItem.Builder();
-                            contactItem.SetType(BRItemType.Sms);
+                            contactItem.SetType(BRItemType.SMS);
                             contactItem.SetCount(int.Parse(inf.text));
                             spec.AddItem(contactItem.Build());
                             break;
@@ -1447,7 +1447,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                     case CALLLOG_MODULE:
                         {
                             BRSpecItem.Builder callItem = new BRSpecItem.Builder();
-                            callItem.SetType(BRItemType.CallLog);
+                            callItem.SetType(BRItemType.CALLLOG);
                             callItem.SetCount(int.Parse(inf.text));
                             spec.AddItem(callItem.Build());
                             break;
@@ -1455,7 +1455,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                     case BOOKMARK_MODULE:
                         {
                             BRSpecItem.Builder bookmarkItem = new BRSpecItem.Builder();
-                            bookmarkItem.SetType(BRItemType.Bookmark);
+                            bookmarkItem.SetType(BRItemType.BOOKMARK);
                             bookmarkItem.SetCount(int.Parse(inf.text));
                             spec.AddItem(bookmarkItem.Build());
                             break;
@@ -1479,7 +1479,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                             mult++;
                         }
                         BRSpecItem.Builder appItem = new BRSpecItem.Builder();
-                        appItem.SetType(BRItemType.App);
+                        appItem.SetType(BRItemType.APP);
                         appItem.SetCount(appCount);
                         spec.AddItem(appItem.Build());
                         break;
@@ -1491,11 +1491,11 @@ namespace DALMEVIA.PCSuit.View.Backup
             {
                 // The "*" marker tells resume and cleanup that app packages are part of this
                 // backup.
-                UserSettings.SetKeyValue(UserSettings.Type.LastBackupFile, "*<" + Path.GetFileName(mBackupFileDir));
+                UserSettings.SetKeyValue(UserSettings.Type.Last_Backup_Restore_File_Name, "*<" + Path.GetFileName(mBackupFileDir));
             }
             else
             {
-                UserSettings.SetKeyValue(UserSettings.Type.LastBackupFile, "<" + Path.GetFileName(mBackupFileDir));
+                UserSettings.SetKeyValue(UserSettings.Type.Last_Backup_Restore_File_Name, "<" + Path.GetFileName(mBackupFileDir));
             }
             // The phone is given the archive file name only. The full PC path stays in
             // mBackupFileDir.
@@ -1660,7 +1660,7 @@ namespace DALMEVIA.PCSuit.View.Backup
             // If progress has not changed within one timer period (10 s), the logs are cleaned.
             if (newProgressValue == oldProgressValue)
             {
-                LogManager.GetInstance().CleanLogs();
+                SystemAdapter.GetInstance().CleanLogs();
             }
             oldProgressValue = newProgressValue;
         }

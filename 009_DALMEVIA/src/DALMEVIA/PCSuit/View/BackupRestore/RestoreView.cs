@@ -75,7 +75,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                 string tmpFolder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),conpanyFolderName);
                  
                 mLocalDir = System.IO.Path.Combine(tmpFolder, "Backup\\");
-                UserSettings.SetKeyValue(UserSettings.Type.BackupPath, mLocalDir);
+                UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_BackupPath, mLocalDir);
             }
             #region GetBackupPath
             // The folder is recomputed in the background, so mLocalDir may change after the
@@ -144,7 +144,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             // the expected file is that folder plus the phone-side file name.
             string thePath = System.IO.Path.Combine(mRestoreCheckInfo.location.localDir + "temp" + System.IO.Path.GetFileNameWithoutExtension(filename1) + "\\", filename1);
             string errMsg = "";
-            bool successFlg = ZipandUnZip.UnZipFile(mRestoreCheckInfo.location.localDir + mRestoreCheckInfo.location.fileName, null, mRestoreCheckInfo.location.localDir + "temp" + System.IO.Path.GetFileNameWithoutExtension(filename1) + "\\", null, ref errMsg);
+            bool successFlg = CoreUtils.Common.ZipandUnZip.UnZipFile(mRestoreCheckInfo.location.localDir + mRestoreCheckInfo.location.fileName, null, mRestoreCheckInfo.location.localDir + "temp" + System.IO.Path.GetFileNameWithoutExtension(filename1) + "\\", null, out errMsg);
             if (successFlg)
             {
                 if (!File.Exists(thePath))
@@ -235,7 +235,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             bool isRestoreApps = false;
             foreach(BRSpecItem s in this.mRestoreSpec.ItemList)
             {
-                if (s.Type.Equals(BRItemType.RestoreAppData))
+                if (s.Type.Equals(BRItemType.APP))
                 {
                     isRestoreApps = true;
                     break;
@@ -244,16 +244,16 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             if (isRestoreApps)             
             {
                 if (mFileInPhone != null && mFileInPhone != "")
-                    UserSettings.SetKeyValue(UserSettings.Type.Recover_SelectFileName, "*>" + System.IO.Path.GetFileName(mFileInPhone));      
+                    UserSettings.SetKeyValue(UserSettings.Type.Last_Backup_Restore_File_Name, "*>" + System.IO.Path.GetFileName(mFileInPhone));      
             }
             else
             {
                 if (mFileInPhone != null && mFileInPhone != "")
-                    UserSettings.SetKeyValue(UserSettings.Type.Recover_SelectFileName, ">" + System.IO.Path.GetFileName(mFileInPhone));
+                    UserSettings.SetKeyValue(UserSettings.Type.Last_Backup_Restore_File_Name, ">" + System.IO.Path.GetFileName(mFileInPhone));
             }
 
             DeviceSystemInfo deviceInfo = CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
-            UserSettings.SetKeyValue(UserSettings.Type.Recover_Device,deviceInfo.idByMac);
+            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_Last_DeviceID,deviceInfo.idByMac);
             // The restore spec built in chagenewrap is sent only after the backup file has
             // finished transferring to the phone.
             BrServiceClient.GetInstance().SendSpecCommand("pmp://br/startSpec", System.IO.Path.GetFileName(mFileInPhone), this.mRestoreSpec);
@@ -266,21 +266,21 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 				return;
 			}
 			switch(pp.Status){
-				case BRProgress.Types.Status.IN_PROGRESS:
+				case BRProgress.Types.Status.RUNNING:
                     ProgressPara mp = new ProgressPara();
                     foreach (BRProgressItem i in pp.ItemList)
 					{
-						if (i.Status.Equals(BRProgressItem.Types.Status.IN_PROGRESS))
+						if (i.Status.Equals(BRProgressItem.Types.Status.RUNNING))
 						{
 							switch(i.Type)
 							{
-								case BRItemType.Bookmark:
+								case BRItemType.BOOKMARK:
 									mp.module = BOOKMARK_MODULE;
 									break;
-								case BRItemType.Calllog:
+								case BRItemType.CALLLOG:
 									mp.module = CALLLOG_MODULE;
 									break;
-								case BRItemType.Contact:
+								case BRItemType.CONTACT:
                                     mp.module = CONTACT_MODULE;
                                     // Groups are restored before contacts, so the contact row
                                     // counts all groups as done and adds them to both sides.
@@ -292,13 +292,13 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                                     // which would otherwise overwrite the combined contact figures
                                     // just set.
                                     continue;
-                                case BRItemType.Settings:
+                                case BRItemType.SETTING:
                                     mp.module = SETTINGS_MODULE;
                                     break;
-                                case BRItemType.Sms:
+                                case BRItemType.SMS:
 									mp.module = SMS_MODULE;
 									break;
-                                case BRItemType.ContactGroup:
+                                case BRItemType.CONTACTGROUP:
                                     mp.module = CONTACT_MODULE;
                                     // The group phase reports against the same combined total as
                                     // the contact phase, so the bar runs on from group to contact
@@ -318,8 +318,8 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                     Json_OnData("refresh_progress", 0, pps);
 
 					break;
-				case BRProgress.Types.Status.FAILED:
-				case BRProgress.Types.Status.CLOSED:
+				case BRProgress.Types.Status.ERROR:
+				case BRProgress.Types.Status.STOPPED:
 				case BRProgress.Types.Status.FINISHED:
                     // When apps were selected, the first end status hands over to the app install
                     // phase and clears the flag. The final cleanup and "restore_finish" then come
@@ -331,8 +331,8 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                         return;
                     }
                     NotifyMainForm(this, eventHandler, "hiderestoreinfo", null, null);
-                    UserSettings.SetKeyValue(UserSettings.Type.Recover_SelectFileName, "");
-                    UserSettings.SetKeyValue(UserSettings.Type.Recover_Device, "");
+                    UserSettings.SetKeyValue(UserSettings.Type.Last_Backup_Restore_File_Name, "");
+                    UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_Last_DeviceID, "");
                     UserSettings.Commit();
                     var result = JsonConvert.SerializeObject("");
                     Json_OnData("restore_finish", 0, result);
@@ -386,7 +386,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             // cleaned; the current value is then stored for the next comparison.
             if (newProgressValue == oldProgressValue)
             {
-                AppLogManager.GetInstance().CleanLogs();
+                SystemAdapter.GetInstance().CleanLogs();
             }
             oldProgressValue = newProgressValue;
         }
@@ -1429,8 +1429,8 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
         private void g_obj_restore_finish(object sender, EventArgs e)
         {
             NotifyMainForm(this, eventHandler, "hiderestoreinfo", null, null);
-            UserSettings.SetKeyValue(UserSettings.Type.Recover_SelectFileName, "");
-            UserSettings.SetKeyValue(UserSettings.Type.Recover_Device, "");
+            UserSettings.SetKeyValue(UserSettings.Type.Last_Backup_Restore_File_Name, "");
+            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_Last_DeviceID, "");
             UserSettings.Commit();
             ProgressPara mp = new ProgressPara();
             // Shows app progress at 100% before "restore_finish" is raised, matching the
@@ -1587,40 +1587,40 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 						// and then Contact. Their counts come from mGroupCount and mContactCount,
 						// not from itemInfo, which holds their sum.
 						sp = new BRSpecItem.Builder();
-						sp.SetType(BRItemType.ContactGroup);
+						sp.SetType(BRItemType.CONTACTGROUP);
 						sp.SetCount(mGroupCount);
 						b.AddItem(sp.Build());
 						sp = new BRSpecItem.Builder();
-						sp.SetType(BRItemType.Contact);
+						sp.SetType(BRItemType.CONTACT);
 						sp.SetCount(mContactCount);
 						break;
 					case CALLLOG_MODULE:
-						sp.SetType(BRItemType.Calllog);
+						sp.SetType(BRItemType.CALLLOG);
 						break;
                     case APP_MODULE:
                         // This static flag makes onIntercomProgress start app installation after
                         // the data restore ends.
                         mIsNeedRestoreApp = true;
-						sp.SetType(BRItemType.RestoreAppData);
+						sp.SetType(BRItemType.APP);
 						break;
 					case SMS_MODULE:
-						sp.SetType(BRItemType.Sms);
+						sp.SetType(BRItemType.SMS);
 						break;
 					case SETTINGS_MODULE:
-						sp.SetType(BRItemType.Settings);
+						sp.SetType(BRItemType.SETTING);
 						break;
 					case BOOKMARK_MODULE:
-						sp.SetType(BRItemType.Bookmark);
+						sp.SetType(BRItemType.BOOKMARK);
 						break;
 					case CONTACTGROUP_MODULE:
-						sp.SetType(BRItemType.ContactGroup);
+						sp.SetType(BRItemType.CONTACTGROUP);
 						break;
 					default:
 						break;
 				}
 				b.AddItem(sp.Build());
 			}
-			b.SetType(BRServiceType.Restore);
+			b.SetType(BRServiceType.RESTORE);
 			mRestoreSpec=b.Build();
 		}
 
@@ -1808,7 +1808,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             {
                 // A null folder keeps the current one.
                 mLocalDir = folder ?? mLocalDir;
-                UserSettings.SetKeyValue(UserSettings.Type.RestorePath, mLocalDir);
+                UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_BackupPath, mLocalDir);
                 MobilePhoneFilePath();
             }
             else
@@ -1900,7 +1900,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             // The outer archive is extracted to "temp<name>\". The first .bac inside is then
             // opened again to pull out ".properties" into "temp\".
             string tempDir = Path.GetDirectoryName(path) + "\\temp" + Path.GetFileNameWithoutExtension(path) + "\\";
-            bool isUnzipped = ZipandUnZip.UnZipFile(path, "*.bac", tempDir, null, ref errMsg);
+            bool isUnzipped = CoreUtils.Common.ZipandUnZip.UnZipFile(path, "*.bac", tempDir, null, out errMsg);
             if (isUnzipped)
             {
                 string bacFile = "";
@@ -1912,7 +1912,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                         break;
                     }
                 }
-                isUnzipped = ZipandUnZip.UnZipFile(tempDir + Path.GetFileName(bacFile), ".properties", tempDir + "temp", null, ref errMsg);
+                isUnzipped = CoreUtils.Common.ZipandUnZip.UnZipFile(tempDir + Path.GetFileName(bacFile), ".properties", tempDir + "temp", null, out errMsg);
             }
             // When extraction fails, the page receives no item list at all.
             if (!isUnzipped)

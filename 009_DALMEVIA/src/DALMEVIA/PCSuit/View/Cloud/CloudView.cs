@@ -140,7 +140,7 @@ namespace DALMEVIA.PCSuit.View.Cloud
                     {
                         photoDataPool.Add(updateList[i].id, updateList[i]);
                     }
-                    allContactQueryAdapter.GetContacts(new CoreUtils.Adapter.GetContactsCallback(GetContactCallback), null);
+                    allContactQueryAdapter.GetContacts(new DALMEVIA.PCSuit.GetContactsCallback(GetContactCallback), null);
                     break;
                 case "do_updatenewphoto":
                     allContactAction = "update_photo2";
@@ -152,11 +152,11 @@ namespace DALMEVIA.PCSuit.View.Cloud
                     {
                         photoDataPool.Add(updateList1[i].id, updateList1[i]);
                     }
-                    allContactQueryAdapter.GetContacts(new CoreUtils.Adapter.GetContactsCallback(GetContactCallback), null);
+                    allContactQueryAdapter.GetContacts(new DALMEVIA.PCSuit.GetContactsCallback(GetContactCallback), null);
                     break;
                 case "do_getcontactlist":
                     allContactAction = "update_page";
-                    allContactQueryAdapter.GetContacts(new CoreUtils.Adapter.GetContactsCallback(GetContactCallback), null);
+                    allContactQueryAdapter.GetContacts(new DALMEVIA.PCSuit.GetContactsCallback(GetContactCallback), null);
                     break;
                 case "do_manualupdate":
                     allContactAction = "update_photo";
@@ -168,13 +168,13 @@ namespace DALMEVIA.PCSuit.View.Cloud
                     {
                         photoDataPool.Add(updateList2[i].id, updateList2[i]);
                     }
-                    allContactQueryAdapter.GetContacts(new CoreUtils.Adapter.GetContactsCallback(GetContactCallback), null);
+                    allContactQueryAdapter.GetContacts(new DALMEVIA.PCSuit.GetContactsCallback(GetContactCallback), null);
                     break;
                 case "do_checkupdatephoto":
                     allContactAction = "checkupdate_photo";
                     NowUpdateType = UPDATE_TYPE_PREUSERCHECK;
                     photoInfos = JsonConvert.DeserializeObject<photoInfo[]>(json);
-                    allContactQueryAdapter.GetContacts(new CoreUtils.Adapter.GetContactsCallback(GetContactCallback), null);
+                    allContactQueryAdapter.GetContacts(new DALMEVIA.PCSuit.GetContactsCallback(GetContactCallback), null);
                     break;
                 case "do_loadmainpage":
                     //记录登录信息，前台的Ident的值不保存
@@ -187,7 +187,7 @@ namespace DALMEVIA.PCSuit.View.Cloud
                     break;
                 case "do_contactsforcloud":
                     allContactAction = "contacts_for_cloud";
-                    allContactQueryAdapter.GetContacts(new CoreUtils.Adapter.GetContactsCallback(GetContactCallback), null);
+                    allContactQueryAdapter.GetContacts(new DALMEVIA.PCSuit.GetContactsCallback(GetContactCallback), null);
                     break;
                 default:
                     throw new InvalidOperationException();
@@ -490,7 +490,7 @@ namespace DALMEVIA.PCSuit.View.Cloud
             photo.path = Config.GetExternalTempPath() + "/snsPhoto/UpdatePhotoFile_" + id + "_" + temp + ".tmp";
             contact.photos.Add(photo);
 
-            allContactUpsertAdapter.UpdateContact(contact, new CoreUtils.Adapter.UpdateContactCallback(UpdatePhotoCallback));
+            allContactUpsertAdapter.UpdateContact(contact, new DALMEVIA.PCSuit.UpdateContactCallback(UpdatePhotoCallback));
             return 0;
         }
 

@@ -33,6 +33,7 @@ using DALMEVIA.PCSuit.Adapter.Contacts;
 using DALMEVIA.PCSuit.Adapter.Utils;
 using DALMEVIA.PCSuit.View.Sms;
 using DALMEVIA.PCSuit.View.TaskViewer;
+using DALMEVIA.PCSuit.Adapter.Contacts.ImportExport;
 
 namespace DALMEVIA.PCSuit.View.Contacts
 {
@@ -1073,12 +1074,12 @@ namespace DALMEVIA.PCSuit.View.Contacts
 
         private void SavePhotoViewMode(string mode)
         {
-            UserSettings.SetKeyValue(UserSettings.Type.ContactGridViewModeKey, mode);
+            UserSettings.SetKeyValue(UserSettings.Type.Contact_Show_Photo, mode);
         }
 
         private void SendPhotoViewMode()
         {
-            ProcessResponse(Response.CreateNormalResponse("showcontactphoto", UserSettings.GetKeyValue(UserSettings.Type.ContactGridViewModeKey)));
+            ProcessResponse(Response.CreateNormalResponse("showcontactphoto", UserSettings.GetKeyValue(UserSettings.Type.Contact_Show_Photo)));
         }
 
         private void EnsureMyContactGroup(ref Contact contact)
@@ -1447,7 +1448,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
         private void SelectPhoto(string json)
         {
             string path = null;
-            string directory = UserSettings.GetKeyValue(UserSettings.Type.PhotoChoosingDirKey);
+            string directory = UserSettings.GetKeyValue(UserSettings.Type.Contact_PhotoFolderPath);
             if (!string.IsNullOrEmpty(directory))
             {
                 path = directory;
@@ -1464,7 +1465,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                 // photo. Cancelling reports an error.
                 if (!string.IsNullOrEmpty(fileName) && File.Exists(fileName))
                 {
-                    UserSettings.SetKeyValue(UserSettings.Type.PhotoChoosingDirKey, Path.GetDirectoryName(fileName));
+                    UserSettings.SetKeyValue(UserSettings.Type.Contact_PhotoFolderPath, Path.GetDirectoryName(fileName));
                     if (mPhotoMaker == null)
                     {
                         mPhotoMaker = new PhotoMaker();
@@ -2202,7 +2203,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
 
         private void SendFirstTimeUsed()
         {
-            string firstTimeEntered = UserSettings.GetKeyValue(UserSettings.Type.IsFirstTimeEnterToInboxKey);
+            string firstTimeEntered = UserSettings.GetKeyValue(UserSettings.Type.Common_FirstTimeUsed);
             bool isFirstTimeEntered = true;
             if (bool.TryParse(firstTimeEntered, out isFirstTimeEntered))
             {
@@ -2247,14 +2248,14 @@ namespace DALMEVIA.PCSuit.View.Contacts
             {
                 // The first send goes back to the page for confirmation while the confirm setting
                 // is on. A confirmed send turns the setting off for good.
-                if (bool.TrueString.Equals(UserSettings.GetKeyValue(UserSettings.Type.IsShowEmailConfirmBoxKey)) &&
+                if (bool.TrueString.Equals(UserSettings.GetKeyValue(UserSettings.Type.Email_FirstSend)) &&
                     !emailSender.isConfirmed)
                 {
                     ProcessResponse(Response.CreateNormalResponse("sendmail", emailSender));
                 }
                 else
                 {
-                    UserSettings.SetKeyValue(UserSettings.Type.IsShowEmailConfirmBoxKey, bool.FalseString);
+                    UserSettings.SetKeyValue(UserSettings.Type.Email_FirstSend, bool.FalseString);
                     OpenMailClient(emailSender.emails);
                 }
             }
@@ -2346,14 +2347,14 @@ namespace DALMEVIA.PCSuit.View.Contacts
                 {
                     // The same confirm-once rule applies to text messages: the first unconfirmed
                     // send is returned to the page, and a confirmed send disables the prompt.
-                    if (bool.TrueString.Equals(UserSettings.GetKeyValue(UserSettings.Type.IsShowSmsConfirmBoxKey)) &&
+                    if (bool.TrueString.Equals(UserSettings.GetKeyValue(UserSettings.Type.Sms_FirstSend)) &&
                         !smsSender.isConfirmed)
                     {
                         ProcessResponse(Response.CreateNormalResponse(action, smsSender));
                     }
                     else
                     {
-                        UserSettings.SetKeyValue(UserSettings.Type.IsShowSmsConfirmBoxKey, bool.FalseString);
+                        UserSettings.SetKeyValue(UserSettings.Type.Sms_FirstSend, bool.FalseString);
                         PerformSendSms(smsSender, action);
                     }
                 }
@@ -2622,7 +2623,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
 
                 ContactView.ContactImportResult contactInfo = new ContactView.ContactImportResult();
                 bool result = GmailTool.GetContacts(aAccount.username, aAccount.password, OnGmailProgress,
-                                ref contactInfo.ContactsList, ref contactInfo.GroupsList);
+                                out contactInfo.ContactsList, out contactInfo.GroupsList);
 
                 // Nothing is sent on failure here. Failures reach the page only through the
                 // progress callback.
@@ -2667,7 +2668,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
             {
                 mIsImporting = true;
                 ContactView.ContactImportResult contactInfo = new ContactView.ContactImportResult();
-                bool result = OutlookTool.GetContacts(OnOutlookProgress, ref contactInfo.ContactsList, ref contactInfo.GroupsList);
+                bool result = OutlookTool.GetContacts(OnOutlookProgress, out contactInfo.ContactsList, out contactInfo.GroupsList);
 
                 if (result)
                 {
@@ -2719,7 +2720,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                 if (files != null && files.Length > 0)
                 {
                     ContactView.ContactFileImportRequest importFilesInfo = new ContactView.ContactFileImportRequest { Files = files };
-                    UserSettings.SetKeyValue(UserSettings.Type.ContactCommonFileDir, Path.GetDirectoryName(fileName));
+                    UserSettings.SetKeyValue(UserSettings.Type.Common_ImportExportFolderPath, Path.GetDirectoryName(fileName));
                     ThreadPool.QueueUserWorkItem(ImportFilesWorker, importFilesInfo);
                 }
             }
@@ -2769,7 +2770,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
             {
                 if (files != null && files.Length > 0)
                 {
-                    UserSettings.SetKeyValue(UserSettings.Type.ContactCommonFileDir, Path.GetDirectoryName(fileName));
+                    UserSettings.SetKeyValue(UserSettings.Type.Common_ImportExportFolderPath, Path.GetDirectoryName(fileName));
                     WriteExport((ContactExport.ContactExportRequest)state, fileName);
                 }
             }

@@ -5,6 +5,7 @@ using DALMEVIA.PCSuit.Consts;
 
 namespace DALMEVIA.PCSuit.View.EBook
 {
+    using EBook = DALMEVIA.PCSuit.DataStruct.EBook;
 	public class EBookReader
 	{
 		public int id;
@@ -96,8 +97,8 @@ namespace DALMEVIA.PCSuit.View.EBook
 				if (value != null)
 				{
                     CoreUtils.Common.Config.SetConfigValue("EBookReader", value.id.ToString());
-					MediaFormats.EBook.saveDir = value.location;
-					MediaFormats.EBook.currentScanDir = (new string[] { value.location }) ;
+					CoreUtils.Consts.MediaFormats.EBook.saveDir = value.location;
+					CoreUtils.Consts.MediaFormats.EBook.currentScanDir = (new string[] { value.location }) ;
 				}
 			}
 		}

@@ -44,11 +44,12 @@ using LinkModels;
 using DownloadModels;
 using DownloadRequestModels;
 using NamedDownloadModels;
-
-using DALMEVIA.PCSuit.Adapter.EBook;
+using DALMEVIA.PCSuit.View.TaskViewer;
+using ViOOPoumjatLEldEnmg;
 
 namespace DALMEVIA.PCSuit.View.EBook
 {
+    using EBook = DALMEVIA.PCSuit.DataStruct.EBook;
     public class EBookView : WebView
     {
         #region members..
@@ -75,7 +76,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        EBookLocalAdapter mLocalAdapter;
+        EBookSync.EBookAdapter mLocalAdapter;
         AutoStartTaskManager mTransferManager;
 
         static int localAddEBookIndex = 0;
@@ -95,10 +96,10 @@ namespace DALMEVIA.PCSuit.View.EBook
             mImportTasks = new List<int>();
             mImportManager = ImportManager2.GetInstance();
             AddBranchConfigWatcher();
-            mLocalAdapter = EBookLocalAdapter.GetInstance();
-            mLocalAdapter.EBookListQuery += OnEBookListQuery;//EBookListQuery
-            mLocalAdapter.EBookInfoEdit += OnEBookInfoEdit;//EBookInfoEdit
-            mLocalAdapter.EBookInfoMultiDelete += OnEBookInfoMultiDelete;//EBookInfoMultiDelete
+            mLocalAdapter = EBookSync.EBookAdapter.GetInstance();
+            mLocalAdapter.QueryCompleted += OnEBookListQuery;//EBookListQuery
+            mLocalAdapter.EditCompleted += OnEBookInfoEdit;//EBookInfoEdit
+            mLocalAdapter.DeleteCompleted += OnEBookInfoMultiDelete;//EBookInfoMultiDelete
             mTransferManager = AutoStartTaskManager.GetInstance();
             mTransferInTaskList = new List<int>();
             mTransferingEBookList = new Dictionary<int, BookImportTask>();
@@ -113,10 +114,10 @@ namespace DALMEVIA.PCSuit.View.EBook
             mImportTasks = new List<int>();
             mImportManager = ImportManager2.GetInstance();
             AddBranchConfigWatcher();
-            mLocalAdapter = EBookLocalAdapter.GetInstance();
-            mLocalAdapter.EBookListQuery += OnEBookListQuery;//EBookListQuery
-            mLocalAdapter.EBookInfoEdit += OnEBookInfoEdit;//EBookInfoEdit
-            mLocalAdapter.EBookInfoMultiDelete += OnEBookInfoMultiDelete;//EBookInfoMultiDelete
+            mLocalAdapter = EBookSync.EBookAdapter.GetInstance();
+            mLocalAdapter.QueryCompleted += OnEBookListQuery;//EBookListQuery
+            mLocalAdapter.EditCompleted += OnEBookInfoEdit;//EBookInfoEdit
+            mLocalAdapter.DeleteCompleted += OnEBookInfoMultiDelete;//EBookInfoMultiDelete
             mTransferManager = AutoStartTaskManager.GetInstance();
             mTransferInTaskList = new List<int>();
             mTransferingEBookList = new Dictionary<int, BookImportTask>();
@@ -141,7 +142,7 @@ namespace DALMEVIA.PCSuit.View.EBook
                         size = TypeConvert.SetBytesSizetoSizeString(fileInfo.Length),
                         extension = fileInfo.Extension,
                         displayName = Path.GetFileName(e.LocalFilePath),
-                        type = EBook.Type.eBook
+                        type = EBook.Type.Recent
                     };
 
                     if (!CacheEBookSyn.GetInstance().Contains(item))
@@ -306,7 +307,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
             mLocalAdapter.Refresh();
 
-            mLocalAdapter.RefreshEBookList();
+            mLocalAdapter.LoadEBooksAsync();
 
             NotifyStartAction();
         }
@@ -493,7 +494,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             {
                 if (fileFullPathList != null && fileFullPathList.Length > 0)
                 {
-                    UserSettings.SetKeyValue(UserSettings.Type.import_files_path, Path.GetDirectoryName(fileFullPathList[0]));
+                    UserSettings.SetKeyValue(UserSettings.Type.Common_ImportExportFolderPath, Path.GetDirectoryName(fileFullPathList[0]));
                     List<FileEntry> fList = new List<FileEntry>();
                     if (fileFullPathList != null)
                     {
@@ -544,7 +545,7 @@ namespace DALMEVIA.PCSuit.View.EBook
                 {
                     if (!string.IsNullOrEmpty(folder))
                     {
-                        UserSettings.SetKeyValue(UserSettings.Type.import_files_path, folder);
+                        UserSettings.SetKeyValue(UserSettings.Type.Common_ImportExportFolderPath, folder);
 
                         List<System.IO.FileInfo> fileFullPathList = new List<System.IO.FileInfo>();
                         var helper = new LocalDiskConnectionHelper();
@@ -650,7 +651,7 @@ namespace DALMEVIA.PCSuit.View.EBook
                 {
                     if (folder != null)
                     {
-                        UserSettings.SetKeyValue(UserSettings.Type.import_files_path, folder);
+                        UserSettings.SetKeyValue(UserSettings.Type.Common_ImportExportFolderPath, folder);
                     }
                     else
                     {
@@ -716,7 +717,7 @@ namespace DALMEVIA.PCSuit.View.EBook
                 size = TypeConvert.SetBytesSizetoSizeString(size),
                 extension = extension,
                 displayName = fileName + extension,
-                type = EBook.Type.eBook
+                type = EBook.Type.Recent
             };
 
             BookImportTask importTask = new BookImportTask();
@@ -935,7 +936,7 @@ namespace DALMEVIA.PCSuit.View.EBook
                 mEBookStopwatch = new Stopwatch();
                 mEBookStopwatch.Start();
             }
-            mLocalAdapter.RefreshEBookList();
+            mLocalAdapter.LoadEBooksAsync();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -943,8 +944,8 @@ namespace DALMEVIA.PCSuit.View.EBook
         {
             if (json != null)
             {
-                RenameRequest m = JsonConvert.DeserializeObject<RenameRequest>(json);
-                mLocalAdapter.UpdateEBookInfo(m);
+                EditEBookData m = JsonConvert.DeserializeObject<EditEBookData>(json);
+                mLocalAdapter.EditEBookAsync(m);
             }
         }
 
@@ -955,7 +956,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             {
                 string[] itemIdList = JsonConvert.DeserializeObject<string[]>(json);
 
-                mLocalAdapter.DeleteEBooks(itemIdList);
+                mLocalAdapter.DeleteEBooksAsync(itemIdList);
             }
         }
 

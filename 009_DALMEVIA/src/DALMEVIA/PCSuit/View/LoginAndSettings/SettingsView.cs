@@ -256,14 +256,14 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
                         backupSettings b = new backupSettings();
                         // A missing or unparsable value leaves auto false, and the other settings
                         // are then neither read nor sent.
-                        Boolean.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupOpen), out b.auto);
+                        Boolean.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackup), out b.auto);
                         if (b.auto)
                         {
-                            b.backupitems = CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupTypes);
+                            b.backupitems = CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupItems);
                             // Unparsable cycle or size values become 0, because TryParse writes 0
                             // on failure.
-                            Int32.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupCycle), out b.ferq);
-                            Int32.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupSize), out b.mode);
+                            Int32.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupFerq), out b.ferq);
+                            Int32.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupMode), out b.mode);
                         }
 
                         string backupsetting = JsonConvert.SerializeObject(b);
@@ -273,14 +273,14 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
                 case "savebackupsettings":
                     {
                         backupSettings b = JsonConvert.DeserializeObject<backupSettings>(argv);
-                        CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupOpen, b.auto.ToString());
+                        CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackup, b.auto.ToString());
                         // With auto off only the on/off flag is written, so earlier types, cycle
                         // and size stay stored.
                         if (b.auto)
                         {
-                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupTypes, b.backupitems);
-                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupCycle, b.ferq.ToString());
-                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupSize, b.mode.ToString());
+                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupItems, b.backupitems);
+                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupFerq, b.ferq.ToString());
+                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupMode, b.mode.ToString());
                         }
                         OutCallJS("clientCallback", new String[] { "alert", "备份设置保存成功!" });
                         break;

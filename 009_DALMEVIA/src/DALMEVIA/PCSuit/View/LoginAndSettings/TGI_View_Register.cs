@@ -486,12 +486,12 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
 
                         // The auto flag is always saved; items, frequency and mode are saved only
                         // when auto is on, so older values stay when it is off.
-                        UserSettings.SetKeyValue(UserSettings.Type.BACKUP_AUTO, obj.auto.ToString());
+                        UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackup, obj.auto.ToString());
                         if (obj.auto)
                         {
-                            UserSettings.SetKeyValue(UserSettings.Type.BACKUP_ITEMS, obj.backupitems);
-                            UserSettings.SetKeyValue(UserSettings.Type.BACKUP_FREQ, obj.ferq.ToString());
-                            UserSettings.SetKeyValue(UserSettings.Type.BACKUP_MODE, obj.mode.ToString());
+                            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackupItems, obj.backupitems);
+                            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackupFerq, obj.ferq.ToString());
+                            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackupMode, obj.mode.ToString());
                         }
 
                         OutCallJS("clientCallback", new string[] { "savebackupsettingsdone", null });

@@ -19,6 +19,7 @@ using DALMEVIA.PCSuit.View.Photo.Import;
 using CoreUtils.Consts;
 using DALMEVIA.PCSuit.DataStruct;
 using TaskManagement;
+using DALMEVIA.PCSuit.Adapter.WeiBo;
 
 namespace DALMEVIA.PCSuit.View.Photo
 {
@@ -334,7 +335,7 @@ namespace DALMEVIA.PCSuit.View.Photo
 
             // The action ends and timing is logged only once thumbnails are complete. Earlier
             // partial events still refresh the page below.
-            if (e.thumbnailStatus == ImageThumbnailStatus.ThumbnailCompleted)
+            if (e.thumbnailStatus == ImageThumbnailStatus.Finished)
             {
                 FinishAction();
                 if (DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.RECONNECTED)
@@ -615,7 +616,7 @@ namespace DALMEVIA.PCSuit.View.Photo
 
         private void UpdateLastOperateFolderPath(string path)
         {
-            UserSettings.SetKeyValue(UserSettings.Type.CommonImportExportFolderPath, path);
+            UserSettings.SetKeyValue(UserSettings.Type.Common_ImportExportFolderPath, path);
         }
 
         private List<Photos.Files.PhotoFile> FeedData(string[] lp)
@@ -682,7 +683,7 @@ namespace DALMEVIA.PCSuit.View.Photo
         private static string GetFilter()
         {
             StringBuilder importFileExtF = new StringBuilder();
-            foreach (string s in MediaFormats.Photo.extensions)
+            foreach (string s in CoreUtils.Consts.MediaFormats.Photo.extensions)
             {
                 importFileExtF.Append("*" + s + ";");
             }
@@ -758,7 +759,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     LocalDiskConnectionHelper ldch = new LocalDiskConnectionHelper();
                     // Collects photo files from the chosen folder using the photo extension list.
                     // The result is sent under "importfiles", the same action used by file import.
-                    ldch.GetFiles(folderPath, MediaFormats.Photo.extensions, true, false, ref fileinfolist);
+                    ldch.GetFiles(folderPath, CoreUtils.Consts.MediaFormats.Photo.extensions, true, false, ref fileinfolist);
                     List<Photos.Files.PhotoFile> finalLp = FeedDataComplete(fileinfolist);
 
                     Response response = Response.CreateNormalResponse("importfiles", finalLp);
@@ -822,7 +823,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                 if (result)
                 {
                     if(!string.IsNullOrEmpty(destPath))
-                        UserSettings.SetKeyValue(UserSettings.Type.CommonImportExportFolderPath, System.IO.Path.GetDirectoryName(destPath));
+                        UserSettings.SetKeyValue(UserSettings.Type.Common_ImportExportFolderPath, System.IO.Path.GetDirectoryName(destPath));
                     else
                         return;
                     List<string> list = (List<string>)otherData;
@@ -862,7 +863,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                 if (result)
                 {
                     if (!string.IsNullOrEmpty(folderPath))
-                        UserSettings.SetKeyValue(UserSettings.Type.CommonImportExportFolderPath, folderPath);
+                        UserSettings.SetKeyValue(UserSettings.Type.Common_ImportExportFolderPath, folderPath);
                     else
                         return;
 
@@ -996,7 +997,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                 {
                     foreach (Photos.Files.PhotoFile l in localPaths)
                     {
-                        mImportManager.AddTransferTask(l.fullPath, true);
+                        mImportManager.AddLocalFileTask(l.fullPath, true);
                     }
                 }
             }
@@ -1018,7 +1019,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     {
                         datetaken = DateTime.Now,
                         title = Path.GetFileNameWithoutExtension(e.LocalFilePath),
-                        path = Path.Combine(MediaFormats.Photo.saveDir, Path.GetFileName(e.LocalFilePath)),
+                        path = Path.Combine(CoreUtils.Consts.MediaFormats.Photo.saveDir, Path.GetFileName(e.LocalFilePath)),
                         size = TypeConvert.SetBytesSizetoSizeString(file.Length),
                         thumbnail_Path = e.LocalFilePath,
                         local_Path = e.LocalFilePath,
@@ -1696,7 +1697,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                         }
                         // Downloads go to "<common download folder>Photo\<renamed title>". The
                         // download-name cache gets a chance to adjust the name first.
-                        mImportManager.DownloadFile(api.url, null, DALMEVIA.PCSuit.Cache.CacheDownloadFileName.GetInstance()
+                        mImportManager.AddWebTask(api.url, null, DALMEVIA.PCSuit.Cache.CacheDownloadFileName.GetInstance()
                             .DownloadStart(CommonUtil.GetCommonDownloadFolder()
                             + @"Photo\" + ViewUtils.SmartRename(api.title)), true);
                     }

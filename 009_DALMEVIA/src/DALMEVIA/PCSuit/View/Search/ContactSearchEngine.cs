@@ -9,6 +9,7 @@ namespace DALMEVIA.PCSuit.View.Search
     using CoreUtils.Common;
     using DALMEVIA.PCSuit.Cache;
     using DALMEVIA.PCSuit;
+    using LogEx = CoreUtils.Common.LogEx;
 
     #endregion
 
@@ -922,7 +923,7 @@ namespace DALMEVIA.PCSuit.View.Search
             // strides, and the field order here sets the layout.
             for (int i = 0; i < result.Count; i++)
             {
-                if ((request.projections & (int)ContactSearchProjection.PERSONSUMMARY) == (int)ContactSearchProjection.PERSONSUMMARY)
+                if ((request.projections & (int)ContactSearchProjection.PERSON) == (int)ContactSearchProjection.PERSON)
                 {
                     request.response.results.Add(result[i].person);
                     request.response.results.Add(null);

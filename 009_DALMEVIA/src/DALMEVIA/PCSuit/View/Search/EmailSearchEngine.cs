@@ -303,7 +303,7 @@ namespace DALMEVIA.PCSuit.View.Search
         {
             for (int i = 0; i < emails.Count; i++)
             {
-                if ((request.projections & (int)EmailSearchProjection._ID) == (int)EmailSearchProjection._ID)
+                if ((request.projections & (int)EmailSearchProjection.ID) == (int)EmailSearchProjection.ID)
                 {
                     request.response.results.Add(emails[i]._id);
                     request.response.results.Add(null);

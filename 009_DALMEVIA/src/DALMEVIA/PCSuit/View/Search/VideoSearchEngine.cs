@@ -28,9 +28,9 @@ namespace DALMEVIA.PCSuit.View.Search
         private VideoSearchEngine(List<VideoItem> data)
         {
             this.mIndexByTitle = new FullTextIndex<VideoItem>();
-            VideoCache.Current().Inserted += new EventHandler<CacheEventArgs>(this.HandleVideoInsert);
-            VideoCache.Current().Deleted += new EventHandler<CacheEventArgs>(this.HandleVideoDelete);
-            VideoCache.Current().Updated += new EventHandler<CacheEventArgs>(this.HandleVideoUpdate);
+            global::Cache.VideoCache.GetInstance().Inserted += new EventHandler<CacheEventArgs>(this.HandleVideoInsert);
+            global::Cache.VideoCache.GetInstance().Deleted += new EventHandler<CacheEventArgs>(this.HandleVideoDelete);
+            global::Cache.VideoCache.GetInstance().Updated += new EventHandler<CacheEventArgs>(this.HandleVideoUpdate);
             this.BindData(data);
         }
 

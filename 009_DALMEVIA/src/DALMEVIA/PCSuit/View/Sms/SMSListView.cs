@@ -26,11 +26,13 @@ using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.View.Search;
 using SMS = DALMEVIA.PCSuit.SMS;
+using CacheStatus = DALMEVIA.PCSuit.CacheWatcher.CacheStatus;
 using TaskTypeID = DALMEVIA.PCSuit.TaskTypeID;
 using DALMEVIA.PCSuit.View.TaskViewer;
 
 namespace DALMEVIA.PCSuit.View.Sms
 {
+    using CacheStatus = DALMEVIA.PCSuit.CacheWatcher.CacheStatus;
 	public class SMSListView : WebView
 	{
 		#region properties
@@ -88,7 +90,7 @@ namespace DALMEVIA.PCSuit.View.Sms
 			mMessageHandler = null;
 			mMessageHandler += handler;
 			// This callback re-runs the group refresh whenever the contact cache changes.
-			CacheContactsSyn.GetInstance().AddContentsChangedCallbackEvent(new BasicCallback(ContactsChangedCallback));
+			CacheContactsSyn.GetInstance().AddContentsChangedCallbackEvent(ContactsChangedCallback);
 		}
 
 		public override void Load()
@@ -443,7 +445,7 @@ namespace DALMEVIA.PCSuit.View.Sms
 			// Both "initsms" and "refreshsms" drop any active search and reset the page search box
 			// before reloading.
 			mSearchkey = null;
-			this.CallJS("page_reset_search");
+			this.CallJS("page_reset_search", null);
 			if (mSmsQueryModel!=null)
              {
 				SetStartProgressState();
@@ -562,7 +564,7 @@ namespace DALMEVIA.PCSuit.View.Sms
 					// starts only on that second pass.
 					if(Boolean.TrueString.Equals(UserSettings.GetKeyValue(UserSettings.Type.UserSetting_ClearUnsentSMS)) && !sender.isConfirmed)
 					{
-						CallJS("show_sendsms_confirm",msgJson);
+						CallJS("show_sendsms_confirm", new string[] { msgJson });
 					} 
 					else 
 					{
@@ -952,7 +954,7 @@ namespace DALMEVIA.PCSuit.View.Sms
 				{
 					// The filter argument is used as the saved file path here, both for the
 					// remembered folder and for the export target.
-					UserSettings.SetKeyValue(UserSettings.Type.Export_Search_Path,Path.GetDirectoryName(filter));
+					UserSettings.SetKeyValue(UserSettings.Type.Common_ImportExportFolderPath,Path.GetDirectoryName(filter));
 					if (SmsExporter2.SaveSmsList((List<SMS>)state, filter)) {
 						ProcessResponse(Response.CreateNormalResponse("exportsms", ResourcesSMS.SMS_Export_Success));
 					} else {
@@ -1186,7 +1188,7 @@ namespace DALMEVIA.PCSuit.View.Sms
 
 		private void RemoveBatchSendReminder()
 		{
-			UserSettings.SetKeyValue(UserSettings.Type.UserSetting_SendSMSTips, Boolean.FalseString);
+			UserSettings.SetKeyValue(UserSettings.Type.SMS_BatchSendTipsShow, Boolean.FalseString);
 			ProcessResponse(Response.CreateNormalResponse("batchsendsetting", Boolean.FalseString));
 		}
 		

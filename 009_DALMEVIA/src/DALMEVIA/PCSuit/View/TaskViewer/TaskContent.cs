@@ -9,6 +9,13 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
             Local,
             Network,
             NotSet,
+            // The same two sources under the names each task owner uses; a resumable
+            // (downloaded) task is a network one.
+            File = Local, FILE = Local, Android = Local, LocalFile = Local, TYPE_MUSIC_LOCAL = Local,
+            music_local_to_device = Local, Success = Local,
+            URL = Network, Web = Network, MarketApp = Network, TYPE_MUSIC_INTERNET = Network, WBX = Network,
+            Error = Network, Fail = Network, TaskContent_software = Network,
+            None = NotSet,
         }
 
         /// <summary>

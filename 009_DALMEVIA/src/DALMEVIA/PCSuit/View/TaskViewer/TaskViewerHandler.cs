@@ -27,6 +27,11 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
         /// Holds file details for the task. It may be null.
         /// </summary>
         public TaskContent dataContent;
+
+        /// <summary>
+        /// Market security findings for an app install task.
+        /// </summary>
+        public System.Collections.Generic.List<DALMEVIA.PCSuit.Model.AppMarketUpgrade.SecurityInfo> secInfo;
     }
 
     class CancelTask

@@ -1,3 +1,5 @@
+using DALMEVIA.PCSuit.Cache;
+using ViOOPoumjatLEldEnmg;
 namespace DALMEVIA.PCSuit.View.TaskViewer
 {
     using CoreUtils.Common;
@@ -25,6 +27,8 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
     using Tasks;
     using VideoBridging;
     using Timer = System.Timers.Timer;
+    using LogEx = CoreUtils.Common.LogEx;
+    using TaskRequest = TaskRequests.TaskRequest;
 
     public class TasksView : WebView
     {
@@ -162,8 +166,8 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                 }
                 if (flag)
                 {
-                    string keyValue = UserSettings.GetKeyValue(UserSettings.Type.Modal_Tip_Shown);
-                    // The tip is shown only while the Modal_Tip_Shown setting is empty. ShowDialog
+                    string keyValue = UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStartTransferConnected_Notify);
+                    // The tip is shown only while the tip setting is empty. ShowDialog
                     // blocks this call until the box is closed.
                     if (string.IsNullOrEmpty(keyValue))
                     {
@@ -175,7 +179,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                         box.ShowDialog();
                     }
                 }
-                string s = UserSettings.GetKeyValue(UserSettings.Type.Download_Auto_Transfer);
+                string s = UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStartTransferConnected);
                 // Pending software tasks are resumed only when the auto-transfer setting reads
                 // exactly "True".
                 if ((s == true.ToString()) && (this.mTaskList != null))
@@ -240,7 +244,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                                         break;
 
                                     case TaskTypeID.TasksType.TASKS_TYPE_PICTURE:
-                                        PhotoImportManager.GetInstance().EnableTask(Convert.ToInt32(data3.id));
+                                        PhotoImportManager.GetInstance().StartTask(Convert.ToInt32(data3.id));
                                         break;
                                 }
                             }
@@ -316,7 +320,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
             try
             {
                 bool flag = true;
-                string s = UserSettings.GetKeyValue(UserSettings.Type.Download_Auto_Resume);
+                string s = UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStartTaskStarted);
                 // Auto-resume is on unless the setting reads exactly "False". A missing or empty
                 // value keeps it on.
                 if (s == false.ToString())
@@ -644,6 +648,23 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
             }
         }
 
+        // The names the task owners call the three task operations by.
+        internal void UpdateTaskViewItem(TasksData data) { AddTask(data); }
+        internal void UpdateTAsksView(TasksData data) { AddTask(data); }
+        internal void FinishTaskViewItem(TasksData data) { CompleteTask(data); }
+        internal void UpdateTask(TasksData data) { CompleteTask(data); }
+        internal void UpdateTaskItemStats(TasksData data) { CompleteTask(data); }
+        internal void TaskFinish(TasksData data) { CompleteTask(data); }
+        internal void RemoveTaskViewItem(TasksData data) { DeleteTask(data); }
+        internal void DeleteTemplate(TasksData data) { DeleteTask(data); }
+        internal void DelTasksUpdateViewByID(TasksData data) { DeleteTask(data); }
+
+        // Called on the class: they go to the task view the factory made, if any.
+        internal static void AddOrUpdateTask(TasksData data) { if (ViewFactory.TasksView != null) ViewFactory.TasksView.AddTask(data); }
+        internal static void UpdateTaskState(TasksData data) { if (ViewFactory.TasksView != null) ViewFactory.TasksView.CompleteTask(data); }
+        internal static void ReportTaskResult(TasksData data) { if (ViewFactory.TasksView != null) ViewFactory.TasksView.CompleteTask(data); }
+        internal static void RemoveTask(TasksData data) { if (ViewFactory.TasksView != null) ViewFactory.TasksView.DeleteTask(data); }
+
         private void NotifyTasksStatusViewUpdate(ProgressInfo firstInfo)
         {
             int num = this.GetNotSuccessTaskCountInTasksList();
@@ -674,7 +695,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
             var totaltask = new TaskSummary
             {
                 count = num,
-                bandwidth = DownloadedHelper.GetInstance().TotalDownloadedSize,
+                bandwidth = DownloadedHelper.GetInstance().DownloadedSize,
                 isShowNotAllTaskSuccess = showNotAllTaskSuccess,
                 firstInfo = firstInfo
             };
@@ -986,7 +1007,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
 
                             case TaskTypeID.TasksType.TASKS_TYPE_PICTURE:
                             case TaskTypeID.TasksType.TASKS_TYPE_PICTURE_SINA:
-                                PhotoImportManager.GetInstance().CancelTask(info.id);
+                                PhotoImportManager.GetInstance().RemoveTaskById(info.id);
                                 break;
                         }
                     }
@@ -1047,7 +1068,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                             PhotoImportManager.GetInstance().ResumeTask(int.Parse(info.id));
                             return;
                         case TaskTypeID.TasksType.TASKS_TYPE_PICTURE:
-                            PhotoImportManager.GetInstance().RetryTask(info.id);
+                            PhotoImportManager.GetInstance().RetryTaskById(info.id);
                             return;
                     }
                 }
@@ -1101,7 +1122,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                             PhotoImportManager.GetInstance().ResumeTask(int.Parse(info.id));
                             return;
                         case TaskTypeID.TasksType.TASKS_TYPE_PICTURE:
-                            PhotoImportManager.GetInstance().ContinueTask(info.id);
+                            PhotoImportManager.GetInstance().StartTaskById(info.id);
                             return;
                     }
                 }

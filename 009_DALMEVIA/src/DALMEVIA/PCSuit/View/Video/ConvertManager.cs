@@ -182,9 +182,9 @@ namespace DALMEVIA.PCSuit.View.Video
                 File.Exists(task.originalFile))
             {
                 // Falls back to MP4 and low resolution when the user settings hold no value.
-                string convertFormat = UserSettings.GetKeyValue(UserSettings.Type.Video_Convert_Format)
+                string convertFormat = UserSettings.GetKeyValue(UserSettings.Type.Video_ConvertFormat)
                     ?? ResourcesVideo.Video_MP4;
-                string resolution = UserSettings.GetKeyValue(UserSettings.Type.Video_Convert_Resolution)
+                string resolution = UserSettings.GetKeyValue(UserSettings.Type.Video_Resolution)
                     ?? ResourcesVideo.Video_Resolution_Low;
                 var convertFormatInInt = GetVideoFormat(convertFormat);
                 //生成新的文件名
@@ -424,7 +424,7 @@ namespace DALMEVIA.PCSuit.View.Video
 
         public bool Combine(int tid, string[] fileParts, string file)
         {
-            return convert.CombineFlv(tid, fileParts, file);
+            return convert.CombineFlv(tid, fileParts, file) == VideoCombineState.Success;
         }
 
         void OnStateChanged(ConvertTask task)

@@ -102,7 +102,7 @@ namespace DALMEVIA.PCSuit.View.Video
                   {
                     // A single MPEG-4 part is labelled Video_MPEG4, while parts of a multi-part
                     // video use Video_MP4.
-                    case DALMEVIA.PCSuit.AddressResolver.VideoFormat.MpegPegg4:
+                    case DALMEVIA.PCSuit.AddressResolver.VideoFormat.MP4:
                       videoInfo.format = DALMEVIA.PCSuit.Properties.ResourcesVideo.Video_MPEG4;
                       break;
                     default:
@@ -123,7 +123,7 @@ namespace DALMEVIA.PCSuit.View.Video
                     LogEx.TRACE("[Video]", "ResloveEventHandler videoInfo.path : " + videoInfo.path);
                     switch (v.format)
                     {
-                      case DALMEVIA.PCSuit.AddressResolver.VideoFormat.MpegPegg4:
+                      case DALMEVIA.PCSuit.AddressResolver.VideoFormat.MP4:
                         videoInfo.format = DALMEVIA.PCSuit.Properties.ResourcesVideo.Video_MP4;
                         break;
                       default:

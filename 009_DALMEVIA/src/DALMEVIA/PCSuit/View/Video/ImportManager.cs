@@ -24,6 +24,7 @@ using CombineEvents;
 using ProgressEvents;
 using FileTransferEvents;
 using TaskManagement;
+using DownloadLog = DALMEVIA.PCSuit.UserLog.Action.DownloadLog;
 
 namespace DALMEVIA.PCSuit.View.Video {
     public class ImportManager
@@ -71,7 +72,7 @@ namespace DALMEVIA.PCSuit.View.Video {
         private Dictionary<int, VideoDownloadLog> downloadLogs;
         private DownloadManager downloadManager;
         private CombineManager combineManager;
-        private ConvertManager convertManager;
+        private VideoConversion.ConvertManager convertManager;
         private AutoStartTaskManager transferManager;
         private string tempDirPath;
         /// <summary>
@@ -162,7 +163,7 @@ namespace DALMEVIA.PCSuit.View.Video {
             downloadManager.DownloadStateChangeListener += new EventHandler<DownloadStateArgs>(this.DownloadManager_DownloadStateChangeListener);
             // The convert manager is bound to the temp directory with a second argument of 1. Its
             // meaning is not visible here and is kept as is.
-            convertManager = new ConvertManager(tempDirPath, 1);
+            convertManager = new VideoConversion.ConvertManager(tempDirPath, 1);
             convertManager.ConvertStateChanged2 += new EventHandler<ConvertStateEventArgs>(this.ConvertManager_StateChanged);
             combineManager.StateChanged += new EventHandler<CombineStateEventArgs>(CombineManager_StateChanged);
         }
@@ -287,7 +288,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                         convertTaskId2ImportTask.Remove(importTask.convertTaskId);
                     }
                     importTask.localConvertedFilePath = e.convertedFile;
-                    string formatSetting = VideoInfoConverter.GetFormatSetting();
+                    string formatSetting = VideoInfoConverter.GetVideoFormatSetting();
                     string localPath = importTask.localConvertedFilePath;
                     string phonePath = importTask.phoneFilePath;
                     // Starts from the setting-based name, then is overwritten below with the
@@ -427,7 +428,7 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         void DownloadManager_DownloadStateChangeListener(object d, DownloadStateArgs e) {
-            if ( e.state == DownloadState.Starting ) {
+            if ( e.state == DownloadState.STARTING ) {
                 if ( downloadTaskId2ImportTask.ContainsKey(e.sid) ) {
                     ImportTask importTask = downloadTaskId2ImportTask[e.sid];
                     DownloadTask downloadTask = importTask.GetDownloadTask(e.sid);
@@ -442,7 +443,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                     }
                 }
             }
-            else if ( e.state == DownloadState.Completed ) {
+            else if ( e.state == DownloadState.FINISHED ) {
                 if ( downloadTaskId2ImportTask.ContainsKey(e.sid) ) {
                     ImportTask importTask = downloadTaskId2ImportTask[e.sid];
                     DownloadTask downloadTask = importTask.GetDownloadTask(e.sid);
@@ -487,7 +488,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                     return;
                 }
             }
-            else if ( e.state == DownloadState.Error ) {
+            else if ( e.state == DownloadState.ERROR ) {
                 if ( downloadTaskId2ImportTask.ContainsKey(e.sid) ) {
                     ImportTask importTask = downloadTaskId2ImportTask[e.sid];
                     DownloadTask downloadTask = importTask.GetDownloadTask(e.sid);
@@ -501,9 +502,9 @@ namespace DALMEVIA.PCSuit.View.Video {
                         if ( !importTask.errorSended ) {
                             if ( downloadLogs.ContainsKey(importTask.tid) && downloadLogs[importTask.tid].GetParts().ContainsKey(downloadTask.downloadTaskId) ) {
                                 downloadLogs[importTask.tid].vurl = importTask.url;
-                                downloadLogs[importTask.tid].GetParts()[downloadTask.downloadTaskId].status = DownloadStatus.Failed;
+                                downloadLogs[importTask.tid].GetParts()[downloadTask.downloadTaskId].status = DownloadStatus.Error;
                                 downloadLogs[importTask.tid].GetParts()[downloadTask.downloadTaskId].Finish();
-                                downloadLogs[importTask.tid].vstatus = DownloadStatus.Failed;
+                                downloadLogs[importTask.tid].vstatus = DownloadStatus.Error;
                                 downloadLogs[importTask.tid].Finish();
                                 UserActionLog.GetInstance().AddLog(new LogDataItem(downloadLogs[importTask.tid].GetClassName(), JsonConvert.SerializeObject(downloadLogs[importTask.tid])), true);
                             }
@@ -519,7 +520,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                     return;
                 }
             }
-            else if ( e.state == DownloadState.Pausing ) {
+            else if ( e.state == DownloadState.PAUSING ) {
                 if ( downloadTaskId2ImportTask.ContainsKey(e.sid) ) {
                     ImportTask importTask = downloadTaskId2ImportTask[e.sid];
                     importTask.state = ImportTaskState.PAUSING;
@@ -527,7 +528,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                     return;
                 }
             }
-            else if ( e.state == DownloadState.Paused ) {
+            else if ( e.state == DownloadState.PAUSED ) {
                 if ( downloadTaskId2ImportTask.ContainsKey(e.sid) ) {
                     ImportTask importTask = downloadTaskId2ImportTask[e.sid];
                     importTask.state = ImportTaskState.PAUSED;
@@ -535,7 +536,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                     return;
                 }
             }
-            else if ( e.state == DownloadState.Stopped ) {
+            else if ( e.state == DownloadState.STOPPED ) {
                 if ( downloadTaskId2ImportTask.ContainsKey(e.sid) ) {
                     ImportTask importTask = downloadTaskId2ImportTask[e.sid];
                     DownloadTask downloadTask = importTask.GetDownloadTask(e.sid);
@@ -559,7 +560,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                     }
                 }
             }
-            else if ( e.state == DownloadState.Downloading && downloadTaskId2ImportTask.ContainsKey(e.sid) ) {
+            else if ( e.state == DownloadState.DOWNLOADING && downloadTaskId2ImportTask.ContainsKey(e.sid) ) {
                 ImportTask importTask = downloadTaskId2ImportTask[e.sid];
                 DownloadTask downloadTask = importTask.GetDownloadTask(e.sid);
                 if ( downloadTask != null ) {
@@ -586,7 +587,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                 return;
             }
             ReportDownloadedVideo(task);
-            string formatSetting = VideoInfoConverter.GetFormatSetting();
+            string formatSetting = VideoInfoConverter.GetVideoFormatSetting();
             string resolution = VideoInfoConverter.ResolveResolution(task.localMergedFilePath);
             string s_FormatName;
             // The format of the first part stands for the whole video. With no parts, "unknown" is
@@ -677,7 +678,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                     task.localConvertedFilePath = Path.Combine(tempDirPath, task.fileName) + videoFormat;
                     // The phone path is the received-video folder setting with the file name
                     // appended directly, so that setting has to end with a separator.
-                    task.phoneFilePath = UserSettings.GetKeyValue(UserSettings.Type.RECEIVED_VIDEO_DIR_PATH) + task.fileName + videoFormat;
+                    task.phoneFilePath = UserSettings.GetKeyValue(UserSettings.Type.Video_Scan_Path) + task.fileName + videoFormat;
                     return AddTaskCore(task, autoStart);
                 }
                 if ( task.state == ImportTaskState.DOWNLOADED ) {
@@ -690,7 +691,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                     // format of the parts.
                     task.localMergedFilePath = Path.Combine(tempDirPath, task.fileName) + ResourcesVideo.Video_FLV;
                     task.localConvertedFilePath = Path.Combine(tempDirPath, task.fileName) + videoFormat;
-                    task.phoneFilePath = UserSettings.GetKeyValue(UserSettings.Type.RECEIVED_VIDEO_DIR_PATH) + task.fileName + videoFormat;
+                    task.phoneFilePath = UserSettings.GetKeyValue(UserSettings.Type.Video_Scan_Path) + task.fileName + videoFormat;
                     return AddTaskCore(task, autoStart);
                 }
                 if ( task.state == ImportTaskState.MERGED ) {
@@ -698,7 +699,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                         return -1;
                     }
                     task.localConvertedFilePath = Path.Combine(tempDirPath, task.fileName) + videoFormat;
-                    task.phoneFilePath = UserSettings.GetKeyValue(UserSettings.Type.RECEIVED_VIDEO_DIR_PATH) + task.fileName + videoFormat;
+                    task.phoneFilePath = UserSettings.GetKeyValue(UserSettings.Type.Video_Scan_Path) + task.fileName + videoFormat;
                     return AddTaskCore(task, autoStart);
                 }
                 else {
@@ -706,7 +707,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                         if( string.IsNullOrEmpty(task.fileName ) || string.IsNullOrEmpty(task.localConvertedFilePath ) ) {
                             return -1;
                         }
-                        task.phoneFilePath = UserSettings.GetKeyValue(UserSettings.Type.RECEIVED_VIDEO_DIR_PATH) + task.fileName + videoFormat;
+                        task.phoneFilePath = UserSettings.GetKeyValue(UserSettings.Type.Video_Scan_Path) + task.fileName + videoFormat;
                         return AddTaskCore(task, autoStart);
                     }
                 }
@@ -1101,7 +1102,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                     downloadManager.RemoveTasks(list);
                     combineManager.RemoveTask(tid);
                     if ( importTask.convertTaskId != -1 ) {
-                        convertManager.RemoveTask(importTask.convertTaskId);
+                        convertManager.Remove(importTask.convertTaskId);
                         lock ( convertTaskId2ImportTask ) {
                             convertTaskId2ImportTask.Remove(importTask.convertTaskId);
                         }
@@ -1219,7 +1220,7 @@ namespace DALMEVIA.PCSuit.View.Video {
                 content = data,
                 type =  DataContentItem.DataType.Download_Video,
             };
-            UserActionLog.GetInstance().AddLog(value, true);
+            UserActionLog.GetInstance().SendDataToServer(value);
         }
 
         /// <summary>
@@ -1229,7 +1230,7 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetVideoFormat(ImportTask task) {
-            string text = VideoInfoConverter.GetFormatSetting();
+            string text = VideoInfoConverter.GetVideoFormatSetting();
             if ( text.Equals(ResourcesVideo.Video_NoTran) ) {
                 text = Path.GetExtension(task.localConvertedFilePath);
                 if ( task.downloadTasks.Count > 0 ) {

@@ -62,7 +62,7 @@ namespace DALMEVIA.PCSuit.View.Video
             mAnalyzeManager.AnalyzeStateChanged += AnalyzeStateChanged;
 
             mImportManager = new ImportManager(mVideoFolder);
-            mImportManager.ImportStateChanged += ImportStateChanged;
+            mImportManager.ImportStatusUpdated += ImportStateChanged;
 
             mBgWorker = new BackgroundWorker();
             this.mBgWorker.DoWork += this.BgworkerDoWork;
@@ -193,7 +193,7 @@ namespace DALMEVIA.PCSuit.View.Video
             // string.Concat turns a null argument into an empty string rather than null. The
             // folder is saved as the last used one before it is listed.
             var path = string.Concat(e.Argument);
-            UserSettings.SetKeyValue(UserSettings.Type.LastDirVideo, path);
+            UserSettings.SetKeyValue(UserSettings.Type.Video_FolderPath, path);
             // Only the top level of the folder is listed, not its subfolders. A folder error here
             // is raised inside DoWork, and the empty completion handler does not look at it.
             var files = Directory.GetFiles(path);
@@ -649,7 +649,7 @@ namespace DALMEVIA.PCSuit.View.Video
 
         private void AddFile()
         {
-            var initDir = UserSettings.GetKeyValue(UserSettings.Type.LastFileVideo);
+            var initDir = UserSettings.GetKeyValue(UserSettings.Type.Video_FilePath);
             // Falls back to the user's Documents folder when no previous path is saved or its
             // directory no longer exists.
             if (string.IsNullOrEmpty(initDir) || !Directory.Exists(Path.GetDirectoryName(initDir)))
@@ -659,7 +659,7 @@ namespace DALMEVIA.PCSuit.View.Video
             FENVILIADialog.SelectMultiFiles("Video|*.mp4;*.3gp;*.flv;*.rmvb;*.wmv;*.avi;", initDir, AddFileCallback);
         }
 
-        private void AddFileCallback(string[] filenames, string filename)
+        private void AddFileCallback(bool isSuccess, string[] filenames, string filename)
         {
             try
             {
@@ -668,7 +668,7 @@ namespace DALMEVIA.PCSuit.View.Video
                 {
                     // The file name passed in is what gets saved as the last used file. AddFile
                     // later checks only that its directory still exists.
-                    UserSettings.SetKeyValue(UserSettings.Type.LastFileVideo, filename);
+                    UserSettings.SetKeyValue(UserSettings.Type.Video_FilePath, filename);
                     long repeatedTaskCount = 0;
 
                     foreach (var file in filenames)
@@ -712,7 +712,7 @@ namespace DALMEVIA.PCSuit.View.Video
 
         private void AddFolder()
         {
-            var initDir = UserSettings.GetKeyValue(UserSettings.Type.LastDirVideo);
+            var initDir = UserSettings.GetKeyValue(UserSettings.Type.Video_FolderPath);
             if (string.IsNullOrEmpty(initDir) || !Directory.Exists(Path.GetDirectoryName(initDir)))
             {
                 initDir = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
@@ -720,7 +720,7 @@ namespace DALMEVIA.PCSuit.View.Video
             FENVILIADialog.SelectFolder(initDir, null, AddFolderCallback);
         }
 
-        private void AddFolderCallback(string path, object argv)
+        private void AddFolderCallback(bool isSuccess, string path, object argv)
         {
             if (string.IsNullOrEmpty(path))
             {
@@ -739,7 +739,7 @@ namespace DALMEVIA.PCSuit.View.Video
             isExist = false;
             var fileInfo = new FileInfo(file);
             var importTask = new ImportTask();
-            var tranSet = UserSettings.GetKeyValue(UserSettings.Type.WDVideoTran);
+            var tranSet = UserSettings.GetKeyValue(UserSettings.Type.Video_ConvertFormat);
             // MP4 and 3GP files, or any file when the user setting turns conversion off, skip
             // conversion and enter at CONVERTED so they go straight to transfer. Convertible
             // formats enter at MERGED and are converted first. Any other extension gives null with
@@ -785,7 +785,7 @@ namespace DALMEVIA.PCSuit.View.Video
             // "mp4". Only files whose extension matched above get this far.
             video.format = Path.GetExtension(fileInfo.FullName).Substring(1);
             video.size = fileInfo.Length.ToString();
-            video.sizeString = ViewUtils.FormatBytes(fileInfo.Length);
+            video.sizeString = CoreUtils.Common.TypeConvert.SetBytesSizetoSizeString(fileInfo.Length);
             video.title = importTask.fileName;
 
             //填写视频信息
@@ -1031,6 +1031,21 @@ namespace DALMEVIA.PCSuit.View.Video
                     ProcessResponse(Response.CreateErrorResponse("removetask", ResourcesVideo.Video_Delete_Task_Failed));//"删除任务失败"
                 }
             }
+        }
+
+        /// <summary>
+        /// "removealltask": the analyzer and the import manager drop every task, and the offline
+        /// tasks leave the map and the task list.
+        /// </summary>
+        private void RemoveAllTask()
+        {
+            mAnalyzeManager.RemoveAll();
+            mImportManager.RemoveAll();
+            foreach (int tid in new List<int>(id2OfflineTask.Keys))
+            {
+                RemoveOfflineTask(tid);
+            }
+            ProcessResponse(Response.CreateNormalResponse("removealltask", null));
         }
 
         private void RemoveOfflineTask(int tid)

@@ -39,7 +39,7 @@ namespace DALMEVIA.PCSuit.View.Video
 {
     public class VideoView : WebView
     {
-        private VideoCache mCache = VideoCache.GetInstance();
+        private global::Cache.VideoCache mCache = global::Cache.VideoCache.GetInstance();
         private CacheMultiDeviceStatus mDeviceManager = CacheMultiDeviceStatus.GetInstance();
         private DeviceConnectionStatus mCurrentStatus = DeviceConnectionStatus.Disconnect;
         private VideoImportController mTaskProvider;
@@ -84,9 +84,9 @@ namespace DALMEVIA.PCSuit.View.Video
         {
             this.AddBranchConfigWatcher();
             mVideoQueryModel = VideoListHandleAdapter.GetInstance();
-            mVideoQueryModel.QueryVideoListCompletedEvent += new EventHandler<ThumbnailTaskEventArgs>(VideoView_QueryVideoListCompletedEvent);
-            mVideoQueryModel.DeleteVideoListCompletedEvent += new EventHandler<TaskStatusEventArgs>(VideoView_DeleteVideoListCompletedEvent);
-            mVideoQueryModel.EditVideoListCompletedEvent += new EventHandler<TaskStatusEventArgs>(VideoView_EditVideoListCompletedEvent);
+            mVideoQueryModel.QueryDataCompleted += new EventHandler<ThumbnailTaskEventArgs>(VideoView_QueryVideoListCompletedEvent);
+            mVideoQueryModel.DeleteDataCompleted += new EventHandler<TaskStatusEventArgs>(VideoView_DeleteVideoListCompletedEvent);
+            mVideoQueryModel.EditDataCompleted += new EventHandler<TaskStatusEventArgs>(VideoView_EditVideoListCompletedEvent);
             mTaskProvider = VideoImportController.GetInstance();
             mTaskProvider.DelayShowFunction = DelayShowViedo;
             mTaskProvider.ProcessResponseCallback = ProcessResponse;
@@ -216,7 +216,7 @@ namespace DALMEVIA.PCSuit.View.Video
                     items.Add(new Search2.SearchResult(path, matches));
                 }
             }
-            VideoSearchResponse v = new VideoSearchResponse(key, items);
+            zgUCqVBVB2skl2HLHvC.SearchResultGroup v = new zgUCqVBVB2skl2HLHvC.SearchResultGroup(key, items);
 
 
             ProcessResponse(Response.CreateNormalResponse("search", v));
@@ -399,7 +399,7 @@ namespace DALMEVIA.PCSuit.View.Video
                 }
                 ProcessResponse(Response.CreateErrorResponse("showvideos", e.statusString));
             }
-            if (e.thumbnailStatus == ImageThumbnailStatus.FetchComplete || e.thumbnailStatus == ImageThumbnailStatus.NoImage)
+            if (e.thumbnailStatus == ImageThumbnailStatus.Finished || e.thumbnailStatus == ImageThumbnailStatus.Invalid)
             {
                 FinishAction();
                 ProcessResponse(Response.CreateNormalResponse("finishrefresh", null));                             
@@ -470,7 +470,7 @@ namespace DALMEVIA.PCSuit.View.Video
                 }
                 if (mCurrentMode == DeviceConnectionStatus.MassStorage || mCurrentMode == DeviceConnectionStatus.SDMode || mCurrentMode == DeviceConnectionStatus.ADB)
                 {
-                    mCache.Replace(mProcessingVideoInfos);
+                    mCache.UpdateVideos(mProcessingVideoInfos);
                 }
                 ProcessResponse(Response.CreateNormalResponse("editvideos", mProcessingVideoInfos));               
                 mProcessingVideoInfos = null;                
@@ -780,7 +780,7 @@ namespace DALMEVIA.PCSuit.View.Video
 
         private void PullLocalPortals()
         {
-            List<PortalCategory> existedCategories = null;
+            List<PortalItem> existedCategories = null;
             PortalManager.GetInstance().GetLocalPortalList(CommonContents.LOCAL_VIDEO_INPUT, ref existedCategories);
             if (existedCategories != null)
             {

@@ -24,6 +24,7 @@ using ConfigOptionModels;
 using WifiModels;
 using OptionModels;
 using AdwordModels;
+using DeviceType = DALMEVIA.PCSuit.View.Welcome.DeviceType;
 namespace DALMEVIA.PCSuit.View.Welcome
 {
     #region Json返回定义
@@ -614,7 +615,7 @@ namespace SelectedDeviceModels
     class SelectedDeviceInfo
     {
         public string deviceName;
-        public CoreUtils.DeviceMgr.Connection.ConnectionMode selectedMode = CoreUtils.DeviceMgr.Connection.ConnectionMode.Normal;
+        public CoreUtils.DeviceMgr.Connection.ConnectionMode selectedMode = CoreUtils.DeviceMgr.Connection.ConnectionMode.Android;
         public string largeIconPath;
     }
 }

@@ -112,7 +112,30 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService.SD
         ADD_TASK_NO_ENOUGH_MEMORY = -201,
         // --- task manager error end ---
 
-        INVALID = -200
+        INVALID = -200,
+        // Names the photo, video and e-book code uses for the codes above.
+        Success = SUCCESS, success = SUCCESS, FILE_TRANSFER_OK = SUCCESS, FileListSuccess = SUCCESS, EditSuccess = SUCCESS, DeleteSuccess = SUCCESS, Complete = SUCCESS, COMPLETE = SUCCESS, FT_TRANSERVED = SUCCESS,
+        Failed = UNSUCCESS, fileError = UNSUCCESS, FILE_TRANSFER_ERROR = UNSUCCESS, OperationFailed = UNSUCCESS,
+        ExceptionError = ERROR_UNKNOWN, UnknownError = ERROR_UNKNOWN, Unknown = ERROR_UNKNOWN, USBErrorException = ERROR_UNKNOWN, DataTableException = ERROR_UNKNOWN,
+        Cancel = USERSTOP, FT_USER_CANCEL = USERSTOP,
+        NoSDCard = SD_NOTPRESENT, FILE_TRANSFER_NO_SD = SD_NOTPRESENT,
+        notConnected = ERROR_NETWORK, NetworkUnavailable = ERROR_NETWORK,
+        NONE = INVALID, GET_FILE_LIST_UNKNOWN = INVALID, GET_DOWNLOAD_CONFIRMATION_UNKNOWN = INVALID, DELETE_EBOOK_UNKNOWN = INVALID,
+        // Names the file transfer code uses.
+        ALLSucceeded = SUCCESS, TRANS_OK = SUCCESS, OK = SUCCESS, FILE_SAVE_SUCCESS = SUCCESS, Succeed = SUCCESS,
+        FAILED = UNSUCCESS, TRANS_RENAME_FILE_FAILED = UNSUCCESS,
+        EXCEPTION = ERROR_UNKNOWN,
+        UNKNOWN_STATUS = INVALID,
+        USER_CANCEL = USERSTOP, CANCELED = USERSTOP, USERCANCELED = USERSTOP,
+        ReceiveUnauthorizedException = PULL_ERROR_UNAUTHORIZEDEXCEPTION,
+        TRANS_OPEN_REMOTE_FILE_FAILED = PULL_ERROR_OPEN,
+        TRANS_READ_REMOTE_FILE_FAILED = PULL_ERROR_EXCEPT,
+        TRANS_WRITE_LOCAL_FILE_FAILED = PULL_ERROR_CREATE,
+        TRANS_WRITE_REMOTE_FILE_FAILED = PUSH_ERROR_WRITE,
+        TRANS_TIME_OUT = PUSH_ERROR_TIMEOUT,
+        TRANS_LOCAL_FILE_NOT_FOUND = PUSH_ERROR_SOURSE_NOT_EXIST, FILE_NOT_EXIST = PUSH_ERROR_SOURSE_NOT_EXIST,
+        // Some, not all, files of a batch transferred.
+        PartSucceeded = 1
     }
 
     /// <summary>

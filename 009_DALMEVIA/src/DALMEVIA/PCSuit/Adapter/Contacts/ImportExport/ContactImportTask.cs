@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DALMEVIA.PCSuit.Network.ConnectionService;
+using CoreUtils.TaskMgr;
 
 namespace DALMEVIA.PCSuit.Adapter.Contacts.ImportExport
 {

@@ -7,6 +7,7 @@ using Google.GData.Extensions;
 using Microsoft.Office.Interop.Outlook;
 using LogEx = CoreUtils.Common.LogEx;
 using _Exception = System.Exception;
+using CoreUtils.Consts;
 
 namespace DALMEVIA.PCSuit.Adapter.Contacts.ImportExport
 {
@@ -75,7 +76,7 @@ namespace DALMEVIA.PCSuit.Adapter.Contacts.ImportExport
                             // The same show name is stored here and in group.name, so
                             // GroupMember.group_id later matches the Group record by name, not by
                             // Id.
-                            gourpNameIdTable.Add(g.Id, ContactsInfoProvider.ChangeGroupShowName(g.SystemGroup, g.Title));
+                            gourpNameIdTable.Add(g.Id, CoreUtils.Consts.AndroidMimeType.ChangeGroupShowName(g.SystemGroup, g.Title));
                         }
                         // Groups named in UnHandleGroupName still get an Id entry above, so
                         // contacts keep their membership, but no Group record is produced for
@@ -83,7 +84,7 @@ namespace DALMEVIA.PCSuit.Adapter.Contacts.ImportExport
                         if (!AndroidDataTables.UnHandleGroupName.Contains(g.SystemGroup) && !AndroidDataTables.UnHandleGroupName.Contains(g.Title))
                         {
                             Group group = new Group();
-                            group.name = ContactsInfoProvider.ChangeGroupShowName(g.SystemGroup, g.Title);
+                            group.name = CoreUtils.Consts.AndroidMimeType.ChangeGroupShowName(g.SystemGroup, g.Title);
                             group.system_id = g.SystemGroup;
                             group.account_name = "google";
                             group.account_type = "google";
@@ -773,7 +774,7 @@ namespace DALMEVIA.PCSuit.Adapter.Contacts.ImportExport
                             {
                                 // The file name is a random integer, so two photos can land on the
                                 // same path, with the later save replacing the earlier file.
-                                string photoPath = Config.GetExternalContactPhotoPath() + rnd.Next().ToString() + ".jpg";
+                                string photoPath = CoreUtils.Common.Config.GetExternalContactPhotoPath() + rnd.Next().ToString() + ".jpg";
                                 a.SaveAsFile(photoPath);
 
                                 Contact.Photo photo = new Contact.Photo();

@@ -1,3 +1,4 @@
+using CoreUtils.TaskMgr;
 
 namespace DALMEVIA.PCSuit.Adapter.Contacts.ImportExport
 {

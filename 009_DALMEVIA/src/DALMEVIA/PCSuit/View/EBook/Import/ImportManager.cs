@@ -13,6 +13,8 @@ using DALMEVIA.PCSuit.UserLog.Action;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.View.TaskViewer;
 using ProgressEvents;
+using DownloadLog = DALMEVIA.PCSuit.UserLog.Action.DownloadLog;
+using CoreUtils.TaskMgr;
 
 namespace DALMEVIA.PCSuit.View.EBook.Import
 {
@@ -153,7 +155,7 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
                     {
                         if (mDownloadLog.ContainsKey(e.sid))
                         {
-                            mDownloadLog[e.sid].status = DownloadStatus.FAILED;
+                            mDownloadLog[e.sid].status = DownloadStatus.Error;
                             mDownloadLog[e.sid].Finish();
 
                             UserActionLog.GetInstance().AddLog(new LogDataItem(mDownloadLog[e.sid].GetClassName(), JsonConvert.SerializeObject(mDownloadLog[e.sid])));
@@ -192,7 +194,7 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
                     {
                         if (mDownloadLog.ContainsKey(e.sid))
                         {
-                            mDownloadLog[e.sid].status = DownloadStatus.SUCCESS;
+                            mDownloadLog[e.sid].status = DownloadStatus.Success;
                             // The file size is read after the download finishes; this throws if
                             // the file at LocalFilePath is no longer there.
                             mDownloadLog[e.sid].size = new FileInfo(task.LocalFilePath).Length;
@@ -494,14 +496,14 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
         {
             //传输到手机的书籍目录中。
             FileInfo importFile = new FileInfo(task.LocalFilePath);
-            FileTransferStruct fileStruct = new FileTransferStruct
+            FileTransfer2.FileTransferTask fileStruct = new FileTransfer2.FileTransferTask
             {
                 fileName = importFile.Name,
                 localPath = importFile.FullName,
                 destPath = Path.Combine(Consts.MediaFormats.EBook.saveDir, importFile.Name),
                 fileSize = importFile.Length,
-                transMode = FileTransferStruct.Mode.SendtoSDCard,
-                transType = FileTransferStruct.Type.EBook
+                transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard,
+                transType = FileTransfer2.FileTransferTask.Type.EBook
             };
             FileTransferTask transferTask = new FileTransferTask(fileStruct);
             transferTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(transferTask_TaskFinishedEvent);
@@ -755,7 +757,7 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
                         {
                             if (mDownloadLog.ContainsKey(task.DownloadTaskID))
                             {
-                                mDownloadLog[task.DownloadTaskID].status = DownloadStatus.CANCELED;
+                                mDownloadLog[task.DownloadTaskID].status = DownloadStatus.Cancel;
                                 mDownloadLog[task.DownloadTaskID].Finish();
 
                                 UserActionLog.GetInstance().AddLog(new LogDataItem(mDownloadLog[task.DownloadTaskID].GetClassName(), JsonConvert.SerializeObject(mDownloadLog[task.DownloadTaskID])));

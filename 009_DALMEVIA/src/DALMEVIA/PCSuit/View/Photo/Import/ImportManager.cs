@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit.UserLog.Action;
 using ProgressEvents;
+using CoreUtils.TaskMgr;
 
 namespace DALMEVIA.PCSuit.View.Photo.Import
 {
@@ -323,14 +324,14 @@ namespace DALMEVIA.PCSuit.View.Photo.Import
         {
             FileInfo fi = new FileInfo(task.LocalFilePath);
 
-            FileTransferStruct fts_obj = new FileTransferStruct()
+            FileTransfer2.FileTransferTask fts_obj = new FileTransfer2.FileTransferTask()
             {
                 fileName = fi.Name,
                 localPath = fi.FullName,
-                destPath = Path.Combine(MediaFormats.Image.saveDir, fi.Name),
+                destPath = Path.Combine(CoreUtils.Consts.MediaFormats.Photo.saveDir, fi.Name),
                 fileSize = fi.Length,
-                transMode = FileTransferStruct.Mode.SendtoSDCard,
-                transType = FileTransferStruct.Type.Photo
+                transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard,
+                transType = FileTransfer2.FileTransferTask.Type.Photo
             };
 
 
@@ -381,7 +382,7 @@ namespace DALMEVIA.PCSuit.View.Photo.Import
                 {
                     if (mDownloadLog.ContainsKey(e.TaskID))
                     {
-                        mDownloadLog[e.TaskID].status = DownloadStatus.FAILD;
+                        mDownloadLog[e.TaskID].status = DownloadStatus.Error;
                         mDownloadLog[e.TaskID].Finish();
                         UserActionLog.GetInstance().AddLog(new LogDataItem(mDownloadLog[e.TaskID].GetClassName(), JsonConvert.SerializeObject(mDownloadLog[e.TaskID])));
                         mDownloadLog.Remove(e.TaskID);

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.View;
+using Xunit;
+
+namespace DALMEVIA.Tests.Main
+{
+    /// <summary>
+    /// The contact and SMS pages: a page call goes through the program's router
+    /// (RequestRouter.RouteRequest, where MainForm sends every JavaScript call) to the view's
+    /// handler, which answers the page through MainForm's message handler. The SMS list comes from
+    /// the phone stand-in (tests/run.sh starts it). Also the contact file export and import.
+    /// </summary>
+    public class ContactsSmsTests
+    {
+        static WebView CreateView(ViewFactory.ViewType type, string page, MainForm.MessageHandler handler)
+        {
+            WebView view = ViewFactory.CreateView(type, new Panel(), handler, (s, a) => { },
+                Path.Combine(Path.GetTempPath(), page + ".html"), null, false);
+            Pump(() => view.IsPageReady(), 5000);
+            return view;
+        }
+
+        /// <summary>
+        /// Creates the view as MainForm does (ViewFactory), routes the call and returns the first
+        /// answer that names <paramref name="expect"/>, or null.
+        /// </summary>
+        static string Route(ViewFactory.ViewType type, string page, string operation, string arg, string expect, int waitMs)
+        {
+            string answer = null;
+            var got = new ManualResetEvent(false);
+            WebView view = CreateView(type, page, e =>
+            {
+                string text = (e.Arg ?? "") + (e.ErrCode ?? "");
+                if (answer == null && text.Contains(expect))
+                {
+                    answer = text;
+                    got.Set();
+                }
+            });
+
+            Type routerType = typeof(ViewFactory).Assembly.GetType("RequestRouting.RequestRouter");
+            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
+            MethodInfo route = routerType.GetMethod("RouteRequest");
+            object[] args = new object[route.GetParameters().Length];
+            args[0] = page;
+            args[1] = operation;
+            args[2] = arg;
+            args[5] = view;
+            route.Invoke(router, args);
+            Pump(() => got.WaitOne(0), waitMs);
+            return answer;
+        }
+
+        static void Pump(Func<bool> done, int waitMs)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(waitMs);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void Contact_ShowContactSummarys_ReachesContactView()
+        {
+            string answer = Route(ViewFactory.ViewType.CONTACT, "contact", "showcontactsummarys", "{}", "startrefresh", 5000);
+            Assert.NotNull(answer);
+        }
+
+        [Fact]
+        public void Sms_ShowSms_AnswersThePhonesMessages()
+        {
+            // The phone stand-in's seed holds "Hi, are we still on for lunch?".
+            string answer = Route(ViewFactory.ViewType.SMS, "smslist", "showsms", "{}", "lunch", 15000);
+            Assert.NotNull(answer);
+        }
+
+        [Fact]
+        public void Search_SmsKeyword_AnswersTheMatchingMessages()
+        {
+            string answer = null;
+            var got = new ManualResetEvent(false);
+            WebView view = CreateView(ViewFactory.ViewType.SMS, "smslist", e =>
+            {
+                string text = e.Arg ?? "";
+                if (text.Contains("searchsms"))
+                {
+                    answer = text;
+                    got.Set();
+                }
+            });
+            view.DoSearch("lunch");
+            Pump(() => got.WaitOne(0), 15000);
+            Assert.NotNull(answer);
+            Assert.Contains("lunch", answer);
+        }
+
+        [Fact]
+        public void ContactFile_ExportThenImport_KeepsNamesPhonesAndMails()
+        {
+            Type exporterType = typeof(ViewFactory).Assembly.GetType("ContactImportExport.ContactImportExporter");
+            object exporter = Activator.CreateInstance(exporterType, true);
+            var contact = new Contact
+            {
+                name = new Contact.Name { value = "Zhang San" },
+                phones = new List<Contact.Phone> { new Contact.Phone { number = "13800138001", type = (int)Contact.Phone.Type.MOBILE } },
+                emails = new List<Contact.Email> { new Contact.Email { address = "zs@example.com", type = (int)Contact.Email.Type.HOME } }
+            };
+            foreach (var format in new[] { ContactImportExportHelper.Type.CSV, ContactImportExportHelper.Type.SmartPhone_CSV, ContactImportExportHelper.Type.VCARD })
+            {
+                string file = Path.Combine(Path.GetTempPath(), "contacts-test" + (format == ContactImportExportHelper.Type.VCARD ? ".vcf" : ".csv"));
+                exporterType.GetMethod("WriteExportFile", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(exporter, new object[] { format, file, new List<Contact> { contact }, new List<Group>() });
+
+                object[] parsed = { new[] { file }, null, null };
+                exporterType.GetMethod("ParseImportFiles", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(exporter, parsed);
+                var contacts = (List<Contact>)parsed[1];
+                Assert.Single(contacts);
+                Assert.Equal("Zhang San", contacts[0].name.value);
+                Assert.Equal("13800138001", contacts[0].phones[0].number);
+                Assert.Equal((int)Contact.Phone.Type.MOBILE, contacts[0].phones[0].type);
+                Assert.Equal("zs@example.com", contacts[0].emails[0].address);
+            }
+        }
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.View;
+using Xunit;
+
+namespace DALMEVIA.Tests.Main
+{
+    /// <summary>
+    /// The music, app management and task manager pages: a page call goes through the program's
+    /// router (RequestRouter.RouteRequest, where MainForm sends every JavaScript call) to the
+    /// view's handler, and the view answers through MainForm's message handler.
+    /// </summary>
+    public class MusicAppsTasksTests
+    {
+        /// <summary>
+        /// Creates the view as MainForm does (ViewFactory), waits for its page, routes the call and
+        /// returns the first answer (operation, text, error code) that names
+        /// <paramref name="expect"/>, or null.
+        /// </summary>
+        static string Route(ViewFactory.ViewType type, string page, string operation, string arg, string expect, int waitMs)
+        {
+            string answer = null;
+            var got = new ManualResetEvent(false);
+            MainForm.MessageHandler handler = e =>
+            {
+                string text = (e.Operation ?? "") + " " + (e.Arg ?? "") + " " + (e.ErrCode ?? "");
+                if (answer == null && text.Contains(expect))
+                {
+                    answer = text;
+                    got.Set();
+                }
+            };
+            var panel = new Panel();
+            WebView view = ViewFactory.CreateView(type, panel, handler, (s, a) => { },
+                Path.Combine(Path.GetTempPath(), page + ".html"), null, false);
+            // The factory keeps one view per type; this test's handler replaces an earlier one.
+            view.SetEventHandler(new MessageEventHandler(handler));
+            Pump(() => view.IsPageReady(), 5000);
+
+            Type routerType = typeof(ViewFactory).Assembly.GetType("RequestRouting.RequestRouter");
+            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
+            MethodInfo route = routerType.GetMethod("RouteRequest");
+            object[] args = new object[route.GetParameters().Length];
+            args[0] = page;
+            args[1] = operation;
+            args[2] = arg;
+            args[5] = view;
+            route.Invoke(router, args);
+            Pump(() => got.WaitOne(0), waitMs);
+            return answer;
+        }
+
+        static void Pump(Func<bool> done, int waitMs)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(waitMs);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void Music_SdcardInfo_ReachesMusicView()
+        {
+            // Answered by the phone's daemon when one is connected, else as a failed command.
+            string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_sdcard_info", "{}", "music_sdcard_info", 10000);
+            Assert.NotNull(answer);
+        }
+
+        [Fact]
+        public void Music_LocalSearch_AnswersSearchResult()
+        {
+            string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_local_search", "song", "music_search_result", 5000);
+            Assert.NotNull(answer);
+        }
+
+        [Fact]
+        public void Apps_AppStorage_ReachesAppView()
+        {
+            string answer = Route(ViewFactory.ViewType.APP, "application", "appstorage", "", "appstorage", 5000);
+            Assert.NotNull(answer);
+        }
+
+        [Fact]
+        public void Apps_MarketSearch_AnswersUnderTheRequestName()
+        {
+            // The market is asked on a pool thread; its answer or its failure comes back named
+            // after the request.
+            string answer = Route(ViewFactory.ViewType.APP, "appslist", "appsearch", "{\"keyword\":\"demo\"}", "appsearch", 20000);
+            Assert.NotNull(answer);
+        }
+
+        [Fact]
+        public void Tasks_CancelInternetMusicTask_GoesToTheMusicImporterAndLeavesTheList()
+        {
+            // Type 24 is the task view's internet-music type; the importer removes the task under
+            // its own name for the type, so the removal only comes back if both name one type.
+            string answer = Route(ViewFactory.ViewType.TASK, "task", "taskcancel", "{\"id\":\"7\",\"type\":24}", "taskremove", 5000);
+            Assert.NotNull(answer);
+            Assert.Contains("\"type\":24", answer);
+        }
+
+        [Fact]
+        public void Tasks_RemoveFinishedHistoryEntry_AnswersTaskRemove()
+        {
+            string answer = Route(ViewFactory.ViewType.TASK, "task", "taskremove", "{\"id\":\"1000001\",\"type\":7}", "taskremove", 5000);
+            Assert.NotNull(answer);
+        }
+    }
+}
