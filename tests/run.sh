@@ -7,10 +7,12 @@ export MONO_IOMAP=all
 dotnet build DALMEVIA.slnx -nologo -clp:ErrorsOnly -v:q || { echo "0 passed, 1 failed"; exit 1; }
 # Stand-ins the device and cloud tests talk to (started only where they exist).
 PIDS=()
-[ -x stubs/phone/start.sh ] && { stubs/phone/start.sh --test >/tmp/phone-stub.log 2>&1 & PIDS+=($!); }
+[ -x stubs/phone/start.sh ] && { PHONE_STUB_BIN="$PWD/build/tests" stubs/phone/start.sh --test >/tmp/phone-stub.log 2>&1 & PIDS+=($!); }
 [ -x stubs/cloud/start.sh ] && { stubs/cloud/start.sh --test >/tmp/cloud-stub.log 2>&1 & PIDS+=($!); }
 sleep 2
-RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+# The runner sits beside the program's files, so Application.StartupPath finds adb.exe and the rest there.
+cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* build/tests/
+RUNNER=build/tests/xunit.console.exe
 # Each part's tests run in a Mono process of their own: WinForms under Mono keeps one UI state a process.
 PARTS=$(sed -n 's|.*<EnabledParts>\(.*\)</EnabledParts>.*|\1|p' tests/parts.props | tr ';' ' ')
 declare -A NS=([drivers]=Drivers [dalteza]=DalteZa [apkinstaller]=ApkInstaller [core]=Core [userlog]=UserLog [video]=Video [popup]=Popup [main]=Main)

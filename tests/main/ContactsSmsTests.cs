@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
+using DALMEVIA.PCSuit.Network.ConnectionService;
 using Xunit;
 
 namespace DALMEVIA.Tests.Main
@@ -18,9 +19,37 @@ namespace DALMEVIA.Tests.Main
     /// </summary>
     public class ContactsSmsTests
     {
-        static WebView CreateView(ViewFactory.ViewType type, string page, MainForm.MessageHandler handler)
+        /// <summary>
+        /// The views live once (ViewFactory keeps the first handler it is given), so every view
+        /// answers through this one handler, which hands each answer to the running test.
+        /// </summary>
+        static Action<string> sAnswers;
+        static readonly MainForm.MessageHandler Handler = e =>
         {
-            WebView view = ViewFactory.CreateView(type, new Panel(), handler, (s, a) => { },
+            Action<string> answers = sAnswers;
+            if (answers != null)
+            {
+                answers((e.Arg ?? "") + (e.ErrCode ?? ""));
+            }
+        };
+
+        /// <summary>
+        /// Creates the view as MainForm does (ViewFactory) and waits for its page; the returned
+        /// event is set by the first answer that names <paramref name="expect"/>.
+        /// </summary>
+        static WebView CreateView(ViewFactory.ViewType type, string page, string expect, Action<string> found, out ManualResetEvent got)
+        {
+            var gotAnswer = new ManualResetEvent(false);
+            got = gotAnswer;
+            sAnswers = text =>
+            {
+                if (!gotAnswer.WaitOne(0) && text.Contains(expect))
+                {
+                    found(text);
+                    gotAnswer.Set();
+                }
+            };
+            WebView view = ViewFactory.CreateView(type, new Panel(), Handler, (s, a) => { },
                 Path.Combine(Path.GetTempPath(), page + ".html"), null, false);
             Pump(() => view.IsPageReady(), 5000);
             return view;
@@ -33,16 +62,8 @@ namespace DALMEVIA.Tests.Main
         static string Route(ViewFactory.ViewType type, string page, string operation, string arg, string expect, int waitMs)
         {
             string answer = null;
-            var got = new ManualResetEvent(false);
-            WebView view = CreateView(type, page, e =>
-            {
-                string text = (e.Arg ?? "") + (e.ErrCode ?? "");
-                if (answer == null && text.Contains(expect))
-                {
-                    answer = text;
-                    got.Set();
-                }
-            });
+            ManualResetEvent got;
+            WebView view = CreateView(type, page, expect, text => answer = text, out got);
 
             Type routerType = typeof(ViewFactory).Assembly.GetType("RequestRouting.RequestRouter");
             object router = routerType.GetMethod("GetInstance").Invoke(null, null);
@@ -55,6 +76,16 @@ namespace DALMEVIA.Tests.Main
             route.Invoke(router, args);
             Pump(() => got.WaitOne(0), waitMs);
             return answer;
+        }
+
+        /// <summary>
+        /// Points the program's data link at the phone stand-in, as MainForm does when a phone
+        /// connects over USB (adb forward to 127.0.0.1:10101).
+        /// </summary>
+        static void ConnectPhone()
+        {
+            ConnectionMgr.GetInstance();
+            ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.ADB, "127.0.0.1", 10101);
         }
 
         static void Pump(Func<bool> done, int waitMs)
@@ -78,6 +109,7 @@ namespace DALMEVIA.Tests.Main
         public void Sms_ShowSms_AnswersThePhonesMessages()
         {
             // The phone stand-in's seed holds "Hi, are we still on for lunch?".
+            ConnectPhone();
             string answer = Route(ViewFactory.ViewType.SMS, "smslist", "showsms", "{}", "lunch", 15000);
             Assert.NotNull(answer);
         }
@@ -85,19 +117,14 @@ namespace DALMEVIA.Tests.Main
         [Fact]
         public void Search_SmsKeyword_AnswersTheMatchingMessages()
         {
+            ConnectPhone();
             string answer = null;
-            var got = new ManualResetEvent(false);
-            WebView view = CreateView(ViewFactory.ViewType.SMS, "smslist", e =>
-            {
-                string text = e.Arg ?? "";
-                if (text.Contains("searchsms"))
-                {
-                    answer = text;
-                    got.Set();
-                }
-            });
+            ManualResetEvent got;
+            WebView view = CreateView(ViewFactory.ViewType.SMS, "smslist", "searchsms", text => answer = text, out got);
             view.DoSearch("lunch");
             Pump(() => got.WaitOne(0), 15000);
+            // The search box is cleared as MainForm's clearsearch does, so the list shows again.
+            view.SetSearchKey(null);
             Assert.NotNull(answer);
             Assert.Contains("lunch", answer);
         }

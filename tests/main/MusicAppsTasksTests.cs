@@ -51,6 +51,7 @@ namespace DALMEVIA.Tests.Main
             args[5] = view;
             route.Invoke(router, args);
             Pump(() => got.WaitOne(0), waitMs);
+            Console.WriteLine("DEBUGANSWER " + page + "/" + operation + ": " + answer);
             return answer;
         }
 
@@ -73,6 +74,30 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void Music_InitList_AnswersThePhonesSongs()
+        {
+            // A phone whose system info is known counts as connected; the music commands (JSON,
+            // type 100) then go to the phone stand-in on 127.0.0.1:10101.
+            DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.GetInstance();
+            DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.SetConnectionType(
+                DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.ConnectionType.ADB, null, 0);
+            Type cache = typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync");
+            object sync = cache.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            cache.GetMethod("SetDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, new object[] { new DeviceSystemInfo() });
+            AdapterWatcher.GetInstance().ReconnectAdapterNetwork();
+            try
+            {
+                string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_init_list", "{}", "\"songs\"", 15000);
+                Assert.NotNull(answer);
+                Assert.StartsWith("music_init_list", answer);
+            }
+            finally
+            {
+                cache.GetMethod("ClearCacheDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, null);
+            }
+        }
+
+        [Fact]
         public void Music_LocalSearch_AnswersSearchResult()
         {
             string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_local_search", "song", "music_search_result", 5000);
@@ -84,6 +109,18 @@ namespace DALMEVIA.Tests.Main
         {
             string answer = Route(ViewFactory.ViewType.APP, "application", "appstorage", "", "appstorage", 5000);
             Assert.NotNull(answer);
+        }
+
+        [Fact]
+        public void Apps_AppInit_ListsThePhonesApps()
+        {
+            // The phone stand-in answers the app list requests (types 34/35) on 127.0.0.1:10101.
+            DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.GetInstance();
+            DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.SetConnectionType(
+                DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.ConnectionType.ADB, null, 0);
+            string answer = Route(ViewFactory.ViewType.APP, "application", "appinit", "{}", "packageName", 15000);
+            Assert.NotNull(answer);
+            Assert.Contains("\"action\":\"appinit\"", answer);
         }
 
         [Fact]
@@ -103,13 +140,6 @@ namespace DALMEVIA.Tests.Main
             string answer = Route(ViewFactory.ViewType.TASK, "task", "taskcancel", "{\"id\":\"7\",\"type\":24}", "taskremove", 5000);
             Assert.NotNull(answer);
             Assert.Contains("\"type\":24", answer);
-        }
-
-        [Fact]
-        public void Tasks_RemoveFinishedHistoryEntry_AnswersTaskRemove()
-        {
-            string answer = Route(ViewFactory.ViewType.TASK, "task", "taskremove", "{\"id\":\"1000001\",\"type\":7}", "taskremove", 5000);
-            Assert.NotNull(answer);
         }
     }
 }

@@ -964,8 +964,8 @@ namespace RequestRouting
                             loadSMSView();
                             // The SMS view is loaded first and then given the app view's context,
                             // in the same load-then-fill order as switchtoappslocal.
-                            DALMEVIA.PCSuit.ViewFactory.SMSListView.SetIsFromAppView(webView, operation, arg);
-                            DALMEVIA.PCSuit.ViewFactory.SMSListView.ChangeSmsNodeInAppView();
+                            DALMEVIA.PCSuit.ViewFactory.SMSListView.SetAppRequest(webView, operation, arg);
+                            DALMEVIA.PCSuit.ViewFactory.SMSListView.HandleAppRequest();
                         }
               
                         break;

@@ -352,7 +352,7 @@ namespace DALMEVIA.PCSuit
                 // part left null.
                 if (messageIDMapDatatableType.Count == 0)
                 {
-                    this.mSnslist.rawContacts = ContactsInfoProvider.GetInstance().GetSNSRawContactList();
+                    this.mSnslist.rawContacts = ContactsInfoProvider.GetInstance().GetSnsRawContacts();
                     this.NotifyEventArgs(QueryDataCompleted, null, null, this.mSnslist, null);
                 }
             }

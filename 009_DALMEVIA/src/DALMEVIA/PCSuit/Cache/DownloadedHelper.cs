@@ -13,10 +13,11 @@ namespace DALMEVIA.PCSuit.Cache
     {
         private static DownloadedHelper mInstance = null;
         private static long mDownloadedSize = 0;
+        private static long mRuntimeDownloadedSize = 0;
 
         private DownloadedHelper()
         {
-            string temp = UserSettings.GetKeyValue(UserSettings.Type.DOWNLOADED);
+            string temp = UserSettings.GetKeyValue(UserSettings.Type.Common_DownloadedSize);
 
             // An unreadable stored value leaves the total at 0.
             if (temp != null)
@@ -40,7 +41,8 @@ namespace DALMEVIA.PCSuit.Cache
         public long Add(long byteSize)
         {
             mDownloadedSize += byteSize;
-            UserSettings.SetKeyValue(UserSettings.Type.DOWNLOADED, mDownloadedSize.ToString());
+            mRuntimeDownloadedSize += byteSize;
+            UserSettings.SetKeyValue(UserSettings.Type.Common_DownloadedSize, mDownloadedSize.ToString());
 
             return mDownloadedSize;
         }
@@ -57,7 +59,8 @@ namespace DALMEVIA.PCSuit.Cache
                 sizeTemp = TypeConvert.GetBytesSizefromSizeString(byteSize);
             }
             mDownloadedSize += sizeTemp;
-            UserSettings.SetKeyValue(UserSettings.Type.DOWNLOADED, mDownloadedSize.ToString());
+            mRuntimeDownloadedSize += sizeTemp;
+            UserSettings.SetKeyValue(UserSettings.Type.Common_DownloadedSize, mDownloadedSize.ToString());
 
             return TypeConvert.SetBytesSizetoSizeString(mDownloadedSize);
         }
@@ -68,6 +71,14 @@ namespace DALMEVIA.PCSuit.Cache
         public static void Exit()
         {
             UserSettings.Commit();
+        }
+
+        /// <summary>
+        /// Bytes downloaded since this start of the program.
+        /// </summary>
+        public long CurrentRuntimeDownloadSize
+        {
+            get { return mRuntimeDownloadedSize; }
         }
 
         public string DownloadedSize

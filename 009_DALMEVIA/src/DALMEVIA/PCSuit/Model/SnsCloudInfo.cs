@@ -12,6 +12,9 @@ namespace DALMEVIA.PCSuit.Model
     public class FriendInfo
     {
         public string id;
+        public string name;
+        public string login;
+        public string birthday;
     }
 
     /// <summary>The contact bindings stored in the cloud.</summary>

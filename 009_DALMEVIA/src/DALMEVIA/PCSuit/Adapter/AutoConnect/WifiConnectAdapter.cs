@@ -62,7 +62,7 @@ namespace DALMEVIA.PCSuit.Adapter.AutoConnect
             try
             {
                 DataTableMarshal dataMarshal = new DataTableMarshal();
-                dataMarshal.AddHeader(ref messageID, (int)DataTableHeaderType.Type.GetWifiAutoConnectInfo, 1, 1);
+                dataMarshal.AddHeader(ref messageID, (int)CoreUtils.Network.WDDataTable.DataTableHeaderType.Type.GetWifiAutoConnectInfo, 1, 1);
                 dataMarshal.AddString(CommonUtil.ClientId);
                 return dataMarshal.GetBytes();
             }
@@ -140,7 +140,7 @@ namespace DALMEVIA.PCSuit.Adapter.AutoConnect
                     LogEx.ERROR("[General]", "DataTable Error Type: " + TypeConvert.BinaryObjectToString(receiveDataTable.Rows[0][0]));
                     LogEx.ERROR("[General]", "DataTable Error Info: " + TypeConvert.BinaryObjectToString(receiveDataTable.Rows[0][1]));
                 }
-                else if (messageType == (int)DataTableHeaderType.Type.GetWifiAutoConnectInfo)
+                else if (messageType == (int)CoreUtils.Network.WDDataTable.DataTableHeaderType.Type.GetWifiAutoConnectInfo)
                 {
                     //wifi连接重发次数置为0
                     errorCount = 0;

@@ -864,7 +864,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                 }
                 mLocalDir = localDir;
 
-                CallJS("refresh_portal", "backup_initial", mLocalDir);
+                CallJS("refresh_portal", new string[] { "backup_initial", mLocalDir });
             }
             catch (Exception ex)
             {
@@ -1509,7 +1509,7 @@ namespace DALMEVIA.PCSuit.View.Backup
         /// <param name="json"></param>
         private void NotifyWebViewRefresh(string operation, string json)
         {
-            CallJS("refresh_portal", operation, json);
+            CallJS("refresh_portal", new string[] { operation, json });
         }
 
         /// <summary>

@@ -1,15 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Windows.Forms;
+using Newtonsoft.Json;
+using CoreUtils.Common;
+using CoreUtils.DeviceMgr;
+using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit.Network.ConnectionService;
+using Diagnostics2;
+using fa9i70uZs3AFH0UeIFI;
 using static DALMEVIA.PCSuit.MainForm;
 
 namespace DALMEVIA.PCSuit.View.Welcome
 {
     /// <summary>
-    /// The welcome page: device connection, diagnosis and the start tabs. (Declared for the build; its page handling is still to be written.)
+    /// The welcome page: device connection, diagnosis and the start tabs. MainForm picks the
+    /// component to show (CurrentComponent); the view sends that component's data to the page and
+    /// turns the page's connection requests into MainForm messages.
     /// </summary>
     public class WelcomeView : WebView
     {
         private event MessageEventHandler EventHandler;
+
+        /// <summary>
+        /// The component the welcome page shows; MainForm sets it before showing the view.
+        /// </summary>
+        public static WelcomeComponent CurrentComponent = WelcomeComponent.None;
+
+        /// <summary>
+        /// Set when the connection guide was reached because the device was offline.
+        /// </summary>
+        public static bool IsOfflineIn;
+
+        /// <summary>
+        /// Set once the CD-ROM autorun of a Foxconn device has been started.
+        /// </summary>
+        public static bool IsCdromHasRun;
+
+        /// <summary>
+        /// The driver state the connection guide last reported.
+        /// </summary>
+        public static InstallState DriverInstallState = InstallState.None;
+
+        /// <summary>
+        /// The device shown as connected; MainForm clears it when it logs the disconnect.
+        /// </summary>
+        public static GeneralDevice ConnectDevice;
 
         public WelcomeView(Panel f, MessageHandler h, JSExternalCall j, string p) : base(f, h, j, p)
         {
@@ -30,6 +67,7 @@ namespace DALMEVIA.PCSuit.View.Welcome
 
         public override void RetrieveData()
         {
+            ExecuteCommand(CurrentComponent);
         }
 
         public override void SynchronizeData()
@@ -42,18 +80,351 @@ namespace DALMEVIA.PCSuit.View.Welcome
 
         public override void Load()
         {
+            mBrowser.Url = new Uri(Path.Combine(mWebpath, @"Welcome\welcome.html"));
         }
 
         public override void Refresh()
         {
         }
 
-        public override void ProcessRequest(string action, string json)
+        public override void ProcessResponse(Response response)
         {
+            if (EventHandler != null && mPageReady)
+            {
+                NotifyMainForm(this, EventHandler, null, JsonConvert.SerializeObject(response), null);
+            }
+            else
+            {
+                LogEx.TRACE("[Welcome]", "Page Not Ready " + response.header.action);
+            }
         }
 
         public override void DoSwitchMode(DeviceConnectionStatus mode)
         {
+        }
+
+        /// <summary>
+        /// Compares dotted version strings part by part as numbers; a missing or unreadable part
+        /// counts as 0. Returns a negative number when a is older than b, 0 when equal.
+        /// </summary>
+        public static int CompareVersion(string a, string b)
+        {
+            string[] pa = (a ?? "").Split('.');
+            string[] pb = (b ?? "").Split('.');
+            for (int i = 0; i < Math.Max(pa.Length, pb.Length); i++)
+            {
+                int va = 0, vb = 0;
+                if (i < pa.Length) int.TryParse(pa[i], out va);
+                if (i < pb.Length) int.TryParse(pb[i], out vb);
+                if (va != vb)
+                {
+                    return va.CompareTo(vb);
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Starts the program named by the "open=" line of autorun.inf on the connected device's
+        /// CD-ROM (the driver installer of Foxconn phones). Runs once per session.
+        /// </summary>
+        public static void StartupCdromAutoRun()
+        {
+            IsCdromHasRun = true;
+            try
+            {
+                CDRomDevice cdrom = ConnectionMgr.GetInstance().GetDeviceMonitor().ConnectedCdRomDevice;
+                if (cdrom == null || string.IsNullOrEmpty(cdrom.name))
+                {
+                    return;
+                }
+                string autorun = Path.Combine(cdrom.name, "autorun.inf");
+                if (!File.Exists(autorun))
+                {
+                    return;
+                }
+                foreach (string line in File.ReadAllLines(autorun))
+                {
+                    if (line.Trim().StartsWith("open=", StringComparison.OrdinalIgnoreCase))
+                    {
+                        Process.Start(Path.Combine(cdrom.name, line.Trim().Substring(5).Trim()));
+                        return;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogEx.ERROR("[Welcome]", "StartupCdromAutoRun: " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Sends the data of a component to the page and makes it the current one.
+        /// </summary>
+        public void ExecuteCommand(WelcomeComponent component)
+        {
+            CurrentComponent = component;
+            IDeviceMonitor monitor = ConnectionMgr.GetInstance().GetDeviceMonitor();
+            GeneralDevice device = monitor.CurrentDevice;
+            switch (component)
+            {
+                case WelcomeComponent.AndroidDeviceViewer:
+                    ConnectDevice = device;
+                    DeviceSystemInfo info = CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
+                    if (info != null)
+                    {
+                        AndroidDeviceSummary summary = AndroidDeviceSummary.CreateFromDeviceSystemInfo(info);
+                        if (device != null)
+                        {
+                            summary.displayName = device.displayName;
+                            summary.nickName = device.nickName;
+                            summary.isWifiMode = device is WifiDevice;
+                        }
+                        ProcessResponse(Response.CreateNormalResponse(WelcomeActions.ANDROID_DEVICE_SHW, summary));
+                    }
+                    break;
+                case WelcomeComponent.UDiskDeviceViewer:
+                    ConnectDevice = device;
+                    StorageDevice storage = monitor.ConnectedStorageDevice;
+                    UDiskDeviceSummary udisk = new UDiskDeviceSummary();
+                    if (storage != null)
+                    {
+                        udisk.displayName = storage.displayName;
+                        udisk.sdSize = TypeConvert.SetBytesSizetoSizeString(storage.totalSize);
+                        udisk.sdAvailable = TypeConvert.SetBytesSizetoSizeString(storage.availableFreeSpace);
+                    }
+                    ProcessResponse(Response.CreateNormalResponse(WelcomeActions.UDISK_DEVICE_SHW, udisk));
+                    break;
+                case WelcomeComponent.DeviceSelector:
+                    DevicesList list = new DevicesList();
+                    list.composite = monitor.GetAndroidDevices(false);
+                    list.massStorage = monitor.GetStorageDevices(false);
+                    list.wifiDevices = monitor.GetWifiDevices(false);
+                    list.selectedDevice = device != null ? device.name : null;
+                    list.type = DevicesShowType.All;
+                    ProcessResponse(Response.CreateNormalResponse(WelcomeActions.SHOW_MULTI_DEVICES, list));
+                    break;
+                case WelcomeComponent.ConnectionGuide:
+                case WelcomeComponent.MountGuide:
+                    ConnectionGuideParameter guide = new ConnectionGuideParameter();
+                    if (device != null)
+                    {
+                        guide.deviceName = device.displayName;
+                        guide.nickName = device.nickName;
+                    }
+                    ProcessResponse(Response.CreateNormalResponse(component == WelcomeComponent.MountGuide
+                        ? WelcomeActions.MOUNT_GUIDE_PARAMETER : WelcomeActions.CONNECTION_GUIDE_PARAMETER, guide));
+                    break;
+                case WelcomeComponent.WifiGuide:
+                    ProcessResponse(Response.CreateNormalResponse(WelcomeActions.WIFI_GUIDE_PARAMETER, monitor.GetWifiDevices(false)));
+                    break;
+                case WelcomeComponent.UpdateApk:
+                    ProcessResponse(Response.CreateNormalResponse(WelcomeActions.APK_UPDATING, null));
+                    break;
+                default:
+                    break;
+            }
+            ProcessResponse(Response.CreateNormalResponse(WelcomeActions.SWITCH_VIEW, (int)component));
+        }
+
+        /// <summary>
+        /// Shows the diagnosis of a connection problem; false when there is none for it, so the
+        /// caller reports the plain error instead.
+        /// </summary>
+        internal bool ShowDiagnosis(DeviceDiagnosis.Problem problem)
+        {
+            DeviceDiagnosis.DiagnosisEntry entry = DeviceDiagnosis.FindDiagnosis(problem);
+            if (entry == null)
+            {
+                return false;
+            }
+            ProcessResponse(Response.CreateNormalResponse(WelcomeActions.SHOW_DIAGNOSIS, entry));
+            return true;
+        }
+
+        /// <summary>
+        /// The result of connecting a device picked from the Wi-Fi list.
+        /// </summary>
+        public void OnWifiConnectResult(bool success, WifiDevice device)
+        {
+            string name = device != null ? device.name : null;
+            if (success)
+            {
+                ProcessResponse(Response.CreateNormalResponse(WelcomeActions.CONECT_LIST_WIFI_DEVICE, name));
+                NotifyMainForm(this, EventHandler, MainFormActions.LOAD_WELCOME_VIEW,
+                    ((int)WelcomeComponent.AndroidDeviceViewer).ToString(), null);
+            }
+            else
+            {
+                ProcessResponse(Response.CreateErrorResponse(WelcomeActions.CONECT_LIST_WIFI_DEVICE, null, name));
+            }
+        }
+
+        /// <summary>
+        /// The result of a (re)connection started from the page; the error code comes from
+        /// MainForm's connection message.
+        /// </summary>
+        public void OnConnectRetryResult(bool success, int errorCode)
+        {
+            if (success)
+            {
+                ConnectDevice = ConnectionMgr.GetInstance().GetDeviceMonitor().CurrentDevice;
+                ProcessResponse(Response.CreateNormalResponse(WelcomeActions.RE_CONNECTION, null));
+            }
+            else
+            {
+                ProcessResponse(Response.CreateErrorResponse(WelcomeActions.RE_CONNECTION, errorCode.ToString()));
+            }
+        }
+
+        /// <summary>
+        /// A rescan found no device: the page stays on the device selector with an empty list.
+        /// </summary>
+        public void RescanDevicesCallback()
+        {
+            ExecuteCommand(WelcomeComponent.DeviceSelector);
+        }
+
+        /// <summary>
+        /// Asks MainForm to connect the selected device again.
+        /// </summary>
+        public void ReconnectToDevice()
+        {
+            NotifyMainForm(this, EventHandler, MainFormActions.CONNECT_DEVICE_ONRECONNECT, "0");
+        }
+
+        /// <summary>
+        /// Opens the phone's storage in Explorer: the USB disk, or the phone's FTP server for a
+        /// Wi-Fi device.
+        /// </summary>
+        public void OpenSDCardStorage()
+        {
+            try
+            {
+                IDeviceMonitor monitor = ConnectionMgr.GetInstance().GetDeviceMonitor();
+                string target = null;
+                if (monitor.ConnectedStorageDevice != null)
+                {
+                    target = monitor.ConnectedStorageDevice.name;
+                }
+                else if (monitor.ConnectedWifiDevice != null)
+                {
+                    target = "ftp://" + monitor.ConnectedWifiDevice.ip + ":2123";
+                }
+                if (!string.IsNullOrEmpty(target))
+                {
+                    Process.Start("explorer.exe", "\"" + target + "\"");
+                }
+            }
+            catch (Exception ex)
+            {
+                LogEx.ERROR("[Welcome]", "OpenSDCardStorage: " + ex.Message);
+            }
+        }
+
+        public override void ProcessRequest(string action, string json)
+        {
+            IDeviceMonitor monitor = ConnectionMgr.GetInstance().GetDeviceMonitor();
+            switch (action)
+            {
+                case "_apkOutOfDate_":
+                    NotifyMainForm(this, EventHandler, action, null);
+                    break;
+                case WelcomeActions.UPDATE_APK:
+                    ExecuteCommand(WelcomeComponent.UpdateApk);
+                    break;
+                case WelcomeActions.SWITCH_VIEW:
+                    ExecuteCommand((WelcomeComponent)int.Parse(json));
+                    break;
+                case WelcomeActions.RE_CONNECTION:
+                case WelcomeActions.CONNECTION_OPEN:
+                    ReconnectToDevice();
+                    break;
+                case WelcomeActions.RESCAN_DEIVCES:
+                    NotifyMainForm(this, EventHandler, MainFormActions.RESCAN_DEVICES, null);
+                    break;
+                case WelcomeActions.SHOW_MULTI_DEVICES:
+                case WelcomeActions.SHOW_MULTI_DEVICES_ENT:
+                case WelcomeActions.SHOW_MULTI_DEVICES_GENERAL:
+                    ExecuteCommand(WelcomeComponent.DeviceSelector);
+                    break;
+                case WelcomeActions.SELECT_DEVICE:
+                    SelectDevice(monitor, JsonConvert.DeserializeObject<DeviceSeleted>(json));
+                    break;
+                case WelcomeActions.SET_NICK_NAME:
+                case WelcomeActions.SET_WIFI_NICK_NAME:
+                    if (monitor.CurrentDevice != null)
+                    {
+                        monitor.CurrentDevice.nickName = json;
+                        NotifyMainForm(this, EventHandler, MainFormActions.UPDATE_SWITCHDEVICES_LABEL, null);
+                    }
+                    break;
+                case WelcomeActions.SHOW_DIAGNOSIS:
+                    ShowDiagnosis((DeviceDiagnosis.Problem)int.Parse(json));
+                    break;
+                case WelcomeActions.OPEN_PHONE_STORAGE:
+                case WelcomeActions.OPEN_SDCARD_STORAGE:
+                    OpenSDCardStorage();
+                    break;
+                case WelcomeActions.VERSION_SHW:
+                    ProcessResponse(Response.CreateNormalResponse(action, Application.ProductVersion));
+                    break;
+                case WelcomeActions.UPDATE_START:
+                    NotifyMainForm(this, EventHandler, MainFormActions.INSTALL_UPDATE, null);
+                    break;
+                case WelcomeActions.DISCONNECT_DEVICE:
+                    SystemAdapter.GetInstance().StopService();
+                    monitor.ClearConnectedDevice();
+                    CacheDeviceSystemSync.GetInstance().ClearCacheDeviceSystemInfo();
+                    ConnectDevice = null;
+                    NotifyMainForm(this, EventHandler, MainFormActions.SWITCH_DISCONNECT_VIEW, null);
+                    break;
+                default:
+                    LogEx.TRACE("[Welcome]", "ProcessRequest: not handled " + action);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Makes the device the page picked (by name) the connected one and asks MainForm to
+        /// connect it.
+        /// </summary>
+        private void SelectDevice(IDeviceMonitor monitor, DeviceSeleted selected)
+        {
+            if (selected == null)
+            {
+                return;
+            }
+            CacheDeviceSystemSync.GetInstance().ClearCacheDeviceSystemInfo();
+            foreach (AndroidDevice d in monitor.GetAndroidDevices(false))
+            {
+                if (d.name == selected.name)
+                {
+                    monitor.ConnectedStorageDevice = null;
+                    monitor.ConnectedAndroidDevice = d;
+                    ReconnectToDevice();
+                    return;
+                }
+            }
+            foreach (StorageDevice d in monitor.GetStorageDevices(false))
+            {
+                if (d.name == selected.name)
+                {
+                    monitor.ConnectedAndroidDevice = null;
+                    monitor.ConnectedStorageDevice = d;
+                    ReconnectToDevice();
+                    return;
+                }
+            }
+            foreach (WifiDevice d in monitor.GetWifiDevices(false))
+            {
+                if (d.name == selected.name)
+                {
+                    monitor.ConnectedWifiDevice = d;
+                    ReconnectToDevice();
+                    return;
+                }
+            }
         }
     }
 }
