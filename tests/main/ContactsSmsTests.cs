@@ -86,6 +86,8 @@ namespace DALMEVIA.Tests.Main
         {
             ConnectionMgr.GetInstance();
             ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.ADB, "127.0.0.1", 10101);
+            // The API level the system adapter reads from the phone (the stand-in is SDK 8).
+            AllContactQueryAdapter.GetInstance().SetAPILevel(CoreUtils.Consts.AndroidOS.APILevel.Eight);
         }
 
         static void Pump(Func<bool> done, int waitMs)
@@ -99,9 +101,11 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
-        public void Contact_ShowContactSummarys_ReachesContactView()
+        public void Contact_ShowContactSummarys_AnswersThePhonesContacts()
         {
-            string answer = Route(ViewFactory.ViewType.CONTACT, "contact", "showcontactsummarys", "{}", "startrefresh", 5000);
+            // The phone stand-in's seed holds the contact Alice Chen.
+            ConnectPhone();
+            string answer = Route(ViewFactory.ViewType.CONTACT, "contact", "showcontactsummarys", "{}", "Alice Chen", 20000);
             Assert.NotNull(answer);
         }
 

@@ -105,12 +105,15 @@ namespace DALMEVIA.Tests.Main
                 .Invoke(parse, new object[] { local, remote, callback, progress, error }));
             Assert.True(done.WaitOne(20000), "push did not end");
             Assert.Equal(FileTransferStatusCode.TRANS_OK, status);
+            // As the program's transfer tasks do, the finished transfer is stopped, which closes its file.
+            parseType.GetMethod("StopPushFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(parse, null);
 
             status = FileTransferStatusCode.UNSUCCESS;
             Assert.True((bool)parseType.GetMethod("PullFile", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(parse, new object[] { back, remote, callback, progress, error }));
             Assert.True(done.WaitOne(20000), "pull did not end");
             Assert.Equal(FileTransferStatusCode.TRANS_OK, status);
+            parseType.GetMethod("StopPullFile").Invoke(parse, null);
             Assert.Equal(content, File.ReadAllBytes(back));
         }
 
@@ -130,7 +133,7 @@ namespace DALMEVIA.Tests.Main
         static BRProgress RunSpec(object client, Type clientType, BRServiceType kind, string file)
         {
             BRSpec spec = new BRSpec.Builder().SetType(kind)
-                .AddItem(new BRSpecItem.Builder().SetType(BRItemType.CONTACT).Build()).Build();
+                .AddItem(new BRSpecItem.Builder().SetType(BRItemType.CONTACT).SetCount(0).Build()).Build();
             lastProgress = null;
             Assert.True((bool)clientType.GetMethod("SendSpecCommand").Invoke(client,
                 new object[] { "pmp://br/startSpec", file, spec }));

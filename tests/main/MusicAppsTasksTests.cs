@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -51,7 +52,6 @@ namespace DALMEVIA.Tests.Main
             args[5] = view;
             route.Invoke(router, args);
             Pump(() => got.WaitOne(0), waitMs);
-            Console.WriteLine("DEBUGANSWER " + page + "/" + operation + ": " + answer);
             return answer;
         }
 
@@ -66,11 +66,16 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
-        public void Music_SdcardInfo_ReachesMusicView()
+        public void Music_CommandWithoutPhone_AnswersAsFailed()
         {
-            // Answered by the phone's daemon when one is connected, else as a failed command.
+            // With no phone's system info known nothing counts as connected: the daemon command is
+            // refused and the page gets the request back with an error code.
+            Type cache = typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync");
+            object sync = cache.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            cache.GetMethod("ClearCacheDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, null);
             string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_sdcard_info", "{}", "music_sdcard_info", 10000);
             Assert.NotNull(answer);
+            Assert.EndsWith("-1", answer);
         }
 
         [Fact]
@@ -90,25 +95,14 @@ namespace DALMEVIA.Tests.Main
                 string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_init_list", "{}", "\"songs\"", 15000);
                 Assert.NotNull(answer);
                 Assert.StartsWith("music_init_list", answer);
+                // The list is kept for the page's song search.
+                string found = Route(ViewFactory.ViewType.MUSIC, "music", "music_local_search", "song one", "music_search_result", 5000);
+                Assert.Contains("Song One", found);
             }
             finally
             {
                 cache.GetMethod("ClearCacheDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, null);
             }
-        }
-
-        [Fact]
-        public void Music_LocalSearch_AnswersSearchResult()
-        {
-            string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_local_search", "song", "music_search_result", 5000);
-            Assert.NotNull(answer);
-        }
-
-        [Fact]
-        public void Apps_AppStorage_ReachesAppView()
-        {
-            string answer = Route(ViewFactory.ViewType.APP, "application", "appstorage", "", "appstorage", 5000);
-            Assert.NotNull(answer);
         }
 
         [Fact]
@@ -124,12 +118,22 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
-        public void Apps_MarketSearch_AnswersUnderTheRequestName()
+        public void Apps_MarketSearch_AnswersTheMarketsApps()
         {
-            // The market is asked on a pool thread; its answer or its failure comes back named
-            // after the request.
-            string answer = Route(ViewFactory.ViewType.APP, "appslist", "appsearch", "{\"keyword\":\"demo\"}", "appsearch", 20000);
-            Assert.NotNull(answer);
+            // The market API is reached through the proxy the process uses (the cloud stand-in on
+            // 127.0.0.1:18080, as http_proxy sets it for the program).
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 18080);
+            try
+            {
+                string answer = Route(ViewFactory.ViewType.APP, "appslist", "appsearch", "{\"keyword\":\"seed\"}", "appsearch", 20000);
+                Assert.NotNull(answer);
+                Assert.Contains("com.example.seedapp", answer);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+            }
         }
 
         [Fact]

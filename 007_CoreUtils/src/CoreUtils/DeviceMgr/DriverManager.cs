@@ -175,6 +175,11 @@ namespace CoreUtils.DeviceMgr
                     localLastModifyTime = File.GetLastWriteTime(LOCAL_STATIC_MAP_FILE);
                 }
             }
+            catch (System.Exception ex)
+            {
+                // No table yet: the update check below fetches the newest one.
+                LogEx.ERROR("[Driver]", ex.Message);
+            }
             finally
             {
                 if (driverTable == null)

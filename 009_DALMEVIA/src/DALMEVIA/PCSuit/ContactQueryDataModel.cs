@@ -331,7 +331,11 @@ namespace DALMEVIA.PCSuit
                     LogEx.ERROR("[Contact]", "Error: Message Receive from other model");
                 }
 
-                mStatusContactsDataTable.Add(contactModelData);
+                // Replies arrive on the threads of several pooled connections at once.
+                lock (mAllMessageID)
+                {
+                    mStatusContactsDataTable.Add(contactModelData);
+                }
 
                 isGetTableType = false;
                 if (mAllMessageID != null)
@@ -431,7 +435,11 @@ namespace DALMEVIA.PCSuit
                     LogEx.ERROR("[Contact]", "Error: Message Receive from other model");
                 }
 
-                mStatusContactsDataTable.Add(contactModelData);
+                // Replies arrive on the threads of several pooled connections at once.
+                lock (mAllMessageID)
+                {
+                    mStatusContactsDataTable.Add(contactModelData);
+                }
 
 
                 certificatedMethod = false;
@@ -546,6 +554,9 @@ namespace DALMEVIA.PCSuit
                     case AndroidDataTables.Type.PHOTO:
                     case AndroidDataTables.Type.GROUP_NAME:
                     case AndroidDataTables.Type.GROUP_MEMBER:
+                    // The contacts-contract data and account tables of the later API levels.
+                    case AndroidDataTables.Type.DataInfo:
+                    case AndroidDataTables.Type.ContactsAccount:
                         r = ParseContactsGroupsList.QueryAndSendTable(DataTransferStatusCallbak, queryTableNames[i], null, null, null, ref mMessageIDType, ref mAllMessageID);
                         break;
                     case AndroidDataTables.Type.CONTACT_ENTITY_DELETED:
@@ -573,8 +584,20 @@ namespace DALMEVIA.PCSuit
                 }
             }
             // If a send fails partway, this still marks sending as finished, so completion is then
-            // judged on the ids already issued.
-            mIsBatchQueryAllSent = true;
+            // judged on the ids already issued. When every reply came in while commands were still
+            // being sent, none of them saw the flag set, so the list is finished here.
+            bool isAllReceived;
+            lock (mAllMessageID)
+            {
+                mIsBatchQueryAllSent = true;
+                isAllReceived = mAllMessageID.Count == 0 && mStatusContactsDataTable != null && mStatusContactsDataTable.Count > 0;
+            }
+            if (isAllReceived)
+            {
+                GetAllContactsReadyToEnd(mStatusContactsDataTable);
+                ReleaseMemory();
+                mShowProgressCallback = null;
+            }
             return r;
         }
         void GetAllContactsReadyToEnd(List<DataTableWithStatus> contactModelData)

@@ -372,6 +372,28 @@ namespace DALMEVIA.PCSuit.View.Welcome
                 case WelcomeActions.UPDATE_START:
                     NotifyMainForm(this, EventHandler, MainFormActions.INSTALL_UPDATE, null);
                     break;
+                case WelcomeActions.CONECT_LIST_WIFI_DEVICE:
+                    foreach (WifiDevice d in monitor.GetWifiDevices(false))
+                    {
+                        if (d.name == json)
+                        {
+                            d.isFromList = true;
+                            monitor.ConnectedWifiDevice = d;
+                            ReconnectToDevice();
+                            break;
+                        }
+                    }
+                    break;
+                case WelcomeActions.REFRESH_WIFI_LIST:
+                    ProcessResponse(Response.CreateNormalResponse(action, monitor.GetWifiDevices(true)));
+                    break;
+                case WelcomeActions.SHOW_SCREEN_VIDEO:
+                case WelcomeActions.REFRESH_SCREEN_SHOT:
+                case WelcomeActions.SAVE_SCREEN_SHOT:
+                    string shot = SaveScreenShot();
+                    ProcessResponse(shot != null ? Response.CreateNormalResponse(action, shot)
+                        : Response.CreateErrorResponse(action, null));
+                    break;
                 case WelcomeActions.DISCONNECT_DEVICE:
                     SystemAdapter.GetInstance().StopService();
                     monitor.ClearConnectedDevice();
@@ -382,6 +404,30 @@ namespace DALMEVIA.PCSuit.View.Welcome
                 default:
                     LogEx.TRACE("[Welcome]", "ProcessRequest: not handled " + action);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Grabs the phone's screen and saves it as a PNG in the screenshot folder of the settings
+        /// (the temp folder when none is set); null when the phone gave no picture.
+        /// </summary>
+        private static string SaveScreenShot()
+        {
+            using (System.Drawing.Image image = DALMEVIA.PCSuit.Adapter.Screen.ScreenShot.GetScreenShot(AdapterParent.GetApiLevel()))
+            {
+                if (image == null)
+                {
+                    return null;
+                }
+                string folder = UserSettings.GetKeyValue(UserSettings.Type.ScreenShot_FolderPath);
+                if (string.IsNullOrEmpty(folder))
+                {
+                    folder = Path.GetTempPath();
+                }
+                Directory.CreateDirectory(folder);
+                string path = Path.Combine(folder, "ScreenShot_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".png");
+                image.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                return path;
             }
         }
 

@@ -1,0 +1,168 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.View;
+using Xunit;
+
+namespace DALMEVIA.Tests.Main
+{
+    /// <summary>
+    /// The start chain and the shell: MainForm as the launcher starts it (Load, Shown, the welcome
+    /// view, the splash token cancelled), a page call typed into the browser stand-in going through
+    /// MainForm's queue and the router to the tab it names, the command line parsed into
+    /// CommandLine, and a common-page call routed to the tab it names.
+    /// </summary>
+    public class ShellTests
+    {
+        static readonly Assembly App = typeof(MainForm).Assembly;
+
+        static void Pump(Func<bool> done, int waitMs)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done() && sw.ElapsedMilliseconds < waitMs)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        static object CallPrivate(object target, Type type, string name, params object[] args)
+        {
+            MethodInfo m = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+            return m.Invoke(target, args);
+        }
+
+        static string CommandLineValue(string name)
+        {
+            Type cl = App.GetType("DALMEVIA.PCSuit.Portal.CommandLine");
+            return (string)cl.GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
+        }
+
+        [Fact]
+        public void MainFormStartsRoutesAPageCallAndClosesOnItsCloseOption()
+        {
+            var cts = new CoreUtils.Async.CancellationTokenSource();
+            var form = new MainForm(cts, Stopwatch.StartNew());
+            try
+            {
+                form.Show();
+                // Shown queues HandleDeviceConnection; LOAD_WELCOME_VIEW then fetches the welcome
+                // data and shows the window, which cancels the splash token.
+                Pump(() => cts.Token.IsCancellationRequested, 30000);
+
+                Assert.NotNull(ViewFactory.TasksView);
+                Assert.NotNull(ViewFactory.TasksStatusView);
+                Assert.NotNull(ViewFactory.WelcomeView);
+                Assert.True(cts.Token.IsCancellationRequested);
+                Assert.Equal(FormWindowState.Normal, form.WindowState);
+
+                // A portal command typed into the welcome page's browser goes through MainForm's
+                // queue and the router into CommandLine; MainForm then opens the video tab it names.
+                var browser = (WebKit.WebKitBrowser)typeof(WebView).GetField("mBrowser", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ViewFactory.WelcomeView);
+                browser.RunPageCall("portal -videourl http://v.example/a.mp4");
+                FieldInfo current = typeof(MainForm).GetField("mCurrentView", BindingFlags.Instance | BindingFlags.NonPublic);
+                Pump(() => current.GetValue(form) is DALMEVIA.PCSuit.View.Video.VideoView, 15000);
+                Assert.IsType<DALMEVIA.PCSuit.View.Video.VideoView>(current.GetValue(form));
+                Assert.Null(CommandLineValue("ViewToShow"));
+
+                // With "exit" remembered as the close option, the close button ends the program:
+                // the form closes and the settings are committed on the way out.
+                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.Common_Closeoption, bool.FalseString);
+                CallPrivate(form, typeof(MainForm), "OnCloseClick", null, EventArgs.Empty);
+                Pump(() => form.IsDisposed, 10000);
+                Assert.True(form.IsDisposed);
+                Assert.Equal(bool.FalseString, CoreUtils.Common.UserSettings.GetInstanceKeyValue(CoreUtils.Common.UserSettings.Type.Common_Closeoption));
+            }
+            finally
+            {
+                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.Common_Closeoption, null);
+                CoreUtils.Common.UserSettings.Commit();
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SettingsDialogSavesWhatTheNextStartReads()
+        {
+            string old = CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.Common_AutoStart);
+            AppDomain.CurrentDomain.FirstChanceException += (s, e) => Console.WriteLine("FCE " + e.Exception.GetType().Name + " " + e.Exception.Message + " " + e.Exception.StackTrace);
+            var settings = new FormSettings();
+            try
+            {
+                settings.Show();
+                Application.DoEvents();
+                var autoStart = (CheckBox)typeof(FormSettings).GetField("AutoStart", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(settings);
+                autoStart.Checked = !autoStart.Checked;
+                string expected = autoStart.Checked.ToString();
+                CallPrivate(settings, typeof(FormSettings), "SettingSubmit_Click", null, EventArgs.Empty);
+
+                try { typeof(FormSettings).GetMethod("SaveVideoConfig", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null); typeof(FormSettings).GetMethod("SaveEBookConfig", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null); typeof(FormSettings).GetMethod("SaveInstallConfig", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null); typeof(FormSettings).GetMethod("SavePhotoConfig", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null); Console.WriteLine("DBG saves ok"); } catch (Exception ex) { Console.WriteLine("DBG ex " + ex.InnerException.StackTrace); }
+                { string t = System.IO.File.ReadAllText(CoreUtils.Common.Config.GetExternalAppDataPath() + "UserSettings.Setting"); int k = t.IndexOf("Common_AutoStart\""); Console.WriteLine("DBG path=" + typeof(CoreUtils.Common.UserSettings).GetField("mPath", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) + " snippet=" + (k >= 0 ? t.Substring(k, 30) : "none") + " mem=" + CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.Common_AutoStart)); }
+                // GetInstanceKeyValue reads the settings file again, as the next start does.
+                Assert.Equal(expected, CoreUtils.Common.UserSettings.GetInstanceKeyValue(CoreUtils.Common.UserSettings.Type.Common_AutoStart));
+            }
+            finally
+            {
+                CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.Common_AutoStart, old);
+                CoreUtils.Common.UserSettings.Commit();
+                settings.Dispose();
+            }
+        }
+
+        [Fact]
+        public void CommandLineVideoUrlIsQueuedForTheVideoView()
+        {
+            Type boot = App.GetType("Launcher.AppBootstrap");
+            CallPrivate(null, boot, "HandleParseArg", (object)new[] { "-videourl", "http://v.example/a.mp4" });
+
+            Assert.Equal("VideoView", CommandLineValue("ViewToShow"));
+            Assert.Equal("-videourl", CommandLineValue("CmdToProcess"));
+            Assert.Equal("http://v.example/a.mp4", CommandLineValue("ArgtoProcess"));
+        }
+
+        [Fact]
+        public void CommandLineLinkWithoutItsUrlIsNotQueued()
+        {
+            Type boot = App.GetType("Launcher.AppBootstrap");
+            CallPrivate(null, boot, "HandleParseArg", (object)new[] { "-musicurl" });
+            CallPrivate(null, boot, "HandleParseArg", (object)new[] { "norvitec://type=ebook&title=t&url=http://b.example/b.txt==" });
+            Assert.Equal("EBookView", CommandLineValue("ViewToShow"));
+
+            // "-videourl" followed by another switch keeps the queued command.
+            CallPrivate(null, boot, "HandleParseArg", (object)new[] { "-videourl", "-musicurl" });
+            Assert.Equal("-ebooktype", CommandLineValue("CmdToProcess"));
+        }
+
+        [Fact]
+        public void CommonPageSwitchTabCallLoadsTheVideoView()
+        {
+            WebView view = ViewFactory.CreateView(ViewFactory.ViewType.TASK, new Panel(), e => { }, (s, a) => { },
+                System.IO.Path.GetTempPath(), null, false);
+            Type routerType = App.GetType("RequestRouting.RequestRouter");
+            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
+            MethodInfo route = routerType.GetMethod("RouteRequest");
+            ParameterInfo[] ps = route.GetParameters();
+            object[] args = new object[ps.Length];
+            args[0] = "common";
+            args[1] = "_switch_tab_";
+            args[2] = "open_video_portal";
+            args[5] = view;
+            bool loaded = false;
+            for (int i = 0; i < ps.Length; i++)
+            {
+                // The video tab's loader is the only one this call may use.
+                if (ps[i].Name == "loadVideoView")
+                {
+                    Action load = () => loaded = true;
+                    args[i] = Delegate.CreateDelegate(ps[i].ParameterType, load.Target, load.Method);
+                }
+            }
+            route.Invoke(router, args);
+
+            Assert.True(loaded);
+        }
+    }
+}
