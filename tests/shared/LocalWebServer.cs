@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
-namespace DALMEVIA.Tests.Video
+namespace DALMEVIA.Tests
 {
     /// <summary>
     /// A small HTTP server on 127.0.0.1 that the program reaches as its proxy: every request names
