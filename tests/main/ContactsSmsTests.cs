@@ -119,6 +119,29 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void Sms_SendMessage_ThePhoneSendsIt()
+        {
+            ConnectPhone();
+            // The phone's system info marks the device as linked, as the system adapter does once
+            // the phone answers.
+            Type cacheType = typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync");
+            object cache = cacheType.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
+            cacheType.GetMethod("SetDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(cache, new object[] { new DeviceSystemInfo() });
+            string answer;
+            try
+            {
+                answer = Route(ViewFactory.ViewType.SMS, "smssend", "sendmessage",
+                    "{\"content\":\"See you at 8\",\"numbers\":[\"13800138009\"]}", "\"speed\":\"1/1\"", 15000);
+            }
+            finally
+            {
+                cacheType.GetMethod("ClearCacheDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(cache, null);
+            }
+            Assert.NotNull(answer);
+        }
+
+        [Fact]
         public void Search_SmsKeyword_AnswersTheMatchingMessages()
         {
             ConnectPhone();

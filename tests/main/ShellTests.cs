@@ -88,7 +88,6 @@ namespace DALMEVIA.Tests.Main
         public void SettingsDialogSavesWhatTheNextStartReads()
         {
             string old = CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.Common_AutoStart);
-            AppDomain.CurrentDomain.FirstChanceException += (s, e) => Console.WriteLine("FCE " + e.Exception.GetType().Name + " " + e.Exception.Message + " " + e.Exception.StackTrace);
             var settings = new FormSettings();
             try
             {
@@ -99,9 +98,6 @@ namespace DALMEVIA.Tests.Main
                 string expected = autoStart.Checked.ToString();
                 CallPrivate(settings, typeof(FormSettings), "SettingSubmit_Click", null, EventArgs.Empty);
 
-                foreach (string m in new[] { "InitVideoConfig", "InitInstallConfig", "InitEBookConfig", "InitPhotoConfig" }) { try { typeof(FormSettings).GetMethod(m, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null); Console.WriteLine("DBG " + m + " ok"); } catch (Exception ex) { Console.WriteLine("DBG " + m + " " + ex.InnerException.Message + ex.InnerException.StackTrace); } }
-                try { typeof(FormSettings).GetMethod("SaveVideoConfig", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null); typeof(FormSettings).GetMethod("SaveEBookConfig", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null); typeof(FormSettings).GetMethod("SaveInstallConfig", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null); typeof(FormSettings).GetMethod("SavePhotoConfig", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null); Console.WriteLine("DBG saves ok"); } catch (Exception ex) { Console.WriteLine("DBG ex " + ex.InnerException.StackTrace); }
-                { string t = System.IO.File.ReadAllText(CoreUtils.Common.Config.GetExternalAppDataPath() + "UserSettings.Setting"); int k = t.IndexOf("Common_AutoStart\""); Console.WriteLine("DBG path=" + typeof(CoreUtils.Common.UserSettings).GetField("mPath", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) + " snippet=" + (k >= 0 ? t.Substring(k, 30) : "none") + " mem=" + CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.Common_AutoStart)); }
                 // GetInstanceKeyValue reads the settings file again, as the next start does.
                 Assert.Equal(expected, CoreUtils.Common.UserSettings.GetInstanceKeyValue(CoreUtils.Common.UserSettings.Type.Common_AutoStart));
             }

@@ -28,11 +28,9 @@ namespace Launcher
             StartPosition = FormStartPosition.CenterScreen;
             ShowInTaskbar = false;
             Size = new Size(400, 240);
-            Label label = new Label();
-            label.Dock = DockStyle.Fill;
-            label.TextAlign = ContentAlignment.MiddleCenter;
-            label.Text = Application.ProductName;
-            Controls.Add(label);
+            // A plain window: no text, because Mono's text rendering (libgdiplus) is not safe on
+            // two UI threads at once, and MainForm is built on the other one meanwhile.
+            BackColor = Color.FromArgb(137, 137, 137);
             mTimer.Interval = 100;
             mTimer.Tick += OnTick;
             mTimer.Start();

@@ -43,12 +43,12 @@ namespace SmsTasks
            
             DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus status = DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
 
-            // USB-only or disconnected status falls through to the error branch, which still
-            // reports the current progress.
+            // A phone linked over Wi-Fi only, or over USB (with or without Wi-Fi), sends; a
+            // disconnected status falls through to the error branch, which still reports the
+            // current progress.
             if (mTaskItem != null
-                && (status == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.WIFI_ONLY
-                 || status == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.USB_WIFI_ALL
-                 || status == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.USB_WIFI_BUT))
+                && (status == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.WifiConnected
+                 || status == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.Connected))
             {
                 if (!mTaskItem.isBatchSend)
                 {

@@ -190,9 +190,10 @@ namespace DALMEVIA.PCSuit
                     }
                 }
                 CacheSMSSyn cache = CacheSMSSyn.GetInstance();
-                if (mIsNewCameQuery)
+                List<SMS> cached = cache.GetSMSList();
+                if (mIsNewCameQuery && cached != null)
                 {
-                    list.AddRange(cache.GetSMSList());
+                    list.AddRange(cached);
                     cache.SetSMSList(list);
                     Finish(null, list, QuerySmsState.AllReady);
                     return;

@@ -369,8 +369,21 @@ namespace DALMEVIA.PCSuit.View.Welcome
                 case WelcomeActions.VERSION_SHW:
                     ProcessResponse(Response.CreateNormalResponse(action, Application.ProductVersion));
                     break;
+                case WelcomeActions.UPDATE_CHECK:
+                    // AutoUpgrade answers "True"/"False", or null when the update server could not
+                    // be read; a forced branch upgrade installs without asking.
+                    DALMEVIA.PCSuit.CloudServer.AutoUpgrade.GetInstance().CheckUpdate(result =>
+                    {
+                        BranchConfig.UpgradeInfo info = BranchConfig.GetUpgradeInfo();
+                        ProcessResponse(result == null ? Response.CreateErrorResponse(action, null)
+                            : Response.CreateNormalResponse(action, new UpdateSettings(result == bool.TrueString, info != null && info.force)));
+                    });
+                    break;
                 case WelcomeActions.UPDATE_START:
-                    NotifyMainForm(this, EventHandler, MainFormActions.INSTALL_UPDATE, null);
+                    DALMEVIA.PCSuit.CloudServer.AutoUpgrade.GetInstance().StartUpdate(UpdateDownloadStateChanged);
+                    break;
+                case WelcomeActions.UPDATE_STOP:
+                    DALMEVIA.PCSuit.CloudServer.AutoUpgrade.GetInstance().StopUpdate();
                     break;
                 case WelcomeActions.CONECT_LIST_WIFI_DEVICE:
                     foreach (WifiDevice d in monitor.GetWifiDevices(false))
@@ -404,6 +417,24 @@ namespace DALMEVIA.PCSuit.View.Welcome
                 default:
                     LogEx.TRACE("[Welcome]", "ProcessRequest: not handled " + action);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// The installer offered by the update check has downloaded: it goes where the upgrade
+        /// form starts it from (Config.GetOfflineAutoUpgradeFileName) and the form is opened.
+        /// </summary>
+        private void UpdateDownloadStateChanged(object sender, EventArgs e)
+        {
+            DALMEVIA.PCSuit.Downloading.Downloader downloader = sender as DALMEVIA.PCSuit.Downloading.Downloader;
+            if (downloader == null || downloader.State == DALMEVIA.PCSuit.Downloading.DownloadState.ERROR)
+            {
+                ProcessResponse(Response.CreateErrorResponse(WelcomeActions.UPDATE_START, null));
+            }
+            else if (downloader.State == DALMEVIA.PCSuit.Downloading.DownloadState.FINISHED)
+            {
+                File.Copy(downloader.LocalFile, CoreUtils.Common.Config.GetOfflineAutoUpgradeFileName(), true);
+                NotifyMainForm(this, EventHandler, MainFormActions.INSTALL_UPDATE, null);
             }
         }
 
