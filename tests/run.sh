@@ -13,25 +13,30 @@ sleep 2
 # The runner sits beside the program's files, so Application.StartupPath finds adb.exe and the rest there.
 cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* build/tests/
 RUNNER=build/tests/xunit.console.exe
-# Each part's tests run in a Mono process of their own: WinForms under Mono keeps one UI state a process.
+# Each test class runs in a Mono process of its own: WinForms under Mono keeps one UI state a process,
+# and the program's views and caches are singletons.
 PARTS=$(sed -n 's|.*<EnabledParts>\(.*\)</EnabledParts>.*|\1|p' tests/parts.props | tr ';' ' ')
 declare -A NS=([drivers]=Drivers [dalteza]=DalteZa [apkinstaller]=ApkInstaller [core]=Core [userlog]=UserLog [video]=Video [popup]=Popup [main]=Main)
 rm -f build/tests/results-*.xml
+RESULTS=()
 for part in $PARTS; do
-  timeout 600 xvfb-run -a mono "$RUNNER" build/tests/DALMEVIA.Tests.dll -noappdomain -parallel none \
-    -namespace "DALMEVIA.Tests.${NS[$part]}" -xml "build/tests/results-$part.xml" 2>&1
+  for cls in $(sed -n 's/^ *public \(sealed \)\?class \([A-Za-z0-9_]*Tests\)\b.*/\2/p' tests/$part/*.cs); do
+    timeout 600 xvfb-run -a mono "$RUNNER" build/tests/DALMEVIA.Tests.dll -noappdomain -parallel none \
+      -class "DALMEVIA.Tests.${NS[$part]}.$cls" -xml "build/tests/results-$part-$cls.xml" 2>&1
+    RESULTS+=("build/tests/results-$part-$cls.xml")
+  done
 done
 for p in "${PIDS[@]}"; do kill "$p" 2>/dev/null; done
-python3 - $PARTS <<'PY'
+python3 - "${RESULTS[@]}" <<'PY'
 import sys, xml.etree.ElementTree as ET
 passed = failed = 0
-for part in sys.argv[1:]:
+for path in sys.argv[1:]:
     try:
-        a = ET.parse(f"build/tests/results-{part}.xml").getroot().find("assembly")
+        a = ET.parse(path).getroot().find("assembly")
         f = int(a.get("failed")) + int(a.get("errors", "0"))
         passed += int(a.get("total")) - f - int(a.get("skipped")); failed += f
     except Exception:
-        print(f"{part}: no results (the runner did not finish)"); failed += 1
+        print(f"{path}: no results (the runner did not finish)"); failed += 1
 print(f"{passed} passed, {failed} failed")
 sys.exit(1 if failed else 0)
 PY

@@ -110,6 +110,30 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void BranchFileSetsTheUpgradePolicyTopMostTimeAndUnsentLogs()
+        {
+            string path = CoreUtils.Common.BranchConfig.GetConfigFilePath();
+            System.IO.File.WriteAllText(path, "{\"upgrade\":{\"version\":\"9.9.9\",\"force\":true},\"setting\":{\"TopMostTime\":5},\"actionLogs\":{\"browser_url_change\":false}}");
+            try
+            {
+                CoreUtils.Common.BranchConfig.Init();
+                Assert.True(CoreUtils.Common.BranchConfig.GetUpgradeInfo().force);
+                Assert.Equal("9.9.9", CoreUtils.Common.BranchConfig.GetUpgradeInfo().version);
+                Assert.Equal(5, CoreUtils.Common.BranchConfig.AppSetting.GetSettingInfo().TopMostTime);
+                Assert.False(CoreUtils.Common.BranchConfig.GetIsActionLogSent("browser_url_change"));
+                Assert.True(CoreUtils.Common.BranchConfig.GetIsActionLogSent("netloadingtime"));
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+                CoreUtils.Common.BranchConfig.Init();
+            }
+            // Without the file the plain build runs: no upgrade policy, no top-most time.
+            Assert.Null(CoreUtils.Common.BranchConfig.GetUpgradeInfo());
+            Assert.Equal(0, CoreUtils.Common.BranchConfig.AppSetting.GetSettingInfo().TopMostTime);
+        }
+
+        [Fact]
         public void CommandLineVideoUrlIsQueuedForTheVideoView()
         {
             Type boot = App.GetType("Launcher.AppBootstrap");

@@ -45,7 +45,10 @@ namespace CoreUtils.Common
         private static BranchFile mBranch = new BranchFile();
         private static InfoTabInfo mInfoTab = new InfoTabInfo();
 
-        /// <summary>Raised when the branch settings were (re)loaded; views rebuild their side bar.</summary>
+        /// <summary>
+        /// For the views to rebuild their side bar when a newer branch configuration arrives; this
+        /// build reads the configuration once at start, before any view exists, and fetches none.
+        /// </summary>
         public static event EventHandler UpdateConfigCompleted;
 
         public static string GetConfigFilePath()
@@ -73,11 +76,6 @@ namespace CoreUtils.Common
                 LogEx.ERROR("[BranchConfig]", ex.Message);
                 mBranch = new BranchFile();
                 mInfoTab = new InfoTabInfo();
-            }
-            EventHandler handler = UpdateConfigCompleted;
-            if (handler != null)
-            {
-                handler(null, EventArgs.Empty);
             }
         }
 

@@ -452,6 +452,13 @@ namespace Launcher
         {
             // The splash form runs its own message loop on a background thread so it shows while
             // MainForm is built, and cannot keep the process alive.
+            // Under Mono the first text measure loads the fonts, which is not safe from two UI
+            // threads at once: it is done here, before MainForm and the splash start.
+            TextRenderer.MeasureText("splash", Control.DefaultFont);
+            // Mono posts every WinForms synchronization context (BackgroundWorker completions,
+            // WebView.CallJS) to the thread that first makes one; that must be this UI thread,
+            // not the splash thread, which ends.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Thread splashThread = new Thread(new ParameterizedThreadStart(RunSplashForm));
             splashThread.IsBackground = true;
             try

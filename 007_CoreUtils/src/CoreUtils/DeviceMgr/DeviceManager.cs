@@ -63,8 +63,16 @@ namespace CoreUtils.DeviceMgr
             }
             catch
             {
-                mDTable = DeviceTable.Load(LOCAL_STATIC_MAP_FILE);
-                localLastModifyTime = File.GetLastWriteTime(LOCAL_STATIC_MAP_FILE);
+                try
+                {
+                    mDTable = DeviceTable.Load(LOCAL_STATIC_MAP_FILE);
+                    localLastModifyTime = File.GetLastWriteTime(LOCAL_STATIC_MAP_FILE);
+                }
+                catch (System.Exception ex)
+                {
+                    // No table yet: CheckMapFile below fetches the newest one.
+                    CoreUtils.Common.LogEx.ERROR("[General]", ex.Message);
+                }
             }
             finally { 
                 if (mDTable == null){

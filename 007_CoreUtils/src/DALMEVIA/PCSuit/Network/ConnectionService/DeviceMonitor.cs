@@ -1087,6 +1087,12 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                                 if (temp.isAdbDebugEnabled)
                                 {
                                     info = DeviceManager.GetInstance().GenerateDevice("android-device");
+                                    if (info == null)
+                                    {
+                                        // No device table yet: a plain device, as padXXXby2DeviceMap does.
+                                        info = new CoreUtils.DeviceMgr.Model.Device();
+                                        info.ProductId = "android-device";
+                                    }
                                     if (info != null)
                                     {
                                         info.DeviceInstanceId = deviceId;

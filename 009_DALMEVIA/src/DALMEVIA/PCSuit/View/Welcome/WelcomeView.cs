@@ -50,10 +50,23 @@ namespace DALMEVIA.PCSuit.View.Welcome
 
         public WelcomeView(Panel f, MessageHandler h, JSExternalCall j, string p) : base(f, h, j, p)
         {
+            CacheDeviceSystemSync.GetInstance().AddContentsChangedCallbackEvent(OnDeviceSystemInfoChanged);
         }
 
         public WelcomeView(Panel f, MessageHandler h, JSExternalCall j, string p, bool retrieveDataNeeded) : base(f, h, j, p, retrieveDataNeeded)
         {
+            CacheDeviceSystemSync.GetInstance().AddContentsChangedCallbackEvent(OnDeviceSystemInfoChanged);
+        }
+
+        /// <summary>
+        /// The phone's system information arrived (or was cleared): the device viewer shows it.
+        /// </summary>
+        private void OnDeviceSystemInfoChanged(string error)
+        {
+            if (CurrentComponent == WelcomeComponent.AndroidDeviceViewer && CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo() != null)
+            {
+                ExecuteCommand(WelcomeComponent.AndroidDeviceViewer);
+            }
         }
 
         /// <summary>
@@ -181,6 +194,11 @@ namespace DALMEVIA.PCSuit.View.Welcome
                             summary.isWifiMode = device is WifiDevice;
                         }
                         ProcessResponse(Response.CreateNormalResponse(WelcomeActions.ANDROID_DEVICE_SHW, summary));
+                    }
+                    else
+                    {
+                        // Asked for on the daemon link; the reply fills the cache and comes back here.
+                        SystemAdapter.GetInstance().RequestSystemInfo();
                     }
                     break;
                 case WelcomeComponent.UDiskDeviceViewer:

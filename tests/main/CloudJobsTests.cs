@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.View;
+using Xunit;
+using ProxyMgr = CoreUtils.Network.Utilitis.ProxyMgr;
+
+namespace DALMEVIA.Tests.Main
+{
+    /// <summary>
+    /// The jobs that reach the cloud: the program's proxy setting (ProxyMgr) points at the cloud
+    /// stand-in (stubs/cloud, 127.0.0.1:18080 or $CLOUD_STUB_PORT), so the hosts named in the code
+    /// are answered there. Classes that build their own WebRequest (CloudApi) take the process
+    /// default proxy, which is set to the same address, as http_proxy does for the program.
+    /// </summary>
+    public class CloudJobsTests : IDisposable
+    {
+        private readonly IWebProxy mDefaultProxy = WebRequest.DefaultWebProxy;
+
+        public CloudJobsTests()
+        {
+            string port = Environment.GetEnvironmentVariable("CLOUD_STUB_PORT") ?? "18080";
+            if (!Listening(int.Parse(port)) && File.Exists("stubs/cloud/start.sh"))
+            {
+                Process.Start(new ProcessStartInfo("sh", "stubs/cloud/start.sh --test") { UseShellExecute = false });
+                for (int i = 0; i < 50 && !Listening(int.Parse(port)); i++) Thread.Sleep(100);
+            }
+            ProxyMgr.SetProxy(new ProxyMgr.Proxy { Ip = "127.0.0.1", Port = port, User = "", Password = "" });
+            ProxyMgr.SetProxyType(ProxyMgr.ProxyType.USER_PROXY);
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", int.Parse(port));
+        }
+
+        public void Dispose()
+        {
+            WebRequest.DefaultWebProxy = mDefaultProxy;
+            ProxyMgr.SetProxyType(ProxyMgr.ProxyType.NONE);
+        }
+
+        private static bool Listening(int port)
+        {
+            try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; }
+        }
+
+        static void Pump(Func<bool> done, int waitMs)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(waitMs);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// Creates the view as MainForm does, and returns a function that routes a page call
+        /// through RequestRouter.RouteRequest (where MainForm sends every JavaScript call).
+        /// Every message the view sends MainForm is collected in <paramref name="messages"/>.
+        /// </summary>
+        static Action<string, string> OpenView(ViewFactory.ViewType type, string page, List<CallbackMessageEventArgs> messages)
+        {
+            MainForm.MessageHandler handler = e => { lock (messages) messages.Add(e); };
+            WebView view = ViewFactory.CreateView(type, new Panel(), handler, (s, a) => { },
+                Path.Combine(Path.GetTempPath(), page + ".html"), null, false);
+            view.SetEventHandler(new MessageEventHandler(handler));
+            Pump(() => view.IsPageReady(), 5000);
+
+            Type routerType = typeof(ViewFactory).Assembly.GetType("RequestRouting.RequestRouter");
+            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
+            MethodInfo route = routerType.GetMethod("RouteRequest");
+            return (operation, arg) =>
+            {
+                object[] args = new object[route.GetParameters().Length];
+                args[0] = page;
+                args[1] = operation;
+                args[2] = arg;
+                args[5] = view;
+                route.Invoke(router, args);
+            };
+        }
+
+        static CallbackMessageEventArgs WaitFor(List<CallbackMessageEventArgs> messages, Func<CallbackMessageEventArgs, bool> match, int waitMs)
+        {
+            CallbackMessageEventArgs found = null;
+            Pump(() => { lock (messages) found = messages.Find(m => match(m)); return found != null; }, waitMs);
+            return found;
+        }
+
+        [Fact]
+        public void UpdateCheck_FindsTheNewerVersion_DownloadsIt_AndTheUpgradeDialogOffersIt()
+        {
+            // The welcome page asks for the update check; AutoUpgrade reads the update server's
+            // {"version","address","patch"} (the stand-in offers 9.9.9.0) against this version.
+            var messages = new List<CallbackMessageEventArgs>();
+            Action<string, string> route = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
+            string installer = CoreUtils.Common.Config.GetOfflineAutoUpgradeFileName();
+            File.Delete(installer);
+
+            route("checkupdate", null);
+            CallbackMessageEventArgs check = WaitFor(messages, m => (m.Arg ?? "").Contains("checkupdate"), 30000);
+            Assert.NotNull(check);
+            Assert.Contains("\"hasUpdate\":true", check.Arg);
+            Assert.Equal("9.9.9.0", DALMEVIA.PCSuit.CloudServer.AutoUpgrade.GetInstance().GetNewUpgradeVersion());
+
+            // Starting the update downloads the offered installer to where the upgrade dialog
+            // runs it from, then asks MainForm for the dialog.
+            route("startupdate", null);
+            CallbackMessageEventArgs install = WaitFor(messages, m => m.Operation == "_installUpdate_", 30000);
+            Assert.NotNull(install);
+            Assert.True(File.Exists(installer));
+
+            Type callbackRouter = typeof(ViewFactory).Assembly.GetType("CallbackDispatch.CallbackRouter");
+            callbackRouter.GetMethod("Route").Invoke(callbackRouter.GetMethod("GetInstance").Invoke(null, null), new object[] { install, null, null });
+            Form dialog = null;
+            Pump(() => (dialog = FindOpenForm<AutoUpgradeForm>()) != null, 5000);
+            try
+            {
+                Assert.NotNull(dialog);
+                Label message = (Label)typeof(AutoUpgradeForm).GetField("upgradeMessageLabel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                Assert.Contains("9.9.9.0", message.Text);
+            }
+            finally
+            {
+                if (dialog != null) dialog.Close();
+                File.Delete(installer);
+            }
+        }
+
+        [Fact]
+        public void Video_PageUrl_ResolvesToTheStandInsFileAddresses_AndDownloads()
+        {
+            // The page's "add internet video" call: the analyzer sends the page to the video
+            // address API (CloudAddressResolver), which answers the seed clip's two FLV parts;
+            // the import manager downloads them into the offline video folder.
+            string folder = CoreUtils.Common.Config.GetOfflineVideoPath();
+            foreach (string old in Directory.GetFiles(folder, "Seed clip (Youku)*")) File.Delete(old);
+            ViewFactory.CreateView(ViewFactory.ViewType.TASK, new Panel(), e => { }, (s, a) => { }, Path.Combine(Path.GetTempPath(), "task.html"), null, false);
+            var messages = new List<CallbackMessageEventArgs>();
+            Action<string, string> route = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+
+            route("addinternettask", "{\"url\":\"http://v.youku.com/v_show/id_XMTIzNDU2.html\"}");
+
+            // Both parts downloaded (Video_Downloaded at 100 %); they carry the title the page gave.
+            string downloaded = (string)typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Properties.ResourcesVideo")
+                .GetProperty("Video_Downloaded", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Assert.NotNull(WaitFor(messages, m => (m.ErrCode ?? "").Contains("\"percentage\":100.0,\"message\":\"" + downloaded + "\""), 30000));
+            string[] parts = Directory.GetFiles(folder, "Seed clip (Youku).Part*");
+            Assert.Equal(2, parts.Length);
+            Assert.All(parts, p => Assert.StartsWith("FLV", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(p), 0, 3)));
+        }
+
+        [Theory]
+        [InlineData("1.2.3.0", "1.2.4.0", true, "patch")]     // only the build number is newer: the patch
+        [InlineData("1.2.3.0", "1.3.0.0", true, "address")]   // a newer minor version: the full installer
+        [InlineData("1.2.3.0", "1.2.3.0", false, "address")]
+        [InlineData("1.3.0.0", "1.2.9.9", false, "address")]
+        public void UpdateCheck_ComparesVersionsPartByPart_AndTakesThePatchOnlyForSmallSteps(string local, string server, bool newer, string url)
+        {
+            Type autoUpgrade = typeof(AutoUpgradeForm).Assembly.GetType("DALMEVIA.PCSuit.CloudServer.AutoUpgrade");
+            Type serverJson = autoUpgrade.GetNestedType("ServerJson", BindingFlags.NonPublic);
+            object json = Activator.CreateInstance(serverJson, true);
+            serverJson.GetField("version").SetValue(json, server);
+            serverJson.GetField("address").SetValue(json, "address");
+            serverJson.GetField("patch").SetValue(json, "patch");
+            object[] args = { local, json, null };
+            bool result = (bool)autoUpgrade.GetMethod("CheckIfNeedUpdate", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args);
+            Assert.Equal(newer, result);
+            Assert.Equal(url, args[2]);
+        }
+
+        [Fact]
+        public void Music_InternetSearch_ListsTheSeedSongs()
+        {
+            // The search page's call: the site parsers read the search pages of the stand-in's
+            // seed catalogue and the results go back to the page.
+            var messages = new List<CallbackMessageEventArgs>();
+            Action<string, string> route = OpenView(ViewFactory.ViewType.MUSIC, "music", messages);
+            route("music_import_internet_search", "{\"keyword\":\"seed\",\"start\":0,\"reqcount\":10}");
+            CallbackMessageEventArgs found = WaitFor(messages, m => ((m.Arg ?? "") + m.ErrCode).Contains("Seed Song One"), 20000);
+            Assert.NotNull(found);
+        }
+
+        static Form FindOpenForm<T>() where T : Form
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (f is T) return f;
+            }
+            return null;
+        }
+    }
+}

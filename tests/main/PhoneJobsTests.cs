@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Network.ConnectionService;
+using DALMEVIA.PCSuit.View;
+using DALMEVIA.PCSuit.View.Welcome;
+using Xunit;
+
+namespace DALMEVIA.Tests.Main
+{
+    /// <summary>
+    /// The phone jobs against the phone stand-in (tests/run.sh starts it, with adb.exe beside the
+    /// program): the connect MainForm runs at start (device list, adb, daemon, system link) up to
+    /// the welcome page's device info, a contact added, listed and deleted through the contact
+    /// adapters, and an SMS sent through the SMS adapter that the phone then lists as sent.
+    /// </summary>
+    public class PhoneJobsTests
+    {
+        static readonly Assembly App = typeof(ViewFactory).Assembly;
+
+        static void Pump(Func<bool> done, int waitMs)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(waitMs);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>The data link to the phone, as ConnectToDevice sets it for a USB phone.</summary>
+        static void ConnectPhone()
+        {
+            ConnectionMgr.GetInstance();
+            ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.ADB, null, 0);
+            AllContactQueryAdapter.GetInstance().SetAPILevel(CoreUtils.Consts.AndroidOS.APILevel.Eight);
+        }
+
+        static object Cache(string method)
+        {
+            Type cacheType = App.GetType("DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync");
+            object cache = cacheType.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
+            return cacheType.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(cache, null);
+        }
+
+        [Fact]
+        public void Connect_AsAtStart_WelcomeShowsThePhonesModelStorageAndCounts()
+        {
+            // The device list (adb devices), the picked phone as the adb work device.
+            IDeviceMonitor monitor = ConnectionMgr.GetInstance().GetDeviceMonitor();
+            AndroidDevice phone = monitor.GetAndroidDevices(true).Find(d => d.adbName == "STUB0001");
+            Assert.NotNull(phone);
+            monitor.ConnectedAndroidDevice = phone;
+            IDeviceMgr adb = ConnectionMgr.GetInstance().GetDeviceMgr();
+            Assert.Equal(DeviceInfo.STATE.ONLINE, adb.GetWorkDeviceState());
+            // StartDaemon: am start and forward; then CreateSystemConnection on 127.0.0.1:10101.
+            Assert.True(adb.StartUp("com.wd.AndroidDaemon/.AndroidDaemon"));
+            ConnectPhone();
+            Type sysType = App.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter");
+            object sys = sysType.GetMethod("GetInstance").Invoke(null, null);
+            Assert.True((bool)sysType.GetMethod("RequestSystemNotification")
+                .Invoke(sys, new object[] { new NormalSystemNotificationCallBack(n => { }) }));
+
+            // MainForm then shows the device viewer of the welcome page.
+            Cache("ClearCacheDeviceSystemInfo");
+            string answer = null;
+            MainForm.MessageHandler handler = e =>
+            {
+                string text = e.Arg ?? "";
+                if (answer == null && text.Contains("showandroiddeviceinfo"))
+                {
+                    answer = text;
+                }
+            };
+            WelcomeView view = (WelcomeView)ViewFactory.CreateView(ViewFactory.ViewType.WELCOME, new Panel(), handler, (s, a) => { },
+                Path.GetTempPath(), null, false);
+            view.SetEventHandler(new MessageEventHandler(handler));
+            Pump(() => view.IsPageReady(), 5000);
+            WelcomeView.CurrentComponent = WelcomeComponent.AndroidDeviceViewer;
+            view.ExecuteCommand(WelcomeComponent.AndroidDeviceViewer);
+            Pump(() => answer != null, 15000);
+            WelcomeView.CurrentComponent = WelcomeComponent.None;
+
+            Assert.NotNull(answer);
+            Assert.Contains("\"modal\":\"StubPhone S1\"", answer);
+            Assert.Contains("\"brand\":\"StubBrand\"", answer);
+            Assert.Contains("\"osStorageSize\":\"2.00 GB\"", answer);
+            Assert.Contains("\"contactCount\":3", answer);
+        }
+
+        [Fact]
+        public void Contact_InsertListDelete_RoundTripsThroughThePhone()
+        {
+            ConnectPhone();
+            string name = "Round Trip " + DateTime.Now.Ticks;
+            Contact contact = new Contact();
+            contact.name = new Contact.Name() { value = name };
+            contact.phones = new List<Contact.Phone> { new Contact.Phone() { number = "13900139000", type = 2 } };
+
+            string newId = null, insertError = "none";
+            AllContactInsertUpdateAdapter.GetInstance().InsertContact(contact, (err, id) => { insertError = err; newId = id; });
+            Pump(() => insertError != "none", 15000);
+            Assert.False(string.IsNullOrEmpty(newId), "insert: " + insertError);
+            Assert.True(Listed(name));
+
+            string deleteError = "none";
+            AllContactDeleteAdapter.GetInstance().DeletePerson(newId, err => deleteError = err);
+            Pump(() => deleteError != "none", 15000);
+            Assert.True(string.IsNullOrEmpty(deleteError), "delete: " + deleteError);
+            Assert.False(Listed(name));
+        }
+
+        /// <summary>Whether the phone's contact list (read afresh) holds a contact of this name.</summary>
+        static bool Listed(string name)
+        {
+            List<Contact> contacts = null;
+            bool done = false;
+            AllContactQueryAdapter.GetInstance().RefreshContacts((err, list, groups, accounts, status) =>
+            {
+                contacts = list ?? new List<Contact>();
+                done = true;
+            }, (m, p) => { });
+            Pump(() => done, 20000);
+            Assert.NotNull(contacts);
+            return contacts.Exists(c => c.name != null && c.name.value == name);
+        }
+
+        [Fact]
+        public void Sms_Send_IsStoredAsSentOnThePhone()
+        {
+            ConnectPhone();
+            string body = "Sent from the PC " + DateTime.Now.Ticks;
+            string error = "none";
+            SMS sent = null;
+            Assert.True(SMSNonQueryAdapter.GetInstance().SendSMS("13800138123", body, null, false, null, true,
+                new string[] { "13800138123" }, "", (sms, err) => { sent = sms; error = err; }));
+            Pump(() => error != "none", 15000);
+            Assert.True(string.IsNullOrEmpty(error), "send: " + error);
+            Assert.NotNull(sent);
+
+            List<SMS> onPhone = null;
+            SMSQueryAdapter.GetInstance().RefreshSMSList((err, list, state) => onPhone = list ?? new List<SMS>());
+            Pump(() => onPhone != null, 15000);
+            SMS stored = onPhone.Find(s => s.body == body);
+            Assert.NotNull(stored);
+            Assert.Equal("13800138123", stored.address);
+            Assert.Equal(SMS.Type.SENT, stored.type);
+        }
+    }
+}
