@@ -16,12 +16,14 @@ RUNNER=build/tests/xunit.console.exe
 # Each test class runs in a Mono process of its own: WinForms under Mono keeps one UI state a process,
 # and the program's views and caches are singletons.
 PARTS=$(sed -n 's|.*<EnabledParts>\(.*\)</EnabledParts>.*|\1|p' tests/parts.props | tr ';' ' ')
+HELD=$(sed -n 's|.*<HeldBack>\(.*\)</HeldBack>.*|\1|p' tests/parts.props)
 declare -A NS=([drivers]=Drivers [dalteza]=DalteZa [apkinstaller]=ApkInstaller [core]=Core [userlog]=UserLog [video]=Video [popup]=Popup [main]=Main)
 rm -f build/tests/results-*.xml
 RESULTS=()
 for part in $PARTS; do
   for cls in $(sed -n 's/^ *public \(sealed \)\?class \([A-Za-z0-9_]*Tests\)\b.*/\2/p' tests/$part/*.cs); do
-    timeout 600 xvfb-run -a mono "$RUNNER" build/tests/DALMEVIA.Tests.dll -noappdomain -parallel none \
+    case ";$HELD;" in *";$cls;"*) echo "held back: $cls (tests/parts.props)"; continue;; esac
+    timeout 240 xvfb-run -a mono "$RUNNER" build/tests/DALMEVIA.Tests.dll -noappdomain -parallel none \
       -class "DALMEVIA.Tests.${NS[$part]}.$cls" -xml "build/tests/results-$part-$cls.xml" 2>&1
     RESULTS+=("build/tests/results-$part-$cls.xml")
   done

@@ -40,6 +40,8 @@ namespace DALMEVIA.Tests.Main
             var panel = new Panel();
             WebView view = ViewFactory.CreateView(type, panel, handler, (s, a) => { },
                 Path.Combine(Path.GetTempPath(), page + ".html"), null, false);
+            // The factory keeps one view per type; this test's handler replaces an earlier one.
+            view.SetEventHandler(new MessageEventHandler(handler));
             Pump(() => view.IsPageReady(), 5000);
 
             Type routerType = typeof(ViewFactory).Assembly.GetType("RequestRouting.RequestRouter");

@@ -58,12 +58,12 @@ namespace DALMEVIA.Tests.Main
             IDeviceMgr adb = ConnectionMgr.GetInstance().GetDeviceMgr();
             Assert.Equal(DeviceInfo.STATE.ONLINE, adb.GetWorkDeviceState());
             // StartDaemon: am start and forward; then CreateSystemConnection on 127.0.0.1:10101.
-            Assert.True(adb.StartUp("com.wd.AndroidDaemon/.AndroidDaemon"));
+            Assert.True(adb.StartUp("com.wd.AndroidDaemon/.AndroidDaemon"), "am start, forward");
             ConnectPhone();
             Type sysType = App.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter");
             object sys = sysType.GetMethod("GetInstance").Invoke(null, null);
             Assert.True((bool)sysType.GetMethod("RequestSystemNotification")
-                .Invoke(sys, new object[] { new NormalSystemNotificationCallBack(n => { }) }));
+                .Invoke(sys, new object[] { new NormalSystemNotificationCallBack(n => { }) }), "system link");
 
             // MainForm then shows the device viewer of the welcome page.
             Cache("ClearCacheDeviceSystemInfo");
@@ -83,7 +83,13 @@ namespace DALMEVIA.Tests.Main
             WelcomeView.CurrentComponent = WelcomeComponent.AndroidDeviceViewer;
             view.ExecuteCommand(WelcomeComponent.AndroidDeviceViewer);
             Pump(() => answer != null, 15000);
+
+            // Leaves no connected phone behind for the other tests (a USB-only rescan drops it).
             WelcomeView.CurrentComponent = WelcomeComponent.None;
+            WelcomeView.ConnectDevice = null;
+            monitor.ClearConnectedDevice();
+            monitor.ScanDevices(ScanLevel.DeviceList);
+            Cache("ClearCacheDeviceSystemInfo");
 
             Assert.NotNull(answer);
             Assert.Contains("\"modal\":\"StubPhone S1\"", answer);

@@ -44,6 +44,9 @@ namespace DALMEVIA.Tests.Main
         [Fact]
         public void MainFormStartsRoutesAPageCallAndClosesOnItsCloseOption()
         {
+            // A clean start: no unfinished tasks kept from earlier runs (with tasks, closing asks first).
+            foreach (string cache in new[] { "ProcessingTasks.cache", "FinishedTasks.cache" })
+                System.IO.File.Delete(System.IO.Path.Combine(CoreUtils.Common.Config.GetExternalCachePath(), cache));
             var cts = new CoreUtils.Async.CancellationTokenSource();
             var form = new MainForm(cts, Stopwatch.StartNew());
             try
@@ -62,7 +65,7 @@ namespace DALMEVIA.Tests.Main
                 // A portal command typed into the welcome page's browser goes through MainForm's
                 // queue and the router into CommandLine; MainForm then opens the video tab it names.
                 var browser = (WebKit.WebKitBrowser)typeof(WebView).GetField("mBrowser", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ViewFactory.WelcomeView);
-                browser.RunPageCall("portal -videourl http://v.example/a.mp4");
+                browser.RunPageCall("portal -videoportaladd http://v.example/");
                 FieldInfo current = typeof(MainForm).GetField("mCurrentView", BindingFlags.Instance | BindingFlags.NonPublic);
                 Pump(() => current.GetValue(form) is DALMEVIA.PCSuit.View.Video.VideoView, 15000);
                 Assert.IsType<DALMEVIA.PCSuit.View.Video.VideoView>(current.GetValue(form));
