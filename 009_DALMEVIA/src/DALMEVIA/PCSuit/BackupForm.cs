@@ -1,22 +1,16 @@
-using System.Windows.Forms;
 using DALMEVIA.PCSuit.View.Backup;
 
 namespace DALMEVIA.PCSuit
 {
     /// <summary>
     /// Dialog that hosts the backup page (BackupView). Replies from the phone reach the view through
-    /// OnData, page calls through ExternalCall; clear ends the view's work before the dialog goes.
+    /// OnData, page calls through ExternalCall.
     /// </summary>
-    public class BackupForm : Form
+    public class BackupForm : ViewHostForm<BackupView>
     {
-        private readonly BackupView mView;
-
         public BackupForm(MainForm.MessageHandler messageHandler, MainForm.JSExternalCall externalCall, string folderName)
+            : base(panel => new BackupView(panel, messageHandler, externalCall, folderName))
         {
-            Panel panel = new Panel();
-            panel.Dock = DockStyle.Fill;
-            Controls.Add(panel);
-            mView = new BackupView(panel, messageHandler, externalCall, folderName);
         }
 
         public void OnData(CallbackMessageEventArgs e)
@@ -27,11 +21,6 @@ namespace DALMEVIA.PCSuit
         public void ExternalCall(string id, string args)
         {
             mView.ExecuteCmd(id, args);
-        }
-
-        public void clear()
-        {
-            mView.Quit();
         }
     }
 }

@@ -1,22 +1,16 @@
-using System.Windows.Forms;
 using DALMEVIA.PCSuit.View.BackupRestore;
 
 namespace DALMEVIA.PCSuit
 {
     /// <summary>
     /// Dialog that hosts the restore page (RestoreView). Replies from the phone reach the view through
-    /// OnData, page calls through ExternalCall; clear ends the view's work before the dialog goes.
+    /// OnData, page calls through ExternalCall.
     /// </summary>
-    public class RestoreForm : Form
+    public class RestoreForm : ViewHostForm<RestoreView>
     {
-        private readonly RestoreView mView;
-
         public RestoreForm(MainForm.MessageHandler messageHandler, MainForm.JSExternalCall externalCall, string folderName)
+            : base(panel => new RestoreView(panel, messageHandler, externalCall, folderName))
         {
-            Panel panel = new Panel();
-            panel.Dock = DockStyle.Fill;
-            Controls.Add(panel);
-            mView = new RestoreView(panel, messageHandler, externalCall, folderName);
         }
 
         public void OnData(CallbackMessageEventArgs e)
@@ -27,11 +21,6 @@ namespace DALMEVIA.PCSuit
         public void ExternalCall(string id, string args)
         {
             mView.ExecuteCmd(id, args);
-        }
-
-        public void clear()
-        {
-            mView.Quit();
         }
     }
 }
