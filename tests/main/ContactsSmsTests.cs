@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Threading;
-using System.Windows.Forms;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using Xunit;
+using static DALMEVIA.Tests.PageCalls;
 
 namespace DALMEVIA.Tests.Main
 {
@@ -20,65 +19,6 @@ namespace DALMEVIA.Tests.Main
     public class ContactsSmsTests
     {
         /// <summary>
-        /// The views live once (ViewFactory keeps the first handler it is given), so every view
-        /// answers through this one handler, which hands each answer to the running test.
-        /// </summary>
-        static Action<string> sAnswers;
-        static readonly MainForm.MessageHandler Handler = e =>
-        {
-            Action<string> answers = sAnswers;
-            if (answers != null)
-            {
-                answers((e.Arg ?? "") + (e.ErrCode ?? ""));
-            }
-        };
-
-        /// <summary>
-        /// Creates the view as MainForm does (ViewFactory) and waits for its page; the returned
-        /// event is set by the first answer that names <paramref name="expect"/>.
-        /// </summary>
-        static WebView CreateView(ViewFactory.ViewType type, string page, string expect, Action<string> found, out ManualResetEvent got)
-        {
-            var gotAnswer = new ManualResetEvent(false);
-            got = gotAnswer;
-            sAnswers = text =>
-            {
-                if (!gotAnswer.WaitOne(0) && text.Contains(expect))
-                {
-                    found(text);
-                    gotAnswer.Set();
-                }
-            };
-            WebView view = ViewFactory.CreateView(type, new Panel(), Handler, (s, a) => { },
-                Path.Combine(Path.GetTempPath(), page + ".html"), null, false);
-            Pump(() => view.IsPageReady(), 5000);
-            return view;
-        }
-
-        /// <summary>
-        /// Creates the view as MainForm does (ViewFactory), routes the call and returns the first
-        /// answer that names <paramref name="expect"/>, or null.
-        /// </summary>
-        static string Route(ViewFactory.ViewType type, string page, string operation, string arg, string expect, int waitMs)
-        {
-            string answer = null;
-            ManualResetEvent got;
-            WebView view = CreateView(type, page, expect, text => answer = text, out got);
-
-            Type routerType = typeof(ViewFactory).Assembly.GetType("RequestRouting.RequestRouter");
-            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
-            MethodInfo route = routerType.GetMethod("RouteRequest");
-            object[] args = new object[route.GetParameters().Length];
-            args[0] = page;
-            args[1] = operation;
-            args[2] = arg;
-            args[5] = view;
-            route.Invoke(router, args);
-            Pump(() => got.WaitOne(0), waitMs);
-            return answer;
-        }
-
-        /// <summary>
         /// Points the program's data link at the phone stand-in, as MainForm does when a phone
         /// connects over USB (adb forward to 127.0.0.1:10101).
         /// </summary>
@@ -88,16 +28,6 @@ namespace DALMEVIA.Tests.Main
             ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.ADB, "127.0.0.1", 10101);
             // The API level the system adapter reads from the phone (the stand-in is SDK 8).
             AllContactQueryAdapter.GetInstance().SetAPILevel(CoreUtils.Consts.AndroidOS.APILevel.Eight);
-        }
-
-        static void Pump(Func<bool> done, int waitMs)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(waitMs);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
         }
 
         [Fact]
@@ -145,15 +75,14 @@ namespace DALMEVIA.Tests.Main
         public void Search_SmsKeyword_AnswersTheMatchingMessages()
         {
             ConnectPhone();
-            string answer = null;
-            ManualResetEvent got;
-            WebView view = CreateView(ViewFactory.ViewType.SMS, "smslist", "searchsms", text => answer = text, out got);
+            var messages = new List<CallbackMessageEventArgs>();
+            WebView view = OpenView(ViewFactory.ViewType.SMS, "smslist", messages);
             view.DoSearch("lunch");
-            Pump(() => got.WaitOne(0), 15000);
+            CallbackMessageEventArgs answer = WaitFor(messages, m => Text(m, false).Contains("searchsms"), 15000);
             // The search box is cleared as MainForm's clearsearch does, so the list shows again.
             view.SetSearchKey(null);
             Assert.NotNull(answer);
-            Assert.Contains("lunch", answer);
+            Assert.Contains("lunch", Text(answer, false));
         }
 
         [Fact]

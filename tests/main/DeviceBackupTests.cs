@@ -3,13 +3,13 @@ using System.IO;
 using System.Linq.Expressions;
 using System.Reflection;
 using System.Threading;
-using System.Windows.Forms;
 using com.norvitec.pmp.brservice;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using DALMEVIA.PCSuit.View;
 using Xunit;
+using static DALMEVIA.Tests.PageCalls;
 
 namespace DALMEVIA.Tests.Main
 {
@@ -31,43 +31,7 @@ namespace DALMEVIA.Tests.Main
 
         static string RouteWelcome(string operation, string arg, string expect)
         {
-            string answer = null;
-            var got = new ManualResetEvent(false);
-            MainForm.MessageHandler handler = e =>
-            {
-                string text = (e.Operation ?? "") + " " + (e.Arg ?? "") + " " + (e.ErrCode ?? "");
-                if (answer == null && text.Contains(expect))
-                {
-                    answer = text;
-                    got.Set();
-                }
-            };
-            WebView view = ViewFactory.CreateView(ViewFactory.ViewType.WELCOME, new Panel(), handler, (s, a) => { },
-                Path.GetTempPath(), null, false);
-            view.SetEventHandler(new MessageEventHandler(handler));
-            Pump(() => view.IsPageReady(), 5000);
-
-            Type routerType = App.GetType("RequestRouting.RequestRouter");
-            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
-            MethodInfo route = routerType.GetMethod("RouteRequest");
-            object[] args = new object[route.GetParameters().Length];
-            args[0] = "welcome";
-            args[1] = operation;
-            args[2] = arg;
-            args[5] = view;
-            route.Invoke(router, args);
-            Pump(() => got.WaitOne(0), 5000);
-            return answer;
-        }
-
-        static void Pump(Func<bool> done, int waitMs)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(waitMs);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
+            return Route(ViewFactory.ViewType.WELCOME, "welcome", operation, arg, expect, 5000, withOperation: true);
         }
 
         [Fact]

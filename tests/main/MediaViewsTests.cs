@@ -2,13 +2,11 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Reflection;
-using System.Threading;
-using System.Windows.Forms;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.ImageUtils.Gif;
 using DALMEVIA.PCSuit.View;
 using Xunit;
+using static DALMEVIA.Tests.PageCalls;
 
 namespace DALMEVIA.Tests.Main
 {
@@ -20,53 +18,6 @@ namespace DALMEVIA.Tests.Main
     /// </summary>
     public class MediaViewsTests
     {
-        /// <summary>
-        /// Creates the view as MainForm does (ViewFactory), waits for its page, routes the call and
-        /// returns the first answer that names <paramref name="expect"/>, or null.
-        /// </summary>
-        static string Route(ViewFactory.ViewType type, string page, string operation, string arg, string expect, int waitMs)
-        {
-            string answer = null;
-            var got = new ManualResetEvent(false);
-            MainForm.MessageHandler handler = e =>
-            {
-                string text = (e.Arg ?? "") + (e.ErrCode ?? "");
-                if (answer == null && text.Contains(expect))
-                {
-                    answer = text;
-                    got.Set();
-                }
-            };
-            var panel = new Panel();
-            WebView view = ViewFactory.CreateView(type, panel, handler, (s, a) => { },
-                Path.Combine(Path.GetTempPath(), page + ".html"), null, false);
-            // The factory keeps one view per type; this test's handler replaces an earlier one.
-            view.SetEventHandler(new MessageEventHandler(handler));
-            Pump(() => view.IsPageReady(), 5000);
-
-            Type routerType = typeof(ViewFactory).Assembly.GetType("RequestRouting.RequestRouter");
-            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
-            MethodInfo route = routerType.GetMethod("RouteRequest");
-            object[] args = new object[route.GetParameters().Length];
-            args[0] = page;
-            args[1] = operation;
-            args[2] = arg;
-            args[5] = view;
-            route.Invoke(router, args);
-            Pump(() => got.WaitOne(0), waitMs);
-            return answer;
-        }
-
-        static void Pump(Func<bool> done, int waitMs)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(waitMs);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
-
         [Fact]
         public void Photo_RefreshPhotos_ReachesPhotoView()
         {

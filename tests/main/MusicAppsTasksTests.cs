@@ -1,12 +1,10 @@
 using System;
-using System.IO;
 using System.Net;
 using System.Reflection;
-using System.Threading;
-using System.Windows.Forms;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
 using Xunit;
+using static DALMEVIA.Tests.PageCalls;
 
 namespace DALMEVIA.Tests.Main
 {
@@ -17,54 +15,6 @@ namespace DALMEVIA.Tests.Main
     /// </summary>
     public class MusicAppsTasksTests
     {
-        /// <summary>
-        /// Creates the view as MainForm does (ViewFactory), waits for its page, routes the call and
-        /// returns the first answer (operation, text, error code) that names
-        /// <paramref name="expect"/>, or null.
-        /// </summary>
-        static string Route(ViewFactory.ViewType type, string page, string operation, string arg, string expect, int waitMs)
-        {
-            string answer = null;
-            var got = new ManualResetEvent(false);
-            MainForm.MessageHandler handler = e =>
-            {
-                string text = (e.Operation ?? "") + " " + (e.Arg ?? "") + " " + (e.ErrCode ?? "");
-                if (answer == null && text.Contains(expect))
-                {
-                    answer = text;
-                    got.Set();
-                }
-            };
-            var panel = new Panel();
-            WebView view = ViewFactory.CreateView(type, panel, handler, (s, a) => { },
-                Path.Combine(Path.GetTempPath(), page + ".html"), null, false);
-            // The factory keeps one view per type; this test's handler replaces an earlier one.
-            view.SetEventHandler(new MessageEventHandler(handler));
-            Pump(() => view.IsPageReady(), 5000);
-
-            Type routerType = typeof(ViewFactory).Assembly.GetType("RequestRouting.RequestRouter");
-            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
-            MethodInfo route = routerType.GetMethod("RouteRequest");
-            object[] args = new object[route.GetParameters().Length];
-            args[0] = page;
-            args[1] = operation;
-            args[2] = arg;
-            args[5] = view;
-            route.Invoke(router, args);
-            Pump(() => got.WaitOne(0), waitMs);
-            return answer;
-        }
-
-        static void Pump(Func<bool> done, int waitMs)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(waitMs);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
-
         [Fact]
         public void Music_CommandWithoutPhone_AnswersAsFailed()
         {
@@ -73,7 +23,7 @@ namespace DALMEVIA.Tests.Main
             Type cache = typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync");
             object sync = cache.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
             cache.GetMethod("ClearCacheDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, null);
-            string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_sdcard_info", "{}", "music_sdcard_info", 10000);
+            string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_sdcard_info", "{}", "music_sdcard_info", 10000, withOperation: true);
             Assert.NotNull(answer);
             Assert.EndsWith("-1", answer);
         }
@@ -92,11 +42,11 @@ namespace DALMEVIA.Tests.Main
             AdapterWatcher.GetInstance().ReconnectAdapterNetwork();
             try
             {
-                string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_init_list", "{}", "\"songs\"", 15000);
+                string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_init_list", "{}", "\"songs\"", 15000, withOperation: true);
                 Assert.NotNull(answer);
                 Assert.StartsWith("music_init_list", answer);
                 // The list is kept for the page's song search.
-                string found = Route(ViewFactory.ViewType.MUSIC, "music", "music_local_search", "song one", "music_search_result", 5000);
+                string found = Route(ViewFactory.ViewType.MUSIC, "music", "music_local_search", "song one", "music_search_result", 5000, withOperation: true);
                 Assert.Contains("Song One", found);
             }
             finally
@@ -112,7 +62,7 @@ namespace DALMEVIA.Tests.Main
             DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.GetInstance();
             DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.SetConnectionType(
                 DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.ConnectionType.ADB, null, 0);
-            string answer = Route(ViewFactory.ViewType.APP, "application", "appinit", "{}", "packageName", 15000);
+            string answer = Route(ViewFactory.ViewType.APP, "application", "appinit", "{}", "packageName", 15000, withOperation: true);
             Assert.NotNull(answer);
             Assert.Contains("\"action\":\"appinit\"", answer);
         }
@@ -126,7 +76,7 @@ namespace DALMEVIA.Tests.Main
             WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 18080);
             try
             {
-                string answer = Route(ViewFactory.ViewType.APP, "appslist", "appsearch", "{\"keyword\":\"seed\"}", "appsearch", 20000);
+                string answer = Route(ViewFactory.ViewType.APP, "appslist", "appsearch", "{\"keyword\":\"seed\"}", "appsearch", 20000, withOperation: true);
                 Assert.NotNull(answer);
                 Assert.Contains("com.example.seedapp", answer);
             }
@@ -141,7 +91,7 @@ namespace DALMEVIA.Tests.Main
         {
             // Type 24 is the task view's internet-music type; the importer removes the task under
             // its own name for the type, so the removal only comes back if both name one type.
-            string answer = Route(ViewFactory.ViewType.TASK, "task", "taskcancel", "{\"id\":\"7\",\"type\":24}", "taskremove", 5000);
+            string answer = Route(ViewFactory.ViewType.TASK, "task", "taskcancel", "{\"id\":\"7\",\"type\":24}", "taskremove", 5000, withOperation: true);
             Assert.NotNull(answer);
             Assert.Contains("\"type\":24", answer);
         }

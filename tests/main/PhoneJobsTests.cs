@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
-using System.Threading;
-using System.Windows.Forms;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.View.Welcome;
 using Xunit;
+using static DALMEVIA.Tests.PageCalls;
 
 namespace DALMEVIA.Tests.Main
 {
@@ -18,18 +16,19 @@ namespace DALMEVIA.Tests.Main
     /// the welcome page's device info, a contact added, listed and deleted through the contact
     /// adapters, and an SMS sent through the SMS adapter that the phone then lists as sent.
     /// </summary>
-    public class PhoneJobsTests
+    public class PhoneJobsTests : IDisposable
     {
         static readonly Assembly App = typeof(ViewFactory).Assembly;
 
-        static void Pump(Func<bool> done, int waitMs)
+        /// <summary>
+        /// Ends the phone links the tests opened, as the system adapter does when the device link
+        /// goes away: the long connection of the system link and the pooled connections stop, so
+        /// their receive threads end quietly instead of reporting a lost link at process exit.
+        /// </summary>
+        public void Dispose()
         {
-            DateTime end = DateTime.Now.AddMilliseconds(waitMs);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
+            ((AdapterParent)App.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
+                .DoNetworkTaskCancellation();
         }
 
         /// <summary>The data link to the phone, as ConnectToDevice sets it for a USB phone.</summary>
@@ -67,22 +66,12 @@ namespace DALMEVIA.Tests.Main
 
             // MainForm then shows the device viewer of the welcome page.
             Cache("ClearCacheDeviceSystemInfo");
-            string answer = null;
-            MainForm.MessageHandler handler = e =>
-            {
-                string text = e.Arg ?? "";
-                if (answer == null && text.Contains("showandroiddeviceinfo"))
-                {
-                    answer = text;
-                }
-            };
-            WelcomeView view = (WelcomeView)ViewFactory.CreateView(ViewFactory.ViewType.WELCOME, new Panel(), handler, (s, a) => { },
-                Path.GetTempPath(), null, false);
-            view.SetEventHandler(new MessageEventHandler(handler));
-            Pump(() => view.IsPageReady(), 5000);
+            var messages = new List<CallbackMessageEventArgs>();
+            WelcomeView view = (WelcomeView)OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
             WelcomeView.CurrentComponent = WelcomeComponent.AndroidDeviceViewer;
             view.ExecuteCommand(WelcomeComponent.AndroidDeviceViewer);
-            Pump(() => answer != null, 15000);
+            CallbackMessageEventArgs shown = WaitFor(messages, m => (m.Arg ?? "").Contains("showandroiddeviceinfo"), 15000);
+            string answer = shown == null ? null : shown.Arg;
 
             // Leaves no connected phone behind for the other tests (a USB-only rescan drops it).
             WelcomeView.CurrentComponent = WelcomeComponent.None;
