@@ -189,4 +189,47 @@ namespace DALMEVIA.Tests.Main
             Assert.True(loaded);
         }
     }
+    /// <summary>
+    /// The start with the phone stand-in plugged in on USB (stubs/phone/usb-devices.txt, the device
+    /// tree the Windows stand-in reads once a process): MainForm connects at start, takes the
+    /// phone's connected state, and the contacts tab then opens its view.
+    /// </summary>
+    public class ShellWithPhoneTests : IDisposable
+    {
+        static ShellWithPhoneTests()
+        {
+            // The runner works in build/tests, two levels below the repository root.
+            if (Environment.GetEnvironmentVariable("WIN32_STUB_DEVICES") == null)
+                Environment.SetEnvironmentVariable("WIN32_STUB_DEVICES", System.IO.Path.GetFullPath("../../stubs/phone/usb-devices.txt"));
+        }
+
+        /// <summary>Ends the system link as the system adapter does when the device goes away.</summary>
+        public void Dispose()
+        {
+            ((AdapterParent)typeof(MainForm).Assembly.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
+                .DoNetworkTaskCancellation();
+        }
+
+        [Fact]
+        public void PluggedInPhoneConnectsAtStartAndTheContactsTabOpens()
+        {
+            var form = new MainForm(new CoreUtils.Async.CancellationTokenSource(), Stopwatch.StartNew());
+            try
+            {
+                form.Show();
+                PropertyInfo mode = typeof(MainForm).GetProperty("CurrentConnectionMode", BindingFlags.Static | BindingFlags.NonPublic);
+                PageCalls.Pump(() => mode.GetValue(null).ToString() == "Android", 60000);
+                Assert.Equal("Android", mode.GetValue(null).ToString());
+
+                typeof(MainForm).GetMethod("OnContactButtonClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                FieldInfo current = typeof(MainForm).GetField("mCurrentView", BindingFlags.Instance | BindingFlags.NonPublic);
+                PageCalls.Pump(() => current.GetValue(form) is DALMEVIA.PCSuit.View.Contacts.ContactView, 15000);
+                Assert.IsType<DALMEVIA.PCSuit.View.Contacts.ContactView>(current.GetValue(form));
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+    }
 }

@@ -313,6 +313,10 @@ namespace DALMEVIA.PCSuit
 
         private void NotifyConnectionReady(string deviceName)
         {
+            // The connect succeeded: the form takes the connected state of the device type it reached.
+            DeviceInfo.TYPE type = mCurrentDevice != null ? mCurrentDevice.Type : DeviceInfo.TYPE.UNKNOWN;
+            RelayStateChange(type == DeviceInfo.TYPE.WIFIDEVICE ? MainFormState.WifiPhoneConnected
+                : type == DeviceInfo.TYPE.USBSTORAGE ? MainFormState.StorageConnected : MainFormState.AndroidPhoneConnected);
         }
 
 	private void ApplyFormState(MainFormState pState)
