@@ -2,6 +2,7 @@
 // (Debian package aapt) and passes aapt's output and exit code back unchanged.
 using System;
 using System.Diagnostics;
+using System.IO;
 
 static class ApkHelperTool
 {
@@ -10,7 +11,9 @@ static class ApkHelperTool
         string[] quoted = new string[args.Length];
         for (int i = 0; i < args.Length; i++)
         {
-            quoted[i] = "\"" + args[i].Replace("\"", "\\\"") + "\"";
+            // A Windows path as the program builds it (backslashes, read through MONO_IOMAP) names the file with slashes here.
+            string arg = args[i].Contains("\\") && File.Exists(args[i].Replace('\\', '/')) ? args[i].Replace('\\', '/') : args[i];
+            quoted[i] = "\"" + arg.Replace("\"", "\\\"") + "\"";
         }
         ProcessStartInfo psi = new ProcessStartInfo("aapt", string.Join(" ", quoted));
         psi.UseShellExecute = false;

@@ -148,7 +148,8 @@ def auth_api(op, p, key):
         h = secrets.token_hex(8)
         s["captchas"][h] = STATE.captcha_answer
         STATE.save()
-        return envelope(1, {"hash": h, "url": "http://203.0.113.10/auth/captcha/%s.png" % h})
+        # Relative to the API folder: the client (WebImageDownload.GetPath) puts it after ".../auth".
+        return envelope(1, {"hash": h, "url": "./captcha/%s.png" % h})
     if op == "Register":
         if not login or not p.get("password"):
             return envelope(3006)
@@ -454,7 +455,7 @@ def account_app(cmd, form, headers):
         s["cookies"][token] = u["email"]
         STATE.save()
         return js({"error": 0, "msg": "ok", "member": member(u)},
-                  headers={"Set-Cookie": "wdj_auth=%s; path=/; domain=account.example" % token})
+                  headers={"Set-Cookie": "fenvilia_auth=%s; path=/; domain=account.example" % token})
 
     cookie = (headers.get("Cookie") or "").split(";")[0].strip()
     token = cookie.split("=", 1)[1] if "=" in cookie else cookie
@@ -508,7 +509,7 @@ def account_page(q, form, method):
                 STATE.s["cookies"][token] = u["email"]
                 STATE.save()
             return page("login", "<p class=\"ok\">signed in as %s</p>" % html.escape(u["email"]),
-                        headers={"Set-Cookie": "wdj_auth=%s; path=/" % token})
+                        headers={"Set-Cookie": "fenvilia_auth=%s; path=/" % token})
         return page("login", form_html % ("login", "login"))
     if do == "register":
         if method == "POST":
@@ -522,7 +523,7 @@ def account_page(q, form, method):
             return page("register", "<p class=\"ok\">registered %s</p>" % html.escape(email))
         return page("register", form_html % ("register", "register"))
     if do == "soft_logout":
-        return page("logout", "<p class=\"ok\">signed out</p>", headers={"Set-Cookie": "wdj_auth=; path=/"})
+        return page("logout", "<p class=\"ok\">signed out</p>", headers={"Set-Cookie": "fenvilia_auth=; path=/"})
     return None
 
 

@@ -10,4 +10,10 @@ BIN=${CLOUD_STUB_BIN:-$HERE/../../build/bin}
 CLOUD_STUB_PROXY_PORT=${1:-${CLOUD_STUB_PORT:-18080}}
 export CLOUD_STUB_PROXY_PORT
 cd "$BIN" || exit 1
+# The setting is stored in the program's app data folder (CommonApplicationData: /usr/share under Mono).
+DATA=/usr/share/ObveVanNorviTec
+if ! [ -w "$DATA" ] && ! { [ ! -e "$DATA" ] && [ -w /usr/share ]; }; then
+    echo "use-proxy.sh: $DATA is not writable; once, as root: mkdir -p $DATA && chown -R $(id -un) $DATA" >&2
+    exit 1
+fi
 exec csharp -r:"$BIN/CoreUtils.dll" -r:"$BIN/Newtonsoft.Json.dll" "$HERE/use-proxy.csx"

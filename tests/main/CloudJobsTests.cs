@@ -8,8 +8,12 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.View;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
+using static DALMEVIA.Tests.PageCalls;
 using ProxyMgr = CoreUtils.Network.Utilitis.ProxyMgr;
 
 namespace DALMEVIA.Tests.Main
@@ -19,6 +23,7 @@ namespace DALMEVIA.Tests.Main
     /// stand-in (stubs/cloud, 127.0.0.1:18080 or $CLOUD_STUB_PORT), so the hosts named in the code
     /// are answered there. Classes that build their own WebRequest (CloudApi) take the process
     /// default proxy, which is set to the same address, as http_proxy does for the program.
+    /// The market install needs the phone stand-in too (stubs/phone, adb.exe beside the runner).
     /// </summary>
     public class CloudJobsTests : IDisposable
     {
@@ -48,61 +53,17 @@ namespace DALMEVIA.Tests.Main
             try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; }
         }
 
-        static void Pump(Func<bool> done, int waitMs)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(waitMs);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
-
-        /// <summary>
-        /// Creates the view as MainForm does, and returns a function that routes a page call
-        /// through RequestRouter.RouteRequest (where MainForm sends every JavaScript call).
-        /// Every message the view sends MainForm is collected in <paramref name="messages"/>.
-        /// </summary>
-        static Action<string, string> OpenView(ViewFactory.ViewType type, string page, List<CallbackMessageEventArgs> messages)
-        {
-            MainForm.MessageHandler handler = e => { lock (messages) messages.Add(e); };
-            WebView view = ViewFactory.CreateView(type, new Panel(), handler, (s, a) => { },
-                Path.Combine(Path.GetTempPath(), page + ".html"), null, false);
-            view.SetEventHandler(new MessageEventHandler(handler));
-            Pump(() => view.IsPageReady(), 5000);
-
-            Type routerType = typeof(ViewFactory).Assembly.GetType("RequestRouting.RequestRouter");
-            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
-            MethodInfo route = routerType.GetMethod("RouteRequest");
-            return (operation, arg) =>
-            {
-                object[] args = new object[route.GetParameters().Length];
-                args[0] = page;
-                args[1] = operation;
-                args[2] = arg;
-                args[5] = view;
-                route.Invoke(router, args);
-            };
-        }
-
-        static CallbackMessageEventArgs WaitFor(List<CallbackMessageEventArgs> messages, Func<CallbackMessageEventArgs, bool> match, int waitMs)
-        {
-            CallbackMessageEventArgs found = null;
-            Pump(() => { lock (messages) found = messages.Find(m => match(m)); return found != null; }, waitMs);
-            return found;
-        }
-
         [Fact]
         public void UpdateCheck_FindsTheNewerVersion_DownloadsIt_AndTheUpgradeDialogOffersIt()
         {
             // The welcome page asks for the update check; AutoUpgrade reads the update server's
             // {"version","address","patch"} (the stand-in offers 9.9.9.0) against this version.
             var messages = new List<CallbackMessageEventArgs>();
-            Action<string, string> route = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
+            WebView view = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
             string installer = CoreUtils.Common.Config.GetOfflineAutoUpgradeFileName();
             File.Delete(installer);
 
-            route("checkupdate", null);
+            RouteRequest(view, "welcome", "checkupdate", null);
             CallbackMessageEventArgs check = WaitFor(messages, m => (m.Arg ?? "").Contains("checkupdate"), 30000);
             Assert.NotNull(check);
             Assert.Contains("\"hasUpdate\":true", check.Arg);
@@ -110,7 +71,7 @@ namespace DALMEVIA.Tests.Main
 
             // Starting the update downloads the offered installer to where the upgrade dialog
             // runs it from, then asks MainForm for the dialog.
-            route("startupdate", null);
+            RouteRequest(view, "welcome", "startupdate", null);
             CallbackMessageEventArgs install = WaitFor(messages, m => m.Operation == "_installUpdate_", 30000);
             Assert.NotNull(install);
             Assert.True(File.Exists(installer));
@@ -140,16 +101,16 @@ namespace DALMEVIA.Tests.Main
             // the import manager downloads them into the offline video folder.
             string folder = CoreUtils.Common.Config.GetOfflineVideoPath();
             foreach (string old in Directory.GetFiles(folder, "Seed clip (Youku)*")) File.Delete(old);
-            ViewFactory.CreateView(ViewFactory.ViewType.TASK, new Panel(), e => { }, (s, a) => { }, Path.Combine(Path.GetTempPath(), "task.html"), null, false);
             var messages = new List<CallbackMessageEventArgs>();
-            Action<string, string> route = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+            OpenView(ViewFactory.ViewType.TASK, "task", messages);
+            WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
 
-            route("addinternettask", "{\"url\":\"http://v.youku.com/v_show/id_XMTIzNDU2.html\"}");
+            RouteRequest(view, "video", "addinternettask", "{\"url\":\"http://v.youku.com/v_show/id_XMTIzNDU2.html\"}");
 
             // Both parts downloaded (Video_Downloaded at 100 %); they carry the title the page gave.
             string downloaded = (string)typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Properties.ResourcesVideo")
                 .GetProperty("Video_Downloaded", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            Assert.NotNull(WaitFor(messages, m => (m.ErrCode ?? "").Contains("\"percentage\":100.0,\"message\":\"" + downloaded + "\""), 30000));
+            Assert.NotNull(WaitFor(messages, m => (m.Arg ?? "").Contains("\"percentage\":100.0,\"message\":\"" + downloaded + "\""), 30000));
             string[] parts = Directory.GetFiles(folder, "Seed clip (Youku).Part*");
             Assert.Equal(2, parts.Length);
             Assert.All(parts, p => Assert.StartsWith("FLV", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(p), 0, 3)));
@@ -180,10 +141,60 @@ namespace DALMEVIA.Tests.Main
             // The search page's call: the site parsers read the search pages of the stand-in's
             // seed catalogue and the results go back to the page.
             var messages = new List<CallbackMessageEventArgs>();
-            Action<string, string> route = OpenView(ViewFactory.ViewType.MUSIC, "music", messages);
-            route("music_import_internet_search", "{\"keyword\":\"seed\",\"start\":0,\"reqcount\":10}");
+            WebView view = OpenView(ViewFactory.ViewType.MUSIC, "music", messages);
+            RouteRequest(view, "music", "music_import_internet_search", "{\"keyword\":\"seed\",\"start\":0,\"reqcount\":10}");
             CallbackMessageEventArgs found = WaitFor(messages, m => ((m.Arg ?? "") + m.ErrCode).Contains("Seed Song One"), 20000);
             Assert.NotNull(found);
+        }
+
+        [Fact]
+        public void Market_AppDownloads_AndInstallsOnThePhone()
+        {
+            // The phone as the start-up connect leaves it: the adb work device, the daemon link,
+            // its system info known (the phone stand-in, adb.exe beside the program).
+            IDeviceMonitor monitor = ConnectionMgr.GetInstance().GetDeviceMonitor();
+            monitor.ConnectedAndroidDevice = monitor.GetAndroidDevices(true).Find(d => d.adbName == "STUB0001");
+            ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.ADB, null, 0);
+            Type cache = typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync");
+            object sync = cache.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            cache.GetMethod("SetDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, new object[] { new DeviceSystemInfo() });
+            try
+            {
+                var messages = new List<CallbackMessageEventArgs>();
+                WebView taskView = OpenView(ViewFactory.ViewType.TASK, "task", messages);
+                WebView appView = OpenView(ViewFactory.ViewType.APP, "appslist", messages);
+
+                // The market lists the app to the page (the message's Arg is what MainForm hands the
+                // page); its download button sends the app's item back.
+                RouteRequest(appView, "appslist", "appsearch", "{\"keyword\":\"seed notes\"}");
+                CallbackMessageEventArgs list = WaitFor(messages, m => (m.Arg ?? "").Contains("downloadUrl"), 20000);
+                Assert.NotNull(list);
+                JToken app = JObject.Parse(list.Arg).SelectToken("$..apps[0]");
+                lock (messages) messages.Clear();
+                RouteRequest(appView, "appslist", "appdownload", app.ToString(Formatting.None));
+
+                // Downloaded, the install of a market app for a phone on USB waits in the task
+                // list for the user's start; started, it runs adb install on the phone.
+                CallbackMessageEventArgs waiting = WaitFor(messages, m => Text(m, false).Contains("\"isShowStartIcon\":true"), 30000);
+                Assert.NotNull(waiting);
+                lock (messages) messages.Clear();
+                JToken row = JObject.Parse(Text(waiting, false)).SelectToken("body.content");
+                RouteRequest(taskView, "task", "taskStart", new JObject { ["id"] = row["id"], ["type"] = row["type"] }.ToString(Formatting.None));
+                string finished = (string)typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Properties.Resources")
+                    .GetProperty("Task_Finished", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                CallbackMessageEventArgs done = WaitFor(messages, m => Text(m, false).Contains("\"state\":\"" + finished + "\""), 30000);
+                Assert.NotNull(done);
+
+                // The phone's app list, read afresh, holds the market app.
+                lock (messages) messages.Clear();
+                RouteRequest(appView, "application", "apprefresh", "{}");
+                Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"com.example.seedapp\""), 15000));
+            }
+            finally
+            {
+                cache.GetMethod("ClearCacheDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, null);
+                monitor.ClearConnectedDevice();
+            }
         }
 
         static Form FindOpenForm<T>() where T : Form

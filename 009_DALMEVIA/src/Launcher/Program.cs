@@ -60,6 +60,9 @@ namespace Launcher
         private const int SW_SHOWNOACTIVATE = 4;
 
         static SplashForm mSplashForm = null;
+        // Set once the splash is on screen: until then MainForm is not built (Mono's fonts are not
+        // safe while two threads create their first forms).
+        static readonly ManualResetEvent mSplashShown = new ManualResetEvent(false);
         // 异常退出情况可能无法释放Mutex 所以增加一个flag来判定一下exe是否已经启动
         static Mutex mMutexNorvitec = null;
         static bool mutexNeedCreated = false;
@@ -464,6 +467,7 @@ namespace Launcher
             try
             {
                 splashThread.Start((object)mCultureSettings);
+                mSplashShown.WaitOne(5000);
             }
             catch (System.Threading.ThreadStateException /*ex*/)
             {
@@ -650,6 +654,7 @@ namespace Launcher
             {
                 mSplashForm = new SplashForm(o);
                 mSplashForm.mCancellationToken = mCTS.Token;
+                mSplashForm.Shown += delegate { mSplashShown.Set(); };
                 mSplashForm.ShowDialog();
             }
             catch (System.Threading.ThreadAbortException /*ex*/)

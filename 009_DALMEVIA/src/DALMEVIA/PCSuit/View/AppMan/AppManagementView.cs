@@ -97,7 +97,7 @@ namespace DALMEVIA.PCSuit
         {
             if (EventHandler != null && mPageReady)
             {
-                NotifyMainForm(this, EventHandler, null, JsonConvert.SerializeObject(response));
+                NotifyMainForm(this, EventHandler, null, JsonConvert.SerializeObject(response), null);
             }
             else
             {

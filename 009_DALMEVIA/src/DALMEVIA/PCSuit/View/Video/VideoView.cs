@@ -304,7 +304,7 @@ namespace DALMEVIA.PCSuit.View.Video
         {
             if (EventHandler != null && mPageReady)
             {              
-                NotifyMainForm(this, EventHandler, null, JsonConvert.SerializeObject(response));
+                NotifyMainForm(this, EventHandler, null, JsonConvert.SerializeObject(response), null);
             }
             else if(!mPageReady)
             {                
