@@ -60,6 +60,7 @@ namespace WebKit
             mDebug = debug;
             mAddress.Dock = DockStyle.Top;
             mAddress.AutoEllipsis = true;
+            mAddress.UseMnemonic = false;
             mScriptList.Dock = DockStyle.Fill;
             mScriptList.HorizontalScrollbar = true;
             mCallLine.Dock = DockStyle.Bottom;
