@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -136,28 +137,44 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
-        public void Music_InternetSearch_ListsTheSeedSongs()
+        public void Music_InternetSearch_ListsAndDownloadsASeedSong()
         {
             // The search page's call: the site parsers read the search pages of the stand-in's
             // seed catalogue and the results go back to the page.
             var messages = new List<CallbackMessageEventArgs>();
+            OpenView(ViewFactory.ViewType.TASK, "task", messages);
             WebView view = OpenView(ViewFactory.ViewType.MUSIC, "music", messages);
             RouteRequest(view, "music", "music_import_internet_search", "{\"keyword\":\"seed\",\"start\":0,\"reqcount\":10}");
-            CallbackMessageEventArgs found = WaitFor(messages, m => ((m.Arg ?? "") + m.ErrCode).Contains("Seed Song One"), 20000);
+            CallbackMessageEventArgs found = WaitFor(messages, m => m.Operation == "music_import_internet_search" && Text(m, false).Contains("Seed Song One"), 20000);
             Assert.NotNull(found);
+
+            // The page adds the first listed song it can add (one not in the import list yet) and
+            // starts the import: the song is downloaded into the music download folder and sent on
+            // to the phone's SD card (kept in the phone stand-in's data folder).
+            JToken song = JObject.Parse(found.Arg).SelectTokens("$.items[?(@.canadd == true)]").First();
+            string file = (string)song["filename"];
+            string onPhone = Path.Combine(Environment.GetEnvironmentVariable("PHONE_STUB_DIR") ?? "/tmp/phone-stub-test", "storage/sdcard/music", (string)song["caption"]);
+            File.Delete(file);
+            File.Delete(onPhone);
+            ConnectPhone(true);
+            try
+            {
+                RouteRequest(view, "music", "music_import_internet_search_select", song.ToString(Formatting.None));
+                RouteRequest(view, "music", "music_import_internet_start", "{\"kuwo\":false,\"listname\":\"\"}");
+                Func<bool> sent = () => File.Exists(onPhone) && File.Exists(file) && new FileInfo(onPhone).Length == new FileInfo(file).Length;
+                Pump(sent, 30000);
+                Assert.True(sent());
+            }
+            finally
+            {
+                ConnectPhone(false);
+            }
         }
 
         [Fact]
         public void Market_AppDownloads_AndInstallsOnThePhone()
         {
-            // The phone as the start-up connect leaves it: the adb work device, the daemon link,
-            // its system info known (the phone stand-in, adb.exe beside the program).
-            IDeviceMonitor monitor = ConnectionMgr.GetInstance().GetDeviceMonitor();
-            monitor.ConnectedAndroidDevice = monitor.GetAndroidDevices(true).Find(d => d.adbName == "STUB0001");
-            ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.ADB, null, 0);
-            Type cache = typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync");
-            object sync = cache.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-            cache.GetMethod("SetDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, new object[] { new DeviceSystemInfo() });
+            ConnectPhone(true);
             try
             {
                 var messages = new List<CallbackMessageEventArgs>();
@@ -192,9 +209,29 @@ namespace DALMEVIA.Tests.Main
             }
             finally
             {
-                cache.GetMethod("ClearCacheDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, null);
-                monitor.ClearConnectedDevice();
+                ConnectPhone(false);
             }
+        }
+
+        /// <summary>
+        /// The phone as the start-up connect leaves it: the adb work device, the daemon link, its
+        /// system info known, 1 GB free on its SD card (the phone stand-in, adb.exe beside the
+        /// program); or disconnected.
+        /// </summary>
+        static void ConnectPhone(bool connect)
+        {
+            IDeviceMonitor monitor = ConnectionMgr.GetInstance().GetDeviceMonitor();
+            Type cache = typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync");
+            object sync = cache.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            if (connect)
+            {
+                monitor.ConnectedAndroidDevice = monitor.GetAndroidDevices(true).Find(d => d.adbName == "STUB0001");
+                ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.ADB, null, 0);
+                cache.GetMethod("SetDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, new object[] { new DeviceSystemInfo { sdAvailable = "1073741824" } });
+                return;
+            }
+            cache.GetMethod("ClearCacheDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, null);
+            monitor.ClearConnectedDevice();
         }
 
         static Form FindOpenForm<T>() where T : Form

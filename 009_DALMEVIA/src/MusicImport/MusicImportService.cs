@@ -536,9 +536,9 @@ namespace MusicImport
                     continue;
                 }
 
-                // Only READY tasks are announced in the panel. The auto-fetch flag and target list
-                // name are applied here, so they must be set before any transfer starts.
-                if (t2.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.READY)
+                // Only NEW tasks are made READY and announced in the panel. The auto-fetch flag and
+                // target list name are applied here, so they must be set before any transfer starts.
+                if (t2.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.NEW)
                 {
                     t2.Status = DALMEVIA.PCSuit.Adapter.Music.TaskStatus.READY;
                     t2.Autolrcpic = bautoget;
