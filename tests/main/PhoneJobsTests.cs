@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService;
@@ -14,7 +17,8 @@ namespace DALMEVIA.Tests.Main
     /// The phone jobs against the phone stand-in (tests/run.sh starts it, with adb.exe beside the
     /// program): the connect MainForm runs at start (device list, adb, daemon, system link) up to
     /// the welcome page's device info, a contact added, listed and deleted through the contact
-    /// adapters, and an SMS sent through the SMS adapter that the phone then lists as sent.
+    /// adapters, an SMS sent through the SMS adapter that the phone then lists as sent, and an SMS
+    /// arriving on the phone reaching MainForm's notification handler (the tray balloon).
     /// </summary>
     public class PhoneJobsTests : IDisposable
     {
@@ -144,6 +148,29 @@ namespace DALMEVIA.Tests.Main
             Assert.NotNull(stored);
             Assert.Equal("13800138123", stored.address);
             Assert.Equal(SMS.Type.SENT, stored.type);
+        }
+
+        [Fact]
+        public void SmsArrivingOnThePhone_ReachesTheNotificationHandler()
+        {
+            // The daemon pushes the SMS notice (type 11) on the system link the system adapter keeps open.
+            ConnectPhone();
+            SystemNotification sms = null;
+            object sys = App.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter").GetMethod("GetInstance").Invoke(null, null);
+            Assert.True((bool)sys.GetType().GetMethod("RequestSystemNotification").Invoke(sys, new object[]
+                { new NormalSystemNotificationCallBack(n => { if (n != null && n.Type == 11) sms = n; }) }), "system link");
+
+            Process arrive = Process.Start(new ProcessStartInfo("python3",
+                "\"" + Path.Combine(RepoRoot(), "stubs", "phone", "phone.py") + "\" sms-receive 13800138077 \"Are you there?\"") { UseShellExecute = false });
+            arrive.WaitForExit(10000);
+            Pump(() => sms != null, 15000);
+
+            Assert.NotNull(sms);
+            bool found = false;
+            foreach (DataRow row in sms.message.Rows)
+                foreach (object cell in row.ItemArray)
+                    found |= CoreUtils.Common.TypeConvert.BinaryObjectToString(cell) == "Are you there?";
+            Assert.True(found);
         }
     }
 }

@@ -198,9 +198,7 @@ namespace DALMEVIA.Tests.Main
     {
         static ShellWithPhoneTests()
         {
-            // The runner works in build/tests, two levels below the repository root.
-            if (Environment.GetEnvironmentVariable("WIN32_STUB_DEVICES") == null)
-                Environment.SetEnvironmentVariable("WIN32_STUB_DEVICES", System.IO.Path.GetFullPath("../../stubs/phone/usb-devices.txt"));
+            Environment.SetEnvironmentVariable("WIN32_STUB_DEVICES", System.IO.Path.Combine(PageCalls.RepoRoot(), "stubs", "phone", "usb-devices.txt"));
         }
 
         /// <summary>Ends the system link as the system adapter does when the device goes away.</summary>

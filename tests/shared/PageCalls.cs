@@ -87,6 +87,12 @@ namespace DALMEVIA.Tests
             return found;
         }
 
+        /// <summary>The repository root (where the stand-ins are), from the calling test file's path tests/<part>/<file>.cs.</summary>
+        public static string RepoRoot([System.Runtime.CompilerServices.CallerFilePath] string source = null)
+        {
+            return Path.GetDirectoryName(Path.GetDirectoryName(Path.GetDirectoryName(source)));
+        }
+
         /// <summary>Runs the UI message loop until <paramref name="done"/> or the time is up.</summary>
         public static void Pump(Func<bool> done, int waitMs)
         {

@@ -93,6 +93,28 @@ namespace DALMEVIA.Tests.Video
             Assert.StartsWith(firstAddress, result.videoList[0].videoParts[0]);
         }
 
+        [Fact]
+        public void AddressesFoundThroughALinkedPageAreKeptUnderTheGivenPage()
+        {
+            // The video import's download log reads what a resolve found under the page the user gave.
+            const string share = "http://share.renren.com/share/GetShare.do?id=8";
+            CloudAddressResolver resolver = CloudAddressResolver.GetInstance();
+            int sid = -1;
+            ManualResetEvent done = new ManualResetEvent(false);
+            EventHandler<ResolveResultArgs> handler = (s, e) => { lock (resolver) if (e.sid == sid) done.Set(); };
+            resolver.EventHandler += handler;
+            try
+            {
+                lock (resolver) sid = resolver.GetFlvAddress(share);
+                Assert.True(done.WaitOne(60000), "no result");
+            }
+            finally
+            {
+                resolver.EventHandler -= handler;
+            }
+            Assert.Equal(new[] { "http://v.ku6.example/a.flv", "http://v.ku6.example/b.flv" }, CloudAddressResolver.DictOriginalUrl2VideoDownloaded[share].ListParsedUrl);
+        }
+
         public void Dispose()
         {
             if (mSavedProxy != null) CoreProxy.SetProxy(mSavedProxy);
