@@ -213,27 +213,6 @@ namespace DALMEVIA.Tests.Main
             }
         }
 
-        /// <summary>
-        /// The phone as the start-up connect leaves it: the adb work device, the daemon link, its
-        /// system info known, 1 GB free on its SD card (the phone stand-in, adb.exe beside the
-        /// program); or disconnected.
-        /// </summary>
-        static void ConnectPhone(bool connect)
-        {
-            IDeviceMonitor monitor = ConnectionMgr.GetInstance().GetDeviceMonitor();
-            Type cache = typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync");
-            object sync = cache.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-            if (connect)
-            {
-                monitor.ConnectedAndroidDevice = monitor.GetAndroidDevices(true).Find(d => d.adbName == "STUB0001");
-                ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.ADB, null, 0);
-                cache.GetMethod("SetDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, new object[] { new DeviceSystemInfo { sdAvailable = "1073741824" } });
-                return;
-            }
-            cache.GetMethod("ClearCacheDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, null);
-            monitor.ClearConnectedDevice();
-        }
-
         static Form FindOpenForm<T>() where T : Form
         {
             foreach (Form f in Application.OpenForms)

@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.ImageUtils.Gif;
+using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.View;
 using Xunit;
 using static DALMEVIA.Tests.PageCalls;
@@ -13,23 +16,50 @@ namespace DALMEVIA.Tests.Main
     /// <summary>
     /// The photo, video and e-book pages: a page call goes through the program's router
     /// (RequestRouter.RouteRequest, where MainForm sends every JavaScript call) to the view's
-    /// handler, and the view answers the page through MainForm's message handler. Also the GIF
-    /// maker's encoder.
+    /// handler, and the view answers the page through MainForm's message handler; the photo and
+    /// video lists come from the phone stand-in (tests/run.sh starts it). Also the GIF maker's
+    /// encoder.
     /// </summary>
     public class MediaViewsTests
     {
         [Fact]
-        public void Photo_RefreshPhotos_ReachesPhotoView()
+        public void Photo_RefreshPhotos_ListsThePhonesPhotos()
         {
-            string answer = Route(ViewFactory.ViewType.PHOTO, "photo", "refreshphotos", "", "startaction", 5000);
-            Assert.NotNull(answer);
+            ConnectPhone(true);
+            try
+            {
+                var messages = new List<CallbackMessageEventArgs>();
+                WebView view = OpenView(ViewFactory.ViewType.PHOTO, "photo", messages);
+                RouteRequest(view, "photo", "refreshphotos", "");
+                // The phone's list (3 seed photos) comes first, then its thumbnails.
+                CallbackMessageEventArgs found = WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"IMG_0001.png\""), 30000);
+                Assert.NotNull(found);
+                Assert.Contains("\"display_name\":\"IMG_0002.png\"", found.Arg);
+                Assert.Contains("\"display_name\":\"sunset.png\"", found.Arg);
+            }
+            finally
+            {
+                ConnectPhone(false);
+            }
         }
 
         [Fact]
-        public void Video_ShowVideosFromCache_ReachesVideoView()
+        public void Video_ShowVideosForceRefresh_ListsThePhonesVideos()
         {
-            string answer = Route(ViewFactory.ViewType.VIDEO, "video", "showvideos", "{\"forceRefresh\":false}", "finishrefresh", 5000);
-            Assert.NotNull(answer);
+            ConnectPhone(true);
+            try
+            {
+                var messages = new List<CallbackMessageEventArgs>();
+                WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+                RouteRequest(view, "video", "showvideos", "{\"forceRefresh\":true}");
+                CallbackMessageEventArgs found = WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"clip1.mp4\""), 30000);
+                Assert.NotNull(found);
+                Assert.Contains("\"display_name\":\"clip2.3gp\"", found.Arg);
+            }
+            finally
+            {
+                ConnectPhone(false);
+            }
         }
 
         [Fact]

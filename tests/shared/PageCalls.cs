@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.View;
 
 namespace DALMEVIA.Tests
@@ -85,6 +86,27 @@ namespace DALMEVIA.Tests
             CallbackMessageEventArgs found = null;
             Pump(() => { lock (messages) found = messages.Find(m => match(m)); return found != null; }, waitMs);
             return found;
+        }
+
+        /// <summary>
+        /// The phone as the start-up connect leaves it: the adb work device, the daemon link, its
+        /// system info known, 1 GB free on its SD card (the phone stand-in, adb.exe beside the
+        /// program); or disconnected.
+        /// </summary>
+        public static void ConnectPhone(bool connect)
+        {
+            IDeviceMonitor monitor = ConnectionMgr.GetInstance().GetDeviceMonitor();
+            Type cache = typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync");
+            object sync = cache.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            if (connect)
+            {
+                monitor.ConnectedAndroidDevice = monitor.GetAndroidDevices(true).Find(d => d.adbName == "STUB0001");
+                ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.ADB, null, 0);
+                cache.GetMethod("SetDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, new object[] { new DeviceSystemInfo { sdAvailable = "1073741824" } });
+                return;
+            }
+            cache.GetMethod("ClearCacheDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, null);
+            monitor.ClearConnectedDevice();
         }
 
         /// <summary>The repository root (where the stand-ins are), from the calling test file's path tests/<part>/<file>.cs.</summary>

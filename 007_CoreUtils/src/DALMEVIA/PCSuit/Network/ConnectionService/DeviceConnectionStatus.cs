@@ -36,9 +36,9 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
         /// </summary>
         Invalid,
         // States, connection kinds and device kinds the photo, video and e-book code reads.
-        ANDROID_PAD, ANDROID_PHONE, ConnectError, Connected,
+        ANDROID_PAD, ConnectError, Connected,
         DiskDrive, Initialization, LIMIT_MODE, MTP, MassStorage, NO_SD,
-        NetworkConnected, Offline_ConnectPullOut, Online_Local,
+        Offline_ConnectPullOut, Online_Local,
         OtgConnect, OtgConnectFailed, OtgConnectStatus, RECONNECTED, SDMode, SD_MODE,
         SD_MODE_SUCCESS, UNINITIALIZED, USB_DK, WAITTING_INITDISK, WINDOWS_PHONE,
         WithoutNetwork,
@@ -56,6 +56,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
         WifiConnected, Wp, android, error, none, normal, sdcardNotMounted, storage,
         // Other names for the same states: phone linked through the daemon (USB/adb), over Wi-Fi, on MTP, not linked.
         USB = Connected, ADB = Connected, SUCCESS = Connected, Online_Adb = Connected, USBConnected = Connected, CONNECTED = Connected, CONNECTED_ON_USB = Connected, CONNECT_BY_USB = Connected, AUTHENTIATED = Connected, Phone = Connected,
+        NetworkConnected = Connected, ANDROID_PHONE = Connected,
         Online_Wifi = WifiConnected, CONNECTED_ON_WIFI = WifiConnected, WLAN = WifiConnected, ANDROID_WIFI = WifiConnected,
         MTPConnected = MTP, CONNECTED_ON_MTP = MTP, WPD = MTP,
         Disconnect = Offline, Disconnected = Offline, DISCONNECTED = Offline, DeviceDisConnected = Offline, NotConnected = Offline, NO_DEVICE = Offline, OFFLINE = Offline, DeviceNotConnect = Offline,
