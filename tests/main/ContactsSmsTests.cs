@@ -77,6 +77,10 @@ namespace DALMEVIA.Tests.Main
             ConnectPhone();
             var messages = new List<CallbackMessageEventArgs>();
             WebView view = OpenView(ViewFactory.ViewType.SMS, "smslist", messages);
+            // The list is shown first, as a person searches the messages they see.
+            RouteRequest(view, "smslist", "showsms", "{}");
+            Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("lunch"), 15000));
+            lock (messages) messages.Clear();
             view.DoSearch("lunch");
             CallbackMessageEventArgs answer = WaitFor(messages, m => Text(m, false).Contains("searchsms"), 15000);
             // The search box is cleared as MainForm's clearsearch does, so the list shows again.
