@@ -14,7 +14,7 @@ namespace DALMEVIA.Tests.Main
 {
     /// <summary>
     /// Page jobs that change the phone or its link: contact groups, deleting an SMS, uninstalling
-    /// an app, setting a ringtone and disconnecting the phone. Each call goes through the
+    /// an app and setting a ringtone (disconnecting: DisconnectTests). Each call goes through the
     /// program's router (RequestRouter.RouteRequest) to the view's handler and on to the phone
     /// stand-in (tests/run.sh starts it, with adb.exe beside the program).
     /// </summary>
@@ -96,7 +96,7 @@ namespace DALMEVIA.Tests.Main
             // The app is put on the phone first with adb, as a local install does.
             IDeviceMgr adb = ConnectionMgr.GetInstance().GetDeviceMgr();
             adb.SetWorkDevice("STUB0001");
-            string apk = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(Source())), "apkinstaller", "demo.apk");
+            string apk = Path.Combine(RepoRoot(), "tests", "apkinstaller", "demo.apk");
             Assert.True(adb.Install(apk, true, false), "adb install");
 
             var messages = new List<CallbackMessageEventArgs>();
@@ -148,7 +148,14 @@ namespace DALMEVIA.Tests.Main
                 cache.GetMethod("ClearCacheDeviceSystemInfo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sync, null);
             }
         }
+    }
 
+    /// <summary>
+    /// Disconnecting the phone from the welcome page, in a process of its own: no other test's
+    /// adapters may pick the phone again while it is dropped.
+    /// </summary>
+    public class DisconnectTests
+    {
         [Fact]
         public void Welcome_DisconnectDevice_DropsThePhoneAndShowsTheDisconnectedView()
         {
@@ -158,11 +165,6 @@ namespace DALMEVIA.Tests.Main
             string answer = Route(ViewFactory.ViewType.WELCOME, "welcome", "disconnectdevice", null, "SWITCH_DISCONNECT_VIEW", 5000, withOperation: true);
             Assert.NotNull(answer);
             Assert.Null(monitor.ConnectedAndroidDevice);
-        }
-
-        static string Source([System.Runtime.CompilerServices.CallerFilePath] string path = null)
-        {
-            return path;
         }
     }
 }

@@ -60,7 +60,8 @@ namespace DALMEVIA.PCSuit.View.Search
         public void Update(List<SMS> data)
         {
             {
-                mData = data;
+                // A copy: the SMS adapter keeps filling its own list while a search reads this one.
+                mData = data == null ? null : new List<SMS>(data);
                 state = SearchEngineState.READY;
             }
         }
