@@ -1,12 +1,6 @@
 using System;
-using System.Diagnostics;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using CoreUtils.Cloud;
 using CoreUtils.Common;
-using CoreUtils.Network.Utilitis;
 using Xunit;
 
 namespace DALMEVIA.Tests.Core
@@ -17,38 +11,11 @@ namespace DALMEVIA.Tests.Core
     /// </summary>
     public class CloudLoginTests : IDisposable
     {
-        private readonly IWebProxy mDefaultProxy = WebRequest.DefaultWebProxy;
-
-        public CloudLoginTests()
-        {
-            PointProgramAtCloudStandIn();
-        }
+        private readonly CloudStandIn mCloud = new CloudStandIn();
 
         public void Dispose()
         {
-            WebRequest.DefaultWebProxy = mDefaultProxy;
-            ProxyMgr.SetProxyType(ProxyMgr.ProxyType.NONE);
-        }
-
-        private static void PointProgramAtCloudStandIn()
-        {
-            string port = Environment.GetEnvironmentVariable("CLOUD_STUB_PORT") ?? "18080";
-            if (!Listening(int.Parse(port)) && File.Exists("stubs/cloud/start.sh"))
-            {
-                Process.Start(new ProcessStartInfo("sh", "stubs/cloud/start.sh --test") { UseShellExecute = false });
-                for (int i = 0; i < 50 && !Listening(int.Parse(port)); i++) Thread.Sleep(100);
-            }
-            // The program's own setting (kept in memory, not committed to the user's file).
-            ProxyMgr.SetProxy(new ProxyMgr.Proxy { Ip = "127.0.0.1", Port = port, User = "", Password = "" });
-            ProxyMgr.SetProxyType(ProxyMgr.ProxyType.USER_PROXY);
-            // CloudApi builds its requests without ProxyMgr, so they take the process default.
-            ProxyMgr.Proxy proxy = ProxyMgr.GetProxy();
-            WebRequest.DefaultWebProxy = new WebProxy(proxy.Ip, int.Parse(proxy.Port));
-        }
-
-        private static bool Listening(int port)
-        {
-            try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; }
+            mCloud.Dispose();
         }
 
         [Fact]

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -15,12 +14,11 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static DALMEVIA.Tests.PageCalls;
-using ProxyMgr = CoreUtils.Network.Utilitis.ProxyMgr;
 
 namespace DALMEVIA.Tests.Main
 {
     /// <summary>
-    /// The jobs that reach the cloud: the program's proxy setting (ProxyMgr) points at the cloud
+    /// The jobs that reach the cloud: CloudStandIn points the program's proxy setting at the cloud
     /// stand-in (stubs/cloud, 127.0.0.1:18080 or $CLOUD_STUB_PORT), so the hosts named in the code
     /// are answered there. Classes that build their own WebRequest (CloudApi) take the process
     /// default proxy, which is set to the same address, as http_proxy does for the program.
@@ -28,30 +26,11 @@ namespace DALMEVIA.Tests.Main
     /// </summary>
     public class CloudJobsTests : IDisposable
     {
-        private readonly IWebProxy mDefaultProxy = WebRequest.DefaultWebProxy;
-
-        public CloudJobsTests()
-        {
-            string port = Environment.GetEnvironmentVariable("CLOUD_STUB_PORT") ?? "18080";
-            if (!Listening(int.Parse(port)) && File.Exists("stubs/cloud/start.sh"))
-            {
-                Process.Start(new ProcessStartInfo("sh", "stubs/cloud/start.sh --test") { UseShellExecute = false });
-                for (int i = 0; i < 50 && !Listening(int.Parse(port)); i++) Thread.Sleep(100);
-            }
-            ProxyMgr.SetProxy(new ProxyMgr.Proxy { Ip = "127.0.0.1", Port = port, User = "", Password = "" });
-            ProxyMgr.SetProxyType(ProxyMgr.ProxyType.USER_PROXY);
-            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", int.Parse(port));
-        }
+        private readonly CloudStandIn mCloud = new CloudStandIn();
 
         public void Dispose()
         {
-            WebRequest.DefaultWebProxy = mDefaultProxy;
-            ProxyMgr.SetProxyType(ProxyMgr.ProxyType.NONE);
-        }
-
-        private static bool Listening(int port)
-        {
-            try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; }
+            mCloud.Dispose();
         }
 
         [Fact]

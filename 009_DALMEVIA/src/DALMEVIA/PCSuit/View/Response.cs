@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 
 namespace DALMEVIA.PCSuit.View
 {
@@ -44,6 +45,25 @@ namespace DALMEVIA.PCSuit.View
             // Code 300 marks an intermediate progress update for the same action, not a final
             // reply.
             return new Response(callback, 300, null, content);
+        }
+
+        /// <summary>
+        /// JSON text is passed on as JSON; anything else (e.g. copied lyric text) as a string.
+        /// </summary>
+        internal static object ToContent(string arg)
+        {
+            if (string.IsNullOrEmpty(arg))
+            {
+                return null;
+            }
+            try
+            {
+                return JsonConvert.DeserializeObject(arg);
+            }
+            catch (JsonException)
+            {
+                return arg;
+            }
         }
     }
 

@@ -118,7 +118,7 @@ namespace DALMEVIA.PCSuit
                     break;
                 case AppActions.APP_TAB_SWITCH:
                 case AppActions.APP_UPGRADE_OMIT:
-                    ProcessResponse(Response.CreateNormalResponse(action, ToContent(json)));
+                    ProcessResponse(Response.CreateNormalResponse(action, Response.ToContent(json)));
                     break;
                 case AppActions.APP_INSTALL:
                 case AppActions.APP_IMPORT:
@@ -192,7 +192,7 @@ namespace DALMEVIA.PCSuit
             if (mPageReady && mIsFromWelcome)
             {
                 mIsFromWelcome = false;
-                ProcessResponse(Response.CreateNormalResponse("switchtoappslocal", ToContent(mWelcomeArg)));
+                ProcessResponse(Response.CreateNormalResponse("switchtoappslocal", Response.ToContent(mWelcomeArg)));
             }
         }
 
@@ -264,7 +264,7 @@ namespace DALMEVIA.PCSuit
 
         private void DownloadApps(string json, AppMarketDownloadLog.SourceType source)
         {
-            JToken token = ToContent(json) as JToken;
+            JToken token = Response.ToContent(json) as JToken;
             IEnumerable<JToken> items = token is JArray ? (IEnumerable<JToken>)token : new JToken[] { token };
             foreach (JToken item in items)
             {
@@ -302,7 +302,7 @@ namespace DALMEVIA.PCSuit
         private void UninstallSystemApps(string action, string json)
         {
             Dictionary<string, string> apps = new Dictionary<string, string>();
-            JArray list = ToContent(json) as JArray;
+            JArray list = Response.ToContent(json) as JArray;
             if (list != null)
             {
                 foreach (JToken item in list)
@@ -354,8 +354,8 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         private static string MarketParam(string type, string json)
         {
-            JObject param = ToContent(json) as JObject ?? new JObject();
-            if (param["keyword"] == null && ToContent(json) is JValue)
+            JObject param = Response.ToContent(json) as JObject ?? new JObject();
+            if (param["keyword"] == null && Response.ToContent(json) is JValue)
             {
                 param["keyword"] = json;
             }
@@ -386,7 +386,7 @@ namespace DALMEVIA.PCSuit
         private static List<string> ReadList(string json, string field)
         {
             List<string> result = new List<string>();
-            object content = ToContent(json);
+            object content = Response.ToContent(json);
             JToken token = content as JToken;
             if (token == null)
             {
@@ -406,22 +406,6 @@ namespace DALMEVIA.PCSuit
                 }
             }
             return result;
-        }
-
-        private static object ToContent(string arg)
-        {
-            if (string.IsNullOrEmpty(arg))
-            {
-                return null;
-            }
-            try
-            {
-                return JsonConvert.DeserializeObject(arg);
-            }
-            catch (JsonException)
-            {
-                return arg;
-            }
         }
     }
 }

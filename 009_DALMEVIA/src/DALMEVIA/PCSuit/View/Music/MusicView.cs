@@ -377,7 +377,7 @@ namespace DALMEVIA.PCSuit.View.Music
         /// </summary>
         internal void US8uNomJ1f(CallbackMessageEventArgs args)
         {
-            ProcessResponse(JsonConvert.SerializeObject(Response.CreateNormalResponse(args.Operation, ToContent(args.Arg))));
+            ProcessResponse(JsonConvert.SerializeObject(Response.CreateNormalResponse(args.Operation, Response.ToContent(args.Arg))));
         }
 
         /// <summary>
@@ -385,27 +385,9 @@ namespace DALMEVIA.PCSuit.View.Music
         /// </summary>
         internal void XHIu8A0REi(CallbackMessageEventArgs args)
         {
-            ProcessResponse(JsonConvert.SerializeObject(Response.CreateErrorResponse(args.Operation, args.ErrCode, ToContent(args.Arg))));
+            ProcessResponse(JsonConvert.SerializeObject(Response.CreateErrorResponse(args.Operation, args.ErrCode, Response.ToContent(args.Arg))));
         }
 
-        /// <summary>
-        /// JSON text is passed on as JSON; anything else (e.g. copied lyric text) as a string.
-        /// </summary>
-        private static object ToContent(string arg)
-        {
-            if (string.IsNullOrEmpty(arg))
-            {
-                return null;
-            }
-            try
-            {
-                return JsonConvert.DeserializeObject(arg);
-            }
-            catch (JsonException)
-            {
-                return arg;
-            }
-        }
         #endregion
     }
 }
