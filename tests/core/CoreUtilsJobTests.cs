@@ -284,6 +284,7 @@ namespace DALMEVIA.Tests.Core
         [Fact]
         public void UserSettingsCommitAndReload()
         {
+            Config.GetExternalTempPath();   // the app data folder exists, as the program's start leaves it (Config's folder calls)
             string path = Config.GetExternalAppDataPath() + "UserSettings.Setting";
             byte[] original = File.Exists(path) ? File.ReadAllBytes(path) : null;
             try
