@@ -429,7 +429,7 @@ class Phone:
         return {"curlist": cur, "lists": self.lists(), "songs": self.songs(), "ringtones": self.songs("is_ringtone=1"),
                 "sdcard": self.sdcard(), "complete": True}
 
-    # ---------- backup / restore service (type 8888, protobuf) ----------
+    # ---------- backup / restore service and Wi-Fi pairing (type 8888, protobuf) ----------
     MODULES = {1: ("contact", ["raw_contacts", "data"]), 2: ("contactgroup", ["groups"]), 3: ("sms", ["sms"]), 4: ("mms", ["mms"]),
                5: ("calllog", ["calls"]), 6: ("bookmark", ["p_mBrowser_bookmarks"]), 7: ("setting", []), 8: ("app", [])}
     BACKUP_DIR = "/sdcard/backup/"
@@ -489,6 +489,19 @@ class Phone:
                 yield self.response(mid, token, "vnd.pmp.item/exception", b"10007")
             else:
                 yield self.response(mid, token, "vnd.pmp.item/brprogress", self.br["progress"])
+        elif action == "getkey":
+            # Wi-Fi pairing (WifiAutoConnectAdapter): the verify code the phone shows (wifi_code) gets a new key
+            # for the client; a wrong code an empty one
+            key = b""
+            if params.get("extra_data", b"").decode("utf-8") == self.s.info("wifi_code"):
+                key = os.urandom(16)
+                with self.s.lock:
+                    self.s.set_info("wifi_key:" + params.get("client_id", b"").decode("utf-8"), base64.b64encode(key).decode())
+            yield self.response(mid, token, "vnd.pmp.dir/byte", key)
+        elif action == "authorize":
+            kept = self.s.info("wifi_key:" + params.get("client_id", b"").decode("utf-8"))
+            ok = kept is not None and base64.b64decode(kept) == params.get("secret_key", b"")
+            yield self.response(mid, token, "vnd.pmp.item/boolean", b"\x01" if ok else b"\x00")
         elif action == "startSpec":
             yield from self.run_spec(mid, token, params.get("file_name", b"backup.zip").decode("utf-8"), w.pb_parse(params.get("brspec", b"")))
         else:

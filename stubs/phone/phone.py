@@ -1,6 +1,7 @@
 #!/usr/bin/env python3
 # Stands in for an Android phone attached over USB, and for adb: starts the phone daemon on
 # 127.0.0.1:10101 and the adb server's framebuffer service on 127.0.0.1:5037 (serve), answers the
+# program's Wi-Fi probe on UDP 127.0.0.1:10104 (the phone on Wi-Fi, its daemon on 10101), answers the
 # adb command lines the program runs (adb ...), and delivers an incoming SMS (sms-receive).
 #   phone.py serve [--test] [--data DIR] [--bin DIR]
 #   phone.py adb [-s SERIAL] COMMAND ...
@@ -109,6 +110,21 @@ class Framebuffer(socketserver.BaseRequestHandler):
                 return
 
 
+class Probe(socketserver.BaseRequestHandler):
+    """Wi-Fi discovery: a probe (pmp://conn/discover, WifiDeviceMgr) gets a Response with the phone's
+    Heartbeat (client id = serial, client name, daemon port), sent back to the probing socket."""
+    def handle(self):
+        data, sock = self.request
+        req = w.pb_parse(data)
+        uri = w.pb_parse(req.get(1, [b""])[0]).get(2, [b""])[0]
+        if uri != b"pmp://conn/discover":
+            return
+        info = self.server.phone.s.info
+        beat = w.pb_msg((1, info("serial")), (2, info("brand") + " " + info("model")), (3, 10101))
+        header = w.pb_msg((2, "vnd.pmp.item/heartbeat"), (3, len(beat)), (5, 200))
+        sock.sendto(w.pb_msg((1, header), (2, w.pb_msg((1, beat)))), self.client_address)
+
+
 class Control(socketserver.BaseRequestHandler):
     """Local control channel of the stand-in (sms-receive tells the running daemon of a new SMS)."""
     def handle(self):
@@ -170,11 +186,14 @@ def serve(args):
     ctl = socketserver.ThreadingUnixStreamServer(sock_path, Control)
     ctl.phone = phone
     servers.append(ctl)
+    probe = socketserver.ThreadingUDPServer(("127.0.0.1", 10104), Probe)
+    probe.phone = phone
+    servers.append(probe)
     for s in servers:
         threading.Thread(target=s.serve_forever, daemon=True).start()
     with open(CURRENT, "w") as fh:
         fh.write(ddir)
-    log("phone stand-in on 127.0.0.1:10101 (daemon) and 127.0.0.1:5037 (adb server), data in", ddir)
+    log("phone stand-in on 127.0.0.1:10101 (daemon), 127.0.0.1:5037 (adb server) and UDP 127.0.0.1:10104 (Wi-Fi probe), data in", ddir)
     try:
         while True:
             time.sleep(3600)

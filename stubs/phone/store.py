@@ -71,7 +71,7 @@ CREATE TRIGGER sms_ins AFTER INSERT ON sms WHEN new.thread_id IS NULL BEGIN
 PHONE_INFO = {"model": "StubPhone S1", "brand": "StubBrand", "os_version": "2.2", "sdk": "8", "imei": "356938035643809",
               "serial": "STUB0001", "sd_size": str(8 << 30), "rom_size": str(2 << 30), "rom_free": str(1 << 30),
               "battery": "80", "screen_w": "320.0", "screen_h": "480.0", "apk_ver_code": "100", "wallpaper": "",
-              "ftp": "off", "install_location": "0"}
+              "ftp": "off", "install_location": "0", "wifi_code": "1234"}
 
 
 def png(w, h, rgb):

@@ -51,11 +51,13 @@ namespace DALMEVIA.PCSuit.View.Welcome
         public WelcomeView(Panel f, MessageHandler h, JSExternalCall j, string p) : base(f, h, j, p)
         {
             CacheDeviceSystemSync.GetInstance().AddContentsChangedCallbackEvent(OnDeviceSystemInfoChanged);
+            StartWifiProbe();
         }
 
         public WelcomeView(Panel f, MessageHandler h, JSExternalCall j, string p, bool retrieveDataNeeded) : base(f, h, j, p, retrieveDataNeeded)
         {
             CacheDeviceSystemSync.GetInstance().AddContentsChangedCallbackEvent(OnDeviceSystemInfoChanged);
+            StartWifiProbe();
         }
 
         /// <summary>
@@ -416,7 +418,24 @@ namespace DALMEVIA.PCSuit.View.Welcome
                     }
                     break;
                 case WelcomeActions.REFRESH_WIFI_LIST:
-                    ProcessResponse(Response.CreateNormalResponse(action, monitor.GetWifiDevices(true)));
+                    // The list empties and fills again as the phones answer the probe (OnNewWifiDevice).
+                    monitor.ClearWifiDevices();
+                    ProcessResponse(Response.CreateNormalResponse(action, monitor.GetWifiDevices(false)));
+                    WifiDeviceMgr.GetInstance().Refresh();
+                    break;
+                case WelcomeActions.CONNECT_WIFI_DEVICE:
+                    ConnectWifiDevice(monitor, JsonConvert.DeserializeObject<WifiDevice>(json));
+                    break;
+                case WelcomeActions.REMOVE_AUTO_CONNECT_DEVICE:
+                    WifiDeviceMgr.GetInstance().RemoveAutoConnectDevice(json);
+                    break;
+                case WelcomeActions.IS_REMEMBER_WIFI_PASSWD:
+                    if (!string.IsNullOrEmpty(json))
+                    {
+                        UserSettings.SetKeyValue(UserSettings.Type.Common_RememberWifiPasswd,
+                            JsonConvert.DeserializeObject<WifiModels.WifiCredentials>(json).isRememberWifiPasswd);
+                    }
+                    ProcessResponse(Response.CreateNormalResponse(action, UserSettings.GetKeyValue(UserSettings.Type.Common_RememberWifiPasswd)));
                     break;
                 case WelcomeActions.SHOW_SCREEN_VIDEO:
                 case WelcomeActions.REFRESH_SCREEN_SHOT:
@@ -478,6 +497,106 @@ namespace DALMEVIA.PCSuit.View.Welcome
                 image.Save(path, System.Drawing.Imaging.ImageFormat.Png);
                 return path;
             }
+        }
+
+        /// <summary>
+        /// The Wi-Fi device connectwifidevice is verifying with the phone (null when none).
+        /// </summary>
+        private WifiDevice mVerifyingWifiDevice;
+
+        /// <summary>
+        /// Starts the Wi-Fi probe: the phones that answer it join the device list.
+        /// </summary>
+        private void StartWifiProbe()
+        {
+            WifiDeviceMgr.GetInstance().NewWifiDeviceEvent += OnNewWifiDevice;
+            DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.GetInstance().MessageResponseEvent += OnWifiVerifyResponse;
+            WifiDeviceMgr.GetInstance().StartProbe();
+        }
+
+        /// <summary>
+        /// A phone answered the Wi-Fi probe: it joins the device list, which goes to the page.
+        /// </summary>
+        private void OnNewWifiDevice(WifiDevice device)
+        {
+            IDeviceMonitor monitor = ConnectionMgr.GetInstance().GetDeviceMonitor();
+            monitor.WifiDeviceArrival(device);
+            ProcessResponse(Response.CreateNormalResponse(WelcomeActions.REFRESH_WIFI_LIST, monitor.GetWifiDevices(false)));
+        }
+
+        /// <summary>
+        /// connectwifidevice: the device picked from the Wi-Fi list (by name), or entered by its PIN
+        /// code (the phone's encoded IP address), proves itself to the phone with the key kept for it
+        /// or else with the verify code the phone shows (password); the answer goes on in
+        /// OnWifiVerifyResponse.
+        /// </summary>
+        private void ConnectWifiDevice(IDeviceMonitor monitor, WifiDevice entered)
+        {
+            WifiDevice device = monitor.GetWifiDevices(false).Find(d => d.name == entered.name);
+            if (device == null)
+            {
+                // A PIN code device is known by its PIN code until the probe finds it.
+                device = entered;
+                device.id = entered.name;
+                device.ip = DALMEVIA.PCSuit.Network.InternetUtils.DecodeIpAddress(entered.name);
+                device.port = 10101;
+            }
+            device.password = entered.password;
+            device.saveKey = entered.saveKey;
+            device.key = WifiDeviceMgr.GetInstance().GetDevicePrivatekeyById(device.id);
+            mVerifyingWifiDevice = device;
+            ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.WIFI, device.ip, device.port);
+            DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter adapter = DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.GetInstance();
+            if (!(device.key != null ? adapter.SendAuthorizeKey(device) : adapter.SendVerifyCode(device)))
+            {
+                OnWifiVerifyResponse(DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.ActionType.TimeOut, null);
+            }
+        }
+
+        /// <summary>
+        /// The phone's answers to connectwifidevice: a key for the verify code is authorized (and
+        /// kept for auto-connect when the page asked to save it); once authorized, the device is
+        /// connected as MainForm connects a Wi-Fi device and is kept in the saved list the probe
+        /// reaches. A refusal or no answer fails connectwifidevice.
+        /// </summary>
+        private void OnWifiVerifyResponse(DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.ActionType type, object obj)
+        {
+            WifiDevice device = mVerifyingWifiDevice;
+            if (device == null)
+            {
+                return;
+            }
+            if (type == DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.ActionType.GetKey && obj != null)
+            {
+                AutoConnectInfo info = (AutoConnectInfo)obj;
+                info.id = device.id;
+                device.key = info.key;
+                if (device.saveKey)
+                {
+                    WifiDeviceMgr.GetInstance().AddAutoConnectDevice(info);
+                }
+                DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.GetInstance().SendAuthorizeKey(device);
+                return;
+            }
+            mVerifyingWifiDevice = null;
+            if (type == DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.ActionType.Verify
+                && ((DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.DeviceVerify)obj).pass)
+            {
+                WifiDeviceMgr.GetInstance().AddWifiDeviceInSuspendList(device);
+                ConnectionMgr.GetInstance().GetDeviceMonitor().ConnectedWifiDevice = device;
+                ReconnectToDevice();
+                return;
+            }
+            ProcessResponse(Response.CreateErrorResponse(WelcomeActions.CONNECT_WIFI_DEVICE, null, device.name));
+        }
+
+        /// <summary>
+        /// Quitting keeps the Wi-Fi devices for the next start's probe and ends the probe.
+        /// </summary>
+        public override void Quit()
+        {
+            WifiDeviceMgr.GetInstance().SaveWifiDeviceList();
+            WifiDeviceMgr.GetInstance().StopService();
         }
 
         /// <summary>
