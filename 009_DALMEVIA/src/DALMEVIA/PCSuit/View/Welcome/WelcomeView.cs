@@ -526,8 +526,8 @@ namespace DALMEVIA.PCSuit.View.Welcome
 
         /// <summary>
         /// connectwifidevice: the device picked from the Wi-Fi list (by name), or entered by its PIN
-        /// code (the phone's encoded IP address), proves itself to the phone with the key kept for it
-        /// or else with the verify code the phone shows (password); the answer goes on in
+        /// code (the phone's encoded IP address), proves itself to the phone with the verify code the
+        /// phone shows (password) or, without one, with the key kept for it; the answer goes on in
         /// OnWifiVerifyResponse.
         /// </summary>
         private void ConnectWifiDevice(IDeviceMonitor monitor, WifiDevice entered)
@@ -547,7 +547,7 @@ namespace DALMEVIA.PCSuit.View.Welcome
             mVerifyingWifiDevice = device;
             ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.WIFI, device.ip, device.port);
             DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter adapter = DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.GetInstance();
-            if (!(device.key != null ? adapter.SendAuthorizeKey(device) : adapter.SendVerifyCode(device)))
+            if (!(string.IsNullOrEmpty(device.password) ? adapter.SendAuthorizeKey(device) : adapter.SendVerifyCode(device)))
             {
                 OnWifiVerifyResponse(DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.ActionType.TimeOut, null);
             }
