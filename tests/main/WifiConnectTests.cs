@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Network.ConnectionService;
+using DALMEVIA.PCSuit.View;
+using Xunit;
+using static DALMEVIA.Tests.PageCalls;
+
+namespace DALMEVIA.Tests.Main
+{
+    /// <summary>
+    /// Wi-Fi against the phone stand-in (tests/run.sh starts it: the probe answered on UDP
+    /// 127.0.0.1:10104, the daemon on 10101, verify code 1234): the welcome page connects the phone
+    /// by its PIN code, and the probe of the saved device then lists the phone.
+    /// </summary>
+    public class WifiConnectTests
+    {
+        [Fact]
+        public void PinCodeConnect_VerifiesWithThePhone_AndTheProbeListsIt()
+        {
+            // Y7F000001 is the PIN code of 127.0.0.1; the phone takes the code and authorizes the
+            // key it gave, and the welcome view asks MainForm to connect the device.
+            var messages = new List<CallbackMessageEventArgs>();
+            WebView view = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
+            RouteRequest(view, "welcome", "connectwifidevice", "{\"name\":\"Y7F000001\",\"password\":\"1234\"}");
+            Assert.NotNull(WaitFor(messages, m => m.Operation == "CONNECT_DEVICE_ONRECONNECT", 8000));
+            Assert.Equal("127.0.0.1", ConnectionMgr.GetInstance().GetDeviceMonitor().ConnectedWifiDevice.ip);
+
+            // Refreshing the list probes the saved device; the phone's answer lists it by its id.
+            RouteRequest(view, "welcome", "refreshwifilist", null);
+            Assert.NotNull(WaitFor(messages, m => (m.Arg ?? "").Contains("refreshwifilist") && m.Arg.Contains("\"id\":\"STUB0001\""), 8000));
+        }
+    }
+}
