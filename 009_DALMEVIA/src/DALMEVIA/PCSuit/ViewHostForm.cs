@@ -18,6 +18,7 @@ namespace DALMEVIA.PCSuit
             panel.Dock = DockStyle.Fill;
             Controls.Add(panel);
             mView = createView(panel);
+            mView.Show();
         }
 
         public void clear()

@@ -88,6 +88,14 @@ namespace DALMEVIA.PCSuit
         {
         }
 
+        /// <summary>
+        /// The apps page stays loaded across a reconnect or disconnect; DoSwitchMode tells it the
+        /// new state.
+        /// </summary>
+        public override void Disconnect()
+        {
+        }
+
         public void CallJS(string method, string arg)
         {
             CallJS(method, new string[] { arg });

@@ -100,6 +100,14 @@ namespace DALMEVIA.PCSuit.View.Welcome
         {
         }
 
+        /// <summary>
+        /// The welcome page stays loaded across a reconnect or disconnect (MainForm checks
+        /// IsPageReady right after resetting the views), so the page is not marked unready.
+        /// </summary>
+        public override void Disconnect()
+        {
+        }
+
         public override void ProcessResponse(Response response)
         {
             if (EventHandler != null && mPageReady)
