@@ -2,14 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using CoreUtils.Common;
 using CoreUtils.DeviceMgr;
+using CoreUtils.DeviceMgr.Model;
+using CoreUtils.DeviceMgr.Utility;
+using DALMEVIA.PCSuit.Adapter.Screen;
+using DALMEVIA.PCSuit.Adapter.WeiBo;
 using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using Diagnostics2;
 using fa9i70uZs3AFH0UeIFI;
+using ViOOPoumjatLEldEnmg;
 using static DALMEVIA.PCSuit.MainForm;
 
 namespace DALMEVIA.PCSuit.View.Welcome
@@ -47,6 +54,16 @@ namespace DALMEVIA.PCSuit.View.Welcome
         /// The device shown as connected; MainForm clears it when it logs the disconnect.
         /// </summary>
         public static GeneralDevice ConnectDevice;
+
+        /// <summary>
+        /// The screenshot the page shows last (showscreenshot and the like); copyscreenshot copies it.
+        /// </summary>
+        private string mScreenShotPath;
+
+        /// <summary>
+        /// The GIF maker startscreenvideo opened; cancelshowscreenvideo closes it.
+        /// </summary>
+        private GifMakerForm mGifMaker;
 
         public WelcomeView(Panel f, MessageHandler h, JSExternalCall j, string p) : base(f, h, j, p)
         {
@@ -429,9 +446,73 @@ namespace DALMEVIA.PCSuit.View.Welcome
                 case WelcomeActions.SHOW_SCREEN_VIDEO:
                 case WelcomeActions.REFRESH_SCREEN_SHOT:
                 case WelcomeActions.SAVE_SCREEN_SHOT:
-                    string shot = SaveScreenShot();
+                    string shot = mScreenShotPath = SaveScreenShot();
                     ProcessResponse(shot != null ? Response.CreateNormalResponse(action, shot)
                         : Response.CreateErrorResponse(action, null));
+                    break;
+                case WelcomeActions.COPY_SCREEN_SHOT:
+                    // As PhotoView.CopyPhoto: the picture goes to the clipboard.
+                    string copied = File.Exists(mScreenShotPath) ? mScreenShotPath : SaveScreenShot();
+                    if (copied != null)
+                    {
+                        using (System.Drawing.Image image = System.Drawing.Image.FromFile(copied))
+                        {
+                            Clipboard.SetImage(image);
+                        }
+                    }
+                    ProcessResponse(copied != null ? Response.CreateNormalResponse(action, null)
+                        : Response.CreateErrorResponse(action, null));
+                    break;
+                case WelcomeActions.FULL_SCREEN_SHOT:
+                    ShowFullScreenShot();
+                    ProcessResponse(Response.CreateNormalResponse(action, null));
+                    break;
+                case WelcomeActions.START_SCREEN_VIDEO:
+                    ShowGifMaker(JsonConvert.DeserializeObject<ScreenShotParameter>(json));
+                    ProcessResponse(Response.CreateNormalResponse(action, null));
+                    break;
+                case WelcomeActions.CANCEL_SHOW_SCREEN_VIDEO:
+                    if (mGifMaker != null && !mGifMaker.IsDisposed)
+                    {
+                        mGifMaker.Close();
+                    }
+                    break;
+                case WelcomeActions.WEIBO_SCREENSHOW_CHECK_LOGIN:
+                    string login = SinaOAuth.IsLogin();
+                    ProcessResponse(!string.IsNullOrEmpty(login) ? Response.CreateNormalResponse(action, JsonConvert.DeserializeObject<LoginMessage>(login))
+                        : Response.CreateErrorResponse(action, null));
+                    break;
+                case WelcomeActions.WEIBO_SCREENSHOW_LOGIN:
+                case WelcomeActions.WEIBO_SCREENSHOW_SEND:
+                    ThreadPool.QueueUserWorkItem(delegate { WeiboRequest(action, json); });
+                    break;
+                case WelcomeActions.WEIBO_SCREENSHOW_LOGOUT:
+                    SinaOAuth.Logout();
+                    break;
+                case WelcomeActions.DRIVER_INSTALL:
+                    InstallDriver(monitor.ConnectedAndroidDevice);
+                    break;
+                case WelcomeActions.CHECK_OPEN_DEBUG:
+                    // The phone shows its adb interface only with USB debugging on.
+                    bool debugOn = monitor.ConnectedAndroidDevice != null
+                        && DeviceHelper.IsReadyOfAndroidDeviceByDeviceId(monitor.ConnectedAndroidDevice.deviceID);
+                    if (!debugOn)
+                    {
+                        DriverInstallState = InstallState.USB_NODEBUG;
+                    }
+                    ProcessResponse(Response.CreateNormalResponse(action, debugOn));
+                    break;
+                case "appdownloadnecessaryrecommend":
+                    // The app page's download items (RequestRouter forwards them from the welcome page).
+                    JToken apps = Response.ToContent(json) as JToken;
+                    foreach (JToken app in apps is JArray ? (IEnumerable<JToken>)apps : new JToken[] { apps })
+                    {
+                        if (app != null && app.Type == JTokenType.Object && !string.IsNullOrEmpty((string)(app["downloadUrl"] ?? app["url"])))
+                        {
+                            AppInstallCoordinator.GetInstance().DownloadApp((string)(app["downloadUrl"] ?? app["url"]), (string)(app["name"] ?? app["title"]),
+                                true, DALMEVIA.PCSuit.UserLog.Action.AppMarketDownloadLog.SourceType.RECOMMEND);
+                        }
+                    }
                     break;
                 case WelcomeActions.DISCONNECT_DEVICE:
                     SystemAdapter.GetInstance().StopService();
@@ -456,6 +537,10 @@ namespace DALMEVIA.PCSuit.View.Welcome
             if (downloader == null || downloader.State == DALMEVIA.PCSuit.Downloading.DownloadState.ERROR)
             {
                 ProcessResponse(Response.CreateErrorResponse(WelcomeActions.UPDATE_START, null));
+            }
+            else if (downloader.State == DALMEVIA.PCSuit.Downloading.DownloadState.DOWNLOADING)
+            {
+                ProcessResponse(Response.CreateNormalResponse(WelcomeActions.UPDATE_PROGRESS_SHW, new ProgressModels.ProgressInfo(downloader.Progress.ToString())));
             }
             else if (downloader.State == DALMEVIA.PCSuit.Downloading.DownloadState.FINISHED)
             {
@@ -486,6 +571,135 @@ namespace DALMEVIA.PCSuit.View.Welcome
                 image.Save(path, System.Drawing.Imaging.ImageFormat.Png);
                 return path;
             }
+        }
+
+        /// <summary>
+        /// Grabs the phone's screen on a worker thread while the form is open, handing each frame
+        /// on while it is receiving.
+        /// </summary>
+        private static void FeedScreenFrames(Func<bool> open, Func<bool> receiving, Action<System.Drawing.Image> relay)
+        {
+            ThreadPool.QueueUserWorkItem(delegate
+            {
+                while (open())
+                {
+                    System.Drawing.Image image = receiving() ? ScreenShot.GetScreenShot(AdapterParent.GetApiLevel()) : null;
+                    if (image != null)
+                    {
+                        relay(image);
+                    }
+                    Thread.Sleep(200);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The phone's screen full screen (ScreenShotShow); its pause stops the grabbing.
+        /// </summary>
+        private static void ShowFullScreenShot()
+        {
+            ScreenShotShow form = new ScreenShotShow();
+            bool playing = true;
+            form.ShowStateChaged += e => playing = (bool)e.Arg;
+            form.Show();
+            FeedScreenFrames(() => !form.IsDisposed, () => playing,
+                image => form.RelayMsgToForm(new ScreenCallbackMessageEventArgs() { Arg = image }));
+        }
+
+        /// <summary>
+        /// The GIF maker on the phone's screen (the phone's picture as its shell); it gets frames
+        /// between its start and stop, and a saved GIF it offers to Weibo is posted with the page's
+        /// status text.
+        /// </summary>
+        private void ShowGifMaker(ScreenShotParameter parameter)
+        {
+            GeneralDevice device = ConnectionMgr.GetInstance().GetDeviceMonitor().CurrentDevice;
+            GifMakerForm form = mGifMaker = new GifMakerForm(parameter,
+                device != null && device.physicalDevice != null ? device.physicalDevice.LargeIconPath : null);
+            bool receiving = false;
+            form.ShowStateChaged += (sender, e) =>
+            {
+                if (e.Operation == GifMakerForm.WEI_BO)
+                {
+                    ThreadPool.QueueUserWorkItem(delegate { WeiboRequest(WelcomeActions.WEIBO_SCREENSHOW_SEND,
+                        JsonConvert.SerializeObject(new Sharing.Weibo.WeiboShareInfo() { weibostatus = parameter.weibostatus, filename = (string)e.Arg })); });
+                }
+                else
+                {
+                    receiving = e.Operation == GifMakerForm.START_RECEIVE;
+                }
+            };
+            form.Show();
+            FeedScreenFrames(() => !form.IsDisposed, () => receiving,
+                image => form.RelayMsgToForm(new ScreenCallbackMessageEventArgs() { Arg = image }));
+        }
+
+        /// <summary>
+        /// Weibo sign-in, or a post of the screenshot, as PhotoView does for photos; answered under
+        /// the request's name.
+        /// </summary>
+        private void WeiboRequest(string action, string json)
+        {
+            string result = null;
+            try
+            {
+                if (action == WelcomeActions.WEIBO_SCREENSHOW_LOGIN)
+                {
+                    WeiBoLoginParameter login = JsonConvert.DeserializeObject<WeiBoLoginParameter>(json);
+                    result = SinaOAuth.Login(login.username, login.password, login.remember);
+                }
+                else
+                {
+                    Sharing.Weibo.WeiboShareInfo share = JsonConvert.DeserializeObject<Sharing.Weibo.WeiboShareInfo>(json);
+                    result = SinaOAuth.StatusUpload(share.weibostatus, share.filename ?? mScreenShotPath, false);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogEx.EXCEPT("[Welcome]", "Weibo: " + ex.Message);
+            }
+            if (string.IsNullOrEmpty(result))
+            {
+                ProcessResponse(Response.CreateErrorResponse(action, SinaOAuth.ErrorMessage));
+            }
+            else
+            {
+                ProcessResponse(Response.CreateNormalResponse(action, action == WelcomeActions.WEIBO_SCREENSHOW_LOGIN
+                    ? (object)JsonConvert.DeserializeObject<LoginMessage>(result) : JsonConvert.DeserializeObject<StatusMessage>(result)));
+            }
+        }
+
+        /// <summary>
+        /// Installs the phone's driver (DriverManager.InstallCP) on a worker thread; each state
+        /// goes to the page as showinstallprogress and is kept in DriverInstallState.
+        /// </summary>
+        private void InstallDriver(AndroidDevice device)
+        {
+            DriverManager manager = DriverManager.GetInstance();
+            manager.InstallStateChanged -= OnDriverInstallStateChanged;
+            manager.InstallStateChanged += OnDriverInstallStateChanged;
+            ThreadPool.QueueUserWorkItem(delegate
+            {
+                try
+                {
+                    manager.InstallCP(device.physicalDevice, new OSEnvironment(WindowsHelper.GetWindowsBit(), WindowsHelper.GetWindowsVersion()));
+                }
+                catch (Exception ex)
+                {
+                    LogEx.ERROR("[Welcome]", "InstallDriver: " + ex.Message);
+                    ProcessResponse(Response.CreateErrorResponse(WelcomeActions.DRIVER_INSTALL_PROGRESS, ex.Message));
+                }
+            });
+        }
+
+        private void OnDriverInstallStateChanged(object sender, InstallStateChangedEventArgs e)
+        {
+            DriverInstallState = e.State;
+            DriverInstallStep step = e.State >= InstallState.StartInstallDriver && e.State <= InstallState.ErrorInstallDriver ? DriverInstallStep.Install
+                : e.State >= InstallState.StartDownloadDriver && e.State <= InstallState.ErrorUnzipADB ? DriverInstallStep.Download : DriverInstallStep.Search;
+            DriverInstallProcess progress = new DriverInstallProcess(step, (int)e.Progress);
+            ProcessResponse(e.State.ToString().StartsWith("Error") ? Response.CreateErrorResponse(WelcomeActions.DRIVER_INSTALL_PROGRESS, e.State.ToString(), progress)
+                : Response.CreateNormalResponse(WelcomeActions.DRIVER_INSTALL_PROGRESS, progress));
         }
 
         /// <summary>
