@@ -20,7 +20,7 @@ namespace Launcher
     internal static class AppBootstrap
     {
         private const string mApplicationMutexName = "NORVITECEXE";
-        private const string mApplicationTitle = "豌豆荚手机精灵";
+        internal const string mApplicationTitle = "豌豆荚手机精灵";
         private const string mAppHelper = "豌豆荚自动启动";
 
         [StructLayout(LayoutKind.Sequential)]

@@ -111,7 +111,7 @@ namespace DALMEVIA.PCSuit
 
                 // CLOSE_EXIT is inverted relative to its name: FalseString means the window close
                 // button exits, and anything else means minimise to the tray.
-                string closeExit = UserSettings.GetKeyValue(UserSettings.Type.Common_CloseIntoTaskIcon);
+                string closeExit = UserSettings.GetKeyValue(UserSettings.Type.Common_Closeoption);
                 if (Boolean.FalseString == closeExit)
                 {
                     this.CloseWithoutExit.Checked = false;
@@ -226,7 +226,7 @@ namespace DALMEVIA.PCSuit
             {
 
                 UserSettings.SetKeyValue(UserSettings.Type.Common_AutoStart, AutoStart.Checked.ToString());
-                UserSettings.SetKeyValue(UserSettings.Type.Common_CloseIntoTaskIcon, CloseWithoutExit.Checked.ToString());
+                UserSettings.SetKeyValue(UserSettings.Type.Common_Closeoption, CloseWithoutExit.Checked.ToString());
                 UserSettings.SetKeyValue(UserSettings.Type.Common_AutoStartTaskStarted, AutoTransferWhileStarted.Checked.ToString());
                 UserSettings.SetKeyValue(UserSettings.Type.Common_AutoStartTransferConnected, AutoTransferWhileConnect.Checked.ToString());
                 UserSettings.SetKeyValue(UserSettings.Type.App_AutoUpgrade, this.mAppAutoUpgrade);

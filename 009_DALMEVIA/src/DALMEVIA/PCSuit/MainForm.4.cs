@@ -390,6 +390,8 @@ namespace DALMEVIA.PCSuit
                 this.SetStyle(ControlStyles.DoubleBuffer, true);                
                 
                 this.InitializeComponent();                
+                // The launcher finds the running copy by this title.
+                this.Text = Launcher.AppBootstrap.mApplicationTitle;
 
                 // The form is shrunk to fit a primary monitor narrower than its designed width;
                 // the main panel keeps a two pixel margin, so a 1024 pixel screen gives a 1022
