@@ -475,11 +475,6 @@ namespace DALMEVIA.PCSuit
 	                   
     private void HandleDeviceConnection(object o)
     {
-        CallbackMessageEventArgs e = new CallbackMessageEventArgs(null);
-        e.Operation = "commandprocessstartup";
-        e.ErrCode = null; 
-        RelayMsgToForm(e);
-    
             if (Monitor.TryEnter(mConnectMutexObject, 1))
             {
                 try
@@ -572,6 +567,12 @@ namespace DALMEVIA.PCSuit
                 finally
                 {
                     Monitor.Exit(mConnectMutexObject);
+                    // The command line is handled after the welcome view this connection loads,
+                    // so that load does not switch away from the view the command line opens.
+                    CallbackMessageEventArgs e = new CallbackMessageEventArgs(null);
+                    e.Operation = "commandprocessstartup";
+                    e.ErrCode = null; 
+                    RelayMsgToForm(e);
                 }
             }
     } 
