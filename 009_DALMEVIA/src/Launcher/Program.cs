@@ -247,7 +247,7 @@ namespace Launcher
                                 // The installer gets the package path, this executable's path and
                                 // "1", each quoted so paths with spaces stay single arguments.
                                 p.StartInfo.Arguments = "\"" + obliquqFilePath + "\" " + "\"" + Application.ExecutablePath + "\" " + "\"1\"";
-                                p.StartInfo.FileName = "AutoInstallUpdate.exe";
+                                p.StartInfo.FileName = System.IO.Path.Combine(Application.StartupPath, "AutoInstallUpdate.exe");
                                 p.StartInfo.UseShellExecute = false;
                                 p.StartInfo.CreateNoWindow = true;
                                 //退出
