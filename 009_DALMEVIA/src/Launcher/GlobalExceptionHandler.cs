@@ -45,8 +45,9 @@ namespace CoreUtils.ExceptionHandler
                 return ExceptionResult.Continue;
             }
 
+            // The crash record goes in first: ReportException's one send then carries it.
+            UserActionLog.GetInstance().AddLog(new LogDataItem(new DALMEVIA.PCSuit.UserLog.Exception.CrashLog().GetClassName(), null));
             ReportException(e);
-            UserActionLog.GetInstance().AddLog(new LogDataItem(new DALMEVIA.PCSuit.UserLog.Exception.CrashLog().GetClassName(), null), true);
             if (DialogResult.OK == MessageBox.Show(DALMEVIA.PCSuit.Properties.Resources.Norvitec_Crash_Text, DALMEVIA.PCSuit.Properties.Resources.Norvitec_Crash_Title,
                 MessageBoxButtons.OKCancel, MessageBoxIcon.Error))
             {
