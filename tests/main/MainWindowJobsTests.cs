@@ -1,0 +1,168 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CoreUtils.Common;
+using CoreUtils.Network.Utilitis;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.View;
+using Xunit;
+using static DALMEVIA.Tests.PageCalls;
+
+namespace DALMEVIA.Tests.Main
+{
+    /// <summary>
+    /// The main window's jobs: the close option chosen in Settings is the one the close button
+    /// follows; the window's title is the one the launcher looks for; a command-line link opens its
+    /// view and hands its address on after the start's welcome view; "exit and install" starts the
+    /// installer launcher beside the program; a crash sends the usage log once, with its CrashLog.
+    /// </summary>
+    public class MainWindowJobsTests
+    {
+        static readonly Assembly App = typeof(MainForm).Assembly;
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static object Call(object target, Type type, string name, params object[] args)
+        {
+            return type.GetMethod(name, Any).Invoke(target, args);
+        }
+
+        static object Field(object target, Type type, string name)
+        {
+            return type.GetField(name, Any).GetValue(target);
+        }
+
+        [Fact]
+        public void SettingsExitOnCloseMakesTheCloseButtonEndTheWindow()
+        {
+            UserSettings.SetKeyValue(UserSettings.Type.Common_Closeoption, bool.TrueString);   // remembered: hide
+            var settings = new FormSettings();
+            var form = new MainForm(new CoreUtils.Async.CancellationTokenSource(), Stopwatch.StartNew());
+            try
+            {
+                settings.Show();
+                Application.DoEvents();
+                ((RadioButton)Field(settings, typeof(FormSettings), "CloseandExist")).Checked = true;
+                Call(settings, typeof(FormSettings), "SettingSubmit_Click", null, EventArgs.Empty);
+
+                Call(form, typeof(MainForm), "OnCloseClick", null, EventArgs.Empty);
+                Pump(() => form.IsDisposed, 5000);
+                Assert.True(form.IsDisposed);
+            }
+            finally
+            {
+                UserSettings.SetKeyValue(UserSettings.Type.Common_Closeoption, null);
+                UserSettings.Commit();
+                settings.Dispose();
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void MainWindowTitleIsTheOneTheLauncherLooksFor()
+        {
+            var form = new MainForm(new CoreUtils.Async.CancellationTokenSource(), Stopwatch.StartNew());
+            try
+            {
+                Assert.Equal(Field(null, App.GetType("Launcher.AppBootstrap"), "mApplicationTitle"), form.Text);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void VideoUrlOnTheCommandLineOpensTheVideoViewAfterTheWelcomeLoad()
+        {
+            foreach (string cache in new[] { "ProcessingTasks.cache", "FinishedTasks.cache" })
+                File.Delete(Path.Combine(Config.GetExternalCachePath(), cache));
+            const string url = "http://v.youku.com/v_show/id_XMTIzNDU2.html";
+            Call(null, App.GetType("Launcher.AppBootstrap"), "HandleParseArg", (object)new[] { "-videourl", url });
+            var cts = new CoreUtils.Async.CancellationTokenSource();
+            var form = new MainForm(cts, Stopwatch.StartNew());
+            try
+            {
+                form.Show();
+                // The welcome view the start loads (no phone here) comes first; the link's view stays.
+                Pump(() => cts.Token.IsCancellationRequested && Field(form, typeof(MainForm), "mCurrentView") is DALMEVIA.PCSuit.View.Video.VideoView, 30000);
+                Pump(() => false, 2000);
+                var video = Field(form, typeof(MainForm), "mCurrentView") as DALMEVIA.PCSuit.View.Video.VideoView;
+                Assert.NotNull(video);
+                var browser = (WebKit.WebKitBrowser)Field(video, typeof(WebView), "mBrowser");
+                Pump(() => browser.Scripts.Count(s => s.Contains("addoutsideinternettask") && s.Contains("XMTIzNDU2")) > 0, 10000);
+                Assert.Contains(browser.Scripts, s => s.Contains("addoutsideinternettask") && s.Contains("XMTIzNDU2"));
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ExitAndInstallStartsTheInstallerLauncherBesideTheProgram()
+        {
+            string record = Path.Combine(Application.StartupPath, "AutoInstallUpdate.log");
+            File.Delete(record);
+            File.WriteAllText(Config.GetOfflineAutoUpgradeFileName(), "installer package");
+            var dialog = new AutoUpgradeForm();
+            try
+            {
+                Call(dialog, typeof(AutoUpgradeForm), "submitUpgrade_Click", null, EventArgs.Empty);
+                Pump(() => File.Exists(record) && File.ReadAllText(record).Contains("\n"), 10000);
+                // pid, package, program, 0 (the dialog's call)
+                string[] line = File.ReadAllText(record).TrimEnd().Split('\t');
+                Process.GetProcessById(int.Parse(line[0])).Kill();   // it would restart the test runner
+                Assert.Equal(new[] { Config.GetOfflineAutoUpgradeFileName(), Application.ExecutablePath, "0" }, new[] { line[1], line[2], line[3] });
+            }
+            finally
+            {
+                dialog.Dispose();
+                File.Delete(Config.GetOfflineAutoUpgradeFileName());
+            }
+        }
+
+        [Fact]
+        public void CrashSendsTheUsageLogOnceWithItsCrashRecord()
+        {
+            var server = new LocalWebServer((string method, string url, string body, out int status, out string headers) =>
+            {
+                headers = null;
+                status = 200;
+                return "200";
+            });
+            ProxyMgr.SetProxy(new ProxyMgr.Proxy { Ip = "127.0.0.1", Port = server.Port.ToString(), User = "", Password = "" });
+            ProxyMgr.SetProxyType(ProxyMgr.ProxyType.USER_PROXY);
+            UserSettings.SetKeyValue(UserSettings.Type.Log_LastSentDate, DateTime.Now.Date.ToString());   // no send of its own
+            // The crash dialog is answered "cancel" (quit).
+            var answer = new Timer { Interval = 300 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; }
+            };
+            try
+            {
+                answer.Start();
+                Type handler = App.GetType("CoreUtils.ExceptionHandler.GlobalExceptionHandler");
+                Call(null, handler, "Handle", true, new InvalidOperationException("crash on the UI thread"));
+                answer.Stop();
+
+                Func<int> posts = () => { lock (server.Requests) return server.Requests.FindAll(r => r == "POST http://log.suite-host.example/upload/log").Count; };
+                Pump(() => posts() > 0, 10000);
+                Pump(() => false, 2000);
+                Assert.Equal(1, posts());
+                // Everything collected, the CrashLog record with it, went into that one upload.
+                Assert.Empty(UserActionLog.GetInstance().LogActionStruct.logPair);
+            }
+            finally
+            {
+                answer.Dispose();
+                ProxyMgr.SetProxyType(ProxyMgr.ProxyType.NONE);
+                server.Dispose();
+            }
+        }
+    }
+}
