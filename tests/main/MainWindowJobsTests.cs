@@ -34,6 +34,19 @@ namespace DALMEVIA.Tests.Main
             return type.GetField(name, Any).GetValue(target);
         }
 
+        /// <summary>Answers each message box the program shows "cancel" (closes it), so none waits for a person.</summary>
+        static Timer CloseMessageBoxes()
+        {
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; }
+            };
+            timer.Start();
+            return timer;
+        }
+
         [Fact]
         public void SettingsExitOnCloseMakesTheCloseButtonEndTheWindow()
         {
@@ -108,6 +121,7 @@ namespace DALMEVIA.Tests.Main
             File.Delete(record);
             File.WriteAllText(Config.GetOfflineAutoUpgradeFileName(), "installer package");
             var dialog = new AutoUpgradeForm();
+            var answer = CloseMessageBoxes();   // AutoUpgrade_Failed, where the launcher does not start
             try
             {
                 Call(dialog, typeof(AutoUpgradeForm), "submitUpgrade_Click", null, EventArgs.Empty);
@@ -119,6 +133,7 @@ namespace DALMEVIA.Tests.Main
             }
             finally
             {
+                answer.Dispose();
                 dialog.Dispose();
                 File.Delete(Config.GetOfflineAutoUpgradeFileName());
             }
@@ -136,16 +151,9 @@ namespace DALMEVIA.Tests.Main
             ProxyMgr.SetProxy(new ProxyMgr.Proxy { Ip = "127.0.0.1", Port = server.Port.ToString(), User = "", Password = "" });
             ProxyMgr.SetProxyType(ProxyMgr.ProxyType.USER_PROXY);
             UserSettings.SetKeyValue(UserSettings.Type.Log_LastSentDate, DateTime.Now.Date.ToString());   // no send of its own
-            // The crash dialog is answered "cancel" (quit).
-            var answer = new Timer { Interval = 300 };
-            answer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms)
-                    if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; }
-            };
+            var answer = CloseMessageBoxes();   // the crash dialog: quit
             try
             {
-                answer.Start();
                 Type handler = App.GetType("CoreUtils.ExceptionHandler.GlobalExceptionHandler");
                 Call(null, handler, "Handle", true, new InvalidOperationException("crash on the UI thread"));
                 answer.Stop();
