@@ -468,6 +468,7 @@ namespace DALMEVIA.PCSuit
                     list.Add(Type.DataInfo);
                     list.Add(Type.DataOrganization);
                     list.Add(Type.DataImage);
+                    list.Add(Type.GroupsV2);
                     
                     list.Add(Type.ContactsAccount);
                     list.Add(Type.ContactsAccountMine);

@@ -554,8 +554,9 @@ namespace DALMEVIA.PCSuit
                     case AndroidDataTables.Type.PHOTO:
                     case AndroidDataTables.Type.GROUP_NAME:
                     case AndroidDataTables.Type.GROUP_MEMBER:
-                    // The contacts-contract data and account tables of the later API levels.
+                    // The contacts-contract data, group and account tables of the later API levels.
                     case AndroidDataTables.Type.DataInfo:
+                    case AndroidDataTables.Type.GroupsV2:
                     case AndroidDataTables.Type.ContactsAccount:
                         r = ParseContactsGroupsList.QueryAndSendTable(DataTransferStatusCallbak, queryTableNames[i], null, null, null, ref mMessageIDType, ref mAllMessageID);
                         break;
