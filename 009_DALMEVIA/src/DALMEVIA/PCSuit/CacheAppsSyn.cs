@@ -89,6 +89,14 @@ namespace DALMEVIA.PCSuit
             return null;
         }
 
+        /// <summary>
+        /// The cached user and system apps as items (what the app search engine indexes).
+        /// </summary>
+        internal List<AppItemInfo> GetAppItems()
+        {
+            return ToItems(this.usrAppList, false).Concat(ToItems(this.sysAppList, true)).ToList();
+        }
+
         private static List<AppItemInfo> ToItems(AppsInfo list, bool isSys)
         {
             List<AppItemInfo> items = new List<AppItemInfo>();

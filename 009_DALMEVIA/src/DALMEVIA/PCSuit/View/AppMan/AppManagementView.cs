@@ -161,6 +161,12 @@ namespace DALMEVIA.PCSuit
                 case AppActions.APP_STOREAGE:
                     ProcessResponse(Response.CreateNormalResponse(action, ViewUtils.GetSDCardAvaibableSize()));
                     break;
+                case AppActions.APP_EXPORT:
+                    ExportApps(json);
+                    break;
+                case AppActions.APP_EXPORT_CANCEL:
+                    CancelExport();
+                    break;
                 default:
                     LogEx.TRACE("[APP]", "unhandled app request " + action);
                     break;
@@ -226,6 +232,7 @@ namespace DALMEVIA.PCSuit
                 }
                 else
                 {
+                    DALMEVIA.PCSuit.View.Search.Facade.StartAppEngine(CacheAppsSyn.GetInstance().GetAppItems());
                     ProcessResponse(Response.CreateNormalResponse(action, apps));
                 }
             };
@@ -377,6 +384,118 @@ namespace DALMEVIA.PCSuit
                     ProcessResponse(Response.CreateErrorResponse(action, data == null ? "network" : data.msg));
                 }
             });
+        }
+        #endregion
+
+        #region export and search
+        private readonly DALMEVIA.PCSuit.View.Photo.ExportTask mCurrentExportTask = new DALMEVIA.PCSuit.View.Photo.ExportTask();
+
+        /// <summary>
+        /// The page's apps ([{"packageName","sourcePath"}]) are pulled from the phone into a folder
+        /// the user picks, each as "app name.apk"; the progress is answered as appexport.
+        /// </summary>
+        private void ExportApps(string json)
+        {
+            JArray list = Response.ToContent(json) as JArray;
+            if (list != null && list.Count > 0)
+            {
+                string folderPath = CommonUtil.GetCommonImportExportFolderPath();
+                folderPath = string.IsNullOrEmpty(folderPath) ? Environment.GetFolderPath(Environment.SpecialFolder.Personal) : folderPath;
+                FENVILIADialog.SelectWritableFolder(folderPath, list, SelectExportAppsFolderCallback);
+            }
+        }
+
+        private void SelectExportAppsFolderCallback(bool result, string folderPath, object parameter)
+        {
+            if (!result)
+            {
+                ProcessResponse(Response.CreateErrorResponse(AppActions.APP_EXPORT, DALMEVIA.PCSuit.Properties.Resources.Failed_UnauthorizedException));
+                return;
+            }
+            if (string.IsNullOrEmpty(folderPath))
+            {
+                return;
+            }
+            UserSettings.SetKeyValue(UserSettings.Type.Common_ImportExportFolderPath, folderPath);
+            mCurrentExportTask.Clear();
+            ProcessResponse(Response.CreateProgressResponse(AppActions.APP_EXPORT, "0"));
+            foreach (JToken item in (JArray)parameter)
+            {
+                string package = (string)item["packageName"];
+                string sourcePath = (string)item["sourcePath"];
+                if (string.IsNullOrEmpty(sourcePath))
+                {
+                    continue;
+                }
+                AppItemInfo app = CacheAppsSyn.GetInstance().GetAppInfoByPackage(package);
+                string name = app != null && !string.IsNullOrEmpty(app.appName) ? app.appName : package;
+                FileTransfer.FileTransferTask task = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask()
+                {
+                    destPath = Path.Combine(folderPath, name + ".apk"),
+                    localPath = sourcePath,
+                    fileName = name,
+                    transMode = FileTransfer2.FileTransferTask.Mode.GetFromPhone,
+                    transType = FileTransfer2.FileTransferTask.Type.App
+                });
+                task.TaskFinishedEvent += ExportTaskFinished;
+                task.TaskErrorEvent += ExportTaskError;
+                int id = TaskManagement.AutoStartTaskManager.GetInstance().AddTask(task, true);
+                if (id != -1)
+                {
+                    mCurrentExportTask.Add(id);
+                }
+            }
+        }
+
+        private void ExportTaskFinished(object sender, CoreUtils.TaskMgr.TaskEventArgs e)
+        {
+            if (mCurrentExportTask.Exists(e.TaskID))
+            {
+                mCurrentExportTask.Finish(e.TaskID);
+                ProcessResponse(Response.CreateProgressResponse(AppActions.APP_EXPORT, mCurrentExportTask.GetProgress().ToString()));
+            }
+        }
+
+        private void ExportTaskError(object sender, CoreUtils.TaskMgr.TaskEventArgs e)
+        {
+            FileTransferEvents.ResourceTaskEventArgs args = e.Args as FileTransferEvents.ResourceTaskEventArgs;
+            // A user cancellation is not reported; any other error ends the batch.
+            if (mCurrentExportTask.Exists(e.TaskID) && (args == null || args.statusCode != DALMEVIA.PCSuit.Network.ConnectionService.SD.FileTransferStatusCode.FT_USER_CANCEL))
+            {
+                ProcessResponse(Response.CreateErrorResponse(AppActions.APP_EXPORT, args == null ? null : args.statusString));
+                mCurrentExportTask.Clear();
+            }
+        }
+
+        private void CancelExport()
+        {
+            List<int> readyTasks = mCurrentExportTask.GetReadyTasks();
+            readyTasks.Reverse();
+            foreach (int id in readyTasks)
+            {
+                TaskManagement.AutoStartTaskManager.GetInstance().Remove(id);
+            }
+            mCurrentExportTask.Clear();
+        }
+
+        /// <summary>
+        /// Page search box: the phone's apps whose names match, from the app search engine the app
+        /// list loads; answered as search, a list of {appName, packageName}.
+        /// </summary>
+        public override void DoSearchCore(string key)
+        {
+            // Projections 4 and 16: each app gives name, name matches, package, null.
+            SearchRequest request = new SearchRequest(key, SearchVertical.APP, 4 | 16, null);
+            DALMEVIA.PCSuit.View.Search.Facade.Search(request);
+            List<object> apps = new List<object>();
+            if (request.response != null && request.response.results != null)
+            {
+                for (int i = 0; i + 2 < request.response.results.Count; i += 4)
+                {
+                    apps.Add(new { appName = request.response.results[i], packageName = request.response.results[i + 2] });
+                }
+            }
+            ProcessResponse(Response.CreateNormalResponse("search", apps));
         }
         #endregion
 
