@@ -60,8 +60,8 @@ namespace DALMEVIA.PCSuit
                     // Names use DateTime.Now.Ticks; two calls within the same tick overwrite each
                     // other. A source without a dot makes Substring throw, which is caught and
                     // gives null.
-                    string destfile = defaultPhotoDir + "\\" + DateTime.Now.Ticks
-                        + srcFile.Substring(srcFile.LastIndexOf("."));
+                    string destfile = Path.Combine(defaultPhotoDir, DateTime.Now.Ticks
+                        + srcFile.Substring(srcFile.LastIndexOf(".")));
 
                     File.Copy(srcFile, destfile, true);
 
@@ -180,7 +180,7 @@ namespace DALMEVIA.PCSuit
                         // Scales by height to 96 px, so wide images can come out wider than 96.
                         using (Image image = PhotoMaker.CompressImage(bitmap, 96, 96, false))
                         {
-                            string destfile = defaultPhotoDir + "\\" + DateTime.Now.Ticks + ".jpg";
+                            string destfile = Path.Combine(defaultPhotoDir, DateTime.Now.Ticks + ".jpg");
                             image.Save(destfile, System.Drawing.Imaging.ImageFormat.Jpeg);
                             string thumbUrl = "file:///" + destfile.Replace('\\', '/');
                             return thumbUrl;
@@ -211,7 +211,7 @@ namespace DALMEVIA.PCSuit
 
                         using (Image image = PhotoMaker.CompressImage(bitmap, newWidth, newHeight, x1, y1, x2, y2, false))
                         {
-                            string destfile = defaultPhotoDir + "\\" + DateTime.Now.Ticks + ".jpg";
+                            string destfile = Path.Combine(defaultPhotoDir, DateTime.Now.Ticks + ".jpg");
                             image.Save(destfile, System.Drawing.Imaging.ImageFormat.Jpeg);
                             if (isJsFormat)
                             {

@@ -1722,10 +1722,10 @@ namespace DALMEVIA.PCSuit.View.Photo
 
             public void OnSaveForWallpaper(object sender, TaskEventArgs e)
             {
-                // The list is refreshed from the cache before the wallpaper is set on the phone
-                // path.
+                // The list is refreshed from the cache before the wallpaper is set on the uploaded
+                // edit's phone path.
                 Owner.RetrieveData(false);
-                Owner.SetWallPhoto(phoneImage.path);
+                Owner.SetWallPhoto((e.Args as FileTransferEvents.ResourceTaskEventArgs).taskItem.destPath);
             }
         }
     }
