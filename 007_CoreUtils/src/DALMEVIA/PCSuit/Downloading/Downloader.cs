@@ -285,7 +285,7 @@ public class Downloader
 	{
 		LogD("Enter: Start()");
 
-		if (State != DownloadState.READY && State != DownloadState.STOPPED)
+		if (State != DownloadState.READY && State != DownloadState.STOPPED && State != DownloadState.ERROR)
 		{
 			DownloadLog.E("Can not start because the current mState is:"+State);
 			return ;
