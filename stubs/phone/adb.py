@@ -1,6 +1,6 @@
 # Stands in for adb (adb.exe beside the program): answers the command lines the program runs, with
 # the output text it parses, against the phone stand-in's data (store.py).
-import os, time, shutil
+import os, time, shutil, zipfile
 import store as st
 
 SERIAL = "STUB0001"
@@ -101,6 +101,10 @@ def main(argv, data_dir):
         if not os.path.isfile(apk):
             print("can't find '%s' to install" % apk)
             return 1
+        if not zipfile.is_zipfile(apk):
+            # the phone's package parser refuses a file that is no APK (no zip archive)
+            print("\tpkg: /data/local/tmp/%s\nFailure [INSTALL_PARSE_FAILED_NOT_APK]" % os.path.basename(apk))
+            return 0
         b = st.apk_badging(apk)
         if b and "-r" not in opts and s.count("SELECT COUNT(*) FROM apps WHERE package=?", (b[0],)):
             print("\tpkg: /data/local/tmp/%s\nFailure [INSTALL_FAILED_ALREADY_EXISTS]" % os.path.basename(apk))
