@@ -691,7 +691,7 @@ namespace FileTransfer
 						base.Error();
 					}
 				}
-				else if (this.taskItem.transType == FileTransfer2.FileTransferTask.Type.NotSet
+				else if (this.taskItem.transType == FileTransfer2.FileTransferTask.Type.Music
 					|| this.taskItem.transType == FileTransfer2.FileTransferTask.Type.App
 					|| this.taskItem.transType == FileTransfer2.FileTransferTask.Type.EBook)
 				{
@@ -708,7 +708,7 @@ namespace FileTransfer
 						base.Error();
 					}
 
-					// The completion callback runs for Unknown, App and EBook tasks whether they
+					// The completion callback runs for Music, App and EBook tasks whether they
 					// succeed or fail.
 					if (this.TransferCompleteCallback != null)
 					{
@@ -717,7 +717,7 @@ namespace FileTransfer
 				}
 				else
 				{
-					// Any other type, such as Music, lands here after its timing was logged. The
+					// Any other type, such as NotSet, lands here after its timing was logged. The
 					// catch below then reports it as EXCEPTION.
 					throw new NotSupportedException();
 				}

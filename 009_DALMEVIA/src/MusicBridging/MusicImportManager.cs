@@ -93,8 +93,8 @@ namespace MusicBridging
         /// </summary>
         public bool TryShowRingtoneList(JSONDataCallback cb)
         {
-            // The ringtone list is only requested through the daemon when no device connection
-            // mode is set; otherwise this returns false without doing anything.
+            // The ringtone list is only requested while the phone is linked through the daemon
+            // (DeviceConnectionModeNone); otherwise this returns false without doing anything.
             var mode = DALMEVIA.PCSuit.CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
             if (mode == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.DeviceConnectionModeNone)
             {

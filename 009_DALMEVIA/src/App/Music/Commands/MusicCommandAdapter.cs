@@ -105,7 +105,7 @@ namespace App.Music.Commands
 		/// <summary>
 		/// Replies to several codes share one name. 111, 113, 123 and 131 all come back as
 		/// music_update_list, while 121, 122 and 124 come back as music_show_list. Ringtone codes
-		/// 150 to 153 and any unknown code give null.
+		/// 151 to 153 and any unknown code give null.
 		/// </summary>
 		protected override string GetRetCmd(int queueID)
 		{
@@ -150,6 +150,9 @@ namespace App.Music.Commands
 					break;
 				case 144:
 					requestMethod = "music_insert_lrcpic";
+					break;
+				case 150:
+					requestMethod = "music_ringtone_set";
 					break;
 			}
 			return requestMethod;
