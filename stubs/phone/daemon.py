@@ -425,6 +425,8 @@ class Phone:
             return self.sdcard()
         if cmd in (141, 143, 144):
             return req
+        if cmd == 153:
+            return {"ringtones": self.songs("is_ringtone=1")}
         cur = next((l for l in self.lists() if l["id"] == lid), None)
         return {"curlist": cur, "lists": self.lists(), "songs": self.songs(), "ringtones": self.songs("is_ringtone=1"),
                 "sdcard": self.sdcard(), "complete": True}
