@@ -137,8 +137,8 @@ namespace DALMEVIA.Tests.Main
 
                 lock (messages) messages.Clear();
                 RouteRequest(view, "music", "music_ringtone_set", new JObject { ["id"] = song["id"] }.ToString());
-                // The phone answers with its lists (the ringtone codes have no answer name); other
-                // list answers may come first.
+                // The phone answers with its lists (as music_ringtone_set); other list answers may
+                // come first.
                 CallbackMessageEventArgs set = WaitFor(messages, m => Text(m, false).Contains("\"ringtones\"")
                     && JObject.Parse(Text(m, false)).SelectToken("$..ringtones").Any(t => (string)t["title"] == "Song One"), 15000);
                 Assert.NotNull(set);
