@@ -649,9 +649,11 @@ def dispatch(method, host, path, query, form, headers, body):
         if path == "/music/top100/musicdownload":
             return google_download_page(q.get("id", ""))
     if bare == "www.soku.com" and path.startswith("/search_video/"):
-        links = "".join("<li><a href=\"%s\">%s</a></li>" % (k, k) for k in SITES
+        # The result markup VideoView.DoOutSearch reads (vCollImg/videos/video/vLink); the Youku seed clip first.
+        links = "".join("<div class=\"vCollImg\"><div class=\"videos\"><ul class=\"video\"><li class=\"vLink\">"
+                        "<a href=\"%s\">%s</a></li></ul></div></div>\n" % (k, k) for k in SITES
                         if not k.endswith("*") and not k.startswith("_") and "/player/" not in k)
-        return page("soku", "<ul>%s</ul>" % links)
+        return page("soku", links)
     if bare == "www.youku.com" and path == "/index/rss_cool_v":
         return xml("<?xml version=\"1.0\" encoding=\"utf-8\"?><rss version=\"2.0\"><channel><title>youku</title>"
                    "<item><title>Seed clip (Youku)</title><link>http://v.youku.com/v_show/id_XMTIzNDU2.html</link>"
