@@ -74,7 +74,8 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
             double.TryParse(RetrieveDuration(source), out total);
             try
             {
-                ProcessStartInfo info = new ProcessStartInfo(Encoder, string.Format("-y -i \"{0}\" {1} \"{2}\"", source, codecs, target));
+                ProcessStartInfo info = new ProcessStartInfo(Encoder, string.Format("-y -i \"{0}\" {1} \"{2}\"",
+                    source.Replace('\\', Path.DirectorySeparatorChar), codecs, target.Replace('\\', Path.DirectorySeparatorChar)));
                 info.UseShellExecute = false;
                 info.CreateNoWindow = true;
                 info.RedirectStandardError = true;
