@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.View;
+using Xunit;
+using static DALMEVIA.Tests.PageCalls;
+
+namespace DALMEVIA.Tests.Main
+{
+    /// <summary>
+    /// The video page's jobs with the phone stand-in (tests/run.sh) and the cloud stand-in: a PC
+    /// video converted by ffmpeg and sent to the phone, a phone video played with the Windows
+    /// Explorer stand-in (stubs/explorer, beside the program), the outside search, and VideoTest's
+    /// fixed page.
+    /// </summary>
+    public class VideoJobsTests : IDisposable
+    {
+        private readonly CloudStandIn mCloud = new CloudStandIn();
+        private static readonly string PhoneDir = Environment.GetEnvironmentVariable("PHONE_STUB_DIR") ?? "/tmp/phone-stub-test";
+
+        public void Dispose()
+        {
+            mCloud.Dispose();
+        }
+
+        [Fact]
+        public void PcVideo_Added_EndsConvertedMp4InThePhonesVideoList()
+        {
+            // The file picker's answer for an FLV file on the PC (the stand-in's seed clip).
+            string dir = Path.Combine(Path.GetTempPath(), "video-jobs");
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "trip.flv");
+            File.Copy(Path.Combine(RepoRoot(), "stubs/cloud/seed/files/clip.flv"), file, true);
+            string onPhone = Path.Combine(PhoneDir, "storage/sdcard/Video/trip.mp4");
+            File.Delete(onPhone);
+            File.Delete(Path.Combine(CoreUtils.Common.Config.GetOfflineVideoPath(), "trip.mp4"));
+            ConnectPhone(true);
+            try
+            {
+                var messages = new List<CallbackMessageEventArgs>();
+                // As MainForm does: the dropped phone link (ConnectPhone(false)) is reported to the page, not in a message box.
+                GlobalException.GetInstance().MessageEvent = m => { };
+                OpenView(ViewFactory.ViewType.TASK, "task", messages);
+                WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+                object controller = view.GetType().GetField("mTaskProvider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                controller.GetType().GetMethod("AddFileCallback", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(controller, new object[] { true, new[] { file }, file });
+                CallbackMessageEventArgs added = WaitFor(messages, m => Text(m, true).Contains("\"TaskId\""), 10000);
+                Assert.NotNull(added);
+
+                RouteRequest(view, "video", "starttask", "{\"TaskId\":" + Regex.Match(added.Arg, "\"TaskId\":(\\d+)").Groups[1].Value + "}");
+                Assert.NotNull(WaitFor(messages, m => Text(m, true).Contains("importsuccess"), 60000));
+                Assert.True(File.Exists(onPhone));
+                Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"trip.mp4\""), 30000));
+            }
+            finally
+            {
+                ConnectPhone(false);
+            }
+        }
+
+        [Fact]
+        public void PlayVideo_Twice_HandsTheCopiedFileToExplorerBothTimes()
+        {
+            // The program's start makes its own folder the current one; Mono finds explorer.exe there.
+            string log = Path.Combine(Path.GetTempPath(), "explorer-stub-test.log");
+            File.Delete(log);
+            Environment.SetEnvironmentVariable("EXPLORER_STUB_LOG", log);
+            string cwd = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            File.Delete(Path.Combine(CoreUtils.Common.Config.GetOfflineVideoPath(), "clip1.mp4"));
+            ConnectPhone(true);
+            try
+            {
+                var messages = new List<CallbackMessageEventArgs>();
+                WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+                RouteRequest(view, "video", "showvideos", "{\"forceRefresh\":true}");
+                CallbackMessageEventArgs list = WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"clip1.mp4\""), 30000);
+                Assert.NotNull(list);
+                string id = Regex.Match(list.Arg, "\"display_name\":\"clip1.mp4\".*?\"_id\":\"(\\d+)\"").Groups[1].Value;
+
+                // The first play copies the video from the phone, the second finds the copy.
+                RouteRequest(view, "video", "playvideo", id);
+                Pump(() => File.Exists(log) && File.ReadAllLines(log).Length == 1, 20000);
+                RouteRequest(view, "video", "playvideo", id);
+                Pump(() => File.Exists(log) && File.ReadAllLines(log).Length == 2, 20000);
+                string[] opened = File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+                Assert.Equal(2, opened.Length);
+                Assert.All(opened, line => Assert.EndsWith("clip1.mp4", line));
+            }
+            finally
+            {
+                ConnectPhone(false);
+                Directory.SetCurrentDirectory(cwd);
+            }
+        }
+
+        [Fact]
+        public void OutSearch_AddsTheSeedClipsPage()
+        {
+            var messages = new List<CallbackMessageEventArgs>();
+            WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+            RouteRequest(view, "video", "outsearch", "seed");
+            Assert.NotNull(WaitFor(messages, m => Text(m, true).Contains("addoutsideinternettask")
+                && Text(m, true).Contains("http://v.youku.com/v_show/id_XMTIzNDU2.html"), 20000));
+        }
+
+        [Fact]
+        public void VideoTest_PrintsTheSeedClipsAddress()
+        {
+            // VideoTest.exe (built beside the programs) as its Main runs it, through the proxy setting.
+            Assembly videoTest = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../bin/VideoTest.exe"));
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                videoTest.GetType("Video.videoTest").GetMethod("TestKu6DownloadPath", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Contains("http://main.gslb.ku6.com/seed/SeedKu6Clip.flv", output.ToString());
+        }
+    }
+}
