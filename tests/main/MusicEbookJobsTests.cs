@@ -26,6 +26,8 @@ namespace DALMEVIA.Tests.Main
         public MusicEbookJobsTests()
         {
             ConnectPhone(true);
+            // The views drop their cached lists when the phone comes (the adapters' reconnect).
+            Pump(() => false, 2000);
         }
 
         public void Dispose()
@@ -33,14 +35,27 @@ namespace DALMEVIA.Tests.Main
             ConnectPhone(false);
         }
 
+        /// <summary>A view's answer to the page, by the action it names.</summary>
+        static bool Is(CallbackMessageEventArgs m, string action)
+        {
+            return m.Operation == action || (m.Arg ?? "").Contains("\"action\":\"" + action + "\"");
+        }
+
+        /// <summary>The object in an answer whose <paramref name="key"/> is <paramref name="value"/>.</summary>
+        static JObject Item(CallbackMessageEventArgs m, string key, string value)
+        {
+            return JToken.Parse(m.Arg).SelectTokens("$..*").OfType<JObject>().FirstOrDefault(o => (string)o[key] == value);
+        }
+
         /// <summary>Lists the phone's books afresh and returns the one named <paramref name="name"/>.</summary>
         JToken Book(WebView view, string name)
         {
             lock (messages) messages.Clear();
             RouteRequest(view, "ebook", "RefreshBooksList", "");
-            CallbackMessageEventArgs list = WaitFor(messages, m => m.Operation == "GetAllBookListAction" && Text(m, false).Contains("\"displayName\":\"" + name + "\""), 20000);
+            Func<CallbackMessageEventArgs, bool> listed = m => Is(m, "GetAllBookListAction") && Item(m, "displayName", name) != null;
+            CallbackMessageEventArgs list = WaitFor(messages, listed, 20000);
             Assert.NotNull(list);
-            return JToken.Parse(list.Arg).First(b => (string)b["displayName"] == name);
+            return Item(list, "displayName", name);
         }
 
         /// <summary>A spare book put on the phone's SD card, for the jobs that change it.</summary>
@@ -65,7 +80,7 @@ namespace DALMEVIA.Tests.Main
             File.Delete(Path.Combine(Storage, "book", "Renamed.txt"));
             JToken book = Book(view, SpareBook("ToRename.txt"));
             RouteRequest(view, "ebook", "UpdateEbook", new JObject { ["id"] = book["_id"], ["newName"] = "Renamed" }.ToString());
-            CallbackMessageEventArgs renamed = WaitFor(messages, m => m.Operation == "UpdateEbook", 15000);
+            CallbackMessageEventArgs renamed = WaitFor(messages, m => Is(m, "UpdateEbook"), 15000);
             Assert.NotNull(renamed);
             Assert.Contains("\"path\":\"/sdcard/book/Renamed.txt\"", renamed.Arg);
             Assert.True(File.Exists(Path.Combine(Storage, "book", "Renamed.txt")));
@@ -77,7 +92,7 @@ namespace DALMEVIA.Tests.Main
             WebView view = OpenView(ViewFactory.ViewType.EBOOK, "ebook", messages);
             JToken book = Book(view, SpareBook("ToDelete.txt"));
             RouteRequest(view, "ebook", "DeleteEbookList", new JArray((string)book["_id"]).ToString());
-            Assert.NotNull(WaitFor(messages, m => m.Operation == "DeleteEbookList", 15000));
+            Assert.NotNull(WaitFor(messages, m => Is(m, "DeleteEbookList"), 15000));
             Assert.False(File.Exists(Path.Combine(Storage, "book", "ToDelete.txt")));
         }
 
@@ -89,7 +104,7 @@ namespace DALMEVIA.Tests.Main
             string local = Path.Combine(CoreUtils.Common.Config.GetOfflineEBookPath(), "ToPreview.txt");
             File.Delete(local);
             RouteRequest(view, "ebook", "PreviewEBook", (string)book["_id"]);
-            Assert.NotNull(WaitFor(messages, m => m.Operation == "PreviewEBook", 15000));
+            Assert.NotNull(WaitFor(messages, m => Is(m, "PreviewEBook"), 15000));
             Assert.Equal("A spare book.", File.ReadAllText(local));
         }
 
@@ -104,9 +119,10 @@ namespace DALMEVIA.Tests.Main
             // The folder dialog's answer, as it hands it to the view.
             view.GetType().GetMethod("OnExportFolderSelected", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(view, new object[] { true, folder, new[] { (string)book["_id"] } });
-            Func<bool> exported = () => File.Exists(Path.Combine(folder, "Poems.epub"));
+            long size = new FileInfo(Path.Combine(Storage, "book", "Poems.epub")).Length;
+            Func<bool> exported = () => File.Exists(Path.Combine(folder, "Poems.epub")) && new FileInfo(Path.Combine(folder, "Poems.epub")).Length == size;
             Pump(exported, 15000);
-            Assert.Equal(new FileInfo(Path.Combine(Storage, "book", "Poems.epub")).Length, new FileInfo(Path.Combine(folder, "Poems.epub")).Length);
+            Assert.True(exported());
         }
 
         [Fact]
@@ -114,15 +130,18 @@ namespace DALMEVIA.Tests.Main
         {
             // The store page's call: the title it gives carries the file's extension.
             File.Delete(Path.Combine(Storage, "book", "Seed_Handbook.txt"));
+            File.Delete(CoreUtils.Common.Config.GetOfflineDownloadPath() + "EBook\\Seed_Handbook.txt");
             OpenView(ViewFactory.ViewType.TASK, "task", messages);
             WebView view = OpenView(ViewFactory.ViewType.EBOOK, "ebook", messages);
-            RouteRequest(view, "ebook", "api_download", new JObject
+            using (new CloudStandIn())
             {
-                ["url"] = "http://data.3g.sina.com.cn/oem/index.php?wm=PARTNER_ID&ch=book_download&bid=5002",
-                ["title"] = "Seed Handbook.txt"
-            }.ToString());
-            CallbackMessageEventArgs added = WaitFor(messages, m => m.Operation == "ImportExportBooks" && m.Arg.Contains("\"path\":\"/sdcard/book/Seed_Handbook.txt\""), 30000);
-            Assert.NotNull(added);
+                RouteRequest(view, "ebook", "api_download", new JObject
+                {
+                    ["url"] = "http://data.3g.sina.com.cn/oem/index.php?wm=PARTNER_ID&ch=book_download&bid=5002",
+                    ["title"] = "Seed Handbook.txt"
+                }.ToString());
+                Assert.NotNull(WaitFor(messages, m => Is(m, "ImportExportBooks") && m.Arg.Contains("\"path\":\"/sdcard/book/Seed_Handbook.txt\""), 30000));
+            }
             Assert.True(File.Exists(Path.Combine(Storage, "book", "Seed_Handbook.txt")));
         }
 
@@ -147,17 +166,16 @@ namespace DALMEVIA.Tests.Main
             importer.GetType().GetMethod("OnFilesSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(importer, new object[] { true, files, dir });
             lock (messages) messages.Clear();
             RouteRequest(view, "music", "music_import_local_start", "{\"kuwo\":false,\"listname\":null}");
-            Func<CallbackMessageEventArgs, bool> finished = m => m.Operation == "showprogress" && m.Arg.Contains("\"state\":\"Task_Finished\"");
+            Func<CallbackMessageEventArgs, bool> finished = m => Is(m, "showprogress") && m.Arg.Contains("\"state\":\"Task_Finished\"");
             Pump(() => { lock (messages) return messages.Count(finished) == 2; }, 40000);
             lock (messages) Assert.Equal(2, messages.Count(finished));
 
             lock (messages) messages.Clear();
             RouteRequest(view, "music", "music_init_list", "{}");
-            CallbackMessageEventArgs list = WaitFor(messages, m => m.Operation == "music_init_list" && m.Arg.Contains("\"songs\""), 15000);
+            CallbackMessageEventArgs list = WaitFor(messages, m => Is(m, "music_init_list") && m.Arg.Contains("\"songs\""), 15000);
             Assert.NotNull(list);
-            JToken[] songs = JObject.Parse(list.Arg).SelectTokens("$..songs[*]").ToArray();
-            Assert.Contains(songs, s => (string)s["title"] == "Alpha Import");
-            Assert.Contains(songs, s => (string)s["title"] == "Beta Import");
+            Assert.NotNull(Item(list, "title", "Alpha Import"));
+            Assert.NotNull(Item(list, "title", "Beta Import"));
         }
 
         [Fact]
@@ -165,7 +183,7 @@ namespace DALMEVIA.Tests.Main
         {
             WebView view = OpenView(ViewFactory.ViewType.MUSIC, "music", messages);
             RouteRequest(view, "music", "music_play_song", "{\"id\":\"2\",\"title\":\"Song One\",\"artist\":\"Stub Band\",\"filename\":\"/sdcard/Music/Song One.mp3\"}");
-            Assert.NotNull(WaitFor(messages, m => m.Operation == "music_ready_song", 20000));
+            Assert.NotNull(WaitFor(messages, m => Is(m, "music_ready_song"), 20000));
         }
 
         [Fact]
