@@ -122,6 +122,7 @@ namespace DALMEVIA.Tests.Main
         public void Market_FailedDownload_RetriedOnceTheAddressAnswers_Completes()
         {
             bool answers = false;
+            string title = "Retry " + Guid.NewGuid().ToString("N");
             using (LocalWebServer server = new LocalWebServer((string method, string url, string body, out int status, out string headers) =>
             {
                 headers = null;
@@ -133,8 +134,8 @@ namespace DALMEVIA.Tests.Main
                 var messages = new List<CallbackMessageEventArgs>();
                 WebView taskView = OpenView(ViewFactory.ViewType.TASK, "task", messages);
                 WebView appView = OpenView(ViewFactory.ViewType.APP, "appslist", messages);
-                RouteRequest(appView, "appslist", "appdownload", "{\"downloadUrl\":\"http://127.0.0.1:" + server.Port + "/retry.apk\",\"name\":\"Retry App\"}");
-                CallbackMessageEventArgs failed = WaitFor(messages, m => Text(m, false).Contains("\"isShowRetryIcon\":true"), 30000);
+                RouteRequest(appView, "appslist", "appdownload", "{\"downloadUrl\":\"http://127.0.0.1:" + server.Port + "/retry.apk\",\"name\":\"" + title + "\"}");
+                CallbackMessageEventArgs failed = WaitFor(messages, m => Text(m, false).Contains("\"isShowRetryIcon\":true") && Text(m, false).Contains(title), 30000);
                 Assert.NotNull(failed);
 
                 answers = true;
@@ -142,7 +143,7 @@ namespace DALMEVIA.Tests.Main
                 JToken row = JObject.Parse(Text(failed, false)).SelectToken("body.content");
                 RouteRequest(taskView, "task", "taskretry", new JObject { ["id"] = row["id"], ["type"] = row["type"] }.ToString());
                 // Downloaded, the app waits in the task list for a phone to install it on.
-                Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"isShowStartIcon\":true"), 30000));
+                Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"isShowStartIcon\":true") && Text(m, false).Contains(title), 30000));
             }
         }
 
@@ -210,7 +211,8 @@ namespace DALMEVIA.Tests.Main
                 WebView taskView = OpenView(ViewFactory.ViewType.TASK, "task", messages);
                 WebView appView = OpenView(ViewFactory.ViewType.APP, "appslist", messages);
                 RouteRequest(appView, "appslist", "appinstall", new JObject { ["path"] = notApk }.ToString());
-                CallbackMessageEventArgs waiting = WaitFor(messages, m => Text(m, false).Contains("\"isShowStartIcon\":true"), 15000);
+                // The row of this file (the task list may show other rows too) waits for the user's start.
+                CallbackMessageEventArgs waiting = WaitFor(messages, m => Text(m, false).Contains("\"isShowStartIcon\":true") && Text(m, false).Contains(Path.GetFileNameWithoutExtension(notApk)), 15000);
                 Assert.NotNull(waiting);
                 JToken row = JObject.Parse(Text(waiting, false)).SelectToken("body.content");
                 RouteRequest(taskView, "task", "taskStart", new JObject { ["id"] = row["id"], ["type"] = row["type"] }.ToString());
