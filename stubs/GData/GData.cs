@@ -1,10 +1,17 @@
 // Stands in for the Google Data API client (Google.GData.Client, Google.GData.Extensions,
 // Google.GData.Contacts, Google.Contacts) with the members the Gmail contact import uses. There is no
-// online service: accounts live in this process (ContactsRequest.AddAccount), each holding a list of
-// groups and contacts. Sign-in is plain: an unknown user or a wrong password is refused with
+// online service: each request reads the accounts from $GDATA_STUB_DIR/accounts.xml, or from the seed
+// built in (seed/accounts.xml) when that variable is not set: <account user=".." password="..">
+// holding <group> and <contact> elements, a contact holding <PhoneNumber>, <EMail>, <GroupMembership>,
+// <IMAddress>, <Organization> and <PostalAddress> elements, their attributes named after the classes'
+// properties. Sign-in is plain: an unknown user or a wrong password is refused with
 // InvalidCredentialsException.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Xml.Linq;
 
 namespace Google.GData.Client
 {
@@ -144,15 +151,6 @@ namespace Google.Contacts
 
     public class ContactsRequest
     {
-        class Account
-        {
-            public string Password;
-            public List<Group> Groups;
-            public List<Contact> Contacts;
-        }
-
-        static readonly Dictionary<string, Account> sAccounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
-
         readonly RequestSettings mSettings;
 
         public ContactsRequest(RequestSettings settings)
@@ -160,41 +158,75 @@ namespace Google.Contacts
             mSettings = settings;
         }
 
-        /// <summary>Creates (or replaces) an account of this stand-in service with its groups and contacts.</summary>
-        public static void AddAccount(string userName, string password, IEnumerable<Group> groups, IEnumerable<Contact> contacts)
-        {
-            lock (sAccounts)
-            {
-                sAccounts[userName] = new Account
-                {
-                    Password = password,
-                    Groups = new List<Group>(groups ?? new Group[0]),
-                    Contacts = new List<Contact>(contacts ?? new Contact[0])
-                };
-            }
-        }
-
         public Feed<Group> GetGroups()
         {
-            return new Feed<Group>(SignIn().Groups);
+            List<Group> groups = new List<Group>();
+            foreach (XElement e in SignIn().Elements("group"))
+            {
+                groups.Add((Group)Read(typeof(Group), e));
+            }
+            return new Feed<Group>(groups);
         }
 
         public Feed<Contact> GetContacts()
         {
-            return new Feed<Contact>(SignIn().Contacts);
+            List<Contact> contacts = new List<Contact>();
+            foreach (XElement e in SignIn().Elements("contact"))
+            {
+                Contact contact = (Contact)Read(typeof(Contact), e);
+                foreach (XElement child in e.Elements())
+                {
+                    // The list property whose item class is named as the element.
+                    foreach (PropertyInfo list in typeof(Contact).GetProperties())
+                    {
+                        if (list.PropertyType.IsGenericType && list.PropertyType.GetGenericArguments()[0].Name == child.Name.LocalName)
+                        {
+                            ((IList)list.GetValue(contact, null)).Add(Read(list.PropertyType.GetGenericArguments()[0], child));
+                        }
+                    }
+                }
+                contacts.Add(contact);
+            }
+            return new Feed<Contact>(contacts);
         }
 
-        Account SignIn()
+        /// <summary>A new object of the type with the element's attributes set as its properties.</summary>
+        static object Read(Type type, XElement e)
         {
-            Account account;
-            lock (sAccounts)
+            object o = Activator.CreateInstance(type);
+            foreach (XAttribute a in e.Attributes())
             {
-                if (mSettings.UserName == null || !sAccounts.TryGetValue(mSettings.UserName, out account) || account.Password != mSettings.Password)
+                PropertyInfo p = type.GetProperty(a.Name.LocalName);
+                p.SetValue(o, Convert.ChangeType(a.Value, p.PropertyType), null);
+            }
+            return o;
+        }
+
+        /// <summary>The signed-in account's element.</summary>
+        XElement SignIn()
+        {
+            string dir = Environment.GetEnvironmentVariable("GDATA_STUB_DIR");
+            XDocument doc;
+            if (string.IsNullOrEmpty(dir))
+            {
+                using (Stream seed = typeof(ContactsRequest).Assembly.GetManifestResourceStream("seed.xml"))
                 {
-                    throw new InvalidCredentialsException("Invalid credentials");
+                    doc = XDocument.Load(seed);
                 }
             }
-            return account;
+            else
+            {
+                doc = XDocument.Load(Path.Combine(dir, "accounts.xml"));
+            }
+            foreach (XElement account in doc.Root.Elements("account"))
+            {
+                if (mSettings.UserName != null && string.Equals((string)account.Attribute("user"), mSettings.UserName, StringComparison.OrdinalIgnoreCase)
+                    && (string)account.Attribute("password") == mSettings.Password)
+                {
+                    return account;
+                }
+            }
+            throw new InvalidCredentialsException("Invalid credentials");
         }
     }
 }

@@ -1,10 +1,13 @@
 // Stands in for Microsoft.Office.Interop.Outlook (the Outlook COM interop) with the members the
 // contact import uses: Application -> "MAPI" NameSpace -> default contacts folder -> Items (1-based)
-// of ContactItem. There is no mail client here: the contacts folder is a plain list in this process,
-// empty until contact items are added to it (Items.Add).
+// of ContactItem. There is no mail client here: the contacts folder is read, each time it is opened,
+// from $OUTLOOK_STUB_DIR/contacts.xml, or from the seed built in (seed/contacts.xml) when that variable
+// is not set: one <contact> a contact, its attributes named after ContactItem's properties.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Xml.Linq;
 
 namespace Microsoft.Office.Interop.Outlook
 {
@@ -29,11 +32,32 @@ namespace Microsoft.Office.Interop.Outlook
     {
         internal static readonly NameSpace Mapi = new NameSpace();
 
-        readonly MAPIFolder mContacts = new MAPIFolder();
-
         public MAPIFolder GetDefaultFolder(OlDefaultFolders folder)
         {
-            return mContacts;
+            string dir = Environment.GetEnvironmentVariable("OUTLOOK_STUB_DIR");
+            XDocument doc;
+            if (string.IsNullOrEmpty(dir))
+            {
+                using (Stream seed = typeof(NameSpace).Assembly.GetManifestResourceStream("seed.xml"))
+                {
+                    doc = XDocument.Load(seed);
+                }
+            }
+            else
+            {
+                doc = XDocument.Load(Path.Combine(dir, "contacts.xml"));
+            }
+            MAPIFolder contacts = new MAPIFolder();
+            foreach (XElement e in doc.Root.Elements("contact"))
+            {
+                ContactItem item = new ContactItem();
+                foreach (XAttribute a in e.Attributes())
+                {
+                    typeof(ContactItem).GetProperty(a.Name.LocalName).SetValue(item, a.Value, null);
+                }
+                contacts.Items.Add(item);
+            }
+            return contacts;
         }
     }
 
