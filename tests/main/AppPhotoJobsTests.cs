@@ -35,11 +35,14 @@ namespace DALMEVIA.Tests.Main
         static readonly string PhoneData = Environment.GetEnvironmentVariable("PHONE_STUB_DIR") ?? "/tmp/phone-stub-test";
 
         /// <summary>The phone's photo list, as the photo page asks for it; the view keeps it for the later calls.</summary>
-        static WebView OpenPhotos(List<CallbackMessageEventArgs> messages)
+        // The photo list's id of IMG_0001 (the phone numbers its photos in the order it finds them).
+        static WebView OpenPhotos(List<CallbackMessageEventArgs> messages, out string firstPhotoId)
         {
             WebView view = OpenView(ViewFactory.ViewType.PHOTO, "photo", messages);
             RouteRequest(view, "photo", "refreshphotos", "");
-            Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"IMG_0001.png\""), 30000));
+            CallbackMessageEventArgs list = WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"IMG_0001.png\""), 30000);
+            Assert.NotNull(list);
+            firstPhotoId = (string)JObject.Parse(System.Text.RegularExpressions.Regex.Match(Text(list, false), "\\{[^{}]*\"display_name\":\"IMG_0001\\.png\"[^{}]*\\}").Value)["_id"];
             return view;
         }
 
@@ -154,9 +157,9 @@ namespace DALMEVIA.Tests.Main
             try
             {
                 var messages = new List<CallbackMessageEventArgs>();
-                WebView view = OpenPhotos(messages);
+                WebView view = OpenPhotos(messages, out string id);
                 string source = Path.Combine(PhoneData, "storage/sdcard/DCIM/Camera/IMG_0001.png");
-                RouteRequest(view, "photo", "cropphoto", "{\"id\":\"1\",\"src\":\"" + source + "\",\"width\":32,\"height\":24,\"StartX\":0,\"StartY\":0,\"EndX\":32,\"EndY\":24}");
+                RouteRequest(view, "photo", "cropphoto", "{\"id\":\"" + id + "\",\"src\":\"" + source + "\",\"width\":32,\"height\":24,\"StartX\":0,\"StartY\":0,\"EndX\":32,\"EndY\":24}");
                 CallbackMessageEventArgs crop = WaitFor(messages, m => Text(m, false).Contains("\"action\":\"cropphoto\"") && Text(m, false).Contains("\"code\":200"), 15000);
                 Assert.NotNull(crop);
                 JArray result = (JArray)JObject.Parse(crop.Arg).SelectToken("body.content");
@@ -179,10 +182,10 @@ namespace DALMEVIA.Tests.Main
             try
             {
                 var messages = new List<CallbackMessageEventArgs>();
-                WebView view = OpenPhotos(messages);
+                WebView view = OpenPhotos(messages, out string id);
                 string edit = Path.Combine(Path.GetTempPath(), "wallpaper-edit-" + Guid.NewGuid().ToString("N") + ".png");
                 File.WriteAllBytes(edit, new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 1, 2, 3 });
-                RouteRequest(view, "photo", "setwallpaper", new JArray("1", edit).ToString());
+                RouteRequest(view, "photo", "setwallpaper", new JArray(id, edit).ToString());
                 Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"action\":\"setwallpaper\"") && Text(m, false).Contains("\"code\":200"), 20000));
 
                 // The phone's wallpaper is the uploaded edit.
