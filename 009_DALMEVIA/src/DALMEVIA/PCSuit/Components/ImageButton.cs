@@ -6,9 +6,10 @@ namespace DALMEVIA.PCSuit.Components
 {
     /// <summary>
     /// A flat button drawn with one image per state: normal, mouse over, pressed and disabled.
-    /// A state without its own image shows the normal one.
+    /// A state without its own image shows the normal one. Designer code brackets its setup with
+    /// BeginInit/EndInit, as for a PictureBox (GifMakerForm); there is nothing to defer.
     /// </summary>
-    public class ImageButton : Button
+    public class ImageButton : Button, System.ComponentModel.ISupportInitialize
     {
         private Image mNormalImage;
         private Image mHoverImage;
@@ -116,6 +117,14 @@ namespace DALMEVIA.PCSuit.Components
                 image = mHoverImage;
             }
             BackgroundImage = image ?? mNormalImage;
+        }
+
+        void System.ComponentModel.ISupportInitialize.BeginInit()
+        {
+        }
+
+        void System.ComponentModel.ISupportInitialize.EndInit()
+        {
         }
     }
 }
