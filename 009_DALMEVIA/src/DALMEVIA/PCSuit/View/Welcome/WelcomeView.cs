@@ -470,14 +470,12 @@ namespace DALMEVIA.PCSuit.View.Welcome
                         : Response.CreateErrorResponse(action, null));
                     break;
                 case WelcomeActions.COPY_SCREEN_SHOT:
-                    // As PhotoView.CopyPhoto: the picture goes to the clipboard.
+                    // The picture goes to the clipboard, read from memory (no file lock) and left
+                    // undisposed: Mono's clipboard reads the image only when it is asked for it.
                     string copied = File.Exists(mScreenShotPath) ? mScreenShotPath : SaveScreenShot();
                     if (copied != null)
                     {
-                        using (System.Drawing.Image image = System.Drawing.Image.FromFile(copied))
-                        {
-                            Clipboard.SetImage(image);
-                        }
+                        Clipboard.SetImage(System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(copied))));
                     }
                     ProcessResponse(copied != null ? Response.CreateNormalResponse(action, null)
                         : Response.CreateErrorResponse(action, null));
