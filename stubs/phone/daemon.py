@@ -581,6 +581,6 @@ class Phone:
                 for orig in rows:
                     row = {k: val(v) for k, v in orig.items() if k not in ("_id", "contact_id", "thread_id")}
                     if tb == "data":
-                        row["raw_contact_id"] = ids.get(row.get("raw_contact_id"))
+                        row["raw_contact_id"] = ids.get(("raw_contacts", row.get("raw_contact_id")))
                     sql = 'INSERT INTO "%s"(%s) VALUES(%s)' % (tb, ", ".join('"%s"' % k for k in row), ", ".join("?" * len(row)))
-                    ids[orig.get("_id")] = self.s.db.execute(sql, list(row.values())).lastrowid
+                    ids[tb, orig.get("_id")] = self.s.db.execute(sql, list(row.values())).lastrowid
