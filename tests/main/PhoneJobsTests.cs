@@ -114,7 +114,7 @@ namespace DALMEVIA.Tests.Main
         }
 
         /// <summary>Whether the phone's contact list (read afresh) holds a contact of this name.</summary>
-        static bool Listed(string name)
+        internal static bool Listed(string name)
         {
             List<Contact> contacts = null;
             bool done = false;

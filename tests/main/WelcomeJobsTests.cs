@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CoreUtils.DeviceMgr;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Network.ConnectionService;
+using DALMEVIA.PCSuit.View;
+using DALMEVIA.PCSuit.View.Backup;
+using DALMEVIA.PCSuit.View.BackupRestore;
+using DALMEVIA.PCSuit.View.Welcome;
+using Xunit;
+using static DALMEVIA.Tests.PageCalls;
+
+namespace DALMEVIA.Tests.Main
+{
+    /// <summary>
+    /// The welcome page's jobs against the phone stand-in (tests/run.sh starts it): the screenshot
+    /// copied, shown full screen and made into a GIF, the driver install's progress, and a backup of
+    /// contacts and SMS restored through the backup and restore dialogs' views.
+    /// </summary>
+    public class WelcomeJobsTests : IDisposable
+    {
+        static readonly Assembly App = typeof(ViewFactory).Assembly;
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static WelcomeJobsTests()
+        {
+            Environment.SetEnvironmentVariable("WIN32_STUB_DEVICES", Path.Combine(RepoRoot(), "stubs", "phone", "usb-devices.txt"));
+        }
+
+        public WelcomeJobsTests()
+        {
+            ConnectPhone(true);
+            ConnectionMgr.GetInstance().GetDeviceMgr().SetWorkDevice("STUB0001");
+            AllContactQueryAdapter.GetInstance().SetAPILevel(CoreUtils.Consts.AndroidOS.APILevel.Eight);
+        }
+
+        /// <summary>Ends the phone links the jobs opened, as the system adapter does when the device goes away.</summary>
+        public void Dispose()
+        {
+            ConnectPhone(false);
+            ((AdapterParent)App.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
+                .DoNetworkTaskCancellation();
+        }
+
+        static object Call(object target, Type type, string name, params object[] args)
+        {
+            return type.GetMethod(name, Any).Invoke(target, args);
+        }
+
+        internal static object Field(object target, Type type, string name)
+        {
+            return type.GetField(name, Any).GetValue(target);
+        }
+
+        /// <summary>The scripts a view's page was sent (the browser stand-in lists them).</summary>
+        internal static IList<string> Scripts(WebView view)
+        {
+            return ((WebKit.WebKitBrowser)Field(view, typeof(WebView), "mBrowser")).Scripts;
+        }
+
+        static T OpenForm<T>() where T : Form
+        {
+            Pump(() => Application.OpenForms.OfType<T>().Any(), 5000);
+            return Application.OpenForms.OfType<T>().First();
+        }
+
+        [Fact]
+        public void Screenshot_CopiedShownFullScreenAndMadeIntoAGif()
+        {
+            var messages = new List<CallbackMessageEventArgs>();
+            WebView view = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
+            Clipboard.Clear();
+            RouteRequest(view, "welcome", "copyscreenshot", null);
+            Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"code\":200,\"error\":null,\"action\":\"copyscreenshot\""), 15000));
+            Assert.True(Clipboard.ContainsImage());
+
+            // Full screen: ScreenShotShow gets the phone's frames.
+            RouteRequest(view, "welcome", "fullscreenshot", null);
+            ScreenShotShow show = OpenForm<ScreenShotShow>();
+            var box = (PictureBox)Field(show, typeof(ScreenShotShow), "ScreenShotShowBox");
+            Pump(() => box.Image != null, 10000);
+            bool shown = box.Image != null;
+            show.Close();
+            Assert.True(shown);
+
+            // The GIF maker records frames after its countdown; its save (the worker the save button
+            // starts once a file is chosen) writes them as one GIF.
+            RouteRequest(view, "welcome", "startscreenvideo", "{\"needPhoneShape\":false}");
+            GifMakerForm maker = OpenForm<GifMakerForm>();
+            Call(maker, typeof(GifMakerForm), "OnRecordClick", null, EventArgs.Empty);
+            Pump(() => ((List<Image>)Field(maker, typeof(GifMakerForm), "mImageCollection")).Count >= 2, 20000);
+            Call(maker, typeof(GifMakerForm), "OnRecordFinishClick", null, EventArgs.Empty);
+            string file = Path.Combine(Path.GetTempPath(), "welcome-screen.gif");
+            File.Delete(file);
+            Call(maker, typeof(GifMakerForm), "SaveGif", file, false);
+            RouteRequest(view, "welcome", "cancelshowscreenvideo", null);
+            Assert.True(maker.IsDisposed);
+            using (Image gif = Image.FromFile(file))
+            {
+                Assert.True(gif.GetFrameCount(new FrameDimension(gif.FrameDimensionsList[0])) >= 2);
+            }
+        }
+
+        [Fact]
+        public void InstallDriver_SendsItsProgressAndKeepsTheState()
+        {
+            var messages = new List<CallbackMessageEventArgs>();
+            WebView view = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
+            WelcomeView.DriverInstallState = InstallState.None;
+            RouteRequest(view, "welcome", "installdriver", null);
+            // DriverManager reports its first state, the search (no driver table here, so no further).
+            Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"code\":200,\"error\":null,\"action\":\"showinstallprogress\""), 15000));
+            Assert.NotEqual(InstallState.None, WelcomeView.DriverInstallState);
+        }
+
+        [Fact]
+        public void BackupThenRestore_BringsADeletedContactBack()
+        {
+            string name = "Welcome Backup " + DateTime.Now.Ticks;
+            var contact = new Contact { name = new Contact.Name { value = name } };
+            string id = null;
+            AllContactInsertUpdateAdapter.GetInstance().InsertContact(contact, (err, newId) => id = newId ?? "");
+            Pump(() => id != null, 15000);
+            Assert.False(string.IsNullOrEmpty(id));
+
+            // MainForm hands the dialogs' messages to CallbackRouter on its own thread.
+            BackupForm backup = null;
+            RestoreForm restore = null;
+            Type routerType = App.GetType("CallbackDispatch.CallbackRouter");
+            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
+            var ui = new Control();
+            ui.CreateControl();
+            MainForm.MessageHandler relay = e => ui.BeginInvoke((Action)(() =>
+                routerType.GetMethod("Route").Invoke(router, new object[] { e, backup, restore })));
+            string folder = Path.Combine(Path.GetTempPath(), "welcome-backup");
+            Directory.CreateDirectory(folder);
+            string file = folder + "\\contacts" + DateTime.Now.Ticks;
+
+            backup = new BackupForm(relay, (s, a) => { }, Path.GetTempPath());
+            WebView backupView = (WebView)Field(backup, typeof(ViewHostForm<BackupView>), "mView");
+            backup.ExternalCall("do_initpage", "");
+            Pump(() => Scripts(backupView).Any(s => s.Contains("refresh_backup_overall")), 15000);
+            backup.ExternalCall("do_backup", "{\"infos\":[{\"enable\":true,\"type\":\"contact\",\"text\":\"1\"},"
+                + "{\"enable\":true,\"type\":\"sms\",\"text\":\"1\"}],\"location\":{\"localDir\":\"" + file.Replace("\\", "\\\\") + "\"}}");
+            Pump(() => Scripts(backupView).Any(s => s.Contains("backup_finish")), 30000);
+            Assert.True(File.Exists(file + ".bac"));
+
+            string error = "none";
+            AllContactDeleteAdapter.GetInstance().DeletePerson(id, err => error = err);
+            Pump(() => error != "none", 15000);
+            Assert.False(PhoneJobsTests.Listed(name));
+
+            restore = new RestoreForm(relay, (s, a) => { }, Path.GetTempPath());
+            WebView restoreView = (WebView)Field(restore, typeof(ViewHostForm<RestoreView>), "mView");
+            string location = "{\"localDir\":\"\",\"fileName\":\"" + (file + ".bac").Replace("\\", "\\\\") + "\"}";
+            restore.ExternalCall("do_showrestorefile", location);
+            Pump(() => Scripts(restoreView).Any(s => s.Contains("refresh_restore_item")), 5000);
+            Assert.Contains(Scripts(restoreView), s => s.Contains("refresh_restore_item"));
+            restore.ExternalCall("do_restore", "{\"items\":[{\"itemId\":\"contact\",\"itemInfo\":\"1\"}],\"location\":" + location + "}");
+            Pump(() => Scripts(restoreView).Any(s => s.Contains("restore_finish")), 30000);
+            Assert.True(PhoneJobsTests.Listed(name));
+        }
+    }
+
+    /// <summary>
+    /// The welcome page across a reconnect and a disconnect, from the program's start with the phone
+    /// stand-in on USB (stubs/phone/usb-devices.txt): MainForm's welcome view gets the next state and
+    /// still answers the page after each.
+    /// </summary>
+    public class WelcomeReconnectTests : IDisposable
+    {
+        static WelcomeReconnectTests()
+        {
+            Environment.SetEnvironmentVariable("WIN32_STUB_DEVICES", Path.Combine(RepoRoot(), "stubs", "phone", "usb-devices.txt"));
+        }
+
+        public void Dispose()
+        {
+            ((AdapterParent)typeof(MainForm).Assembly.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
+                .DoNetworkTaskCancellation();
+        }
+
+        /// <summary>
+        /// Routes the page call and waits for the first script sent after it that holds
+        /// <paramref name="expect"/> (read with its quotes unescaped).
+        /// </summary>
+        static string Answer(WebView view, string operation, string arg, string expect)
+        {
+            int before = WelcomeJobsTests.Scripts(view).Count;
+            RouteRequest(view, "welcome", operation, arg);
+            Func<string> found = () => WelcomeJobsTests.Scripts(view).Skip(before).Select(s => s.Replace("\\\"", "\"")).FirstOrDefault(s => s.Contains(expect));
+            Pump(() => found() != null, 30000);
+            return found();
+        }
+
+        [Fact]
+        public void SelectDeviceAndDisconnect_ThePageGetsItsNextStateAndStillAnswers()
+        {
+            var form = new MainForm(new CoreUtils.Async.CancellationTokenSource(), Stopwatch.StartNew());
+            try
+            {
+                form.Show();
+                PropertyInfo mode = typeof(MainForm).GetProperty("CurrentConnectionMode", BindingFlags.Static | BindingFlags.NonPublic);
+                Pump(() => mode.GetValue(null).ToString() == "Android", 60000);
+                WebView view = ViewFactory.WelcomeView;
+
+                Assert.NotNull(Answer(view, "selectdevice", "{\"name\":\"STUB0001\"}", "\"action\":\"reconnection\""));
+                Assert.NotNull(Answer(view, "showversion", null, "\"action\":\"showversion\""));
+                Assert.NotNull(Answer(view, "disconnectdevice", "{}", "\"action\":\"switchview\"},\"body\":{\"content\":2}"));
+                Assert.NotNull(Answer(view, "showversion", null, "\"action\":\"showversion\""));
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+    }
+}
