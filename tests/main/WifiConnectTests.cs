@@ -18,7 +18,9 @@ namespace DALMEVIA.Tests.Main
         public void PinCodeConnect_VerifiesWithThePhone_AndTheProbeListsIt()
         {
             // Y7F000001 is the PIN code of 127.0.0.1; the phone takes the code and authorizes the
-            // key it gave, and the welcome view asks MainForm to connect the device.
+            // key it gave, and the welcome view asks MainForm to connect the device. The PC's client id
+            // is the GUID the program's start makes.
+            CoreUtils.Common.Config.InitGUID();
             var messages = new List<CallbackMessageEventArgs>();
             WebView view = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
             RouteRequest(view, "welcome", "connectwifidevice", "{\"name\":\"Y7F000001\",\"password\":\"1234\"}");
