@@ -1,10 +1,14 @@
 using System.Collections.Generic;
+using System.Linq;
+using CoreUtils;
 
 namespace DALMEVIA.PCSuit.View.Search
 {
     /// <summary>
-    /// Substring index for the search engines: every substring of an item's text (lower case)
-    /// maps to the items that contain it, each with the places where it occurs.
+    /// Substring index for the search engines: every substring of an item's text (lower case, a
+    /// Chinese character spelled by its pinyin as TextNormalizer spells a keyword, so "zhang" and
+    /// 张 find 张伟) maps to the items that contain it, each with the places (in characters of the
+    /// text) where it occurs.
     /// </summary>
     internal class FullTextIndex<T> : Dictionary<string, Dictionary<T, List<SearchMatch>>>
     {
@@ -14,12 +18,21 @@ namespace DALMEVIA.PCSuit.View.Search
             {
                 return;
             }
+            // from: for each letter of the spelling, the character of the text it comes from.
             string lower = text.ToLower();
-            for (int start = 0; start < lower.Length; start++)
+            string spelled = "";
+            List<int> from = new List<int>();
+            for (int i = 0; i < lower.Length; i++)
             {
-                for (int length = 1; start + length <= lower.Length; length++)
+                string part = Spell.IsChinese(lower, i) ? Spell.Convert2PY(lower.Substring(i, 1)) : lower.Substring(i, 1);
+                spelled += part;
+                from.AddRange(Enumerable.Repeat(i, part.Length));
+            }
+            for (int start = 0; start < spelled.Length; start++)
+            {
+                for (int length = 1; start + length <= spelled.Length; length++)
                 {
-                    string key = lower.Substring(start, length);
+                    string key = spelled.Substring(start, length);
                     Dictionary<T, List<SearchMatch>> items;
                     if (!TryGetValue(key, out items))
                     {
@@ -32,7 +45,7 @@ namespace DALMEVIA.PCSuit.View.Search
                         matches = new List<SearchMatch>();
                         items.Add(item, matches);
                     }
-                    matches.Add(new SearchMatch(start, length));
+                    matches.Add(new SearchMatch(from[start], from[start + length - 1] - from[start] + 1));
                 }
             }
         }
