@@ -239,9 +239,8 @@ namespace DALMEVIA.PCSuit.View.Search
                     }
                     else
                     {
-                        // If the keyword cannot be split into blocks, the method returns with
-                        // state still BUSY, so every later search is skipped until Initialize
-                        // rebuilds the index.
+                        // A keyword of blanks only answers nothing; the engine is READY again.
+                        this.state = SearchEngineState.READY;
                         return;
                     }
                 }
