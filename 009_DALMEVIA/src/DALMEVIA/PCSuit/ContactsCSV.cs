@@ -250,10 +250,15 @@ namespace DALMEVIA.PCSuit
                     // A row converted to a contact
                     itemType = ContactsCSVFormats.GetItemIndexType(csvType, "vnd.android.cursor.item/name");
                     // Name and company use only the first column group, while addresses, phones
-                    // and emails read every group along with the type that goes with it.
+                    // and emails read every group along with the type that goes with it; a
+                    // name's second group, the "Name" column, is read when the first is empty.
                     if (itemType != null && itemType.index != null && itemType.index[0] != null)
                     {
                         InitName(row, itemType.index[0], ref contact.name);
+                    }
+                    if (contact.name == null && itemType != null && itemType.index.Length > 1)
+                    {
+                        InitName(row, itemType.index[1], ref contact.name);
                     }
 
                     itemType = ContactsCSVFormats.GetItemIndexType(csvType, "vnd.android.cursor.item/organization");

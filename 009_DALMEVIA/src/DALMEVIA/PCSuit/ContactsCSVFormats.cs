@@ -109,7 +109,7 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         private static readonly Dictionary<string, Field[]> Fields = new Dictionary<string, Field[]>
         {
-            { "vnd.android.cursor.item/name", new[] { new Field(0, "First Name", "Middle Name", "Last Name") } },
+            { "vnd.android.cursor.item/name", new[] { new Field(0, "First Name", "Middle Name", "Last Name"), new Field(0, "Name") } },
             { "vnd.android.cursor.item/note", new[] { new Field(0, "Notes") } },
             { "vnd.android.cursor.item/organization", new[] { new Field((int)Contact.Company.Type.WORK, "Company", "Department", "Job Title") } },
             { "vnd.android.cursor.item/postal-address_v2", new[] {
