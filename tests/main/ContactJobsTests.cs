@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.View;
+using DALMEVIA.PCSuit.View.Search;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using static DALMEVIA.Tests.PageCalls;
+
+namespace DALMEVIA.Tests.Main
+{
+    /// <summary>
+    /// The contacts page on the phone stand-in (its seed's groups Friends, holding Alice, and
+    /// Family): the phone's groups, the pinyin search and a CSV file import.
+    /// </summary>
+    public class ContactJobsTests : IDisposable
+    {
+        readonly List<CallbackMessageEventArgs> messages = new List<CallbackMessageEventArgs>();
+        readonly WebView view;
+
+        public ContactJobsTests()
+        {
+            ConnectPhone(true);
+            // The API level the system adapter reads from the phone (the stand-in is SDK 8).
+            AllContactQueryAdapter.GetInstance().SetAPILevel(CoreUtils.Consts.AndroidOS.APILevel.Eight);
+            view = OpenView(ViewFactory.ViewType.CONTACT, "contact", messages);
+        }
+
+        public void Dispose()
+        {
+            ConnectPhone(false);
+        }
+
+        static bool Is(CallbackMessageEventArgs m, string action)
+        {
+            return (m.Arg ?? "").Contains("\"action\":\"" + action + "\"");
+        }
+
+        [Fact]
+        public void Groups_ThePhonesFriendsAndFamilyListed_FriendsListsAlice()
+        {
+            // The list's first load sends the accounts and then the groups.
+            RouteRequest(view, "contact", "showcontactsummarys", "{\"groupFilter\":\"all\"}");
+            CallbackMessageEventArgs groups = WaitFor(messages, m => Is(m, "showgroups") && m.Arg.Contains("\"gname\":\"Friends\""), 20000);
+            Assert.NotNull(groups);
+            Assert.Contains("\"gname\":\"Family\"", groups.Arg);
+            var friends = JToken.Parse(groups.Arg)["body"]["content"]["mGroups"].First(g => (string)g["gname"] == "Friends");
+            lock (messages) messages.Clear();
+            RouteRequest(view, "contact", "showcontactsummarys", "{\"groupFilter\":\"" + friends["gid"] + "\"}");
+            CallbackMessageEventArgs list = WaitFor(messages, m => Is(m, "showcontactsummarys"), 20000);
+            Assert.Contains("\"groupFilter\":\"" + friends["gid"] + "\"", list.Arg);
+            Assert.Contains("Alice Chen", list.Arg);
+        }
+
+        [Fact]
+        public void Search_Pinyin_FindsTheChineseName()
+        {
+            // The contacts tab starts the search engine (MainForm.SwitchToContactTab); it indexes
+            // the phone's contacts in the background each time they change, here by the new one.
+            Facade.StartContactEngine();
+            RouteRequest(view, "contact", "addcontact", "{\"name\":{\"value\":\"张伟\"},\"phones\":[{\"number\":\"13800138010\",\"type\":2}]}");
+            Assert.NotNull(WaitFor(messages, m => Is(m, "addcontact"), 20000));
+            // The search box's keyword, typed again until the index holds the new contact.
+            CallbackMessageEventArgs found = null;
+            Pump(() => { view.DoSearch("zhang"); found = WaitFor(messages, m => Is(m, "showcontactsummarys") && m.Arg.Contains("\"name\":\"张伟\""), 500); return found != null; }, 20000);
+            Assert.NotNull(found);
+        }
+
+        [Fact]
+        public void CsvImport_WindowsMailNameColumn_ListsTheName()
+        {
+            // A Windows Mail file whose contact has its name in the Name column only.
+            string[] header = (string[])typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.ContactsCSVFormats+WindowsMail")
+                .GetField("Header", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            string[] row = new string[header.Length];
+            row[Array.IndexOf(header, "Name")] = "Wendy Moss";
+            string file = Path.Combine(Path.GetTempPath(), "name-column.csv");
+            File.WriteAllText(file, string.Join(",", header) + "\r\n" + string.Join(",", row) + "\r\n");
+            // The file dialog's answer, as it hands it to the view.
+            view.GetType().GetMethod("OnImportFilesSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { true, new[] { file }, file });
+            CallbackMessageEventArgs read = WaitFor(messages, m => Is(m, "contactimportsenddata"), 20000);
+            Assert.Contains("\"value\":\"Wendy Moss\"", read.Arg);
+        }
+    }
+}
