@@ -200,8 +200,17 @@ namespace DALMEVIA.Tests.Main
             return found();
         }
 
+        /// <summary>The phone's videos as the video view lists them, or null.</summary>
+        static CallbackMessageEventArgs Videos()
+        {
+            var messages = new List<CallbackMessageEventArgs>();
+            WebView video = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+            RouteRequest(video, "video", "showvideos", "{\"forceRefresh\":true}");
+            return WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"clip1.mp4\""), 30000);
+        }
+
         [Fact]
-        public void SelectDeviceAndDisconnect_ThePageGetsItsNextStateAndStillAnswers()
+        public void SelectDeviceAndDisconnect_ThePageGetsItsNextStateAndTheViewsStillAnswer()
         {
             var form = new MainForm(new CoreUtils.Async.CancellationTokenSource(), Stopwatch.StartNew());
             try
@@ -210,8 +219,14 @@ namespace DALMEVIA.Tests.Main
                 PropertyInfo mode = typeof(MainForm).GetProperty("CurrentConnectionMode", BindingFlags.Static | BindingFlags.NonPublic);
                 Pump(() => mode.GetValue(null).ToString() == "Android", 60000);
                 WebView view = ViewFactory.WelcomeView;
+                Assert.NotNull(Answer(view, "switchview", "3", "\"action\":\"showandroiddeviceinfo\""));
+                Assert.NotNull(Videos());
 
                 Assert.NotNull(Answer(view, "selectdevice", "{\"name\":\"STUB0001\"}", "\"action\":\"reconnection\""));
+                // The page shows the device viewer again, which asks the phone for its system info;
+                // the video view's link to the phone was stopped for the reconnect and is made anew.
+                Assert.NotNull(Answer(view, "switchview", "3", "\"action\":\"showandroiddeviceinfo\""));
+                Assert.NotNull(Videos());
                 Assert.NotNull(Answer(view, "showversion", null, "\"action\":\"showversion\""));
                 Assert.NotNull(Answer(view, "disconnectdevice", "{}", "\"action\":\"switchview\"},\"body\":{\"content\":2}"));
                 Assert.NotNull(Answer(view, "showversion", null, "\"action\":\"showversion\""));

@@ -425,6 +425,7 @@ namespace DALMEVIA.PCSuit
                     if (CreateSystemConnection())
                     {
                         LogEx.TRACE("[Form]", " create system connection successed ");
+                        AdapterWatcher.GetInstance().ReconnectAdapterNetwork();
                         connectionResult = ConnectionResult.OK;
                         DeviceConnected = true;
                     }
@@ -486,6 +487,7 @@ namespace DALMEVIA.PCSuit
                 if (CreateSystemConnection())
                 {
                     LogEx.TRACE("[Form]", " create system connection successed ");
+                    AdapterWatcher.GetInstance().ReconnectAdapterNetwork();
                     connectionResult = ConnectionResult.OK;
                     if (!wifiDevice.isFromList)
                     {
