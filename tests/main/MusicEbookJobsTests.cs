@@ -25,6 +25,10 @@ namespace DALMEVIA.Tests.Main
 
         public MusicEbookJobsTests()
         {
+            // The spare books are on the phone before it is linked, so every listing the views ask for holds them.
+            File.Delete(Path.Combine(Storage, "book", "Renamed.txt"));
+            foreach (string name in new[] { "ToRename.txt", "ToDelete.txt", "ToPreview.txt" })
+                File.WriteAllText(Path.Combine(Storage, "book", name), "A spare book.");
             ConnectPhone(true);
             // The views drop their cached lists when the phone comes (the adapters' reconnect).
             Pump(() => false, 2000);
@@ -58,13 +62,6 @@ namespace DALMEVIA.Tests.Main
             return Item(list, "displayName", name);
         }
 
-        /// <summary>A spare book put on the phone's SD card, for the jobs that change it.</summary>
-        static string SpareBook(string name)
-        {
-            File.WriteAllText(Path.Combine(Storage, "book", name), "A spare book.");
-            return name;
-        }
-
         [Fact]
         public void EBook_List_ShowsThePhonesBooks()
         {
@@ -77,8 +74,7 @@ namespace DALMEVIA.Tests.Main
         public void EBook_Rename_RenamesTheBookOnThePhone()
         {
             WebView view = OpenView(ViewFactory.ViewType.EBOOK, "ebook", messages);
-            File.Delete(Path.Combine(Storage, "book", "Renamed.txt"));
-            JToken book = Book(view, SpareBook("ToRename.txt"));
+            JToken book = Book(view, "ToRename.txt");
             RouteRequest(view, "ebook", "UpdateEbook", new JObject { ["id"] = book["_id"], ["newName"] = "Renamed" }.ToString());
             CallbackMessageEventArgs renamed = WaitFor(messages, m => Is(m, "UpdateEbook"), 15000);
             Assert.NotNull(renamed);
@@ -90,7 +86,7 @@ namespace DALMEVIA.Tests.Main
         public void EBook_Delete_DeletesTheBookOnThePhone()
         {
             WebView view = OpenView(ViewFactory.ViewType.EBOOK, "ebook", messages);
-            JToken book = Book(view, SpareBook("ToDelete.txt"));
+            JToken book = Book(view, "ToDelete.txt");
             RouteRequest(view, "ebook", "DeleteEbookList", new JArray((string)book["_id"]).ToString());
             Assert.NotNull(WaitFor(messages, m => Is(m, "DeleteEbookList"), 15000));
             Assert.False(File.Exists(Path.Combine(Storage, "book", "ToDelete.txt")));
@@ -100,7 +96,7 @@ namespace DALMEVIA.Tests.Main
         public void EBook_Preview_CopiesTheBookToThePC()
         {
             WebView view = OpenView(ViewFactory.ViewType.EBOOK, "ebook", messages);
-            JToken book = Book(view, SpareBook("ToPreview.txt"));
+            JToken book = Book(view, "ToPreview.txt");
             string local = Path.Combine(CoreUtils.Common.Config.GetOfflineEBookPath(), "ToPreview.txt");
             File.Delete(local);
             RouteRequest(view, "ebook", "PreviewEBook", (string)book["_id"]);

@@ -200,12 +200,11 @@ namespace DALMEVIA.Tests.Main
             return found();
         }
 
-        /// <summary>The phone's videos as the video view lists them, or null.</summary>
+        /// <summary>The phone's videos as the video view lists them when its page loads, or null.</summary>
         static CallbackMessageEventArgs Videos()
         {
             var messages = new List<CallbackMessageEventArgs>();
-            WebView video = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
-            RouteRequest(video, "video", "showvideos", "{\"forceRefresh\":true}");
+            OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
             return WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"clip1.mp4\""), 30000);
         }
 
