@@ -160,18 +160,17 @@ namespace DALMEVIA.Tests.Main
             Assert.True((bool)sys.GetType().GetMethod("RequestSystemNotification").Invoke(sys, new object[]
                 { new NormalSystemNotificationCallBack(n => { if (n != null && n.Type == 11) sms = n; }) }), "system link");
 
-            // The link's subscribe reaches the daemon a moment later on a loaded machine: send until it counts one link.
-            for (int i = 0; i < 20; i++)
+            // The link's subscribe reaches the daemon a moment later on a loaded machine, and a link an
+            // earlier run left may still be counted: send until the notice arrives.
+            for (int i = 0; i < 20 && sms == null; i++)
             {
                 Process arrive = Process.Start(new ProcessStartInfo("python3",
                     "\"" + Path.Combine(RepoRoot(), "stubs", "phone", "phone.py") + "\" sms-receive 13800138077 \"Are you there?\"")
                     { UseShellExecute = false, RedirectStandardOutput = true });
-                string said = arrive.StandardOutput.ReadToEnd();
+                arrive.StandardOutput.ReadToEnd();
                 arrive.WaitForExit(10000);
-                if (!said.Contains("pushed to 0 ")) break;
-                Pump(() => false, 500);
+                Pump(() => sms != null, 1000);
             }
-            Pump(() => sms != null, 15000);
 
             Assert.NotNull(sms);
             bool found = false;
