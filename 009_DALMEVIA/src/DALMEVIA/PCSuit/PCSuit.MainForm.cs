@@ -754,10 +754,12 @@ namespace DALMEVIA.PCSuit
 
         /// <summary>
         /// The field is nulled after Dispose, so later code must null-check msgNotifier before
-        /// using it.
+        /// using it. The handler is taken off first: hiding the icon closes its balloon, which
+        /// (under Mono) calls this handler again.
         /// </summary>
         private void DisposeMsgNotifier(object sender, EventArgs e)
         {
+            msgNotifier.BalloonTipClosed -= DisposeMsgNotifier;
             msgNotifier.Visible = false;
             msgNotifier.Dispose();
             msgNotifier = null;
