@@ -141,7 +141,7 @@ namespace DALMEVIA.Tests.Main
                 routerType.GetMethod("Route").Invoke(router, new object[] { e, backup, restore })));
             string folder = Path.Combine(Path.GetTempPath(), "welcome-backup");
             Directory.CreateDirectory(folder);
-            string file = folder + "\\contacts" + DateTime.Now.Ticks;
+            string file = Path.Combine(folder, "contacts" + DateTime.Now.Ticks);
 
             backup = new BackupForm(relay, (s, a) => { }, Path.GetTempPath());
             WebView backupView = (WebView)Field(backup, typeof(ViewHostForm<BackupView>), "mView");

@@ -1640,8 +1640,8 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 		}
 
 		/// <summary>
-		/// Splits a path at its last backslash; the directory part keeps the trailing backslash.
-		/// Example: "C:\b\x.bak" gives "C:\b\" and "x.bak".
+		/// Splits a path at its last backslash (or the system's separator, as a file dialog gives it);
+		/// the directory part keeps the trailing separator. Example: "C:\b\x.bak" gives "C:\b\" and "x.bak".
 		/// </summary>
 		bool GetDirname(ref string f,ref string s,string str)
 		{
@@ -1649,7 +1649,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 			bool flag=false;
 			for(;position>=0;position--)
 			{
-				if(str[position]=='\\')
+				if(str[position]=='\\' || str[position]==System.IO.Path.DirectorySeparatorChar)
 				{
 					break;
 				}
