@@ -24,7 +24,8 @@ namespace DALMEVIA.Tests.Main
         /// </summary>
         static void ConnectPhone()
         {
-            ConnectionMgr.GetInstance();
+            // The device monitor (a hidden window) is made on the UI thread, as the program's start makes it.
+            ConnectionMgr.GetInstance().GetDeviceMonitor();
             ConnectionMgr.SetConnectionType(ConnectionMgr.ConnectionType.ADB, "127.0.0.1", 10101);
             // The API level the system adapter reads from the phone (the stand-in is SDK 8).
             AllContactQueryAdapter.GetInstance().SetAPILevel(CoreUtils.Consts.AndroidOS.APILevel.Eight);
