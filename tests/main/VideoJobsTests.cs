@@ -77,8 +77,8 @@ namespace DALMEVIA.Tests.Main
             try
             {
                 var messages = new List<CallbackMessageEventArgs>();
+                // The list the view asks for when its page loads (a second query at once would garble both).
                 WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
-                RouteRequest(view, "video", "showvideos", "{\"forceRefresh\":true}");
                 CallbackMessageEventArgs list = WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"clip1.mp4\""), 30000);
                 Assert.NotNull(list);
                 string id = Regex.Match(list.Arg, "\"display_name\":\"clip1.mp4\".*?\"_id\":\"(\\d+)\"").Groups[1].Value;
