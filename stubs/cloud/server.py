@@ -1,13 +1,14 @@
 #!/usr/bin/env python3
 # Stand-in for the program's cloud and web servers (update check, log upload, cloud account API,
 # video address API and video sites, app market, e-book store, music search, popup notices,
-# portal, Weibo and account sign-in). It is an HTTP proxy target: the program's proxy setting
+# portal, Weibo and account sign-in, driver table and driver). It is an HTTP proxy target: the program's proxy setting
 # points at it, it receives absolute-URI requests (GET http://host/path) and answers by host and
 # path from the small seed in seed/. Nothing is ever sent to the hosts named in the code.
-# Python 3 standard library only.
+# Python 3 standard library only (and openssl, for the HTTPS certificate and the driver table's cipher).
 import base64
 import hashlib
 import html
+import io
 import json
 import os
 import re
@@ -18,6 +19,8 @@ import sys
 import threading
 import time
 import urllib.parse
+import xml.etree.ElementTree as ET
+import zipfile
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
 HERE = os.path.dirname(os.path.abspath(__file__))
@@ -567,6 +570,29 @@ def site_page(url):
     return Reply(seed_bytes("sites", name), ctype=ctype)
 
 
+def zipped(name, data):
+    buf = io.BytesIO()
+    with zipfile.ZipFile(buf, "w", zipfile.ZIP_DEFLATED) as z:
+        z.writestr(name, data)
+    return buf.getvalue()
+
+
+def driver_files():
+    """The driver table as XMLHelper.Decryptdecompress reads it (a zip whose first entry is seed/cpt.xml encrypted
+    as XMLHelper.Encrypt does it: the element's XML in AES-128-CBC under GetKey's key, the IV first) and the driver
+    package its rule names (a zip of the INF)."""
+    iv = secrets.token_bytes(16)
+    plain = ET.tostring(ET.parse(os.path.join(SEED, "cpt.xml")).getroot(), encoding="utf-8", xml_declaration=False)
+    cipher = subprocess.run(["openssl", "enc", "-aes-128-cbc", "-K", "00" * 16, "-iv", iv.hex()],
+                            input=plain, check=True, capture_output=True).stdout
+    table = ("<EncryptedData Type=\"http://www.w3.org/2001/04/xmlenc#Element\" xmlns=\"http://www.w3.org/2001/04/xmlenc#\">"
+             "<EncryptionMethod Algorithm=\"http://www.w3.org/2001/04/xmlenc#aes128-cbc\" /><CipherData><CipherValue>%s"
+             "</CipherValue></CipherData></EncryptedData>" % base64.b64encode(iv + cipher).decode("ascii"))
+    return {"http://static.driverdata.example/files/cpt/v4/cpt.fenvilia": zipped("cpt.xml", table),
+            "http://static.example/files/drivers_v3/android_winusb.zip":
+                zipped("android_winusb.inf", seed_bytes("driver", "android_winusb.inf"))}
+
+
 def media_file(host, path):
     """Video and song files: the seed clip for video addresses, the seed song for song addresses."""
     low = path.lower()
@@ -661,6 +687,8 @@ def dispatch(method, host, path, query, form, headers, body):
     if bare.endswith("suite-host.example") and method == "GET":
         # Help, home, forum and crash-report pages the program opens in a browser.
         return page(bare, "<p>%s stand-in page: %s</p>" % (html.escape(bare), html.escape(path)))
+    if url in DRIVERS:
+        return Reply(DRIVERS[url], ctype="application/zip", ranges=True)
     page_reply = site_page(url)
     if page_reply is not None:
         return page_reply
@@ -803,10 +831,11 @@ def tls_context():
 
 
 def main():
-    global STATE, SITES
+    global STATE, SITES, DRIVERS
     os.makedirs(DATA, exist_ok=True)
     STATE = State()
     SITES = {k: v for k, v in seed_json(os.path.join("sites", "sites.json")).items() if not k.startswith("_")}
+    DRIVERS = driver_files()
     srv = ThreadingHTTPServer(("127.0.0.1", PORT), Handler)
     srv.daemon_threads = True
     print("cloud stand-in on 127.0.0.1:%d, data in %s" % (PORT, DATA), flush=True)

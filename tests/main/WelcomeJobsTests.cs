@@ -21,7 +21,7 @@ namespace DALMEVIA.Tests.Main
 {
     /// <summary>
     /// The welcome page's jobs against the phone stand-in (tests/run.sh starts it): the screenshot
-    /// copied, shown full screen and made into a GIF, the driver install's progress, and a backup of
+    /// copied, shown full screen and made into a GIF, the phone's driver installed from the cloud stand-in, and a backup of
     /// contacts and SMS restored through the backup and restore dialogs' views.
     /// </summary>
     public class WelcomeJobsTests : IDisposable
@@ -109,15 +109,24 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
-        public void InstallDriver_SendsItsProgressAndKeepsTheState()
+        public void InstallDriver_FindsDownloadsUnzipsAndInstallsThePhonesDriver()
         {
-            var messages = new List<CallbackMessageEventArgs>();
-            WebView view = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
-            WelcomeView.DriverInstallState = InstallState.None;
-            RouteRequest(view, "welcome", "installdriver", null);
-            // DriverManager reports its first state, the search (no driver table here, so no further).
-            Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"code\":200,\"error\":null,\"action\":\"showinstallprogress\""), 15000));
-            Assert.NotEqual(InstallState.None, WelcomeView.DriverInstallState);
+            string log = Path.Combine(Path.GetTempPath(), "welcome-driver-installs.log");
+            File.Delete(log);
+            Environment.SetEnvironmentVariable("WIN32_STUB_LOG", log);
+            using (new CloudStandIn())
+            {
+                // MainForm makes the driver manager at start, which fetches the driver table from the server.
+                DriverManager manager = DriverManager.GetInstance();
+                Pump(() => Field(manager, typeof(DriverManager), "driverTable") != null, 15000);
+                var messages = new List<CallbackMessageEventArgs>();
+                WebView view = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
+                RouteRequest(view, "welcome", "installdriver", null);
+                // The last step, the install, at its end.
+                Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("{\"step\":2,\"percentage\":100}"), 30000));
+            }
+            Assert.Equal(InstallState.FinishInstallDriver, WelcomeView.DriverInstallState);
+            Assert.Contains("android_winusb.inf 1", File.ReadAllText(log));
         }
 
         [Fact]
