@@ -6,6 +6,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using CoreUtils.DeviceMgr;
 using DALMEVIA.PCSuit;
@@ -69,6 +70,33 @@ namespace DALMEVIA.Tests.Main
         {
             Pump(() => Application.OpenForms.OfType<T>().Any(), 5000);
             return Application.OpenForms.OfType<T>().First();
+        }
+
+        /// <summary>A backup or restore dialog as MainForm opens it: MainForm hands its messages to CallbackRouter on its own thread.</summary>
+        static T Dialog<T>(Func<MainForm.MessageHandler, T> create) where T : Form
+        {
+            T form = null;
+            Type routerType = App.GetType("CallbackDispatch.CallbackRouter");
+            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
+            var ui = new Control();
+            ui.CreateControl();
+            form = create(e => ui.BeginInvoke((Action)(() =>
+                routerType.GetMethod("Route").Invoke(router, new object[] { e, form as BackupForm, form as RestoreForm }))));
+            return form;
+        }
+
+        /// <summary>Backs contacts and SMS up through the backup dialog into the backup folder it offers; the file it should write.</summary>
+        internal static string BackUp()
+        {
+            string file = CoreUtils.Common.Config.GetBackupPath() + "contacts" + DateTime.Now.Ticks;
+            BackupForm backup = Dialog(relay => new BackupForm(relay, (s, a) => { }, Path.GetTempPath()));
+            WebView backupView = (WebView)Field(backup, typeof(ViewHostForm<BackupView>), "mView");
+            backup.ExternalCall("do_initpage", "");
+            Pump(() => Scripts(backupView).Any(s => s.Contains("refresh_backup_overall")), 15000);
+            backup.ExternalCall("do_backup", "{\"infos\":[{\"enable\":true,\"type\":\"contact\",\"text\":\"1\"},"
+                + "{\"enable\":true,\"type\":\"sms\",\"text\":\"1\"}],\"location\":{\"localDir\":\"" + file.Replace("\\", "\\\\") + "\"}}");
+            Pump(() => Scripts(backupView).Any(s => s.Contains("backup_finish")), 30000);
+            return file + ".bac";
         }
 
         [Fact]
@@ -139,36 +167,20 @@ namespace DALMEVIA.Tests.Main
             Pump(() => id != null, 15000);
             Assert.False(string.IsNullOrEmpty(id));
 
-            // MainForm hands the dialogs' messages to CallbackRouter on its own thread.
-            BackupForm backup = null;
-            RestoreForm restore = null;
-            Type routerType = App.GetType("CallbackDispatch.CallbackRouter");
-            object router = routerType.GetMethod("GetInstance").Invoke(null, null);
-            var ui = new Control();
-            ui.CreateControl();
-            MainForm.MessageHandler relay = e => ui.BeginInvoke((Action)(() =>
-                routerType.GetMethod("Route").Invoke(router, new object[] { e, backup, restore })));
-            string folder = Path.Combine(Path.GetTempPath(), "welcome-backup");
-            Directory.CreateDirectory(folder);
-            string file = Path.Combine(folder, "contacts" + DateTime.Now.Ticks);
-
-            backup = new BackupForm(relay, (s, a) => { }, Path.GetTempPath());
-            WebView backupView = (WebView)Field(backup, typeof(ViewHostForm<BackupView>), "mView");
-            backup.ExternalCall("do_initpage", "");
-            Pump(() => Scripts(backupView).Any(s => s.Contains("refresh_backup_overall")), 15000);
-            backup.ExternalCall("do_backup", "{\"infos\":[{\"enable\":true,\"type\":\"contact\",\"text\":\"1\"},"
-                + "{\"enable\":true,\"type\":\"sms\",\"text\":\"1\"}],\"location\":{\"localDir\":\"" + file.Replace("\\", "\\\\") + "\"}}");
-            Pump(() => Scripts(backupView).Any(s => s.Contains("backup_finish")), 30000);
-            Assert.True(File.Exists(file + ".bac"));
+            string file = BackUp();
+            Assert.True(File.Exists(file));
 
             string error = "none";
             AllContactDeleteAdapter.GetInstance().DeletePerson(id, err => error = err);
             Pump(() => error != "none", 15000);
             Assert.False(PhoneJobsTests.Listed(name));
 
-            restore = new RestoreForm(relay, (s, a) => { }, Path.GetTempPath());
+            RestoreForm restore = Dialog(relay => new RestoreForm(relay, (s, a) => { }, Path.GetTempPath()));
             WebView restoreView = (WebView)Field(restore, typeof(ViewHostForm<RestoreView>), "mView");
-            string location = "{\"localDir\":\"\",\"fileName\":\"" + (file + ".bac").Replace("\\", "\\\\") + "\"}";
+            // The restore list the dialog opens with names the backup once.
+            Pump(() => Scripts(restoreView).Any(s => s.Contains("refresh_restore_info")), 5000);
+            Assert.Single(Regex.Matches(Scripts(restoreView).First(s => s.Contains("refresh_restore_info")), Regex.Escape(Path.GetFileName(file))));
+            string location = "{\"localDir\":\"\",\"fileName\":\"" + file.Replace("\\", "\\\\") + "\"}";
             restore.ExternalCall("do_showrestorefile", location);
             Pump(() => Scripts(restoreView).Any(s => s.Contains("refresh_restore_item")), 5000);
             Assert.Contains(Scripts(restoreView), s => s.Contains("refresh_restore_item"));
@@ -231,6 +243,8 @@ namespace DALMEVIA.Tests.Main
                 Assert.NotNull(Videos());
 
                 Assert.NotNull(Answer(view, "selectdevice", "{\"name\":\"STUB0001\"}", "\"action\":\"reconnection\""));
+                // Right after the reconnect a backup (whose task reads the phone's status) writes its file.
+                Assert.True(File.Exists(WelcomeJobsTests.BackUp()));
                 // The page shows the device viewer again, which asks the phone for its system info;
                 // the video view's link to the phone was stopped for the reconnect and is made anew.
                 Assert.NotNull(Answer(view, "switchview", "3", "\"action\":\"showandroiddeviceinfo\""));

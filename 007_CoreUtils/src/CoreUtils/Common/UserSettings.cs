@@ -235,7 +235,7 @@ namespace CoreUtils.Common {
                 }
 
                 if (InsertTypeIfNotExit(Type.BackupRestore_BackupPath)) {
-                    string strPath = Config.GetApplicationName() + "\\Backup\\";
+                    string strPath = Path.Combine(Config.GetApplicationName(), "Backup") + Path.DirectorySeparatorChar;
                     string real_Path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), strPath);
                     AddTypeValueToCollection(Type.BackupRestore_BackupPath, real_Path);
                 }

@@ -74,7 +74,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                 {
                     string appNameString = Config.GetApplicationName();
                     string myDocumentString = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), appNameString);
-                    mLocalDir = System.IO.Path.Combine(myDocumentString, "Backup\\");
+                    mLocalDir = System.IO.Path.Combine(myDocumentString, "Backup" + System.IO.Path.DirectorySeparatorChar);
                     UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_BackupPath, mLocalDir);
                 }
 

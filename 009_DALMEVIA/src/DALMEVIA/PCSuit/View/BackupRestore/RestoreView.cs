@@ -74,7 +74,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                 string conpanyFolderName = Config.GetApplicationName();
                 string tmpFolder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),conpanyFolderName);
                  
-                mLocalDir = System.IO.Path.Combine(tmpFolder, "Backup\\");
+                mLocalDir = System.IO.Path.Combine(tmpFolder, "Backup" + System.IO.Path.DirectorySeparatorChar);
                 UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_BackupPath, mLocalDir);
             }
             #region GetBackupPath

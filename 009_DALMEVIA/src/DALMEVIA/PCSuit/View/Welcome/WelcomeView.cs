@@ -315,6 +315,8 @@ namespace DALMEVIA.PCSuit.View.Welcome
             {
                 ConnectDevice = ConnectionMgr.GetInstance().GetDeviceMonitor().CurrentDevice;
                 ProcessResponse(Response.CreateNormalResponse(WelcomeActions.RE_CONNECTION, null));
+                // As at the start, the device's viewer takes its system information again.
+                ExecuteCommand(ConnectDevice is StorageDevice ? WelcomeComponent.UDiskDeviceViewer : WelcomeComponent.AndroidDeviceViewer);
             }
             else
             {
