@@ -21,6 +21,7 @@
  * WIN32_STUB_REBOOT=1 makes a successful driver install ask for a reboot; WIN32_STUB_LOG names a
  * file that gets one line per driver install: "<hardware id> <inf path> <result>".
  */
+#include <ctype.h>
 #include <errno.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -142,8 +143,9 @@ EXPORT int UpdateDriverForPlugAndPlayDevicesA(void *hwnd, const char *hardwareId
 
 /* ---- setupapi.dll: device information sets over the device tree above ----
  * A set is the devices whose instance ID starts with "<enumerator>\" (SetupDiGetClassDevs with
- * an enumerator such as "USB" or "USBSTOR"); a set asked for by class GUID alone, and every
- * device interface set, is empty here (no volumes, CD-ROMs or ADB interfaces to open).
+ * an enumerator such as "USB" or "USBSTOR"); a set asked for by class GUID alone is empty here.
+ * Of the device interfaces only the ADB ones are here (no volumes or CD-ROMs): the devices with
+ * the adb compatible ID, whose interface path is "\\?\<instance ID, '\' as '#'>#{guid}".
  * The set handle is a small number naming its enumerator, so sets need no freeing. */
 #define ERROR_INVALID_DATA 13
 #define ERROR_INSUFFICIENT_BUFFER 122
@@ -189,19 +191,6 @@ EXPORT int SetupDiEnumDeviceInfo(intptr_t set, unsigned index, SP_DEVINFO_DATA *
     return 1;
 }
 
-EXPORT int SetupDiEnumDeviceInterfaces(intptr_t set, void *devInfo, void *interfaceGuid, unsigned index, void *data)
-{
-    errno = ERROR_NO_MORE_ITEMS;
-    return 0;
-}
-
-EXPORT int SetupDiGetDeviceInterfaceDetail(intptr_t set, void *interfaceData, void *detail, unsigned size,
-                                           unsigned *requiredSize, void *devInfo)
-{
-    errno = ERROR_NO_MORE_ITEMS;
-    return 0;
-}
-
 /* Copies len bytes of value to buffer when it fits; else reports the size needed. */
 static int give(const void *value, unsigned len, void *buffer, unsigned size, unsigned *required)
 {
@@ -209,6 +198,37 @@ static int give(const void *value, unsigned len, void *buffer, unsigned size, un
     if (!buffer || size < len) { errno = ERROR_INSUFFICIENT_BUFFER; return 0; }
     memcpy(buffer, value, len);
     return 1;
+}
+
+/* GUID_DEVINTERFACE_ADB {f72fe0d4-cbcb-407d-8814-9ed673d0dd6b} as it lies in memory. */
+static const unsigned char adb_guid[16] = { 0xd4, 0xe0, 0x2f, 0xf7, 0xcb, 0xcb, 0x7d, 0x40, 0x88, 0x14, 0x9e, 0xd6, 0x73, 0xd0, 0xdd, 0x6b };
+
+typedef struct { uint32_t cbSize; unsigned char guid[16]; uint32_t flags; intptr_t node; /* Reserved */ } SP_DEVICE_INTERFACE_DATA;
+
+EXPORT int SetupDiEnumDeviceInterfaces(intptr_t set, void *devInfo, void *interfaceGuid, unsigned index, SP_DEVICE_INTERFACE_DATA *data)
+{
+    int n;
+    for (n = 1; !memcmp(interfaceGuid, adb_guid, 16) && valid(n); n++)
+        if (!strcasecmp(node_compat[n], "USB\\Class_ff&SubClass_42&Prot_01") && index-- == 0) {
+            memcpy(data->guid, adb_guid, 16);
+            data->node = n;
+            return 1;
+        }
+    errno = ERROR_NO_MORE_ITEMS;
+    return 0;
+}
+
+/* The interface's path after the detail's cbSize; its device in devInfo. */
+EXPORT int SetupDiGetDeviceInterfaceDetail(intptr_t set, SP_DEVICE_INTERFACE_DATA *interfaceData, char *detail, unsigned size,
+                                           unsigned *requiredSize, SP_DEVINFO_DATA *devInfo)
+{
+    char path[256], *c;
+    int n = (int)interfaceData->node;
+    if (!valid(n)) { errno = ERROR_INVALID_DATA; return 0; }
+    snprintf(path, sizeof path, "\\\\?\\%s#{f72fe0d4-cbcb-407d-8814-9ed673d0dd6b}", node_id[n]);
+    for (c = path + 4; *c; c++) *c = *c == '\\' ? '#' : tolower(*c);
+    devInfo->devInst = n;
+    return give(path, strlen(path) + 1, detail + 4, size - 4, requiredSize);
 }
 
 EXPORT int SetupDiGetDeviceInstanceId(intptr_t set, SP_DEVINFO_DATA *data, char *buffer, unsigned size, unsigned *required)

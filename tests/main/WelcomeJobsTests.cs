@@ -22,8 +22,8 @@ namespace DALMEVIA.Tests.Main
 {
     /// <summary>
     /// The welcome page's jobs against the phone stand-in (tests/run.sh starts it): the screenshot
-    /// copied, shown full screen and made into a GIF, the phone's driver installed from the cloud stand-in, and a backup of
-    /// contacts and SMS restored through the backup and restore dialogs' views.
+    /// copied, shown full screen and made into a GIF, the phone's driver installed from the cloud stand-in, the USB
+    /// debugging check, and a backup of contacts and SMS restored through the backup and restore dialogs' views.
     /// </summary>
     public class WelcomeJobsTests : IDisposable
     {
@@ -155,6 +155,13 @@ namespace DALMEVIA.Tests.Main
             }
             Assert.Equal(InstallState.FinishInstallDriver, WelcomeView.DriverInstallState);
             Assert.Contains("android_winusb.inf 1", File.ReadAllText(log));
+        }
+
+        [Fact]
+        public void CheckOpenDebug_TrueForThePhoneWithItsAdbInterface()
+        {
+            // usb-devices.txt lists the phone's adb interface: its USB debugging is on.
+            Assert.NotNull(Route(ViewFactory.ViewType.WELCOME, "welcome", "checkopendebug", "{}", "\"action\":\"checkopendebug\"},\"body\":{\"content\":true}", 15000));
         }
 
         [Fact]
