@@ -162,7 +162,12 @@ class Phone:
         with self.s.lock:
             self.s.ensure(table, [])
             where, a = self._where(sel, rid, args)
+            # A media row names its file (_data): the media store deletes the file with the row.
+            files = self.s.db.execute('SELECT _data FROM "%s"%s' % (table, where), a).fetchall() if "_data" in self.s.columns(table) else []
             n = self.s.db.execute('DELETE FROM "%s"%s' % (table, where), a).rowcount
+        for (f,) in files:
+            if f and os.path.isfile(self.s.path(f)):
+                os.remove(self.s.path(f))
         return w.table(mid, 3, [[n]])
 
     def _values(self, kv, types):

@@ -17,8 +17,8 @@ namespace DALMEVIA.Tests.Main
     /// <summary>
     /// The app and photo pages' jobs against the phone stand-in (tests/run.sh starts it, with
     /// adb.exe beside the runner; its data folder is $PHONE_STUB_DIR or /tmp/phone-stub-test): app
-    /// export and search, the retry of a failed market download, a cropped photo saved, an edited
-    /// photo set as wallpaper, and a file that is no APK refused by the phone.
+    /// export and search, the retry of a failed market download, a cropped photo saved, a photo
+    /// deleted, an edited photo set as wallpaper, and a file that is no APK refused by the phone.
     /// </summary>
     public class AppPhotoJobsTests : IDisposable
     {
@@ -35,15 +35,26 @@ namespace DALMEVIA.Tests.Main
         static readonly string PhoneData = Environment.GetEnvironmentVariable("PHONE_STUB_DIR") ?? "/tmp/phone-stub-test";
 
         /// <summary>The phone's photo list, as the photo page asks for it; the view keeps it for the later calls.</summary>
-        // The photo list's id of IMG_0001 (the phone numbers its photos in the order it finds them).
-        static WebView OpenPhotos(List<CallbackMessageEventArgs> messages, out string firstPhotoId)
+        // The photo list's id of the photo named (the phone numbers its photos in the order it finds them).
+        static WebView OpenPhotos(List<CallbackMessageEventArgs> messages, out string photoId, string name = "IMG_0001.png")
         {
             WebView view = OpenView(ViewFactory.ViewType.PHOTO, "photo", messages);
             RouteRequest(view, "photo", "refreshphotos", "");
-            CallbackMessageEventArgs list = WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"IMG_0001.png\""), 30000);
+            CallbackMessageEventArgs list = WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"" + name + "\""), 30000);
             Assert.NotNull(list);
-            firstPhotoId = (string)JObject.Parse(System.Text.RegularExpressions.Regex.Match(Text(list, false), "\\{[^{}]*\"display_name\":\"IMG_0001\\.png\"[^{}]*\\}").Value)["_id"];
+            photoId = (string)JObject.Parse(System.Text.RegularExpressions.Regex.Match(Text(list, false), "\\{[^{}]*\"display_name\":\"" + System.Text.RegularExpressions.Regex.Escape(name) + "\"[^{}]*\\}").Value)["_id"];
             return view;
+        }
+
+        /// <summary>
+        /// A copy of a file on the phone under a new phone path, which the stand-in's media scanner
+        /// (stubs/phone/store.py) adds to the phone's media tables.
+        /// </summary>
+        internal static void ScannedCopy(string from, string to)
+        {
+            File.Copy(Path.Combine(PhoneData, "storage" + from), Path.Combine(PhoneData, "storage" + to), true);
+            Process.Start(new ProcessStartInfo("python3", "-c \"import sys; sys.path[0] = sys.argv[1]; import store; store.scan_media(store.Store(sys.argv[2]), sys.argv[3])\" "
+                + Path.Combine(RepoRoot(), "stubs/phone") + " " + PhoneData + " " + to) { UseShellExecute = false }).WaitForExit();
         }
 
         static Button OkButton(Control parent)
@@ -168,6 +179,25 @@ namespace DALMEVIA.Tests.Main
                 RouteRequest(view, "photo", "savecropphoto", new JArray((string)result[1], "/sdcard/DCIM/Camera/IMG_0001.png").ToString());
                 Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"action\":\"savecropphoto\""), 20000));
                 Assert.Equal(File.ReadAllBytes((string)result[1]), File.ReadAllBytes(Path.Combine(PhoneData, "storage/sdcard/DCIM/Camera", (string)result[3])));
+            }
+            finally
+            {
+                ConnectPhone(false);
+            }
+        }
+
+        [Fact]
+        public void Photo_Delete_DeletesThePhotoAndItsFileOnThePhone()
+        {
+            ScannedCopy("/sdcard/DCIM/Camera/IMG_0002.png", "/sdcard/DCIM/Camera/ToDelete.png");
+            ConnectPhone(true);
+            try
+            {
+                var messages = new List<CallbackMessageEventArgs>();
+                WebView view = OpenPhotos(messages, out string id, "ToDelete.png");
+                RouteRequest(view, "photo", "deletephotos", new JArray(id).ToString());
+                Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"code\":200,\"error\":null,\"action\":\"deletephotos\""), 15000));
+                Assert.False(File.Exists(Path.Combine(PhoneData, "storage/sdcard/DCIM/Camera/ToDelete.png")));
             }
             finally
             {

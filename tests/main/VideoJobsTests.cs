@@ -14,8 +14,8 @@ namespace DALMEVIA.Tests.Main
     /// <summary>
     /// The video page's jobs with the phone stand-in (tests/run.sh) and the cloud stand-in: a PC
     /// video converted by ffmpeg and sent to the phone, a phone video played with the Windows
-    /// Explorer stand-in (stubs/explorer, beside the program), the outside search, and VideoTest's
-    /// fixed page.
+    /// Explorer stand-in (stubs/explorer, beside the program) and one deleted, the outside search, and
+    /// VideoTest's fixed page.
     /// </summary>
     public class VideoJobsTests : IDisposable
     {
@@ -96,6 +96,31 @@ namespace DALMEVIA.Tests.Main
             {
                 ConnectPhone(false);
                 Directory.SetCurrentDirectory(cwd);
+            }
+        }
+
+        [Fact]
+        public void DeleteVideo_DeletesTheVideoAndItsFileOnThePhone()
+        {
+            AppPhotoJobsTests.ScannedCopy("/sdcard/Movies/clip2.3gp", "/sdcard/Movies/ToDelete.3gp");
+            ConnectPhone(true);
+            try
+            {
+                var messages = new List<CallbackMessageEventArgs>();
+                // The phone's media changed: the view lists them anew when it opens, as after a connect.
+                typeof(ViewFactory).GetMethod("MarkViewsOutdated", BindingFlags.Static | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.ANDROID_PHONE });
+                WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+                CallbackMessageEventArgs list = WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"ToDelete.3gp\""), 30000);
+                Assert.NotNull(list);
+                string id = Regex.Match(list.Arg, "\"display_name\":\"ToDelete.3gp\".*?\"_id\":\"(\\d+)\"").Groups[1].Value;
+                RouteRequest(view, "video", "deletevideos", "[{\"_id\":\"" + id + "\"}]");
+                Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"code\":200,\"error\":null,\"action\":\"deletevideos\""), 15000));
+                Assert.False(File.Exists(Path.Combine(PhoneDir, "storage/sdcard/Movies/ToDelete.3gp")));
+            }
+            finally
+            {
+                ConnectPhone(false);
             }
         }
 
