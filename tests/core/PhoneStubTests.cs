@@ -1,8 +1,11 @@
+using System;
 using System.Data;
 using System.Threading;
+using System.Threading.Tasks;
 using CoreUtils.Common;
 using CoreUtils.Consts;
 using CoreUtils.Network.TCP;
+using DataProviderParse = DALMEVIA.PCSuit.DataProviderParse;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using Xunit;
 
@@ -62,6 +65,44 @@ namespace DALMEVIA.Tests.Core
             Assert.Equal("StubPhone S1", Cell(info, 0, 0));
             Assert.True(int.Parse(Cell(info, 0, 7)) > 0);      // contacts
             Assert.True(int.Parse(Cell(info, 0, 29)) >= 1);    // daemon version code: not outdated
+        }
+
+        class Receiver : ITCPReceiver
+        {
+            public void OnData(byte[] data) { }
+            public void OnError(int errorCode) { }
+        }
+
+        /// <summary>
+        /// Two jobs of one adapter build their requests on its one link at the same moment (a list
+        /// refresh and a thumbnail or wallpaper request): each request holds what its own builder put in.
+        /// </summary>
+        [Fact]
+        public void Provider_TwoRequestsBuiltAtOnce_AreBothWellFormed()
+        {
+            DataProviderParse provider = new DataProviderParse(new Receiver());
+            try
+            {
+                Action<TableQueryModel> build = table =>
+                {
+                    for (int i = 0; i < 2000; i++)
+                    {
+                        int id = -1, msgId, type;
+                        DataTable request;
+                        Assert.True(TypeConvert.ByteToData(provider.Query(table.URI, table.QueryProjection, null, null, null,
+                            table.QueryProjectionTypes, ref id), out msgId, out type, out request));
+                        Assert.Equal(6, request.Columns.Count);
+                        Assert.Equal(table.URI, Cell(request, 0, 0));
+                    }
+                };
+                Task other = Task.Run(() => build(AndroidDataTables.SMSList));
+                build(AndroidDataTables.VideoList);
+                other.Wait();
+            }
+            finally
+            {
+                provider.StopConnection();
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -6,6 +7,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
+using DALMEVIA.PCSuit.View.Search;
 using Xunit;
 using static DALMEVIA.Tests.PageCalls;
 
@@ -77,7 +79,6 @@ namespace DALMEVIA.Tests.Main
             try
             {
                 var messages = new List<CallbackMessageEventArgs>();
-                // The list the view asks for when its page loads (a second query at once would garble both).
                 WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
                 CallbackMessageEventArgs list = WaitFor(messages, m => Text(m, false).Contains("\"display_name\":\"clip1.mp4\""), 30000);
                 Assert.NotNull(list);
@@ -97,6 +98,47 @@ namespace DALMEVIA.Tests.Main
                 ConnectPhone(false);
                 Directory.SetCurrentDirectory(cwd);
             }
+        }
+
+        /// <summary>
+        /// Each answer to the list query rebinds the video search engine (MainForm starts it with the
+        /// view): it clears the title index and builds it anew on a pool thread, so a burst of answers
+        /// clears and builds it at once. The index stays sound: a video is found by every word of its
+        /// title or by none.
+        /// </summary>
+        [Fact]
+        public void VideoList_AnsweredInABurst_SearchFindsEachVideoByEveryWord()
+        {
+            Facade.StartVideoEngine();
+            var messages = new List<CallbackMessageEventArgs>();
+            WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+            Assembly app = typeof(ViewFactory).Assembly;
+            Type video = app.GetType("DALMEVIA.PCSuit.Video");
+            IList videos = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(video));
+            for (int i = 0; i < 300; i++)
+            {
+                object v = Activator.CreateInstance(video, true);
+                video.GetField("_id").SetValue(v, i.ToString());
+                video.GetField("title").SetValue(v, "holiday clip " + i + " by the sea");
+                videos.Add(v);
+            }
+            object answer = Activator.CreateInstance(app.GetType("ThumbnailEvents.ThumbnailTaskEventArgs"), true);
+            answer.GetType().GetField("videoList").SetValue(answer, videos);
+            MethodInfo answered = view.GetType().GetMethod("VideoView_QueryVideoListCompletedEvent", BindingFlags.Instance | BindingFlags.NonPublic);
+            for (int i = 0; i < 10; i++)
+                answered.Invoke(view, new[] { null, answer });
+            Pump(() => false, 3000);   // the builds end
+
+            Func<string, int> found = word =>
+            {
+                lock (messages) messages.Clear();
+                RouteRequest(view, "video", "search", word);
+                CallbackMessageEventArgs result = WaitFor(messages, m => Text(m, false).Contains("\"action\":\"search\""), 5000);
+                return Regex.Matches(result.Arg, "titleMatchs").Count;
+            };
+            int bySea = found("sea");
+            Assert.NotEqual(0, bySea);
+            Assert.Equal(bySea, found("clip"));
         }
 
         [Fact]

@@ -23,10 +23,11 @@ namespace DALMEVIA.PCSuit
         private readonly ITCPReceiver mReceiver;
         private ITCPConnection mClient;
         /// <summary>
-        /// Replaced by a fresh serializer in every builder, so messages never share state, but
-        /// concurrent builders on one instance would overwrite each other's table.
+        /// Replaced by a fresh serializer in every builder, so messages never share state; one per
+        /// thread, so builders running at once on one instance each fill their own table.
         /// </summary>
-        private SerializeAndUnSerialize mTable;
+        [ThreadStatic]
+        private static SerializeAndUnSerialize mTable;
         #endregion // Fields
 
         #region Constructors

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using CoreUtils;
 
 namespace DALMEVIA.PCSuit.View.Search
@@ -8,10 +9,12 @@ namespace DALMEVIA.PCSuit.View.Search
     /// Substring index for the search engines: every substring of an item's text (lower case, a
     /// Chinese character spelled by its pinyin as TextNormalizer spells a keyword, so "zhang" and
     /// 张 find 张伟) maps to the items that contain it, each with the places (in characters of the
-    /// text) where it occurs.
+    /// text) where it occurs. Its changes hold the index's lock: an engine's rebind clears it while
+    /// its builds fill it on pool threads.
     /// </summary>
     internal class FullTextIndex<T> : Dictionary<string, Dictionary<T, List<SearchMatch>>>
     {
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void Insert(string text, T item)
         {
             if (string.IsNullOrEmpty(text) || item == null)
@@ -50,6 +53,7 @@ namespace DALMEVIA.PCSuit.View.Search
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void Remove(T item)
         {
             List<string> emptyKeys = new List<string>();
@@ -66,10 +70,17 @@ namespace DALMEVIA.PCSuit.View.Search
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void Update(string text, T item)
         {
             Remove(item);
             Insert(text, item);
+        }
+
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        public new void Clear()
+        {
+            base.Clear();
         }
     }
 }
