@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -223,6 +224,33 @@ namespace DALMEVIA.Tests.Main
                 FieldInfo current = typeof(MainForm).GetField("mCurrentView", BindingFlags.Instance | BindingFlags.NonPublic);
                 PageCalls.Pump(() => current.GetValue(form) is DALMEVIA.PCSuit.View.Contacts.ContactView, 15000);
                 Assert.IsType<DALMEVIA.PCSuit.View.Contacts.ContactView>(current.GetValue(form));
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// A video link on the command line opens the video view once the start has linked the phone
+        /// and holds its system information, so the view lists the phone's videos (opened earlier, it
+        /// read the phone as not connected and answered 500).
+        /// </summary>
+        [Fact]
+        public void VideoUrlOnTheCommandLineListsThePhonesVideos()
+        {
+            typeof(MainForm).Assembly.GetType("Launcher.AppBootstrap").GetMethod("HandleParseArg", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { new[] { "-videourl", "http://v.youku.com/v_show/id_XMTIzNDU2.html" } });
+            var form = new MainForm(new CoreUtils.Async.CancellationTokenSource(), Stopwatch.StartNew());
+            try
+            {
+                form.Show();
+                FieldInfo current = typeof(MainForm).GetField("mCurrentView", BindingFlags.Instance | BindingFlags.NonPublic);
+                Func<bool> listed = () => current.GetValue(form) is DALMEVIA.PCSuit.View.Video.VideoView video
+                    && ((WebKit.WebKitBrowser)typeof(WebView).GetField("mBrowser", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(video))
+                        .Scripts.Any(s => s.Contains("showvideos") && s.Contains("clip1.mp4"));
+                PageCalls.Pump(listed, 60000);
+                Assert.True(listed());
             }
             finally
             {

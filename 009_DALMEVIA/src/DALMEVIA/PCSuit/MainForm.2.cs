@@ -568,14 +568,22 @@ namespace DALMEVIA.PCSuit
                 {
                     Monitor.Exit(mConnectMutexObject);
                     // The command line is handled after the welcome view this connection loads,
-                    // so that load does not switch away from the view the command line opens.
-                    CallbackMessageEventArgs e = new CallbackMessageEventArgs(null);
-                    e.Operation = "commandprocessstartup";
-                    e.ErrCode = null; 
-                    RelayMsgToForm(e);
+                    // so that load does not switch away from the view the command line opens; with a
+                    // phone linked, once its system information is there too (the views read the
+                    // phone's status from it): its arrival relays the message again.
+                    CacheDeviceSystemSync.GetInstance().AddContentsChangedCallbackEvent(RelayCommandProcessStartup);
+                    RelayCommandProcessStartup(null);
                 }
             }
     } 
+
+    private void RelayCommandProcessStartup(string error)
+    {
+        CallbackMessageEventArgs e = new CallbackMessageEventArgs(null);
+        e.Operation = "commandprocessstartup";
+        e.ErrCode = null; 
+        RelayMsgToForm(e);
+    }
 	
 	private void HandleConnectionFailure()
     {

@@ -90,7 +90,11 @@ namespace DALMEVIA.PCSuit
                         System.Threading.ThreadPool.QueueUserWorkItem(this.RefreshDeviceList);
                         break;
                     case "commandprocessstartup":
-                        HandleCommandLine();
+                        if (Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo() != null
+                            || (CurrentConnectionMode != ConnectionMode.Android && CurrentConnectionMode != ConnectionMode.Wifi))
+                        {
+                            HandleCommandLine();
+                        }
                         break;
                     case "commandprocessrunning":
                         ProcessCommandLine();
