@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.Network.ConnectionService;
@@ -38,6 +39,47 @@ namespace DALMEVIA.Tests.Main
             ConnectPhone();
             string answer = Route(ViewFactory.ViewType.CONTACT, "contact", "showcontactsummarys", "{}", "Alice Chen", 20000);
             Assert.NotNull(answer);
+        }
+
+        [Fact]
+        public void ContactTables_TwoRebuildsAtOnce_EndWithoutAnExceptionAndWhole()
+        {
+            // Each change of the contacts cache rebuilds ContactsInfoProvider's tables on the thread
+            // that made it: here the list load and a group insert's reply, at once.
+            var contacts = new List<Contact>();
+            for (int i = 0; i < 3000; i++)
+            {
+                contacts.Add(new Contact
+                {
+                    raw_id = "r" + i,
+                    person = new Contact.Person { _id = "p" + i },
+                    phones = new List<Contact.Phone> { new Contact.Phone { number = "139" + i.ToString("D8") } }
+                });
+            }
+            CacheContactsSyn cache = CacheContactsSyn.GetInstance();
+            ContactsInfoProvider provider = ContactsInfoProvider.GetInstance();
+            List<Contact> oldContacts = cache.GetContactsList();
+            List<Group> oldGroups = cache.GetGroupsList();
+            try
+            {
+                for (int run = 0; run < 20; run++)
+                {
+                    Exception error = null;
+                    var load = new Thread(() => { try { cache.ReplaceExistList(contacts, new List<Group>(), null, null); } catch (Exception e) { error = e; } });
+                    var insert = new Thread(() => { try { cache.InsertCacheGroups(new Group { _id = "g" + run, name = "G" }); } catch (Exception e) { error = e; } });
+                    load.Start();
+                    insert.Start();
+                    load.Join();
+                    insert.Join();
+                    Assert.Null(error);
+                    Assert.Equal(3000, provider.GetContactsPhonePersonIDList().Count);
+                    Assert.Equal("p2999", provider.GetPersonIDByPhone("13900002999"));
+                }
+            }
+            finally
+            {
+                cache.ReplaceExistList(oldContacts, oldGroups, cache.GetContactAccountsList(), cache.GetRingtoneList());
+            }
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 
 
@@ -377,7 +378,9 @@ namespace DALMEVIA.PCSuit
         }
         /// <summary>
         /// 加载通讯录联系人数据到各映射表
+        /// One rebuild runs at a time: each cache change calls it on the thread that made the change.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void LoadContactDatas()
         {
             // Fresh tables are assigned instead of clearing the old ones. References already
