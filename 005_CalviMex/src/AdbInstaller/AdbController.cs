@@ -87,8 +87,8 @@ namespace AdbInstaller
         private readonly List<AdbDevice> offlineDevices = new List<AdbDevice>();
 
         /// <summary>
-        /// Chosen by SelectDevice and handed back by StartActivity. Execute does not read it when
-        /// it adds "-s".
+        /// Chosen by SelectDevice and handed back by StartActivity. Execute uses it when it adds
+        /// "-s".
         /// </summary>
         private string workDevice;
 
@@ -509,8 +509,8 @@ namespace AdbInstaller
 
             try
             {
-                // With more than one device attached, the command is sent to the first listed
-                // device, not to workDevice. With a single device no "-s" is added.
+                // With more than one device attached, the command is sent to workDevice, or to the
+                // first online device when none is selected. With a single device no "-s" is added.
                 if (withDeviceOption)
                 {
                     // GetDevices calls Execute again with withDeviceOption false. Passing true
@@ -518,7 +518,9 @@ namespace AdbInstaller
                     List<AdbDevice> devices = this.GetDevices();
                     if ((devices != null) && (devices.Count > 1))
                     {
-                        cmdline = "-s " + devices[0].name + " " + cmdline;
+                        string target = this.workDevice
+                                        ?? (this.onLineDevices.Count > 0 ? this.onLineDevices[0].name : devices[0].name);
+                        cmdline = "-s " + target + " " + cmdline;
                     }
                 }
 
