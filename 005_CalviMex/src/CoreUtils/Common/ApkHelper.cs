@@ -314,9 +314,9 @@ namespace CoreUtils.Common
                             packageLabel = string.IsNullOrEmpty(match.Groups[1].Value) ? null : match.Groups[1].Value;
                             iconName = string.IsNullOrEmpty(match.Groups[2].Value) ? null : match.Groups[2].Value;
                         }
-                        // Also matches "targetSdkVersion:'…'" because the pattern is not anchored.
-                        // Whichever matching line comes last sets minSdkVersion.
-                        pattern = @"sdkVersion:'(.*)'";
+                        // Does not match "targetSdkVersion:'…'" because a letter may not precede
+                        // the name. Whichever matching line comes last sets minSdkVersion.
+                        pattern = @"(?<![A-Za-z])sdkVersion:'(.*)'";
                         reg = new Regex(pattern, RegexOptions.IgnoreCase | RegexOptions.Multiline);
                         match = reg.Match(lineLogInfo);
                         if (match.Success && match.Groups.Count >= 2)

@@ -273,7 +273,7 @@ namespace CoreUtils.Common {
                                 : matchString.Groups[2].Value;
                         }
 
-                        patternString = @"sdkVersion:'(.*)'";
+                        patternString = @"(?<![A-Za-z])sdkVersion:'(.*)'";
                         regexString = new Regex(patternString,
                             RegexOptions.IgnoreCase | RegexOptions.Multiline);
                         matchString = regexString.Match(lineManifest);
