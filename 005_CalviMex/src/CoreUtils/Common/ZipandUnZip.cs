@@ -184,12 +184,11 @@ namespace CoreUtils.Common
                     using (var zipStream = new System.IO.Compression.GZipStream(stream, System.IO.Compression.CompressionMode.Compress))
                     {
                         zipStream.Write(buffer, 0, buffer.Length);
-                        // Reads the compressed stream back into the input-sized buffer before the
-                        // gzip stream is closed. The result holds at most data.Length bytes and
-                        // may lack the final block.
-                        stream.Position = 0;
-                        byteRead = stream.Read(buffer, 0, buffer.Length);
+                        // Closes the gzip stream first so the final block is written, then takes
+                        // the whole compressed output.
                         zipStream.Close();
+                        buffer = stream.ToArray();
+                        byteRead = buffer.Length;
                     }
                     var compressedData = new byte[byteRead];
                     Buffer.BlockCopy(buffer, 0, compressedData, 0, byteRead);
@@ -215,11 +214,12 @@ namespace CoreUtils.Common
                 string result;
                 using (MemoryStream outMS = new MemoryStream())
                 {
-                    using (Stream outStream = new ZipOutputStream(outMS))
+                    using (Stream SrcStream = new MemoryStream(data))
                     {
-                        using (Stream SrcStream = new MemoryStream(data))
+                        using (ZipInputStream outStream = new ZipInputStream(SrcStream))
                         {
-                            CopyZipOutPutStream(SrcStream, outStream);
+                            outStream.GetNextEntry();
+                            CopyZipOutPutStream(outStream, outMS);
                             byte[] outData = outMS.ToArray();
                             result = System.Text.Encoding.Default.GetString(outData);
                         }
@@ -259,7 +259,7 @@ namespace CoreUtils.Common
                         //指向数据的项目指针
                         int unZipedItemPointer = DecompressDeflateReadData(zipStream, ByteOutMenmory);
                         byte[] outData = memoryStream.ToArray();
-                        result = System.Text.Encoding.Default.GetString(outData);
+                        result = System.Text.Encoding.Default.GetString(ByteOutMenmory, 0, unZipedItemPointer);
                     }
                 }
                 return result;

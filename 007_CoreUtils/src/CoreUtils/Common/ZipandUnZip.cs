@@ -344,17 +344,18 @@ namespace CoreUtils.Common
         {
             try
             {
-                // Despite its name, this method writes the bytes into a ZipOutputStream and
-                // returns the raw bytes of the memory stream, read back with the ANSI code page.
+                // Reads the first entry of the zip bytes and returns it, read back with the ANSI
+                // code page.
                 byte[] data = System.Text.Encoding.Default.GetBytes(compressdata);
 
                 using (MemoryStream stream = new MemoryStream())
                 {
-                    using (Stream inputStream = new ZipOutputStream(stream))
+                    using (Stream outputStream = new MemoryStream(data))
                     {
-                        using (Stream outputStream = new MemoryStream(data))
+                        using (ZipInputStream inputStream = new ZipInputStream(outputStream))
                         {
-                            copyStream(outputStream, inputStream);
+                            inputStream.GetNextEntry();
+                            copyStream(inputStream, stream);
                             byte[] returnData = stream.ToArray();
 
 
@@ -399,10 +400,7 @@ namespace CoreUtils.Common
                             LogEx.TRACE("[General]", string.Format("UnzipZLib totalCount != bufferLength: {0} != {1}",
                                 total, lengthNeedToReceive));
                         }
-                        // The returned string is built from the compressed input stream, not from
-                        // returnData.
-                        byte[] returnData2 = stream.ToArray();
-                        string result = System.Text.Encoding.Default.GetString(returnData2);
+                        string result = System.Text.Encoding.Default.GetString(returnData, 0, total);
                         return result;
                     }
                 }
