@@ -248,8 +248,15 @@ namespace DALMEVIA.PCSuit.AddressResolver
             string[] ret = null;
 
             ReturnParameter param;
+            var visited = new HashSet<string>();
             do
             {
+                if (!visited.Add(url))
+                {
+                    DownloadLog.E("cloud returned no final address for " + origURL);
+                    return null;
+                }
+
                 content = HttpService.GetHttpResponseContent(url);
                 if (content == null)
                 {
