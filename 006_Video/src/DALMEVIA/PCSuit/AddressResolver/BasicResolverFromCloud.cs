@@ -165,9 +165,9 @@ namespace DALMEVIA.PCSuit.AddressResolver
                 foreach (var v in _videoList)
                 {
                     var t1 = t.Substring(0, t.IndexOf(seperateCode));
-                    // Throws if a listed video has a null title, for example one added by a play
-                    // page with no urls, and this exception is not caught in decodeUrl.
-                    if (v.title.Equals(t1))
+                    // A listed video with a null title, for example one added by a play page with
+                    // no urls, never matches.
+                    if (t1.Equals(v.title))
                     {
                         foreach (var c in cmd.url)
                         {
@@ -183,9 +183,11 @@ namespace DALMEVIA.PCSuit.AddressResolver
                 foreach (var c in cmd.url)
                 {
                     v.videoParts.Add(c);
-                    // With an empty url array the title stays unset, and cmd.url[0] below throws.
+                    // With an empty url array the title stays unset, and no video is added below.
                     v.title = cmd.title;
                 }
+                if (cmd.url.Length == 0)
+                    return;
                 v.format = GetVideoType(cmd.url[0]);
                 _videoList.Add(v);
             }
@@ -370,9 +372,9 @@ namespace DALMEVIA.PCSuit.AddressResolver
                         {
                             if (cmd.title != null)
                             {
-                                // i counts every url in cmd.url, including ones that failed, so
-                                // part numbers follow url positions. For example, urls 0, 1 and 2
-                                // give "t", "t_'s_part_1" and "t_'s_part_2", even if url 1 failed.
+                                // i counts only urls whose reply was used, so part numbers follow
+                                // successful results. For example, if url 1 fails, urls 0 and 2
+                                // give "t" and "t_'s_part_1".
                                 if (i == 0)
                                     o.title = cmd.title;
                                 else
@@ -396,8 +398,8 @@ namespace DALMEVIA.PCSuit.AddressResolver
 
                         continue;
                     }
+                    i++;
                 }
-                i++;
             }
             return lstCmds.ToArray();
         }

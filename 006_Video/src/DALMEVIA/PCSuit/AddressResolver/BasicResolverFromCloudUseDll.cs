@@ -216,9 +216,10 @@ namespace DALMEVIA.PCSuit.AddressResolver
                 {
                     // Strips the part suffix so "Clip_'s_part_2" matches the video titled "Clip".
                     // The parts are appended to the first video with that exact title. If no such
-                    // video exists yet, the addresses are dropped.
+                    // video exists yet, the addresses are dropped. A video with no title never
+                    // matches.
                     string videoTitle = title.Substring(0, title.IndexOf(seperateCode));
-                    if (v.title.Equals(videoTitle))
+                    if (videoTitle.Equals(v.title))
                     {
                         foreach (string url in d.Url)
                             v.videoParts.Add(url);
@@ -418,11 +419,10 @@ namespace DALMEVIA.PCSuit.AddressResolver
                         DownloadLog.D("Enter GetAddressAsync(" + e + ")");
                         continue;
                     }
+                    // The counter advances only for addresses that were fetched and parsed, so
+                    // the first of them keeps the parent title.
+                    i++;
                 }
-                // The counter also advances for addresses whose fetch returned null, so part
-                // numbers match positions in dc.Url. A parser exception skips the increment
-                // through continue, which shifts the numbers of later addresses.
-                i++;
             }
             return dcl.ToArray();
         }
