@@ -74,6 +74,7 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// <param name="origUrl">原始flash视频地址,exam: http://www.youku.com/XXX.htm</param>        
         public int GetFlvAddress(string origUrl)
         {            
+            int sid;
             lock(this)
             {
                 if (DictUrl2Sid.ContainsKey(origUrl))
@@ -85,19 +86,22 @@ namespace DALMEVIA.PCSuit.AddressResolver
                     _session++;                    
                     DictUrl2Sid[origUrl] = _session;
                 }
+                sid = _session;
             }
-            var basicResolverFromCloudUseDll = new BasicResolverFromCloudUseDll(GUID, origUrl, _session, this);
+            var basicResolverFromCloudUseDll = new BasicResolverFromCloudUseDll(GUID, origUrl, sid, this);
             ThreadPool.QueueUserWorkItem(basicResolverFromCloudUseDll.decodeUrl);
-            return _session;
+            return sid;
         }
 
         public int GetFlvDirectAddress(string origUrl)
         {
+            int sid;
             lock (this)
             {
                 _session++;
+                sid = _session;
             }
-            return _session;
+            return sid;
         }
 
 
