@@ -176,11 +176,13 @@ namespace Video
             
             try
             {
-                HttpWebResponse httpResponse = (HttpWebResponse)httprequest.GetResponse();
-                if (httpResponse.StatusCode == HttpStatusCode.OK) {
-                  return true;
+                using (HttpWebResponse httpResponse = (HttpWebResponse)httprequest.GetResponse())
+                {
+                    if (httpResponse.StatusCode == HttpStatusCode.OK) {
+                      return true;
+                    }
+                    return false;
                 }
-                return false;
             }
             catch (Exception)
             {
@@ -254,6 +256,7 @@ namespace Video
             try
             {
                 httprequest = (HttpWebRequest)WebRequest.Create(url);
+                AddProxy(ref httprequest);
             }
             catch (Exception)
             {
@@ -290,15 +293,14 @@ namespace Video
             byte[] bytes = Encoding.UTF8.GetBytes(postContent);
             httprequest.ContentLength = bytes.Length;
 
-            // This write sits outside the try, so an exception from opening or writing the request
-            // stream reaches the caller instead of returning null.
-            using (Stream stream = httprequest.GetRequestStream())
-            {
-                stream.Write(bytes, 0, bytes.Length);
-            }
-
             try
             {
+                // An exception from opening or writing the request stream returns null.
+                using (Stream stream = httprequest.GetRequestStream())
+                {
+                    stream.Write(bytes, 0, bytes.Length);
+                }
+
                 using (response = (HttpWebResponse)httprequest.GetResponse())
                 using (Stream stream = response.GetResponseStream())
                 using (StreamReader sr = new StreamReader(stream, Encoding.UTF8))
