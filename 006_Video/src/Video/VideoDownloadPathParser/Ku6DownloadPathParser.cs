@@ -71,9 +71,9 @@ namespace Video.VideoDownloadPathParser
 
             //生成命令对象
             command = new DownloadCommand(DownloadCommandCode.VIDEO_DOWNLOAD_ALL, VideoSrcArr.ToArray()) { ImgSrc = GetHotPictureSrc(QueryContent) };
-            // A page without a title tag would make the Replace calls below fail if
+            // A page without a title tag gets an empty title when
             // getRegexFirstMatch returns null.
-            String Title = VideoUtil.getRegexFirstMatch("<title>(.*?)</title>", QueryContent);
+            String Title = VideoUtil.getRegexFirstMatch("<title>(.*?)</title>", QueryContent) ?? "";
             // Strips site branding from the page title. The loop below repeats until neither a
             // trailing space nor a trailing dash remains, because the two can alternate, as in
             // "name - ".
