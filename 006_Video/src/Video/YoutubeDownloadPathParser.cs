@@ -36,6 +36,8 @@ namespace Video
                 string gvi = QueryContent + "&";
                 string title = HttpUtility.UrlDecode(Midstring(gvi, "&title=", "&"));
                 string url_encoded_fmt_stream_map = Midstring(gvi, "%7chttp%3a%2f%2f", "%7c%7c");
+                if (url_encoded_fmt_stream_map == null)
+                    return null;
 
                 url_encoded_fmt_stream_map = "##" + url_encoded_fmt_stream_map;
                 url_encoded_fmt_stream_map = Midstring(url_encoded_fmt_stream_map, "##", "%2C");
