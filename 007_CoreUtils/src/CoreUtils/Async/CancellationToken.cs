@@ -44,10 +44,12 @@ namespace CoreUtils.Async
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CancellationTokenRegistration Register(ICancellable action)
         {
-            // The action is captured, not called here; a null action fails only when cancellation
-            // fires.
+            // The action is captured, and called here only if cancellation already happened; a null
+            // action fails only when cancellation fires.
             var actionbox = new Action<EventArgs>(x => action.Cancel());
             mCancelListeners.Event += actionbox;
+            if (IsCancellationRequested)
+                actionbox(EventArgs.Empty);
             return new CancellationTokenRegistration(mCancelListeners, actionbox);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -55,6 +57,8 @@ namespace CoreUtils.Async
         {
             var actionbox = new Action<EventArgs>(x => action());
             mCancelListeners.Event += actionbox;
+            if (IsCancellationRequested)
+                actionbox(EventArgs.Empty);
             return new CancellationTokenRegistration(mCancelListeners, actionbox);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -63,6 +67,8 @@ namespace CoreUtils.Async
             // State is captured at registration and passed unchanged on each cancel.
             var actionbox = new Action<EventArgs>(x => callback(state));
             mCancelListeners.Event += actionbox;
+            if (IsCancellationRequested)
+                actionbox(EventArgs.Empty);
             return new CancellationTokenRegistration(mCancelListeners, actionbox);
         }
 
