@@ -20,7 +20,14 @@ namespace CoreUtils.Cloud {
 		/// throws.
 		/// </summary>
 		void ProcessRequest(){
-			byte[] data = GetImage(url);
+			byte[] data;
+			try {
+				data = GetImage(url);
+			} catch (WebException) {
+				return;
+			} catch (IOException) {
+				return;
+			}
 			callback.Invoke(data);
 		}
 
