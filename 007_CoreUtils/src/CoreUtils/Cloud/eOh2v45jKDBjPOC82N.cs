@@ -217,7 +217,7 @@ namespace CoreUtils.Cloud
         {
             LoginStatus.SetLoginName(account);
 
-            CloudApi cloudApi = new CloudApi(API_AUTH_LOGIN, false, "{login:'" + account + "',password:'" + password+ "'}", Callback);
+            CloudApi cloudApi = new CloudApi(API_AUTH_LOGIN, false, "{login:" + JsonConvert.ToString(account, '\'') + ",password:" + JsonConvert.ToString(password, '\'') + "}", Callback);
             Thread Action = new Thread(new ThreadStart(cloudApi.__DoCloudLogin));
             Action.Start();
         }
@@ -226,7 +226,7 @@ namespace CoreUtils.Cloud
         {
             LoginStatus.SetLoginName(account);
 
-            CloudApi cloudApi = new CloudApi(API_AUTH_LOGIN, false, "{login:'" + account + "',password:'" + password + "',captcha:'"+captcha+"',hash:'"+hash+"'}", Callback);
+            CloudApi cloudApi = new CloudApi(API_AUTH_LOGIN, false, "{login:" + JsonConvert.ToString(account, '\'') + ",password:" + JsonConvert.ToString(password, '\'') + ",captcha:"+JsonConvert.ToString(captcha, '\'')+",hash:"+JsonConvert.ToString(hash, '\'')+"}", Callback);
             Thread Action = new Thread(new ThreadStart(cloudApi.__DoCloudLogin));
             Action.Start();
         }
@@ -375,7 +375,7 @@ namespace CoreUtils.Cloud
         {
             CloudAccount cloudAccount = new CloudAccount();
             cloudAccount.account = UserSettings.GetKeyValue(UserSettings.Type.Cloud_Account);
-            cloudAccount.password = UserSettings.GetKeyValue(UserSettings.Type.Cloud_Key);
+            cloudAccount.password = UserSettings.GetKeyValue(UserSettings.Type.Cloud_Password);
 
             return cloudAccount;
         }
@@ -519,7 +519,7 @@ namespace CoreUtils.Cloud
             {
                 string api = API_AUTH_LOGIN;
                 bool UseKey = false;
-                string Param = "{login:'" + account + "',password:'" + password + "'}";
+                string Param = "{login:" + JsonConvert.ToString(account, '\'') + ",password:" + JsonConvert.ToString(password, '\'') + "}";
 
                 CloudReturnData rtnData = CallCloudAPI(api, UseKey, Param);
                 if (rtnData == null || rtnData.code != CloudAPICode.LOGIN_SUCCESS)
