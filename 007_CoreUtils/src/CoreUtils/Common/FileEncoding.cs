@@ -40,7 +40,7 @@ namespace CoreUtils.Common
             }
 
             // Every byte-order mark checked here starts at 0xEF or above. A first byte of 0xEF to
-            // 0xFF without a matching mark keeps Encoding.Default and skips the UTF-8 check.
+            // 0xFF without a matching mark still goes through the UTF-8 check.
             if (ss.Length > 0 && ss[0] >= 0xEF)
             {
                 if (ss.Length >= 3 && ss[0] == 0xEF && ss[1] == 0xBB && ss[2] == 0xBF)
@@ -54,6 +54,10 @@ namespace CoreUtils.Common
                 else if (ss.Length >= 2 && ss[0] == 0xFF && ss[1] == 0xFE)
                 {
                     reVal = Encoding.Unicode;
+                }
+                else
+                {
+                    reVal = DetectUtf8OrDefault(ss);
                 }
             }
             else
