@@ -130,6 +130,7 @@ namespace CoreUtils.Common
                 // pass the same string instance, as the static path field does here.
                 lock (filePath)
                 {
+                    Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                     StreamWriter file = File.AppendText(filePath);
                     // Concatenating with "" turns a null message into an empty string instead of
                     // throwing.
