@@ -141,8 +141,8 @@ namespace CoreUtils.Common
                         }
                         else
                         {
-                            // Convert.ToByte throws for chars above 255; the catch then decodes
-                            // only the bytes gathered so far.
+                            // Convert.ToByte throws for chars above 255; the catch logs it and
+                            // returns the text undecoded.
                             tempBytes[index++] = Convert.ToByte(chars[i]);
                         }
                     }
@@ -150,6 +150,7 @@ namespace CoreUtils.Common
                 catch (Exception ex)
                 {
                     LogEx.EXCEPT("[Import]", ex.Message + ex.StackTrace);
+                    return decodeString;
                 }
                 // Only the first index bytes are decoded, since escapes make the buffer longer
                 // than the output.
