@@ -340,10 +340,10 @@ namespace CoreUtils.Common
                     int offset = 0;
                     if (fileByte != null)
                     {
-                        // Scans back from the last byte for the last non-zero byte, so trailing
-                        // zero bytes are left out of the encoding. The loop stops at index 1, so
-                        // offset stays 0 for files of zero or one byte. An all-zero file therefore
-                        // encodes only its first byte.
+                        // Scans back from the last byte for the last non-zero byte; the whole
+                        // file is encoded regardless. The loop stops at index 1, so
+                        // offset stays 0 for files of zero or one byte. An all-zero file is
+                        // still encoded in full.
                         for (int i = fileByte.Length - 1; i > 0; i--)
                         {
                             offset = i;
@@ -353,9 +353,8 @@ namespace CoreUtils.Common
                             }
                         }
                     }
-                    // For an empty file the length passed is 1 against a zero-length array, which
-                    // throws; the catch then returns null.
-                    result = Convert.ToBase64String(fileByte, 0, offset + 1, Base64FormattingOptions.InsertLineBreaks);
+                    // For an empty file the length passed is 0, which gives an empty string.
+                    result = Convert.ToBase64String(fileByte, 0, fileByte.Length, Base64FormattingOptions.InsertLineBreaks);
                 }
             }
             catch (Exception e)
