@@ -494,7 +494,7 @@ namespace CoreUtils.Consts
                     null,
                     null,
                     new string[] { "_id", "name", "numberlabel", "numbertype", "date", "duration", "new", "number", "type" },
-                    new string[] { "string", "string", "string", "string", "int", "int", "int", "string", "int" },
+                    new string[] { "string", "string", "string", "string", "long", "int", "int", "string", "int" },
                     Type.CallLogs));
 
                 #endregion
