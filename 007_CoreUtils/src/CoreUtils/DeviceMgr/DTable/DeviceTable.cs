@@ -131,7 +131,7 @@ namespace CoreUtils.DeviceMgr.DTable
                         if (!string.IsNullOrEmpty(productId))
                         {
                             device = GenerateDevice(productId, deviceId);
-                            return true;
+                            return device != null;
                         }
                     }
                 }
@@ -212,7 +212,10 @@ namespace CoreUtils.DeviceMgr.DTable
                                     if (!string.IsNullOrEmpty(productId))
                                     {
                                         device = GenerateDevice(productId, deviceId);
-                                        return true;
+                                        if (device != null)
+                                        {
+                                            return true;
+                                        }
                                     }
                                 }
                             } 
@@ -282,8 +285,12 @@ namespace CoreUtils.DeviceMgr.DTable
                                                 else
                                                 {
                                                     // GenerateDevice can return null, and then the
-                                                    // caller's reference is replaced with null.
-                                                    device = GenerateDevice(productId, device.DeviceInstanceId);
+                                                    // caller's reference is kept as it is.
+                                                    Device generated = GenerateDevice(productId, device.DeviceInstanceId);
+                                                    if (generated != null)
+                                                    {
+                                                        device = generated;
+                                                    }
                                                     break;
                                                 }
                                             }
