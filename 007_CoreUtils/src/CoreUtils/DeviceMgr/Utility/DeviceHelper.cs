@@ -369,16 +369,16 @@ namespace CoreUtils.DeviceMgr.Utility
             // size, the buffer is resized and the call is retried once.
             uint bufferSize = 256;
             instanceId = null;
-            IntPtr buffer = Marshal.AllocHGlobal((int)bufferSize);
+            IntPtr buffer = Marshal.AllocHGlobal((int)bufferSize * Marshal.SystemDefaultCharSize);
             if (Win32Api.SetupDiGetDeviceInstanceId(deviceInfoSet, ref devInfo, buffer, bufferSize, out bufferSize))
             {
                 instanceId = Marshal.PtrToStringAuto(buffer);
             }
             else if (bufferSize > 0)
             {
-                // ReAllocHGlobal may return a new block, and its result is not stored, so the
-                // retry and the free still use the original pointer.
-                Marshal.ReAllocHGlobal(buffer, new IntPtr(bufferSize));
+                // ReAllocHGlobal may return a new block, so its result replaces the pointer used
+                // by the retry and the free.
+                buffer = Marshal.ReAllocHGlobal(buffer, new IntPtr(bufferSize * Marshal.SystemDefaultCharSize));
                 if (Win32Api.SetupDiGetDeviceInstanceId(deviceInfoSet, ref devInfo, buffer, bufferSize, out bufferSize))
                 {
                     instanceId = Marshal.PtrToStringAuto(buffer);
@@ -708,9 +708,9 @@ namespace CoreUtils.DeviceMgr.Utility
                 {
                     string tempMainInstanceId = null;
                     // The key taken is whichever one the dictionary yields first, not necessarily
-                    // a parent. If a child comes out before its parent, it becomes its own
-                    // top-level entry. When the parent is reached later, that child is no longer
-                    // in the list to merge.
+                    // a parent. If a child comes out before its parent, it is first added as its
+                    // own top-level entry. When the parent is reached later, that entry is moved
+                    // back into the list and merged.
                     foreach (KeyValuePair<string, DeviceProperties> keyValuePair in list)
                     {
                         tempMainInstanceId = keyValuePair.Key;
@@ -734,6 +734,11 @@ namespace CoreUtils.DeviceMgr.Utility
 
                         foreach (string tempChildId in deviceInstanceChild)
                         {
+                            if (!list.ContainsKey(tempChildId) && mDevicePropertyList.ContainsKey(tempChildId))
+                            {
+                                list.Add(tempChildId, mDevicePropertyList[tempChildId]);
+                                mDevicePropertyList.Remove(tempChildId);
+                            }
                             if (list.ContainsKey(tempChildId))
                             {
                                 DeviceProperties tempChildProperties = list[tempChildId];
@@ -1271,8 +1276,8 @@ namespace CoreUtils.DeviceMgr.Utility
                 foreach (string child in childList)
                 {
                     // ListADBDevices entries come from lower-case interface paths, so each child
-                    // id is lower-cased before the Contains check. The else branch compares
-                    // deviceInstanceId as given, with no case change.
+                    // id is lower-cased before the Contains check. The else branch lower-cases
+                    // deviceInstanceId the same way.
                     if (list.Contains(child.ToLower()))
                     {
                         rv = true;
@@ -1280,7 +1285,7 @@ namespace CoreUtils.DeviceMgr.Utility
                     }
                 }
             }
-            else if (list.Contains(deviceInstanceId))
+            else if (list.Contains((deviceInstanceId ?? string.Empty).ToLower()))
             {
                 rv = true;
             }
