@@ -55,11 +55,11 @@ namespace CoreUtils.Network.TCP
         private int mConnectionIndex;
 
         /// <summary>
-        /// Static, so every constructor call overwrites the address and port for all clients;
-        /// Connect reads whatever the most recent Create set.
+        /// Per client, so each constructor call sets the address and port for that client only;
+        /// Connect reads what this client's Create set.
         /// </summary>
-        private static string mIp = "127.0.0.1";
-        private static int mPort = 10101;
+        private string mIp = "127.0.0.1";
+        private int mPort = 10101;
         private static readonly List<TCPConnectionClient> mClients = new List<TCPConnectionClient>();
 
         private bool mConnected = false;
@@ -88,14 +88,14 @@ namespace CoreUtils.Network.TCP
 
         /// <summary>
         /// Stops each registered client and then empties the list. Stop also removes from this
-        /// list; the lock is re-entrant on the same thread, but removing inside ForEach modifies
-        /// the list being enumerated.
+        /// list; the lock is re-entrant on the same thread, and a copy is enumerated so the
+        /// removals do not disturb it.
         /// </summary>
         public static void StopAllClients()
         {
             lock (mClients)
             {
-                mClients.ForEach(x => x.Stop());
+                new List<TCPConnectionClient>(mClients).ForEach(x => x.Stop());
                 mClients.Clear();
             }
         }
@@ -128,8 +128,7 @@ namespace CoreUtils.Network.TCP
         }
 
         /// <summary>
-        /// Does nothing if not connected. The client leaves the shared list only when the socket
-        /// still reports Connected at shutdown.
+        /// Does nothing if not connected. The client leaves the shared list when it is stopped.
         /// </summary>
         public void Stop()
         {
@@ -147,11 +146,11 @@ namespace CoreUtils.Network.TCP
                     if (mSocket.Connected)
                     {
                         mSocket.Shutdown(SocketShutdown.Both);
-                        mSocket.Close();
-                        lock (mClients)
-                        {
-                            mClients.Remove(this);
-                        }
+                    }
+                    mSocket.Close();
+                    lock (mClients)
+                    {
+                        mClients.Remove(this);
                     }
                     mSocket = null;
                 }
@@ -171,8 +170,9 @@ namespace CoreUtils.Network.TCP
         {
             TCPLog.d(" Enter Send");
 
+            Socket socket = mSocket;
             // do not let user write to socket when not connected
-            if (!mConnected || !IsConnected(mSocket))
+            if (!mConnected || !IsConnected(socket))
             {
                 TCPLog.e(" ##Connection is not established or lost, but try to send data !!");
                 return false;
@@ -193,7 +193,7 @@ namespace CoreUtils.Network.TCP
 
                 while (length > 0)
                 {
-                    int byteSent = mSocket.Send(final, i, length, SocketFlags.None);
+                    int byteSent = socket.Send(final, i, length, SocketFlags.None);
                     length -= byteSent;
                     TCPLog.d(" ##### " + byteSent + " bytes sent, " + length + " bytes remained");
                     i = i + byteSent;
@@ -204,6 +204,11 @@ namespace CoreUtils.Network.TCP
             catch (SocketException e)
             {
                 TCPLog.e("exception rasied with send  -> " + e.Message + "Error code: " + e.ErrorCode);
+                return false;
+            }
+            catch (ObjectDisposedException e)
+            {
+                TCPLog.e("exception rasied with send  -> " + e.Message);
                 return false;
             }
         }
