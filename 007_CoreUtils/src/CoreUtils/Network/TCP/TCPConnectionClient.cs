@@ -214,7 +214,7 @@ namespace CoreUtils.Network.TCP
         }
 
         /// <summary>
-        /// Opens an IPv4 TCP socket to the shared address and port. IPAddress.Parse sits outside
+        /// Opens an IPv4 TCP socket to this client's address and port. IPAddress.Parse sits outside
         /// both try blocks, so a malformed address throws to the caller.
         /// </summary>
         private bool Connect()

@@ -19,8 +19,8 @@ namespace CoreUtils.Network.TCP
         private OnErrorDelgate mOnError;
         private OnFinishDelgate mOnFinish;
 
-        static string mIp = "127.0.0.1";
-        static int mPort = 0x2775;
+        string mIp = "127.0.0.1";
+        int mPort = 0x2775;
 
         static readonly List<TCPConnectionClientV2> mClients = new List<TCPConnectionClientV2>();
         static int mConnectionCount = 0;
@@ -109,7 +109,7 @@ namespace CoreUtils.Network.TCP
         {
             lock (mClients)
             {
-                mClients.ForEach((client) => { client.Stop(); });
+                mClients.ToList().ForEach((client) => { client.Stop(); });
                 mClients.Clear();
             }
         }
@@ -161,12 +161,12 @@ namespace CoreUtils.Network.TCP
                     if (mSocket.Connected)
                     {
                         mSocket.Shutdown(SocketShutdown.Both);
-                        mSocket.Close();
+                    }
+                    mSocket.Close();
 
-                        lock (mClients)
-                        {
-                            mClients.Remove(this);
-                        }
+                    lock (mClients)
+                    {
+                        mClients.Remove(this);
                     }
                     mSocket = null;
                 }
@@ -234,14 +234,8 @@ namespace CoreUtils.Network.TCP
 
                 if (mDataToSend != null)
                 {
-                    int sendlen = mDataToSend.Length;
-                    int send_size = 0;
-                    while (sendlen > 0)
-                    {
-                        int ret = mSocket.Send(mDataToSend, send_size, sendlen, SocketFlags.None);
-                        sendlen = sendlen - ret;
-                        send_size = send_size + ret;
-                    }
+                    // The same frame as Send: length header, body and '^'.
+                    return Send(mDataToSend);
                 }
 
                 return true;
