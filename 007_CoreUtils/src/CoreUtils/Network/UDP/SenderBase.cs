@@ -79,6 +79,7 @@ namespace CoreUtils.Network.UDP
                     EndPoint remote = new IPEndPoint(IPAddress.Any, 0);
                     mSocket.BeginReceiveFrom(recvData, 0, BUF_SIZE, SocketFlags.None, ref remote, 
                         new AsyncCallback(RecvBackMethod), mSocket);
+                    recvFailed = false;
                 }
             }
             catch (Exception ex) {
@@ -96,6 +97,7 @@ namespace CoreUtils.Network.UDP
                     EndPoint remote1 = new IPEndPoint(IPAddress.Any, 0);
                     mSocket.BeginReceiveFrom(recvData, 0, BUF_SIZE, SocketFlags.None, ref remote1, 
                         new AsyncCallback(RecvBackMethod), mSocket);
+                    recvFailed = false;
                 }
             }
             catch (Exception ex) {
