@@ -88,7 +88,10 @@ namespace CoreUtils.TaskMgr
             LogEx.TRACE("[General]", "mTaskNotReady.Count after removed in taskManager = " + mTaskNotReady.Count);
             lock (mTaskReady)
             {
-                mTaskReady.Add(taskID, task);
+                if (task != null)
+                {
+                    mTaskReady.Add(taskID, task);
+                }
             }
 
             LogEx.TRACE("[General]", "mTaskReady.Count after add to queue in taskManager = " + mTaskReady.Count);
@@ -167,7 +170,7 @@ namespace CoreUtils.TaskMgr
                 LogEx.TRACE("[General]", "mTaskReady.Count after remove to running queue in taskManager = " + mTaskReady.Count);
                 lock (mTaskRunning)
                 {
-                    // A null entry, left by Start for an unknown ID, is dropped here, and the loop
+                    // A null entry is dropped here, and the loop
                     // tries the next one.
                     if (task!=null)
                     {

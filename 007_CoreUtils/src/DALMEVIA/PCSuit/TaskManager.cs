@@ -92,9 +92,12 @@ namespace DALMEVIA.PCSuit
             LogEx.TRACE("[General]", "mTaskNotReady.Count after removed in taskManager = " + mTaskNotReady.Count);
             lock (mTaskReady)
             {
-                // Runs even when the ID was not in NotReady, which adds a null task under that ID;
-                // adding an ID already in Ready throws.
-                mTaskReady.Add(taskID, task);
+                // Skipped when the ID was not in NotReady, so an ID already in Ready is not added
+                // twice.
+                if (task != null)
+                {
+                    mTaskReady.Add(taskID, task);
+                }
             }
             LogEx.TRACE("[General]", "mTaskReady.Count after add to queue in taskManager = " + mTaskReady.Count);
 
