@@ -28,6 +28,11 @@ namespace DALMEVIA.PCSuit.Async
         public CancellationTokenRegistration Register(ICancellable action)
         {
             Action<EventArgs> f = x => action.Cancel();
+            if (IsCancellationRequested)
+            {
+                action.Cancel();
+                return new CancellationTokenRegistration(mCancelListeners, f);
+            }
             mCancelListeners.Event += f;
             return new CancellationTokenRegistration(mCancelListeners, f);
         }
@@ -35,6 +40,11 @@ namespace DALMEVIA.PCSuit.Async
         public CancellationTokenRegistration Register(SimpleAction action)
         {
             Action<EventArgs> f = x => action();
+            if (IsCancellationRequested)
+            {
+                action();
+                return new CancellationTokenRegistration(mCancelListeners, f);
+            }
             mCancelListeners.Event += f;
             return new CancellationTokenRegistration(mCancelListeners, f);
         }
@@ -42,6 +52,11 @@ namespace DALMEVIA.PCSuit.Async
         public CancellationTokenRegistration Register(Action<object> callback, object state)
         {
             Action<EventArgs> f = x => callback(state);
+            if (IsCancellationRequested)
+            {
+                callback(state);
+                return new CancellationTokenRegistration(mCancelListeners, f);
+            }
             mCancelListeners.Event += f;
             return new CancellationTokenRegistration(mCancelListeners, f);
         }
