@@ -204,7 +204,7 @@ namespace DALMEVIA.PCSuit.CloudCommunicate
         public static void DoCloudLogin(string account, string password, LoginCallback Callback)
         {
             LoginStatus.SetLoginName(account);
-            CloudApi capi = new CloudApi(API_AUTH_LOGIN, false, "{login:'" + account + "',password:'" + password + "'}", Callback);
+            CloudApi capi = new CloudApi(API_AUTH_LOGIN, false, JsonConvert.SerializeObject(new { login = account, password = password }), Callback);
             Thread MainThread = new Thread(capi.LoginThreadMain);
             MainThread.Start();
         }
@@ -212,7 +212,7 @@ namespace DALMEVIA.PCSuit.CloudCommunicate
         public static void DoCloudLogin(string account, string password, string captcha, string hash, LoginCallback Callback)
         {
             LoginStatus.SetLoginName(account);
-            CloudApi capi = new CloudApi(API_AUTH_LOGIN, false, "{login:'" + account + "',password:'" + password + "',captcha:'" + captcha + "',hash:'" + hash + "'}", Callback);
+            CloudApi capi = new CloudApi(API_AUTH_LOGIN, false, JsonConvert.SerializeObject(new { login = account, password = password, captcha = captcha, hash = hash }), Callback);
             Thread MainThread = new Thread(capi.LoginThreadMain);
             MainThread.Start();
         }
@@ -472,7 +472,7 @@ namespace DALMEVIA.PCSuit.CloudCommunicate
         {
             try
             {
-                CloudReturnData cd = CallCloudAPI(API_AUTH_LOGIN, false, "{login:'" + account + "',password:'" + password + "'}");
+                CloudReturnData cd = CallCloudAPI(API_AUTH_LOGIN, false, JsonConvert.SerializeObject(new { login = account, password = password }));
                 if (cd == null || cd.code != 2001)
                     return false;
 
