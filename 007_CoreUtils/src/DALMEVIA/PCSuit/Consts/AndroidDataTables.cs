@@ -236,13 +236,13 @@ namespace DALMEVIA.PCSuit.Consts
                                                         new string[] { "_id", "contact_id", "raw_contact_id", "friend_id", "sns_type", "addtime" },
                                                         new string[] { "string", "string", "string", "string", "int", "string" },
                                                         Type.SNS_Relation));
-                // Here "date" is typed int, while the SMS table types its date as long.
+                // Here "date" is typed long, as the SMS table types its date.
                 theMetaTable.Add(Type.CallLogs, new TableQueryModel(
                   "content://call_log/calls",
                   null,
                   null,
                   new string[] { "_id", "name", "numberlabel", "numbertype", "date", "duration", "new", "number", "type" },
-                  new string[] { "string", "string", "string", "string", "int", "int", "int", "string", "int" },
+                  new string[] { "string", "string", "string", "string", "long", "int", "int", "string", "int" },
                   Type.CallLogs
                        ));
 
