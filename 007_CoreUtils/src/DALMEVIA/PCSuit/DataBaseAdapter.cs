@@ -93,7 +93,7 @@ namespace DALMEVIA.PCSuit
         public static RawDataTable makeUpdateDataTable(string Uri,
             RawDataTable Values, string Sel, RawDataTable Arg, RawDataTable Types)
         {
-            RawDataTable data = new RawDataTable(5, 1, 3);
+            RawDataTable data = new RawDataTable(5, 1, 5);
             data.AddData(Uri);
             data.AddData(Values.mData);
             data.AddData(Sel);
