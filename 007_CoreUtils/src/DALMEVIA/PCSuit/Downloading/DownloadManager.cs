@@ -28,7 +28,7 @@ namespace DALMEVIA.PCSuit.Downloading
                     logE("the value: " + value + " is illegal to set mAutoDownloadFileCount");
                     return;
                 }
-                bool renew = (mAutoDownloadFileCount == value);
+                bool renew = (mAutoDownloadFileCount != value);
                 mAutoDownloadFileCount = value;
                 if (renew)
                 {
@@ -563,6 +563,7 @@ namespace DALMEVIA.PCSuit.Downloading
                             td.Stop();
                         }
                     }
+                    mTasksRunning.Clear();
                     mAutoDownloadFileCount = autoDownloadFileCount;
                 }
             }
