@@ -121,8 +121,7 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Download
         public void Start()
         {
             LogD("Enter: Start()");
-            // Start is allowed only from READY or STOPPED; Restart reaches PAUSED, FINISHED and
-            // ERROR through here, so from those states it only logs and returns.
+            // Start is allowed only from READY or STOPPED; Restart sets READY first.
             if ((State != DownloadState.READY) && (State != DownloadState.STOPPED))
             {
                 DownloadLog.E("Can not start because the current mState is:" + State);
@@ -212,6 +211,7 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Download
                     case DownloadState.STOPPED:
                     case DownloadState.FINISHED:
                     case DownloadState.ERROR:
+                        State = DownloadState.READY;
                         Start();
                         break;
                     case DownloadState.READY:
@@ -416,8 +416,13 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Download
         {
             LogD("Enter: DownloadMainThread()");
 
-            // A fresh run always creates a new DownloadFile and fetches the headers again, even
-            // when this instance was built from a saved DownloadFile.
+            // An instance built from a saved DownloadFile continues it; a fresh run creates a new
+            // DownloadFile and fetches the headers.
+            if (mIsRestoredFromFile && mDownloadFile != null)
+            {
+                ContinueDownloading();
+                return;
+            }
             mDownloadFile = new DownloadFile();
             mRemoteFileInfo = mDownloadFile.RemotFileInfo = HttpService.GetRemoteFileInfo(mResourceUrl, 0);
             if (mRemoteFileInfo == null)

@@ -363,6 +363,7 @@ public class Downloader
 		case DownloadState.STOPPED:
 		case DownloadState.FINISHED:
 		case DownloadState.ERROR:
+			State = DownloadState.READY;
 			Start();
 			break;
 		case DownloadState.READY:
@@ -571,6 +572,11 @@ public class Downloader
 	protected virtual void DownloadMainThread()
 	{
 		LogD("Enter: DownloadMainThread()");
+		if (mIsRestoredFromFile && mDownloadFile != null)
+		{
+			ContinueDownloading();
+			return;
+		}
 		mDownloadFile = new DownloadFile();
 
 		//[1] find best address
