@@ -95,7 +95,11 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Download
 			
 			while(true)
 			{
-				if( !ReadNbytesFromStream(inStream, previousTagSize) )	return false;
+				if( !ReadNbytesFromStream(inStream, previousTagSize) )
+				{
+					if (mOffset >= inStream.Length) break;
+					return false;
+				}
 				Utils.ReadyNInt(previousTagSize , 0, 4);
 			
 				if( !ReadNbytesFromStream(inStream, tagHeaderBuf) )	return false;

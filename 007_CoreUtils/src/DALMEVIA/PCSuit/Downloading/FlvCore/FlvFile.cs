@@ -131,6 +131,10 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
             {
                 if (!this.ReadBytes(inStream, array2))
                 {
+                    if ((long)this.mOffset >= inStream.Length)
+                    {
+                        break;
+                    }
                     return false;
                 }
                 Utils.ReadyNInt(array2, 0, 4);
