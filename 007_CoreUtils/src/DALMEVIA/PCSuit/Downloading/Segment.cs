@@ -239,9 +239,8 @@ namespace DALMEVIA.PCSuit.Downloading
         //计算进度
         if (mCurrentPos != 0 && EndPos - StartPos > 0)
         {
-          // The position is not reduced by StartPos, so for a segment that does not start at 0
-          // this can exceed 100.
-          Progress =  (int)(mCurrentPos * 100.0 / (EndPos - StartPos * 1.0));
+          // The position is reduced by StartPos, so progress is measured within this segment.
+          Progress =  (int)((mCurrentPos - StartPos) * 100.0 / (EndPos - StartPos * 1.0));
         }
 
         //进度计数器为零时记录起点
