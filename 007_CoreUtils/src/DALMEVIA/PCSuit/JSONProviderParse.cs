@@ -122,12 +122,12 @@ namespace DALMEVIA.PCSuit
             }
             catch (ConnectionException)
             {
-                mClient.Stop();
+                if (mClient != null) mClient.Stop();
                 throw;
             }
             catch (Exception ex)
             {
-				mClient.Stop();
+				if (mClient != null) mClient.Stop();
                 throw new Exception(ex.Message + "Stack: " + ex.StackTrace);
             }
         }
