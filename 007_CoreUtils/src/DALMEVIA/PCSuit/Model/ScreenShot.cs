@@ -230,12 +230,14 @@ namespace DALMEVIA.PCSuit.Model
         }
 
         /// <summary>
-        /// Returns null on any protocol failure. On those early returns the socket is not closed.
+        /// Returns null on any protocol failure. The socket is closed on every return.
         /// </summary>
         private static Image GetScreen(AndroidOS.APILevel apiLevel)
         {
             byte[] buffer = new byte[4];
             Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            try
+            {
             socket.ReceiveBufferSize = 512 * 1024;
             socket.NoDelay = true;
             socket.SendTimeout = 10000;
@@ -279,10 +281,10 @@ namespace DALMEVIA.PCSuit.Model
             // For these API levels the header is preceded by a 4-byte version field, which is read
             // and discarded here.
             if(Is32BitsImage(apiLevel))
-                n = socket.Receive(buffer);
+                ReadSocket(socket, buffer);
 
             byte[] header = new byte[16];
-            n = socket.Receive(header);
+            n = ReadSocket(socket, header) ? header.Length : 0;
             LogEx.TRACE("[ScreenShot]", n.ToString());
             int bpp = BitConverter.ToInt32(header, 0);
             int length = BitConverter.ToInt32(header, 4);
@@ -297,10 +299,10 @@ namespace DALMEVIA.PCSuit.Model
             // layout, the next 16 give green and alpha, which are discarded.
             if (Is32BitsImage(apiLevel))
             {
-                n = socket.Receive(header);
+                n = ReadSocket(socket, header) ? header.Length : 0;
                 LogEx.TRACE("[ScreenShot]", n.ToString());
                 isBGREncoding = IsBGREncoding(header);
-                n = socket.Receive(header);
+                n = ReadSocket(socket, header) ? header.Length : 0;
                 LogEx.TRACE("[ScreenShot]", n.ToString());
             }
 
@@ -326,6 +328,11 @@ namespace DALMEVIA.PCSuit.Model
             }
 
             return null;
+            }
+            finally
+            {
+                socket.Close();
+            }
         }
 
         public static Image GetScreenShot(AndroidOS.APILevel apiLevel)

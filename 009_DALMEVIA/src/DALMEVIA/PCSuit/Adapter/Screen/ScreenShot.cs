@@ -208,13 +208,13 @@ namespace DALMEVIA.PCSuit.Adapter.Screen
 
         internal static Image GetScreenShot(AndroidOS.APILevel apiLevel)
         {
+            Socket socket = null;
             try
             {
 
                 byte[] header = new byte[4];
-                // The socket is closed only on the success path. Every early return leaves it to
-                // be finalised.
-                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                // The socket is closed on every return, by the finally below.
+                socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 // The receive buffer is 512 KiB, and both timeouts are 10 s so that a stalled adb
                 // server cannot hang the caller forever.
                 socket.ReceiveBufferSize = 524288;
@@ -259,13 +259,12 @@ namespace DALMEVIA.PCSuit.Adapter.Screen
                 {
                     // Consumes the version word that comes before the size and dimensions on newer
                     // API levels.
-                    int received = socket.Receive(header);
+                    ReadSocket(socket, header);
                 }
 
                 byte[] info = new byte[16];
-                // A single Receive is assumed to deliver all 16 bytes: bpp, size, width and
-                // height, read in that order.
-                int info_received = socket.Receive(info);
+                // All 16 bytes are read: bpp, size, width and height, in that order.
+                int info_received = ReadSocket(socket, info) ? info.Length : 0;
                 LogEx.TRACE("[ScreenShot]", info_received.ToString());
                 int bpp = BitConverter.ToInt32(info, 0);
                 int size = BitConverter.ToInt32(info, 4);
@@ -280,10 +279,10 @@ namespace DALMEVIA.PCSuit.Adapter.Screen
                 {
                     // Reads the remaining two 16-byte blocks of the extended header. Only the
                     // first one decides the byte order.
-                    int received = socket.Receive(info);
+                    int received = ReadSocket(socket, info) ? info.Length : 0;
                     LogEx.TRACE("[ScreenShot]", received.ToString());
                     is32Bits = IsBGREncoding(info);
-                    received = socket.Receive(info);
+                    received = ReadSocket(socket, info) ? info.Length : 0;
                     LogEx.TRACE("[ScreenShot]", received.ToString());
                 }
 
@@ -309,6 +308,13 @@ namespace DALMEVIA.PCSuit.Adapter.Screen
             {
                 LogEx.ERROR("[ScreenShot]", ex.Message + ex.StackTrace);
                 return null;
+            }
+            finally
+            {
+                if (socket != null)
+                {
+                    socket.Close();
+                }
             }
 
         }
