@@ -664,8 +664,7 @@ namespace DALMEVIA.PCSuit.Network.ADB
             if (devicesAvailable == false)
                 return false;
 
-            // Paths are not quoted here, so local or remote paths containing spaces split into
-            // separate adb arguments.
+            // Paths are not quoted here: callers pass them already quoted (the lyric pushes).
             string cmd = "push " + local + " " + remote;
             string result = Execute(cmd, true);
 
@@ -695,7 +694,7 @@ namespace DALMEVIA.PCSuit.Network.ADB
             if (devicesAvailable == false)
                 return false;
 
-            string cmd = "pull " + remote + " " + local;
+            string cmd = "pull \"" + remote + "\" \"" + local + "\"";
             string result = Execute(cmd, true);
 
             if (result == null)
@@ -783,8 +782,13 @@ namespace DALMEVIA.PCSuit.Network.ADB
                 {
                     int lines = 0;
                     string output = "";
-                    // The process is waited for to exit before stdout is read. On timeout
+                    // Stdout and stderr are read in the background while the process is waited
+                    // for to exit. On timeout
                     // ADBTimeOut is thrown, but the catch below turns it into a null return.
+                    Func<string> readStdout = cmdProcess.StandardOutput.ReadToEnd;
+                    Func<string> readStderr = cmdProcess.StandardError.ReadToEnd;
+                    IAsyncResult stdoutRead = readStdout.BeginInvoke(null, null);
+                    IAsyncResult stderrRead = readStderr.BeginInvoke(null, null);
                     bool exited = cmdProcess.WaitForExit(mDefaultTimeout);
                     if (!exited)
                     {
@@ -796,9 +800,10 @@ namespace DALMEVIA.PCSuit.Network.ADB
                     // At most ADB_READ_LINES (100) lines are kept, each ended with "\r\n". Longer
                     // output is cut off, which matters for callers that search the text for
                     // markers.
-                    while (cmdProcess.StandardOutput.Peek() >= 0)
+                    StringReader stdoutReader = new StringReader(readStdout.EndInvoke(stdoutRead));
+                    while (stdoutReader.Peek() >= 0)
                     {
-                        output += cmdProcess.StandardOutput.ReadLine() + "\r\n";
+                        output += stdoutReader.ReadLine() + "\r\n";
                         lines++;
                         if (lines >= ADB_READ_LINES)
                             break;
@@ -809,7 +814,7 @@ namespace DALMEVIA.PCSuit.Network.ADB
                     // or the other, never both.
                     if (string.IsNullOrEmpty(output))
                     {
-                        output = cmdProcess.StandardError.ReadToEnd();
+                        output = readStderr.EndInvoke(stderrRead);
                     }
 
                     cmdProcess.Close();
@@ -1014,6 +1019,7 @@ namespace DALMEVIA.PCSuit.Network.ADB
                     // both are empty.
                     if (cmdProcess.HasExited)
                     {
+                        cmdProcess.WaitForExit();
                         if (!string.IsNullOrEmpty(stdoutStrings))
                             ret.AdbStr = stdoutStrings;
 
