@@ -285,7 +285,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             {
                 return false;
             }
-            if (stub.id.Equals(this.id))
+            if (string.Equals(stub.id, this.id))
             {
                 return true;
             }
