@@ -673,6 +673,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             Dictionary<string, AndroidDevice> newAndroidDevices;
             Dictionary<string, StorageDevice> newStorageDevices;
             lock (mAndroidDevices)
+            lock (mStorageDevices)
             {
                 tempAndroids = new Dictionary<string, AndroidDevice>(mAndroidDevices);
                 tempStorages = new Dictionary<string, StorageDevice>(mStorageDevices);
@@ -697,7 +698,11 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                         rest = true;
                     }
                 }
-                mAndroidDevices = newAndroidDevices;
+                mAndroidDevices.Clear();
+                foreach (KeyValuePair<string, AndroidDevice> pair in newAndroidDevices)
+                {
+                    mAndroidDevices.Add(pair.Key, pair.Value);
+                }
 
                 foreach (KeyValuePair<string, StorageDevice> pair in tempStorages)
                 {
@@ -710,7 +715,11 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                         type = DeviceInfo.TYPE.USBSTORAGE;
                         rest = true;
                     }
-                    mStorageDevices = newStorageDevices;
+                }
+                mStorageDevices.Clear();
+                foreach (KeyValuePair<string, StorageDevice> pair in newStorageDevices)
+                {
+                    mStorageDevices.Add(pair.Key, pair.Value);
                 }
             }
 
@@ -746,6 +755,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             Dictionary<string, AndroidDevice> tempAndroids;
             Dictionary<string, StorageDevice> tempStorages;
             lock (mAndroidDevices)
+            lock (mStorageDevices)
             {
                 tempAndroids = new Dictionary<string, AndroidDevice>(mAndroidDevices);
                 tempStorages = new Dictionary<string, StorageDevice>(mStorageDevices);
@@ -763,7 +773,11 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                         tempAndroids.Add(pair.Key, pair.Value);
                     }
                 }
-                mAndroidDevices = tempAndroids;
+                mAndroidDevices.Clear();
+                foreach (KeyValuePair<string, AndroidDevice> pair in tempAndroids)
+                {
+                    mAndroidDevices.Add(pair.Key, pair.Value);
+                }
 
                 foreach (KeyValuePair<string, StorageDevice> pair in mStorageDevices)
                 {
@@ -774,7 +788,11 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                         tempStorages.Add(pair.Key, pair.Value);
                     }
                 }
-                mStorageDevices = tempStorages;
+                mStorageDevices.Clear();
+                foreach (KeyValuePair<string, StorageDevice> pair in tempStorages)
+                {
+                    mStorageDevices.Add(pair.Key, pair.Value);
+                }
             }
             return rest;
         }
@@ -1374,6 +1392,10 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
 
             List<AndroidDevice> listNowAndroidDevice = GetAndroidDevices(false);
             List<DeviceInfo> adbDevices = ConnectionMgr.GetInstance().GetAdbDeviceMgr().GetAvailableDevices();
+            if (adbDevices == null)
+            {
+                return false;
+            }
             if (listNowAndroidDevice.Count == 1 && adbDevices.Count == 1 && adbDevices[0].Type == DeviceInfo.TYPE.HANDSET)
             {
                 androidDevice.adbName = adbDevices[0].Name;
