@@ -69,9 +69,9 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                 if(string.IsNullOrEmpty(credential))
                     return false;
                 int index = -1;
-                // The first '@' splits credentials from host, so an '@' in the password breaks the
-                // parse.
-                int id = credential.IndexOf("@");
+                // The last '@' splits credentials from host, so an '@' in the password stays
+                // whole.
+                int id = credential.LastIndexOf("@");
 
                 if (id != -1)
                 {
