@@ -238,12 +238,15 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             WifiDevice device = null;
             lock (mAutoConnectListLock)
             {
-                // Every id in the loop overwrites device, so the result reflects only the last
-                // auto-connect id in enumeration order. It is null if that id is not active at
-                // present.
+                // The result is the first auto-connect id in enumeration order that is active at
+                // present. It is null if none of them is active.
                 foreach (string id in mAutoConnectList.Keys)
                 {
                     device = GetWifiDeviceById(id);
+                    if (device != null)
+                    {
+                        break;
+                    }
                 }
             }
             return device;
