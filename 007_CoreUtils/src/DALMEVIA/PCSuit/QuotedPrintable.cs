@@ -149,8 +149,24 @@ namespace DALMEVIA.PCSuit
                     if (decodeChars[i] == '=' && i + 2 < decodeChars.Length)
                     {
                         // For example, "=E4=BD=A0" decoded as utf-8 gives "你".
-                        decodeBytes[charCount++] = Convert.ToByte(int.Parse(decodeChars[i + 1] + decodeChars[i + 2].ToString(), System.Globalization.NumberStyles.HexNumber));
-                        i += 2;
+                        int hexValue;
+                        if (decodeChars[i + 1] == '\r' && decodeChars[i + 2] == '\n')
+                        {
+                            i += 2;
+                        }
+                        else if (decodeChars[i + 1] == '\n')
+                        {
+                            i += 1;
+                        }
+                        else if (int.TryParse(decodeChars[i + 1] + decodeChars[i + 2].ToString(), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out hexValue))
+                        {
+                            decodeBytes[charCount++] = (byte)hexValue;
+                            i += 2;
+                        }
+                        else
+                        {
+                            decodeBytes[charCount++] = Convert.ToByte(decodeChars[i]);
+                        }
                     }
                     else
                     {
@@ -160,7 +176,7 @@ namespace DALMEVIA.PCSuit
             }
             catch (Exception ex)
             {
-                // A non-hex pair after '=' or a char above 255 stops decoding here. The bytes
+                // A char above 255 stops decoding here. The bytes
                 // gathered so far are still returned.
                 LogEx.EXCEPT("[Import]", (ex.Message + ex.StackTrace));
             }
