@@ -104,8 +104,8 @@ namespace DALMEVIA.PCSuit
         #endregion
 
         //default value
-        private static string mIp = "127.0.0.1";
-        private static int mPort = 10101;
+        private string mIp = "127.0.0.1";
+        private int mPort = 10101;
 
         private const Int32 TCP_BUF_SIZE = 1024 * 1024;
         /// <summary>
@@ -162,8 +162,7 @@ namespace DALMEVIA.PCSuit
         #endregion
 
         /// <summary>
-        /// Writes the static address and port, so the newest client overwrites the endpoint that
-        /// every later Connect uses.
+        /// Stores the address and port that this client's Connect uses.
         /// </summary>
         private TCPConnectionClient(string ip, int port)
         {
@@ -185,7 +184,7 @@ namespace DALMEVIA.PCSuit
         {
             lock (mClients)
             {
-                mClients.ForEach(x => x.Stop());
+                new List<TCPConnectionClient>(mClients).ForEach(x => x.Stop());
                 mClients.Clear();
             }
         }
@@ -221,7 +220,7 @@ namespace DALMEVIA.PCSuit
 
         /// <summary>
         /// Runs once per connection because mConnected is cleared first; the client leaves mClients
-        /// only if its socket was still connected.
+        /// when it is stopped.
         /// </summary>
         public void Stop()
         {
@@ -241,12 +240,12 @@ namespace DALMEVIA.PCSuit
                     if (mSocket.Connected)
                     {
                         mSocket.Shutdown(SocketShutdown.Both);
-                        mSocket.Close();
+                    }
+                    mSocket.Close();
 
-                        lock (mClients)
-                        {
-                            mClients.Remove(this);
-                        }
+                    lock (mClients)
+                    {
+                        mClients.Remove(this);
                     }
 
                     mSocket = null;
@@ -266,7 +265,8 @@ namespace DALMEVIA.PCSuit
         {
             TCPLog.d(" Enter Send");
 
-            if (!mConnected || !IsConnected(mSocket))
+            Socket socket = mSocket;
+            if (!mConnected || !IsConnected(socket))
             {
                 TCPLog.e(" ##Connection is not established or lost, but try to send data !!");
                 return false;
@@ -291,7 +291,7 @@ namespace DALMEVIA.PCSuit
 
                 while (size > 0)
                 {
-                    realSize = mSocket.Send(wData, beginIndex, size, SocketFlags.None);
+                    realSize = socket.Send(wData, beginIndex, size, SocketFlags.None);
                     size -= realSize;
                     TCPLog.d(" ##### " + realSize + " bytes sent, " + size + " bytes remained");
                     beginIndex += realSize;
@@ -302,6 +302,11 @@ namespace DALMEVIA.PCSuit
             catch (SocketException e)
             {
                 TCPLog.e("exception rasied with send  -> " + e.Message + "Error code: " + e.ErrorCode);
+                return false;
+            }
+            catch (ObjectDisposedException e)
+            {
+                TCPLog.e("exception rasied with send  -> " + e.Message);
                 return false;
             }
         }
