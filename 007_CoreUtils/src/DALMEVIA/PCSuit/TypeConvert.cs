@@ -299,7 +299,7 @@ namespace DALMEVIA.PCSuit
         {
             try
             {
-                string pattern = @"http://[^\.]*\.(?<domain>[^/]*)";
+                string pattern = @"https?://(?:[^\./]*\.(?=[^/]*\.))?(?<domain>[^/]*)";
                 Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
                 Match m = reg.Match(url);
                 // A failed match returns an empty string, not null; null comes only from an
