@@ -160,9 +160,9 @@ namespace DALMEVIA.PCSuit
                     using (GZipStream GzipStream = new GZipStream(ms, CompressionMode.Compress))
                     {
                         GzipStream.Write(bytes, 0, bytes.Length);
-                        ms.Position = 0;
-                        readCount = ms.Read(bytes, 0, bytes.Length);
                         GzipStream.Close();
+                        bytes = ms.ToArray();
+                        readCount = bytes.Length;
                     }
                     Byte[] returnBytes = new Byte[readCount];
 
@@ -194,11 +194,12 @@ namespace DALMEVIA.PCSuit
 
                 using (MemoryStream ms = new MemoryStream())
                 {
-                    using (Stream s = new ZipOutputStream(ms))
+                    using (Stream m = new MemoryStream(bufferBytes))
                     {
-                        using (Stream m = new MemoryStream(bufferBytes))
+                        using (ZipInputStream s = new ZipInputStream(m))
                         {
-                            CopyStream(m, s);
+                            s.GetNextEntry();
+                            CopyStream(s, ms);
                             byte[] data = ms.ToArray();
                             compressdata = Encoding.Default.GetString(data);
                         }
@@ -277,7 +278,8 @@ namespace DALMEVIA.PCSuit
                             CoreUtils.Common.LogEx.TRACE("[General]", string.Format("UnzipZLib totalCount != bufferLength: {0} != {1}", total, length2));
                         }
 
-                        byte[] originalbytes = ms.ToArray();
+                        byte[] originalbytes = new byte[total];
+                        Buffer.BlockCopy(data2, 0, originalbytes, 0, total);
                         compressdata = Encoding.Default.GetString(originalbytes);
                     }
                 }
