@@ -204,7 +204,10 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Download
             catch (System.Exception e)
             {
                 DownloadLog.E("Write buff into file error: " + e.Message);
-                mOutStream.Close();
+                if (mOutStream != null)
+                {
+                    mOutStream.Close();
+                }
                 this.mOutStream = null;
                 return false;
             }
