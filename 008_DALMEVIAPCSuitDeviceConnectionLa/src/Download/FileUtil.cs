@@ -79,7 +79,7 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Download
                 string[] directoryEntries = Directory.GetFileSystemEntries(fullSrcDir);
                 foreach (string fse in directoryEntries)
                 {
-                    string dirEntry = fse.Substring(srcRoot.Length+1);
+                    string dirEntry = fse.Substring(srcRoot.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
 
                     if (Directory.Exists(fse))
                     {
