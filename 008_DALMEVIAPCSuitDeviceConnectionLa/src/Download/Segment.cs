@@ -139,7 +139,7 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Download
 				// zero or negative, to avoid dividing by zero.
 				if (this.mCurrentPos != 0 && this.EndPos - this.StartPos > 0)
 				{
-					this.Progress = (int)((double)this.mCurrentPos * 100.0 / (double)(this.EndPos - this.StartPos * 1));
+					this.Progress = (int)((double)(this.mCurrentPos - this.StartPos) * 100.0 / (double)(this.EndPos - this.StartPos * 1));
 				}
 				// At the start of each window, the previous position and the time are captured as
 				// the rate baseline.
