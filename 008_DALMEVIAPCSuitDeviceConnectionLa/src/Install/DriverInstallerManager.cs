@@ -47,13 +47,13 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Install
                     case FileExt.Msi:
                         driverInstaller = new MsiDriverInstaller(this.driverPath, this.adbPath, this.workingDirectory);
                         break;
-                    // An unknown extension leaves the previous installer in place, or null on the
-                    // first interface, which then throws at the Install call.
+                    // An unknown extension has no installer and counts as a failed install.
                     default:
+                        driverInstaller = null;
                         break;
                 }
 
-                bool isInstallSuccess = driverInstaller.Install(device, driverInterface);
+                bool isInstallSuccess = driverInstaller != null && driverInstaller.Install(device, driverInterface);
                 if (!isInstallSuccess)
                 {
                     isAllInstallSuccess = false;

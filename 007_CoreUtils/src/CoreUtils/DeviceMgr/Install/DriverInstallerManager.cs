@@ -171,8 +171,8 @@ namespace CoreUtils.DeviceMgr.Install
                     break;
             }
 
-            // An Ext other than Exe, Inf or Msi leaves the installer null, and this call throws.
-            bool result = installer.Install(device, driverInterface);
+            // An Ext other than Exe, Inf or Msi has no installer and counts as a failed install.
+            bool result = installer != null && installer.Install(device, driverInterface);
             return result;
         }
 
