@@ -174,7 +174,7 @@ namespace ApkTaskLib
 			InstallProgressArgs progressArgs = new InstallProgressArgs
 			{
 				progress = 0.0,
-				usedTime = TimeSpan.FromMilliseconds((DateTime.Now - startTime).TotalSeconds),
+				usedTime = TimeSpan.FromSeconds((DateTime.Now - startTime).TotalSeconds),
 				speed = 0.0,
 				taskItem = taskItem,
 				defineMessage = tip,
@@ -418,7 +418,7 @@ namespace ApkTaskLib
 				InstallProgressArgs progressArgs = new InstallProgressArgs
 				{
 					progress = 100.0,
-					usedTime = TimeSpan.FromMilliseconds((DateTime.Now - startTime).TotalSeconds),
+					usedTime = TimeSpan.FromSeconds((DateTime.Now - startTime).TotalSeconds),
 					speed = 5E-324,
 					taskItem = taskItem
 				};
@@ -563,7 +563,7 @@ namespace ApkTaskLib
 			InstallProgressArgs progressArgs2 = new InstallProgressArgs
 			{
 				progress = rightProgress,
-				usedTime = TimeSpan.FromMilliseconds((DateTime.Now - startTime).TotalSeconds),
+				usedTime = TimeSpan.FromSeconds((DateTime.Now - startTime).TotalSeconds),
 				speed = 5E-324,
 				taskItem = taskItem
 			};
@@ -618,9 +618,9 @@ namespace ApkTaskLib
 					}
 					else
 					{
-						// Linear phase: for 12,000,000 bytes, tick 5 gives 5 * 1,200,000 /
+						// Linear phase: for 12,000,000 bytes, tick 5 gives 5 * 1,200,000 * 100 /
 						// 12,000,000 = 50.
-						rate = times++ * 1200000f / itemSize;
+						rate = times++ * 1200000f * 100 / itemSize;
 					}
 					if (rate > 99f)
 					{
@@ -630,7 +630,7 @@ namespace ApkTaskLib
 					progressArgs = new InstallProgressArgs
 					{
 						progress = (double)rate,
-						usedTime = TimeSpan.FromMilliseconds((DateTime.Now - startTime).TotalSeconds),
+						usedTime = TimeSpan.FromSeconds((DateTime.Now - startTime).TotalSeconds),
 						speed = 5E-324,
 						taskItem = taskItem
 					};
