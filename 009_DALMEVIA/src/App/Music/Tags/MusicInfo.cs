@@ -22,7 +22,7 @@ namespace App.Music.Tags
 
         /// <summary>
         /// Setting this reads all the tags at once. On a read failure the cached fields are
-        /// cleared, but mFile keeps its earlier value.
+        /// cleared, and mFile is cleared as well.
         /// </summary>
         internal string Filename
         {
@@ -52,6 +52,7 @@ namespace App.Music.Tags
                 }
                 catch (Exception ex)
                 {
+                    mFile = null;
                     mTitle = null;
                     mArtist = null;
                     mAlbum = null;
