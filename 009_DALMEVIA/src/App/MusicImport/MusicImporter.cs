@@ -109,6 +109,10 @@ namespace App.MusicImport
             {
                 if (folder != null)
                 {
+                    if (this.mBgworker.IsBusy)
+                    {
+                        return;
+                    }
                     // Tells the page a scan has begun, so it can wait for the list sent when the
                     // worker completes.
                     this.mJscallback("music_import_local_files_start", "{}");
@@ -359,16 +363,20 @@ namespace App.MusicImport
                 MusicImportTask musicImportTask = (MusicImportTask)mImporttasklist[id];
                 // Only a task that is transferring has anything to stop. Queued tasks are simply
                 // completed and removed.
-                if (musicImportTask.Status == TaskStatus.TRANSLATE)
+                bool wasTransferring = musicImportTask.Status == TaskStatus.TRANSLATE;
+                if (wasTransferring)
                 {
                     musicImportTask.Stop();
                 }
                 this.CompleteTask(id, 0);
                 musicImportTask.RemoveTask();
                 this.ShowLocalTaskRemoved(songItem.id);
-                // With the removed task gone, the importer is marked free so another task can be
-                // started.
-                this.mImportstatus = ImportStatus.FREE;
+                // If the removed task was transferring, the importer is marked free so another
+                // task can be started.
+                if (wasTransferring)
+                {
+                    this.mImportstatus = ImportStatus.FREE;
+                }
             }
             // The removal is shown in the view even when the id was not in the import list.
             this.ShowLocalTaskRemoved(songItem.id);
