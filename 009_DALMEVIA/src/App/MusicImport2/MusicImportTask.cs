@@ -443,6 +443,7 @@ namespace App.MusicImport2
 				{
 					var status = CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
 					if (DeviceConnectionStatus.NO_USB_DEBUG ==
+						 status || DeviceConnectionStatus.PHONE_ONLY_NO_MOUNT ==
 						 status)
 					{
 						SongSaveInfo song = new SongSaveInfo();
@@ -503,6 +504,7 @@ namespace App.MusicImport2
 					{
 						// In these states the song is reported as finished right away, without
 						// sending music_insert_song.
+						this.StopTimeoutTimer();
 						this.Finishedcall(this.ID, 0L);
 					}
 					else
