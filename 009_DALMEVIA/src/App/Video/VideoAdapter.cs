@@ -64,12 +64,11 @@ namespace App.Video
 		}
 
 		/// <summary>
-		/// A successful send is reported through the same path as a failure, so any query, edit or
-		/// delete still pending under this id completes as failed.
+		/// A successful send leaves any query, edit or delete pending under this id to be completed
+		/// by its reply.
 		/// </summary>
 		public override void OnDataSent(int messageId)
 		{
-			NotifyError(messageId);
 		}
 
 		public override void OnDataSendError(int messageId)
@@ -622,11 +621,10 @@ namespace App.Video
 							}
 						}
 					}
-					// Advances by the number of columns in the reply, not by the rows it holds;
-					// the batch size requested is 2, so the two only line up when a reply has two
-					// columns.
-					mImageIDThumbnailListStartIndex += table.Columns.Count;
 				}
+				// Advances by the batch size requested (2), whatever the reply holds, so an empty
+				// or partial reply still moves on to the next batch.
+				mImageIDThumbnailListStartIndex += 2;
 				if (QueryDataCompleted != null)
 				{
 					QueryDataCompleted(this, new ThumbnailTaskEventArgs
@@ -861,10 +859,10 @@ namespace App.Video
 								string text = null;
 								if (video.date_modified != DateTime.MinValue)
 								{
-									// The offset is built from date_added even though the check
-									// above tests date_modified. The result is sent as
-									// milliseconds relative to the standard local time origin.
-									TimeSpan timeSpan = video.date_added - TypeConvert.GetStandardLocalTime();
+									// The offset is built from date_modified, as tested above. The
+									// result is sent as milliseconds relative to the standard
+									// local time origin.
+									TimeSpan timeSpan = video.date_modified - TypeConvert.GetStandardLocalTime();
 									long num = (long)timeSpan.TotalMilliseconds;
 									text = num.ToString();
 								}
