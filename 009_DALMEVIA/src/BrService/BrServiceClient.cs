@@ -486,13 +486,17 @@ namespace BrService
                 // An id with no recorded action throws KeyNotFoundException. The catch below logs
                 // it and no listener is told.
                 string action = this.mMessageId2ActionId[messageId];
-                // Replies with a non-OK status end here without notifying any listener, even when
-                // they carry an exception body.
+                // Replies with a non-OK status end here. One that carries an exception body is
+                // reported to the exception listener.
                 if (response.Header.StatusCode != StatusCode.OK)
                 {
                     if (response.Header.ContentType == "vnd.pmp.item/exception")
                     {
                         com.norvitec.pmp.Exception.ParseFrom(response.Body.Content);
+                        if (this.mExceptionResponseEvent != null)
+                        {
+                            this.mExceptionResponseEvent(action, (int) BRSeviceErro.UNKNOWN_ERRO);
+                        }
                     }
                     return;
                 }
@@ -571,7 +575,7 @@ namespace BrService
                             {
                                 // The body text is parsed as an int. Non-numeric content throws
                                 // and is only logged.
-                                int exceptionType = int.Parse(response.Body.Content.ToString());
+                                int exceptionType = int.Parse(response.Body.Content.ToStringUtf8());
                                 this.mExceptionResponseEvent(action, exceptionType);
                             }
                             return;
