@@ -328,7 +328,7 @@ namespace DALMEVIA.PCSuit.Adapter.AppMan
                         {
                             // For a 12,000,000 byte APK each step adds 10%: 10, 20, ... until the
                             // rate passes 80.
-                            rate = (1200 * 1000f * (step++)) / ((float)(totalByteSize));
+                            rate = (1200 * 1000f * 100 * (step++)) / ((float)(totalByteSize));
                         }
 
                         if (rate > 99)
