@@ -526,9 +526,8 @@ namespace DALMEVIA.PCSuit.Adapter.EBook
                     {
                         EBook newItem = null;
                         bool result = false;
-                        // Assumes the id is still in the cache. A null item would throw here on
-                        // the pool thread, where nothing catches it.
-                        if (mLocalDiskModel.Rename(ref item.path, value.newName + item.extension))
+                        // An id no longer in the cache is reported as a failed rename.
+                        if (item != null && mLocalDiskModel.Rename(ref item.path, value.newName + item.extension))
                         {
                             result = true;
                             newItem = CacheEBookSyn.GetInstance().UpdateEBookItemName(value);
@@ -569,8 +568,7 @@ namespace DALMEVIA.PCSuit.Adapter.EBook
                     List<string> pathList = new List<string>();
                     EBook tmpItem = null;
                     // Ids missing from the cache are skipped, so paths can be shorter than value.
-                    // The local loop still indexes value by path position, which can pair a path
-                    // with the wrong id.
+                    // The local loop looks each id up again instead of indexing paths.
                     foreach (String item in value)
                     {
                         tmpItem = CacheEBookSyn.GetInstance().GetEBookItem(item);
@@ -629,11 +627,12 @@ namespace DALMEVIA.PCSuit.Adapter.EBook
                                 status == DeviceConnectionStatus.Offline_ConnectPullOut)
                         {
                             List<EBook> deleteUnsuccessList = null;
-                            for (int i = 0; i < paths.Length; i++)
+                            for (int i = 0; i < value.Length; i++)
                             {
-                                if (paths[i] != null)
+                                EBook delItem = CacheEBookSyn.GetInstance().GetEBookItem(value[i]);
+                                if (delItem != null && delItem.path != null)
                                 {
-                                    if (FileUtil.SafeFileDelete(paths[i]))
+                                    if (FileUtil.SafeFileDelete(delItem.path))
                                     {
                                         CacheEBookSyn.GetInstance().DeleteBookItem(value[i]);
                                     }
