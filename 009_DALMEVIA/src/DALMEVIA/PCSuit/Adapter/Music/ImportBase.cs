@@ -391,8 +391,8 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         }
 
         /// <summary>
-        /// Applies the lyric/picture option and the list name to every READY task and adds it to
-        /// the task view. Local tasks share one grouped row, which is refreshed once after the
+        /// Makes every NEW task READY, applies the lyric/picture option and the list name to it and
+        /// adds it to the task view. Local tasks share one grouped row, which is refreshed once after the
         /// loop. A transfer starts only when the importer is idle, or when a subclass allows a
         /// restart.
         /// </summary>
@@ -400,7 +400,13 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             bool bLocal = false;
 
-            foreach (long id in mImportidlist)
+            List<long> ids;
+            lock (mImporttasklist)
+            {
+                ids = new List<long>(mImportidlist);
+            }
+
+            foreach (long id in ids)
             {
                 ImportTask st;
 
@@ -415,7 +421,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                     continue;
                 }
 
-                if (st.Status == TaskStatus.READY)
+                if (st.Status == TaskStatus.NEW)
                 {
                     st.Status = TaskStatus.READY;
 
@@ -530,9 +536,15 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 }
             }
 
-            // The queue is enumerated outside the lock, so it must not be changed from another
-            // thread while this loop runs.
-            foreach (long id in mToimportlist)
+            List<long> toimport;
+            lock (mImporttasklist)
+            {
+                toimport = new List<long>(mToimportlist);
+            }
+
+            // The queue is enumerated from a copy taken under the lock, so another thread may
+            // change it while this loop runs.
+            foreach (long id in toimport)
             {
                 ImportTask st;
 
@@ -791,8 +803,8 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         /// <summary>
         /// A task already missing from the table is shown as finished rather than failed. When the
-        /// device status is CONNECTED or CONNECTDISABLED, the row is shown as paused and waiting
-        /// for the device instead of finished.
+        /// device status is neither CONNECTED nor CONNECTDISABLED, the row is shown as paused and
+        /// waiting for the device instead of finished.
         /// </summary>
         protected void TaskViewInternetFinishTask(long id, long errcode, string msg)
         {
@@ -827,7 +839,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 });
             }
 
-            bool isOffline = (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.CONNECTED
+            bool isOffline = !(CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.CONNECTED
                 || CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.CONNECTDISABLED);
 
             LogEx.TRACE("[Music]", "[music-import]TaskViewInternetFinishTask trace : bOffline #" + isOffline);
