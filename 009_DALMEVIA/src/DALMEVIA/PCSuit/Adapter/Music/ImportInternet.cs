@@ -48,7 +48,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     internal void ImportSearchSong(string cmd, string args)
     {
       // RunWorkerAsync throws if a search is still running.
-      this.mBgworkersearch.RunWorkerAsync((object) args);
+      try
+      {
+        this.mBgworkersearch.RunWorkerAsync((object) args);
+      }
+      catch (InvalidOperationException ex)
+      {
+        LogEx.WARN("[Music]", (object) ("[music-import]ImportSearchSong warning : Exception Message #" + ex.Message));
+      }
     }
 
     internal void ImportSearchSelect(string cmd, string args)
