@@ -179,14 +179,18 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       bool flag = false;
       // Walks tasks in mImportidlist order, starting READY internet tasks until two downloads run;
       // returns true if at least one started.
-      foreach (long mImportid in ImportBase.mImportidlist)
+      List<long> ids;
+      lock (ImportBase.mImporttasklist)
+        ids = new List<long>((IEnumerable<long>) ImportBase.mImportidlist);
+      foreach (long mImportid in ids)
       {
         ImportTaskDownload importTaskDownload;
         lock (ImportBase.mImporttasklist)
         {
-          if (((ImportTask) ImportBase.mImporttasklist[(object) mImportid]).Type != TaskType.INTERNET)
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) mImportid];
+          if (importTask != null && importTask.Type != TaskType.INTERNET)
             continue;
-          importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[(object) mImportid];
+          importTaskDownload = (ImportTaskDownload) importTask;
         }
         if (importTaskDownload == null)
         {

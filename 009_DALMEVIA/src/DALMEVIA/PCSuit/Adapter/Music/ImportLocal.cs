@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Adapter.Utils;
@@ -96,6 +97,11 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             if (path != null)
             {
+                if (mBgworker.IsBusy)
+                {
+                    LogEx.WARN("[Music]", "[music-import]SelectDirAndFilesCallback warning : scan still running");
+                    return;
+                }
                 mJscallback("music_import_local_files_start", "{}");
                 // RunWorkerAsync throws if the worker is still busy with an earlier scan.
                 mBgworker.RunWorkerAsync(path);
@@ -217,18 +223,23 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         protected override bool StartFirstTask()
         {
             bool ret = false;
-            foreach (long id in mImportidlist)
+            List<long> ids;
+            lock (mImporttasklist)
+            {
+                ids = new List<long>(mImportidlist);
+            }
+            foreach (long id in ids)
             {
                 ImportTask task;
                 lock (mImporttasklist)
                 {
-                    // Indexing the Hashtable gives null for a missing id, and the cast then throws
-                    // before the null check below can run.
-                    if (((ImportTask)mImporttasklist[id]).Type != TaskType.LOCAL)
+                    // Indexing the Hashtable gives null for an id removed meanwhile; the null
+                    // check below logs it.
+                    task = (ImportTask)mImporttasklist[id];
+                    if (task != null && task.Type != TaskType.LOCAL)
                     {
                         continue;
                     }
-                    task = (ImportTask)mImporttasklist[id];
                 }
                 if (task == null)
                 {
