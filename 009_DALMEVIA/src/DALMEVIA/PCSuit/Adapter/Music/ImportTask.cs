@@ -348,7 +348,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 if (ID > 0)
                 {
                     var conned = CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
-                    if (conned == DeviceConnectionStatus.CONNECTED)
+                    if (conned == DeviceConnectionStatus.CONNECTED || conned == DeviceConnectionStatus.CONNECTED_DIRECT)
                     {
                         // music_insert_song放在music_kuwo_params之后执行。
                         var song = new SongSaveInfo();
@@ -400,6 +400,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                     else if (conned == DeviceConnectionStatus.CONNECTED_NOSDCARD || conned == DeviceConnectionStatus.CONNECTED_DIRECT_NOSDCARD)
                     {
                         // 无SD卡    离线导入 加密。
+                        TimerStop();
                         Finishedcall(ID, (long) EErrorCode.OK);
                     }
                     else
