@@ -44,6 +44,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 }
                 catch (Exception e)
                 {
+                    mFile = null;
                     mTitle = null;
                     mArtist = null;
                     mAlbum = null;
