@@ -56,12 +56,18 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         /// <summary>
         /// Runs on the finalizer thread; an exception from Directory.Delete, such as a file still
-        /// in use, is not caught here.
+        /// in use, is caught and ignored here.
         /// </summary>
         ~MusicLrcPic()
         {
-            if (Directory.Exists(mDefaultPath))
-                Directory.Delete(mDefaultPath, true);
+            try
+            {
+                if (Directory.Exists(mDefaultPath))
+                    Directory.Delete(mDefaultPath, true);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         #region external methods
@@ -153,6 +159,10 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         internal void GetBatchLrcPic(String id, String args)
         {
+            // A batch that is still running is left alone.
+            if (mBgworker.IsBusy)
+                return;
+
             // Counters are read and written under this lock from the worker thread and the fetch
             // callbacks.
             lock (this)
@@ -162,8 +172,6 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             }
 
             mBgworker.WorkerSupportsCancellation = true;
-            // Throws InvalidOperationException if the previous batch is still running, since a
-            // BackgroundWorker runs only one job at a time.
             mBgworker.RunWorkerAsync((String)args);
         }
 
@@ -202,11 +210,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         /// </summary>
         internal void CancelBatchLrcPic(String id, String args)
         {
-            foreach (LrcPicFetchWorker fw in listFetchWorker)
+            lock (listFetchWorker)
             {
-                fw.Clear();
+                foreach (LrcPicFetchWorker fw in listFetchWorker)
+                {
+                    fw.Clear();
+                }
+                listFetchWorker.Clear();
             }
-            listFetchWorker.Clear();
         }
         #endregion
 
@@ -242,7 +253,10 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                     fw.MusicCommand = mMusicdata;
                     fw.mCallBack = LyricPicFetchCallback;
                     fw.Run();
-                    listFetchWorker.Add(fw);
+                    lock (listFetchWorker)
+                    {
+                        listFetchWorker.Add(fw);
+                    }
                 }
             }
             catch (Exception ex)
@@ -543,11 +557,11 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                         Directory.CreateDirectory(mDefaultPath);
                     int imgwidth = 96;
                     int imgheight = 96;
-                    Bitmap img = new Bitmap(srcimage, imgwidth, imgheight);
                     // The name is taken from the tick count, so every call makes a new file rather
                     // than overwriting one that is still shown.
                     String destfile = mDefaultPath + DateTime.Now.Ticks + ".jpg";
-                    img.Save(destfile);
+                    using (Bitmap img = new Bitmap(srcimage, imgwidth, imgheight))
+                        img.Save(destfile);
                     String onlyfilepath = "file:///" + destfile.Replace('\\', '/');
                     
                     return onlyfilepath;
@@ -556,6 +570,10 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 {
                     LogEx.ERROR("[Music]", "Error: copy photo failed. " + "src: " + srcFile + " error: " + ex.Message);
                     return null;
+                }
+                finally
+                {
+                    srcimage.Dispose();
                 }
             }
             return null;
