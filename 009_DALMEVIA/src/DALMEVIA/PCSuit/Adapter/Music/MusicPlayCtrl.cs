@@ -382,7 +382,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
                 if (temp.position >= 0 && temp.position <= 100)
                 {
-                    mMp.CurrentPosition = temp.position;
+                    mMp.CurrentPosition = temp.position * mMp.Duration / 100;
                 }
             }
         }
@@ -403,7 +403,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         internal void PositionChanged(int position)//以百分比方式返回播放进度
         {
             PlayerState ret = new PlayerState();
-            ret.position = position;
+            ret.position = (mMp != null && mMp.Duration > 0) ? position * 100 / mMp.Duration : 0;
             string jsonString = JsonConvert.SerializeObject(ret);
             if (jsonString != null)
             {
