@@ -104,7 +104,7 @@ namespace DALMEVIA.PCSuit
 
         public override void OnDataSent(int messageId)
         {
-            this.OnDataError(messageId);
+            LogEx.TRACE("[Contact]", "Data sent: " + messageId.ToString());
         }
 
         public override void OnDataSendError(int messageId)

@@ -128,12 +128,11 @@ namespace DALMEVIA.PCSuit
             FailureOperation(messageId);
         }
         /// <summary>
-        /// A send confirmation goes through the failure path too; it completes the operation only
-        /// if it removes the last pending ID.
+        /// A send confirmation leaves the pending ID in place; the reply in OnData completes it.
         /// </summary>
         public override void OnDataSent(int messageId)
         {
-            FailureOperation(messageId);
+            LogEx.TRACE("[Contact]", "Data sent: " + messageId.ToString());
         }
         public override void OnDataSendError(int messageId)
         {
