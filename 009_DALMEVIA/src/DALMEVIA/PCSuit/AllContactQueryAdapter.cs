@@ -302,6 +302,8 @@ namespace DALMEVIA.PCSuit
                     {
                         this.mTimerTimeout = false;
                         CacheContactsSyn.GetInstance().SetCacheStatus(CacheStatus.GOTTING);
+                        this.mTimer.Stop();
+                        this.mTimer.Start();
                         LogEx.TRACE("[Contact]", "GetContacts command sent");
                         // Waiting callers must be moved in before the query is queued, or results
                         // arriving on the worker thread would not reach them.
