@@ -188,6 +188,7 @@ namespace DALMEVIA.PCSuit
                cmd == (int)WDCloudCmdConst.PC_CMD_FILE_PUSH_END ||
                cmd == (int)WDCloudCmdConst.PC_CMD_FILE_PUSH ||
                cmd == (int)WDCloudCmdConst.PC_CMD_UPDATE_APP_PROGRESS ||
+               cmd == (int)WDCloudCmdConst.PC_CMD_RESTORE_UPDATE_APP_PROGRESS ||
                cmd == (int)WDCloudCmdConst.PC_CMD_UPDATE_APP
                )
             {
