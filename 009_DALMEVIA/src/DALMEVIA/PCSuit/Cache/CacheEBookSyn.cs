@@ -89,9 +89,21 @@ namespace DALMEVIA.PCSuit.Cache
                     newId = indexer.ToString();
                     return false;
                 }
-                // The new id is the current count; after deletions this can equal an id still in
-                // use.
-                newId = mEBooksList.Count.ToString();          
+                // The new id is one past the highest numeric id in use, and never below the count.
+                int nextId;
+                lock (mEBooksList)
+                {
+                    nextId = mEBooksList.Count;
+                    foreach (var item in mEBooksList)
+                    {
+                        int itemId;
+                        if (item != null && int.TryParse(item._id, out itemId) && itemId >= nextId)
+                        {
+                            nextId = itemId + 1;
+                        }
+                    }
+                }
+                newId = nextId.ToString();
                 return true;
             }
             newId = "0";
