@@ -786,7 +786,7 @@ namespace DALMEVIA.PCSuit
 
                     // When the id is already cached, the id is returned and nothing is inserted or
                     // notified. Repeated inserts of the same contact therefore add it only once.
-                    if (table.ContainsKey(id))
+                    if (id != null && table.ContainsKey(id))
                     {
                         return id;
                     }
