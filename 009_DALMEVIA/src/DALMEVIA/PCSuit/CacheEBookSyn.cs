@@ -78,7 +78,8 @@ namespace DALMEVIA.PCSuit
 
         /// <summary>
         /// Returns false when a book with the same path already has a numeric id; that id is
-        /// reused. Otherwise the new id is the current count, e.g. 3 cached books give "3".
+        /// reused. Otherwise the new id is one more than the largest numeric id, e.g. ids 0 to 2
+        /// give "3".
         /// </summary>
         private bool GetNewItemIndex(EBook newItem, ref string newId)
         {
@@ -105,7 +106,19 @@ namespace DALMEVIA.PCSuit
                 }
                 else
                 {
-                    newId = mEBooksList.Count.ToString();
+                    int maxId = -1;
+                    lock (mEBooksList)
+                    {
+                        foreach (EBook eBook in mEBooksList)
+                        {
+                            int value;
+                            if (eBook != null && Int32.TryParse(eBook._id, out value) && value > maxId)
+                            {
+                                maxId = value;
+                            }
+                        }
+                    }
+                    newId = (maxId + 1).ToString();
                     return true;
                 }
             }
