@@ -163,8 +163,11 @@ namespace DALMEVIA.PCSuit.CloudServer
             int i;
             for (i = 0; i < localarr.Length && i < serverarr.Length; i++)
             {
-                int local = Convert.ToInt32(localarr[i]);
-                int server = Convert.ToInt32(serverarr[i]);
+                int local, server;
+                if (!int.TryParse(localarr[i], out local) || !int.TryParse(serverarr[i], out server))
+                {
+                    return false;
+                }
                 if (local < server)
                 {
                     // update patch
