@@ -1006,8 +1006,16 @@ namespace DALMEVIA.PCSuit
                 {
                     try
                     {
-                        Byte[] dataBytes = TypeConvert.Image2Bytes(System.Drawing.Image.FromFile(itemA.path));
-                        Byte[] dataBytesd = TypeConvert.Image2Bytes(System.Drawing.Image.FromFile(itemB.path));
+                        Byte[] dataBytes;
+                        Byte[] dataBytesd;
+                        using (System.Drawing.Image imageA = System.Drawing.Image.FromFile(itemA.path))
+                        {
+                            dataBytes = TypeConvert.Image2Bytes(imageA);
+                        }
+                        using (System.Drawing.Image imageB = System.Drawing.Image.FromFile(itemB.path))
+                        {
+                            dataBytesd = TypeConvert.Image2Bytes(imageB);
+                        }
                         // Byte arrays of different lengths, or a null conversion result, fall
                         // through to false.
                         if (dataBytes != null && dataBytesd != null)
