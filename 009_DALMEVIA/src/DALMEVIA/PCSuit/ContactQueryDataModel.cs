@@ -78,7 +78,7 @@ namespace DALMEVIA.PCSuit
         }
         public override void OnDataSent(int messageId)
         {
-            NotifyErrorCallback(messageId, Properties.ResourcesContact.Contact_Importing_Error);
+            LogEx.TRACE(@"[Contact]", "OnDataSent; MessageID is " + messageId);
         }
         public override void OnDataSendError(int messageId)
         {
@@ -514,7 +514,7 @@ namespace DALMEVIA.PCSuit
                     // photos and group members come later, filtered by the ids of each batch.
                     if (GetContactsDataFromOfflineCache(mQueryStartIndex))
                     {
-                        GetAllDataFromDataBase();
+                        return GetAllDataFromDataBase();
                     }
                 }
             }
@@ -665,6 +665,7 @@ namespace DALMEVIA.PCSuit
             }
             else
             {
+                mIsBatchQueryAllSent = true;
                 return;
             }
 
@@ -869,6 +870,7 @@ namespace DALMEVIA.PCSuit
             List<Contact> contacts;
             List<Group> groups;
             List<ContactAccount> dataAccounts;
+            bool isQueryFinished = false;
             List<Contact.Ringtone> ringtones;
 
             ParseContactsGroupsList.GetInstance().GetContactsandGroupsList(contactModelData, null, out contacts, out groups,
@@ -923,7 +925,7 @@ namespace DALMEVIA.PCSuit
                 #endregion
                 CacheContactsSyn.GetInstance().InsertBatchContacts(contacts, groups, dataAccounts, ringtones);
 
-                mQueryCallbackDelegate(null, null, null, null, CacheStatus.CACHE_READY);
+                isQueryFinished = true;
             }
             if (contactModelData != null)
             {
@@ -937,6 +939,10 @@ namespace DALMEVIA.PCSuit
             if (mQueryCallbackDelegate != null)
             {
                 mQueryCallbackDelegate(null, contacts, groups, dataAccounts, CacheStatus.CACHE_UPDATING);
+                if (isQueryFinished)
+                {
+                    mQueryCallbackDelegate(null, null, null, null, CacheStatus.CACHE_READY);
+                }
             }
         }
         #endregion
