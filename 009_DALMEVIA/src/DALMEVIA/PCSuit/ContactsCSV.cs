@@ -28,7 +28,7 @@ namespace DALMEVIA.PCSuit
             DataTable dt = null;
             List<string> headers = null;
             // Outlook-style files go through the Jet text driver, which handles quoted commas.
-            // Every other format goes through the plain line splitter, which does not.
+            // Every other format goes through the line splitter, which keeps quoted commas too.
             if (type == ContactImportExport.FileType.CSV_MS_OUTLOOK || type == ContactImportExport.FileType.CSV_GMAIL_TO_OUTLOOK)
             {
                 //problem, exceed 254 accessible
@@ -833,6 +833,33 @@ namespace DALMEVIA.PCSuit
             }
         }
 
+        private static string[] SplitCSVLine(string line)
+        {
+            List<string> fields = new List<string>();
+            StringBuilder field = new StringBuilder();
+            bool inQuotes = false;
+            for (int i = 0; i < line.Length; i++)
+            {
+                // A quote opens a field only at its start and closes it only before a comma or
+                // the line end, so a lone quote inside a value (the export writes them unescaped)
+                // stays text.
+                char ch = line[i];
+                if (ch == '"' && (inQuotes ? (i + 1 == line.Length || line[i + 1] == ',') : field.Length == 0))
+                {
+                    inQuotes = !inQuotes;
+                }
+                else if (ch == ',' && !inQuotes)
+                {
+                    fields.Add(field.ToString());
+                    field.Length = 0;
+                    continue;
+                }
+                field.Append(ch);
+            }
+            fields.Add(field.ToString());
+            return fields.ToArray();
+        }
+
         internal static string[] GetCSVHeaderStringList(string csvFilePath)
         {
 
@@ -894,10 +921,9 @@ namespace DALMEVIA.PCSuit
                         DataRow dr = dt.NewRow();
                         dt.Rows.Add(dr);
 
-                        // A comma inside a quoted field splits the field and moves the later
-                        // values over one column. Values beyond the header's column count are
-                        // dropped.
-                        string[] dataString = inputLine.Split(new char[] { ',' });
+                        // A comma inside a quoted field stays part of that field. Values beyond
+                        // the header's column count are dropped.
+                        string[] dataString = SplitCSVLine(inputLine);
                         for (int i = 0; i < dataString.Length && i < dt.Columns.Count; i++)
                         {
                             // Only the surrounding quotes are removed. Escaped double quotes
