@@ -796,8 +796,7 @@ namespace DALMEVIA.PCSuit
                     foreach (Contact contact in contactList)
                     {
                         // With null or all accounts every contact is counted, including ones
-                        // without a person. Those reach contact.person below and throw, which the
-                        // catch turns into a partial result.
+                        // without a person. Those are never counted as starred or often.
                         if (account_name == null || account_name == ContactAccount.ALL_ACCOUNT_NAME ||  (contact!=null && contact.person != null && (contact.person.account_name == account_name || (contact.person.account_name == null && account_name == ContactAccount.ALL_ACCOUNT_NAME))))
                         {
                             // When no real groups exist, every counted contact goes to the
@@ -848,7 +847,7 @@ namespace DALMEVIA.PCSuit
 
                             cg.count++;//所有联系人数
 
-                            if (contact.person.starred == "1")
+                            if (contact.person != null && contact.person.starred == "1")
                             {
                                 starContactGroup.count++;//收藏联系人数
                             }
@@ -856,7 +855,7 @@ namespace DALMEVIA.PCSuit
                             // Uses > 0, which gives the same set as the >= 1 test in
                             // GetContactsList for integer values. A non-numeric value throws and
                             // ends counting through the catch.
-                            if (Convert.ToInt32(contact.person.times_contacted) > 0)
+                            if (contact.person != null && Convert.ToInt32(contact.person.times_contacted) > 0)
                             {
                                 oftenContactGroup.count++;//常用联系人数
                             }
