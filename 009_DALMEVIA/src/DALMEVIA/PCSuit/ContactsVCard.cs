@@ -326,8 +326,11 @@ namespace DALMEVIA.PCSuit
                         string ext = System.IO.Path.GetExtension(photo.path);
                         typeString = VCardProperties.Type.TYPE + ext;
                         lableString = VCardProperties.ENCODING_BASE64;
-                        Image photoImg = Image.FromFile(photo.path);
-                        byte[] photoBytes = TypeConvert.Image2Bytes(photoImg);
+                        byte[] photoBytes;
+                        using (Image photoImg = Image.FromFile(photo.path))
+                        {
+                            photoBytes = TypeConvert.Image2Bytes(photoImg);
+                        }
                         int bufferLength = 0;
                         if (photoBytes != null)
                         { 
@@ -508,8 +511,8 @@ namespace DALMEVIA.PCSuit
         }
         /// <summary>
         /// Parses one card's text into a new Contact; contact stays null unless the text starts
-        /// with BEGIN:VCARD and ends with END:VCARD. Lines are split on the first colon only as far
-        /// as pair[1] goes, so text after a second colon in a value is dropped.
+        /// with BEGIN:VCARD and ends with END:VCARD. Lines are split on the first colon only, so a
+        /// value may itself contain colons.
         /// </summary>
         private static void ParseLines(System.Random rand, string contents, ref Contact contact, ref List<Group> groupsList)
         {
@@ -522,7 +525,7 @@ namespace DALMEVIA.PCSuit
                 for (int i = 0; i < lines.Length; i++)
                 {
                     string line = lines[i];
-                    string[] pair = line.Split(new char[] { ':' });
+                    string[] pair = line.Split(new char[] { ':' }, 2);
                     if (pair != null && pair.Length > 1)
                     {
                         string type = pair[0];
