@@ -71,7 +71,8 @@ namespace DALMEVIA.PCSuit
 				lock (this)
 				{
 					base.Stop();
-					StateTimer.Dispose();
+					if (StateTimer != null)
+						StateTimer.Dispose();
 				}
 			}
 		}
@@ -99,12 +100,14 @@ namespace DALMEVIA.PCSuit
 			}
 			catch (ConnectionException)
 			{
-				_client.Stop();
+				if (_client != null)
+					_client.Stop();
 				throw;
 			}
 			catch (Exception ex)
 			{
-				_client.Stop();
+				if (_client != null)
+					_client.Stop();
 				throw new Exception(ex.Message + "Stack: "+ex.StackTrace);
 			}
 		}
@@ -245,6 +248,24 @@ namespace DALMEVIA.PCSuit
 			}
 		}
 
+		private void RemoveContext(TransferContext context)
+		{
+			context.Stop();
+			lock (_contextMap)
+			{
+				List<int> toremove = new List<int>();
+				foreach (KeyValuePair<int, TransferContext> mapentry in _contextMap)
+				{
+					if (mapentry.Value == context)
+						toremove.Add(mapentry.Key);
+				}
+				foreach (int id in toremove)
+				{
+					_contextMap.Remove(id);
+				}
+			}
+		}
+
 		/// <summary>
 		/// Tells whether there is a valid PC-sd connection available for the sd smart provider.
 		/// </summary>
@@ -380,7 +401,8 @@ namespace DALMEVIA.PCSuit
 						catch (IOException ex)
 						{
 							LogEx.TRACE(Configurations.LOG_TAG_PROVIDER, "PullFileThread Exception: failed to open local file:" + ex.Message);
-							return;
+							transcontext.Cancel = true;
+							throw;
 						}
 					}
 					transcontext.LocalFileStream.Write(filedatabytes, 0, filedatabytes.Length);
@@ -390,6 +412,7 @@ namespace DALMEVIA.PCSuit
 				if (nexttransfered >= total)
 				{
 					// to notify that the whole operation is finish.
+					RemoveContext(transcontext);
 					transcontext.TransCallback(transcontext.LocalFileName, remotefile, FileTransferStatusCode.TRANS_OK);
 					return;
 				}
@@ -474,6 +497,7 @@ namespace DALMEVIA.PCSuit
 						FileTransferStatusCode.
 							TRANS_WRITE_REMOTE_FILE_FAILED);
 				LogEx.TRACE(Configurations.LOG_TAG_PROVIDER, "PushFileThread Exception:" + ex.Message);
+				RemoveContext(transcontext);
 				return;
 			}
 		}
@@ -524,7 +548,7 @@ namespace DALMEVIA.PCSuit
 				return;
             try
             {
-				transcontext.LastTranstime = 0;
+				transcontext.LastTranstime = DateTime.Now.Ticks / 10000;
                 if (current <= 0)
                 {
 					LogEx.TRACE(Configurations.LOG_TAG_PROVIDER, "OnPushFile write file failed : " + current);
@@ -534,12 +558,14 @@ namespace DALMEVIA.PCSuit
                         current == 0
                             ? FileTransferStatusCode.TRANS_READ_REMOTE_FILE_FAILED
                             : FileTransferStatusCode.TRANS_RENAME_FILE_FAILED);
+                    RemoveContext(transcontext);
                     return;
                 }
 
 				if (current >= total)
 				{
 					LogEx.TRACE(Configurations.LOG_TAG_PROVIDER, "OnPushFile finish total : " + total + " current : " + current);
+					RemoveContext(transcontext);
 					transcontext.TransCallback(transcontext.LocalFileName,
 							transcontext.Remotefile, FileTransferStatusCode.TRANS_OK);
 					return;
@@ -571,8 +597,14 @@ namespace DALMEVIA.PCSuit
 					if (nread > 0)
 					{
 						LogEx.TRACE(Configurations.LOG_TAG_PROVIDER, "OnPushFile SendTransFile total : " + total + " current :" + current);
+						byte[] chunk = transcontext.Buffer;
+						if (nread < chunk.Length)
+						{
+							chunk = new byte[nread];
+							Buffer.BlockCopy(transcontext.Buffer, 0, chunk, 0, nread);
+						}
 						SendTransFile(msgid, TYPE_PUSH_FILE, total, current,
-							transcontext.Remotefile, transcontext.Buffer);
+							transcontext.Remotefile, chunk);
 						LogEx.TRACE(Configurations.LOG_TAG_PROVIDER, "OnPushFile SendTransFile finish total : " + total + " current :" + current);
 					}
 					else
@@ -596,6 +628,7 @@ namespace DALMEVIA.PCSuit
 					transcontext.LocalFileName,
 					transcontext.Remotefile,
 					FileTransferStatusCode.TRANS_WRITE_REMOTE_FILE_FAILED );
+				RemoveContext(transcontext);
 			}
 		}
 
@@ -668,12 +701,14 @@ namespace DALMEVIA.PCSuit
 			}
 			catch (ConnectionException)
 			{
-				_client.Stop();
+				if (_client != null)
+					_client.Stop();
 				throw;
 			}
 			catch (Exception ex)
 			{
-				_client.Stop();
+				if (_client != null)
+					_client.Stop();
 				throw new Exception(ex.Message+"Stack: "+ex.StackTrace);
 			}
 		}
