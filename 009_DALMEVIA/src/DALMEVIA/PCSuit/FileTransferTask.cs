@@ -141,7 +141,8 @@ namespace DALMEVIA.PCSuit
                         {
                             taskItem.localPath = MNTSDCARDSTRING+taskItem.localPath;
                         }
-                        else if(taskItem.destPath.StartsWith("/sdcard"))
+                        else if(taskItem.destPath.StartsWith("/sdcard")
+                            && (connectStatus == DeviceConnectionStatus.WifiConnected || taskItem.transMode != FileTransfer2.FileTransferTask.Mode.SendtoSDCard))
                         {
                             taskItem.destPath = MNTSDCARDSTRING+taskItem.destPath;
                         }
@@ -255,14 +256,13 @@ namespace DALMEVIA.PCSuit
             try
             {
                 DeviceConnectionStatus connectStatus = multiDeviceStatus.GetConnectedStatus();
-                // In media and storage mode the copy runs through localDiskModel, so stopping it
-                // is enough and the rest of the method is skipped.
+                // In media and storage mode a disk copy may run through localDiskModel, so it is
+                // stopped first.
                 if (connectStatus == DeviceConnectionStatus.MTPConnected || connectStatus == DeviceConnectionStatus.StorageModeConnected)
                 {
                     if (localDiskModel != null)
                     {
                         localDiskModel.StopTransfer();
-                        return;
                     }
                 }
 
@@ -509,6 +509,11 @@ namespace DALMEVIA.PCSuit
 
         public override void Dispose()
         {
+            if (systemNotificationAdapter != null)
+            {
+                systemNotificationAdapter.VideoFileScanCompleted -= new EventHandler<TaskStatusEventArgs>(adapter_ScanFileCompleted);
+                systemNotificationAdapter.ImageFileScanCompleted -= new EventHandler<PhoneImageStatusEventArgs>(adapter_ScanFileCompleted);
+            }
         }
     }
 }
