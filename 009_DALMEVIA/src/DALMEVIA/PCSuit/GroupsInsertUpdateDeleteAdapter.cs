@@ -111,7 +111,6 @@ namespace DALMEVIA.PCSuit
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public override void OnDataSent(int messageId)
         {
-            HandleFailedMessage(messageId);
 
 
 
@@ -270,6 +269,7 @@ namespace DALMEVIA.PCSuit
                 // Each insert request gets a fresh ID list, which counts how many device answers
                 // are still outstanding.
                 insertMessageID = new System.Collections.Generic.List<int>();
+                errorMessage = "";
 
                 InsertUpdateGroup(group, null, ref insertMessageID);
             }
@@ -317,6 +317,7 @@ namespace DALMEVIA.PCSuit
                     tmpUpdateGroup = group;
 
                     updateMessageID = new System.Collections.Generic.List<int>();
+                    errorMessage = "";
 
                     InsertUpdateGroup(group, null, ref updateMessageID);
                 }
@@ -360,6 +361,7 @@ namespace DALMEVIA.PCSuit
                 // A new ID list is created for each delete request. Answers for IDs in a replaced
                 // list are no longer matched to the delete operation.
                 deleteMessageID = new System.Collections.Generic.List<int>();
+                errorMessage = "";
 
                 if (obj is System.Collections.Generic.List<string>)
                 {
@@ -724,10 +726,7 @@ namespace DALMEVIA.PCSuit
                     // wait forever for an answer that will never come.
                     if (!SendData(data))
                     {
-                        lock (messageIDList)
-                        {
-                            messageIDList.Remove(messageID);
-                        }
+                        HandleFailedMessage(messageID);
                         lock (messageMapID)
                         {
                             messageMapID.Remove(messageID);
@@ -782,6 +781,7 @@ namespace DALMEVIA.PCSuit
                             updateCallback = null;
                             tmpUpdate(null);
                         }
+                        return;
                     }
 
                     CoreUtils.Consts.TableQueryModel tableModel = CoreUtils.Consts.AndroidDataTables.getInstance()
@@ -858,10 +858,7 @@ namespace DALMEVIA.PCSuit
                             {
                                 messageMapID.Remove(messageId);
                             }
-                            lock (messageIDList)
-                            {
-                                messageIDList.Remove(messageId);
-                            }
+                            HandleFailedMessage(messageId);
                         }
                     }
                 }
