@@ -189,6 +189,25 @@ namespace DALMEVIA.PCSuit
         }
 
         /// <summary>
+        /// Reports a failed reply through whichever id list holds the message id.
+        /// </summary>
+        private void ErrorListCallBack(int messageID, string errorMessage)
+        {
+            if (this.queryMessageID != null)
+                MessageListCallBack(ref this.queryMessageID, messageID, FileTransferStatusCode.ExceptionError,
+                    errorMessage, null, this.QueryDataCompleted, this.NormalActionCompleted);
+            if (this.editMessageID != null)
+                MessageListCallBack(ref this.editMessageID, messageID, FileTransferStatusCode.ExceptionError,
+                    errorMessage, null, null, this.EditDataCompleted);
+            if (this.deleteMessageID != null)
+                MessageListCallBack(ref this.deleteMessageID, messageID, FileTransferStatusCode.ExceptionError,
+                    errorMessage, null, null, this.DeleteDataCompleted);
+            if (this.setWallpaperMessageID != null)
+                MessageListCallBack(ref this.setWallpaperMessageID, messageID, FileTransferStatusCode.ExceptionError,
+                    errorMessage, null, null, this.SetWallpaperCompleted);
+        }
+
+        /// <summary>
         /// 错误处理，通知上层ViewControl更新状态
         /// </summary>
         /// <param name="ErrorCode"></param>
@@ -375,14 +394,13 @@ namespace DALMEVIA.PCSuit
                 bool bSetWallpaper = false;
 
                 #region 判断类型
-                // A null table or a -1 flag is always reported through the query list and the
-                // query event, whatever kind of request the id belonged to.
+                // A null table or a -1 flag is reported through the list that holds the id and
+                // the event of that kind of request.
                 if (dt == null)
                 {
                     errorMessage = messageID + ":" + Properties.Resources.Received_DataTable_Null + "\n";
                     CoreUtils.Common.LogEx.WARN("[Image]", "Trace from Model: Null Table Exception: " + errorMessage);
-                    MessageListCallBack(ref this.queryMessageID, messageID, FileTransferStatusCode.ExceptionError,
-                        errorMessage, null, this.QueryDataCompleted, this.NormalActionCompleted);
+                    ErrorListCallBack(messageID, errorMessage);
                 }
                 else if (flag == -1)
                 {
@@ -399,8 +417,7 @@ namespace DALMEVIA.PCSuit
                     CoreUtils.Common.LogEx.ERROR("[Image]",
                         "DataTable Error Info: " + TypeConvert.BinaryObjectToString(dt.Rows[0][1]));
 
-                    MessageListCallBack(ref this.queryMessageID, messageID, FileTransferStatusCode.ExceptionError,
-                        errorMessage, null, this.QueryDataCompleted, this.NormalActionCompleted);
+                    ErrorListCallBack(messageID, errorMessage);
                 }
                 else
                 {
