@@ -43,6 +43,11 @@ namespace DALMEVIA.PCSuit
         private JSONDataCallback jsoncallback;
 
         /// <summary>
+        /// 按操作ID保存的执行回调
+        /// </summary>
+        private readonly Dictionary<int, JSONDataCallback> jsonCallbacks = new Dictionary<int, JSONDataCallback>();
+
+        /// <summary>
         /// 当前并发的操作ID
         /// </summary>
         protected List<int> jsonMessageID;
@@ -170,9 +175,10 @@ namespace DALMEVIA.PCSuit
             this.jsonMessageID.Add(this.currentmessageID);
             this.transstr = obj;
             this.cmdstr = cmd;
-            // Only one callback is held, so a new command replaces the callback of any reply still
-            // pending.
+            // Each command's callback is held under its message id, so a reply reaches its own
+            // caller even when another command was issued meanwhile.
             this.jsoncallback = callback;
+            this.jsonCallbacks[this.currentmessageID] = callback;
             this.ExecuteJsonCmd();
             return true;
         }
@@ -198,11 +204,16 @@ namespace DALMEVIA.PCSuit
                 try
                 {
                     //在某些情况下jsoncallback会为空
-                    if (this.jsoncallback != null)
+                    JSONDataCallback callback;
+                    if (this.jsonCallbacks.TryGetValue(msgid, out callback) && callback != null)
                     {
-                        this.jsoncallback(this.GetRetCmd(cmd), errcode, obj);
+                        callback(this.GetRetCmd(cmd), errcode, obj);
                     }
                     this.RemoveMsgID(cmd, msgid);
+                    if (!this.jsonMessageID.Contains(msgid))
+                    {
+                        this.jsonCallbacks.Remove(msgid);
+                    }
                 }
                 catch (System.Exception ex)
                 {
