@@ -183,6 +183,7 @@ namespace DALMEVIA.PCSuit
             {
                 // The new instance is launched before Exit so the app comes back in the chosen
                 // language.
+                Launcher.AppBootstrap.ReleaseSingleInstanceMutex();
                 new Process
                 {
                     StartInfo =
