@@ -318,7 +318,7 @@ namespace DALMEVIA.PCSuit {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void HideTaskViewIfCursorOutside() {
 			Point pCursor = Cursor.Position;
-			Point pTask = taskViewPanel.PointToScreen(taskViewPanel.Location);
+			Point pTask = taskViewPanel.PointToScreen(Point.Empty);
 			if(pCursor.X < pTask.X || pCursor.Y < pTask.Y || pCursor.X > pTask.X + taskViewPanel.Width || pCursor.Y > pTask.Y + taskViewPanel.Height) {
 				if(taskViewPanel.Visible) {
 					taskViewPanel.Visible = false;
