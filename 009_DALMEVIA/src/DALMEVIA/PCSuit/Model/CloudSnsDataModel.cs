@@ -166,9 +166,7 @@ namespace DALMEVIA.PCSuit.Model
             // type "x" and login "a@b".
             NowHashKey = type+"_"+login;
             RefreshSnsFriendsDoneCB = callback;
-            // Login and type are pasted into the JSON text as they are, so a quote inside either
-            // one changes the request body.
-            CloudApi.DoCallApi("sns.GetFriends", true, "{'email':'" + login + "','type':'" + type + "'}", RefreshSnsFriendsCallback);
+            CloudApi.DoCallApi("sns.GetFriends", true, JsonConvert.SerializeObject(new { email = login, type = type }), RefreshSnsFriendsCallback);
         }
 
         private void RefreshSnsFriendsCallback(CloudReturnData crd)
@@ -237,7 +235,7 @@ namespace DALMEVIA.PCSuit.Model
         {
             AddAccountDoneCB = callback;
             // The password is sent inside the request body.
-            CloudApi.DoCallApi("sns.AddAccount", true, "{email:'" + login + "',password:'" + password + "',type:'" + type + "'}", AddAccountCallback);
+            CloudApi.DoCallApi("sns.AddAccount", true, JsonConvert.SerializeObject(new { email = login, password = password, type = type }), AddAccountCallback);
         }
 
         private void AddAccountCallback(CloudReturnData crd)
@@ -255,7 +253,7 @@ namespace DALMEVIA.PCSuit.Model
         public void EditAccount(String login, String password, String type, SnsOperDoneCallback callback)
         {
             EditAccountDoneCB = callback;
-            CloudApi.DoCallApi("sns.EditAccount", true, "{email:'" + login + "',password:'" + password + "',type:'" + type + "'}", EditAccountCallback);
+            CloudApi.DoCallApi("sns.EditAccount", true, JsonConvert.SerializeObject(new { email = login, password = password, type = type }), EditAccountCallback);
         }
 
         private void EditAccountCallback(CloudReturnData crd)
@@ -273,7 +271,7 @@ namespace DALMEVIA.PCSuit.Model
         public void RemoveAccount(String login, String type, SnsOperDoneCallback callback)
         {
             RemoveAccountDoneCB = callback;
-            CloudApi.DoCallApi("sns.RemoveAccount", true, "{email:'" + login + "',type:'" + type + "'}", RemoveAccountCallback);
+            CloudApi.DoCallApi("sns.RemoveAccount", true, JsonConvert.SerializeObject(new { email = login, type = type }), RemoveAccountCallback);
         }
 
         private void RemoveAccountCallback(CloudReturnData crd)
@@ -333,7 +331,7 @@ namespace DALMEVIA.PCSuit.Model
         public void AutoBind(String login, String type, AutoBindDoneCallback callback)
         {
             AutoBindDoneCB = callback;
-            CloudApi.DoCallApi("sns.AutoBind", true, "{email:'" + login + "',type:'" + type + "'}", AutoBindCallback);
+            CloudApi.DoCallApi("sns.AutoBind", true, JsonConvert.SerializeObject(new { email = login, type = type }), AutoBindCallback);
         }
 
         private void AutoBindCallback(CloudReturnData crd)
