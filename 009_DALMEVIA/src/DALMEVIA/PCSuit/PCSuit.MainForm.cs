@@ -224,6 +224,10 @@ namespace DALMEVIA.PCSuit
                         {
                             SetTaskViewVisible(true);
                         }
+                        else if (e.Operation == "taskmanagerwindowhind")
+                        {
+                            SetTaskViewVisible(false);
+                        }
                     }
 
                 }
