@@ -132,6 +132,10 @@ namespace DALMEVIA.PCSuit.Portal
 		{
 			string portalx = Path.GetTempFileName();
 			string portalurl = mRemotePortalFilename + @"?source=" + Config.GetLastSource() + @"&version=" + Application.ProductVersion + @"&guid=" + Config.GetGUIDValue();
+			lock (this)
+			{
+				mDownloadPortalFilename = null;
+			}
 			Downloader downloader = new Downloader(portalurl, portalx);
 			downloader.StateListener += downloaderCallback;
 			downloader.Start();
