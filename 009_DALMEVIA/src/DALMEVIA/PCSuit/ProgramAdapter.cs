@@ -318,6 +318,7 @@ namespace DALMEVIA.PCSuit
         {
             // Cleared so Init requests a new connection instead of keeping the stopped one.
             tcpClient = null;
+            started = false;
             this.Init();
         }
 
