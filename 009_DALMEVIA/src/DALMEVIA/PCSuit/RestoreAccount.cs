@@ -93,10 +93,11 @@ namespace DALMEVIA.PCSuit
         }
 
         /// <summary>
-        /// Submit, cancel and the close box all just close the form. None of them sets a result.
+        /// Submit sets an OK result. Cancel and the close box just close the form, which a modal caller sees as Cancel.
         /// </summary>
         private void submit_Click(object sender, EventArgs e)
         {
+            base.DialogResult = DialogResult.OK;
             base.Close();
         }
 
