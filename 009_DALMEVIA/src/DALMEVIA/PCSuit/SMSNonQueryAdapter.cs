@@ -52,8 +52,8 @@ namespace DALMEVIA.PCSuit
         }
 
         /// <summary>
-        /// Errors and send confirmations both go through the reply handler with opType -1 and no
-        /// table. Both are treated as a failed operation for that message id.
+        /// Errors go through the reply handler with opType -1 and no table, and are treated as a
+        /// failed operation for that message id. A send confirmation waits for the real reply.
         /// </summary>
         public override void OnDataReceivedError(int messageId)
         {
@@ -62,7 +62,6 @@ namespace DALMEVIA.PCSuit
 
         public override void OnDataSent(int messageId)
         {
-            OnData(-1, messageId, null);
         }
 
         public override void OnDataSendError(int messageId)
@@ -455,7 +454,16 @@ namespace DALMEVIA.PCSuit
                 // "0" means unread. Any other value, including null, means read.
                 SMS.ReadState read = smsobj.read=="0" ? SMS.ReadState.UnRead : SMS.ReadState.Read;
 
-                if (null != idList)
+                if (null != idList && idList.Count == 0)
+                {
+                    NormalSMSCallBack emptyCallback = mUpdateSmsCallback;
+                    mUpdateSmsCallback = null;
+                    if (null != emptyCallback)
+                    {
+                        emptyCallback(null);
+                    }
+                }
+                else if (null != idList)
                 {
                     mUpdateSmsHash = new Hashtable();
                     mUpdateMessageID = new List<int>();
@@ -870,17 +878,21 @@ namespace DALMEVIA.PCSuit
                 // deletes. For example, 3 of 8 gives "3/8" and 37.5.
                 mBatchDeletingSmsIndex += 1;
 
-                this.mDeleteProgress(new TasksData()
+                SMSProgressCallback progressCallback = this.mDeleteProgress;
+                if (null != progressCallback)
                 {
-                    id = TaskTypeID.TaskSMSDelBatch.ToString(),
-                    type = TaskTypeID.TasksType.BatchTransfer,
-                    title = ResourcesSMS.SMS_Deleting_Text,
-                    speed = this.mBatchDeletingSmsIndex.ToString() + "/" + this.mBatchDeletingSmsCount.ToString(),
-                    percentage = Math.Round((float)this.mBatchDeletingSmsIndex / (float)this.mBatchDeletingSmsCount * 100f, 1).ToString(),
-                    isShowCancelIcon = true,
-                    isShowRetryIcon = false,
-                    status = TaskTypeID.TasksStatus.Doing
-                });
+                    progressCallback(new TasksData()
+                    {
+                        id = TaskTypeID.TaskSMSDelBatch.ToString(),
+                        type = TaskTypeID.TasksType.BatchTransfer,
+                        title = ResourcesSMS.SMS_Deleting_Text,
+                        speed = this.mBatchDeletingSmsIndex.ToString() + "/" + this.mBatchDeletingSmsCount.ToString(),
+                        percentage = Math.Round((float)this.mBatchDeletingSmsIndex / (float)this.mBatchDeletingSmsCount * 100f, 1).ToString(),
+                        isShowCancelIcon = true,
+                        isShowRetryIcon = false,
+                        status = TaskTypeID.TasksStatus.Doing
+                    });
+                }
 
 
                 //处理Callback
