@@ -430,6 +430,13 @@ namespace DALMEVIA.PCSuit
                 {
                     BindDoneCnt = 1;
                     BindInfos = new Dictionary<String, DALMEVIA.PCSuit.Model.AutoBindsInfo>();
+                    if (CloudSnsData.AccInfo.Length == 0)
+                    {
+                        DoingOperation = false;
+                        OperationName = "";
+                        AutoBindDoneCB(true, code, "autobind result get done", BindInfos);
+                        return;
+                    }
                     snsCloudModel.AutoBind(CloudSnsData.AccInfo[BindDoneCnt - 1].login, 
                         CloudSnsData.AccInfo[BindDoneCnt - 1].type,
                         DoAutoBind_Step3);
@@ -599,6 +606,7 @@ namespace DALMEVIA.PCSuit
             toDelete = new PhoneSNS();
             toDelete.accounts = new List<SNS_Accounts>();
             toDelete.friends = new List<SNS_Friends>();
+            toDelete.relation = new List<SNS_Relation>();
             toInsert = new PhoneSNS();
             toInsert.accounts = new List<SNS_Accounts>();
             toInsert.friends = new List<SNS_Friends>();
