@@ -131,7 +131,7 @@ namespace DALMEVIA.PCSuit
             if (mIsControlVisible == false)
             {
                 System.Windows.Forms.Cursor.Show();
-                mIsControlVisible = false;
+                mIsControlVisible = true;
             }
         }
 
