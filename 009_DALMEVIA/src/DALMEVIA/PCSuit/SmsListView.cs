@@ -327,27 +327,40 @@ namespace DALMEVIA.PCSuit
                 }
             }
             ProcessResponse(Response.CreateNormalResponse("showsms", data));
-            // The time window applies to one response only. Zeroing it means a later query that
-            // does not set new parameters renders without the window.
-            mParam.startTimestamp = 0;
-            mParam.endTimestamp = 0;
+            // The time window applies to one query only and is cleared after its last chunk.
+            // Zeroing it means a later query that does not set new parameters renders without
+            // the window.
             if (state == QuerySmsState.End)
             {
+                mParam.startTimestamp = 0;
+                mParam.endTimestamp = 0;
                 FinishAction();
             }
 
         }
 
         /// <summary>
-        /// Reloads the full list to rebuild the per-contact counts and the group panel. It has no
-        /// catch, so a ConnectionException from GetSMSList leaves this method.
+        /// Reloads the full list to rebuild the per-contact counts and the group panel. A
+        /// ConnectionException from GetSMSList closes the busy indicator and is reported to the
+        /// handler.
         /// </summary>
         private void ShowContactGroup()
         {
             if (mSmsQueryModel != null)
             {
-                StartAction();
-                mSmsQueryModel.GetSMSList(ShowContactGroupCallback);
+                try
+                {
+                    StartAction();
+                    mSmsQueryModel.GetSMSList(ShowContactGroupCallback);
+                }
+                catch (ConnectionException ce)
+                {
+                    FinishAction();
+                    CallbackMessageEventArgs arg1 = new CallbackMessageEventArgs(this);
+                    arg1.Operation = "tcp_error";
+                    arg1.ErrCode = ce.Message;
+                    mMessageHandler(arg1);
+                }
             }
         }
 
