@@ -56,8 +56,8 @@ namespace DALMEVIA.PCSuit
         private static bool IfMatchSearchParam(SMS sms, SmsListParam param)
         {
         	// Filters on type first, then time range, then contact. "receive", "sketch", "send",
-        	// "unread" and "undelivered" return before the time and contact checks, so their date
-        	// and contact filters are never applied.
+        	// "unread" and "undelivered" go on to the time and contact checks, so their date
+        	// and contact filters are applied.
         	double ctimestamp;
         	
 			if (!string.IsNullOrEmpty(param.type)) {
@@ -72,31 +72,31 @@ namespace DALMEVIA.PCSuit
 		                    {
 		                        return false;
 		                    }
-		                    else return true;
+		                    break;
 		            case "sketch":
 		                    if (sms.type != SMS.Type.DRAFT)
 		                    {
 		                        return false;
 		                    }
-		                    else return true;
+		                    break;
 		            case "send":
 		                    if (sms.type != SMS.Type.OUTBOX && sms.type != SMS.Type.QUEUED)
 		                    {
 		                        return false;
 		                    }
-		                    else return true;
+		                    break;
 		            case "unread":
 		                    if (sms.read != SMS.ReadState.UNREAD)
 		                    {
 		                        return false;
 		                    }
-		                    else return true;
+		                    break;
 		            case "undelivered":
                     if (sms.type != SMS.Type.FAILED)
 		                    {
 		                        return false;
 		                    }
-		                    else return true;
+		                    break;
 		            // These types, and any unknown type, fall through with no type filter, so
 		            // drafts are included.
 		            case "trash":                    
