@@ -51,6 +51,10 @@ namespace DALMEVIA.PCSuit
     const Int32 TRYTIMES = 3;
 
     private static readonly string LogFilePath = Config.GetExternalAppDataPath() + "UserLog.log";
+
+    private static readonly object mFileLock = new object();
+
+    private static int mTrigWaiting;
     
     /// <summary>
     /// a flag
@@ -288,7 +292,8 @@ namespace DALMEVIA.PCSuit
         {
           using (var binaryReader = new BinaryReader(fileStream,UTF8Encoding.UTF8))
           {
-            Int32 count = binaryReader.Read(byteLogData, 0, BUFFERMAXSIZE);
+            byteLogData = binaryReader.ReadBytes((Int32)fileStream.Length);
+            Int32 count = byteLogData.Length;
             if (count > 0)
             {
               string logContent = UTF8Encoding.UTF8.GetString(byteLogData, 0, count);
@@ -415,8 +420,25 @@ namespace DALMEVIA.PCSuit
 
     private void Trig()
     {
+      // One send runs and at most one waits for it: a send started while another waits is left to
+      // that one, which takes every entry buffered until it runs, and has nothing to send when
+      // the send it waited for took them all.
+      if (Interlocked.CompareExchange(ref mTrigWaiting, 1, 0) != 0)
+      {
+        return;
+      }
+      bool waited = !Monitor.TryEnter(mFileLock);
+      if (waited)
+      {
+        Monitor.Enter(mFileLock);
+      }
+      Interlocked.Exchange(ref mTrigWaiting, 0);
       try
       {
+        if (waited && mLogAction.logPair.Count == 0)
+        {
+          return;
+        }
         string path = Config.GetExternalAppDataPath() + mLogAction.guid + ".log";
         FlushBufferToFile(path, true);
         for (int i = 0; i < TRYTIMES; i++)
@@ -446,6 +468,10 @@ namespace DALMEVIA.PCSuit
       catch (Exception exp)
       {
         LogEx.ERROR("[General]", "Exception from UserActionLog.cs: " + exp.Message + "; Trace: " + exp.StackTrace);
+      }
+      finally
+      {
+        Monitor.Exit(mFileLock);
       }
 
       //标记最后发送时间
@@ -490,6 +516,7 @@ namespace DALMEVIA.PCSuit
 
     private void SendDataToServerThread()
     {
+      Monitor.Enter(mFileLock);
       try
       {
         string path = Config.GetExternalAppDataPath() + mLogData.guid + ".log";
@@ -538,6 +565,10 @@ namespace DALMEVIA.PCSuit
       catch (Exception exp)
       {
         CoreUtils.Common.LogEx.WARN("[General]", exp.Message + exp.StackTrace);
+      }
+      finally
+      {
+        Monitor.Exit(mFileLock);
       }
     }
 
