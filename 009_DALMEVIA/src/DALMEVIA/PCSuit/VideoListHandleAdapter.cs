@@ -82,13 +82,15 @@ namespace DALMEVIA.PCSuit
 				bool isEditResponse = false;
 				bool isDeleteResponse = false;
 
-				// A null table cannot be matched to a request type, so it is reported through the
-				// query list as an error, whichever request it answered.
+				// A null table cannot be matched to a request type, so it is reported as an error
+				// through whichever of the query, edit or delete lists holds its id.
 				if (dt == null) {
 					string errMsg = messageID + ":" + Resources.Received_DataTable_Null + "\n";
 					LogEx.WARN("[Video]", "Trace from Model: Null Table Exception: " + errMsg);
 
 					MessageListCallBack(ref mQueryMessageID, messageID, FileTransferStatusCode.FILE_TRANSFER_ERROR, errMsg, null, QueryDataCompleted, NormalActionCompleted);
+					MessageListCallBack(ref mEditMessageID, messageID, FileTransferStatusCode.FILE_TRANSFER_ERROR, errMsg, null, null, EditDataCompleted);
+					MessageListCallBack(ref mDeleteMessageID, messageID, FileTransferStatusCode.FILE_TRANSFER_ERROR, errMsg, null, null, DeleteDataCompleted);
 				} else if (dataTableHeaderType == (int)DataTableHeaderType.Type.Exception) {
 					string errMsg = messageID + ": " + Resources.Unsuccess_Operation + " \n";
 					LogEx.ERROR("[Video]", "Trace from Model: DataTableHeaderType.Type.Exception: " + errMsg);
@@ -96,6 +98,8 @@ namespace DALMEVIA.PCSuit
 					LogEx.ERROR("[Video]", "DataTable Error Info: " + TypeConvert.BinaryObjectToString(dt.Rows[0][1]));
 
 					MessageListCallBack(ref mQueryMessageID, messageID, FileTransferStatusCode.FILE_TRANSFER_ERROR, errMsg, null, QueryDataCompleted, NormalActionCompleted);
+					MessageListCallBack(ref mEditMessageID, messageID, FileTransferStatusCode.FILE_TRANSFER_ERROR, errMsg, null, null, EditDataCompleted);
+					MessageListCallBack(ref mDeleteMessageID, messageID, FileTransferStatusCode.FILE_TRANSFER_ERROR, errMsg, null, null, DeleteDataCompleted);
 				} else {
 					// An id is looked up in the query, edit and delete lists in turn; the first
 					// match decides how the reply is handled.
@@ -469,11 +473,10 @@ namespace DALMEVIA.PCSuit
 							}
 						}
 					}
-					// The start index advances by the column count, not the row count, so batch
-					// progress assumes each reply carries two columns; a reply with fewer rows
-					// still moves the window by that amount.
-					mImageIDThumbnailListStartIndex += dt.Columns.Count;
 				}
+				// The start index advances by the batch size requested (2), whatever the reply
+				// holds, so an empty or partial reply still moves on to the next batch.
+				mImageIDThumbnailListStartIndex += 2;
 
 				if (QueryDataCompleted != null) {
 					QueryDataCompleted(this, new ThumbnailTaskEventArgs()
