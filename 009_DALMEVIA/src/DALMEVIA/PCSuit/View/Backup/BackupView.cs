@@ -106,11 +106,11 @@ namespace DALMEVIA.PCSuit.View.Backup
             if (output.Contains("*"))
             {
                 mIsBackupApp = true;
-                mBackupFileDir = Config.GetBackupPath() + output.Substring(4);
+                mBackupFileDir = Config.GetBackupPath() + output.Substring(2);
             }
             else
             {
-                mBackupFileDir = Config.GetBackupPath() + output.Substring(3);
+                mBackupFileDir = Config.GetBackupPath() + output.Substring(1);
             }
             // The temp folder sits beside the archive. For example, C:\B\x.bac uses C:\B\tempx.
             string tempFileDir = Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileNameWithoutExtension(mBackupFileDir);
@@ -217,6 +217,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                                     string safeFolder = Config.GetOfflineAppPath().Substring(0, 3);
                                     string safePath = safeFolder + info.SourceDir.Substring(7, info.SourceDir.Length - 7);
                                     safePath = safePath.Replace('/', '\\');
+                                    Directory.CreateDirectory(nameDirectory);
                                     FileUtil.SafeCopyFile(safePath, Path.Combine(nameDirectory, getBackupFileName(info.SourceDir)), true);
 
                                     copiedLocally = true; //手机没有sd卡时使用本地安装包
@@ -246,6 +247,10 @@ namespace DALMEVIA.PCSuit.View.Backup
                     // event of this batch.
                     mOldTransferBytes = 0;
                     mFinishedBytes = 0;
+                    if (mAppCount == 0)
+                    {
+                        JSONCallback("finish_backup", 0, JsonConvert.SerializeObject(""));
+                    }
                 }
                 else
                 {
@@ -255,6 +260,7 @@ namespace DALMEVIA.PCSuit.View.Backup
             }
             else
             {
+                mUnreadableApp.Clear();
                 foreach (BRAppInfo info in appList.AppInfoList)
                 {
                     if (!info.IsReadable)
@@ -356,7 +362,6 @@ namespace DALMEVIA.PCSuit.View.Backup
                 mBackupStopwatch.Stop();
             }
 
-            mBackupFileDir = null;//clear up the backup filepath
             mIsBackupSuccess = true;
             ProgressPara progress = new ProgressPara();
             progress.module = APP_MODULE;
@@ -366,6 +371,7 @@ namespace DALMEVIA.PCSuit.View.Backup
             JSONCallback("refresh_progress", 0, value);
             BRPath btp = new BRPath();
             btp.path = mBackupFileDir;
+            mBackupFileDir = null;//clear up the backup filepath
             WebView.NotifyMainForm(this, EventHandler, "hidebackupinfo", null, null);
             JSONCallback("backup_finish", 0, JsonConvert.SerializeObject(btp));
 
