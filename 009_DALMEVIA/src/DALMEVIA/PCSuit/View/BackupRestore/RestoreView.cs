@@ -122,6 +122,13 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 					break;
 				case BrServiceClient.BRActionType.GetErro:
 				case BrServiceClient.BRActionType.TimeOut:
+					// The timeout also fires after the final progress, so only a restore the
+					// phone last reported as running is failed.
+					if (mIsPhoneRestoreRunning)
+					{
+						mIsPhoneRestoreRunning = false;
+						Json_OnError(ResourcesRestore.Restore_Failed, true);
+					}
 					break;
 			}
 		}
@@ -265,6 +272,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 			if(pp==null){
 				return;
 			}
+			mIsPhoneRestoreRunning = pp.Status == BRProgress.Types.Status.RUNNING;
 			switch(pp.Status){
 				case BRProgress.Types.Status.RUNNING:
                     ProgressPara mp = new ProgressPara();
@@ -689,6 +697,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                 }
                 string jsonStr1 = JsonConvert.SerializeObject(info);
                 RefreshRestoreFrame("do_selectrestorefile", jsonStr1);
+                return;
 
             }
             RefreshRestoreFrame("do_selectrestorefile", JsonConvert.SerializeObject(""));
@@ -823,6 +832,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                 // Dropping the four-character extension gives the sibling folder that holds the
                 // backed-up apks. Example: "D:\bk\a.bak" gives "D:\bk\a".
                 backupAppDir = rPath.path.Substring(0, rPath.path.Length - 4);
+                mIsExtractBackupAppDirTempDir = false;
             }
             catch (System.Exception)
             {
@@ -1401,6 +1411,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                 if (e.errorString != null && e.errorString.Contains("手机内存不足"))
                 {
                     mProvider.StopInstallTasks();
+                    mIsSuccess = true;
                     this.Json_OnData("restore_failed", 0, mErrStr);
                     return;
                 }
@@ -1451,6 +1462,10 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             // The installer reports cumulative bytes for the current apk, so only the increase
             // since the last event is added. Example: reports of 100 and then 250 add 100 and then
             // 150.
+            if (mAppSize == 0)
+            {
+                return;
+            }
             mFinishedByte += e.transferedbytes - mOldTransferedByte;
             mOldTransferedByte = e.transferedbytes;
             ProgressPara mp = new ProgressPara();
@@ -2183,6 +2198,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 
 		private string backupAppDir;
 		private bool mIsExtractBackupAppDirTempDir;
+		private volatile bool mIsPhoneRestoreRunning;
         /// <summary>
         /// 自有云记录信息项存储地
         /// </summary>
