@@ -218,7 +218,7 @@ namespace DALMEVIA.PCSuit.View.Cloud
                 needSolvePhoto = new List<photoInfo>();
                 foreach (Contact con in contacts)
                 {
-                    if (photoDataPool.ContainsKey(con.person._id))
+                    if (con.person._id != null && photoDataPool.ContainsKey(con.person._id))
                     {
                         photoInfo nowOne = photoDataPool[con.person._id];
                         if (con.name != null && con.name.value == nowOne.name && con.photos == null)
@@ -247,7 +247,7 @@ namespace DALMEVIA.PCSuit.View.Cloud
                             }
                             else
                             {
-                                if (con.photos.ToArray()[0].path != null)
+                                if (con.photos.Count != 0 && con.photos.ToArray()[0].path != null)
                                 {
                                     if (allContactAction == "update_photo")
                                     {
@@ -284,7 +284,7 @@ namespace DALMEVIA.PCSuit.View.Cloud
                 {
                     needwrite[j] = new photoInfo();
                     needwrite[j].id = con.person._id;
-                    needwrite[j].name = con.name.value;
+                    needwrite[j].name = con.name != null ? con.name.value : null;
                     if (con.photos != null && con.photos.Count != 0)
                     {
                         byte[] imagedata = GetImageDataFormPath(con.photos.ToArray()[0].path);
@@ -324,10 +324,11 @@ namespace DALMEVIA.PCSuit.View.Cloud
                 {
                     if (cons.ContainsKey(photoInfos[j].id))
                     {
-                        if (cons[photoInfos[j].id].name.value == photoInfos[j].name)
+                        string conName = cons[photoInfos[j].id].name != null ? cons[photoInfos[j].id].name.value : null;
+                        if (conName == photoInfos[j].name)
                         {
                             //若匹配，则返回头像的Base64，若没有则返回为null
-                            if (cons[photoInfos[j].id].photos == null)
+                            if (cons[photoInfos[j].id].photos == null || cons[photoInfos[j].id].photos.Count == 0)
                             {
                                 callUpdateJSON(photoInfos[j].id, "autoupdate", null, "匹配成功，该联系人无头像");
                             }
@@ -354,17 +355,17 @@ namespace DALMEVIA.PCSuit.View.Cloud
                         }
                         else
                         {
-                            if (cons[photoInfos[j].id].photos != null &&
+                            if (cons[photoInfos[j].id].photos != null && cons[photoInfos[j].id].photos.Count != 0 &&
                                 cons[photoInfos[j].id].photos.ToArray()[0].path != null)
                             {
                                 byte[] imagedata = GetImageDataFormPath(cons[photoInfos[j].id].photos.ToArray()[0].path);
                                 callUpdateJSON(photoInfos[j].id, "userupdate", Convert.ToBase64String(imagedata),
-                                    "人名不匹配，手机上人名为" + cons[photoInfos[j].id].name.value);
+                                    "人名不匹配，手机上人名为" + conName);
                             }
                             else
                             {
                                 callUpdateJSON(photoInfos[j].id, "userupdate", null,
-                                    "人名不匹配，手机上人名为" + cons[photoInfos[j].id].name.value);
+                                    "人名不匹配，手机上人名为" + conName);
                             }
                         }
                     }
@@ -381,7 +382,7 @@ namespace DALMEVIA.PCSuit.View.Cloud
                 Contact[] contactarr = contacts.ToArray();
                 for (int j = 0; j < contacts.Count; j++)
                 {
-                    needwrite[j] = new ContactForCloud(contactarr[j].person._id, contactarr[j].name.value);
+                    needwrite[j] = new ContactForCloud(contactarr[j].person._id, contactarr[j].name != null ? contactarr[j].name.value : null);
                 }
 
                 String toJS = JsonConvert.SerializeObject(needwrite);
@@ -426,7 +427,9 @@ namespace DALMEVIA.PCSuit.View.Cloud
             {
                 using (Stream myStream = HttpWResp.GetResponseStream())
                 {
-                    return Image.FromStream(myStream);
+                    MemoryStream memStream = new MemoryStream();
+                    myStream.CopyTo(memStream);
+                    return Image.FromStream(memStream);
                 }
             }
         }
