@@ -2288,12 +2288,13 @@ namespace DALMEVIA.PCSuit.View.Contacts
             {
                 if (!string.IsNullOrEmpty(e.email) && IsValidEmail(e.email))
                 {
-                    RegistryKey emailClient = Registry.ClassesRoot;
-                    emailClient = emailClient.OpenSubKey("mailto");
-                    emailClient = emailClient.OpenSubKey("shell");
-                    emailClient = emailClient.OpenSubKey("open");
-                    emailClient = emailClient.OpenSubKey("command");
-                    string strValue = emailClient.GetValue("") as string;
+                    RegistryKey emailClient = Registry.ClassesRoot.OpenSubKey(@"mailto\shell\open\command");
+                    string strValue = emailClient == null ? null : emailClient.GetValue("") as string;
+                    if (string.IsNullOrEmpty(strValue))
+                    {
+                        ProcessResponse(Response.CreateErrorResponse("sendmail", ResourcesContact.Contact_Email_Client_Invalided));
+                        return;
+                    }
                     // Display names are added as "name (address)", except when the registered
                     // mailto command names one particular client executable, which gets bare
                     // addresses.
