@@ -185,8 +185,12 @@ namespace DALMEVIA.PCSuit.View.Contacts
                     return 1;
                 }
 
-                // Reached when both lists are empty too; indexing [0] then throws
-                // ArgumentOutOfRangeException.
+                // Two empty lists compare as equal; otherwise both lists have a first phone.
+                if (traPhones.Count == 0 && svrPhones.Count == 0)
+                {
+                    return 0;
+                }
+
                 return CompareString(traPhones[0].number, svrPhones[0].number);
             }
 
@@ -216,6 +220,11 @@ namespace DALMEVIA.PCSuit.View.Contacts
                     return 1;
                 }
 
+                if (traEmails.Count == 0 && svrEmails.Count == 0)
+                {
+                    return 0;
+                }
+
                 return CompareString(traEmails[0].address, svrEmails[0].address);
             }
 
@@ -241,6 +250,11 @@ namespace DALMEVIA.PCSuit.View.Contacts
                     }
 
                     return 1;
+                }
+
+                if (traIms.Count == 0 && svrIms.Count == 0)
+                {
+                    return 0;
                 }
 
                 return CompareString(traIms[0].msg, svrIms[0].msg);
@@ -270,6 +284,11 @@ namespace DALMEVIA.PCSuit.View.Contacts
                     return 1;
                 }
 
+                if (traCompanies.Count == 0 && svrCompanies.Count == 0)
+                {
+                    return 0;
+                }
+
                 return CompareString(traCompanies[0].name, svrCompanies[0].name);
             }
 
@@ -295,6 +314,11 @@ namespace DALMEVIA.PCSuit.View.Contacts
                     }
 
                     return 1;
+                }
+
+                if (traAddresses.Count == 0 && svrAddresses.Count == 0)
+                {
+                    return 0;
                 }
 
                 return CompareString(traAddresses[0].addr, svrAddresses[0].addr);
@@ -366,9 +390,12 @@ namespace DALMEVIA.PCSuit.View.Contacts
             // value keeps the current direction.
             if (!string.IsNullOrEmpty(order) && order.ToLower() == ContactsSortClass.DESC)
             {
-                // mAsc is never set back to true, so after one descending sort every later call on
-                // the same instance sorts descending too.
+                // Descending is set here; an "asc" order sets ascending again below.
                 mAsc = false;
+            }
+            else if (!string.IsNullOrEmpty(order) && order.ToLower() == ContactsSortClass.ASC)
+            {
+                mAsc = true;
             }
 
             // List.Sort is not stable, so contacts that compare equal may change their relative
