@@ -105,11 +105,21 @@ namespace DALMEVIA.PCSuit.View.EBook.BookProvider
 
         public View.EBook.Model.Book Book;
         /// <summary>
-        /// This field hides QueryContext.FinishCallback, so QueryContext.Stop clears only the base
-        /// field and not this one.
+        /// This field hides QueryContext.FinishCallback, so Stop below clears it as well as the
+        /// base field.
         /// </summary>
         public GetMetadataFinishCallback FinishCallback;
 
         #endregion Public Fields
+
+        #region Public Methods
+
+        public override void Stop()
+        {
+            FinishCallback = null;
+            base.Stop();
+        }
+
+        #endregion Public Methods
     }
 }
