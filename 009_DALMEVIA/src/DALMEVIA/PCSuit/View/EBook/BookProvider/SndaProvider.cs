@@ -77,7 +77,7 @@ namespace DALMEVIA.PCSuit.View.EBook.BookProvider
             // The request is built by string concatenation, and only category is quoted. Page and
             // pageSize are sent as plain numbers.
             CloudReturnData data = CloudApi.CallCloudAPI(CloudApi.API_MARKET_BOOK, false, @"{type:listcategory,provider:snda,category:""" + category + @""",page:" + page.ToString() + @",pagesize:" + pageSize.ToString() + "}");
-            // total is never filled from the response and is always 0 on return.
+            // total is filled from the response when it parses, and is 0 otherwise.
             total = 0;
             if (data != null && data.code == 1 && data.data != null)
             {
@@ -86,6 +86,7 @@ namespace DALMEVIA.PCSuit.View.EBook.BookProvider
                     // An exception anywhere in this block returns false. Books added before the
                     // failure stay in the caller's list.
                     SndaBooks sndaBooks = JsonConvert.DeserializeObject<SndaBooks>(data.data.ToString());
+                    total = sndaBooks.totalBooks;
                     foreach (SndaBook book in sndaBooks.books)
                     {
                         Book b = new Book()
@@ -127,10 +128,11 @@ namespace DALMEVIA.PCSuit.View.EBook.BookProvider
                     SndaCategories sndaCategories = JsonConvert.DeserializeObject<SndaCategories>(data.data.ToString());
                     foreach (SndaCategory c in sndaCategories.categories)
                     {
-                        // Entries are written straight into Categories keyed by id, and the passed
-                        // list is left untouched. A repeated id throws, and the method returns
-                        // false.
-                        Categories.Add(c.id, new Category() { CategoryId = c.id, Title = c.name });
+                        // Entries are written into Categories keyed by id and added to the passed
+                        // list. A repeated id replaces the earlier entry in Categories.
+                        Category cat = new Category() { CategoryId = c.id, Title = c.name };
+                        Categories[c.id] = cat;
+                        categories.Add(cat);
                     }
                     return true;
                 }
@@ -188,7 +190,7 @@ namespace DALMEVIA.PCSuit.View.EBook.BookProvider
                         b.AddFormat(BookFormat.TXT);
                         books.Add(b);
                     }
-                    total = 0;
+                    total = sndaBooks.totalBooks;
                     return true;
                 }
                 catch
@@ -215,6 +217,7 @@ namespace DALMEVIA.PCSuit.View.EBook.BookProvider
                 try
                 {
                     SndaBooks sndaBooks = JsonConvert.DeserializeObject<SndaBooks>(data.data.ToString());
+                    total = sndaBooks.totalBooks;
                     foreach (SndaBook book in sndaBooks.books)
                     {
                         Book b = new Book()
