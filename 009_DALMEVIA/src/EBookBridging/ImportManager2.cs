@@ -897,14 +897,14 @@ namespace EBookBridging
                     else
                     {
                         this.mId2Import.Remove(task.TaskID);
-                        if (mDownload2Import.ContainsKey(task.TaskID))
+                        if (mDownload2Import.ContainsKey(task.DownloadTaskID))
                         {
-                            mDownload2Import.Remove(task.TaskID);
+                            mDownload2Import.Remove(task.DownloadTaskID);
                         }
 
-                        if (mTransfer2Import.ContainsKey(task.TaskID))
+                        if (mTransfer2Import.ContainsKey(task.TransferTaskID))
                         {
-                            mTransfer2Import.Remove(task.TaskID);
+                            mTransfer2Import.Remove(task.TransferTaskID);
                         }
 
                         ViewFactory.TasksView.DeleteTemplate(new TasksData()

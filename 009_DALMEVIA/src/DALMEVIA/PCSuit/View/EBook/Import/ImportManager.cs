@@ -816,13 +816,13 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
                         //删除数据管理器
                         mId2Import.Remove(task.TaskID);
                         //删除交换关系
-                        if (mDownload2Import.ContainsKey(task.TaskID))
+                        if (mDownload2Import.ContainsKey(task.DownloadTaskID))
                         {
-                            mDownload2Import.Remove(task.TaskID);
+                            mDownload2Import.Remove(task.DownloadTaskID);
                         }
-                        if (mTransfer2Import.ContainsKey(task.TaskID))
+                        if (mTransfer2Import.ContainsKey(task.TransferTaskID))
                         {
-                            mTransfer2Import.Remove(task.TaskID);
+                            mTransfer2Import.Remove(task.TransferTaskID);
                         }
 
                         //从任务管理VIEW上删除这个任务
