@@ -547,10 +547,10 @@ namespace DALMEVIA.PCSuit.View.Photo.Import
                         mId2Import.Remove(task.TaskID);
 
                         // 从本地映射列表删除
-                        if (mDownload2Import.ContainsKey(task.TaskID))
-                            mDownload2Import.Remove(task.TaskID);
-                        if (mTransfer2Import.ContainsKey(task.TaskID))
-                            mTransfer2Import.Remove(task.TaskID);
+                        if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                            mDownload2Import.Remove(task.DownloadTaskID);
+                        if (mTransfer2Import.ContainsKey(task.TransferTaskID))
+                            mTransfer2Import.Remove(task.TransferTaskID);
 
                         ViewFactory.TasksView.RemoveTaskViewItem(new TasksData()
                         {
@@ -607,7 +607,7 @@ namespace DALMEVIA.PCSuit.View.Photo.Import
         }
         /// <summary>
         /// Restores a saved task. An Internet-typed task is only handled when content is a
-        /// TaskContent; a Photo_Local task with other content makes taskcontent null and throws.
+        /// TaskContent; a Photo_Local task with other content is skipped.
         /// Such tasks always start at once, whatever isAutoStart says.
         /// </summary>
         public void ProcessOfflineTask(TaskTypeID.TasksType type, object content, bool isAutoStart)
@@ -617,7 +617,7 @@ namespace DALMEVIA.PCSuit.View.Photo.Import
                     && content is TaskContent))
             {
                 TaskContent taskcontent = content as TaskContent;
-                if (taskcontent.type == TaskContent.Type.Local)
+                if (taskcontent != null && taskcontent.type == TaskContent.Type.Local)
                 {
                     // 添加任务
                     AddTask(taskcontent.path, true);
