@@ -12,6 +12,7 @@ namespace DALMEVIA.PCSuit.View.Search
         private static AppSearchEngine mEngine;
         private List<AppItemInfo> mData;
         private FullTextIndex<AppItemInfo> indexByName;
+        private readonly object indexLock = new object();
         #endregion
 
         #region constructor
@@ -69,17 +70,18 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="data"></param>
         private void LoadData(List<AppItemInfo> data)
         {
-            this.mData = data;
-            this.indexByName.Clear();
+            lock (indexLock)
+            {
+                this.mData = data;
+                this.indexByName.Clear();
+            }
 
             //异步建立索引
-            //若state不是buildindex，说明不在建立索引中
-            if (state != SearchEngineState.BUILDINDEX)
+            //每次装载都重新建立索引
             {
                 // The index is built on a thread-pool thread, so Load returns before the index is
-                // ready, and Search returns with no response until state becomes READY. If a build
-                // is already running, no new build is queued, and the running build continues over
-                // the list it started with.
+                // ready, and Search returns with no response until state becomes READY. Each load
+                // queues a build; builds run one at a time and rebuild from the current list.
                 System.Threading.ThreadPool.QueueUserWorkItem(delegate
                 {
                     state = SearchEngineState.BUILDINDEX;
@@ -124,7 +126,10 @@ namespace DALMEVIA.PCSuit.View.Search
                 // Each keyword block can add up to three groups: an exact hit, a Chinese segment
                 // hit, and a first-letter hit. Groups are added in that order, so results are
                 // ranked by the first group in which an item appears.
-                finalResult = KeywordSearch(ref nameResult, keywordBlocks, orginalBlocks, chnFlags);
+                lock (indexLock)
+                {
+                    finalResult = KeywordSearch(ref nameResult, keywordBlocks, orginalBlocks, chnFlags);
+                }
 
                 //根据匹配度合并结果
                 apps = new List<AppItemInfo>();
@@ -242,9 +247,10 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         public override void BuildIndex()
         {
-            //Monitor用于锁定mData对象
-            lock (mData)
+            //Monitor用于锁定索引对象
+            lock (indexLock)
             {
+                indexByName.Clear();
                 // Items with a null or empty labelName are never indexed, so a keyword search can
                 // never return them. A search with no keyword still returns them.
                 foreach (AppItemInfo item in mData)
