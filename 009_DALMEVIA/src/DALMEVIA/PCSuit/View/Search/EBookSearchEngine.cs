@@ -19,6 +19,8 @@ namespace DALMEVIA.PCSuit.View.Search
         /// data clears and replaces the index shared with any older instance.
         /// </summary>
         private static FullTextIndex<EBook> mIndexByTitle;
+        //索引读写锁
+        private static readonly object mIndexLock = new object();
 
         #endregion
 
@@ -30,9 +32,12 @@ namespace DALMEVIA.PCSuit.View.Search
         private EBookSearchEngine(List<EBook> data)
             : base()
         {
-            // The static index is replaced here before Load runs. A build still running on an
-            // earlier instance keeps writing into the old index object.
-            mIndexByTitle = new FullTextIndex<EBook>();
+            // The static index is replaced here before Load runs, once no build or search holds
+            // the index lock.
+            lock (mIndexLock)
+            {
+                mIndexByTitle = new FullTextIndex<EBook>();
+            }
             this.Load(data);
         }
         #region property
@@ -79,22 +84,26 @@ namespace DALMEVIA.PCSuit.View.Search
             this.mData = data;
 
             // The index is cleared right away, but it is refilled only on a background thread.
-            // Until then, and while a build started earlier is still running, keyword searches can
-            // find nothing or only part of the data.
+            // Until then keyword searches can find nothing.
+            lock (mIndexLock)
+            {
             mIndexByTitle.Clear();
 
             //若state不是buildindex，说明不在建立索引中
             if (state != SearchEngineState.BUILDINDEX)
             {
-                // If state is already BUILDINDEX, no new build is queued. The running build
-                // iterates the list it locked, so newly assigned data can stay unindexed until the
-                // next Load.
+                // A running build holds the index lock until it is READY again, so a build for
+                // the newly assigned data is queued here.
                 System.Threading.ThreadPool.QueueUserWorkItem(delegate
                 {
-                    state = SearchEngineState.BUILDINDEX;
-                    this.BuildIndex();
-                    state = SearchEngineState.READY;
+                    lock (mIndexLock)
+                    {
+                        state = SearchEngineState.BUILDINDEX;
+                        this.BuildIndex();
+                        state = SearchEngineState.READY;
+                    }
                 });
+            }
             }
         }
 
@@ -132,6 +141,8 @@ namespace DALMEVIA.PCSuit.View.Search
                 // titleResult gathers the match positions for every hit. finalResult keeps the
                 // groups in order so the merge below can rank exact hits ahead of segment hits,
                 // and those ahead of first-letter hits.
+                lock (mIndexLock)
+                {
                 finalResult = KeywordSearch(ref titleResult, keywordBlocks, orginalBlocks, chnFlags);
 
                 //根据匹配度合并结果
@@ -150,6 +161,7 @@ namespace DALMEVIA.PCSuit.View.Search
                             }
                         }
                     }
+                }
                 }
             }
             else
@@ -249,8 +261,10 @@ namespace DALMEVIA.PCSuit.View.Search
         public override void BuildIndex()
         {
             //Monitor用于锁定mData对象
+            lock (mIndexLock)
             lock (mData)
             {
+                mIndexByTitle.Clear();
                 foreach (EBook item in mData)
                 {
                     // Books with no title are left out of the index. They can appear only in a
