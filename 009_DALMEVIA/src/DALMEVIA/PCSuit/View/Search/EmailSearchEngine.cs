@@ -19,6 +19,8 @@ namespace DALMEVIA.PCSuit.View.Search
 
         private List<Email> mData;
 
+        private readonly Object mBuildLock = new Object();
+
         private EmailSearchEngine(List<Email> data)
         {
             this.mIndexByName = new FullTextIndex<Email>();
@@ -56,20 +58,20 @@ namespace DALMEVIA.PCSuit.View.Search
 
         /// <summary>
         /// Both indexes are cleared before the rebuild is queued, so searches between now and the
-        /// worker finishing see no entries. No second worker is queued while one is already
-        /// building.
+        /// worker finishing see no entries. Workers run one at a time, and a build already in
+        /// progress finishes before the new data replaces it.
         /// </summary>
         private void SetRawData(List<Email> data)
         {
-            this.mData = data;
-
-            this.mIndexByName.Clear();
-            this.mIndexById.Clear();
-
-            if (this.state != SearchEngineState.BUILDINDEX)
+            lock (this.mBuildLock)
             {
-                ThreadPool.QueueUserWorkItem(new WaitCallback(this.BuildIndexWorker), null);
+                this.mData = data;
+
+                this.mIndexByName.Clear();
+                this.mIndexById.Clear();
             }
+
+            ThreadPool.QueueUserWorkItem(new WaitCallback(this.BuildIndexWorker), null);
         }
 
         /// <summary>
@@ -98,11 +100,11 @@ namespace DALMEVIA.PCSuit.View.Search
                 List<string> keywordBlocks;
                 List<string> orginalBlocks;
                 List<Boolean> chnFlags = null;
-                // When the keyword cannot be normalised the method returns while the state is
-                // still BUSY, and later searches on this engine are ignored until the next index
-                // build sets READY.
+                // When the keyword cannot be normalised the engine is made READY again and the
+                // method returns with an empty response.
                 if (!TextNormalizer.FormatKeyword(request.keyword, out keywordBlocks, out orginalBlocks, out chnFlags))
                 {
+                    this.state = SearchEngineState.READY;
                     return;
                 }
                 // Each keyword block yields its own dictionary of hits; the union of their keys
@@ -214,9 +216,15 @@ namespace DALMEVIA.PCSuit.View.Search
 
         private void BuildIndexWorker(Object obj)
         {
-            this.state = SearchEngineState.BUILDINDEX;
-            this.BuildIndex();
-            this.state = SearchEngineState.READY;
+            lock (this.mBuildLock)
+            {
+                this.mIndexByName.Clear();
+                this.mIndexById.Clear();
+
+                this.state = SearchEngineState.BUILDINDEX;
+                this.BuildIndex();
+                this.state = SearchEngineState.READY;
+            }
         }
 
         /// <summary>

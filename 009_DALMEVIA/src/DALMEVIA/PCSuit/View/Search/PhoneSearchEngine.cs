@@ -31,6 +31,8 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         private List<DALMEVIA.PCSuit.Contact.Phone> mData = null;
 
+        private readonly Object mBuildLock = new Object();
+
         #endregion
 
 
@@ -101,15 +103,14 @@ namespace DALMEVIA.PCSuit.View.Search
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void loadData(List<DALMEVIA.PCSuit.Contact.Phone> data)
         {
-            mData = data;
-            mIndexById.Clear();           
-
-            //if state is BUILDINDEX, will not build index anymore until state is READY.
-            //if build index fail due to state is BUILDINDEX, build after state is READY.
-            if (state != SearchEngineState.BUILDINDEX)
+            //a build in progress finishes before the new data replaces it; builds run one at a time.
+            lock (mBuildLock)
             {
-                ThreadPool.QueueUserWorkItem(this.BuildIndex);
+                mData = data;
+                mIndexById.Clear();
             }
+
+            ThreadPool.QueueUserWorkItem(this.BuildIndex);
         }
 
 
@@ -314,11 +315,16 @@ namespace DALMEVIA.PCSuit.View.Search
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void BuildIndex(object obj)
         {
-            state = SearchEngineState.BUILDINDEX;//push state to busy
+            lock (mBuildLock)
+            {
+                mIndexById.Clear();
 
-            BuildIndex();
+                state = SearchEngineState.BUILDINDEX;//push state to busy
 
-            state = SearchEngineState.READY;//push state to ready
+                BuildIndex();
+
+                state = SearchEngineState.READY;//push state to ready
+            }
         }
 
      
