@@ -31,7 +31,11 @@ namespace DALMEVIA.PCSuit.View.Search
                 return matchs;
             }
             // Keyword and entity are both lowercased, so matching ignores case.
-            string tmpKeyword = keyword.ToLower();
+            string tmpKeyword = keyword.ToLower().Replace(" ", "");
+            if (tmpKeyword.Length == 0)
+            {
+                return matchs;
+            }
             // Spaces are removed before matching, so reported offsets index the space-free text.
             // For "a b c" and keyword "bc", the match is (1, 2).
             string tmpEntity = entity.ToLower().Replace(" ", "");
