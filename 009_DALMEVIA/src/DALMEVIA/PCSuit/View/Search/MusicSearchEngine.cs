@@ -43,6 +43,8 @@ namespace DALMEVIA.PCSuit.View.Search
 
         private List<Song> mData = null;
 
+        private readonly object mIndexLock = new object();
+
         #endregion
 
 
@@ -127,6 +129,7 @@ namespace DALMEVIA.PCSuit.View.Search
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void deleteIndex(object sender, SongCacheEventArgs e)
         {
+            lock (mIndexLock)
             // Only single-song events change the index; events carrying several songs are ignored
             // here.
             if (e.Data.Count == 1)
@@ -146,6 +149,7 @@ namespace DALMEVIA.PCSuit.View.Search
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void insertIndex(object sender, SongCacheEventArgs e)
         {
+            lock (mIndexLock)
             if (e.Data.Count == 1)
             {
                 state = SearchEngineState.BUILDINDEX;
@@ -162,6 +166,7 @@ namespace DALMEVIA.PCSuit.View.Search
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void updateIndex(object sender, SongCacheEventArgs e)
         {
+            lock (mIndexLock)
             if (e.Data.Count == 1)
             {
                 state = SearchEngineState.BUILDINDEX;
@@ -179,6 +184,8 @@ namespace DALMEVIA.PCSuit.View.Search
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void loadData(List<Song> data)
         {
+            lock (mIndexLock)
+            {
             // The indexes are cleared at once, but they are refilled on a pool thread, so searches
             // made before that finishes may find nothing.
             mData = data;
@@ -186,11 +193,11 @@ namespace DALMEVIA.PCSuit.View.Search
             mIndexByArtist.Clear();
             mIndexByAlbum.Clear();
           
-            //if state is BUILDINDEX, will not build index anymore until state is READY.
-            //if build index fail due to state is BUILDINDEX, build after state is READY.
+            //a running build is waited for first, so a rebuild for the new data is always queued.
             if (state != SearchEngineState.BUILDINDEX)
             {
                 ThreadPool.QueueUserWorkItem(this.BuildIndex);
+            }
             }
         }
 
@@ -204,6 +211,12 @@ namespace DALMEVIA.PCSuit.View.Search
         public override void Search(SearchRequest request)
         {
             //if state is BUILDINDEX, will not search and return anymore until state is READY.
+            if (!Monitor.TryEnter(mIndexLock))
+            {
+                return;
+            }
+            try
+            {
             if (state == SearchEngineState.READY)
             {
                 //push state to busy
@@ -331,6 +344,11 @@ namespace DALMEVIA.PCSuit.View.Search
                 //push state to ready
                 state = SearchEngineState.READY;
             }
+            }
+            finally
+            {
+                Monitor.Exit(mIndexLock);
+            }
         }
 
         /// <summary>
@@ -376,11 +394,14 @@ namespace DALMEVIA.PCSuit.View.Search
         {
             // BUILDINDEX holds off Search and further loadData builds until the full rebuild
             // completes.
+            lock (mIndexLock)
+            {
             state = SearchEngineState.BUILDINDEX;//push state to busy
 
             BuildIndex();
 
             state = SearchEngineState.READY;//push state to ready
+            }
         }
 
 
