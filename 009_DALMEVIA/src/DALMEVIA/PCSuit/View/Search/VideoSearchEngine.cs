@@ -113,11 +113,13 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         private void BindData(List<VideoItem> data)
         {
-            this.mData = data;
-            this.mIndexByTitle.Clear();
-            // No new build job is queued while one is marked as running; that job reads mData
-            // under lock and so picks up the new list.
-            if (this.state != SearchEngineState.BUILDINDEX)
+            // Waits for any job still indexing the previous list before swapping and clearing.
+            lock ((object)this.mData ?? data)
+            {
+                this.mData = data;
+                this.mIndexByTitle.Clear();
+            }
+            // A build job is always queued; each job clears and rebuilds from mData under lock.
             {
                 ThreadPool.QueueUserWorkItem(new WaitCallback(this.BuildIndexJob));
             }
@@ -248,13 +250,14 @@ namespace DALMEVIA.PCSuit.View.Search
         }
 
         /// <summary>
-        /// Adds every titled video to the index; videos with a null or empty title are never
-        /// searchable by keyword.
+        /// Clears the index, then adds every titled video to it; videos with a null or empty title
+        /// are never searchable by keyword.
         /// </summary>
         public override void BuildIndex()
         {
             lock (this.mData)
             {
+                this.mIndexByTitle.Clear();
                 foreach (VideoItem video in this.mData)
                 {
                     if (!string.IsNullOrEmpty(video.title))
