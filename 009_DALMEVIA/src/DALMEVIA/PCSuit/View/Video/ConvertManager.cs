@@ -192,13 +192,14 @@ namespace DALMEVIA.PCSuit.View.Video
                 {
                     // With no conversion, the output keeps the source extension instead of the
                     // format name.
+                    string extension = convertFormat;
                     if (convertFormat.Equals(ResourcesVideo.Video_NoTran))
                     {
-                        convertFormat = Path.GetExtension(task.originalFile);
+                        extension = Path.GetExtension(task.originalFile);
                     }
                     // A generated name like "3f2a...9c.mp4" in videoFolder cannot clash with
                     // existing output.
-                    task.convertedFile = Path.Combine(videoFolder, Guid.NewGuid().ToString("N") + convertFormat);
+                    task.convertedFile = Path.Combine(videoFolder, Guid.NewGuid().ToString("N") + extension);
 
                 }
                 else if (File.Exists(task.convertedFile) && !convertFormat.Equals(ResourcesVideo.Video_NoTran))
@@ -281,7 +282,7 @@ namespace DALMEVIA.PCSuit.View.Video
                     {
                         foreach (KeyValuePair<int, ConvertTask> item in requestQueue)
                         {
-                            if (item.Value.state == ConvertState.NEW)
+                            if (item.Value.state == ConvertState.NEW && !workers.ContainsKey(item.Key))
                             {
                                 task = item.Value;
                                 break;
