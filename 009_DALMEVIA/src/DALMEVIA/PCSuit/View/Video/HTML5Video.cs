@@ -57,7 +57,7 @@ namespace DALMEVIA.PCSuit.View.Video
 
     /// <summary>
     /// Handles resolver callbacks. RESOLVED is looked up by resolver request id. The ERROR branch
-    /// looks the same e.sid up in id2AnalyzeTask, the local task-id map.
+    /// looks the same e.sid up in addressResolveTaskId2AnalyzeTask as well.
     /// </summary>
     private void ResloveEventHandler(object sender, DALMEVIA.PCSuit.AddressResolver.ResolveResultArgs e)
     {
@@ -154,13 +154,13 @@ namespace DALMEVIA.PCSuit.View.Video
       }
       else if (e.state == DALMEVIA.PCSuit.AddressResolver.ResolveResultArgs.ResolveState.ERROR)
       {
-        if (id2AnalyzeTask.ContainsKey(e.sid))
+        if (addressResolveTaskId2AnalyzeTask.ContainsKey(e.sid))
         {
-          AnalyzeTask task = id2AnalyzeTask[e.sid];
+          AnalyzeTask task = addressResolveTaskId2AnalyzeTask[e.sid];
           task.state = AnalyzeState.RESOLVE_ERROR;
           LogEx.WARN("[Video]", "ResloveEventHandler ERROR RESOLVE_ERROR : " + e.state);
           OnStateChanged(task);
-          RemoveTask(e.sid, false);
+          RemoveTask(task.tid, false);
         }
       }
     }
@@ -356,7 +356,14 @@ namespace DALMEVIA.PCSuit.View.Video
     private void StartDirectTask(object obj)
     {
       int sid = (int)obj;
-      AnalyzeTask task = addressResolveTaskId2AnalyzeTask[sid];
+      AnalyzeTask task;
+      lock (lockObj)
+      {
+        if (!addressResolveTaskId2AnalyzeTask.TryGetValue(sid, out task))
+        {
+          return;
+        }
+      }
       List<RemoteVideoInfo> retList = new List<RemoteVideoInfo>();
       RemoteVideoInfo videoInfo = new RemoteVideoInfo();
       videoInfo.title = StringUtil.LastJustAfter(task.url, "/", ".");
