@@ -1202,8 +1202,8 @@ namespace DALMEVIA.PCSuit.View.Video {
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void ReportDownloadedVideo(ImportTask task) {
             Dictionary<string, VideoDownloaded> downloadIndex = CloudAddressResolver.DictOriginalUrl2VideoDownloaded;
-            // ContainsKey throws when task.url is null.
-            if ( downloadIndex == null || !downloadIndex.ContainsKey(task.url) ) {
+            // A task without a url has no entry in the index.
+            if ( downloadIndex == null || task.url == null || !downloadIndex.ContainsKey(task.url) ) {
                 return;
             }
             var fileInfo = new FileInfo(task.localMergedFilePath);
