@@ -92,12 +92,12 @@ namespace DALMEVIA.PCSuit.View.Video
             this.cache = new List<LocalVideoInfo>();
             this.index = new Dictionary<string, LocalVideoInfo>();
 
-            // Goes through the setter so a null argument leaves an empty cache, but the foreach
-            // below still enumerates the argument itself and throws on null.
+            // Goes through the setter so a null argument leaves an empty cache, and the foreach
+            // below enumerates that cache.
             this.Cache = data;
 
             // 更新索引
-            foreach (LocalVideoInfo temp in data)
+            foreach (LocalVideoInfo temp in this.Cache)
             {
                 // On duplicate ids the first video wins in the index while every copy stays in
                 // Cache, so the indexer and Cache can disagree.
