@@ -231,10 +231,13 @@ namespace VideoBridging
 
         private void ShowOfflineTask(TaskContent tc, string messageContent, TasksStatus tasksStatus, string stateContent)
         {
-            // Offline ids are OFFLINE_TASK_ID_BASE plus the current map size. With two entries,
-            // the next id is 500002. If that key is already present, the map keeps the older entry
-            // and only the view is updated.
+            // Offline ids start at OFFLINE_TASK_ID_BASE plus the current map size. With two
+            // entries, the next id is 500002, moved up past any id still in use.
             int count = OFFLINE_TASK_ID_BASE + id2OfflineTask.Count;
+            while (id2OfflineTask.ContainsKey(count))
+            {
+                count++;
+            }
             if (!id2OfflineTask.ContainsKey(count))
             {
                 id2OfflineTask.Add(count, tc);
@@ -957,9 +960,16 @@ namespace VideoBridging
                 Response r = Response.CreateNormalResponse("showaddinghint", "{}");
                 _ProcessResponse(r);
 
-                // BackgroundWorker throws InvalidOperationException if RunWorkerAsync is called
-                // while a previous folder scan is still running.
-                mBgWorker.RunWorkerAsync(path);
+                // A previous folder scan that is still running keeps its worker; this one gets its
+                // own.
+                BackgroundWorker worker = mBgWorker;
+                if (worker.IsBusy)
+                {
+                    worker = new BackgroundWorker();
+                    worker.DoWork += mBgWorker_DoWork;
+                    worker.RunWorkerCompleted += mBgWorker_RunWorkerCompleted;
+                }
+                worker.RunWorkerAsync(path);
             }
             else
             {
@@ -978,10 +988,10 @@ namespace VideoBridging
             string matchFormats = VideoInfoConverter.GetResolutionSetting();
             string suffix = (Path.GetExtension(filename) ?? "").ToLower();
             string videoDir = VideoInfoConverter.ResolveResolution(filename);
-            // When the output format and resolution already match, the file goes straight to
-            // CONVERTED and is sent unchanged.
+            // When the output format and resolution already match, a file with a listed extension
+            // goes straight to CONVERTED and is sent unchanged.
             bool skipConvert = VideoInfoConverter.ShouldSkipConversion(mp4Format, suffix, matchFormats, videoDir); //是否无需转换
-            if (skipConvert)
+            if (skipConvert && _htExtension.ContainsKey(suffix))
             {
                 importTask.state = ImportTaskState.CONVERTED;
                 importTask.fileName = Path.GetFileNameWithoutExtension(fileInfo.FullName);

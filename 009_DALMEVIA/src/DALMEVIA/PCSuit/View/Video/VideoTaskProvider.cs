@@ -106,12 +106,14 @@ namespace DALMEVIA.PCSuit.View.Video
                         }
                         else
                         {
-                            // Offline ids are the base plus the current map size. Entries leave
-                            // the map on restart or remove, so the count can fall back onto an id
-                            // still in use. The ContainsKey check then drops the new content and
-                            // keeps the old entry, while the view row is still updated with that
-                            // id.
+                            // Offline ids start at the base plus the current map size. Entries
+                            // leave the map on restart or remove, so the id is moved up past any
+                            // id still in use.
                             int offlineTaskID = OFFLINE_TASK_ID_BASE + id2OfflineTask.Count;
+                            while (id2OfflineTask.ContainsKey(offlineTaskID))
+                            {
+                                offlineTaskID++;
+                            }
                
                             if (!id2OfflineTask.ContainsKey(offlineTaskID))
                             {
@@ -729,9 +731,15 @@ namespace DALMEVIA.PCSuit.View.Video
             // 当文件较多时，添加过程需要花费较长时间，所以需要使用线程
             //放在循环外先让界面出"添加"菜单
             ProcessResponse(Response.CreateNormalResponse("showaddinghint", "{}"));
-            // RunWorkerAsync throws InvalidOperationException if an earlier folder add is still
-            // running, and this call has no handler around it.
-            mBgWorker.RunWorkerAsync(path);
+            // An earlier folder add that is still running keeps its worker; this one gets its own.
+            BackgroundWorker worker = mBgWorker;
+            if (worker.IsBusy)
+            {
+                worker = new BackgroundWorker();
+                worker.DoWork += this.BgworkerDoWork;
+                worker.RunWorkerCompleted += this.BgworkerCompleted;
+            }
+            worker.RunWorkerAsync(path);
         }
 
         private LocalTask AddLocalTaskCore(string file, ref bool isExist)
@@ -740,19 +748,20 @@ namespace DALMEVIA.PCSuit.View.Video
             var fileInfo = new FileInfo(file);
             var importTask = new ImportTask();
             var tranSet = UserSettings.GetKeyValue(UserSettings.Type.Video_ConvertFormat);
-            // MP4 and 3GP files, or any file when the user setting turns conversion off, skip
-            // conversion and enter at CONVERTED so they go straight to transfer. Convertible
-            // formats enter at MERGED and are converted first. Any other extension gives null with
-            // isExist still false, which counts as a plain failure.
-            if (fileInfo.Extension.ToLower() == ResourcesVideo.Video_MP4 || fileInfo.Extension.ToLower() == ResourcesVideo.Video_M3GP || ResourcesVideo.Video_NoTran.Equals(tranSet))
+            // MP4 and 3GP files, or any convertible format when the user setting turns conversion
+            // off, skip conversion and enter at CONVERTED so they go straight to transfer.
+            // Convertible formats enter at MERGED and are converted first. Any other extension
+            // gives null with isExist still false, which counts as a plain failure.
+            bool isConvertible = fileInfo.Extension.ToLower() == ResourcesVideo.Video_FLV || fileInfo.Extension.ToLower() == ResourcesVideo.Video_RMVB ||
+                    fileInfo.Extension.ToLower() == ResourcesVideo.Video_AVI || fileInfo.Extension.ToLower() == ResourcesVideo.Video_WMV;
+            if (fileInfo.Extension.ToLower() == ResourcesVideo.Video_MP4 || fileInfo.Extension.ToLower() == ResourcesVideo.Video_M3GP || (isConvertible && ResourcesVideo.Video_NoTran.Equals(tranSet)))
             {
                 //直接转移
                 importTask.state = ImportTaskState.CONVERTED;
                 importTask.fileName = Path.GetFileNameWithoutExtension(fileInfo.FullName);
                 importTask.localConvertedFilePath = fileInfo.FullName;
             }
-            else if (fileInfo.Extension.ToLower() == ResourcesVideo.Video_FLV || fileInfo.Extension.ToLower() == ResourcesVideo.Video_RMVB ||
-                    fileInfo.Extension.ToLower() == ResourcesVideo.Video_AVI || fileInfo.Extension.ToLower() == ResourcesVideo.Video_WMV)
+            else if (isConvertible)
             {
                 //进行格式转换转换
                 importTask.state = ImportTaskState.MERGED;
