@@ -606,10 +606,18 @@ namespace DALMEVIA.PCSuit.View.Video
 
         void mCurrentTask_TaskErrorEvent(object sender, TaskEventArgs e)
         {
-            mCurrentTask.Stop();
+            FileTransfer.FileTransferTask task = sender as FileTransfer.FileTransferTask;
+            lock (mPullLockObject)
+            {
+                if (task == null || task != mCurrentTask)
+                    return;
+            }
+            task.Stop();
             ProcessResponse(Response.CreateNormalResponse("pullvideoprogress", new PullStatusInfo(PullVideoState.ERROR, 0, ResourcesVideo.Video_Pull_Failed)));
             lock (mPullLockObject)
             {
+                if (mCurrentTask != task)
+                    return;
                 mCurrentTask = null;
                 mLocalVideoPath = null;
                 mCurrentPlayVideoId = -1;
@@ -619,13 +627,21 @@ namespace DALMEVIA.PCSuit.View.Video
         void mCurrentTask_TaskFinishedEvent(object sender, TaskEventArgs e)
         {
             LogEx.TRACE("[Video]", "TransferCompleted ");
-            mCurrentTask.Stop();
+            FileTransfer.FileTransferTask task = sender as FileTransfer.FileTransferTask;
+            string localVideoPath;
+            lock (mPullLockObject)
+            {
+                if (task == null || task != mCurrentTask)
+                    return;
+                localVideoPath = mLocalVideoPath;
+            }
+            task.Stop();
             if (e.Args != null && e.Args is ResourceTaskEventArgs)
             {
                 ResourceTaskEventArgs statusArg = e.Args as ResourceTaskEventArgs;
                 if (statusArg.statusCode == FileTransferStatusCode.Complete)
                 {                   
-                    PlayLocalVideo(mLocalVideoPath);                  
+                    PlayLocalVideo(localVideoPath);                  
                 }
                 else if(statusArg.statusCode == FileTransferStatusCode.Cancel)
                 {
@@ -638,6 +654,8 @@ namespace DALMEVIA.PCSuit.View.Video
             }
             lock (mPullLockObject)
             {
+                if (mCurrentTask != task)
+                    return;
                 mCurrentTask = null;
                 mLocalVideoPath = null;
                 mCurrentPlayVideoId = -1;
