@@ -95,7 +95,7 @@ namespace EBookSync
 
         public override void OnDataSent(int b)
         {
-            ErrorHander(b);
+            LogEx.TRACE("[EBookLocalLog]", "Data sent: " + b);
         }
 
         public override void OnDataSendError(int b)
@@ -141,7 +141,7 @@ namespace EBookSync
         }
 
         /// <summary>
-        /// A transport callback for a message id is treated as a failure of whichever request owns
+        /// A transport error callback for a message id is treated as a failure of whichever request owns
         /// that id.
         /// </summary>
         private void ErrorHander(int messageId)
@@ -269,6 +269,7 @@ namespace EBookSync
                     LogEx.ERROR("[EBookLocalLog]", "DataTable Error Info: "
                         + TypeConvert.BinaryObjectToString(dataTable.Rows[0][1]));
                     HandleMethodFailure(isQuery, isEdit, isDelete, messageId, FileTransferStatusCode.DataTableException);
+                    return;
                 }
                 #endregion
 
@@ -634,7 +635,7 @@ namespace EBookSync
                             bool isModify = false;
                             // Rename takes the path by ref, so on success the cached item's path
                             // reflects the new name.
-                            if (mLocalDiskModel.Rename(ref item.path, mBook.newName + item.extension))
+                            if (item != null && mLocalDiskModel.Rename(ref item.path, mBook.newName + item.extension))
                             {
                                 isModify = true;
                                 localItem = CacheEBookSyn.GetInstance().UpdateEBookItemName(mBook);
@@ -719,10 +720,11 @@ namespace EBookSync
                 else if (status == DeviceConnectionStatus.USB || status == DeviceConnectionStatus.USB_DK)
                 {
                     List<EBook> deleteUnsuccessList = null;
-                    for (int i = 0; i < path.Length; i++)
+                    for (int i = 0; i < deleteId.Length; i++)
                     {
-                        if (path[i] == null) continue;
-                        if (FileUtil.SafeFileDelete((string)path[i]))
+                        EBook delItem = CacheEBookSyn.GetInstance().GetEBookItem(deleteId[i]);
+                        if (delItem == null || delItem.path == null) continue;
+                        if (FileUtil.SafeFileDelete(delItem.path))
                         {
                             CacheEBookSyn.GetInstance().DeleteBookItem(deleteId[i]);
                         }
