@@ -154,9 +154,9 @@ namespace FileTransfer
 
 			if (fileProvider == null)
 			{
-				// The file provider is fetched for PhoneTesting, WLAN and Phone only; Run calls
-				// this again while it is still null.
-				if (tempConnectMode == DeviceConnectionStatus.PhoneTesting || tempConnectMode == DeviceConnectionStatus.WLAN || tempConnectMode == DeviceConnectionStatus.Phone)
+				// The file provider is fetched for PhoneTesting, WLAN, WLAN_Testing and Phone only;
+				// Run calls this again while it is still null.
+				if (tempConnectMode == DeviceConnectionStatus.PhoneTesting || tempConnectMode == DeviceConnectionStatus.WLAN || tempConnectMode == DeviceConnectionStatus.WLAN_Testing || tempConnectMode == DeviceConnectionStatus.Phone)
 				{
 					this.fileProvider = DALMEVIA.PCSuit.FileProviderParse.GetInstance();
 				}
