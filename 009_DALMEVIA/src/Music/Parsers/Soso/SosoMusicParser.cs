@@ -348,11 +348,12 @@ namespace Music.Parsers.Soso
                         list.Add(info);
                     }
                     int nextItem = html.IndexOf(itemStartTag, pos);
+                    int nextList = html.IndexOf("<ol class=\"song_box\">", pos);
                     // The inner loop stops at the last item before the next list. When no further
-                    // list exists, IndexOf returns -1, any next item compares greater, and the
-                    // inner loop stops after one item; the outer loop then finds no list and ends.
-                    if (nextItem < 0 || nextItem
-                        > html.IndexOf("<ol class=\"song_box\">", pos))
+                    // list exists, the inner loop reads items until none remain; the outer loop
+                    // then finds no list and ends.
+                    if (nextItem < 0 || (nextList >= 0 && nextItem
+                        > nextList))
                     {
                         break;
                     }
@@ -361,7 +362,7 @@ namespace Music.Parsers.Soso
                         pos = nextItem;
                     }
                 }
-                pos = html.IndexOf("<ol class=\"song_box\">", pos);
+                pos = html.IndexOf("<ol class=\"song_box\">", pos + 1);
             }
             if (list.Count == 0)
             {
