@@ -469,14 +469,14 @@ namespace MusicBridge
                     return;
                 }
 
-                // The value is checked against 0..100, but it is passed to the player as a value
-                // in seconds, not as a percentage.
+                // The value is checked against 0..100 as a percentage, and is converted to the
+                // player's position units using the duration.
                 if (position < 0 || position > 100)
                 {
                     return;
                 }
 
-                mMp.CurrentPosition = position;
+                mMp.CurrentPosition = position * mMp.Duration / 100;
             }
         }
 
@@ -501,13 +501,13 @@ namespace MusicBridge
         }
 
         /// <summary>
-        /// This is invoked by MusicPlayer after a delayed seek is applied. It reports the raw seek
-        /// value, not a percentage.
+        /// This is invoked by MusicPlayer after a delayed seek is applied. The seek value is in
+        /// the player's position units and is reported as a percentage, as GetPosition does.
         /// </summary>
         internal void OnPlayerPosition(int position)
         {
             PlayerState playPosition = new PlayerState();
-            playPosition.position = position;
+            playPosition.position = (mMp != null && mMp.Duration > 0) ? position * 100 / mMp.Duration : 0;
             string str = JsonConvert.SerializeObject(playPosition);
 
             if (str != null)
