@@ -129,6 +129,8 @@ namespace MusicBridging
                         task.type = TaskContent.Type.Fail;
                     }
 
+                    id2OfflineTask[param.id] = task;
+
                     if (task.type == TaskContent.Type.Success)
                     {
                         // A finished download is added to the local import task view.
