@@ -55,6 +55,11 @@ namespace MusicImport
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void StartInternetSearch(string id, string data)
         {
+            if (mBgworkersearch.IsBusy)
+            {
+                LogEx.WARN("[Music]", "[music-import]StartInternetSearch warning : search worker is busy");
+                return;
+            }
             mBgworkersearch.RunWorkerAsync(data);
         }
 
@@ -199,7 +204,14 @@ namespace MusicImport
         protected override bool CanStartImport()
         {
             bool bret = false;
-            foreach (long id in mImportidlist)
+            // A copy of mImportidlist taken under the lock is enumerated, so tasks removed on
+            // another thread during this loop do not disturb it.
+            List<long> ids;
+            lock (mImporttasklist)
+            {
+                ids = new List<long>(mImportidlist);
+            }
+            foreach (long id in ids)
             {
                 Hashtable hashtask = mImporttasklist;
                 MusicImportDownloadTask task;
@@ -207,11 +219,12 @@ namespace MusicImport
                 {
                     // Entries are read as App.MusicImport2.MusicImportTask to check the type first. Only INTERNET
                     // entries are cast to MusicImportDownloadTask and started by this class.
-                    if (((App.MusicImport2.MusicImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
+                    App.MusicImport2.MusicImportTask entry = (App.MusicImport2.MusicImportTask)mImporttasklist[id];
+                    if (entry != null && entry.Type != TaskType.INTERNET)
                     {
                         continue;
                     }
-                    task = (MusicImportDownloadTask)mImporttasklist[id];
+                    task = (MusicImportDownloadTask)entry;
                 }
 
                 if (task == null)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
@@ -295,17 +296,24 @@ namespace App.MusicImport
         protected override bool CanStartImport()
         {
             bool flag = false;
-            foreach (long current in mImportidlist)
+            // A copy of mImportidlist taken under the lock is enumerated, so tasks removed on
+            // another thread during this loop do not disturb it.
+            List<long> ids;
+            lock (mImporttasklist)
+            {
+                ids = new List<long>(mImportidlist);
+            }
+            foreach (long current in ids)
             {
                 MusicImportTask musicImportTask;
                 Hashtable obj = mImporttasklist;
                 lock (obj)
                 {
-                    if (((MusicImportTask)mImporttasklist[current]).Type != TaskType.LOCAL)
+                    musicImportTask = (MusicImportTask)mImporttasklist[current];
+                    if (musicImportTask != null && musicImportTask.Type != TaskType.LOCAL)
                     {
                         continue;
                     }
-                    musicImportTask = (MusicImportTask)mImporttasklist[current];
                 }
                 if (musicImportTask == null)
                 {
