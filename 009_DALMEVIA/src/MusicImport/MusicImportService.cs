@@ -205,8 +205,8 @@ namespace MusicImport
             }
 
             // Without a usable device, the task is only shown as paused with a reason. Device
-            // states not listed here leave the panel untouched. FindTask assumes the id is known
-            // in the paused cases; an unknown id makes it return null before Item is read.
+            // states not listed here leave the panel untouched. An unknown id or a task without
+            // an item leaves the title empty in the paused cases.
             DeviceConnectionStatus type = CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
             switch (type)
             {
@@ -218,7 +218,7 @@ namespace MusicImport
                         data.isShowCancelIcon = true;
                         data.isShowRetryIcon = false;
                         data.status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Pause;
-                        data.title = FindTask(id).Item.caption;
+                        data.title = (null == t || null == t.Item) ? null : t.Item.caption;
                         data.message = Resources.Task_Wait_Device;
                         data.state = Resources.Task_Paused;
                         data.percentage = null;
@@ -234,7 +234,7 @@ namespace MusicImport
                         data.isShowCancelIcon = true;
                         data.isShowRetryIcon = false;
                         data.status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Pause;
-                        data.title = FindTask(id).Item.caption;
+                        data.title = (null == t || null == t.Item) ? null : t.Item.caption;
                         data.message = Resources.Task_Insert_SDCard;
                         data.state = Resources.Task_Paused;
                         data.percentage = null;
@@ -521,9 +521,14 @@ namespace MusicImport
         {
             MusicImportTask t2;
 
-            // mImportidlist is enumerated without the lock, which is taken only per lookup.
-            // Callers must not add or remove tasks on another thread during this loop.
-            foreach (long id in mImportidlist)
+            // A copy of mImportidlist is taken under the lock and enumerated, so tasks added or
+            // removed on another thread during this loop do not disturb it.
+            List<long> ids;
+            lock (mImporttasklist)
+            {
+                ids = new List<long>(mImportidlist);
+            }
+            foreach (long id in ids)
             {
                 Hashtable t1 = mImporttasklist;
                 lock (t1)
@@ -622,6 +627,7 @@ namespace MusicImport
         {
             bool started = false;
             MusicImportTask t3;
+            List<long> toscan;
             Hashtable t1 = mImporttasklist;
             lock (t1)
             {
@@ -644,14 +650,15 @@ namespace MusicImport
                     LogEx.WARN("[Music]", "[music-import]StartNextTrans trace : Remove mToimportlist.Count == 0 id #" + finishedid);
                     return false;
                 }
+                toscan = new List<long>(mToimportlist);
             }
 
             // The scan goes through mToimportlist in queue order and stops at the first task that
             // starts. A task with too little SD space is shown as paused with a start icon and
             // stays queued. A task that fails to start is marked TRANSLATEFAIL and shown as
-            // finished with an error, and the scan moves on. The list is enumerated outside the
-            // lock, so it must not be changed by another thread during the scan.
-            foreach (long id in mToimportlist)
+            // finished with an error, and the scan moves on. A copy of the list taken under the
+            // lock is enumerated, so changes by another thread during the scan do not disturb it.
+            foreach (long id in toscan)
             {
                 Hashtable t2 = mImporttasklist;
                 lock (t2)
