@@ -153,11 +153,22 @@ namespace MusicSources
                     }
                     j += tokenS.Length;
                     String tmp = text.Substring(j, k - j);
-                    int c = Int32.Parse(tmp);
-                    byte[] a = { (byte)(c & 0xFF), (byte)((c >> 8) & 0xFF) };
-                    System.Text.UnicodeEncoding code = new UnicodeEncoding();
-                    data += code.GetString(a);
-                    i = k + tokenE.Length;
+                    int c;
+                    bool ok = (tmp.StartsWith("x") || tmp.StartsWith("X"))
+                        ? Int32.TryParse(tmp.Substring(1), System.Globalization.NumberStyles.AllowHexSpecifier,
+                            System.Globalization.CultureInfo.InvariantCulture, out c)
+                        : Int32.TryParse(tmp, out c);
+                    if (ok && c >= 0 && c <= 0x10FFFF && (c < 0xD800 || c > 0xDFFF))
+                    {
+                        data += Char.ConvertFromUtf32(c);
+                        i = k + tokenE.Length;
+                    }
+                    else
+                    {
+                        // Not a valid numeric entity, so the "&#" is kept as plain text.
+                        data += tokenS;
+                        i = j;
+                    }
                 }
                 else
                 {

@@ -103,9 +103,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         }
 
         /// <summary>
-        /// Each "&amp;#N;" is read as a decimal code and written as two little-endian bytes, so
-        /// only values up to 0xFFFF survive. For example, "&amp;#65;" becomes "A". A non-numeric N
-        /// throws.
+        /// Each "&amp;#N;" (decimal) or "&amp;#xN;" (hexadecimal) is written as the character it
+        /// names. For example, "&amp;#65;" becomes "A". An N that is not a valid code leaves the
+        /// "&amp;#" as plain text.
         /// </summary>
         protected string DecodeUtf16(string src)
         {
@@ -125,13 +125,20 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                     }
                     pos0 += head.Length;
                     string strval = src.Substring(pos0, pos1 - pos0);
-                    int uval = int.Parse(strval);
-                    byte[] bytes = new byte[2];
-                    bytes[0] = (byte)(uval & 0xff);
-                    bytes[1] = (byte)((uval & 0xff00) >> 8);
-                    UnicodeEncoding encoder = new UnicodeEncoding();
-                    res += encoder.GetString(bytes);
-                    posbeg = pos1 + tail.Length;
+                    int uval;
+                    bool ok = (strval.StartsWith("x") || strval.StartsWith("X"))
+                        ? int.TryParse(strval.Substring(1), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out uval)
+                        : int.TryParse(strval, out uval);
+                    if (ok && uval >= 0 && uval <= 0x10FFFF && (uval < 0xD800 || uval > 0xDFFF))
+                    {
+                        res += char.ConvertFromUtf32(uval);
+                        posbeg = pos1 + tail.Length;
+                    }
+                    else
+                    {
+                        res += head;
+                        posbeg = pos0;
+                    }
                 }
                 else
                 {
