@@ -83,8 +83,14 @@ namespace MusicSync
         [MethodImpl(MethodImplOptions.NoInlining)]
         ~MusicDownloader()
         {
-            if (Directory.Exists(mDefaultPath))
-                Directory.Delete(mDefaultPath, true);
+            try
+            {
+                if (Directory.Exists(mDefaultPath))
+                    Directory.Delete(mDefaultPath, true);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -180,8 +186,11 @@ namespace MusicSync
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void GetBatchLrcPic(string command, string json)
         {
-            // Clears the cancel flag and counters before starting. RunWorkerAsync throws if a
-            // previous batch worker is still busy.
+            // A batch that is still running is left alone.
+            if (mBgworker.IsBusy)
+                return;
+
+            // Clears the cancel flag and counters before starting.
             isCanceled = false;
             lock (this)
             {
@@ -236,9 +245,12 @@ namespace MusicSync
         {
             // Queued work on every fetcher is dropped before the list is emptied, so a later batch
             // starts with no old fetchers.
-            foreach (LrcPicFetcher fetcher in listFetchWorker)
-                fetcher.ClearQueue();
-            listFetchWorker.Clear();
+            lock (listFetchWorker)
+            {
+                foreach (LrcPicFetcher fetcher in listFetchWorker)
+                    fetcher.ClearQueue();
+                listFetchWorker.Clear();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -277,7 +289,10 @@ namespace MusicSync
                     fetcher.MusicCommand = mMusicdata;
                     fetcher.mCallBack = OnFetchProgress;
                     fetcher.StartFetch();
-                    listFetchWorker.Add(fetcher);
+                    lock (listFetchWorker)
+                    {
+                        listFetchWorker.Add(fetcher);
+                    }
                 }
             }
             catch (Exception ex)
@@ -586,11 +601,11 @@ namespace MusicSync
                 // The image is scaled to 96x96 without keeping its aspect ratio.
                 int width = 96;
                 int height = 96;
-                Bitmap thumbnail = new Bitmap(source, width, height);
                 // The name comes from DateTime.Now.Ticks, so two thumbnails made within the same
                 // tick share a path and the later one overwrites the earlier.
                 string thumbPath = mDefaultPath + DateTime.Now.Ticks + ".jpg";
-                thumbnail.Save(thumbPath);
+                using (Bitmap thumbnail = new Bitmap(source, width, height))
+                    thumbnail.Save(thumbPath);
                 string url = "file:///" + thumbPath.Replace('\\', '/');
                 return url;
             }
@@ -598,6 +613,10 @@ namespace MusicSync
             {
                 LogEx.ERROR("[Music]", "Error: copy photo failed. src: " + path + " error: " + ex.Message);
                 return null;
+            }
+            finally
+            {
+                source.Dispose();
             }
         }
     }
