@@ -213,6 +213,7 @@ namespace PhotoBridging {
                 PhotoImportTask task = new PhotoImportTask {
                     Provider = provider,
                     Photo = photo,
+                    Format = format,
                     TaskID = NextTaskId(),
                     State = ImportTaskState.NEW,
                     DownloadTaskID = -1,
@@ -360,7 +361,7 @@ namespace PhotoBridging {
                     task.State = ImportTaskState.DOWNLOADING;
                     NotifyStateChanged(task.TaskID, ImportTaskState.DOWNLOADING,
                         0.0, 0.0);
-                    if (!StartTask(task.DownloadTaskID)) {
+                    if (!mDownloadManager.StartTask(task.DownloadTaskID)) {
                         task.State = ImportTaskState.DOWNLOAD_ERROR;
                         NotifyStateChanged(task.TaskID, task.State,
                             0.0, 0.0);
@@ -464,7 +465,7 @@ namespace PhotoBridging {
                     task.State = ImportTaskState.DOWNLOADING;
                     NotifyStateChanged(task.TaskID, ImportTaskState.DOWNLOADING,
                         0.0, 0.0);
-                    if ((!StartTask(task.DownloadTaskID))) {
+                    if ((!mDownloadManager.StartTask(task.DownloadTaskID))) {
                         task.State = ImportTaskState.DOWNLOAD_ERROR;
                         NotifyStateChanged(task.TaskID, task.State,
                             0.0, 0.0);
@@ -817,6 +818,13 @@ namespace PhotoBridging {
                           (task.State == ImportTaskState.DOWNLOAD_ERROR)))) {
                         task.State = ImportTaskState.REMOVED;
                         if (task.DownloadTaskID != -1) {
+                            mDownloadManager.RemoveTask(task.DownloadTaskID);
+                            Monitor.Enter(mDownload2Import);
+                            try {
+                                mDownload2Import.Remove(task.DownloadTaskID);
+                            } finally {
+                                Monitor.Exit(mDownload2Import);
+                            }
                             TasksView.RemoveTask(new TasksData {
                                 title = System.IO.Path.GetFileNameWithoutExtension(task.LocalFilePath),
                                 type = TaskTypeID.TasksType.Download,
@@ -854,11 +862,11 @@ namespace PhotoBridging {
                         });
                     } else {
                         mId2Import.Remove(task.TaskID);
-                        if (mDownload2Import.ContainsKey(task.TaskID)) {
-                            mDownload2Import.Remove(task.TaskID);
+                        if (mDownload2Import.ContainsKey(task.DownloadTaskID)) {
+                            mDownload2Import.Remove(task.DownloadTaskID);
                         }
-                        if (mTransfer2Import.ContainsKey(task.TaskID)) {
-                            mTransfer2Import.Remove(task.TaskID);
+                        if (mTransfer2Import.ContainsKey(task.TransferTaskID)) {
+                            mTransfer2Import.Remove(task.TransferTaskID);
                         }
                         TasksView.RemoveTask(new TasksData {
                             title = System.IO.Path.GetFileNameWithoutExtension(task.LocalFilePath),
