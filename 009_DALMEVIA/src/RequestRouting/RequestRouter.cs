@@ -351,9 +351,13 @@ namespace RequestRouting
                         break;
                     }
 
-                    // A string that is not a valid absolute URI makes the Uri constructor throw
-                    // out of this method. Only http and https links are then opened.
-                    OpenWebLink(new Uri(arg));
+                    // A string that is not a valid absolute URI is skipped. Only http and https
+                    // links are then opened.
+                    Uri openUri;
+                    if (Uri.TryCreate(arg, UriKind.Absolute, out openUri))
+                    {
+                        OpenWebLink(openUri);
+                    }
                     break;
                 case "-addportal":
                     bshowMessage = false;
@@ -363,7 +367,11 @@ namespace RequestRouting
                     }
 
                     // Adding a portal simply opens the given link the same way as -openlink.
-                    OpenWebLink(new Uri(arg));
+                    Uri portalUri;
+                    if (Uri.TryCreate(arg, UriKind.Absolute, out portalUri))
+                    {
+                        OpenWebLink(portalUri);
+                    }
                     break;
                 case "-copyclip":
                     bshowMessage = false;
@@ -414,7 +422,7 @@ namespace RequestRouting
                 case "_open_internet_link_":
                     Uri link;
                     // Parsing with TryCreate here means a malformed link is skipped rather than
-                    // thrown, unlike the portal -openlink path.
+                    // thrown.
                     if (!string.IsNullOrEmpty(arg) && Uri.TryCreate(arg, UriKind.Absolute, out link) && IsWebLink(link))
                     {
                         DALMEVIA.PCSuit.View.ViewUtils.OpenUrl(arg);
@@ -880,9 +888,9 @@ namespace RequestRouting
                     bf.clear();
                     bf.Close();
                     bf.Dispose();
-                    // There is no return after a failure, so ExternalCall below still runs on the
-                    // disposed form.
+                    // After a failure the user goes back to the welcome grid.
                     loadWelcomeViewEvent((int)DALMEVIA.PCSuit.View.Welcome.WelcomeViewTabType.GridView);
+                    return;
                 }
                 else if (operation == "do_cancel")
                 {
