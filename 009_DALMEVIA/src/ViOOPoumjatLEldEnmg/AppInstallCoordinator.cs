@@ -1848,6 +1848,14 @@ namespace ViOOPoumjatLEldEnmg
                         realsid = id;
                     }
 
+                    if (tasktype == TasksType.INSTALL_UNKNOWNDEVICES)
+                    {
+                        lock (mUnknowDeviceManager)
+                        {
+                            mUnknowDeviceManager.Remove(id);
+                        }
+                    }
+
 
                     if (realsid != -1)
                     {
@@ -1923,6 +1931,14 @@ namespace ViOOPoumjatLEldEnmg
                                 realsid = (int)mDownloadIDMapInstallID[id];
                             }
                         }
+                    }
+                    else if (tasktype == TasksType.INSTALL_UNKNOWNDEVICES)
+                    {
+                        lock (mUnknowDeviceManager)
+                        {
+                            mUnknowDeviceManager.Start(id);
+                        }
+                        return;
                     }
                     else
                     {
