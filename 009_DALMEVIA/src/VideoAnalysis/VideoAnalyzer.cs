@@ -199,8 +199,8 @@ namespace VideoAnalysis
             }
             else if (e.state == ResolveResultArgs.ResolveState.ERROR)
             {
-                // The error id is checked against both the resolver id map and the task id map, so
-                // a task can be reported twice if the two ids coincide.
+                // The error id is looked up in the resolver id map first; the task id map only
+                // matches a task whose own resolver id it is.
                 if (addressResolveTaskId2AnalyzeTask.ContainsKey(e.sid))
                 {
                     var vTask = addressResolveTaskId2AnalyzeTask[e.sid];
@@ -209,7 +209,7 @@ namespace VideoAnalysis
                     OnStateChanged(vTask);
                 }
 
-                if (id2AnalyzeTask.ContainsKey(e.sid))
+                else if (id2AnalyzeTask.ContainsKey(e.sid) && id2AnalyzeTask[e.sid].addressResolveTaskId == e.sid)
                 {
                     var vTask = id2AnalyzeTask[e.sid];
                     vTask.state = AnalyzeState.RESOLVE_ERROR;
@@ -417,11 +417,12 @@ namespace VideoAnalysis
 
                         if (isDirectFlag)
                         {
-                            // A retry does not add the new resolver id to
-                            // addressResolveTaskId2AnalyzeTask, so resolver events for it are not
+                            // A retry adds the new resolver id to
+                            // addressResolveTaskId2AnalyzeTask, so resolver events for it are
                             // matched by that map.
                             vTask.addressResolveTaskId = addressResolver.GetFlvDirectAddress(vTask.url);
                             vTask.state = AnalyzeState.RESOLVING;
+                            addressResolveTaskId2AnalyzeTask[vTask.addressResolveTaskId] = vTask;
                             OnStateChanged(vTask);
                             ThreadPool.QueueUserWorkItem(ResolveDirectAddress, vTask.addressResolveTaskId);
                         }
@@ -429,6 +430,7 @@ namespace VideoAnalysis
                         {
                             vTask.addressResolveTaskId = addressResolver.GetFlvAddress(vTask.url);
                             vTask.state = AnalyzeState.RESOLVING;
+                            addressResolveTaskId2AnalyzeTask[vTask.addressResolveTaskId] = vTask;
                             OnStateChanged(vTask);
                         }
                     }
@@ -553,7 +555,14 @@ namespace VideoAnalysis
         {
             var taskId = (int)o;
 
-            var vTask = addressResolveTaskId2AnalyzeTask[taskId];
+            AnalyzeTask vTask;
+            lock (lockObj)
+            {
+                if (!addressResolveTaskId2AnalyzeTask.TryGetValue(taskId, out vTask))
+                {
+                    return;
+                }
+            }
 
             var videos = new List<VideoDetail>();
             var v = new VideoDetail();
@@ -580,6 +589,7 @@ namespace VideoAnalysis
 
             videos.Add(v);
             OnCompleted(vTask, v.title, videos);
+            RemoveTask(vTask.TaskId, false);
         }
     }
 }
