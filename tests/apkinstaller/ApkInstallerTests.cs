@@ -34,6 +34,17 @@ namespace DALMEVIA.Tests.ApkInstaller
         }
 
         [Fact]
+        public void MinimumAndroidIsNotTakenFromTheTargetSdkLine()
+        {
+            // aapt's badging lists the target SDK after the minimum one.
+            string badging = "package: name='org.example.demo' versionCode='7' versionName='1.2.3'" + Environment.NewLine
+                + "sdkVersion:'8'" + Environment.NewLine + "targetSdkVersion:'10'" + Environment.NewLine;
+            object[] args = { badging, null, null, null, null, null, null };
+            typeof(calvimex::CoreUtils.Common.ApkHelper).GetMethod("GetApkInfoByBaseResult", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+            Assert.Equal("8", args[3]);
+        }
+
+        [Fact]
         public void WdjapkLinkIsDownloadedAndShown()
         {
             Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath());
