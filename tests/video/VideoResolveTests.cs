@@ -23,6 +23,7 @@ namespace DALMEVIA.Tests.Video
             { "http://www.tudou.com/programs/view/AbC/", "<title>Tudou Clip</title><script>var iid = 555;</script>" },
             { "http://v2.tudou.com/v2/cdn", "<v><f w=\"10\">http://cdn.tudou.example/555a.flv</f><f w=\"20\">http://cdn.tudou.example/555b.flv</f></v>" },
             { "http://v.ku6.com/show/AbC.html", "<title>Ku6 Clip</title>{\"f\":\"http\\u003a//v.ku6.example/a\\u002eflv\\u002chttp\\u003a//v.ku6.example/b\\u002eflv\",}" },
+            { "http://v.ku6.com/show/NoTitle.html", "{\"f\":\"http\\u003a//v.ku6.example/c\\u002eflv\",}" },
             { "http://video.sina.com.cn/v/b/4321-1.html", "<title>Sina Clip</title>" },
             { "http://v.iask.com/v_play.php", "<video><vname><![CDATA[Sina Clip]]></vname><durl><url><![CDATA[http://v.sina.example/1.flv]]></url></durl>"
                 + "<durl><url><![CDATA[http://v.sina.example/2.flv]]></url></durl></video>" },
@@ -66,6 +67,7 @@ namespace DALMEVIA.Tests.Video
         [InlineData("youku", "http://v.youku.com/v_show/id_XNDU1.html", 2, "http://f.youku.com/player/getFlvPath/sid/00_00/st/flv/fileid/")]
         [InlineData("tudou", "http://www.tudou.com/programs/view/AbC/", 1, "http://cdn.tudou.example/555a.flv")]
         [InlineData("ku6", "http://v.ku6.com/show/AbC.html", 2, "http://v.ku6.example/a.flv")]
+        [InlineData("ku6 without title", "http://v.ku6.com/show/NoTitle.html", 1, "http://v.ku6.example/c.flv")]
         [InlineData("sina", "http://video.sina.com.cn/v/b/4321-1.html", 2, "http://v.sina.example/1.flv")]
         [InlineData("renren", "http://share.renren.com/share/GetShare.do?id=7", 2, "http://v.ku6.example/a.flv")]
         [InlineData("flvcd", "http://www.video-site.example/play/9", 1, "http://v.flvcd.example/9.flv")]
