@@ -215,6 +215,84 @@ namespace DALMEVIA.Tests.Core
             Assert.Equal(body, receiver.Data);
         }
 
+        /// <summary>
+        /// After the link drops, Resend connects again and sends the kept request as a whole frame.
+        /// </summary>
+        [Fact]
+        public void TcpClientV2ResendSendsAWholeFrame()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            byte[] request = Encoding.UTF8.GetBytes("request-body");
+            var lost = new ManualResetEvent(false);
+            TCPConnectionClientV2 client = TCPConnectionClientV2.Create("127.0.0.1", port);
+            try
+            {
+                Assert.True(client.Start((data, conn) => { }, (error, conn) => lost.Set(), conn => { }));
+                using (TcpClient first = listener.AcceptTcpClient())
+                {
+                    Assert.True(client.Send(request));
+                    Assert.Equal(request, ReadFrameBody(first.GetStream()));
+                }
+                Assert.True(lost.WaitOne(5000));
+                Assert.True(client.Resend());
+                using (TcpClient second = listener.AcceptTcpClient())
+                {
+                    second.ReceiveTimeout = 5000;
+                    byte[] frame = new byte[request.Length + 5];
+                    ReadFully(second.GetStream(), frame);
+                    Assert.Equal(Frame(request), frame);
+                }
+            }
+            finally
+            {
+                client.Stop();
+                listener.Stop();
+            }
+        }
+
+        class WaitingTask : CoreUtils.TaskMgr.Task
+        {
+            public readonly ManualResetEvent Release = new ManualResetEvent(false);
+            public override void Run() { Release.WaitOne(5000); }
+            public override void Dispose() { }
+        }
+
+        /// <summary>
+        /// Starting a task again while it still waits for a free slot leaves it queued once.
+        /// </summary>
+        [Fact]
+        public void TaskManagerStartAgainWhileWaiting()
+        {
+            var manager = new CoreUtils.TaskMgr.TaskManager();
+            WaitingTask running = new WaitingTask(), waiting = new WaitingTask();
+            try
+            {
+                manager.AddTask(running, true);
+                int id = manager.AddTask(waiting, true);
+                Assert.False(manager.Start(id));
+            }
+            finally
+            {
+                running.Release.Set();
+                waiting.Release.Set();
+            }
+        }
+
+        /// <summary>
+        /// A callback registered on a token already cancelled is called at once.
+        /// </summary>
+        [Fact]
+        public void CancellationRegisterAfterCancelCallsBack()
+        {
+            var cts = new CoreUtils.Async.CancellationTokenSource();
+            cts.Cancel();
+            bool called = false;
+            cts.Token.Register(() => called = true);
+            Assert.True(called);
+        }
+
         static byte[] Combine(params byte[][] parts)
         {
             MemoryStream ms = new MemoryStream();
