@@ -56,21 +56,8 @@ namespace DALMEVIA.Tests.Core
         public void PausedDownloadResumesWithRangeAndCompletes()
         {
             new Random(5).NextBytes(mContent);
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            HttpListener http = new HttpListener();
-            http.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            http.Start();
-            new Thread(() =>
-            {
-                while (http.IsListening)
-                {
-                    try { HttpListenerContext c = http.GetContext(); ThreadPool.QueueUserWorkItem(_ => Serve(c)); }
-                    catch (Exception) { }
-                }
-            }) { IsBackground = true }.Start();
+            int port;
+            HttpListener http = StartListener(out port);
 
             // Straight to the listener: no proxy from the settings or the process.
             IWebProxy oldProxy = WebRequest.DefaultWebProxy;
@@ -105,6 +92,79 @@ namespace DALMEVIA.Tests.Core
                 ProxyMgr.SetProxyType(oldType);
                 File.Delete(local);
             }
+        }
+
+        [Fact]
+        public void RemoveAllFreesTheRunningSlotsForNewTasks()
+        {
+            new Random(6).NextBytes(mContent);
+            int port;
+            HttpListener http = StartListener(out port);
+
+            IWebProxy oldProxy = WebRequest.DefaultWebProxy;
+            ProxyMgr.ProxyType oldType = ProxyMgr.GetProxyType();
+            WebRequest.DefaultWebProxy = null;
+            ProxyMgr.SetProxyType(ProxyMgr.ProxyType.NONE);
+
+            string first = Path.Combine(Path.GetTempPath(), "coretest_" + Guid.NewGuid().ToString("N") + ".bin");
+            string second = Path.Combine(Path.GetTempPath(), "coretest_" + Guid.NewGuid().ToString("N") + ".bin");
+            DownloadManager manager = new DownloadManager();
+            manager.AutoDownloadFileCount = 1;
+            Dictionary<int, DownloadState> states = new Dictionary<int, DownloadState>();
+            manager.DownloadStateChangeListener += (s, a) => { lock (states) states[a.sid] = a.state; };
+            Func<int, DownloadState> stateOf = sid => { lock (states) return states.ContainsKey(sid) ? states[sid] : DownloadState.READY; };
+            try
+            {
+                int sid1 = manager.AddTask("http://127.0.0.1:" + port + "/first.bin", first, true);
+                Assert.True(Wait(() => stateOf(sid1) == DownloadState.DOWNLOADING), "first not downloading: " + stateOf(sid1));
+                manager.RemoveAll();
+
+                // With one slot, the new task runs only once RemoveAll has freed the first one's.
+                mSlow = false;
+                int sid2 = manager.AddTask("http://127.0.0.1:" + port + "/second.bin", second, true);
+                Assert.True(Wait(() => stateOf(sid2) == DownloadState.FINISHED), "second not finished: " + stateOf(sid2));
+                Assert.Equal(mContent, File.ReadAllBytes(second));
+            }
+            finally
+            {
+                http.Stop();
+                WebRequest.DefaultWebProxy = oldProxy;
+                ProxyMgr.SetProxyType(oldType);
+                File.Delete(first);
+                File.Delete(second);
+            }
+        }
+
+        [Fact]
+        public void SegmentProgressIsCountedFromItsOwnStart()
+        {
+            // The second half of a 2000-byte file, half received.
+            Segment segment = new Segment();
+            segment.StartPos = 1000;
+            segment.EndPos = 2000;
+            segment.CurrentPos = 1500;
+            Assert.Equal(50, segment.Progress);
+        }
+
+        /// <summary>The listener on a free local port, serving each request on the pool.</summary>
+        private HttpListener StartListener(out int port)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener http = new HttpListener();
+            http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            http.Start();
+            new Thread(() =>
+            {
+                while (http.IsListening)
+                {
+                    try { HttpListenerContext c = http.GetContext(); ThreadPool.QueueUserWorkItem(_ => Serve(c)); }
+                    catch (Exception) { }
+                }
+            }) { IsBackground = true }.Start();
+            return http;
         }
 
         static bool Wait(Func<bool> condition)
