@@ -357,6 +357,15 @@ namespace DALMEVIA.Tests.Core
         }
 
         /// <summary>
+        /// A vCard value in quoted-printable: a soft line break ("=" at a line end) joins the lines.
+        /// </summary>
+        [Fact]
+        public void QuotedPrintableDecodeJoinsSoftLineBreaks()
+        {
+            Assert.Equal("Hello World, 你好", DALMEVIA.PCSuit.QuotedPrintable.Decode("Hello=20World,=\r\n =E4=BD=A0=E5=A5=BD", "UTF-8"));
+        }
+
+        /// <summary>
         /// A committed setting comes back after the file is read again; the user's file is put back.
         /// </summary>
         [Fact]
