@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using CoreUtils.Common;
 using CoreUtils.Network.Utilitis;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.UserLog;
+using Newtonsoft.Json;
 using Xunit;
 using static DALMEVIA.Tests.PageCalls;
 
@@ -65,6 +67,32 @@ namespace DALMEVIA.Tests.Main
             Pump(() => !File.Exists(file), 10000);
             Assert.Equal(2, LogPosts());
             Assert.False(File.Exists(file));
+        }
+
+        [Fact]
+        public void SavedLogOverOneMegabyte_IsReadBack_AndSavedAgainWithTheNewEntries()
+        {
+            string file = Config.GetExternalAppDataPath() + "UserLog.log";
+            var saved = new LogStruct { logPair = new List<LogDataItem>() };
+            for (int i = 0; i < 1200; i++)
+            {
+                saved.logPair.Add(new LogDataItem("ButtonClickEvent", new string('x', 1000)));
+            }
+            File.WriteAllText(file, JsonConvert.SerializeObject(saved));
+            try
+            {
+                UserActionLog log = UserActionLog.GetInstance();
+                log.LogActionStruct.logPair = new List<LogDataItem> { new LogDataItem("ButtonClickEvent", "new") };
+                log.ForceFlushBufferToFile();
+
+                LogStruct kept = JsonConvert.DeserializeObject<LogStruct>(File.ReadAllText(file));
+                Assert.Equal(1201, kept.logPair.Count);
+                Assert.Equal("new", kept.logPair[1200].value);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }
