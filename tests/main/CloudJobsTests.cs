@@ -101,6 +101,7 @@ namespace DALMEVIA.Tests.Main
         [InlineData("1.2.3.0", "1.3.0.0", true, "address")]   // a newer minor version: the full installer
         [InlineData("1.2.3.0", "1.2.3.0", false, "address")]
         [InlineData("1.3.0.0", "1.2.9.9", false, "address")]
+        [InlineData("1.2.3.0", "1.2.3.0-beta", false, "address")]   // a part that is no number: no update
         public void UpdateCheck_ComparesVersionsPartByPart_AndTakesThePatchOnlyForSmallSteps(string local, string server, bool newer, string url)
         {
             Type autoUpgrade = typeof(AutoUpgradeForm).Assembly.GetType("DALMEVIA.PCSuit.CloudServer.AutoUpgrade");
