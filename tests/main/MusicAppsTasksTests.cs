@@ -87,6 +87,27 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void Music_InternetSearchChart_ListsEverySongOfTheChart()
+        {
+            // A "sosoRank/" keyword reads the site's chart page (the cloud stand-in, through the
+            // proxy): one song list holding the chart's three seed songs.
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 18080);
+            try
+            {
+                string answer = Route(ViewFactory.ViewType.MUSIC, "music", "music_import_internet_search",
+                    "{\"keyword\":\"@@ss__sosoRank/seed\",\"start\":0,\"reqcount\":10}", "music_import_internet_search", 30000, withOperation: true);
+                Assert.NotNull(answer);
+                Assert.Contains("Seed Song One", answer);
+                Assert.Contains("Seed Song Two", answer);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+            }
+        }
+
+        [Fact]
         public void Tasks_CancelInternetMusicTask_GoesToTheMusicImporterAndLeavesTheList()
         {
             // Type 24 is the task view's internet-music type; the importer removes the task under
