@@ -159,5 +159,31 @@ namespace DALMEVIA.Tests.Main
                 Assert.Equal("zs@example.com", contacts[0].emails[0].address);
             }
         }
+
+        [Fact]
+        public void ContactFile_ValueWithCommaColonOrQuote_ImportedWhole()
+        {
+            Type exporterType = typeof(ViewFactory).Assembly.GetType("ContactImportExport.ContactImportExporter");
+            object exporter = Activator.CreateInstance(exporterType, true);
+            var contact = new Contact
+            {
+                name = new Contact.Name { value = "Li Si" },
+                note = new Contact.Note { value = "Call at 10:30 about the 15\" laptop" },
+                companies = new List<Contact.Company> { new Contact.Company { name = "Smith, Jones & Co" } }
+            };
+            foreach (var format in new[] { ContactImportExportHelper.Type.CSV, ContactImportExportHelper.Type.SmartPhone_CSV, ContactImportExportHelper.Type.VCARD })
+            {
+                string file = Path.Combine(Path.GetTempPath(), "contacts-marks" + (format == ContactImportExportHelper.Type.VCARD ? ".vcf" : ".csv"));
+                exporterType.GetMethod("WriteExportFile", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(exporter, new object[] { format, file, new List<Contact> { contact }, new List<Group>() });
+
+                object[] parsed = { new[] { file }, null, null };
+                exporterType.GetMethod("ParseImportFiles", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(exporter, parsed);
+                var contacts = (List<Contact>)parsed[1];
+                Assert.Single(contacts);
+                Assert.Equal("Smith, Jones & Co", contacts[0].companies[0].name);
+                Assert.Equal("Call at 10:30 about the 15\" laptop", contacts[0].note.value);
+            }
+        }
     }
 }
