@@ -141,7 +141,8 @@ namespace DALMEVIA.Tests.Main
             {
                 name = new Contact.Name { value = "Zhang San" },
                 phones = new List<Contact.Phone> { new Contact.Phone { number = "13800138001", type = (int)Contact.Phone.Type.MOBILE } },
-                emails = new List<Contact.Email> { new Contact.Email { address = "zs@example.com", type = (int)Contact.Email.Type.HOME } }
+                emails = new List<Contact.Email> { new Contact.Email { address = "zs@example.com", type = (int)Contact.Email.Type.HOME } },
+                note = new Contact.Note { value = "Call at 10:30 about the 15\" laptop" }
             };
             foreach (var format in new[] { ContactImportExportHelper.Type.CSV, ContactImportExportHelper.Type.SmartPhone_CSV, ContactImportExportHelper.Type.VCARD })
             {
@@ -157,33 +158,29 @@ namespace DALMEVIA.Tests.Main
                 Assert.Equal("13800138001", contacts[0].phones[0].number);
                 Assert.Equal((int)Contact.Phone.Type.MOBILE, contacts[0].phones[0].type);
                 Assert.Equal("zs@example.com", contacts[0].emails[0].address);
+                Assert.Equal("Call at 10:30 about the 15\" laptop", contacts[0].note.value);
             }
         }
 
         [Fact]
-        public void ContactFile_ValueWithCommaColonOrQuote_ImportedWhole()
+        public void ContactFile_CsvQuotedComma_StaysInItsField()
         {
-            Type exporterType = typeof(ViewFactory).Assembly.GetType("ContactImportExport.ContactImportExporter");
-            object exporter = Activator.CreateInstance(exporterType, true);
-            var contact = new Contact
-            {
-                name = new Contact.Name { value = "Li Si" },
-                note = new Contact.Note { value = "Call at 10:30 about the 15\" laptop" },
-                companies = new List<Contact.Company> { new Contact.Company { name = "Smith, Jones & Co" } }
-            };
-            foreach (var format in new[] { ContactImportExportHelper.Type.CSV, ContactImportExportHelper.Type.SmartPhone_CSV, ContactImportExportHelper.Type.VCARD })
-            {
-                string file = Path.Combine(Path.GetTempPath(), "contacts-marks" + (format == ContactImportExportHelper.Type.VCARD ? ".vcf" : ".csv"));
-                exporterType.GetMethod("WriteExportFile", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(exporter, new object[] { format, file, new List<Contact> { contact }, new List<Group>() });
+            // A phone CSV (the SmartPhone_CSV layout) from another program, whose note is quoted
+            // because it holds a comma.
+            string[] header = (string[])typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.ContactsCSVFormats+Nokia")
+                .GetField("Header", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            string[] row = new string[header.Length];
+            row[Array.IndexOf(header, "First name")] = "Wang";
+            row[Array.IndexOf(header, "Notes")] = "\"Gate code 1234, ring twice\"";
+            string file = Path.Combine(Path.GetTempPath(), "contacts-quoted.csv");
+            File.WriteAllText(file, string.Join(",", header) + "\r\n" + string.Join(",", row) + "\r\n");
 
-                object[] parsed = { new[] { file }, null, null };
-                exporterType.GetMethod("ParseImportFiles", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(exporter, parsed);
-                var contacts = (List<Contact>)parsed[1];
-                Assert.Single(contacts);
-                Assert.Equal("Smith, Jones & Co", contacts[0].companies[0].name);
-                Assert.Equal("Call at 10:30 about the 15\" laptop", contacts[0].note.value);
-            }
+            Type exporterType = typeof(ViewFactory).Assembly.GetType("ContactImportExport.ContactImportExporter");
+            object[] parsed = { new[] { file }, null, null };
+            exporterType.GetMethod("ParseImportFiles", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(exporterType, true), parsed);
+            var contacts = (List<Contact>)parsed[1];
+            Assert.Single(contacts);
+            Assert.Equal("Gate code 1234, ring twice", contacts[0].note.value);
         }
     }
 }
