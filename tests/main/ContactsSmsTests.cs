@@ -83,6 +83,28 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void ContactQuery_BatchWhoseContactsTableIsEmpty_Completes()
+        {
+            // The reply to the first batch's contacts table of a phone with no contacts (or the
+            // batch after a count that is a multiple of 250): no rows.
+            ContactQueryDataModel model = ContactQueryDataModel.GetInstance();
+            Type type = typeof(ContactQueryDataModel);
+            BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
+            var statuses = new List<CacheWatcher.CacheStatus>();
+            FieldInfo tables = type.GetField("mStatusContactsDataTable", flags);
+            tables.SetValue(null, Activator.CreateInstance(tables.FieldType));
+            type.GetField("mAllMessageID", flags).SetValue(model, new List<int> { 987654 });
+            type.GetField("mMessageIDType", flags).SetValue(model, new System.Collections.Hashtable { { 987654, CoreUtils.Consts.AndroidDataTables.Type.CONTACT_ALL } });
+            type.GetField("mQueryStartIndex", flags).SetValue(model, 0);
+            type.GetField("mStopwatch", flags).SetValue(model, System.Diagnostics.Stopwatch.StartNew());
+            type.GetField("mQueryCallbackDelegate", flags).SetValue(model, new GetContactsCallback((msg, c, g, a, status) => statuses.Add(status)));
+
+            type.GetMethod("OnData_batch", flags).Invoke(model, new object[] { 987654, new System.Data.DataTable() });
+
+            Assert.Contains(CacheWatcher.CacheStatus.CACHE_READY, statuses);
+        }
+
+        [Fact]
         public void Sms_ShowSms_AnswersThePhonesMessages()
         {
             // The phone stand-in's seed holds "Hi, are we still on for lunch?".
