@@ -151,6 +151,27 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void Sms_MarkNoMessagesUnread_LeavesThePhonesReadMessagesRead()
+        {
+            ConnectPhone();
+            List<SMS> before = null;
+            SMSQueryAdapter.GetInstance().RefreshSMSList((err, list, state) => before = list ?? new List<SMS>());
+            Pump(() => before != null, 15000);
+            // The phone stand-in's seed holds read messages ("Hi, are we still on for lunch?").
+            int read = before.FindAll(s => s.read == SMS.ReadState.Read).Count;
+            Assert.True(read > 0);
+
+            string error = "none";
+            Assert.True(SMSNonQueryAdapter.GetInstance().UpdateSMSReadStatus(new List<string>(), "0", err => error = err));
+            Pump(() => error != "none", 15000);
+
+            List<SMS> after = null;
+            SMSQueryAdapter.GetInstance().RefreshSMSList((err, list, state) => after = list ?? new List<SMS>());
+            Pump(() => after != null, 15000);
+            Assert.Equal(read, after.FindAll(s => s.read == SMS.ReadState.Read).Count);
+        }
+
+        [Fact]
         public void SmsArrivingOnThePhone_ReachesTheNotificationHandler()
         {
             // The daemon pushes the SMS notice (type 11) on the system link the system adapter keeps open.
