@@ -165,6 +165,21 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void Backup_FinishMessage_NamesTheArchiveWritten()
+        {
+            string file = CoreUtils.Common.Config.GetBackupPath() + "finished" + DateTime.Now.Ticks;
+            BackupForm backup = Dialog(relay => new BackupForm(relay, (s, a) => { }, Path.GetTempPath()));
+            WebView backupView = (WebView)Field(backup, typeof(ViewHostForm<BackupView>), "mView");
+            backup.ExternalCall("do_initpage", "");
+            Pump(() => Scripts(backupView).Any(s => s.Contains("refresh_backup_overall")), 15000);
+            backup.ExternalCall("do_backup", "{\"infos\":[{\"enable\":true,\"type\":\"contact\",\"text\":\"1\"}],"
+                + "\"location\":{\"localDir\":\"" + file.Replace("\\", "\\\\") + "\"}}");
+            Pump(() => Scripts(backupView).Any(s => s.Contains("backup_finish")), 30000);
+            // The page shows the archive the backup wrote.
+            Assert.Contains(Path.GetFileName(file) + ".bac", Scripts(backupView).First(s => s.Contains("backup_finish")));
+        }
+
+        [Fact]
         public void BackupThenRestore_BringsADeletedContactBack()
         {
             string name = "Welcome Backup " + DateTime.Now.Ticks;
