@@ -93,6 +93,22 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void EBook_CacheAddAfterADelete_GivesEachBookItsOwnId()
+        {
+            WebView view = OpenView(ViewFactory.ViewType.EBOOK, "ebook", messages);
+            Book(view, "Poems.epub");
+            Type cacheType = typeof(ViewFactory).Assembly.GetType("DALMEVIA.PCSuit.CacheEBookSyn");
+            object cache = cacheType.GetMethod("GetInstance", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            var books = (List<DALMEVIA.PCSuit.DataStruct.EBook>)cacheType.GetMethod("GetEBooks", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cache, null);
+            // The first book leaves the cached list and comes back, as a delete and a later download do.
+            string firstId = books.OrderBy(b => int.Parse(b._id)).First()._id;
+            object first = cacheType.GetMethod("DeleteBookItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cache, new object[] { firstId });
+            Assert.NotNull(first);
+            cacheType.GetMethod("AddEBookItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cache, new[] { first });
+            Assert.Equal(books.Count, books.Select(b => b._id).Distinct().Count());
+        }
+
+        [Fact]
         public void EBook_Preview_CopiesTheBookToThePC()
         {
             WebView view = OpenView(ViewFactory.ViewType.EBOOK, "ebook", messages);
