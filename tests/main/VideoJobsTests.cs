@@ -66,6 +66,57 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void TwoFolders_AddedOneAfterTheOther_BothAreListed()
+        {
+            // The folder picker's answers: a second folder is chosen while the first is still read.
+            string root = Path.Combine(Path.GetTempPath(), "video-folders");
+            string first = Path.Combine(root, "first"), second = Path.Combine(root, "second");
+            Directory.CreateDirectory(first);
+            Directory.CreateDirectory(second);
+            string clip = Path.Combine(RepoRoot(), "stubs/cloud/seed/files/clip.flv");
+            for (int i = 0; i < 8; i++)
+                File.Copy(clip, Path.Combine(first, "beach" + i + ".flv"), true);
+            File.Copy(clip, Path.Combine(second, "harbour.flv"), true);
+            var messages = new List<CallbackMessageEventArgs>();
+            WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+            object controller = view.GetType().GetField("mTaskProvider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+            MethodInfo chosen = controller.GetType().GetMethod("AddFolderCallback", BindingFlags.Instance | BindingFlags.NonPublic);
+            chosen.Invoke(controller, new object[] { true, first, null });
+            chosen.Invoke(controller, new object[] { true, second, null });
+            Assert.NotNull(WaitFor(messages, m => Text(m, true).Contains("beach7"), 30000));
+            Assert.NotNull(WaitFor(messages, m => Text(m, true).Contains("harbour"), 30000));
+        }
+
+        /// <summary>
+        /// A link straight to a video file is analysed on the spot; added again (the page's "add it
+        /// again?" answered yes), it is analysed a second time.
+        /// </summary>
+        [Fact]
+        public void DirectVideoLink_AddedAgainAfterItsAnalysis_IsAnalysedAgain()
+        {
+            Type analyzerType = typeof(ViewFactory).Assembly.GetType("VideoAnalysis.VideoAnalyzer");
+            object analyzer = Activator.CreateInstance(analyzerType, true);
+            EventInfo changed = analyzerType.GetEvent("StateChanged", BindingFlags.Instance | BindingFlags.NonPublic);
+            changed.GetAddMethod(true).Invoke(analyzer, new object[] { Delegate.CreateDelegate(changed.EventHandlerType, this,
+                GetType().GetMethod("CountFinished", BindingFlags.Instance | BindingFlags.NonPublic)) });
+            MethodInfo add = analyzerType.GetMethod("AddTaskByUrl");
+            string url = "http://127.0.0.1:18080/files/again-" + Guid.NewGuid().ToString("N") + ".mp4";
+            add.Invoke(analyzer, new object[] { url, true });
+            Pump(() => mFinished == 1, 5000);
+            add.Invoke(analyzer, new object[] { url, true });
+            Pump(() => mFinished == 2, 5000);
+            Assert.Equal(2, mFinished);
+        }
+
+        private int mFinished;
+
+        private void CountFinished(object sender, EventArgs e)
+        {
+            if (e.GetType().GetField("state").GetValue(e).ToString() == "FINISHED")
+                System.Threading.Interlocked.Increment(ref mFinished);
+        }
+
+        [Fact]
         public void PlayVideo_Twice_HandsTheCopiedFileToExplorerBothTimes()
         {
             // The program's start makes its own folder the current one; Mono finds explorer.exe there.
