@@ -38,11 +38,6 @@ namespace DALMEVIA.PCSuit
         protected int currentmessageID;
 
         /// <summary>
-        /// 执行回调
-        /// </summary>
-        private JSONDataCallback jsoncallback;
-
-        /// <summary>
         /// 按操作ID保存的执行回调
         /// </summary>
         private readonly Dictionary<int, JSONDataCallback> jsonCallbacks = new Dictionary<int, JSONDataCallback>();
@@ -177,7 +172,6 @@ namespace DALMEVIA.PCSuit
             this.cmdstr = cmd;
             // Each command's callback is held under its message id, so a reply reaches its own
             // caller even when another command was issued meanwhile.
-            this.jsoncallback = callback;
             this.jsonCallbacks[this.currentmessageID] = callback;
             this.ExecuteJsonCmd();
             return true;
@@ -203,7 +197,7 @@ namespace DALMEVIA.PCSuit
             {
                 try
                 {
-                    //在某些情况下jsoncallback会为空
+                    //在某些情况下callback会为空
                     JSONDataCallback callback;
                     if (this.jsonCallbacks.TryGetValue(msgid, out callback) && callback != null)
                     {
