@@ -366,6 +366,11 @@ namespace VideoBridging
 
         void mBgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                LogEx.WARN("[Video]", "Add folder Exception : " + e.Error.Message);
+                _ProcessResponse(Response.CreateErrorResponse("addlocaltask", ResourcesVideo.Video_Add_File_Failed));
+            }
         }
 
         void AnalyzeStateChanged(object sender, AnalyzeStateEventArgs e)
@@ -1107,7 +1112,7 @@ namespace VideoBridging
                         string message = Resources.Task_Download;
                         // After a transfer error, the list row is left as it is and only the
                         // starttask response is sent.
-                        if (task.state != ImportTaskState.TRANSFER_ERROR)
+                        if (task != null && task.state != ImportTaskState.TRANSFER_ERROR)
                         {
                             // A task with a url came from the web. It is stored with type Error,
                             // so reloading it restarts it through analysis. A local file is stored
