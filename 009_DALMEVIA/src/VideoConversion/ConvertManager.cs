@@ -286,17 +286,27 @@ namespace VideoConversion
                         if (!requestQueue.ContainsKey(task.TaskId))
                         {
                             // The task is put back if it was removed while the worker ran.
-                            // StartNextTask is not called on this path.
                             requestQueue.Add(task.TaskId, task);
                         }
                     }
+                    StartNextTask();
                 }
             }
             catch (Exception ex)
             {
-                // Any exception is only logged; the worker entry for the task may then stay in
-                // workers and keep holding a slot.
+                // Any exception is logged; the task is then marked ERROR, so a later stop does not stop
+                // the shared converter, and its worker entry is released so the slot can serve the next task.
                 LogEx.ERROR("ConvertManager", "ConvertWorkerThread failed " + ex.Message + ex.StackTrace);
+                ConvertTask failedTask = obj as ConvertTask;
+                if (failedTask != null)
+                {
+                    lock (lockObj)
+                    {
+                        failedTask.state = ConvertState.ERROR;
+                        workers.Remove(failedTask.TaskId);
+                    }
+                    StartNextTask();
+                }
             }
         }
 
@@ -400,6 +410,13 @@ namespace VideoConversion
         {
             lock (lockObj)
             {
+                foreach (ConvertTask queued in requestQueue.Values)
+                {
+                    if (queued.state == ConvertState.NEW)
+                    {
+                        queued.state = ConvertState.STOPPED;
+                    }
+                }
                 // StopTask can call StartNextTask, which can add to workers but not to
                 // requestQueue, so this loop's keys are not changed underneath it.
                 foreach (int taskId in requestQueue.Keys)
