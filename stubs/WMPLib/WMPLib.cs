@@ -20,6 +20,7 @@ namespace WMPLib
     public interface IWMPSettings
     {
         int volume { get; set; }
+        bool autoStart { get; set; }
     }
 
     public class WindowsMediaPlayerClass
@@ -33,9 +34,10 @@ namespace WMPLib
         class Settings : IWMPSettings
         {
             public int volume { get; set; }
+            public bool autoStart { get; set; }
         }
 
-        readonly Settings mSettings = new Settings { volume = 50 };
+        readonly Settings mSettings = new Settings { volume = 50, autoStart = true };
         string mUrl;
 
         public IWMPSettings settings
@@ -47,7 +49,7 @@ namespace WMPLib
 
         public double currentPosition { get; set; }
 
-        /// <summary>Setting a new URL loads that media, stopped at its start.</summary>
+        /// <summary>Setting a new URL loads that media at its start, playing when settings.autoStart is on (the default).</summary>
         public string URL
         {
             get { return mUrl; }
@@ -55,7 +57,7 @@ namespace WMPLib
             {
                 mUrl = value;
                 currentPosition = 0;
-                playState = WMPPlayState.wmppsStopped;
+                playState = mSettings.autoStart ? WMPPlayState.wmppsPlaying : WMPPlayState.wmppsStopped;
             }
         }
 

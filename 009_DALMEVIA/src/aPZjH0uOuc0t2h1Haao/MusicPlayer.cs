@@ -78,6 +78,7 @@ namespace aPZjH0uOuc0t2h1Haao
                 }
                 // Setting the URL loads the media. Play must still be called to start playback.
                 currentMedia = WindowsMediaPlayer.newMedia(value);
+                WindowsMediaPlayer.settings.autoStart = false;
                 WindowsMediaPlayer.URL = currentMedia.sourceURL;
                 Mci.State = State.STOP;
             }
