@@ -66,6 +66,33 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void Conversion_OfAVideoWhoseFileIsGone_LetsTheNextQueuedVideoConvert()
+        {
+            // ImportManager's one-slot converter: the second video's file is removed while the first converts; the third still converts.
+            string dir = Path.Combine(Path.GetTempPath(), "video-queue");
+            Directory.CreateDirectory(dir);
+            string[] names = { "first", "gone", "last" };
+            foreach (string name in names)
+            {
+                File.Copy(Path.Combine(RepoRoot(), "stubs/cloud/seed/files/clip.flv"), Path.Combine(dir, name + ".flv"), true);
+                File.Delete(Path.Combine(dir, name + ".mp4"));
+            }
+            Type managerType = typeof(ViewFactory).Assembly.GetType("VideoConversion.ConvertManager");
+            object manager = Activator.CreateInstance(managerType, dir, 1);
+            var states = new System.Collections.Concurrent.ConcurrentDictionary<int, string>();
+            EventHandler<EventArgs> changed = (s, e) => states[(int)e.GetType().GetField("TaskId").GetValue(e)] = e.GetType().GetField("state").GetValue(e).ToString();
+            EventInfo stateChanged = managerType.GetEvent("ConvertStateChanged2", BindingFlags.Instance | BindingFlags.NonPublic);
+            stateChanged.GetAddMethod(true).Invoke(manager, new object[] { Delegate.CreateDelegate(stateChanged.EventHandlerType, changed.Target, changed.Method) });
+            MethodInfo add = managerType.GetMethod("AddTask");
+            int[] ids = names.Select(n => (int)add.Invoke(manager, new object[] { Path.Combine(dir, n + ".flv"), Path.Combine(dir, n + ".mp4"), true })).ToArray();
+            File.Delete(Path.Combine(dir, "gone.flv"));
+            Pump(() => states.TryGetValue(ids[2], out string last) && last == "CONVERTED", 60000);
+            Assert.Equal("ERROR", states[ids[1]]);
+            Assert.Equal("CONVERTED", states.TryGetValue(ids[2], out string state) ? state : "never started");
+            Assert.True(File.Exists(Path.Combine(dir, "last.mp4")));
+        }
+
+        [Fact]
         public void TwoFolders_AddedOneAfterTheOther_BothAreListed()
         {
             // The folder picker's answers: a second folder is chosen while the first is still read.
