@@ -114,6 +114,23 @@ namespace DALMEVIA.Tests.Main
             Assert.NotNull(WaitFor(messages, m => Text(m, true).Contains("harbour"), 30000));
         }
 
+        [Fact]
+        public void Folder_GoneBeforeItIsRead_ReportsTheAddFailed()
+        {
+            // The folder picker's answer names a folder that was removed before the scan reads it.
+            string gone = Path.Combine(Path.GetTempPath(), "video-folder-gone-" + Guid.NewGuid().ToString("N"));
+            var messages = new List<CallbackMessageEventArgs>();
+            WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+            // Opened here before any phone: its next opening lists the phone's videos anew, as after a connect.
+            typeof(ViewFactory).GetMethod("MarkViewsOutdated", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.ANDROID_PHONE });
+            object controller = view.GetType().GetField("mTaskProvider", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+            controller.GetType().GetMethod("AddFolderCallback", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(controller, new object[] { true, gone, null });
+            Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"code\":500,")
+                && Text(m, false).Contains("\"action\":\"addlocaltask\""), 10000));
+        }
+
         /// <summary>
         /// A link straight to a video file is analysed on the spot; added again (the page's "add it
         /// again?" answered yes), it is analysed a second time.
