@@ -131,6 +131,23 @@ namespace DALMEVIA.Tests.Main
                 && Text(m, false).Contains("\"action\":\"addlocaltask\""), 10000));
         }
 
+        [Fact]
+        public void WebLink_StartedAgainAfterItsAnalysisFailed_AnswersStarted()
+        {
+            // A page link the cloud stand-in finds no video in, started again once the tasks page shows its analysis failed (status 1).
+            string url = "http://127.0.0.1:18080/no-video-" + Guid.NewGuid().ToString("N") + ".html";
+            var messages = new List<CallbackMessageEventArgs>();
+            OpenView(ViewFactory.ViewType.TASK, "task", messages);
+            WebView view = OpenView(ViewFactory.ViewType.VIDEO, "video", messages);
+            RouteRequest(view, "video", "addinternettask", "{\"url\":\"" + url + "\"}");
+            CallbackMessageEventArgs failed = WaitFor(messages, m => Text(m, false).Contains(url) && Text(m, false).Contains("\"status\":1,"), 20000);
+            Assert.NotNull(failed);
+            RouteRequest(view, "video", "starttask", "{\"TaskId\":" + Regex.Match(failed.Arg, "\"id\":\"(\\d+)\"").Groups[1].Value + "}");
+            CallbackMessageEventArgs started = WaitFor(messages, m => Text(m, false).Contains("\"action\":\"starttask\""), 10000);
+            Assert.NotNull(started);
+            Assert.Contains("\"code\":200,", started.Arg);
+        }
+
         /// <summary>
         /// A link straight to a video file is analysed on the spot; added again (the page's "add it
         /// again?" answered yes), it is analysed a second time.
