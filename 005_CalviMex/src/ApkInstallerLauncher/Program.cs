@@ -14,7 +14,6 @@ namespace ApkInstallerLauncher
     static class Program
     {
         [STAThread]
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static void Main(String[] args)
         {
             // Resources and the helper are resolved relative to the working directory, so pin it
@@ -39,7 +38,6 @@ namespace ApkInstallerLauncher
         }
 
         //extract the protocol helper from the resources and run it, unless the protocol is already registered.
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static void RegisterProtocolHandler()
         {
             try
@@ -86,7 +84,6 @@ namespace ApkInstallerLauncher
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static bool IsProtocolHelperResource(String resourceName)
         {
             // Manifest resource names carry a namespace prefix, so match on the ending.

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using Video.VideoParserTemplate;
 using CoreUtils.Network.Utilitis;
 using System.Security.Permissions;
-using System.Runtime.CompilerServices;
 
 namespace Video
 {
     [Serializable()]
     public class VideoInfoParser : IVideoInfoParser
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<InfoPair> ParseInfo(string QueryUrl, string QueryContext)
         {
             List<InfoPair> infoTemplateList = VideoInfoTemplateFactory.GetVideoInfoTemplate(QueryUrl, QueryContext);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 
 namespace Video
@@ -12,7 +11,6 @@ namespace Video
     /// </summary>
     class videoTest
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Main(string[] args)
         {
             videoTest.TestKu6DownloadPath();
@@ -20,20 +18,17 @@ namespace Video
             Console.Read();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void PrintCombinedPath()
         {
             string str = Path.Combine(Path.Combine("d:/a", "abc"), "c");
             Console.WriteLine(str);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void PrintSampleText()
         {
             Console.WriteLine("【拍客");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void TestKu6DownloadPath()
         {
             string str = "http://v.ku6.com/show/1YcCYpLOuG8LpxOh.html";
@@ -56,7 +51,6 @@ namespace Video
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void TestExtensionMatch()
         {
             // Prints ".mp4", the first group of the first match.
@@ -65,7 +59,6 @@ namespace Video
             Console.Read();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetFirstGroup(string matchRegex, string subject)
         {
             // With IgnorePatternWhitespace, literal spaces in a pattern are ignored, so a pattern
@@ -80,7 +73,6 @@ namespace Video
             return item.Value;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void TestYoukuDescription()
         {
             string str = "http://v.youku.com/v_playlist/f4383908o1p0.html";
@@ -94,7 +86,6 @@ namespace Video
             Console.Read();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void TestSinaInfo()
         {
             string str = "http://video.sina.com.cn/starshow/2010-05-08/18.html?opsubject_id=top1";
@@ -128,7 +119,6 @@ namespace Video
             Console.Read();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static List<string> getRegexAsSingleLine(string Pattern, string Content)
         {
             List<string> strs = new List<string>();

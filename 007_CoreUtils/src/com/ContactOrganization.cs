@@ -19,7 +19,6 @@ namespace com {
       /// </summary>
       private static readonly ContactOrganization defaultInstance = new Builder().BuildPartial();
       // Constructors and field accessors.
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public ContactOrganization() {
         // Strings start as "", so the getters never return null, even for absent fields.
         company_ = "";
@@ -35,23 +34,19 @@ namespace com {
 
       public static ContactOrganization DefaultInstance
       {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get {
           return defaultInstance;
         }
       }
 
       public override ContactOrganization DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return defaultInstance; }
       }
 
       protected override ContactOrganization ThisMessage {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       static ContactOrganization() {
         // Reading Contact.Descriptor forces that type's static initializer to run before this
         // class is first used. The comparison's result is discarded, because only the read
@@ -82,11 +77,9 @@ namespace com {
       private bool hasId;
       private long id_ = 0L;
       public bool HasId {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasId; }
       }
       public long Id {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return id_; }
       }
 
@@ -94,11 +87,9 @@ namespace com {
       private bool hasCompany;
       private string company_;
       public bool HasCompany {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasCompany; }
       }
       public string Company {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return company_; }
       }
 
@@ -110,11 +101,9 @@ namespace com {
       /// </summary>
       private global::com.norvitec.pmp.models.ContactOrganization.Types.Type type_ = global::com.norvitec.pmp.models.ContactOrganization.Types.Type.CO_WORK;
       public bool HasType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasType; }
       }
       public global::com.norvitec.pmp.models.ContactOrganization.Types.Type Type {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return type_; }
       }
 
@@ -122,11 +111,9 @@ namespace com {
       private bool hasLabel;
       private string label_;
       public bool HasLabel {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasLabel; }
       }
       public string Label {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return label_; }
       }
 
@@ -134,11 +121,9 @@ namespace com {
       private bool hasTitle;
       private string title_;
       public bool HasTitle {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasTitle; }
       }
       public string Title {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return title_; }
       }
 
@@ -146,11 +131,9 @@ namespace com {
       private bool hasDepartment;
       private string department_;
       public bool HasDepartment {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasDepartment; }
       }
       public string Department {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return department_; }
       }
 
@@ -158,11 +141,9 @@ namespace com {
       private bool hasJobDescription;
       private string jobDescription_;
       public bool HasJobDescription {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasJobDescription; }
       }
       public string JobDescription {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return jobDescription_; }
       }
 
@@ -170,11 +151,9 @@ namespace com {
       private bool hasSymbol;
       private string symbol_;
       public bool HasSymbol {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasSymbol; }
       }
       public string Symbol {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return symbol_; }
       }
 
@@ -182,11 +161,9 @@ namespace com {
       private bool hasPhoneticName;
       private string phoneticName_;
       public bool HasPhoneticName {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasPhoneticName; }
       }
       public string PhoneticName {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return phoneticName_; }
       }
 
@@ -194,11 +171,9 @@ namespace com {
       private bool hasOfficeLocation;
       private string officeLocation_;
       public bool HasOfficeLocation {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasOfficeLocation; }
       }
       public string OfficeLocation {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return officeLocation_; }
       }
 
@@ -206,11 +181,9 @@ namespace com {
       private bool hasIsPrimary;
       private int isPrimary_ = 0;
       public bool HasIsPrimary {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasIsPrimary; }
       }
       public int IsPrimary {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return isPrimary_; }
       }
       
@@ -219,7 +192,6 @@ namespace com {
       /// missing data.
       /// </summary>
       public override bool IsInitialized {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get {
           return true;
         }
@@ -230,7 +202,6 @@ namespace com {
       /// unset field takes no bytes. This must match SerializedSize field for field, or any byte
       /// count taken from SerializedSize won't match what is written.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override void WriteTo(pb::CodedOutputStream output) {
         int size = SerializedSize;
         if (HasId) {
@@ -283,7 +254,6 @@ namespace com {
       /// against 2 for IsPrimary = 1.
       /// </summary>
       public override int SerializedSize {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get {
           int size = memoizedSerializedSize;
           if (size != -1) return size;
@@ -332,7 +302,6 @@ namespace com {
       /// does, so equal messages hash equal. Because the mix is XOR, two set string fields with the
       /// same text cancel each other out.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override int GetHashCode() {
         int hash = GetType().GetHashCode();
         if (hasId) hash ^= id_.GetHashCode();
@@ -349,7 +318,6 @@ namespace com {
         return hash;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override bool Equals(object obj) {
         // Null, or an object of any other type, compares unequal.
         ContactOrganization other = obj as ContactOrganization;
@@ -370,7 +338,6 @@ namespace com {
         return true;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override void PrintTo(global::System.IO.TextWriter writer) {
         // The printed names are the snake_case field names, not the C# property names.
         PrintField("id", hasId, id_, writer);
@@ -392,27 +359,21 @@ namespace com {
       /// Every ParseFrom overload merges into a fresh builder and builds it. Fields absent from the
       /// input stay unset with their defaults.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactOrganization ParseFrom(pb::ByteString data) {
         return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactOrganization ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
         return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactOrganization ParseFrom(byte[] data) {
         return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactOrganization ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
         return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactOrganization ParseFrom(global::System.IO.Stream input) {
         return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactOrganization ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
         return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
       }
@@ -420,29 +381,21 @@ namespace com {
       /// Expects a varint byte count before the message bytes, and reads only that many bytes as
       /// this message.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactOrganization ParseDelimitedFrom(global::System.IO.Stream input) {
         return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactOrganization ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
         return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactOrganization ParseFrom(pb::CodedInputStream input) {
         return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactOrganization ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Builder CreateBuilder() { return new Builder(); }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder ToBuilder() { return CreateBuilder(this); }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder CreateBuilderForType() { return new Builder(); }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Builder CreateBuilder(ContactOrganization prototype) {
         return new Builder().MergeFrom(prototype);
       }
@@ -456,17 +409,14 @@ namespace com {
       public sealed class Builder : pb::GeneratedBuilderLite<ContactOrganization, Builder> {
         private ContactOrganization result;
 
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder() {
           result = new ContactOrganization();
         }
         
         protected override Builder ThisBuilder {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return this; }
         }
         protected override ContactOrganization MessageBeingBuilt {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result; }
         }
         
@@ -474,7 +424,6 @@ namespace com {
         /// Replaces the message instead of resetting each field, which also makes a builder usable
         /// again after Build.
         /// </summary>
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder Clear() {
           result = new ContactOrganization();
           return this;
@@ -485,13 +434,11 @@ namespace com {
         /// message. Later changes to either builder don't affect the other. After Build, there is
         /// no message left to copy.
         /// </summary>
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder Clone() {
           return new Builder().MergeFrom(result);
         }
 
         public override ContactOrganization DefaultInstanceForType {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return global::com.norvitec.pmp.models.ContactOrganization.DefaultInstance; }
         }
         
@@ -500,7 +447,6 @@ namespace com {
         /// changes the returned object afterwards. A second call throws. Until Clear gives the
         /// builder a new message, its setters and getters fail on the null reference.
         /// </summary>
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override ContactOrganization BuildPartial() {
           if (result == null) {
             throw new global::System.InvalidOperationException("build() has already been called on this Builder");
@@ -510,7 +456,6 @@ namespace com {
           return returnMe;
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder MergeFrom(pb::IMessageLite other) {
           // A ContactOrganization goes to the typed merge below; a message of any other type goes
           // to the base merge.
@@ -522,7 +467,6 @@ namespace com {
           }
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder MergeFrom(ContactOrganization other) {
           // == here compares references, because this class defines no operator. It is a shortcut
           // for the shared empty instance; any other instance with no fields set changes nothing
@@ -566,14 +510,12 @@ namespace com {
           return this;
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder MergeFrom(pb::CodedInputStream input) {
           // With the empty registry, no extensions are recognized, so their tags fall to the
           // default case.
           return MergeFrom(input, pb::ExtensionRegistry.Empty);
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
           // Reads one tag after another until the input ends. Each tag is (field number << 3) |
           // wire type. So field 1 as a varint is 1<<3|0 = 8, field 2 as a length-prefixed string
@@ -663,23 +605,18 @@ namespace com {
         /// These getters read the message being built, so they fail once Build has handed it out.
         /// </summary>
         public bool HasId {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasId; }
         }
         public long Id {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.Id; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetId(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetId(long value) {
           // Any long, including 0, marks Id as present. Only ClearId makes it absent again.
           result.hasId = true;
           result.id_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearId() {
           result.hasId = false;
           result.id_ = 0L;
@@ -687,16 +624,12 @@ namespace com {
         }
         
         public bool HasCompany {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasCompany; }
         }
         public string Company {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.Company; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetCompany(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetCompany(string value) {
           // Null is rejected here, so a string field is never null. To unset the field, use
           // ClearCompany, which clears the flag and restores "". The other string setters follow
@@ -706,7 +639,6 @@ namespace com {
           result.company_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearCompany() {
           result.hasCompany = false;
           result.company_ = "";
@@ -714,22 +646,17 @@ namespace com {
         }
         
         public bool HasType {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasType; }
         }
         public global::com.norvitec.pmp.models.ContactOrganization.Types.Type Type {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.Type; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetType(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetType(global::com.norvitec.pmp.models.ContactOrganization.Types.Type value) {
           result.hasType = true;
           result.type_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearType() {
           result.hasType = false;
           result.type_ = global::com.norvitec.pmp.models.ContactOrganization.Types.Type.CO_WORK;
@@ -737,23 +664,18 @@ namespace com {
         }
         
         public bool HasLabel {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasLabel; }
         }
         public string Label {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.Label; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetLabel(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetLabel(string value) {
           pb::ThrowHelper.ThrowIfNull(value, "value");
           result.hasLabel = true;
           result.label_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearLabel() {
           result.hasLabel = false;
           result.label_ = "";
@@ -761,23 +683,18 @@ namespace com {
         }
         
         public bool HasTitle {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasTitle; }
         }
         public string Title {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.Title; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetTitle(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetTitle(string value) {
           pb::ThrowHelper.ThrowIfNull(value, "value");
           result.hasTitle = true;
           result.title_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearTitle() {
           result.hasTitle = false;
           result.title_ = "";
@@ -785,23 +702,18 @@ namespace com {
         }
         
         public bool HasDepartment {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasDepartment; }
         }
         public string Department {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.Department; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetDepartment(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetDepartment(string value) {
           pb::ThrowHelper.ThrowIfNull(value, "value");
           result.hasDepartment = true;
           result.department_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearDepartment() {
           result.hasDepartment = false;
           result.department_ = "";
@@ -809,23 +721,18 @@ namespace com {
         }
         
         public bool HasJobDescription {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasJobDescription; }
         }
         public string JobDescription {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.JobDescription; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetJobDescription(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetJobDescription(string value) {
           pb::ThrowHelper.ThrowIfNull(value, "value");
           result.hasJobDescription = true;
           result.jobDescription_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearJobDescription() {
           result.hasJobDescription = false;
           result.jobDescription_ = "";
@@ -833,23 +740,18 @@ namespace com {
         }
         
         public bool HasSymbol {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasSymbol; }
         }
         public string Symbol {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.Symbol; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetSymbol(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetSymbol(string value) {
           pb::ThrowHelper.ThrowIfNull(value, "value");
           result.hasSymbol = true;
           result.symbol_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearSymbol() {
           result.hasSymbol = false;
           result.symbol_ = "";
@@ -857,23 +759,18 @@ namespace com {
         }
         
         public bool HasPhoneticName {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasPhoneticName; }
         }
         public string PhoneticName {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.PhoneticName; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetPhoneticName(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetPhoneticName(string value) {
           pb::ThrowHelper.ThrowIfNull(value, "value");
           result.hasPhoneticName = true;
           result.phoneticName_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearPhoneticName() {
           result.hasPhoneticName = false;
           result.phoneticName_ = "";
@@ -881,23 +778,18 @@ namespace com {
         }
         
         public bool HasOfficeLocation {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasOfficeLocation; }
         }
         public string OfficeLocation {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.OfficeLocation; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetOfficeLocation(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetOfficeLocation(string value) {
           pb::ThrowHelper.ThrowIfNull(value, "value");
           result.hasOfficeLocation = true;
           result.officeLocation_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearOfficeLocation() {
           result.hasOfficeLocation = false;
           result.officeLocation_ = "";
@@ -905,26 +797,21 @@ namespace com {
         }
         
         public bool HasIsPrimary {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasIsPrimary; }
         }
         public int IsPrimary {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.IsPrimary; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetIsPrimary(value); }
         }
         /// <summary>
         /// IsPrimary is an int, not a bool. Any value is kept as given and written as an int32
         /// varint under tag 88.
         /// </summary>
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetIsPrimary(int value) {
           result.hasIsPrimary = true;
           result.isPrimary_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearIsPrimary() {
           result.hasIsPrimary = false;
           result.isPrimary_ = 0;

@@ -4,7 +4,6 @@ namespace AutoStartTasks {
     using InstallItems;
     using System;
     using System.Collections.Generic;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Task queue that runs one task at a time and tracks how many auto-start tasks have run, for
@@ -18,7 +17,6 @@ namespace AutoStartTasks {
 
         public event EventHandler<EventArgs> TasksFinished;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static AutoStartTaskManager GetInstance()
         {
             if (mInstance == null)
@@ -28,7 +26,6 @@ namespace AutoStartTasks {
             return mInstance;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private AutoStartTaskManager()
         {
             // Only one task runs at a time.
@@ -41,7 +38,6 @@ namespace AutoStartTasks {
         /// Each collection is locked separately, and its keys are gathered first so the dictionary
         /// is not changed while it is being enumerated.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RemoveHiddenTasks()
         {
             lock (base.mTaskRunning)
@@ -102,7 +98,6 @@ namespace AutoStartTasks {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override int AddTask(Task task, bool autoStart)
         {
             if (autoStart)
@@ -113,7 +108,6 @@ namespace AutoStartTasks {
             return base.AddTask(task, autoStart);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool StartMoreTask()
         {
             if (this.mIsTaskExited)
@@ -139,7 +133,6 @@ namespace AutoStartTasks {
             return flag;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void GetAutoStartProgress(out int index, out int total, out int percent)
         {
             index = this.mAutoStartTaskIndex;
@@ -156,7 +149,6 @@ namespace AutoStartTasks {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Exit()
         {
             // Set before base.Exit so that StartMoreTask starts nothing more once exit has begun.

@@ -1,7 +1,6 @@
 using DALMEVIA.PCSuit;
 using CoreUtils.Common;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 namespace BackupRestore
 {
@@ -17,7 +16,6 @@ namespace BackupRestore
         /// </summary>
         private static BackupRestoreAdapter instance = null;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static BackupRestoreAdapter GetInstance()
         {
             if (instance == null)
@@ -28,7 +26,6 @@ namespace BackupRestore
             return instance;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private BackupRestoreAdapter()
         {
 
@@ -39,7 +36,6 @@ namespace BackupRestore
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override int GetCmdID(string str)
         {
             int value = -1;
@@ -99,7 +95,6 @@ namespace BackupRestore
         /// </summary>
         /// <param name="nMessageID"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override string GetRetCmd(int nMessageID)
         {
             string str = null;
@@ -172,7 +167,6 @@ namespace BackupRestore
         /// </summary>
         /// <param name="nID"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void RemoveMsgID(int nID, int nMsgId)
         {
             if (nID != (int)CommandSet201_300.CMD_PC_PROGRESS)//nID不等于CMD_PC_PROGRESS

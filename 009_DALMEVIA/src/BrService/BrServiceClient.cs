@@ -50,7 +50,6 @@ namespace BrService
         /// Replaces every subscriber added through ExceptionResponse with this single handler; a
         /// null argument removes them all.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetExceptionHandler(ErrorHandler handler)
         {
             this.mExceptionResponseEvent = null;
@@ -61,14 +60,12 @@ namespace BrService
         /// Replaces every subscriber added through BackupMessageResponse with this single handler,
         /// including any that were added with +=.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetBackupHandler(ActionResponseHandler handler)
         {
             this.mBackupMessageResponseEvent = null;
             this.mBackupMessageResponseEvent = handler;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetPausedFilePath(string filePath)
         {
             mPausedFilePath = filePath;
@@ -78,7 +75,6 @@ namespace BrService
         /// Returns the stored path and clears it, so a second call returns "" until
         /// SetPausedFilePath is called again.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string TakePausedFilePath()
         {
             string filePath = mPausedFilePath;
@@ -88,12 +84,12 @@ namespace BrService
 
         public event ActionResponseHandler InterruptedTaskResponse
         {
-            [MethodImpl(MethodImplOptions.Synchronized | MethodImplOptions.NoInlining)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
                 this.mHasInterruptedTaskResponseEvent = (ActionResponseHandler) Delegate.Combine(this.mHasInterruptedTaskResponseEvent, value);
             }
-            [MethodImpl(MethodImplOptions.Synchronized | MethodImplOptions.NoInlining)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
                 this.mHasInterruptedTaskResponseEvent = (ActionResponseHandler) Delegate.Remove(this.mHasInterruptedTaskResponseEvent, value);
@@ -102,12 +98,12 @@ namespace BrService
 
         public event ProgressHandler PausedInfoResponse
         {
-            [MethodImpl(MethodImplOptions.Synchronized | MethodImplOptions.NoInlining)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
                 this.mGetPausedInfoResponseEvent = (ProgressHandler) Delegate.Combine(this.mGetPausedInfoResponseEvent, value);
             }
-            [MethodImpl(MethodImplOptions.Synchronized | MethodImplOptions.NoInlining)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
                 this.mGetPausedInfoResponseEvent = (ProgressHandler) Delegate.Remove(this.mGetPausedInfoResponseEvent, value);
@@ -116,12 +112,12 @@ namespace BrService
 
         public event ActionResponseHandler BackupMessageResponse
         {
-            [MethodImpl(MethodImplOptions.Synchronized | MethodImplOptions.NoInlining)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
                 this.mBackupMessageResponseEvent = (ActionResponseHandler) Delegate.Combine(this.mBackupMessageResponseEvent, value);
             }
-            [MethodImpl(MethodImplOptions.Synchronized | MethodImplOptions.NoInlining)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
                 this.mBackupMessageResponseEvent = (ActionResponseHandler) Delegate.Remove(this.mBackupMessageResponseEvent, value);
@@ -130,12 +126,12 @@ namespace BrService
 
         public event ActionResponseHandler RestoreMessageResponse
         {
-            [MethodImpl(MethodImplOptions.Synchronized | MethodImplOptions.NoInlining)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
                 this.mRestoreMessageResponseEvent = (ActionResponseHandler) Delegate.Combine(this.mRestoreMessageResponseEvent, value);
             }
-            [MethodImpl(MethodImplOptions.Synchronized | MethodImplOptions.NoInlining)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
                 this.mRestoreMessageResponseEvent = (ActionResponseHandler) Delegate.Remove(this.mRestoreMessageResponseEvent, value);
@@ -144,19 +140,18 @@ namespace BrService
 
         public event ErrorHandler ExceptionResponse
         {
-            [MethodImpl(MethodImplOptions.Synchronized | MethodImplOptions.NoInlining)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
                 this.mExceptionResponseEvent = (ErrorHandler) Delegate.Combine(this.mExceptionResponseEvent, value);
             }
-            [MethodImpl(MethodImplOptions.Synchronized | MethodImplOptions.NoInlining)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
                 this.mExceptionResponseEvent = (ErrorHandler) Delegate.Remove(this.mExceptionResponseEvent, value);
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private BrServiceClient()
         {
             // Four-byte tag cached once because every frame repeats it.
@@ -174,7 +169,6 @@ namespace BrService
         /// Runs on a thread-pool thread, so the backup handler can receive TimeOut concurrently
         /// with a reply being handled in OnDataReceived.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTimerElapsed(object sender, ElapsedEventArgs e)
         {
             if (this.mBackupMessageResponseEvent != null)
@@ -188,7 +182,6 @@ namespace BrService
         /// Creates the instance lazily on first call. There is no lock, so callers should make the
         /// first call from one thread.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static BrServiceClient GetInstance()
         {
             if (mInstance == null)
@@ -198,7 +191,6 @@ namespace BrService
             return mInstance;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnDataReceivedError(int code)
         {
             if (this.mExceptionResponseEvent != null)
@@ -207,12 +199,10 @@ namespace BrService
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnDataSent(int code)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnDataSendError(int code)
         {
             if (this.mExceptionResponseEvent != null)
@@ -221,12 +211,10 @@ namespace BrService
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Refresh()
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool DeleteEBookItem(string path)
         {
             int msgId = -1;
@@ -235,7 +223,6 @@ namespace BrService
             return base.SendData(msgBuffer);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void WriteBytes(Stream stream, byte[] bytes)
         {
             stream.Write(bytes, 0, bytes.Length);
@@ -245,7 +232,6 @@ namespace BrService
         /// Fills the header and sets an empty body. Callers that carry parameters replace that body
         /// afterwards with SetBody.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BuildRequestHeader(ref Request.Builder requestBuilder, string token, string serviceUri)
         {
             RequestHeader.Builder builder = RequestHeader.CreateBuilder();
@@ -266,7 +252,6 @@ namespace BrService
             requestBuilder.SetBody(builder2.Build());
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddStringParameter(ref RequestBody.Builder bodyBuilder, string key, string text)
         {
             KeyValue.Builder builder = KeyValue.CreateBuilder();
@@ -276,7 +261,6 @@ namespace BrService
             bodyBuilder.AddParameters(builder.Build());
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddSpecParameter(ref RequestBody.Builder bodyBuilder, string key, BRSpec spec)
         {
             KeyValue.Builder builder = KeyValue.CreateBuilder();
@@ -291,7 +275,6 @@ namespace BrService
         /// must be read before SendXxxCommand increments it, because it is also the header token
         /// and the key to the reply.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private byte[] PackRequest(Request request)
         {
             MemoryStream stream = new MemoryStream();
@@ -305,7 +288,6 @@ namespace BrService
         /// Returns false without sending when action is null. Sending any command cancels a pending
         /// timeout.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SendSimpleCommand(string action)
         {
             if (action == null)
@@ -346,7 +328,6 @@ namespace BrService
         /// Returns false when action or fileName is null. Only the start action arms the timeout,
         /// and BuildFileRequest does that.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SendFileCommand(string action, string fileName)
         {
             if ((action == null) || (fileName == null))
@@ -380,7 +361,6 @@ namespace BrService
         /// <summary>
         /// Returns false when action or fileName is null; spec is serialized as given.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SendSpecCommand(string action, string fileName, BRSpec spec)
         {
             if ((action == null) || (fileName == null))
@@ -414,7 +394,6 @@ namespace BrService
         /// <summary>
         /// Body carries "file_name" as UTF-8 and "brspec" as the serialized spec, in that order.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private byte[] BuildSpecRequest(string action, string fileName, BRSpec spec)
         {
             Request.Builder builder = Request.CreateBuilder();
@@ -427,7 +406,6 @@ namespace BrService
             return this.PackRequest(request);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private byte[] BuildFileRequest(string action, string fileName)
         {
             Request.Builder builder = Request.CreateBuilder();
@@ -445,7 +423,6 @@ namespace BrService
             return this.PackRequest(request);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private byte[] BuildSimpleRequest(string action)
         {
             Request.Builder builder = Request.CreateBuilder();
@@ -458,7 +435,6 @@ namespace BrService
         /// Reply layout: 4-byte message id, then a serialized Response. Replies of 4 bytes or fewer
         /// are logged and dropped.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void OnDataReceived(byte[] data)
         {
             int messageId = -1;
@@ -612,7 +588,6 @@ namespace BrService
         /// Otherwise it builds a paused BACKUP progress with one CONTACT item, where 0 of 1 are
         /// finished and the current index is 0.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public BRProgress TakePausedProgress(BRServiceType serviceType)
         {
             if ((mPausedProgress != null) && (mPausedProgress.Type == serviceType))
@@ -636,7 +611,6 @@ namespace BrService
             return builder.Build();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static BrServiceClient()
         {
             mPausedProgress = null;

@@ -1,7 +1,6 @@
 namespace ConnectionEvents {
     using InstallItems;
     using System;
-    using System.Runtime.CompilerServices;
     using DALMEVIA.PCSuit.Adapter.AppMan;
 
     internal class ConnectionFinishedArgs : EventArgs {
@@ -9,7 +8,6 @@ namespace ConnectionEvents {
         public int taskId;
         public ConnectedType connectedType;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ConnectionFinishedArgs()
         {
             // -1 means no task is assigned.

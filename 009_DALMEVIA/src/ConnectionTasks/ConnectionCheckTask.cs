@@ -2,7 +2,6 @@ namespace ConnectionTasks {
     using InstallItems;
     using ConnectionEvents;
     using CoreUtils.TaskMgr;
-    using System.Runtime.CompilerServices;
     using ErrorEvents;
     using DALMEVIA.PCSuit.Adapter.AppMan;
     using DALMEVIA.PCSuit.Network.ConnectionService;
@@ -14,13 +13,11 @@ namespace ConnectionTasks {
     internal class ConnectionCheckTask : Task {
         public InstallTaskItem taskItem;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ConnectionCheckTask(InstallTaskItem item)
         {
             this.taskItem = item;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Run()
         {
             ConnectionFinishedArgs finishArgs = new ConnectionFinishedArgs();
@@ -59,7 +56,6 @@ namespace ConnectionTasks {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Dispose()
         {
         }

@@ -6,11 +6,9 @@ namespace Dispatch {
     internal class CallbackDispatcher {
         private static CallbackDispatcher mInstance;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private CallbackDispatcher() {
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static CallbackDispatcher GetInstance() {
             if (mInstance == null) {
                 mInstance = new CallbackDispatcher();
@@ -18,7 +16,6 @@ namespace Dispatch {
             return mInstance;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void DispatchMessage(DALMEVIA.PCSuit.CallbackMessageEventArgs args, DALMEVIA.PCSuit.BackupForm backupForm, 
 DALMEVIA.PCSuit.RestoreForm restoreForm) {
             try {
@@ -65,7 +62,6 @@ DALMEVIA.PCSuit.RestoreForm restoreForm) {
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void InstallUpdate() {
             try {
                 if (!DALMEVIA.PCSuit.AutoUpgradeForm.IsAutoUpgradeShowed) {
@@ -83,35 +79,30 @@ DALMEVIA.PCSuit.RestoreForm restoreForm) {
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessWelcome(DALMEVIA.PCSuit.CallbackMessageEventArgs args) {
             if (args.View != null) {
                 ((DALMEVIA.PCSuit.View.Welcome.WelcomeView)args.View).ProcessResponse(args.Arg);
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessVideo(DALMEVIA.PCSuit.CallbackMessageEventArgs args) {
             if (args.View != null) {
                 ((DALMEVIA.PCSuit.View.Video.VideoView)args.View).ProcessResponse(args.Arg);
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessEBook(DALMEVIA.PCSuit.CallbackMessageEventArgs args) {
             if (args.View != null) {
                 ((DALMEVIA.PCSuit.View.EBook.EBookView)args.View).ProcessResponse(args.Arg);
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessPhoto(DALMEVIA.PCSuit.CallbackMessageEventArgs args) {
             if (args.View != null) {
                 ((DALMEVIA.PCSuit.View.Photo.PhotoView)args.View).ProcessResponse(args.Arg);
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessTasks(DALMEVIA.PCSuit.CallbackMessageEventArgs args) {
             if (args.View != null) {
                 ((DALMEVIA.PCSuit.View.TaskViewer.TasksStatusView)args.View).
@@ -119,28 +110,24 @@ ProcessResponse(args.Arg);
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessContacts(DALMEVIA.PCSuit.CallbackMessageEventArgs args) {
             if (args.View != null) {
                 ((DALMEVIA.PCSuit.View.Contacts.ContactView)args.View).ProcessResponse(args.Arg);
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessSms(DALMEVIA.PCSuit.CallbackMessageEventArgs args) {
             if (args.View != null) {
                 ((DALMEVIA.PCSuit.View.Sms.SMSListView)args.View).ProcessResponse(args.Arg);
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessBackup(DALMEVIA.PCSuit.CallbackMessageEventArgs args, DALMEVIA.PCSuit.BackupForm backupForm) {
             if (backupForm != null) {
                 backupForm.OnData(args);
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessRestore(DALMEVIA.PCSuit.CallbackMessageEventArgs args, DALMEVIA.PCSuit.RestoreForm restoreForm) {
             if (restoreForm != null) {
                 if (args.Operation == "restore_failed") {
@@ -152,12 +139,10 @@ ProcessResponse(args.Arg);
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessAppManagement(DALMEVIA.PCSuit.CallbackMessageEventArgs args) {
             ((DALMEVIA.PCSuit.AppManagementView)args.View).ProcessResponse(args.Arg);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ProcessMusic(DALMEVIA.PCSuit.CallbackMessageEventArgs args) {
             // Which music view method runs depends only on whether ErrCode is set.
             if (args.View != null) {

@@ -78,7 +78,6 @@ namespace FileTransfer
 		#region Property
 		public FileTransfer2.FileTransferTask TaskItem
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return this.taskItem;
@@ -89,12 +88,12 @@ namespace FileTransfer
 		{
 			// Synchronized locks the instance, so adding and removing handlers cannot race each
 			// other.
-			[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
+			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
 				TransferProgressEvent += value;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
+			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
 				TransferProgressEvent -= value;
@@ -103,7 +102,6 @@ namespace FileTransfer
 		#endregion
 
 		#region Constructor
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public FileTransferTask(FileTransfer2.FileTransferTask d)
 		{
 			this.taskItem = d;
@@ -120,7 +118,6 @@ namespace FileTransfer
 		#endregion
 
 		#region Call Back
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SyncCentre_UpdateScanProduceCompleted(object sender, EventArgs e)
 		{
 			// The flag makes each clearing of isScanCallbackCompleted produce a single Stop and
@@ -139,7 +136,6 @@ namespace FileTransfer
 		/// <summary>
 		/// 连接模式初始化
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InitConnectMode()
 		{
 			DeviceConnectionStatus tempConnectMode = this.multiDeviceStatus.GetConnectedStatus();
@@ -166,7 +162,6 @@ namespace FileTransfer
 		/// <summary>
 		/// 应用安全信息检查
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool CheckAppSecurityInfo()
 		{
 			bool ret = true;
@@ -201,7 +196,6 @@ namespace FileTransfer
 		/// </summary>
 		/// <param name="defineMessage"></param>
 		/// <param name="secInfo"></param>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void PopupTaskProgress(String defineMessage, List<AppMarketUpgrade.SecurityInfo> secInfo)
 		{
 			// Nothing is raised unless the task is shown in the task view and someone is
@@ -228,7 +222,6 @@ namespace FileTransfer
 
 		#region Public Method -- from base class
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Run()
 		{
 			try
@@ -372,7 +365,6 @@ namespace FileTransfer
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ConvertFullPath(ref string oldP)
 		{
 			// Phone paths need '/'. A null path is left as it is.
@@ -382,7 +374,6 @@ namespace FileTransfer
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ConvertSDCardPath(ref string oldP) //如果是需要发送到SDCard or 从 SDcard 拉取 file，需要把路径转换
 		{
 			if (oldP.StartsWith("/sdcard"))
@@ -408,7 +399,6 @@ namespace FileTransfer
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Stop()
 		{
 			LogEx.TRACE("[Provider]", string.Format("[Transfer Task {0}] Stop Task",
@@ -501,7 +491,6 @@ namespace FileTransfer
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SendFileComplete(string oldPath, string newPath, FileTransferStatusCode statusCode) //传输完成的回调
 		{
 			DALMEVIA.PCSuit.View.ViewUtils.UpdateSdCardInfo();
@@ -733,7 +722,6 @@ namespace FileTransfer
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void URI2Progressed(string fromPath, string toPath, int progressVal)  // PercentPerfile in Threadmanager delcare
 		{
 			try
@@ -774,7 +762,6 @@ namespace FileTransfer
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void TransferTaskOnError(int errorCode)
 		{
 			LogEx.TRACE("[Provider]", string.Format("[Transfer Task {0}] Error Task (ErrorCode {1})",
@@ -818,7 +805,6 @@ namespace FileTransfer
 				TransferCompleteCallback.Invoke(null, null, FileTransferStatusCode.EXCEPTION);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Dispose()
 		{
 		}

@@ -7,21 +7,18 @@ namespace Ht8vt6Itc4Z9L5WcqXy {
         private string command;
         private string argument;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal PopupCommand(string command, string argument) {
             this.command = command;
             this.argument = argument;
         }
 
         internal string CMD {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
                 return command;
             }
         }
 
         internal string ARG {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
                 return argument;
             }

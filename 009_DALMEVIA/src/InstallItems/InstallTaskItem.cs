@@ -1,6 +1,5 @@
 namespace InstallItems {
     using DALMEVIA.PCSuit;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Describes one APK to install.
@@ -15,7 +14,6 @@ namespace InstallItems {
         public int mNetworkId;
         public bool mIsReinstall;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public InstallTaskItem()
         {
             // -1 means the size is not known.

@@ -12,7 +12,6 @@ using CoreUtils.Async;
 using CoreUtils.Common;
 using System.Runtime.InteropServices;
 using System.Globalization;
-using System.Runtime.CompilerServices;
 using LogEx = CoreUtils.Common.LogEx;
 
 namespace Launcher
@@ -80,7 +79,6 @@ namespace Launcher
         /// 应用程序的主入口点。
         /// </summary>
         [STAThread]
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void Main(string[] arg)
         {
             // The do/while(false) lets the two early breaks skip startup while still reaching the
@@ -195,7 +193,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SendHelperCommand(int cmd)
         {
             System.IntPtr handle = FindWindow(null, mAppHelper);
@@ -208,13 +205,11 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void WebPageRetrieveUserRecommendRequest(object behaviorObj)
         {
             DALMEVIA.PCSuit.Model.App.AppUserRecommendHelper.RetrieveUserRecommend();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static bool CheckIfNeedToUseUpgradedVersionOfAutoUpgradeFile()
         {
             var restartNow = false;
@@ -274,7 +269,6 @@ namespace Launcher
             return restartNow;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void CollectDownloadActionLog()
         {
             try
@@ -296,7 +290,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void RestartApplication()
         {
             // The mutex must be released before Restart, or the new process would see it held and
@@ -306,7 +299,6 @@ namespace Launcher
             Application.Restart();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void HandleApplicationCrash()
         {
             Application.ThreadException += new ThreadExceptionEventHandler(ApplicationThreadException);
@@ -316,13 +308,11 @@ namespace Launcher
             System.AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomainUnhandledException);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void ApplicationThreadException(object sender, ThreadExceptionEventArgs e)
         {
             UnhandledExceptionHandler(sender, e.Exception);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void CurrentDomainUnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             try
@@ -342,7 +332,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void UnhandledExceptionHandler(object sender, Exception e)
         {
             try
@@ -368,7 +357,6 @@ namespace Launcher
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static bool TryToActivateExistingInstance(string[] arg)
         {
             // Requests initial ownership; mutexNeedCreated is true only when this process created
@@ -390,7 +378,6 @@ namespace Launcher
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void CheckAndClearDebugFileFlag()
         {
             try
@@ -414,7 +401,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void PrepareAppContext()
         {
             try
@@ -426,7 +412,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void InitCultureSettings()
         {
             try
@@ -450,7 +435,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void SetupSplashForm()
         {
             // The splash form runs its own message loop on a background thread so it shows while
@@ -474,7 +458,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ProcessCopyData(Message m)
         {
             try
@@ -509,7 +492,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void HandleParseArg(string[] arg)
         {
             try
@@ -623,7 +605,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ReleaseSingleInstanceMutex()
         {
             if (mMutexNorvitec != null)
@@ -635,7 +616,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void OnApplicationStart(Object stateInfo)
         {
             try
@@ -647,7 +627,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void RunSplashForm(object o)
         {
             try
@@ -674,7 +653,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IntPtr FindAppWindow(String WindowHandleName)
         {
             try
@@ -689,7 +667,6 @@ namespace Launcher
             return IntPtr.Zero;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void ActivateExistingInstance(IntPtr handle)
         {
             try
@@ -704,7 +681,6 @@ namespace Launcher
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void SendParamsToActivatedInstance(IntPtr handle, String[] arg)
         {
             if (arg == null || arg.Length == 0)

@@ -11,7 +11,6 @@ namespace Layout {
         public int height;
         public string weibostatus;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WindowPlacement() {
             needPhoneShape = true;
         }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Music;
@@ -35,7 +34,6 @@ namespace MusicImport
         private readonly MusicSearchManager mUrlparser;
         private readonly string mMusicdownloadpath;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal InternetMusicImporter(CommandHandler bar)
             : base(bar)
         {
@@ -52,7 +50,6 @@ namespace MusicImport
             this.mMusicdownloadpath = CoreUtils.Common.Config.GetOfflineMusicPath();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void StartInternetSearch(string id, string data)
         {
             if (mBgworkersearch.IsBusy)
@@ -63,7 +60,6 @@ namespace MusicImport
             mBgworkersearch.RunWorkerAsync(data);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void SelectSearchItem(string id, string data)
         {
             try
@@ -81,7 +77,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void ResetSearchState(string id, string data)
         {
             // Both the search tasks and the url parser are stopped when the search state is reset.
@@ -90,25 +85,21 @@ namespace MusicImport
             mUrlparser.Cancel();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void AddAndStartPortalItem(string id, string data)
         {
             AddPortalMusic(id, data);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void AddAndStartPortalItems(string id, string data)
         {
             AddPortalMusicList(id, data);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void ImportSearchShow(string id, string data)
         {
             ShowSearchKey(data);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void DoWork(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker worker = sender as BackgroundWorker;
@@ -122,20 +113,17 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Completion is reported whether the search finished, was cancelled or failed.
             SendSelectedList("music_import_internet_search");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowHasAddedMusicTasks(List<MusicFileItemInfo> existItems, bool b, bool d)
         {
             AddSearchResults(existItems, b, d);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnItemAdded(SongItem item)
         {
             if (item == null)
@@ -178,7 +166,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool IsImportBusy()
         {
             LogEx.WARN("[Music]", "[music-import]CanRestartOne trace : mRunningcount #" + mImportcount);
@@ -186,7 +173,6 @@ namespace MusicImport
             return mDownloadingcount < MAX_TASK_COUNT;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool IsQueueEmpty()
         {
             // A negative count is logged and clamped to zero, so "finished" is still detected once
@@ -200,7 +186,6 @@ namespace MusicImport
             return mDownloadingcount == 0;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool CanStartImport()
         {
             bool bret = false;
@@ -311,7 +296,6 @@ namespace MusicImport
             return bret;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool IsTaskStartable(long id)
         {
             bool bret = false;
@@ -436,7 +420,6 @@ namespace MusicImport
             return bret;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected bool StartNextDownload()
         {
             bool bret = false;
@@ -576,13 +559,11 @@ namespace MusicImport
             return bret;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void DownProgressCallback(long taskid, ImportProgress progress)
         {
             ShowInternetTaskProgress(taskid, progress);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void OnDownloadFinished(long taskid, long errorcode)
         {
             Hashtable hashtask = mImporttasklist;
@@ -731,7 +712,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnRequestForwarded(string data)
         {
             try
@@ -799,7 +779,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnTaskFailed(long id)
         {
             ResetTask(id);
@@ -823,7 +802,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected bool IsInImportQueue(long id)
         {
             foreach (long item in mToimportlist)
@@ -837,7 +815,6 @@ namespace MusicImport
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ResetTask(long id)
         {
             Hashtable hashtemp = mImporttasklist;
@@ -870,7 +847,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddPortalMusic(string id, string data)
         {
             try
@@ -965,7 +941,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddPortalMusicList(string id, string data)
         {
             try
@@ -1059,7 +1034,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowSearchKey(string id)
         {
             try

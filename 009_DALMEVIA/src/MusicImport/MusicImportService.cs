@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.IO;
-using System.Runtime.CompilerServices;
 
 using Newtonsoft.Json;
 
@@ -84,7 +83,6 @@ namespace MusicImport
         protected static AutoStartTaskManager mTransferManager;
         protected static MusicCommandAdapter mMusicdata;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal MusicImportService(CommandHandler d)
         {
             try
@@ -124,7 +122,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void StopAllImportTasks()
         {
             // Every access to the static task collections locks this shared Hashtable instance.
@@ -141,13 +138,11 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void HandleNoOpRequest(string dllpath, string args)
         {
             this.ImportSelectInterrupt();
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void HandleDeleteTaskRequest(string dllpath, string args)
         {
             SongItem ob = JsonConvert.DeserializeObject<SongItem>(args);
@@ -155,13 +150,11 @@ namespace MusicImport
             this.ImportSelectDeleteOne(internetid);
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void HandleClearUnstartedTasksRequest(string dllpath, string args)
         {
             this.ImportSelectCancelAll();
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void HandleStartImportRequest(string dllpath, string args)
         {
             SongImportRequest ob = JsonConvert.DeserializeObject<SongImportRequest>(args);
@@ -170,13 +163,11 @@ namespace MusicImport
             this.StartAllImportTasks(bautoget, slistname);
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void HandleClearUnstartedListRequest(string dllpath, string args)
         {
             this.ImportSelectCancelUnstarted();
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void HandleStartTaskRequest(string dllpath, string args)
         {
             SongItem ob = JsonConvert.DeserializeObject<SongItem>(args);
@@ -279,21 +270,18 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void HandleForwardRequest(string dllpath, string args)
         {
             this.OnRequestForwarded(args);
         }
 
         #region [JS afterSend]
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ResetSelectedList()
         {
             mCurselectedlist = null;
             mCurselectedlist = new SongListPage();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected long AddSelectedTask(string filename, long filesize, MusicFileItemInfo item)
         {
             // Duplicates are found by filename value, because the map is keyed by task id. A
@@ -360,12 +348,10 @@ namespace MusicImport
             return task.id;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void OnImportReset()
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void AddSearchResult(SongItem task, string callbackname)
         {
             if (null == task)
@@ -390,7 +376,6 @@ namespace MusicImport
             this.OnItemAdded(task);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void AddSearchResults(List<MusicFileItemInfo> existItems, bool bpre, bool bnext)
         {
             try
@@ -435,7 +420,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void SendSelectedList(string callbackname)
         {
             if ((null != mCurselectedlist) && (mCurselectedlist.items.Count > 0))
@@ -469,10 +453,8 @@ namespace MusicImport
         #endregion
 
         #region [task action]
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ImportSelectInterrupt() { }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ImportSelectDeleteOne(long id)
         {
             Hashtable t1 = mImporttasklist;
@@ -489,7 +471,6 @@ namespace MusicImport
             RemoveTask(id);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ImportSelectCancelAll()
         {
             // READY ids are collected under the lock, then removed afterwards. RemoveTask takes
@@ -516,7 +497,6 @@ namespace MusicImport
             }
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void StartAllImportTasks(bool bautoget, string slistname)
         {
             MusicImportTask t2;
@@ -572,49 +552,40 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ImportSelectCancelUnstarted()
         {
             this.ImportSelectCancelAll();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void OnTaskFailed(long id)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void OnRequestForwarded(string task)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void OnItemAdded(SongItem task)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual bool CanStartImport()
         {
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual bool IsTaskStartable(long taskid)
         {
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual bool IsImportBusy()
         {
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual bool IsQueueEmpty() { return true; }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual bool ShouldForceFinish()
         {
             return false;
@@ -622,7 +593,6 @@ namespace MusicImport
         #endregion
 
         #region [util]
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected bool StartNextTrans(long finishedid)
         {
             bool started = false;
@@ -727,7 +697,6 @@ namespace MusicImport
             return started;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void UpdateTaskProgress(long taskid, ImportProgress record)
         {
             MusicImportTask t;
@@ -750,7 +719,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void OnTranslateFinished(long taskid, long errcode)
         {
             LogEx.WARN("[Music]", "[music-import]FinishedCallback trace : translate finish id #" + taskid + " errcode #" + errcode);
@@ -837,7 +805,6 @@ namespace MusicImport
         #endregion
 
         #region [list op]
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected MusicImportTask FindTask(long id)
         {
             if (mImporttasklist.ContainsKey(id))
@@ -847,7 +814,6 @@ namespace MusicImport
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void RemoveTask(long id)
         {
             // One lock covers every per-id collection, so a task is never left in one list but
@@ -865,7 +831,6 @@ namespace MusicImport
         }
         #endregion
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected int CompleteTask(long taskid, int retval)
         {
             MusicImportTask t;
@@ -896,7 +861,6 @@ namespace MusicImport
         }
 
         #region [Task View]
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowInternetTaskAdded(long id, SongItem task)
         {
             string caption = task.caption;
@@ -921,7 +885,6 @@ namespace MusicImport
         /// <summary>
         /// 该方法为任务完成后调用，不仅仅为完成（状态）广播
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ShowInternetTaskFinished(long taskid, long errcode, string msg)
         {
             LogEx.TRACE("[Music]", "[music-import]TaskViewInternetFinishTask trace : id #" + taskid + " errcode #" + errcode + " msg #" + msg);
@@ -1020,7 +983,6 @@ namespace MusicImport
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ShowInternetTaskProgress(long taskid, ImportProgress record)
         {
             Hashtable t1 = mImporttasklist;
@@ -1054,14 +1016,12 @@ namespace MusicImport
             });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ShowInternetTaskRemoved(long taskid)
         {
             LogEx.TRACE("[Music]", "[music-import]TaskViewInternetRemoveTask trace : id #" + taskid);
             ViewFactory.TasksView.DeleteTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData { type = DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet, id = taskid.ToString(), status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Finished });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowLocalTaskAdded(long id, SongItem task)
         {
             string caption = task.caption;
@@ -1083,7 +1043,6 @@ namespace MusicImport
             });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void BeginLocalImport(long id, string caption)
         {
             mImportcount++;
@@ -1093,7 +1052,6 @@ namespace MusicImport
             mImportlocalcaption = string.Format(ResourcesMusic.Music_Import_Local_Caption_Head, mTotalcount, caption);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ShowLocalTaskQueued(long taskid)
         {
             ViewFactory.TasksView.AddTask(new DALMEVIA.PCSuit.View.TaskViewer.TasksData{ type = DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal, 
@@ -1111,7 +1069,6 @@ namespace MusicImport
                 });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ShowLocalTaskFinished(long taskid, long errcode, string msg)
         {
             LogEx.TRACE("[Music]", "[music-import]TaskViewLocalFinishTask id #" + taskid + " errcode #" + errcode + " mRunningcount #" + mImportcount +" mTotalcount #" + mTotalcount);
@@ -1151,7 +1108,6 @@ namespace MusicImport
             mErrorcount = 0;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ShowLocalTaskProgress(long taskid, ImportProgress record)
         {
             // Progress is dropped while the counters are inconsistent: no total yet, or more
@@ -1180,7 +1136,6 @@ namespace MusicImport
                         message=Resources.Task_to_Import});
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ShowLocalTaskRemoved(long taskid)
         {
             LogEx.TRACE("[Music]", "[music-import]TaskViewLocalRemoveTask trace : id #" + taskid);

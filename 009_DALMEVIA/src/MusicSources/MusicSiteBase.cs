@@ -5,7 +5,6 @@ using System.Net;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Music;
 
@@ -48,7 +47,6 @@ namespace MusicSources
         protected bool mIsdump;
         protected Type mType = Type.Unknown;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal MusicSiteBase()
         {
             mHavemore = true;
@@ -56,19 +54,16 @@ namespace MusicSources
             mApUrls = new Hashtable();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool HasMore()
         {
             return mHavemore;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool IsDump()
         {
             return mIsdump;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void Reset()
         {
             mHavemore = true;
@@ -78,13 +73,11 @@ namespace MusicSources
             mApUrls.Clear();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal string GetSiteDesc()
         {
             return mSitedesp;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal virtual int Search2(string keyword, int start,
             ref List<MusicFileItemInfo> list)
         {
@@ -92,21 +85,18 @@ namespace MusicSources
             return -1;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void AddApUrl(string key, string url)
         {
             // Hashtable.Add throws on a duplicate key, so callers check ContainsApUrl first.
             mApUrls.Add(key, url);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected bool ContainsApUrl(string key, string url)
         {
             // Only the key is checked. The url argument is not compared.
             return mApUrls.ContainsKey(key);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected string DecodeAmp(string text)
         {
             if (text == null)
@@ -115,7 +105,6 @@ namespace MusicSources
             return text.Replace("&amp;", "&");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected string CleanHtmlText(string html)
         {
             if (html == null)
@@ -134,7 +123,6 @@ namespace MusicSources
             return text;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected string DecodeNumericEntities(string text)
         {
             String data = "";
@@ -180,7 +168,6 @@ namespace MusicSources
             return data;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static String ExtractBetween(String text, int start, int end, String startToken, String endToken)
         {
             if ((start < 0) || (end <= start))
@@ -202,7 +189,6 @@ namespace MusicSources
             return text.Substring(one + i, two - one - i);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static String HttpGetString(String url, Encoding encoding)
         {
             try
@@ -237,7 +223,6 @@ namespace MusicSources
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected long ParseFileSize(string text)
         {
             if (string.IsNullOrEmpty(text))

@@ -11,7 +11,6 @@ using DALMEVIA.PCSuit;
 using CoreUtils.Common;
 
 using WMPLib;
-using System.Runtime.CompilerServices;
 
 using Newtonsoft.Json;
 using System.IO;
@@ -64,7 +63,6 @@ namespace MusicSync
         /// </summary>
         private long mCurrent, mTotal;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal MusicDownloader(JSONDataCallback callback)
         {
             listFetchWorker = new List<LrcPicFetcher>();
@@ -80,7 +78,6 @@ namespace MusicSync
             mBgworker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BatchWorker_RunWorkerCompleted);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         ~MusicDownloader()
         {
             try
@@ -93,7 +90,6 @@ namespace MusicSync
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void GetArtistPic(string command, string json)
         {
             try
@@ -133,7 +129,6 @@ namespace MusicSync
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void ShowLrcPic(string command, string json)
         {
             try
@@ -183,7 +178,6 @@ namespace MusicSync
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void GetBatchLrcPic(string command, string json)
         {
             // A batch that is still running is left alone.
@@ -202,7 +196,6 @@ namespace MusicSync
             mBgworker.RunWorkerAsync(json);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void GetBatchLrcPicCancel(string command, string json)
         {
             // Set first so that OnFetchProgress stops posting progress even for fetchers that
@@ -240,7 +233,6 @@ namespace MusicSync
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal void ClearFetchWorkers(string command, string json)
         {
             // Queued work on every fetcher is dropped before the list is emptied, so a later batch
@@ -253,7 +245,6 @@ namespace MusicSync
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BatchWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             try
@@ -301,7 +292,6 @@ namespace MusicSync
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BatchWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (e.Error != null)
@@ -317,7 +307,6 @@ namespace MusicSync
             return;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnFetchProgress(string title)
         {
             // Called once per finished fetcher. The counter is incremented and read in the same
@@ -358,7 +347,6 @@ namespace MusicSync
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void NotifyArtistPic(string artistId, string artist, string picPath)
         {
             OnlineSongInfo song = new OnlineSongInfo();
@@ -369,7 +357,6 @@ namespace MusicSync
             mMusiccallback("music_artist_pic", 0, p);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void NotifyLrcPic(bool searching, int id, string title, string artist, string album, string lrcFile, string picPath)
         {
             // Only the title is compared, so two different songs with the same title are both
@@ -389,7 +376,6 @@ namespace MusicSync
             mMusiccallback("music_show_lrcpic", 0, p);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetLyricText(string path)
         {
             if (path == null)
@@ -437,7 +423,6 @@ namespace MusicSync
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void KuwoParamsCallback(string command, int code, string json)
         {
             try
@@ -572,20 +557,17 @@ namespace MusicSync
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitLrcPic(string command, int code, string json)
         {
             mMusicdata.ExecuteJsonCmd("music_init_lrcpic", "{}", InitLrcPicCallback);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitLrcPicCallback(string command, int code, string json)
         {
             if (mMusiccallback != null)
                 mMusiccallback(command, code, json);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string CreateThumbnail(string path)
         {
             // File.Exists returns false for null, so a missing path yields a null thumbnail.

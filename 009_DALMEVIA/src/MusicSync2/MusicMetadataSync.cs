@@ -1,18 +1,15 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace MusicSync2
 {
     class MusicMetadataSync
     {
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal MusicMetadataSync()
 		{
 			mTransferManager = TaskManagement.AutoStartTaskManager.GetInstance();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string DownloadLyric(string url, string songPath, string artist, string title)
 		{
 			string result = null;
@@ -44,7 +41,6 @@ namespace MusicSync2
             return result;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string DownloadSongPicture(string url, string artist, string songPath)
 		{
 			string result = null;
@@ -79,7 +75,6 @@ namespace MusicSync2
             return result;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string DownloadAlbumPicture(string url, string artist, string album, string songPath)
 		{
 			string result = null;
@@ -107,7 +102,6 @@ namespace MusicSync2
             return result;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string FindLyricFile(string songPath, string artist, string title, string lyricName)
 		{
 			// Lookup order for lyrics is as follows. First, an .lrc beside the song with the same
@@ -140,7 +134,6 @@ namespace MusicSync2
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string FindSongPicture(string songPath, string artist)
 		{
 			// Without a usable artist tag, there is no picture search at all, not even beside the
@@ -170,7 +163,6 @@ namespace MusicSync2
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string FindAlbumPicture(string songPath, string artist, string album)
 		{
 			if (!MusicMetadataSync.IsValidMediaTag(album))
@@ -224,7 +216,6 @@ namespace MusicSync2
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string PushLyricFile(string localPath, string title, string artist, string album)
 		{
 			if (localPath == null || !System.IO.File.Exists(localPath))
@@ -250,7 +241,6 @@ namespace MusicSync2
             return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string PushArtistPicture(string localPath, string title, string artist, string album)
 		{
 			if (localPath == null || !System.IO.File.Exists(localPath))
@@ -272,7 +262,6 @@ namespace MusicSync2
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string PushAlbumPicture(string localPath, string title, string artist, string album)
 		{
 			if (localPath == null || !System.IO.File.Exists(localPath))
@@ -295,7 +284,6 @@ namespace MusicSync2
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string PullLyricFile(string remotePath, string title, string artist, string album)
 		{
 			if (remotePath == null)
@@ -325,7 +313,6 @@ namespace MusicSync2
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string PullArtistPicture(string remotePath, string title, string artist, string album)
 		{
 			if (remotePath == null)
@@ -356,7 +343,6 @@ namespace MusicSync2
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal string PullAlbumPicture(string remotePath, string title, string artist, string album)
 		{
 			if (remotePath == null)
@@ -385,7 +371,6 @@ namespace MusicSync2
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private long GetCurrentTimeMillis()
 		{
 			// Milliseconds since 1970-01-01 UTC. A tick is 100 ns, so dividing by 10000 gives ms.
@@ -394,7 +379,6 @@ namespace MusicSync2
 			return (DateTime.UtcNow.Ticks - epoch.Ticks) / 10000L;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void PullFile(string destPath, string remotePath)
 		{
 			// The flag is reset before the task is added, because the completion callback may set
@@ -430,7 +414,6 @@ namespace MusicSync2
 			this.mTransferManager.Stop(num);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void OnTransferComplete(string source, string dest, DALMEVIA.PCSuit.Network.ConnectionService.SD.FileTransferStatusCode status)
 		{
 			// Any status, including failure, ends the wait. Callers judge success only by whether
@@ -438,7 +421,6 @@ namespace MusicSync2
 			this.mFilepullfinish = true;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static bool IsValidMediaTag(string tag)
 		{
 			// Tags reading "<unknown>" count as missing, the same as null or empty ones.
@@ -451,7 +433,6 @@ namespace MusicSync2
 		/// sibling such as "Lyric2" does not match "Lyric". The comparison ignores case, as Windows
 		/// paths do.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static bool IsInsideFolder(string path, string folder)
 		{
 			string fullFolder = System.IO.Path.GetFullPath(folder).TrimEnd('\\', '/') + "\\";
@@ -459,7 +440,6 @@ namespace MusicSync2
 			return fullPath.StartsWith(fullFolder, StringComparison.OrdinalIgnoreCase);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static string BuildMediaFilePath(string directory, string first, string second, string extension)
 		{
 			// The result is plain concatenation with no escaping. For example, "Lyric\\", "A",
@@ -467,7 +447,6 @@ namespace MusicSync2
 			return directory + first + "-" + second + extension;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static string ChangeExtension(string path, string extension)
 		{
 			int num = path.LastIndexOf(".");
@@ -481,7 +460,6 @@ namespace MusicSync2
 			return path.Substring(0, num) + extension;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static string GetUrlFileStem(string url)
 		{
 			int num = url.LastIndexOf("/");
@@ -493,7 +471,6 @@ namespace MusicSync2
 			return url;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static string GetFileNameFromPath(string path)
 		{
 			int num = path.LastIndexOf("\\");

@@ -44,7 +44,6 @@ namespace PhotoBridging {
         private Dictionary<int, DownloadLog> mDownloadLog;
         public static PhotoImportManager mInstance;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static int NextTaskId() {
             Monitor.Enter(mLockObj);
             try {
@@ -56,17 +55,16 @@ namespace PhotoBridging {
         }
 
         public event EventHandler<ImportProgressEventArgs> ImportStateChanged {
-            [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             add {
                 this.ImportStateChangedHandler = (EventHandler<ImportProgressEventArgs>)Delegate.Combine(this.ImportStateChangedHandler, value);
             }
-            [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
                 this.ImportStateChangedHandler = (EventHandler<ImportProgressEventArgs>)Delegate.Remove(this.ImportStateChangedHandler, value);
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static PhotoImportManager GetInstance() {
             if (mInstance == null) {
                 mInstance = new PhotoImportManager();
@@ -75,7 +73,6 @@ namespace PhotoBridging {
             return mInstance;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private PhotoImportManager() {
             mTransferManager = AutoStartTaskManager.GetInstance();
             mDownloadManager = DownloadManager.GetInstance();
@@ -88,7 +85,6 @@ namespace PhotoBridging {
                 new EventHandler<DownloadStateArgs>(OnDownloadStateChanged);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnDownloadStateChanged(object sender, DownloadStateArgs args) {
             bool found;
             PhotoImportTask task;
@@ -200,7 +196,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int AddPhotoTask(string provider, PhoneImage photo,
             PhotoFormat format, bool autoStart) {
             if (string.IsNullOrEmpty(provider) ||
@@ -232,7 +227,6 @@ namespace PhotoBridging {
             return taskId;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool HasPhotoTask(string provider, PhoneImage photo, PhotoFormat format) {
             bool exists = false;
             Monitor.Enter(mId2Import);
@@ -253,7 +247,6 @@ namespace PhotoBridging {
             return exists;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int AddLocalFileTask(string filePath, bool autoStart) {
             if ((string.IsNullOrEmpty(filePath) ||
                  !System.IO.File.Exists(filePath))) {
@@ -282,12 +275,10 @@ namespace PhotoBridging {
             return taskId;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int AddWebTask(string remoteUrl, string referralUrl, string fileName, bool autoStart) {
             return AddWebTaskWithUserAgent(null, remoteUrl, referralUrl, fileName, autoStart);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int AddWebTaskWithUserAgent(string userAgent, string remoteUrl, string referralUrl, string fileName, bool autoStart) {
             if ((string.IsNullOrEmpty(remoteUrl) ||
                  string.IsNullOrEmpty(fileName))) {
@@ -340,7 +331,6 @@ namespace PhotoBridging {
             return taskId;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool StartTask(int taskId) {
             bool found = false;
             PhotoImportTask task = null;
@@ -444,7 +434,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool ResumeTask(int taskId) {
             bool found = false;
             PhotoImportTask task = null;
@@ -547,7 +536,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void StartTransfer(PhotoImportTask task) {
             long availableSize = ViewUtils.GetSDCardAvaibableSize();
             FileInfo sourceInfo = new FileInfo(task.LocalFilePath);
@@ -671,7 +659,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void StartDownload(PhotoImportTask task) {
             task.LocalFilePath = System.IO.Path.Combine(Config.GetOfflinePhotoPath(), task.FileName);
             if (string.IsNullOrEmpty(task.ReferralUrl) &&
@@ -701,7 +688,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnDownloadTaskError(object sender, TaskEventArgs args) {
             bool found = false;
             PhotoImportTask task = null;
@@ -737,11 +723,9 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnDownloadTaskFinished(object sender, TaskEventArgs args) {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTransferProgress(object sender, TaskEventArgs args) {
             bool found = false;
             PhotoImportTask task = null;
@@ -768,7 +752,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTransferError(object sender, TaskEventArgs args) {
             bool found = false;
             PhotoImportTask task = null;
@@ -787,7 +770,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTransferFinished(object sender, TaskEventArgs args) {
             bool found = false;
             PhotoImportTask task = null;
@@ -806,7 +788,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RemoveTask(int taskId) {
             PhotoImportTask task;
             Monitor.Enter(mId2Import);
@@ -887,7 +868,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RemoveAllTasks() {
             mTransferManager.RemoveAll();
             Monitor.Enter(mId2Import);
@@ -900,7 +880,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void NotifyStateChanged(int taskId, ImportTaskState state,
             double percentage, double speed) {
             if (ImportStateChangedHandler != null) {
@@ -913,7 +892,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void NotifyStateChanged(int taskId, ImportTaskState state,
             double percentage, double speed, string localFilePath) {
             if (ImportStateChangedHandler != null) {
@@ -927,7 +905,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RestoreTask(TaskTypeID.TasksType taskType,
             object content, bool flag) {
             if (((taskType == TaskTypeID.TasksType.Download) ||
@@ -944,7 +921,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnImportStateChanged(object sender, ImportProgressEventArgs args) {
             if ((args.State == ImportTaskState.TRANSFERRED)) {
                 TasksView.UpdateTaskState(new TasksData {
@@ -1058,7 +1034,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartTaskById(string taskId) {
             int id;
             if (int.TryParse(taskId, out id)) {
@@ -1066,12 +1041,10 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RetryTaskById(string taskId) {
             this.StartTaskById(taskId);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RemoveTaskById(string taskId) {
             int id;
             if (int.TryParse(taskId, out id)) {
@@ -1079,7 +1052,6 @@ namespace PhotoBridging {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowDelayed() {
             if (DelayShowFunction != null) {
                 DelayShowFunction();

@@ -8,7 +8,6 @@ namespace Progress {
 
         public int percentage;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DriverInstallProgress(DALMEVIA.PCSuit.View.Welcome.DriverInstallStep step, int percentage) {
             this.step = step;
             this.percentage = percentage;

@@ -1,6 +1,5 @@
 namespace SerialTasks {
     using CoreUtils.TaskMgr;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Task queue that runs one task at a time, so its tasks execute strictly one after another.
@@ -8,7 +7,6 @@ namespace SerialTasks {
     internal class SerialTaskManager : TaskManager {
         private static SerialTaskManager mInstance;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static SerialTaskManager GetInstance()
         {
             if (mInstance == null)
@@ -18,7 +16,6 @@ namespace SerialTasks {
             return mInstance;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private SerialTaskManager()
         {
             base.MaxRunningTaskCount = 1;

@@ -4,7 +4,6 @@ namespace WebResourceDeployment
     using System.Collections.Generic;
     using System.IO;
     using System.Reflection;
-    using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
     /// <summary>
@@ -48,7 +47,6 @@ namespace WebResourceDeployment
         private const string INFO_FOLDER_NAME = "DALMEVIA.PCSuit.newWeb.Info";
         private const string ALLCSS_FILE_NAME = "DALMEVIA.PCSuit.newWeb.base.css";
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private NewWebDeployer()
         {
         }
@@ -56,7 +54,6 @@ namespace WebResourceDeployment
         /// <summary>
         /// The root path is looked up again for every file.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeployResourceFiles(ref List<string> resourceNames)
         {
             foreach (string resourceName in resourceNames)
@@ -65,7 +62,6 @@ namespace WebResourceDeployment
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeployResourceFile(string rootPath, string resourceName)
         {
             // Every name reaching this point begins with the root prefix, because each predicate
@@ -123,7 +119,6 @@ namespace WebResourceDeployment
         /// <summary>
         /// The instance is created on the first call and reused afterwards.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static NewWebDeployer GetInstance()
         {
             if (mInstance == null)
@@ -133,7 +128,6 @@ namespace WebResourceDeployment
             return mInstance;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsCloudResource(string resourceName)
         {
             // Prefix tests use case-sensitive StartsWith, so a resource name must match the folder
@@ -141,25 +135,21 @@ namespace WebResourceDeployment
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Cloud");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsJsResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.js");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsInfoResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Info");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsBackupRestoreResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.BackupRestore");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ExtractResources(CoreUtils.Common.BranchConfig.InfoTabInfo infoTab)
         {
             try
@@ -244,86 +234,72 @@ namespace WebResourceDeployment
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsPhotoResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Photo");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsWelcomeResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Welcome");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsAppManResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Application");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsToolbarResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Toolbar");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsSearchResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Search");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsImageResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.images");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsAllCssFile(string resourceName)
         {
             // Unlike the prefix checks, this is a case-insensitive match against the whole name.
             return (string.Compare(resourceName, "DALMEVIA.PCSuit.newWeb.base.css", true) == 0);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsSmsResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Sms");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsContactResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Contacts");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsMusicResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Music");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsCssResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.css");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsTaskResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Task");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsVideoResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.Video");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsEBookResource(string resourceName)
         {
             return resourceName.StartsWith("DALMEVIA.PCSuit.newWeb.EBook");

@@ -1,6 +1,5 @@
 using System;
 using System.Security.Permissions;
-using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 
 namespace Video.VideoDownloadPathParser
@@ -13,7 +12,6 @@ namespace Video.VideoDownloadPathParser
         /// site name appearing later (for example in a query string) does not select its handler.
         /// </summary>
         private int hostPosBefore = 35;
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<DownloadCommand> ParsePath(string QueryUrl,string QueryContent)
         {
             IVideoDownloadPathParser parser = getParser(QueryUrl, QueryContent);
@@ -37,7 +35,6 @@ namespace Video.VideoDownloadPathParser
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private IVideoDownloadPathParser getParser(string QueryUrl,string QueryContent)
         {
             // Checks run in order and the first match wins; an address matching several hosts gets
@@ -78,7 +75,6 @@ namespace Video.VideoDownloadPathParser
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IndexBetween(int index,int start,int end)
         {
             // Both bounds are inclusive; a missing substring gives -1 and fails the lower bound of

@@ -1,7 +1,6 @@
 using System;
 using System.Security.Permissions;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace Video.VideoParserTemplate
 {
@@ -14,12 +13,10 @@ namespace Video.VideoParserTemplate
 
         public string Name
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return name;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 name = value;
@@ -27,12 +24,10 @@ namespace Video.VideoParserTemplate
         }
         public List<string> Regex
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return regex;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 regex = value;
@@ -40,12 +35,10 @@ namespace Video.VideoParserTemplate
         }
         public List<string> Result
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return result;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 result = value;
@@ -56,7 +49,6 @@ namespace Video.VideoParserTemplate
         /// The given lists are stored as passed, not copied, so later changes by the caller show
         /// through here.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public InfoPair(string name,List<string> regex,List<string> result)
         {
             this.name = name;
@@ -64,14 +56,12 @@ namespace Video.VideoParserTemplate
             this.result = result;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public InfoPair(string name, List<string> regex) : this(name, regex, new List<string>())
         { }
 
         /// <summary>
         /// A null array leaves the pattern list empty rather than failing.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public InfoPair(string name, string[] regex) : this(name, new List<string>())
         {
 

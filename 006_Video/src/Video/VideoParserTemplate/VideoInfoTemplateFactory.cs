@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Web;
 
 namespace Video.VideoParserTemplate
@@ -43,7 +42,6 @@ namespace Video.VideoParserTemplate
         /// site matches. The cached list instance is shared by every caller, so callers must not
         /// modify it.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<Video.VideoParserTemplate.InfoPair> GetVideoInfoTemplate(string QueryUrl, string QueryContext)
         {
             string infoKey = VideoInfoTemplateFactory.GetInfoKey(QueryUrl, QueryContext);
@@ -71,7 +69,6 @@ namespace Video.VideoParserTemplate
         /// Dispatches on the exact, case-sensitive key strings produced by GetInfoKey; the two
         /// lists must be kept in step. An unmatched key yields an empty list.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<Video.VideoParserTemplate.InfoPair> CreateTemplate(string infoKey)
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
@@ -115,7 +112,6 @@ namespace Video.VideoParserTemplate
         /// keys consumers look up, so renaming one ("content" rather than "description", for
         /// example) changes what callers see.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<Video.VideoParserTemplate.InfoPair> GetSinaTemplate()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
@@ -150,7 +146,6 @@ namespace Video.VideoParserTemplate
         /// <summary>
         /// Ku6 pages: title, tags, description, category and the related-videos block.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<Video.VideoParserTemplate.InfoPair> GetKu6Template()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
@@ -197,7 +192,6 @@ namespace Video.VideoParserTemplate
         /// Template for Tudou playlist pages. It has "playList" in place of "relationVideo" and a
         /// different label for the upload time.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<Video.VideoParserTemplate.InfoPair> GetTudouTemplate3()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
@@ -246,7 +240,6 @@ namespace Video.VideoParserTemplate
             return infoPairs;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<Video.VideoParserTemplate.InfoPair> GetTudouTemplate2()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
@@ -289,7 +282,6 @@ namespace Video.VideoParserTemplate
             return infoPairs;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<Video.VideoParserTemplate.InfoPair> GetTudouTemplate1()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
@@ -342,7 +334,6 @@ namespace Video.VideoParserTemplate
         /// Template for ordinary Youku show pages: the ids, text fields and the counter values that
         /// sit next to the Chinese labels.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<Video.VideoParserTemplate.InfoPair> GetYoukuNormalTemplate()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
@@ -437,7 +428,6 @@ namespace Video.VideoParserTemplate
         /// Same as the normal Youku template except for category and description. The category here
         /// is found in two steps.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<Video.VideoParserTemplate.InfoPair> GetYoukuPlayList2Template()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
@@ -533,7 +523,6 @@ namespace Video.VideoParserTemplate
         /// Youku show page that includes an episode list; it adds the average-play count in place
         /// of the vote and comment counters.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<Video.VideoParserTemplate.InfoPair> GetYoukuPlayList1Template()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
@@ -596,7 +585,6 @@ namespace Video.VideoParserTemplate
         /// A file with an odd number of lines makes the second ReadLine return null, and Split then
         /// throws. The reader is never disposed.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<Video.VideoParserTemplate.InfoPair> ReadInfoPairFromLocalFile(string key)
         {
             string arg;
@@ -610,7 +598,6 @@ namespace Video.VideoParserTemplate
             return infoPairs;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetInfoKey(string QueryUrl, string QueryContext)
         {
             if (QueryUrl.IndexOf("http://v.youku.com/v_show/id_") == -1)
@@ -666,7 +653,6 @@ namespace Video.VideoParserTemplate
         /// <summary>
         /// Inclusive on both ends: for (30, 0, 30) it returns true.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IndexBetween(int index, int start, int end)
         {
             if (index < start || index > end)

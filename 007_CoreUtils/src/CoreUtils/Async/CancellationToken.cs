@@ -16,7 +16,6 @@ namespace CoreUtils.Async
 
         CancellationTokenSource Source { get; set; }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CancellationToken(CancellationTokenSource source, ManualResetEvent cancelEvent, AsyncEvent cancelListeners)
         {
             Source = source;
@@ -25,7 +24,6 @@ namespace CoreUtils.Async
         }
         public WaitHandle WaitHandle
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return mCancelEvent; }
         }
         /// <summary>
@@ -34,14 +32,12 @@ namespace CoreUtils.Async
         /// </summary>
         public bool IsCancellationRequested
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return mCancelEvent.WaitOne(0, false); }
         }
         /// <summary>
         /// Each overload wraps the callback in a new delegate and returns that same instance, so
         /// the registration can unsubscribe exactly the wrapper it added.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CancellationTokenRegistration Register(ICancellable action)
         {
             // The action is captured, and called here only if cancellation already happened; a null
@@ -52,7 +48,6 @@ namespace CoreUtils.Async
                 actionbox(EventArgs.Empty);
             return new CancellationTokenRegistration(mCancelListeners, actionbox);
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CancellationTokenRegistration Register(SimpleAction action)
         {
             var actionbox = new Action<EventArgs>(x => action());
@@ -61,7 +56,6 @@ namespace CoreUtils.Async
                 actionbox(EventArgs.Empty);
             return new CancellationTokenRegistration(mCancelListeners, actionbox);
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CancellationTokenRegistration Register(Action<object> callback, object state)
         {
             // State is captured at registration and passed unchanged on each cancel.
@@ -76,7 +70,6 @@ namespace CoreUtils.Async
         /// Blocks up to timeout milliseconds, with -1 meaning wait forever. If it times out it
         /// returns quietly, and it throws only when cancelled and throwOnCancel is true.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void WaitForCancel(CancellationToken token, int timeout, bool throwOnCancel)
         {
             var result = token.mCancelEvent.WaitOne(timeout, false);

@@ -13,7 +13,6 @@ namespace CoreUtils.Async
         readonly ManualResetEvent mCancelEvent;
         readonly AsyncEvent mCancelListeners;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CancellationTokenSource()
         {
             mCancelEvent = new ManualResetEvent(false);
@@ -23,18 +22,15 @@ namespace CoreUtils.Async
         }
         public bool IsCancellationRequested
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return mCancelEvent.WaitOne(0, false); }
         }
-        public CancellationToken Token { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] private set; }
+        public CancellationToken Token { get; private set; }
         /// <summary>
         /// Does nothing; the event handle is not closed here.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Dispose()
         {
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Cancel()
         {
             // The event is set before listeners run, so a callback that checks

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -17,7 +16,6 @@ namespace CoreUtils.Common {
         private const string FILENAME = "ApkHelper.dll";
         private static string mTempFileName;
         //获取apk签名
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetSignatureString(string apkFilePath) {
             string signString = null;
             // A null or missing path returns null, the same value as a failed read, so callers
@@ -48,7 +46,6 @@ namespace CoreUtils.Common {
         }
 
         //版本列表 http://developer.android.com/intl/zh-cn/guide/topics/manifest/uses-sdk-element.html
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ApiVerToAndroidVer(string apiver) {
             // API levels not listed come back unchanged. For example, "21" returns "21" and null
             // returns null.
@@ -83,7 +80,6 @@ namespace CoreUtils.Common {
             return androidVer;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool GetApkManifestInfo(string apkFilePath, out string versionName, out string versionCode,
             out string minSdkVersion, out string packageName, out string packageLabel,
             out string iconPath, out List<string> permissions, out List<PermissionDescription> permissionsDescription) {
@@ -136,7 +132,6 @@ namespace CoreUtils.Common {
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool GetApkManifestInfo(string apkFilePath, out string packageName, out string versionCode, out string packageLabel) {
             versionCode = null;
             packageName = null;
@@ -191,7 +186,6 @@ namespace CoreUtils.Common {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ParsePermissionString(string permissionString, out List<string> permissions) {
             permissions = null;
             //获取权限列表
@@ -227,7 +221,6 @@ namespace CoreUtils.Common {
         /// exception is logged and swallowed, so callers get whatever fields were set before the
         /// failure.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ParseManifestString(string manifestString, out string versionName, out string versionCode, out string minSdkVersion,
             out string packageName, out string packageLabel, out string iconPathTemplate) {
             versionCode = null;
@@ -294,7 +287,6 @@ namespace CoreUtils.Common {
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void DumpApkInfo(string apkFilePath, bool getManifest, bool getPermission, out string manifestString, out string permissionString) {
             manifestString = null;
             permissionString = null;
@@ -353,7 +345,6 @@ namespace CoreUtils.Common {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ReleaseDumpTool() {
             try {
                 string appPath = Path.GetTempPath(); 
@@ -403,7 +394,6 @@ namespace CoreUtils.Common {
             public bool isDanger;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<PermissionDescription> GetPermissionsDescription(List<string> permission)
         {
             // ReSharper disable InconsistentNaming
@@ -914,7 +904,6 @@ namespace CoreUtils.Common {
             return permission_description;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static int ComparePermissionDescription(PermissionDescription x, PermissionDescription y) {
             if (x == null && y == null)
                 return 0;

@@ -1,11 +1,9 @@
 using System.IO;
 using System.Security.Cryptography;
 using System;
-using System.Runtime.CompilerServices;
 
 namespace CoreUtils.Common {
     public static class CryptoUtil {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] CryptGenRandom(int nBytes) {
             byte[] rand = new byte[nBytes];
 
@@ -16,11 +14,9 @@ namespace CoreUtils.Common {
             return rand;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetStreamHashAsHexString(Stream stream) {
             return ByteArrayToHexString(GetStreamHash(stream));
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] GetStreamHash(Stream stream) {
             SHA256 sha256 = new SHA256Managed();
             byte[] stream_hash = sha256.ComputeHash(stream);
@@ -28,12 +24,10 @@ namespace CoreUtils.Common {
             return stream_hash;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetFileHashAsHexString(string filePath) {
             return ByteArrayToHexString(GetFileHash(filePath));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] GetFileHash(string filePath) {
             FileInfo fileInfo = new FileInfo(filePath);
 
@@ -45,24 +39,20 @@ namespace CoreUtils.Common {
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void VerifyFileHash(string hexStringHash, Stream stream) {
             VerifyHash(hexStringHash, GetStreamHashAsHexString(stream));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void VerifyFileHash(string hexStringHash, string filePath) {
             VerifyHash(hexStringHash, GetFileHashAsHexString(filePath));
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void VerifyHash(string hashA, string hashB) {
             if (String.Compare(hashA, hashB, StringComparison.OrdinalIgnoreCase) != 0)
                 throw new InvalidStringHashException(hashA, hashB);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void VerifyHash(byte[] hashA, byte[] hashB) {
             if (hashA.Length != hashB.Length)
                 throw new ArgumentException("Hashes are of different length.");
@@ -73,18 +63,15 @@ namespace CoreUtils.Common {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] ComputeHashData(byte[] data) {
             return ComputeHashData(data, 0, data.Length);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] ComputeHashData(byte[] data, int offset, int length) {
             SHA256 sha256 = new SHA256Managed();
             byte[] computedHash = sha256.ComputeHash(data, offset, length);
 
             return computedHash;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] ComputeHashData(Stream stream) {
             SHA256 sha256 = new SHA256Managed();
             byte[] computedHash = sha256.ComputeHash(stream);
@@ -97,37 +84,30 @@ namespace CoreUtils.Common {
         /// </summary>
         /// <param name="data">The data to hash.</param>
         /// <returns>The computed hash code.</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] ComputeHashAsByteArray(byte[] data) {
             return ComputeHashAsByteArray(data, data.Length);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] ComputeHashAsByteArray(byte[] data, int dataSize) {
             SHA256 sha256 = new SHA256Managed();
 
             return sha256.ComputeHash(data, 0, dataSize);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ByteArrayToHexString(byte[] data) {
             return BitConverter.ToString(data).Replace("-", "");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ComputeHashAsBase64String(byte[] data) {
             return Convert.ToBase64String(ComputeHashData(data));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ComputeHashAsHexString(Stream stream) {
             return ByteArrayToHexString(ComputeHashData(stream));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ComputeHashAsHexString(byte[] data) {
             return ByteArrayToHexString(ComputeHashData(data));
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ComputeHashAsHexString(byte[] data, int offset, int length) {
             return ByteArrayToHexString(ComputeHashData(data, offset, length));
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 
 namespace CoreUtils.Common
 {
@@ -10,7 +9,6 @@ namespace CoreUtils.Common
         /// <summary>
         /// Provides the millisec timestamp for the given date.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static double GetMilliTimeStamp(DateTime TheDate)
         {
             DateTime uniDate = TheDate.ToUniversalTime();

@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 
 namespace CoreUtils.Common
@@ -43,7 +42,6 @@ namespace CoreUtils.Common
         /// Load failures are logged, never thrown, so the collection may stay null; lookups then
         /// return null and SetKeyValue returns false.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static HelperSettings()
         {
             InitSetting();
@@ -52,7 +50,6 @@ namespace CoreUtils.Common
         /// <summary>
         /// Overwrites the file with defaults only, including a fresh FENVILIA_LAST_START time.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Reset()
         {
             try
@@ -81,7 +78,6 @@ namespace CoreUtils.Common
         /// Replaces the in-memory collection with the file's content, so uncommitted SetKeyValue
         /// changes are lost. Defaults added here reach disk only on the next Commit.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void InitSetting()
         {
             try
@@ -133,7 +129,6 @@ namespace CoreUtils.Common
         /// Adds only absent keys, so files missing newer keys get them. A key stored as null counts
         /// as present and stays null.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void InitAllDefaultSettings()
         {
             try
@@ -185,7 +180,6 @@ namespace CoreUtils.Common
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void RefreshContent()
         {
             InitSetting();
@@ -194,7 +188,6 @@ namespace CoreUtils.Common
         /// <summary>
         /// Returns null both for a missing key and for one stored as null.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetKeyValue(Type type)
         {
             string settingValue = null;
@@ -217,7 +210,6 @@ namespace CoreUtils.Common
         /// Rereads the file first: sees changes written to it elsewhere, but drops this process's
         /// uncommitted ones.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetInstanceKeyValue(Type type)
         {
             InitSetting();
@@ -242,7 +234,6 @@ namespace CoreUtils.Common
         /// Updates only keys already present and returns false otherwise; nothing is saved until
         /// Commit.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool SetKeyValue(Type type, string value)
         {
             if (mSettingCollection != null)
@@ -266,7 +257,6 @@ namespace CoreUtils.Common
         /// <summary>
         /// True when the key is absent or nothing is loaded; the value itself is not checked.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool IsEmptyPair(Type type)
         {
             bool ret = true;
@@ -284,7 +274,6 @@ namespace CoreUtils.Common
             return ret;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool AppendKeyValue(Type type, string value)
         {
             bool ret = false;
@@ -322,7 +311,6 @@ namespace CoreUtils.Common
         /// An empty collection is never written, so it cannot blank the file. The snapshot is taken
         /// under the lock, the write outside it.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Commit()
         {
             try

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
@@ -18,7 +17,6 @@ namespace CoreUtils.Common
 
         private string mShortcutPath = null;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public HelperStartupConfig()
         {
             mShortcutPath = Environment.GetFolderPath(Environment.SpecialFolder.Startup) + "\\" + SHORTCUT_LNK;
@@ -28,7 +26,6 @@ namespace CoreUtils.Common
 
         private static HelperStartupConfig mInstance = null;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static HelperStartupConfig GetInstance()
         {
             if (mInstance == null)
@@ -47,7 +44,6 @@ namespace CoreUtils.Common
         /// Does nothing if the shortcut exists or NorviTecHelper.exe is not beside the program. The
         /// shortcut is made on a pool thread, so IsAutoStart may still be false right after.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void HelperAutoStartup()
         {
             if (!System.IO.File.Exists(mShortcutPath) && System.IO.File.Exists(Application.StartupPath + "\\NorviTecHelper.exe"))
@@ -56,13 +52,11 @@ namespace CoreUtils.Common
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsAutoStart()
         {
             return System.IO.File.Exists(mShortcutPath);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void CancelAutoStartup()
         {
             FileUtil.SafeFileDelete(mShortcutPath);
@@ -76,7 +70,6 @@ namespace CoreUtils.Common
         /// obj only fits WaitCallback. Errors are logged because an unhandled exception on a pool
         /// thread ends the process.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreateStartupFile(Object obj)
         {
             try

@@ -23,30 +23,25 @@ namespace CoreUtils.Common
         /// false.
         /// </summary>
         static bool mLogEnable = false;
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void EnableWritingFile(bool isenable)
         {
             mLogEnable = isenable;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void TRACE(string component, object msg)
         {
             Output("TRACE :", component, msg);
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void WARN(string component, object msg)
         {
             Output("WARN  :", component, msg);
             WriteWarningLog("WARN  :", component, msg);
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void ERROR(string component, object msg)
         {
             Output("ERROR :", component, msg);
             WriteWarningLog("ERROR :", component, msg);
             WriteDebugLog("ERROR :", component, msg);
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void EXCEPT(string component, object msg)
         {
             // EXCEPT is often called from catch blocks, so it swallows its own failures rather
@@ -67,11 +62,9 @@ namespace CoreUtils.Common
                 return;
             WriteLog(mAllLogFilePath, lvl, tag, msg);
         }
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void WriteWarningLog(String lvl, string tag, object msg)
         {
         }
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string GetCurrWarningLogPath()
         {
             string appPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
@@ -117,11 +110,9 @@ namespace CoreUtils.Common
 
             return logPath;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void WriteDebugLog(String lvl, string tag, object msg)
         {
         }
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void WriteLog(String filePath, String lvl, string tag, object msg)
         {
             try

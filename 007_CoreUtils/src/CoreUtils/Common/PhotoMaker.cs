@@ -63,7 +63,6 @@ namespace CoreUtils.Common
         {
             return DrawImage(source, width, height, 0, 0, source.Width, source.Height, isDecodebyWidth);
         }
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static Bitmap DrawImage(Image source, int destWidth, int destHeght, int srcX, int srcY, int srcWidth, int srcHeight, bool isDecodebyWidth)
         {
             if (source == null)

@@ -11,7 +11,6 @@ namespace CoreUtils.Common
         private const byte SPACE = 32;
         private const byte TAB = 9;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static Encoding GetEncodingType(string EncodingType)
         {
             // Throws on a null encoding name. The "gb2312" case resolves to the system ANSI code

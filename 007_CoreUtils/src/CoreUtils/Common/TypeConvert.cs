@@ -8,7 +8,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Security.Cryptography;
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using System.Runtime.CompilerServices;
 namespace CoreUtils.Common
 {
     public static class TypeConvert
@@ -17,13 +16,11 @@ namespace CoreUtils.Common
         private static readonly Type ByteArrayDataType = Type.GetType("System.Byte[]");
         public static string Modal
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 modal = value;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] DataToByte(ref int messageID, DataTable dt)
         {
              if (dt == null)
@@ -48,7 +45,6 @@ namespace CoreUtils.Common
             return dmr.GetBytes();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ByteToData(byte[] data, out int messageID, out int type, out DataTable dt)
         {
             DataTableMarshal dms = new DataTableMarshal();
@@ -82,7 +78,6 @@ namespace CoreUtils.Common
             }
             return true;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string BinaryObjectToString(object obj)
         {
             // Cells read back by ByteToData hold DBNull where they were null, and
@@ -94,7 +89,6 @@ namespace CoreUtils.Common
             }
             return null;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] BinaryObjectToBytes(object obj)
         {
             if (obj.ToString() != "")
@@ -104,7 +98,6 @@ namespace CoreUtils.Common
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] Int2Bytes(int value)
         {
             byte[] src = new byte[4];
@@ -117,7 +110,6 @@ namespace CoreUtils.Common
             return src;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int Bytes2Int(byte[] bytes, int startIndex)
         {
             int value = 0;
@@ -134,7 +126,6 @@ namespace CoreUtils.Common
             return value;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Image Bytes2Image(byte[] data)
         {
             if (data == null)
@@ -147,7 +138,6 @@ namespace CoreUtils.Common
             Image iconImage = Image.FromStream(ms);
             return iconImage;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] Image2Bytes(Image img)
         {
             if (img == null)
@@ -162,7 +152,6 @@ namespace CoreUtils.Common
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static long GetBytesSizefromSizeString(string size)
         {
             if (size.EndsWith(" GB"))
@@ -196,7 +185,6 @@ namespace CoreUtils.Common
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string SetBytesSizetoSizeString(long space)
         {
             string s;
@@ -226,7 +214,6 @@ namespace CoreUtils.Common
             }
             return s;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static DateTime GetDatetimeUTC(string ms)
         {
             // The parse has DateTimeKind Unspecified and follows the current culture; ms must be a
@@ -235,7 +222,6 @@ namespace CoreUtils.Common
             return baseTime.AddMilliseconds(long.Parse(ms));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static DateTime GetStandardLocalTime()
         {
             DateTime baseTime = DateTime.Parse("1970-1-1 00:00:00");
@@ -243,7 +229,6 @@ namespace CoreUtils.Common
             // 1970-01-01 08:00.
             return baseTime.AddMilliseconds(TimeZone.CurrentTimeZone.GetUtcOffset(System.DateTime.Now).TotalMilliseconds);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static DateTime GetStandardLocalTime(long ms)
         {
             DateTime baseTime = DateTime.Parse("1970-1-1 00:00:00");
@@ -251,13 +236,11 @@ namespace CoreUtils.Common
             // daylight-saving changes are not accounted for.
             return baseTime.AddMilliseconds(TimeZone.CurrentTimeZone.GetUtcOffset(System.DateTime.Now).TotalMilliseconds + ms);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static DateTime GetStandardUTCTime()
         {
             DateTime baseTime = DateTime.Parse("1970-1-1 00:00:00");
             return baseTime;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void RemoveUnAcceptedFileNameCharacter(ref string fileName)
         {
             try
@@ -278,7 +261,6 @@ namespace CoreUtils.Common
             {
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetUrlDomainName(string url)
         {
             try
@@ -293,7 +275,6 @@ namespace CoreUtils.Common
                 return null;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetAutoReNameSameFile(string path)
         {
             string newPath = path;
@@ -328,7 +309,6 @@ namespace CoreUtils.Common
             return newPath;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ConvertFiletoBase64(string path)
         {
             string result = null;
@@ -365,7 +345,6 @@ namespace CoreUtils.Common
             return result;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string FormatDatetime(DateTime time, bool isOnlyDay)
         {
             if (isOnlyDay)
@@ -376,7 +355,6 @@ namespace CoreUtils.Common
             return time.Year + "-" + time.Month + "-" + time.Day + " " + time.Hour + ":" + time.Minute + ":" + time.Second;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsM9DeviceConnected()
         {
             bool isConnected = false;
@@ -397,7 +375,6 @@ namespace CoreUtils.Common
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool CheckIsFileMd5Equal(string fileName, string md5Value)
         {
             bool isOk = false;
@@ -432,7 +409,6 @@ namespace CoreUtils.Common
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ComputeFileMd5(string fileName)
         {
             string result = null;
@@ -463,7 +439,6 @@ namespace CoreUtils.Common
             return result;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ComputeStringMd5(string input)
         {
             string result = null;

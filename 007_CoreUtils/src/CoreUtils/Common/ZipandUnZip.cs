@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text;
 using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
@@ -17,7 +16,6 @@ namespace CoreUtils.Common
     /// </summary>
     public static class ZipandUnZip
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool UnZipFile(string zipFilePath,string itemName ,string unZipDir,string extractFileName, out string err)
         {
             err = ""; 
@@ -175,7 +173,6 @@ namespace CoreUtils.Common
             return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
 
-      [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ZipDirectory(string sourceFolder, string zipFile, string passWord)
         {
             if (!Directory.Exists(sourceFolder))
@@ -196,7 +193,6 @@ namespace CoreUtils.Common
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool Zip_FilesToZip(string sourceFolder, ZipOutputStream zipOs )
         {
             if (!Directory.Exists(sourceFolder))
@@ -248,7 +244,6 @@ namespace CoreUtils.Common
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string DecompressData(byte[] data, int index, int length)
         {
             try
@@ -277,7 +272,6 @@ namespace CoreUtils.Common
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] DecompressData(byte[] data)
         {
             try
@@ -305,7 +299,6 @@ namespace CoreUtils.Common
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static byte[] CompressData(string data)
         {
             try
@@ -339,7 +332,6 @@ namespace CoreUtils.Common
 
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string UnzipSharpZipLib(string compressdata, string filename)
         {
             try
@@ -374,7 +366,6 @@ namespace CoreUtils.Common
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string UnzipDeflate(string compressdata, string filename)
         {
             try
@@ -412,7 +403,6 @@ namespace CoreUtils.Common
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static int readOption1(Stream source, byte[] bytes)
         {
             int totalCount = 0;
@@ -429,7 +419,6 @@ namespace CoreUtils.Common
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string UnzipZLib(byte[] data, int index, int length, string filename)
         {
             try
@@ -464,7 +453,6 @@ namespace CoreUtils.Common
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void copyStream(Stream input, Stream output)
         {
             byte[] bytes = new byte[2000];

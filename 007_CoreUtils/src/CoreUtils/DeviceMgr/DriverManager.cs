@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Threading;
 
 using CoreUtils.Common;
@@ -129,7 +128,6 @@ namespace CoreUtils.DeviceMgr
         // 进程唯一性驱动管理类
         private static DriverManager instance = null;
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         static DriverManager()
         {
             USER_TEMP_PATH = Config.GetUserTempPath();
@@ -144,7 +142,6 @@ namespace CoreUtils.DeviceMgr
         /// Gets the instance.
         /// </summary>
         /// <returns>The instance.</returns>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public static DriverManager GetInstance()
         {
             if (instance == null)
@@ -156,7 +153,6 @@ namespace CoreUtils.DeviceMgr
 
         #region event
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         DriverManager()
         {
             this.workingPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -192,7 +188,6 @@ namespace CoreUtils.DeviceMgr
             new Func<bool>(CheckForUpdate).BeginInvoke(null, null);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private bool CheckForUpdate()
         {
             var url = GetDriverTablePath();
@@ -237,7 +232,6 @@ namespace CoreUtils.DeviceMgr
             return false;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void Download()
         {
             if (File.Exists(TMP_STATIC_MAP_FILE))
@@ -253,13 +247,11 @@ namespace CoreUtils.DeviceMgr
             d.Start();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private string GetDriverTablePath()
         {
             return string.Format(CONNECTIONPAIR_TABLE_PATH, 4);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void TryCopyMapFile(object sender, EventArgs e)
         {
             if ((sender != null))
@@ -314,7 +306,6 @@ namespace CoreUtils.DeviceMgr
         /// Search driver
         /// </summary>
         /// <param name="targetDeviceId">Target device ID.</param>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public void StartCollectDriver(string targetDeviceId)
         {
             try
@@ -349,7 +340,6 @@ namespace CoreUtils.DeviceMgr
         /// <param name="device">The device.</param>
         /// <param name="os">The os environment.</param>
         /// <returns>The driver.</returns>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public Driver Search(Device device, OSEnvironment os)
         {
             currentDriver = driverTable.Search(device.DeviceInstanceId, os);
@@ -363,7 +353,6 @@ namespace CoreUtils.DeviceMgr
         /// <param name="device"></param>
         /// <param name="os"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private Driver SearchInDeviceTable(Device device, OSEnvironment os)
         {
             var deviceMap = DeviceHelper.GetDevicePropertiesList();
@@ -383,7 +372,6 @@ namespace CoreUtils.DeviceMgr
         /// </summary>
         /// <param name="device">The device.</param>
         /// <param name="os">The os environment.</param>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public void InstallCP(Device device, OSEnvironment os)
         {
             currentDevice = device;
@@ -406,7 +394,6 @@ namespace CoreUtils.DeviceMgr
             Install_skip_download_driver();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void Install_skip_download_driver()
         {
             if (currentDriver.Location.Type == LocationType.Remote)
@@ -435,7 +422,6 @@ namespace CoreUtils.DeviceMgr
         /// 判断是否可以跳过驱动下载
         /// </summary>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsSkipDownLoadDriver()
         {
             if (isNeedReDownDriver)
@@ -446,7 +432,6 @@ namespace CoreUtils.DeviceMgr
             return CheckIsDownload();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private bool CheckIsDownload()
         {
             var driverBufferName = Path.Combine(USER_TEMP_PATH, Path.GetFileName(currentDriver.Location.Path));
@@ -475,7 +460,6 @@ namespace CoreUtils.DeviceMgr
         /// <summary>
         /// 下载驱动，下载之前删除buffer中的文件
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void DownloadDriver()
         {
 
@@ -501,7 +485,6 @@ namespace CoreUtils.DeviceMgr
             d.Start();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void DriverDownloadingProgress(object sender, EventArgs e)
         {
             if ((sender != null))
@@ -531,7 +514,6 @@ namespace CoreUtils.DeviceMgr
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void UnzipDriver()
         {
             if (currentDriver.Location.Type == LocationType.Remote)
@@ -547,7 +529,6 @@ namespace CoreUtils.DeviceMgr
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void UnzipRemoteDriver()
         {
             driverUnzipPath = Path.Combine(USER_TEMP_PATH, Path.GetFileNameWithoutExtension(currentDriver.Location.Path));
@@ -556,7 +537,6 @@ namespace CoreUtils.DeviceMgr
             zip.Unzip();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void UnzipDriverProgress(object sender, ZipStateEventArgs e)
         {
             if (e.State == ZipState.StartZip)
@@ -579,7 +559,6 @@ namespace CoreUtils.DeviceMgr
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public void Install()
         {
             installer = new DriverInstallerManager(driverUnzipPath, Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
@@ -594,7 +573,6 @@ namespace CoreUtils.DeviceMgr
         /// <returns>
         /// 	<c>true</c> if [is ready of android device] [the specified device instance id]; otherwise, <c>false</c>.
         /// </returns>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsReadyOfAndroidDevice(string deviceInstanceId)
         {
             var bReady = DeviceHelper.IsReadyOfAndroidDeviceByDeviceId(deviceInstanceId);
@@ -605,7 +583,6 @@ namespace CoreUtils.DeviceMgr
             return bReady;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public void InstallCallback(IAsyncResult ar)
         {
             var result = installer.EndInstall(ar);
@@ -620,7 +597,6 @@ namespace CoreUtils.DeviceMgr
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void OnInstallStateChanged(InstallState state, double progress)
         {
             if ((state == InstallState.ErrorDownloadADB || state == InstallState.ErrorDownloadDriver || state == InstallState.ErrorUnzipDriver || state == InstallState.ErrorUnzipADB))

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 
 namespace CoreUtils.DeviceMgr
 {
@@ -41,7 +40,6 @@ namespace CoreUtils.DeviceMgr
         /// </summary>
         /// <param name="state">The state.</param>
         /// <param name="progress">The progress.</param>
-        [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public InstallStateChangedEventArgs(InstallState state, double progress)
         {
             this.state = state;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using DALMEVIA.PCSuit.DataStruct;
@@ -8,7 +7,6 @@ namespace App.FileTransfers
 {
 	internal class FileTransferStatusEventArgs : EventArgs
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public FileTransferStatusEventArgs()
 		{
 			// The constructor sets the status code to -200, so a code the sender never assigns is

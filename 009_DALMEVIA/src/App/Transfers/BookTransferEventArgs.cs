@@ -3,7 +3,6 @@ namespace App.Transfers
 {
     using DALMEVIA.PCSuit;
     using System;
-    using System.Runtime.CompilerServices;
     using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 
     internal class BookTransferEventArgs : EventArgs
@@ -15,7 +14,6 @@ namespace App.Transfers
         public EBook item;
         public string statusString;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public BookTransferEventArgs()
         {
             // Defaults to a USB error, so an instance whose outcome is never set reports failure,

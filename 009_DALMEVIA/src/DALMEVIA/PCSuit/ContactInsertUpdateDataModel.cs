@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.Data;
 using System.Collections;
 
@@ -51,7 +50,6 @@ namespace DALMEVIA.PCSuit
                 globalException.Handle(ex);
             }
         }
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         internal void ClearState()
         {
         }
@@ -65,7 +63,6 @@ namespace DALMEVIA.PCSuit
         /// 获得句柄实例
         /// </summary>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         internal static ContactInsertUpdateDataModel GetInstance(IConnectionService.DataTransferStatusCallbak callback, ref Hashtable messageMapTableIndex, ref Hashtable messageMapAndroidMinetype)
         {
             // Only the first call builds the instance. Later calls return it unchanged, ignore
@@ -112,7 +109,6 @@ namespace DALMEVIA.PCSuit
         /// Sends one membership row per group entry. After each send, the entry's personID is set
         /// to the given id so a later call through the other overload uses it.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool InsertUpdateGroupMemberInfo(ref Contact contact, AndroidDataTables.Type table, String personID, String raw_id, ref List<int> messageID)
         {
             if (contact != null && contact.groupsMember != null)
@@ -130,7 +126,6 @@ namespace DALMEVIA.PCSuit
         /// Uses each member's own stored personID as both the person id and the raw id. It relies
         /// on that value having been written by the overload above.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool InsertUpdateGroupMemberInfo(Contact contact, AndroidDataTables.Type table, ref List<int> messageID)
         {
             if (contact != null && contact.groupsMember != null)
@@ -148,7 +143,6 @@ namespace DALMEVIA.PCSuit
         /// through newPersonMessageID. Both ids are reset to -1 first, so a path that sends nothing
         /// leaves -1.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void InsertUpdatePeople(Contact contact, String raw_id, AndroidDataTables.Type table, String where, ref int messageID, ref int newPersonMessageID,ref List<int> updateMessageIdList,ref List<int> insertMessageIdList)
         {
             if (contact == null) return;
@@ -246,7 +240,6 @@ namespace DALMEVIA.PCSuit
                 }
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void InsertUpdateRingtone(String contactId, String ringtone, String where, bool isRemoveNull, ref int messageID, ref int newPersonMessageID,ref List<int> updateMessageIdList,ref List<int> insertMessageIdList)
         {
             try
@@ -282,7 +275,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public bool InsertUpdateName(Contact.Name name, String personID, String raw_id, ref List<int> messageID)
         {
             // Nothing is sent when the value is null. The method reports true, so a missing name
@@ -294,7 +286,6 @@ namespace DALMEVIA.PCSuit
             }
             return true;
         }
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public bool InsertUpdateNotes(Contact.Note note, String personID, String raw_id, ref List<int> messageID)
         {
             if (note != null && note.value != null)
@@ -304,7 +295,6 @@ namespace DALMEVIA.PCSuit
             }
             return true;
         }
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public bool InsertUpdateNickName(Contact.NickName nickName, String personID, String raw_id, ref List<int> messageID)
         {
             // A nickname is sent if it has either a name or a label. If both are null it is
@@ -338,7 +328,6 @@ namespace DALMEVIA.PCSuit
         /// 联系人单表数据内部处理
         /// </summary>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void InsertUpdatePeopleTableInternal(String personID, AndroidDataTables.Type table, String uri, String[] contents, String where, bool isRemoveNull, ref int messageID, ref int newPersonMessageID,ref List<int> updateMessageIdList,ref List<int> insertMessageIdList)
         {
             // A null personID means the row does not exist yet. It is sent as an insert, and its
@@ -360,7 +349,6 @@ namespace DALMEVIA.PCSuit
         /// 更新联系人公司信息
         /// </summary>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public bool InsertUpdateCompany(List<Contact.Company> company, AndroidDataTables.Type table, String where, String personID, String raw_id, ref List<int> messageID)
         {
             // Each entry uses its list position as the table index, so a reply can be traced back
@@ -398,7 +386,6 @@ namespace DALMEVIA.PCSuit
         /// 更新联系人手机信息
         /// </summary>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public bool InsertUpdatePhone(List<Contact.Phone> phone, AndroidDataTables.Type table, String where, String personID, String raw_id, ref List<int> messageID)
         {
             if (phone != null)
@@ -433,7 +420,6 @@ namespace DALMEVIA.PCSuit
         /// 更新联系人email信息
         /// </summary>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public bool InsertUpdateEmail(List<Contact.Email> email, AndroidDataTables.Type table, String where, String personID, String raw_id, ref List<int> messageID)
         {
             if (email != null)
@@ -468,7 +454,6 @@ namespace DALMEVIA.PCSuit
         /// 更新联系人address信息
         /// </summary>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public bool InsertUpdateAddress(List<Contact.Address> address, AndroidDataTables.Type table, String where, String personID, String raw_id, ref List<int> messageID)
         {
             if (address != null)
@@ -503,7 +488,6 @@ namespace DALMEVIA.PCSuit
         /// 更新联系人IM信息
         /// </summary>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public bool InsertUpdateIM(List<Contact.InstanceMessage> im, AndroidDataTables.Type table, String where, String personID, String raw_id, ref List<int> messageID)
         {
             if (im != null)
@@ -553,7 +537,6 @@ namespace DALMEVIA.PCSuit
         /// 更新gourp信息
         /// </summary>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public void InsertUpdateGroupMember(Contact.GroupMember groupsMember, AndroidDataTables.Type table, String where, String personID, String raw_id, ref List<int> messageID, int index)
         {
             // The return value of the send is not checked, so this method cannot report a failure.
@@ -576,7 +559,6 @@ namespace DALMEVIA.PCSuit
         /// 更新联系人照片信息
         /// </summary>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public bool InsertUpdatePhoto(List<Contact.Photo> photo, AndroidDataTables.Type table, String where, String personID, String raw_id, ref List<int> messageID)
         {
             // Each photo is read from its path, converted to bytes, and sent with its own id. Any
@@ -674,7 +656,6 @@ namespace DALMEVIA.PCSuit
         /// 构建WhatsApp Photo
         /// </summary>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void BuildWhatsAppSetPhotoCmd(ref String uri,ref DataTable DeleteColums,ref DataTable UpdateColums, byte[] photo, String raw_id)
         {
             try
@@ -731,7 +712,6 @@ namespace DALMEVIA.PCSuit
         /// no id was assigned, so nothing is registered or sent. The method always returns true,
         /// even when the send fails and the entries are rolled back.
         /// </summary>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private bool SendRawDataInternal(byte[] imageToSend, String minetype, int indexTable,ref int messageID,ref  List<int> messageIdList)
         {
             // Registration happens before SendData so a reply that comes back during the send can
@@ -783,7 +763,6 @@ namespace DALMEVIA.PCSuit
         /// <param name="insert_contents">值</param>
         /// <param name="index">下标</param>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private bool SendRawDataInternal(String beInsertID, AndroidDataTables.Type table, String based_uri, String[] insert_contents, String where, ref int messageID, int index, bool isRemoveNull,ref  List<int> messageIdList)
         {
             try
@@ -825,7 +804,6 @@ namespace DALMEVIA.PCSuit
         /// <param name="insert_contents">值</param>
         /// <param name="index">下标</param>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private bool SendRawDataInternal(String beInsertID, AndroidDataTables.Type table, String minetype, String[] insert_contents, String where, ref List<int> messageID, int index, bool isRemoveNull)
         {
             // Each call starts from its own -1 id, so list-based callers never share one id

@@ -43,7 +43,7 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// GroupsInsertUpdateDeleteAdapter
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]private GroupsInsertUpdateDeleteAdapter() 
+        private GroupsInsertUpdateDeleteAdapter() 
         {
             // errorMessage starts empty, and per-message failures are appended to it until a batch
             // finishes.
@@ -65,7 +65,7 @@ namespace DALMEVIA.PCSuit
         /// 单例模式
         /// </summary>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public static GroupsInsertUpdateDeleteAdapter GetInstance()
+        public static GroupsInsertUpdateDeleteAdapter GetInstance()
         {
             // This lazily created singleton is not guarded by a lock. On first creation it is
             // registered with AdapterWatcher, which forwards network events to it.
@@ -80,7 +80,7 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// 销毁当前实例
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]~GroupsInsertUpdateDeleteAdapter()
+        ~GroupsInsertUpdateDeleteAdapter()
         {
             try
             {
@@ -93,30 +93,30 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public override void DoNetworkTaskCancellation()
+        public override void DoNetworkTaskCancellation()
         {
             // A network cancellation completes every pending caller with Error_Network.
             CancelCallbacks();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public override void OnDataReceived(byte[] data)
+        public override void OnDataReceived(byte[] data)
         {
             OnData(data);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public override void OnDataReceivedError(int messageId)
+        public override void OnDataReceivedError(int messageId)
         {
             HandleFailedMessage(messageId);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public override void OnDataSent(int messageId)
+        public override void OnDataSent(int messageId)
         {
 
 
 
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public override void OnDataSendError(int messageId)
+        public override void OnDataSendError(int messageId)
         {
             HandleFailedMessage(messageId);
         }
@@ -124,7 +124,6 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// 执行这个方法并不意味着该操作已经被取消 ( 再调用一次应该就可以取消成功了 ), 只不过是你不需要接收这些结果了
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CancelCallbacks()
         {
             if (updateCallback != null)
@@ -151,7 +150,7 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]private void HandleFailedMessage(int messageId)
+        private void HandleFailedMessage(int messageId)
         {
             bool containInsert = false;
             bool containUpdate = false;
@@ -227,7 +226,7 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public override void Refresh()
+        public override void Refresh()
         {
         }
 
@@ -236,7 +235,6 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         /// <param name="group">插入的待插入组对象</param>
         /// <param name="func">回调函数</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void InsertGroup(DALMEVIA.PCSuit.Group group, DALMEVIA.PCSuit.InsertContactCallback func)
         {
             if (group != null)
@@ -256,7 +254,6 @@ namespace DALMEVIA.PCSuit
         /// write the insert operations to the device
         /// </summary>
         /// <param name="obj">the group to be inserted</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void DoInsertGroup(object obj)
         {
             /* add new group */
@@ -286,7 +283,6 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         /// <param name="group">更新的组对象</param>
         /// <param name="func">回调函数</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void UpdateGroup(DALMEVIA.PCSuit.Group group, DALMEVIA.PCSuit.BasicCallback func)
         {
             if (group != null)
@@ -304,7 +300,6 @@ namespace DALMEVIA.PCSuit
         /// write the update operations to the device
         /// </summary>
         /// <param name="obj">the group to be updated</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void DoUpdateGroup(object obj)
         {
             try
@@ -335,7 +330,6 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         /// <param name="groupID">待删除组的ID数组</param>
         /// <param name="func">回调函数</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void DeleteGroup(System.Collections.Generic.List<string> groupID, DALMEVIA.PCSuit.BasicCallback func)
         {
             if (groupID != null)
@@ -353,7 +347,6 @@ namespace DALMEVIA.PCSuit
         /// delete the group
         /// </summary>
         /// <param name="obj">the group to be deleted</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void DoDeleteGroup(object obj)
         {
             try
@@ -393,7 +386,6 @@ namespace DALMEVIA.PCSuit
 
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         /// <summary>
         /// 删除组
         /// </summary>
@@ -412,13 +404,11 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void DeleteAllGroups(DALMEVIA.PCSuit.BasicCallback func)
         {
             DeleteGroup((string)null, func);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void FindMessageOwner(int messageId, out bool containInsert, out bool containUpdate, out bool containDelete)
         {
             containInsert = false;
@@ -461,7 +451,6 @@ namespace DALMEVIA.PCSuit
 
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void OnData(byte[] data)
         {
             System.Data.DataTable dataTable = null;
@@ -681,7 +670,7 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]private string EmptyToNull(string tmp)
+        private string EmptyToNull(string tmp)
         {
             // Only the exact empty string is converted to null. Whitespace or accumulated text is
             // returned unchanged.
@@ -692,7 +681,6 @@ namespace DALMEVIA.PCSuit
             return tmp;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         /// <summary>
         /// 删除一个组
         /// </summary>
@@ -748,7 +736,6 @@ namespace DALMEVIA.PCSuit
 
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         /// <summary>
         /// 添加或修改一个组
         /// </summary>

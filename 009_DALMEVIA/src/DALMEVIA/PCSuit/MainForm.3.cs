@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using CoreUtils.Common;
@@ -28,7 +27,6 @@ namespace DALMEVIA.PCSuit
 
         #region device handle
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void ReconnectToDevice(object d)
         {
             LogEx.TRACE("[Connection]", "ENTER: ReconnectToDevice");
@@ -276,7 +274,6 @@ namespace DALMEVIA.PCSuit
             LogEx.TRACE("[Connection]", "LEAVE: ReconnectToDevice");
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private static void ReportConnectionError(object d)
         {
             // The error code stays 0 unless d is a CallbackMessageEventArgs. Int32.Parse throws on
@@ -290,7 +287,6 @@ namespace DALMEVIA.PCSuit
             ViewFactory.WelcomeView.OnConnectRetryResult(false, errorCode);
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void RefreshDeviceList(object d)
         {
             // Takes the same lock as the USB insert and remove handlers, so a rescan never
@@ -316,7 +312,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void HandleUsbDeviceChanged(DeviceInfo.TYPE deviceType,
             EventType eventType)
         {
@@ -353,7 +348,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void OnUsbInserted()
         {
             try
@@ -371,7 +365,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void OnUsbRemoved()
         {
             try
@@ -389,7 +382,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private ConnectionResult ConnectToDevice(bool isReconnect)
         {
             LogEx.TRACE("[Connection]", "ENTER: ConnectToDevice");
@@ -546,7 +538,6 @@ namespace DALMEVIA.PCSuit
             return connectionResult;
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private static void RegisterWifiDevice(WifiDevice wifiDevice)
         {
             // Exceptions during clearing are swallowed, so registration always goes ahead. Each
@@ -559,7 +550,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private static void ClearKnownDevices()
         {
             try
@@ -577,7 +567,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private DeviceInfo.TYPE GetCurrentDeviceType()
         {
             LogEx.TRACE("[Connection]", "ENTER: GetCurrentDeviceType");
@@ -617,7 +606,6 @@ namespace DALMEVIA.PCSuit
             return retType;
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private bool SelectConnectedDevice()
         {
             List<StorageDevice> storageDevices = mDeviceMonitor.GetStorageDevices(false);
@@ -653,7 +641,6 @@ namespace DALMEVIA.PCSuit
             return false;
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private ConnectionResult InstallAndLaunchDaemon(bool isReinstall)
         {
             try
@@ -789,7 +776,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private bool CreateSystemConnection()
         {
             try
@@ -813,7 +799,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void OnSystemNotification(SystemNotification sysNTF)
         {
             if (sysNTF != null)
@@ -832,7 +817,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private bool StartDaemon()
         {
             string daemonName = UserSettings.GetKeyValue(UserSettings.Type.DAEMON_INTENT_CMD);
@@ -854,7 +838,6 @@ namespace DALMEVIA.PCSuit
             return true;
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void SwitchToDisconnectView()
         {
             LogEx.TRACE("[Form]", "SwitchToDisconnectView");
@@ -874,7 +857,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void RelaySwitchToDisconnectView()
         {
             // These relays post an operation string to the form instead of touching controls
@@ -884,7 +866,6 @@ namespace DALMEVIA.PCSuit
             RelayMsgToForm(e);
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void RelayEnableSwitchDevicesLabel()
         {
             CallbackMessageEventArgs e = new CallbackMessageEventArgs(null);
@@ -892,7 +873,6 @@ namespace DALMEVIA.PCSuit
             RelayMsgToForm(e);
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void RelayDisableSwitchDevicesLabel()
         {
             CallbackMessageEventArgs e = new CallbackMessageEventArgs(null);

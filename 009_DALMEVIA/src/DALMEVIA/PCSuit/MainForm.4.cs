@@ -6,7 +6,6 @@ namespace DALMEVIA.PCSuit
     using System.Collections.Generic;
     using System.Drawing;
     using System.Windows.Forms;
-    using System.Runtime.CompilerServices;
     using WebKit;
     using System.Threading;
 
@@ -36,7 +35,6 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// No device is connected any more, go back to the disconnected view
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void HandleNoDevicesState()
         {
             // Network adapter watching and cached system info are dropped before the known
@@ -48,7 +46,6 @@ namespace DALMEVIA.PCSuit
             this.SwitchToDisconnectView();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LogSuccessfulConnect(DeviceInfo.TYPE deviceType)
         {
             // Logging must never break the connection flow, so any failure here is swallowed.
@@ -80,7 +77,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LogUnsuccessfulConnect(DeviceInfo.TYPE deviceType)
         {
             try
@@ -99,7 +95,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LogNewConnectFailure(FailReason failReason, DeviceInfo.TYPE deviceType)
         {
             try
@@ -117,7 +112,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LogConnectRate(bool isFinalSuccess, bool isConnectionGuide, FailReason failReason)
         {
             try
@@ -141,7 +135,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LogMassStorageConnectRate(bool isFinalSuccess, FailReason failReason)
         {
             try
@@ -162,7 +155,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LogDisconnect(ConnectCondition condition)
         {
             if (null == WelcomeView.ConnectDevice
@@ -206,7 +198,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LogUsbEvent(bool isInserted)
         {
             try
@@ -229,7 +220,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowDeviceGuide()
         {
             DeviceGuidForm guideForm = new DeviceGuidForm();
@@ -241,7 +231,6 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// Enable or disable the tab buttons
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetTabEnable(bool phoneRelated, bool mediaRalated, bool phoneOn, bool mediaOn)
         {
             if (phoneRelated || mediaRalated)
@@ -304,7 +293,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetFocusedButton(PictureBox button)
         {
             // The previous button gets its plain image back only while enabled, so a disabled tab
@@ -322,7 +310,6 @@ namespace DALMEVIA.PCSuit
             this.mButtonFocused = button;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetButtonFocusImage(PictureBox button, bool focused)
         {
             // The match is on the designer control name, so renaming a tab button without updating
@@ -365,7 +352,6 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// Construtor of mainwindow
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public MainForm(CoreUtils.Async.CancellationTokenSource cts, Stopwatch stopwatch)
         {
             mObjLock = new object();
@@ -426,7 +412,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void OnResize(EventArgs e)
         {
             try
@@ -445,7 +430,6 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnFormShown(object sender, EventArgs e)
         {
             try
@@ -499,7 +483,6 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeViews(object sender, EventArgs e)
         {
             this.EnableDropShadow();
@@ -533,7 +516,6 @@ namespace DALMEVIA.PCSuit
             ViewFactory.CreateView(ViewFactory.ViewType.TASTSTATUS, this.panelStatus, new MessageHandler(RelayMsgToForm), new JSExternalCall(EnqueueExternalCall), mFenviliaFolderName, null, false);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTopMostTimerElapsed(object sender, ElapsedEventArgs e)
         {
             // The elapsed event fires on a timer thread, so topmost is cancelled through the form
@@ -545,7 +527,6 @@ namespace DALMEVIA.PCSuit
 
         #region Title bar related function
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnMouseMoveDrag(object sender, MouseEventArgs e)
         {
             // The drag end point is held in screen coordinates so it stays valid while the form
@@ -559,7 +540,6 @@ namespace DALMEVIA.PCSuit
 
         #endregion
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnButtonHover(object sender, EventArgs e)
         {
             // The focused button keeps its focus image under the pointer, and disabled buttons
@@ -607,7 +587,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnButtonLeave(object sender, EventArgs e)
         {
             // Leaving restores the on image only for enabled, unfocused buttons, which mirrors the

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using System.IO;
@@ -155,7 +154,6 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnMainFormClosing(object sender, FormClosingEventArgs e)
         {
 		    // If tasks are still running, the user must confirm before exit. Answering anything
@@ -323,14 +321,12 @@ namespace DALMEVIA.PCSuit
             msgNotifier.ShowBalloonTip(1000);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
 		private void ReturnViewAndNotify(WebView pView, String val)
         {
             pView.ReturnToAlive();
             ShowNotificationIcon(val);
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
 		private void HandleConnectionError(CallbackMessageEventArgs e)
         {
             if (mCurrentView != null)
@@ -353,7 +349,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void HandleApkUpdateNeeded(CallbackMessageEventArgs e)
         {
             DeviceInfo.TYPE type = GetCurrentDeviceType();
@@ -366,7 +361,6 @@ namespace DALMEVIA.PCSuit
             StartApkUpdate();
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void StartApkUpdate()
         {
             // Set before the update begins. FinishApkUpdate or ReconnectAfterApkUpdate clears it.
@@ -393,7 +387,6 @@ namespace DALMEVIA.PCSuit
         /// Runs on a thread-pool thread. Every outcome, including an exception, reaches
         /// OnApkUpdateCompleted, so the UI always hears back.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
 		private void UpdateApkWorker(object obj)
         {  
             TransferResultEventArgs info = new TransferResultEventArgs();
@@ -424,7 +417,6 @@ namespace DALMEVIA.PCSuit
             this.OnApkUpdateCompleted(null, info);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnApkUpdateCompleted(object sender, TransferResultEventArgs e)
         {
 			// Success sends UPDATE_APK_OK. A failure sends UPDATE_APK_NOK with the numeric error
@@ -449,7 +441,6 @@ namespace DALMEVIA.PCSuit
 			}
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void FinishApkUpdate(CallbackMessageEventArgs e)
         {
             // Unsubscribing is harmless when the handler was never added, for example on the
@@ -468,7 +459,6 @@ namespace DALMEVIA.PCSuit
     	    SwitchToDisconnectView();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ReconnectAfterApkUpdate()
         {
             AppInstallCoordinator.GetInstance().InstallAppsState -= new EventHandler<TransferResultEventArgs>(this.OnApkUpdateCompleted);
@@ -489,7 +479,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
 		private void CloseSubForms()
         {
             // Each sub-form is cleared, closed and disposed only when it still exists and has not
@@ -512,7 +501,6 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// 清空搜索关键词。
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
 		private void ClearSearch2()
         {
             // Resets the view's search key, then runs the placeholder text through ExecuteSearch.
@@ -525,7 +513,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExecuteSearch(string searchword)
         {
             if (mCurrentView != null)
@@ -566,7 +553,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 		
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LogButtonClick(string buttonFunctionName)
 		{
 			ButtonClickLog buttonClickModel = new ButtonClickLog(buttonFunctionName);
@@ -574,7 +560,6 @@ namespace DALMEVIA.PCSuit
 	        UserActionLog.GetInstance().AddLog(new LogDataItem(buttonClickModel.GetClassName(), JsonConvert.SerializeObject(buttonClickModel)), true);
 		}
 		
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LogAppStarted(object obj)
 		{
 			AppStartedLog appStartedLog = new AppStartedLog();
@@ -588,7 +573,6 @@ namespace DALMEVIA.PCSuit
 
         #region Form painter
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateResizeRect(System.Drawing.Point ptCurrentPosition)
         {
             // The first call erases the previous XOR outline, and the second call at the end draws
@@ -702,7 +686,6 @@ namespace DALMEVIA.PCSuit
             DrawResizeFrame();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void DrawResizeFrame()
         {
             ControlPaint.DrawReversibleFrame(mMouseRect, Color.White, FrameStyle.Dashed);
@@ -730,7 +713,6 @@ namespace DALMEVIA.PCSuit
             }
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ShutdownApp()
         {
             try
@@ -797,7 +779,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeleteOfflineUpgradeFile()
         {
             string sUpgradeDescriptionFile = Config.GetOfflineAutoUpgradeFileName();
@@ -820,7 +801,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void HideToTray()
         {
             trayIcon.Visible = false;
@@ -828,7 +808,6 @@ namespace DALMEVIA.PCSuit
             ConnectionMgr.GetInstance().GetDeviceMgr().Reset();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CheckCurrentViewType()
         {
             if (!(mCurrentView is ContactView))
@@ -889,7 +868,6 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void RestoreWindow()
         {
             WindowState = FormWindowState.Normal;

@@ -2,7 +2,6 @@
 
 using System;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -168,13 +167,10 @@ namespace DALMEVIA.PCSuit {
 		private static extern bool SetForegroundWindow(IntPtr hWnd);
 		#endregion
 		public static CommonApi Api {
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return mApi; }
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			private set { mApi = value; }
 		}
 		internal CoreUtils.DeviceMgr.Model.Device CurrentDevice {
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
 				if(mDeviceMonitor.ConnectedAndroidDevice != null && ((GeneralDevice)mDeviceMonitor.ConnectedAndroidDevice).physicalDevice != null) {
 					return ((GeneralDevice)mDeviceMonitor.ConnectedAndroidDevice).physicalDevice;
@@ -184,7 +180,6 @@ namespace DALMEVIA.PCSuit {
 					return null;
 				}
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
 				if(mDeviceMonitor.ConnectedAndroidDevice != null && ((GeneralDevice)mDeviceMonitor.ConnectedAndroidDevice).physicalDevice != null) {
 					((GeneralDevice)mDeviceMonitor.ConnectedAndroidDevice).physicalDevice = value;
@@ -196,23 +191,17 @@ namespace DALMEVIA.PCSuit {
 			}
 		}
 		internal static Boolean DeviceConnected {
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return mDeviceConnected; }
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { mDeviceConnected = value; }
 		}
 		internal static ConnectionMode CurrentConnectionMode {
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return mConnectionMode; }
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { mConnectionMode = value; }
 		}
 		internal GeneralDevice CurrentAndroidDevice {
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return mCurrentDevice; }
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void WndProc(ref Message message) {
 			try {
 				base.WndProc(ref message);
@@ -232,7 +221,6 @@ namespace DALMEVIA.PCSuit {
 				GlobalException.GetInstance().Handle(e);
 			}
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void UpdateWindowRegion() {
 			try {
 				int w = 0;
@@ -273,7 +261,6 @@ namespace DALMEVIA.PCSuit {
 				GlobalException.GetInstance().Handle(ee);
 			}
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private GraphicsPath CreateRoundedPath(Rectangle rect, int anglewidth) {
 			try {
 				GraphicsPath path = new GraphicsPath();
@@ -309,13 +296,11 @@ namespace DALMEVIA.PCSuit {
 				return null;
 			}
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void EnableDropShadow() {
 			SetClassLong(this.Handle, GCL_STYLE, GetClassLong(this.Handle, GCL_STYLE) | CS_DROPSHADOW);
 			int style = GetWindowLong(new HandleRef(this, this.Handle), (-16));
 			SetWindowLong(new HandleRef(this, this.Handle), (-16), (style | CS_DROPSHADOW | WS_SYSMENU));
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void HideTaskViewIfCursorOutside() {
 			Point pCursor = Cursor.Position;
 			Point pTask = taskViewPanel.PointToScreen(Point.Empty);
@@ -325,7 +310,6 @@ namespace DALMEVIA.PCSuit {
 				}
 			}
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void HandleCommandLine() {
 			if(CommandLine.ViewToShow == "VideoView" && this.buttonVideo.Enabled) {
 				String CmdVideo = CommandLine.CmdToProcess;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit
 {    
@@ -21,7 +20,6 @@ namespace DALMEVIA.PCSuit
         public SearchResponse response;
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public SearchRequest(string keyword, SearchVertical vertical, int projections, List<SearchFilter> filters)
         {
             this.keyword = keyword;
@@ -40,7 +38,6 @@ namespace DALMEVIA.PCSuit
         public SearchFilterOperator op;
         public string content;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public SearchFilter(int filter, SearchFilterOperator op, string content)
         {
             this.filter = filter;
@@ -60,7 +57,6 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         public List<object> results;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public SearchResponse()
         {
             results = new List<object>();
@@ -76,7 +72,6 @@ namespace DALMEVIA.PCSuit
         public int start;
         public int length;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public SearchMatch(int start, int length)
         {
             this.start = start;

@@ -1,5 +1,4 @@
 using CoreUtils.Common;
-using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit
 {
@@ -10,7 +9,6 @@ namespace DALMEVIA.PCSuit
     {
         protected SearchEngineState state;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected SearchEngine()
         {
         }

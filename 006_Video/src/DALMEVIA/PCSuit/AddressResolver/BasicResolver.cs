@@ -7,7 +7,6 @@ using CoreUtils.Common;
 using CoreUtils.Network.Protocols;
 using Newtonsoft.Json;
 using DALMEVIA.PCSuit.Downloading;
-using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit.AddressResolver
 {
@@ -115,7 +114,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// 获取标题
         /// </summary>
         /// <returns>标题字符串</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetTitle()
         {
             // Holds the page title captured on the first pass of GetAddressFromCloud, so it stays
@@ -128,7 +126,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// 设置GUID
         /// </summary>
         /// <param name="id">GUID字符串</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetGuid(string id)
         {
             _guid = id;
@@ -139,7 +136,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// </summary>
         /// <param name="origURL">原始URL</param>
         /// <returns>地址字符串数组</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string[] GetAddress(string origURL)
         {
             LogEx.TRACE(ModuleName, "Enter GetAddress(" + origURL + ")");
@@ -154,7 +150,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// </summary>
         /// <param name="content">内容字符串</param>
         /// <returns>标题字符串</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual string GetTitle(string content)
         {
             // Greedy and single-line, so "<title>a</title>x</title>" yields "a</title>x". A title
@@ -175,7 +170,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// 分析命令
         /// </summary>
         /// <param name="urls">URL地址数组</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ParseCommand(string[] urls)
         {
             foreach (var url in urls)
@@ -191,7 +185,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// </summary>
         /// <param name="url">URL地址</param>
         /// <returns>云返回数据</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private CloudReturnData GetAddressFromJSCloud(string url)
         {
             var content = (string)null;
@@ -235,7 +228,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// </summary>
         /// <param name="origURL">原始URL</param>
         /// <returns>地址字符串数组</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string[] GetAddressFromCloud(string origURL)
         {
             // Loops until the cloud answers with a final file (4000) or a final play page (4002).
@@ -347,7 +339,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// 异步获取地址
         /// </summary>
         /// <param name="origURL">原始URL</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void GetAddressAsync(string origURL)
         {
             DownloadLog.D("Enter GetAddressAsync(" + origURL + ")");
@@ -366,7 +357,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// 当解析错误时调用
         /// </summary>
         /// <param name="err">错误代码</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnCloudResolveError(string err)
         {
             DownloadLog.E("GetAddressFromCloud failed");
@@ -381,7 +371,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// <summary>
         /// 当解析完成时调用
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnResolveFinished()
         {
             DownloadLog.D("Enter OnResolveFinished");
@@ -396,7 +385,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// <summary>
         /// 云解析线程函数
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected void CloudResolveThread()
         {
             var addresses = GetAddressFromCloud(_url);
@@ -427,7 +415,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// <summary>
         /// 构造函数
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected BasicResolver()
         {
             _charsetPatern = @"charset=""(\w+)""";

@@ -6,7 +6,6 @@ using CoreUtils.Common;
 using CoreUtils.Network.Protocols;
 using Newtonsoft.Json;
 using DALMEVIA.PCSuit.Downloading;
-using System.Runtime.CompilerServices;
 
 
 namespace DALMEVIA.PCSuit.AddressResolver
@@ -42,7 +41,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
 
         #endregion
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public BasicResolverFromCloud(string guid, string url, int sessionId, CloudAddressResolver cloudAddressResolver)
         {
             _videoList = new List<video>();
@@ -62,19 +60,18 @@ namespace DALMEVIA.PCSuit.AddressResolver
             _cloudAddressResolver = cloudAddressResolver;
         }
 
-        public int SessionId { [MethodImpl(MethodImplOptions.NoInlining)] get { return sessionId; } [MethodImpl(MethodImplOptions.NoInlining)] set { sessionId = value; } }
+        public int SessionId { get { return sessionId; } set { sessionId = value; } }
 
-        internal CloudAddressResolver CloudAddressResolver { [MethodImpl(MethodImplOptions.NoInlining)] get { return _cloudAddressResolver; } [MethodImpl(MethodImplOptions.NoInlining)] set { _cloudAddressResolver = value; } }
+        internal CloudAddressResolver CloudAddressResolver { get { return _cloudAddressResolver; } set { _cloudAddressResolver = value; } }
 
-        public string Url { [MethodImpl(MethodImplOptions.NoInlining)] get { return _url; } [MethodImpl(MethodImplOptions.NoInlining)] set { _url = value; } }
+        public string Url { get { return _url; } set { _url = value; } }
 
-        protected string Guid { [MethodImpl(MethodImplOptions.NoInlining)] get { return _guid; } [MethodImpl(MethodImplOptions.NoInlining)] set { _guid = value; } }
+        protected string Guid { get { return _guid; } set { _guid = value; } }
 
         /// <summary>
         /// 分析URL
         /// </summary>
         /// <param name="obj">Url地址</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void decodeUrl(object obj)
         {
             // An empty url returns without raising the finish event, so the owner gets no result
@@ -115,7 +112,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// <summary>
         /// 执行解析完成事件处理程序
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CallFinishEvent()
         {
             var args = new ResolveResultArgs {sid = SessionId};
@@ -135,7 +131,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// 指令处理：FINAL_PLAY_PAGE ( url = <video content time> )
         /// </summary>
         /// <param name="cmd">指令参数</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void FinalUrlCommandProcess1(Command cmd)
         {
             var v = new video();
@@ -154,7 +149,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// 指令处理：FINAL_VIDEO_FILE ( url = <video file url>.mp4 )
         /// </summary>
         /// <param name="cmd">指令参数</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void FinalUrlCommandProcess(Command cmd)
         {
             var t = cmd.title;
@@ -198,7 +192,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// </summary>
         /// <param name="url">URL字符串</param>
         /// <returns>视频格式字符串</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private VideoFormat GetVideoType(string url)
         {
             // Only checks the url text, for example ".../a.mp4?x=1" or ".../mp4/a"; MP4 content
@@ -217,7 +210,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// <param name="patern">正则表达式字符串</param>
         /// <param name="html">原始字符串</param>
         /// <returns>匹配正则表达式的字符串</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetKeyWordFromString(string patern, string html)
         {
             var reg = new Regex(patern, options);
@@ -237,7 +229,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// 获取云返回数据，JS 中需提供二进制分析流程
         /// </summary>
         /// <param name="cmd">指令参数</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SkipPageCommandProcess(Command cmd)
         {
             foreach (var url in cmd.url)
@@ -253,7 +244,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// </summary>
         /// <param name="url">URL地址</param>
         /// <returns>云返回数据</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private CloudReturnData GetAddressFromJSCloud(string url)
         {
             var content = (string)null;
@@ -298,7 +288,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// </summary>
         /// <param name="content">内容字符串</param>
         /// <returns>标题字符串</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual string GetTitle(string content)
         {
             var reg = new Regex(titlePartern, options);
@@ -317,7 +306,6 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// </summary>
         /// <param name="cmd">指令参数</param>
         /// <returns>指令数组</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Command[] RedirectMultipleProcess(Command cmd)
         {
             var lstCmds = new List<Command>();

@@ -6,7 +6,6 @@ namespace CoreUtils.DeviceMgr.DTable
     using System.Text.RegularExpressions;
     using System.Xml;
     using System.Windows.Forms;
-    using System.Runtime.CompilerServices;
     using System.Management;
 
     using CoreUtils.Common;
@@ -29,7 +28,6 @@ namespace CoreUtils.DeviceMgr.DTable
         /// Throws ArgumentNullException for a null or empty path and FileNotFoundException for a
         /// path that does not exist, so a table is only built from an existing file.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static DeviceTable Load(string path)
         {
             if (string.IsNullOrEmpty(path))
@@ -45,7 +43,6 @@ namespace CoreUtils.DeviceMgr.DTable
             return new DeviceTable(path);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private DeviceTable(string path)
         {
             document = XMLHelper.Decryptdecompress(path);
@@ -57,7 +54,6 @@ namespace CoreUtils.DeviceMgr.DTable
         /// then a PIDs/PID with an equal Value. Returns false when the VID is missing or gives no
         /// ProductId, even if a name or PID entry would match.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SearchPhone(string deviceId, out Device device)
         {
             string vid = DeviceHelper.GetVid(deviceId);
@@ -177,7 +173,6 @@ namespace CoreUtils.DeviceMgr.DTable
         /// returns a plain UsbStorage, or a base Device for other enumerators, with false, so
         /// callers always get a non-null device.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SearchStorage(string deviceId, out Device device)
         {
             DeviceEnumerator enumerator = DeviceHelper.GetDeviceEnumerator(deviceId);
@@ -239,7 +234,6 @@ namespace CoreUtils.DeviceMgr.DTable
         /// matching value decides. When its ProductId equals the current one, the device is left as
         /// it is.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void PostSearch(string modal, ref Device device)
         {
             if (string.IsNullOrEmpty(modal))
@@ -312,7 +306,6 @@ namespace CoreUtils.DeviceMgr.DTable
         /// Like PostSearch, but it searches every Modal in the catalogue, whatever the VID. The
         /// model string itself becomes the instance id of the new device.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool ModalSearch(string modal, out Device device)
         {
             if (string.IsNullOrEmpty(modal))
@@ -371,14 +364,12 @@ namespace CoreUtils.DeviceMgr.DTable
         /// <summary>
         /// Builds a device from ProductId alone, using a fixed placeholder USB instance id.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Device GenerateDevice(string productId)
         {
             string deviceInstanceId = @"USB\VID_8888&PID_8888\Android_Device";
             return GenerateDevice(productId, deviceInstanceId);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Device GenerateDevice(string productId, string deviceInstanceId)
         {
             string xPath = null;
@@ -468,7 +459,6 @@ namespace CoreUtils.DeviceMgr.DTable
         /// Parses "WxH", for example "480x800" to Width 480 and Height 800. Any other form leaves
         /// the screen size unchanged, and each half is set only if it parses.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PostPropSceenSize(ref Device device, XmlNode deviceNode)
         {
             if (device is IScreen)
@@ -499,7 +489,6 @@ namespace CoreUtils.DeviceMgr.DTable
         /// IStorage devices must have a Storage element with Video, Music, Book and Picture
         /// children.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PostPropStrageSize(ref Device device, XmlNode deviceNode)
         {
             if (device is IStorage)

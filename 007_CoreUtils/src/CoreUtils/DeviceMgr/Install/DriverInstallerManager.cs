@@ -9,7 +9,6 @@ namespace CoreUtils.DeviceMgr.Install
     using CoreUtils.Common;
     using CoreUtils.DeviceMgr.Model;
     using CoreUtils.DeviceMgr.Utility;
-    using System.Runtime.CompilerServices;
     
     /// <summary>
     /// Chooses an installer by the driver file type and runs it, synchronously or through
@@ -24,7 +23,6 @@ namespace CoreUtils.DeviceMgr.Install
         protected string driverPath;
         protected string workingDirectory;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DriverInstallerManager(string driverPath, string workingDirectory)
         {
             installWorker = new InstallDelegate(this.Install);
@@ -33,7 +31,6 @@ namespace CoreUtils.DeviceMgr.Install
         }
 
         // ensure driver install finished avoiding call driver install again before this earlier one done.
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool EnsureWindowsDriverInstallFinished()
         {
             bool succ = false;
@@ -58,7 +55,6 @@ namespace CoreUtils.DeviceMgr.Install
             return succ;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Install(Device device, Driver driver)
         {
             // With one interface, an .exe or .msi result is kept when true. For .inf, the
@@ -152,7 +148,6 @@ namespace CoreUtils.DeviceMgr.Install
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool Install(Device device, DriverInterface driverInterface)
         {
             DriverInstaller installer = null;
@@ -176,20 +171,17 @@ namespace CoreUtils.DeviceMgr.Install
             return result;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public IAsyncResult BeginInstall(Device device, Driver driver, 
             AsyncCallback callback, object state)
         {
             return installWorker.BeginInvoke(device, driver, callback, state);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool EndInstall(IAsyncResult ar)
         {
             return installWorker.EndInvoke(ar);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool DriverInfoFileExist(Device device)
         {
             return CoreUtils.DeviceMgr.Utility.RegistryHelper.Exists(device.DeviceInstanceId);

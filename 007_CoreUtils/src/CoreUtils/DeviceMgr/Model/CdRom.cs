@@ -1,13 +1,11 @@
 namespace CoreUtils.DeviceMgr.Model
 {
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Has a fixed "cdrom" ProductId and no icons, so it never goes through a catalogue lookup.
     /// </summary>
     public class CdRom : Device
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public CdRom(string deviceId) : base(deviceId)
         {
             ProductId = "cdrom";

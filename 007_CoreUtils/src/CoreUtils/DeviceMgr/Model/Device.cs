@@ -1,7 +1,6 @@
 namespace CoreUtils.DeviceMgr.Model
 {
     using System.Text;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// A connected device and the catalogue fields shown for it. The SD path defaults to
@@ -35,17 +34,13 @@ namespace CoreUtils.DeviceMgr.Model
 
         public string DeviceInstanceId
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.deviceInstanceId; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.deviceInstanceId = value; }
         }
 
         public string DeviceName
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.deviceName; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.deviceName = value; }
         }
 
@@ -56,7 +51,6 @@ namespace CoreUtils.DeviceMgr.Model
         /// </summary>
         public string DisplayName
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 StringBuilder displayName = new StringBuilder();
@@ -105,92 +99,70 @@ namespace CoreUtils.DeviceMgr.Model
 
         public string Brand
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.brand; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.brand = value; }
         }
 
         public string Product
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.product; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.product = value; }
         }
 
         public string ProductId
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.productId; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.productId = value; }
         }
 
         public bool Support
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.support; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.support = value; }
         }
 
         public string Alias
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.alias; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.alias = value; }
         }
 
         public string Manifactor 
         { 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.manufactory; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.manufactory = value; }
         }
 
         public string SmallIconPath
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.smallIconPath; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.smallIconPath = value; }
         }
 
         public string LargeIconPath
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.largeIconPath; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.largeIconPath = value; }
         }
 
         public int RotateDeg
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.rotateDeg; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.rotateDeg = value; }
         }
 
         public string SDPath
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return this.sdPath; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { this.sdPath = value; }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Device() : this(null)
         {
             this.rotateDeg = 0;
             this.sdPath = commonSdPath;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Device(string id)
         {
             this.deviceInstanceId = id;
@@ -198,7 +170,6 @@ namespace CoreUtils.DeviceMgr.Model
             this.sdPath = commonSdPath;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Device(string deviceInstanceId, string deviceName, string brand, string product, string manifactor)
         {
             this.deviceInstanceId = deviceInstanceId;

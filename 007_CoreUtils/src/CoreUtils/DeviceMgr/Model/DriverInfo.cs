@@ -1,6 +1,5 @@
 namespace CoreUtils.DeviceMgr.Model
 {
-    using System.Runtime.CompilerServices;
     
     /// <summary>
     /// Every field starts as an empty string, not null.
@@ -19,7 +18,6 @@ namespace CoreUtils.DeviceMgr.Model
 
         public string matchingDeviceId;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DriverInfo()
         {
             driverDesc = "";

@@ -10,7 +10,6 @@ namespace CoreUtils.DeviceMgr.Utility
 
     using CoreUtils.Common;
     using CoreUtils.DeviceMgr.Model;
-    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// Static helpers over SetupAPI and the configuration manager that list USB, USBSTOR and
@@ -20,7 +19,6 @@ namespace CoreUtils.DeviceMgr.Utility
     /// </summary>
     public class DeviceHelper
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetVid(string deviceInstanceId)
         {
             string vid = null;
@@ -38,7 +36,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return vid;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetADBDevicePath(string adbDevicePathSrc)
         {
             string adbDevicePath = null;
@@ -56,7 +53,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return adbDevicePath;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetUDISKDevicePath(string udiskDevicePathSrc)
         {
             string udiskDevicePath = null;
@@ -74,7 +70,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return udiskDevicePath;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetPid(string deviceInstanceId)
         {
             string pid = null;
@@ -92,7 +87,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return pid;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetInstanceId(string deviceInstanceId)
         {
             string instanceId = null;
@@ -110,7 +104,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return instanceId;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetDeviceId(string deviceInstanceId)
         {
             string deviceId = null;
@@ -128,7 +121,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return deviceId;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetEnumerator(string deviceInstanceId)
         {
             string enumerator = null;
@@ -146,7 +138,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return enumerator;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetDeviceIdWithoutEnumerator(string deviceInstanceId)
         {
             string deviceId = null;
@@ -169,7 +160,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// children is reduced the same way on its own. Null entries appear where an id has no
         /// backslash.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> GetCorrespondingPnPDeviceIDs(string deviceInstanceId)
         {
             List<string> instanceIDList = new List<string>();
@@ -189,7 +179,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return instanceIDList;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetName(string deviceInstanceId)
         {
             string name = null;
@@ -207,7 +196,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return name;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static DeviceEnumerator GetDeviceEnumerator(string deviceInstanceId)
         {
             string enumerator = GetEnumerator(deviceInstanceId);
@@ -231,7 +219,6 @@ namespace CoreUtils.DeviceMgr.Utility
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetVen(string deviceInstanceId)
         {
             string ven = null;
@@ -249,7 +236,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return ven;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetProd(string deviceInstanceId)
         {
             string prod = null;
@@ -267,7 +253,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return prod;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> GetChildren(string deviceInstanceId)
         {
             if (string.IsNullOrEmpty(deviceInstanceId))
@@ -316,7 +301,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// This uses the usual two-call pattern. The first call only reports the needed size, and
         /// the second fills a buffer of that size. A property that reports size 0 yields null.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool GetRegProp(IntPtr deviceInfoSet, ref Win32Api.SP_DEVINFO_DATA devInfo, uint property, out string propertyVal)
         {
             uint bufferSize = 0;
@@ -339,7 +323,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return propertyVal != null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool GetRegProp(IntPtr deviceInfoSet, ref Win32Api.SP_DEVINFO_DATA devInfo, uint property, out int propertyVal)
         {
             uint bufferSize = 0;
@@ -362,7 +345,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return propertyVal != -1;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool GetInstanceId(IntPtr deviceInfoSet, ref Win32Api.SP_DEVINFO_DATA devInfo, out string instanceId)
         {
             // This starts with 256 characters. If the first call fails and reports a required
@@ -392,7 +374,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// <summary>
         /// Query device's properties
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool GetDeviceProps(string instanceId, uint property, out string propertyVal)
         {
             propertyVal = null;
@@ -433,7 +414,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool GetDeviceProps(string instanceId, uint property, out int propertyVal)
         {
             propertyVal = -1;
@@ -471,7 +451,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool GetDevicePropsVolume(string instanceId, uint property, out string propertyVal)
         {
             propertyVal = null;
@@ -516,7 +495,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// a match, devInfo holds that element. The loop ends when enumeration reports no more
         /// items.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool GetDeviceInfoData(string instanceId, IntPtr deviceInfoSet, out Win32Api.SP_DEVINFO_DATA devInfo)
         {
             uint index = 0;
@@ -553,7 +531,6 @@ namespace CoreUtils.DeviceMgr.Utility
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool GetIsWindowsInstallingDriver()
         {
             bool isWindowsInstallingDriver = false;
@@ -584,7 +561,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return isWindowsInstallingDriver;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Dictionary<string, DeviceProperties> GetDevicePropertiesList()
         {
             Dictionary<string, DeviceProperties> List = new Dictionary<string, DeviceProperties>();
@@ -606,7 +582,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// compatible ids decide its class type. Nodes with no class known here, and no ADB marker,
         /// are skipped entirely.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddToList(string tempInstance, IntPtr deviceInfoSet, ref Win32Api.SP_DEVINFO_DATA devInfo, ref Dictionary<string, DeviceProperties> list)
         {
             if (!string.IsNullOrEmpty(tempInstance))
@@ -698,7 +673,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// This rebuilds mDevicePropertyList from the flat list by folding every listed child into
         /// its parent's entry. The passed-in dictionary is emptied as a side effect.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AdvancedListDevices(Dictionary<string, DeviceProperties> list)
         {
             lock (mDevicePropertyList)
@@ -777,7 +751,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// direct children into parentDevicesPropertiesList, which become the top-level "USB
         /// devices".
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddDeviceToList(IntPtr deviceInfoSet, ref Dictionary<string, DeviceProperties> devicesPropertiesList, ref List<string> parentDevicesPropertiesList)
         {
             uint index = 0;
@@ -828,7 +801,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// it refreshes mDevicePropertyList. On any exception the return value is an empty list,
         /// and the property list may be left as it was.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> ListUsbDevices()
         {
             IntPtr deviceInfoSet=new IntPtr();
@@ -875,7 +847,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// This lists every present ADB interface as a lower-case "usb\vid_...&amp;pid_...\serial"
         /// style id, taken from its interface path. On failure it returns an empty list.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> ListADBDevices()
         {
             IntPtr deviceInfoSet=new IntPtr();
@@ -942,7 +913,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// wide-character name. That name is converted through the system ANSI code page and then
         /// read as ASCII. On any failure it returns null.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetUSBDeviceName(string usbPath)
         {
             string deviceName = null;
@@ -1001,7 +971,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// This finds the ADB interface that is a child of the given device and reads its name
         /// through GetUSBDeviceName. If several children match, the last one found wins.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetADBNameByDeviceId(string deviceInstanceId)
         {
             List<string> usbChildList = DeviceHelper.GetChildren(deviceInstanceId);
@@ -1079,7 +1048,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// This is the same enumeration as ListADBDevices, but the ids are upper-cased. On an
         /// exception it returns null, not an empty list.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> GetAllADBDeviceIdUppers()
         {
             List<string> adbList = new List<string>();
@@ -1136,7 +1104,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return adbList;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Device GetPhysicalDeviceByDiskName(string diskName, bool isGetCdRom)
         {
             // Only the first character of diskName is used, so "E", "E:" and "E:\" all become
@@ -1233,7 +1200,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return device;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetDeviceNumberByDiskSymbol(string diskPath)
         {
             int deviceNumber = -1;
@@ -1264,7 +1230,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return deviceNumber;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsReadyOfAndroidDeviceByDeviceId(string deviceInstanceId)
         {
             bool rv = false;
@@ -1292,7 +1257,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return rv;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsReadyOfUSBDeviceByDeviceId(string deviceInstanceId)
         {
             //Usb device Problem = 10  Start = 0
@@ -1318,7 +1282,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return rv;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsReadyOfUSBDevice(string deviceInstanceId)
         {
             // One immediate check, then up to TRY_TIME retries SLEEP_TIME apart. The worst case
@@ -1334,7 +1297,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return rv;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsMotoDriverError(string deviceId)
         {
             // The trailing backslash keeps the match to this exact VID/PID pair, ahead of the
@@ -1361,7 +1323,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsHuaWeiStorage(string deviceId)
         {
             string HUAWEIVIDPID = @"USB\VID_12D1&PID_1005\";
@@ -1372,7 +1333,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsFoxconnDevice(string deviceId)
         {//some service commands cannot exec on foxconn CDROM device, like 'adb usb' command
             if (string.IsNullOrEmpty(deviceId))
@@ -1394,7 +1354,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsDeviceVisiableInAdbList(string deviceId)
         {//some devices have multuply Faulty states. it can use several fault usb ports to connect, but the drivers are all installed.
             // Only the first 21 characters of the id are compared, for example
@@ -1483,7 +1442,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// </summary>
         private const int TRY_TIME = 6; // 1 minute = 10s/time * 6 times
         private const int SLEEP_TIME = 10000;
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static BrandType GetBrandType(string deviceId)
         {
             BrandType type = BrandType.Common;

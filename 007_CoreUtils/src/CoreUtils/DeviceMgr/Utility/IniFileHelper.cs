@@ -4,13 +4,11 @@ namespace CoreUtils.DeviceMgr.Utility
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
-    using System.Runtime.CompilerServices;
 
     public class IniFileHelper
     {
         private string iniFileName;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IniFileHelper Load(string path)
         {
             if (string.IsNullOrEmpty(path))
@@ -26,7 +24,6 @@ namespace CoreUtils.DeviceMgr.Utility
             return new IniFileHelper(path);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private IniFileHelper(string path)
         {
             iniFileName = path;
@@ -38,7 +35,6 @@ namespace CoreUtils.DeviceMgr.Utility
         /// line that starts with "[". Comment lines that start with ";" are skipped, and lines with
         /// leading spaces are not trimmed before these checks.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void scanKeys(string section, List<string> keys)
         {
             string sectionHeader = string.Format("[{0}", section);
@@ -71,7 +67,6 @@ namespace CoreUtils.DeviceMgr.Utility
             sr.Close();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> GetDriverFiles()
         {
             List<string> files = new List<string>();

@@ -1,5 +1,4 @@
 using CoreUtils.Common;
-using System.Runtime.CompilerServices;
 
 namespace CoreUtils.Network.Protocols
 {
@@ -24,7 +23,6 @@ namespace CoreUtils.Network.Protocols
         public const int RetrievedFailed = -12;
         public const int END_FILE_FAILED = -13;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DownloadErrorCode() { }
     }
 }

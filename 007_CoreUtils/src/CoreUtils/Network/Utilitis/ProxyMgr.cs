@@ -2,7 +2,6 @@ namespace CoreUtils.Network.Utilitis
 {
     using CoreUtils.Common;
     using System;
-    using System.Runtime.CompilerServices;
 
     public static class ProxyMgr
     {
@@ -12,7 +11,6 @@ namespace CoreUtils.Network.Utilitis
         private const UserSettings.Type STR_PROXY_STATUS = UserSettings.Type.Common_ProxyServerStatus;
         private const UserSettings.Type STR_PROXY_USER = UserSettings.Type.Common_ProxyUsername;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static ProxyMgr.ProxyType GetProxyType()
         {
             // Only the stored text "2" gives USER_PROXY; a missing value, "0" or any other text
@@ -41,7 +39,6 @@ namespace CoreUtils.Network.Utilitis
             return ProxyType.NONE;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static ProxyMgr.Proxy GetProxy()
         {
             string str = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyServerIP);
@@ -67,7 +64,6 @@ namespace CoreUtils.Network.Utilitis
             return null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetProxy(ProxyMgr.Proxy proxy)
         {
             // A null proxy writes nothing. proxyCat is never stored, so it does not survive a save
@@ -85,7 +81,6 @@ namespace CoreUtils.Network.Utilitis
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetProxyType(ProxyMgr.ProxyType state)
         {
             // Any failure is swallowed, which leaves the earlier status in place and tells the
@@ -109,14 +104,12 @@ namespace CoreUtils.Network.Utilitis
             public Category proxyCat;
             public string User;
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public bool CredentialNeeded()
             {
                 // Only the user name decides this, so a password without a user is not counted.
                 return !string.IsNullOrEmpty(this.User);
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public bool Parse(string credential)
             {
                 // Only null or empty input returns false, and the fields are then left as they
@@ -141,7 +134,6 @@ namespace CoreUtils.Network.Utilitis
                 return true;
             }
 
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public string ToString()
             {
                 if (!string.IsNullOrEmpty(this.Ip) && !string.IsNullOrEmpty(this.Port))

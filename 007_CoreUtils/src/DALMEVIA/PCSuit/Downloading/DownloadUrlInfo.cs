@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit.Downloading
 {
@@ -18,7 +17,6 @@ namespace DALMEVIA.PCSuit.Downloading
         public uint RcvPos;
         public uint SeekTo;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DownloadUrlInfo(ResourceType type)
         {
             this.mTargetType = type;
@@ -26,7 +24,6 @@ namespace DALMEVIA.PCSuit.Downloading
 
         public ResourceType TargetType
         {
-            [MethodImpl(MethodImplOptions.NoInlining)] 
             get
             {
                 return this.mTargetType;

@@ -14,17 +14,14 @@ namespace com.norvitec.pmp {
     private static readonly KeyValue defaultInstance = new Builder().BuildPartial();
 
     public static KeyValue DefaultInstance {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
 
     public override KeyValue DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
 
     protected override KeyValue ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
@@ -38,11 +35,9 @@ namespace com.norvitec.pmp {
     private bool hasKey;
     private string key_ = "";
     public bool HasKey {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasKey; }
     }
     public string Key {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return key_; }
     }
     
@@ -50,11 +45,9 @@ namespace com.norvitec.pmp {
     private bool hasValue;
     private pb::ByteString value_ = pb::ByteString.Empty;
     public bool HasValue {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasValue; }
     }
     public pb::ByteString Value {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return value_; }
     }
     
@@ -63,7 +56,6 @@ namespace com.norvitec.pmp {
     /// field is missing.
     /// </summary>
     public override bool IsInitialized {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         if (!hasKey) return false;
         if (!hasValue) return false;
@@ -71,7 +63,6 @@ namespace com.norvitec.pmp {
       }
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       // Reading SerializedSize here fills the memoized size before the fields are written.
       int size = SerializedSize;
@@ -89,7 +80,6 @@ namespace com.norvitec.pmp {
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -106,7 +96,6 @@ namespace com.norvitec.pmp {
       }
     }
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // Starting from the type's hash keeps messages of different types apart. Fields count only
       // when set, which matches Equals.
@@ -116,7 +105,6 @@ namespace com.norvitec.pmp {
       return hash;
     }
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       KeyValue other = obj as KeyValue;
       if ((object) other == null) return false;
@@ -127,59 +115,44 @@ namespace com.norvitec.pmp {
       return true;
     }
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       PrintField("key", hasKey, key_, writer);
       PrintField("value", hasValue, value_, writer);
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static KeyValue ParseFrom(pb::ByteString data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static KeyValue ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static KeyValue ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static KeyValue ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static KeyValue ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static KeyValue ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static KeyValue ParseDelimitedFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static KeyValue ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static KeyValue ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static KeyValue ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(KeyValue prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -190,7 +163,6 @@ namespace com.norvitec.pmp {
     /// </summary>
     public sealed class Builder : pb::GeneratedBuilderLite<KeyValue, Builder> {
       protected override Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
 
@@ -200,23 +172,19 @@ namespace com.norvitec.pmp {
       /// </summary>
       private KeyValue result;
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new KeyValue();
       }
 
       protected override KeyValue MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         result = new KeyValue();
         return this;
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         // Copies only the fields that are set. ByteString is immutable, so the clone may share the
         // value.
@@ -224,11 +192,9 @@ namespace com.norvitec.pmp {
       }
 
       public override KeyValue DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.KeyValue.DefaultInstance; }
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override KeyValue BuildPartial() {
         // A second build is refused, so a message that has already been returned cannot be changed
         // through this builder.
@@ -241,7 +207,6 @@ namespace com.norvitec.pmp {
         return returnMe;
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         // Messages of other types are passed to the base class's generic merge.
         if (other is KeyValue) {
@@ -252,7 +217,6 @@ namespace com.norvitec.pmp {
         }
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(KeyValue other) {
         // The default instance has no fields set, so merging it would change nothing.
         if ((object) other == (object) global::com.norvitec.pmp.KeyValue.DefaultInstance) return this;
@@ -267,12 +231,10 @@ namespace com.norvitec.pmp {
         return this;
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           uint tag = input.ReadTag();
@@ -308,16 +270,12 @@ namespace com.norvitec.pmp {
       
       
       public bool HasKey {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasKey; }
       }
       public string Key {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Key; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetKey(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetKey(string value) {
         // Null is rejected, so Key is never null. The presence flag and the value are always set
         // together.
@@ -326,7 +284,6 @@ namespace com.norvitec.pmp {
         result.key_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearKey() {
         result.hasKey = false;
         // Clearing restores the "" default rather than null, so reading Key after a clear still
@@ -336,16 +293,12 @@ namespace com.norvitec.pmp {
       }
       
       public bool HasValue {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasValue; }
       }
       public pb::ByteString Value {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Value; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetValue(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetValue(pb::ByteString value) {
         // Null is rejected. To unset the value use ClearValue, which resets it to
         // ByteString.Empty.
@@ -354,7 +307,6 @@ namespace com.norvitec.pmp {
         result.value_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearValue() {
         result.hasValue = false;
         result.value_ = pb::ByteString.Empty;

@@ -28,17 +28,17 @@ namespace com.norvitec.pmp {
     }
     
     public static RequestBody DefaultInstance {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return defaultInstance; }
     }
     
     public override RequestBody DefaultInstanceForType {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return defaultInstance; }
     }
     
     protected override RequestBody ThisMessage {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return this; }
     }
     
@@ -47,17 +47,17 @@ namespace com.norvitec.pmp {
     /// it.
     /// </summary>
     public scg::IList<global::com.norvitec.pmp.KeyValue> ParametersList {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return parameters_; }
     }
     public int ParametersCount {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return parameters_.Count; }
     }
     /// <summary>
     /// index must lie in 0..ParametersCount-1.
     /// </summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public global::com.norvitec.pmp.KeyValue GetParameters(int index) {
       return parameters_[index];
     }
@@ -66,7 +66,7 @@ namespace com.norvitec.pmp {
     /// True for an empty list; otherwise every element must itself be initialized.
     /// </summary>
     public override bool IsInitialized {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get {
         foreach (KeyValue element in ParametersList) {
           if (!element.IsInitialized) return false;
@@ -75,7 +75,7 @@ namespace com.norvitec.pmp {
       }
     }
     
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override void WriteTo(pb::CodedOutputStream output) {
       // Reading SerializedSize first fills the cached sizes of this message and its elements
       // before any bytes are written.
@@ -91,7 +91,7 @@ namespace com.norvitec.pmp {
     /// list before the message is handed out.
     /// </summary>
     public override int SerializedSize {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -106,7 +106,7 @@ namespace com.norvitec.pmp {
         return size;
       }
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override int GetHashCode() {
       // XOR ignores order and cancels pairs: [a, b] and [b, a] hash alike, and [a, a] hashes like
       // an empty body. This stays consistent with Equals, which only needs equal bodies to hash
@@ -117,7 +117,7 @@ namespace com.norvitec.pmp {
       return hash;
     }
     
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override bool Equals(object obj) {
       RequestBody other = obj as RequestBody;
       if (other == null) return false;
@@ -127,63 +127,63 @@ namespace com.norvitec.pmp {
       return true;
     }
     
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       PrintField("parameters", parameters_, writer);
     }
     #region Static Methods and Extensions
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static RequestBody ParseFrom(pb::ByteString data) {
       // Each ParseFrom starts from a fresh builder, so repeated field-1 entries in the input
       // become list entries in the order read.
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static RequestBody ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static RequestBody ParseFrom(byte[] data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static RequestBody ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static RequestBody ParseFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static RequestBody ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
     /// <summary>
     /// Reads a varint length prefix first, then exactly that many bytes as the message.
     /// </summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static RequestBody ParseDelimitedFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeDelimitedFrom(input).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static RequestBody ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeDelimitedFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static RequestBody ParseFrom(pb::CodedInputStream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static RequestBody ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static Builder CreateBuilder() { return new Builder(); }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static Builder CreateBuilder(RequestBody prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -191,10 +191,10 @@ namespace com.norvitec.pmp {
     
     public sealed class Builder : pb::GeneratedBuilderLite<RequestBody, Builder> {
       protected override Builder ThisBuilder {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return this; }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder() {
         result = new RequestBody();
       }
@@ -202,7 +202,7 @@ namespace com.norvitec.pmp {
       private RequestBody result;
       
       protected override RequestBody MessageBeingBuilt {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result; }
       }
       
@@ -210,7 +210,7 @@ namespace com.norvitec.pmp {
       /// Replaces the message instead of clearing it, which also makes a builder usable again after
       /// BuildPartial.
       /// </summary>
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder Clear() {
         result = new RequestBody();
         return this;
@@ -220,13 +220,13 @@ namespace com.norvitec.pmp {
       /// The copy is built from the current contents, so later edits to either builder do not show
       /// in the other's list.
       /// </summary>
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder Clone() {
         return new Builder().MergeFrom(result);
       }
       
       public override RequestBody DefaultInstanceForType {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return global::com.norvitec.pmp.RequestBody.DefaultInstance; }
       }
       
@@ -234,7 +234,7 @@ namespace com.norvitec.pmp {
       /// A null result means this builder was already built. The list is frozen and the reference
       /// dropped, so the builder cannot change the returned message; only Clear gives it a new one.
       /// </summary>
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override RequestBody BuildPartial() {
         if (result == null) {
           throw new global::System.InvalidOperationException("build() has already been called on this Builder");
@@ -245,7 +245,7 @@ namespace com.norvitec.pmp {
         return returnMe;
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(pb::IMessageLite other) {
         if (other is RequestBody) {
           return MergeFrom((RequestBody) other);
@@ -255,7 +255,7 @@ namespace com.norvitec.pmp {
         }
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(RequestBody other) {
         // The reference check on the shared default is a shortcut; an empty list would add nothing
         // anyway.
@@ -266,7 +266,7 @@ namespace com.norvitec.pmp {
         return this;
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
@@ -275,7 +275,7 @@ namespace com.norvitec.pmp {
       /// Reads tags until the input ends or an end-group tag closes an enclosing group; unknown
       /// fields are handed to ParseUnknownField instead of being dropped silently.
       /// </summary>
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           uint tag = input.ReadTag();
@@ -309,14 +309,14 @@ namespace com.norvitec.pmp {
       /// The live list of the message being built: changes through it change what Build returns.
       /// </summary>
       public pbc::IPopsicleList<global::com.norvitec.pmp.KeyValue> ParametersList {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.parameters_; }
       }
       public int ParametersCount {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.ParametersCount; }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.KeyValue GetParameters(int index) {
         return result.GetParameters(index);
       }
@@ -324,37 +324,37 @@ namespace com.norvitec.pmp {
       /// index must refer to an existing entry; this replaces an element and never extends the
       /// list.
       /// </summary>
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetParameters(int index, global::com.norvitec.pmp.KeyValue value) {
         // Null values are refused so that no list entry is ever null.
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.parameters_[index] = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetParameters(int index, global::com.norvitec.pmp.KeyValue.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.parameters_[index] = builderForValue.Build();
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddParameters(global::com.norvitec.pmp.KeyValue value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.parameters_.Add(value);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddParameters(global::com.norvitec.pmp.KeyValue.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.parameters_.Add(builderForValue.Build());
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddRangeParameters(scg::IEnumerable<global::com.norvitec.pmp.KeyValue> values) {
         base.AddRange(values, result.parameters_);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearParameters() {
         result.parameters_.Clear();
         return this;

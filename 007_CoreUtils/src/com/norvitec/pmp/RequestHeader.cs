@@ -4,7 +4,6 @@ namespace com.norvitec.pmp
 {
   public sealed class RequestHeader : Google.ProtocolBuffers.GeneratedMessageLite<RequestHeader, RequestHeader.Builder>
   {
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static RequestHeader()
     {
       // The shared default instance is built once, with every field unset and holding its empty
@@ -16,7 +15,6 @@ namespace com.norvitec.pmp
       object.ReferenceEquals((object) ProtocolV1.Descriptor, (object) null);
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public RequestHeader()
     {
       // Unset fields hold empty strings and the default range, never null. Getters can therefore
@@ -43,25 +41,21 @@ namespace com.norvitec.pmp
     private global::com.norvitec.pmp.ContentRange contentRange_;
     private int memoizedSerializedSize;
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader.Builder CreateBuilder()
     {
       return new RequestHeader.Builder();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override RequestHeader.Builder ToBuilder()
     {
       return CreateBuilder(this);
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override RequestHeader.Builder CreateBuilderForType()
     {
       return new RequestHeader.Builder();
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader.Builder CreateBuilder(RequestHeader prototype)
     {
       return new RequestHeader.Builder().MergeFrom(prototype);
@@ -73,14 +67,12 @@ namespace com.norvitec.pmp
 
       protected override RequestHeader.Builder ThisBuilder
       {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
           return this;
         }
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder()
       {
         this.result = new RequestHeader();
@@ -88,14 +80,12 @@ namespace com.norvitec.pmp
 
       protected override RequestHeader MessageBeingBuilt
       {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
           return this.result;
         }
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override RequestHeader.Builder Clear()
       {
         // Clear starts over with a new message instead of resetting fields. Any message returned
@@ -104,7 +94,6 @@ namespace com.norvitec.pmp
         return this;
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override RequestHeader.Builder Clone()
       {
         // Clone copies the current fields into a fresh builder through MergeFrom. Changes made to
@@ -114,14 +103,12 @@ namespace com.norvitec.pmp
 
       public override RequestHeader DefaultInstanceForType
       {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
           return com.norvitec.pmp.RequestHeader.DefaultInstance;
         }
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override RequestHeader BuildPartial()
       {
         if (this.result == null)
@@ -136,7 +123,6 @@ namespace com.norvitec.pmp
         return returnMe;
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override RequestHeader.Builder MergeFrom(Google.ProtocolBuffers.IMessageLite other)
       {
         if (other is RequestHeader)
@@ -150,7 +136,6 @@ namespace com.norvitec.pmp
         }
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override RequestHeader.Builder MergeFrom(RequestHeader other)
       {
         // Merging the shared default instance would copy nothing, since none of its fields are
@@ -177,13 +162,11 @@ namespace com.norvitec.pmp
         return this;
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override RequestHeader.Builder MergeFrom(pb::CodedInputStream input)
       {
         return MergeFrom(input, Google.ProtocolBuffers.ExtensionRegistry.Empty);
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override RequestHeader.Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry)
       {
         while (true)
@@ -248,7 +231,6 @@ namespace com.norvitec.pmp
 
       public bool HasToken
       {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
           return result.HasToken;
@@ -257,19 +239,16 @@ namespace com.norvitec.pmp
 
       public string Token
       {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
           return result.Token;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
           SetToken(value);
         }
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public RequestHeader.Builder SetToken(string value)
       {
         // Null is rejected here, so a present string field never holds null. GetHashCode and
@@ -280,7 +259,6 @@ namespace com.norvitec.pmp
         return this;
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public RequestHeader.Builder ClearToken()
       {
         result.hasToken = false;
@@ -292,7 +270,6 @@ namespace com.norvitec.pmp
 
       public bool HasServiceUri
       {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
           return result.HasServiceUri;
@@ -301,19 +278,16 @@ namespace com.norvitec.pmp
 
       public string ServiceUri
       {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
           return result.ServiceUri;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
           SetServiceUri(value);
         }
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public RequestHeader.Builder SetServiceUri(string value)
       {
         Google.ProtocolBuffers.ThrowHelper.ThrowIfNull((object) value, "value");
@@ -322,7 +296,6 @@ namespace com.norvitec.pmp
         return this;
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public RequestHeader.Builder ClearServiceUri()
       {
         result.hasServiceUri = false;
@@ -332,7 +305,6 @@ namespace com.norvitec.pmp
 
       public bool HasClient
       {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
           return result.HasClient;
@@ -341,19 +313,16 @@ namespace com.norvitec.pmp
 
       public string Client
       {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
           return result.Client;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
           SetClient(value);
         }
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public RequestHeader.Builder SetClient(string value)
       {
         Google.ProtocolBuffers.ThrowHelper.ThrowIfNull((object) value, "value");
@@ -362,7 +331,6 @@ namespace com.norvitec.pmp
         return this;
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public RequestHeader.Builder ClearClient()
       {
         result.hasClient = false;
@@ -372,7 +340,6 @@ namespace com.norvitec.pmp
 
       public bool HasContentRange
       {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
           return result.HasContentRange;
@@ -381,19 +348,16 @@ namespace com.norvitec.pmp
 
       public global::com.norvitec.pmp.ContentRange ContentRange
       {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
           return result.ContentRange;
         }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
           SetContentRange(value);
         }
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public RequestHeader.Builder SetContentRange(global::com.norvitec.pmp.ContentRange value)
       {
         Google.ProtocolBuffers.ThrowHelper.ThrowIfNull((object) value, "value");
@@ -402,7 +366,6 @@ namespace com.norvitec.pmp
         return this;
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public RequestHeader.Builder SetContentRange(global::com.norvitec.pmp.ContentRange.Builder builderForValue)
       {
         Google.ProtocolBuffers.ThrowHelper.ThrowIfNull((object) builderForValue, "builderForValue");
@@ -413,7 +376,6 @@ namespace com.norvitec.pmp
         return this;
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public RequestHeader.Builder MergeContentRange(global::com.norvitec.pmp.ContentRange value)
       {
         Google.ProtocolBuffers.ThrowHelper.ThrowIfNull((object) value, "value");
@@ -435,7 +397,6 @@ namespace com.norvitec.pmp
         return this;
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public RequestHeader.Builder ClearContentRange()
       {
         result.hasContentRange = false;
@@ -446,68 +407,56 @@ namespace com.norvitec.pmp
 
     public override RequestHeader DefaultInstanceForType
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return DefaultInstance; }
     }
 
     protected override RequestHeader ThisMessage
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
 
     public static RequestHeader DefaultInstance
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
 
     public bool HasToken
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasToken; }
     }
     public string Token
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return token_; }
     }
 
     public bool HasServiceUri
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasServiceUri; }
     }
     public string ServiceUri
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return serviceUri_; }
     }
 
     public bool HasClient
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasClient; }
     }
     public string Client
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return client_; }
     }
 
     public bool HasContentRange
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasContentRange; }
     }
     public global::com.norvitec.pmp.ContentRange ContentRange
     {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return contentRange_; }
     }
 
     public override bool IsInitialized {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         // The header is incomplete only when a range is present and that range reports it is
         // incomplete itself. The string fields place no condition on this.
@@ -518,7 +467,6 @@ namespace com.norvitec.pmp
       }
     }
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output)
     {
       // Reading SerializedSize first fills the cached sizes before any bytes are written.
@@ -540,7 +488,6 @@ namespace com.norvitec.pmp
       }
     }
     public override int SerializedSize {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         // The value -1 marks the size as not yet computed. The constructor sets it to -1, and the
         // first read stores the real size, so later reads reuse it. A message with nothing set has
@@ -568,7 +515,6 @@ namespace com.norvitec.pmp
       }
     }
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // Starting from the type's hash keeps messages of different types that hold the same strings
       // from hashing alike. Only fields that are present are mixed in, so this agrees with Equals.
@@ -580,7 +526,6 @@ namespace com.norvitec.pmp
       return hash;
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj)
     {
       RequestHeader other = obj as RequestHeader;
@@ -598,7 +543,6 @@ namespace com.norvitec.pmp
       return true;
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer)
     {
       // Each field is printed under its wire name, together with its presence flag.
@@ -609,7 +553,6 @@ namespace com.norvitec.pmp
     }
 
     #region MessageLite Parsing Methods
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader ParseFrom(pb::ByteString data)
     {
       // Every parse entry point fills a new builder and finishes with BuildParsed. Input that
@@ -617,49 +560,40 @@ namespace com.norvitec.pmp
       // header.
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry)
     {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader ParseFrom(byte[] data)
     {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry)
     {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader ParseFrom(global::System.IO.Stream input)
     {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry)
     {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader ParseDelimitedFrom(global::System.IO.Stream input)
     {
       // The delimited form first reads a varint length and then exactly that many bytes. This
       // allows several headers to follow one another on a single stream.
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry)
     {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader ParseFrom(pb::CodedInputStream input)
     {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static RequestHeader ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry)
     {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();

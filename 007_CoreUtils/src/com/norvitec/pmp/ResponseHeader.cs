@@ -6,19 +6,16 @@ namespace com.norvitec.pmp {
   public sealed partial class ResponseHeader : pb::GeneratedMessageLite<ResponseHeader, ResponseHeader.Builder> {
     private static readonly ResponseHeader defaultInstance;
     public static ResponseHeader DefaultInstance {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return defaultInstance;
       }
     }
 
     public override ResponseHeader DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
 
     protected override ResponseHeader ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
 
@@ -26,11 +23,9 @@ namespace com.norvitec.pmp {
     private bool hasToken;
     private string token_ = "";
     public bool HasToken {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasToken; }
     }
     public string Token {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return token_; }
     }
 
@@ -38,11 +33,9 @@ namespace com.norvitec.pmp {
     private bool hasContentType;
     private string contentType_ = "";
     public bool HasContentType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasContentType; }
     }
     public string ContentType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return contentType_; }
     }
 
@@ -50,11 +43,9 @@ namespace com.norvitec.pmp {
     private bool hasContentLength;
     private long contentLength_;
     public bool HasContentLength {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasContentLength; }
     }
     public long ContentLength {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return contentLength_; }
     }
 
@@ -65,11 +56,9 @@ namespace com.norvitec.pmp {
     /// </summary>
     private global::com.norvitec.pmp.ContentRange contentRange_ = global::com.norvitec.pmp.ContentRange.DefaultInstance;
     public bool HasContentRange {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasContentRange; }
     }
     public global::com.norvitec.pmp.ContentRange ContentRange {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return contentRange_; }
     }
 
@@ -81,11 +70,9 @@ namespace com.norvitec.pmp {
     /// </summary>
     private global::com.norvitec.pmp.StatusCode statusCode_ = global::com.norvitec.pmp.StatusCode.OK;
     public bool HasStatusCode {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasStatusCode; }
     }
     public global::com.norvitec.pmp.StatusCode StatusCode {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return statusCode_; }
     }
 
@@ -93,7 +80,6 @@ namespace com.norvitec.pmp {
     /// Only the nested range can make this header incomplete. All other fields are optional.
     /// </summary>
     public override bool IsInitialized {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         if (HasContentRange) {
           if (!ContentRange.IsInitialized) return false;
@@ -106,7 +92,6 @@ namespace com.norvitec.pmp {
     /// Fields are written in ascending field-number order, and only when their presence flag is
     /// set. A field set to its default value is still written.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       int size = SerializedSize;
       if (HasToken) {
@@ -137,7 +122,6 @@ namespace com.norvitec.pmp {
     /// negative ContentLength always takes 10 varint bytes, so it costs 11.
     /// </summary>
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -167,7 +151,6 @@ namespace com.norvitec.pmp {
     /// Only fields that are present are XOR'd in, which matches Equals: equal headers always
     /// produce the same hash.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       int hash = GetType().GetHashCode();
       if (hasToken) hash ^= token_.GetHashCode();
@@ -182,7 +165,6 @@ namespace com.norvitec.pmp {
     /// Presence takes part in equality. A header with ContentLength set to 0 is not equal to one
     /// where ContentLength was never set.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       ResponseHeader other = obj as ResponseHeader;
       if (other == null) return false;
@@ -198,7 +180,6 @@ namespace com.norvitec.pmp {
     /// Each field is printed only when present, in field-number order, using the field names from
     /// the wire schema.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       PrintField("token", hasToken, token_, writer);
       PrintField("content_type", hasContentType, contentType_, writer);
@@ -212,27 +193,21 @@ namespace com.norvitec.pmp {
     /// Every ParseFrom overload goes through BuildParsed. Unlike BuildPartial, it throws when a
     /// nested range that was read is incomplete.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ResponseHeader ParseFrom(pb::ByteString data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ResponseHeader ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ResponseHeader ParseFrom(byte[] data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ResponseHeader ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ResponseHeader ParseFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ResponseHeader ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
@@ -240,33 +215,25 @@ namespace com.norvitec.pmp {
     /// Expects a varint length before the message, so several headers can follow one another in one
     /// stream.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ResponseHeader ParseDelimitedFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeDelimitedFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ResponseHeader ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeDelimitedFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ResponseHeader ParseFrom(pb::CodedInputStream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ResponseHeader ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
     /// <summary>
     /// Copies only the fields that are present in the prototype into a new builder, so the
     /// prototype is left untouched.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(ResponseHeader prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -276,7 +243,6 @@ namespace com.norvitec.pmp {
     /// The default instance is an empty, fully built header shared by every caller. Touching
     /// ProtocolV1.Descriptor makes sure that type's static setup has run before this type is used.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static ResponseHeader() {
       defaultInstance = new Builder().BuildPartial();
       object.ReferenceEquals(global::com.norvitec.pmp.ProtocolV1.Descriptor, null);
@@ -293,17 +259,14 @@ namespace com.norvitec.pmp {
       private ResponseHeader result;
 
       protected override global::com.norvitec.pmp.ResponseHeader.Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new ResponseHeader();
       }
 
       protected override global::com.norvitec.pmp.ResponseHeader MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
 
@@ -311,7 +274,6 @@ namespace com.norvitec.pmp {
       /// Drops any half-built message and also makes a builder usable again after it has been
       /// built.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         result = new ResponseHeader();
         return this;
@@ -321,13 +283,11 @@ namespace com.norvitec.pmp {
       /// The copy is made by merging, so only fields that are present carry over. Presence flags
       /// are the same in both builders.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         return new Builder().MergeFrom(result);
       }
 
       public override global::com.norvitec.pmp.ResponseHeader DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.ResponseHeader.DefaultInstance; }
       }
 
@@ -335,7 +295,6 @@ namespace com.norvitec.pmp {
       /// Gives away the message without checking IsInitialized. Build and BuildParsed add that
       /// check. Calling it a second time throws, because result is null by then.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override global::com.norvitec.pmp.ResponseHeader BuildPartial() {
         if (result == null) {
           throw new global::System.InvalidOperationException("build() has already been called on this Builder");
@@ -348,7 +307,6 @@ namespace com.norvitec.pmp {
       /// <summary>
       /// A message of another type goes to the base merge, which handles or rejects it.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         if (other is global::com.norvitec.pmp.ResponseHeader) {
           return MergeFrom((global::com.norvitec.pmp.ResponseHeader) other);
@@ -358,7 +316,6 @@ namespace com.norvitec.pmp {
         }
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(global::com.norvitec.pmp.ResponseHeader other) {
         // This is a reference comparison. Merging the shared empty instance can change nothing, so
         // it returns early.
@@ -384,12 +341,10 @@ namespace com.norvitec.pmp {
       /// <summary>
       /// With no extension registry given, an empty one is used.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         // Reads tag after tag until the input ends. A tag is the field number shifted left by
         // three, OR'd with the wire type. For example, field 4 with length-delimited type 2 gives
@@ -452,20 +407,16 @@ namespace com.norvitec.pmp {
 
 
       public bool HasToken {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasToken; }
       }
       public string Token {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Token; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetToken(value); }
       }
       /// <summary>
       /// A null value throws before any state changes. An empty string is still stored and counts
       /// as present.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetToken(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasToken = true;
@@ -475,7 +426,6 @@ namespace com.norvitec.pmp {
       /// <summary>
       /// Resets the token to "" and marks it absent, so it is neither written nor compared.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearToken() {
         result.hasToken = false;
         result.token_ = "";
@@ -483,23 +433,18 @@ namespace com.norvitec.pmp {
       }
 
       public bool HasContentType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasContentType; }
       }
       public string ContentType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.ContentType; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetContentType(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetContentType(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasContentType = true;
         result.contentType_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearContentType() {
         result.hasContentType = false;
         result.contentType_ = "";
@@ -507,26 +452,21 @@ namespace com.norvitec.pmp {
       }
 
       public bool HasContentLength {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasContentLength; }
       }
       public long ContentLength {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.ContentLength; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetContentLength(value); }
       }
       /// <summary>
       /// Any long is accepted, including negative values, which take the full 10-byte varint on the
       /// wire.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetContentLength(long value) {
         result.hasContentLength = true;
         result.contentLength_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearContentLength() {
         result.hasContentLength = false;
         result.contentLength_ = 0L;
@@ -534,16 +474,12 @@ namespace com.norvitec.pmp {
       }
 
       public bool HasContentRange {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasContentRange; }
       }
       public global::com.norvitec.pmp.ContentRange ContentRange {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.ContentRange; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetContentRange(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetContentRange(global::com.norvitec.pmp.ContentRange value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasContentRange = true;
@@ -554,7 +490,6 @@ namespace com.norvitec.pmp {
       /// Build on the nested builder checks that the range is initialized, so an incomplete range
       /// throws here.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetContentRange(global::com.norvitec.pmp.ContentRange.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.hasContentRange = true;
@@ -565,7 +500,6 @@ namespace com.norvitec.pmp {
       /// Merges field by field only when a non-default range is already present. Otherwise the
       /// given range is stored as it is, and afterwards the field counts as present either way.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder MergeContentRange(global::com.norvitec.pmp.ContentRange value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         if (result.HasContentRange &&
@@ -580,7 +514,6 @@ namespace com.norvitec.pmp {
       /// <summary>
       /// Puts back the shared empty range, so later reads never see null.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearContentRange() {
         result.hasContentRange = false;
         result.contentRange_ = global::com.norvitec.pmp.ContentRange.DefaultInstance;
@@ -588,26 +521,21 @@ namespace com.norvitec.pmp {
       }
 
       public bool HasStatusCode {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasStatusCode; }
       }
       public global::com.norvitec.pmp.StatusCode StatusCode {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.StatusCode; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetStatusCode(value); }
       }
       /// <summary>
       /// Setting OK explicitly marks the field present, and that changes both equality and the
       /// encoded bytes.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetStatusCode(global::com.norvitec.pmp.StatusCode value) {
         result.hasStatusCode = true;
         result.statusCode_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearStatusCode() {
         result.hasStatusCode = false;
         result.statusCode_ = global::com.norvitec.pmp.StatusCode.OK;

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Configuration;
-using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit.Properties
 {
@@ -10,12 +9,10 @@ namespace DALMEVIA.PCSuit.Properties
     /// </summary>
     internal sealed class SettingsWatcher
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SettingsSavingEventHandler(object d, CancelEventArgs e)
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SettingChangingEventHandler(object d, SettingChangingEventArgs e)
         {
         }

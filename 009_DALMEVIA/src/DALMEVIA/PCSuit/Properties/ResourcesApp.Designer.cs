@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Globalization;
 using System.Resources;
-using System.Runtime.CompilerServices;
 using System.Diagnostics;
 
 namespace DALMEVIA.PCSuit.Properties
@@ -14,7 +13,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		private static CultureInfo resourceCulture;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ResourcesApp()
 		{
 		}
@@ -22,7 +20,6 @@ namespace DALMEVIA.PCSuit.Properties
 		[EditorBrowsable(EditorBrowsableState.Advanced)]
 		internal static ResourceManager ResourceManager
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				if (object.ReferenceEquals(resourceMan, null))
@@ -37,12 +34,10 @@ namespace DALMEVIA.PCSuit.Properties
 		[EditorBrowsable(EditorBrowsableState.Advanced)]
 		internal static CultureInfo Culture
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return resourceCulture;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				resourceCulture = value;
@@ -51,7 +46,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Download_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Download_Failed", resourceCulture);
@@ -60,7 +54,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Export_Error
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Export_Error", resourceCulture);
@@ -69,7 +62,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Export_Wait
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Export_Wait", resourceCulture);
@@ -78,7 +70,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Import_Error
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Import_Error", resourceCulture);
@@ -87,7 +78,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Init_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Init_Failed", resourceCulture);
@@ -96,7 +86,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Install_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Install_Failed", resourceCulture);
@@ -105,7 +94,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Loading
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Loading", resourceCulture);
@@ -114,7 +102,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Loading_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Loading_Failed", resourceCulture);
@@ -123,7 +110,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Loading_InstalledApp
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Loading_InstalledApp", resourceCulture);
@@ -132,7 +118,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Loading_SysApp
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Loading_SysApp", resourceCulture);
@@ -141,7 +126,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_MoveSD_Suggest
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_MoveSD_Suggest", resourceCulture);
@@ -150,7 +134,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_No_AdviseApp
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_No_AdviseApp", resourceCulture);
@@ -159,7 +142,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_No_Network
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_No_Network", resourceCulture);
@@ -168,7 +150,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Recommend_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Recommend_Failed", resourceCulture);
@@ -177,7 +158,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Reloading
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Reloading", resourceCulture);
@@ -186,7 +166,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Security_Checking
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Security_Checking", resourceCulture);
@@ -195,7 +174,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Sign_Cancel
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Sign_Cancel", resourceCulture);
@@ -204,7 +182,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Start_Install_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Start_Install_Failed", resourceCulture);
@@ -213,7 +190,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_StorageInfo_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_StorageInfo_Failed", resourceCulture);
@@ -222,7 +198,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Sys_Uninstall_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Sys_Uninstall_Failed", resourceCulture);
@@ -231,7 +206,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Uninstall_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Uninstall_Failed", resourceCulture);
@@ -240,7 +214,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Uninstall_Text
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Uninstall_Text", resourceCulture);
@@ -249,7 +222,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Uninstall_Wifi
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Uninstall_Wifi", resourceCulture);
@@ -258,7 +230,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_Uninstalling
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_Uninstalling", resourceCulture);
@@ -267,7 +238,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_UpgradeApps_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_UpgradeApps_Failed", resourceCulture);
@@ -276,7 +246,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_UpgradeSysApp_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_UpgradeSysApp_Failed", resourceCulture);
@@ -285,7 +254,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_WifiTransfer_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_WifiTransfer_Failed", resourceCulture);
@@ -294,7 +262,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_WifiTransfer_Failed_NoSdCard
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_WifiTransfer_Failed_NoSdCard", resourceCulture);
@@ -303,7 +270,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string App_WifiTransfered
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("App_WifiTransfered", resourceCulture);
@@ -312,7 +278,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Setting_AutoUpgrade_Disable_Text
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Setting_AutoUpgrade_Disable_Text", resourceCulture);
@@ -321,7 +286,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Setting_AutoUpgrade_Enable_Text
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Setting_AutoUpgrade_Enable_Text", resourceCulture);
@@ -330,7 +294,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Setting_Disable_AutoUpgrade_Text
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Setting_Disable_AutoUpgrade_Text", resourceCulture);
@@ -339,7 +302,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Setting_Enable_AutoUpgrade_Text
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Setting_Enable_AutoUpgrade_Text", resourceCulture);

@@ -5,7 +5,6 @@ namespace DALMEVIA.PCSuit.Properties
     using System.Diagnostics;
     using System.Globalization;
     using System.Resources;
-    using System.Runtime.CompilerServices;
 
     [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0"), DebuggerNonUserCode]
     internal class ResourcesEBook
@@ -13,7 +12,6 @@ namespace DALMEVIA.PCSuit.Properties
         private static ResourceManager resourceMan;
         private static CultureInfo resourceCulture;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal ResourcesEBook()
         {
         }
@@ -21,12 +19,10 @@ namespace DALMEVIA.PCSuit.Properties
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         internal static CultureInfo Culture
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return resourceCulture;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 resourceCulture = value;
@@ -35,7 +31,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string BookState_Finished
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("BookState_Finished", resourceCulture);
@@ -44,7 +39,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string BookState_Part
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("BookState_Part", resourceCulture);
@@ -53,7 +47,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string BookState_Unknown
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("BookState_Unknown", resourceCulture);
@@ -62,7 +55,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string BookState_Updating
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("BookState_Updating", resourceCulture);
@@ -71,7 +63,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string DefaultEBookReader
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("DefaultEBookReader", resourceCulture);
@@ -80,7 +71,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string Delete_Failed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("Delete_Failed", resourceCulture);
@@ -89,7 +79,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string EBook_DownloadFailed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("EBook_DownloadFailed", resourceCulture);
@@ -98,7 +87,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string EBook_Downloading
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("EBook_Downloading", resourceCulture);
@@ -107,7 +95,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string EBook_Edit_Failed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("EBook_Edit_Failed", resourceCulture);
@@ -116,7 +103,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string EBook_Importing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("EBook_Importing", resourceCulture);
@@ -125,7 +111,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string EBook_Waiting_Text
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("EBook_Waiting_Text", resourceCulture);
@@ -134,7 +119,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string Edit_Failed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("Edit_Failed", resourceCulture);
@@ -143,7 +127,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string FetchError_BookformatNotSupport
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("FetchError_BookformatNotSupport", resourceCulture);
@@ -152,7 +135,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string FetchError_BookNotExist
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("FetchError_BookNotExist", resourceCulture);
@@ -161,7 +143,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string FetchError_CreateDirectoryFailed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("FetchError_CreateDirectoryFailed", resourceCulture);
@@ -170,7 +151,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string FetchError_FileAlreadyExist
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("FetchError_FileAlreadyExist", resourceCulture);
@@ -179,7 +159,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string FetchError_GetContentFailed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("FetchError_GetContentFailed", resourceCulture);
@@ -188,7 +167,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string FetchError_OK
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("FetchError_OK", resourceCulture);
@@ -197,7 +175,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string FetchError_ProviderNotExist
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("FetchError_ProviderNotExist", resourceCulture);
@@ -206,7 +183,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string Language_en_us
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("Language_en_us", resourceCulture);
@@ -215,7 +191,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string Language_zh_cn
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("Language_zh_cn", resourceCulture);
@@ -224,7 +199,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string Language_zh_tw
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("Language_zh_tw", resourceCulture);
@@ -233,7 +207,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string NoEBookReader
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("NoEBookReader", resourceCulture);
@@ -242,7 +215,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string Query_Failed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("Query_Failed", resourceCulture);
@@ -251,7 +223,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_CategoizeFailed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_CategoizeFailed", resourceCulture);
@@ -260,7 +231,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_CategoizeNotSupport
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_CategoizeNotSupport", resourceCulture);
@@ -269,7 +239,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_CategoryNotExist
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_CategoryNotExist", resourceCulture);
@@ -278,7 +247,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_GetMetadataFailed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_GetMetadataFailed", resourceCulture);
@@ -287,7 +255,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_GetMetadataNotSupport
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_GetMetadataNotSupport", resourceCulture);
@@ -296,7 +263,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_OK
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_OK", resourceCulture);
@@ -305,7 +271,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_ProviderNotExist
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_ProviderNotExist", resourceCulture);
@@ -314,7 +279,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_RankFailed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_RankFailed", resourceCulture);
@@ -323,7 +287,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_RankNotSupport
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_RankNotSupport", resourceCulture);
@@ -332,7 +295,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_RecommendFailed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_RecommendFailed", resourceCulture);
@@ -341,7 +303,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_RecommendNotSupport
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_RecommendNotSupport", resourceCulture);
@@ -350,7 +311,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_SearchFailed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_SearchFailed", resourceCulture);
@@ -359,7 +319,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string QueryError_SearchNotSupport
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("QueryError_SearchNotSupport", resourceCulture);
@@ -368,7 +327,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string SinaBookState_Finished
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("SinaBookState_Finished", resourceCulture);
@@ -377,7 +335,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string SinaBookState_Part
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("SinaBookState_Part", resourceCulture);
@@ -386,7 +343,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string SinaBookState_Updating
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("SinaBookState_Updating", resourceCulture);
@@ -395,7 +351,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string SinaProviderId
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("SinaProviderId", resourceCulture);
@@ -404,7 +359,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string SinaProviderName
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("SinaProviderName", resourceCulture);
@@ -413,7 +367,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string SndaBookState_Finished
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("SndaBookState_Finished", resourceCulture);
@@ -422,7 +375,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string SndaBookState_Updating
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("SndaBookState_Updating", resourceCulture);
@@ -431,7 +383,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string SndaProviderId
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("SndaProviderId", resourceCulture);
@@ -440,7 +391,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string SndaProviderName
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("SndaProviderName", resourceCulture);
@@ -449,7 +399,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string TaskExisted
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("TaskExisted", resourceCulture);
@@ -458,7 +407,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string TransferFailed
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("TransferFailed", resourceCulture);
@@ -467,7 +415,6 @@ namespace DALMEVIA.PCSuit.Properties
 
         internal static string UnknownError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return ResourceManager.GetString("UnknownError", resourceCulture);
@@ -477,7 +424,6 @@ namespace DALMEVIA.PCSuit.Properties
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         internal static ResourceManager ResourceManager
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 if (ReferenceEquals(resourceMan, null))

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Globalization;
 using System.Resources;
-using System.Runtime.CompilerServices;
 using System.Diagnostics;
 
 namespace DALMEVIA.PCSuit.Properties
@@ -14,7 +13,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		private static CultureInfo resourceCulture;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ResourcesMainform()
 		{
 		}
@@ -22,7 +20,6 @@ namespace DALMEVIA.PCSuit.Properties
 		[EditorBrowsable(EditorBrowsableState.Advanced)]
 		internal static ResourceManager ResourceManager
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				if (object.ReferenceEquals(resourceMan, null))
@@ -37,12 +34,10 @@ namespace DALMEVIA.PCSuit.Properties
 		[EditorBrowsable(EditorBrowsableState.Advanced)]
 		internal static CultureInfo Culture
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return resourceCulture;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				resourceCulture = value;
@@ -51,7 +46,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string ApkInstallationFailed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("ApkInstallationFailed", resourceCulture);
@@ -60,7 +54,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string ApkUpdationComplete
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("ApkUpdationComplete", resourceCulture);
@@ -69,7 +62,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string ConnectingText
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("ConnectingText", resourceCulture);
@@ -78,7 +70,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string ConnectSuccess
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("ConnectSuccess", resourceCulture);
@@ -87,7 +78,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string EntTitle
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("EntTitle", resourceCulture);
@@ -96,7 +86,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string LoginRegist
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("LoginRegist", resourceCulture);
@@ -105,7 +94,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string NeedRebootSystem
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("NeedRebootSystem", resourceCulture);
@@ -114,7 +102,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string NoConnection
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("NoConnection", resourceCulture);
@@ -123,7 +110,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string NoDeviceConnected
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("NoDeviceConnected", resourceCulture);
@@ -132,7 +118,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string NumbersToSent
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("NumbersToSent", resourceCulture);
@@ -141,7 +126,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string PleaseConnectToYourHandset
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("PleaseConnectToYourHandset", resourceCulture);
@@ -150,7 +134,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string ProxyError_Host_Empty
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("ProxyError_Host_Empty", resourceCulture);
@@ -159,7 +142,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string ProxyError_Host_Invalid
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("ProxyError_Host_Invalid", resourceCulture);
@@ -168,7 +150,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string ProxyError_Invalid
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("ProxyError_Invalid", resourceCulture);
@@ -177,7 +158,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string ProxyError_User_Invalid
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("ProxyError_User_Invalid", resourceCulture);
@@ -186,7 +166,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Search
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Search", resourceCulture);
@@ -195,7 +174,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string SendFailed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("SendFailed", resourceCulture);
@@ -204,7 +182,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Setting_InstallLocation_Invalid_Caption
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Setting_InstallLocation_Invalid_Caption", resourceCulture);
@@ -213,7 +190,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Setting_InstallLocation_Invalid_Text
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Setting_InstallLocation_Invalid_Text", resourceCulture);
@@ -222,7 +198,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string SwitchDevices
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("SwitchDevices", resourceCulture);
@@ -231,7 +206,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string SwitchMode
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("SwitchMode", resourceCulture);
@@ -240,7 +214,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string TaskStatusHoverText
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("TaskStatusHoverText", resourceCulture);
@@ -249,7 +222,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Tips_Connect_Phone
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Tips_Connect_Phone", resourceCulture);
@@ -258,7 +230,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string TryConnecting
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("TryConnecting", resourceCulture);
@@ -267,7 +238,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string TryInstallingDriver
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("TryInstallingDriver", resourceCulture);
@@ -276,7 +246,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string UpdateApkNOK
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("UpdateApkNOK", resourceCulture);
@@ -285,7 +254,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string UpdateApkNOK_NoSD
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("UpdateApkNOK_NoSD", resourceCulture);
@@ -294,7 +262,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string UpdateApkOK
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("UpdateApkOK", resourceCulture);
@@ -303,7 +270,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string UpdateApkOkWifi
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("UpdateApkOkWifi", resourceCulture);
@@ -312,7 +278,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string NorvitecApkUpdationCaption
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("NorvitecApkUpdationCaption", resourceCulture);
@@ -321,7 +286,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string NorvitecApkUpdationNeeded
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("NorvitecApkUpdationNeeded", resourceCulture);
@@ -330,7 +294,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string NorvitecCanNotRun
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("NorvitecCanNotRun", resourceCulture);
@@ -339,7 +302,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string NorvitecDebug
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("NorvitecDebug", resourceCulture);
@@ -348,7 +310,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string NorvitecTesterDebug
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("NorvitecTesterDebug", resourceCulture);

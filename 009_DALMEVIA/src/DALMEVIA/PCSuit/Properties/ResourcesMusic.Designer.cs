@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Globalization;
 using System.Resources;
-using System.Runtime.CompilerServices;
 using System.Diagnostics;
 
 namespace DALMEVIA.PCSuit.Properties
@@ -14,7 +13,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		private static CultureInfo resourceCulture;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ResourcesMusic()
 		{
 		}
@@ -22,7 +20,6 @@ namespace DALMEVIA.PCSuit.Properties
 		[EditorBrowsable(EditorBrowsableState.Advanced)]
 		internal static ResourceManager ResourceManager
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				if (object.ReferenceEquals(resourceMan, null))
@@ -37,12 +34,10 @@ namespace DALMEVIA.PCSuit.Properties
 		[EditorBrowsable(EditorBrowsableState.Advanced)]
 		internal static CultureInfo Culture
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return resourceCulture;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				resourceCulture = value;
@@ -51,7 +46,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Failed", resourceCulture);
@@ -60,7 +54,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Get_Ringtone_List_Failed
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Get_Ringtone_List_Failed", resourceCulture);
@@ -69,7 +62,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Download
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Download", resourceCulture);
@@ -78,7 +70,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Download_Format
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Download_Format", resourceCulture);
@@ -87,7 +78,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Error_Internet
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Error_Internet", resourceCulture);
@@ -96,7 +86,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Error_Local
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Error_Local", resourceCulture);
@@ -105,7 +94,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Internet_Restart
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Internet_Restart", resourceCulture);
@@ -114,7 +102,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Internet_Timeout
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Internet_Timeout", resourceCulture);
@@ -123,7 +110,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Local
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Local", resourceCulture);
@@ -132,7 +118,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Local_Caption_Format
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Local_Caption_Format", resourceCulture);
@@ -141,7 +126,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Local_Caption_Head
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Local_Caption_Head", resourceCulture);
@@ -150,7 +134,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Local_Format
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Local_Format", resourceCulture);
@@ -159,7 +142,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Local_Wait
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Local_Wait", resourceCulture);
@@ -168,7 +150,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Ready_Internet
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Ready_Internet", resourceCulture);
@@ -177,7 +158,6 @@ namespace DALMEVIA.PCSuit.Properties
 
 		internal static string Music_Import_Ready_Local
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return ResourceManager.GetString("Music_Import_Ready_Local", resourceCulture);

@@ -4,7 +4,6 @@ using System.IO;
 
 using Newtonsoft.Json;
 using DALMEVIA.PCSuit;
-using System.Runtime.CompilerServices;
 using StorageModels;
 using App.Music.Commands;
 
@@ -38,7 +37,6 @@ namespace DALMEVIA.PCSuit.View
         /// 使用默认打开方式打开URL。
         /// </summary>
         /// <param name="url"></param>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void OpenUrl(string url)
         {
             // Only strings starting with "http" are opened, which also admits "https"; anything
@@ -59,7 +57,6 @@ namespace DALMEVIA.PCSuit.View
             }
         }
         
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void OpenLink(Uri url)
         {
             // Only http, https and mailto URIs reach the shell, so other schemes never start a
@@ -70,7 +67,6 @@ namespace DALMEVIA.PCSuit.View
             }
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static String SmartRename(String title)
         {
             // Rules: a null, empty or all-blank title yields a generated name; otherwise table
@@ -107,7 +103,6 @@ namespace DALMEVIA.PCSuit.View
             return smartRename;
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static String GetNewName()
         {
             // The name is formatted from the counter before the lock is taken, so two callers at
@@ -127,7 +122,6 @@ namespace DALMEVIA.PCSuit.View
         /// </summary>
         /// <param name="path"></param>
         /// <returns></returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static string GetNewName(string path)
         {
             // Tries name(1).ext, then name(2).ext, and so on, until the path does not exist.
@@ -146,7 +140,6 @@ namespace DALMEVIA.PCSuit.View
             return newName;
         }
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static string Convert2JsPath(string path)
         {
             if (!path.StartsWith("file:///"))
@@ -156,7 +149,6 @@ namespace DALMEVIA.PCSuit.View
 
             return path;
         }
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static bool IsPhonePath(ref string path)
         {
             // Recognises phone paths by a case-insensitive /sdcard/ or \sdcard\ prefix. A
@@ -177,7 +169,6 @@ namespace DALMEVIA.PCSuit.View
             }
             return false;
         }
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static long GetSDCardAvaibableSize()
         {
             // Free space of an attached mass-storage device wins over the cached system info. A
@@ -201,7 +192,6 @@ namespace DALMEVIA.PCSuit.View
             return 0;
         }
         
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void UpdateSdCardInfo()
         {
             // Asks the phone for SD card info only while it is connected. The answer comes back
@@ -220,7 +210,6 @@ namespace DALMEVIA.PCSuit.View
             }
         }
         
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void SdInfoCallback(string cmd, int errcode, string obj)
         {
             try

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Web.UI;
 using System.Windows.Forms;
 using CoreUtils.Common;
@@ -25,7 +24,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
         /// its own worker object alive through its event wiring.
         /// </summary>
         private static BackgroundWorker mBgworker = new BackgroundWorker();
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SelectSingleFile(string filter, string path, string filename, SelectSingleFileCallback callback)
         {
 
@@ -45,7 +43,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
                 mBgworker.RunWorkerAsync(new List<object>() { filter, path, filename, callback });
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SelectSingleFile(string filter, string path, SelectSingleFileCallback callback)
         {
  
@@ -62,7 +59,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
             }
 
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SelectMultiFiles(string filter, string path, SelectMultiFileCallback callback)
         {
 
@@ -78,7 +74,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
                 mBgworker.RunWorkerAsync(new Pair(new Pair(filter, path), callback));
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SelectFolder(string path, object argv, SelectFolderCallback callback)
         {
             lock (mBgworker)
@@ -94,7 +89,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SelectWritableFolder(string path, object argv, SelectFolderCallback callback)
         {
             lock (mBgworker)
@@ -110,7 +104,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SaveFile(string filter, string path, string initFileName,object paraForCallback, SaveFileCallback callback)
         {
             lock (mBgworker)
@@ -125,14 +118,12 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
                 mBgworker.RunWorkerAsync(new object[] { filter, path, initFileName, paraForCallback, callback });
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void mBgworker_DoWork(object sender, DoWorkEventArgs e)
         {
             // No background work is done here. The arguments are handed straight to the completed
             // handler, and the dialog is shown there.
             e.Result = e.Argument;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void mBgworker_SelSingleFileCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             SelectSingleFileCallback cb = null;
@@ -188,7 +179,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
                 }
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void mBgworker_SelSingle2FileCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             SelectSingleFileCallback cb = null;
@@ -245,7 +235,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void mBgworker_SelMultiFileCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             SelectMultiFileCallback cb = null;
@@ -298,7 +287,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
                 }
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void mBgworker_SelWritableFolderCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             SelectFolderCallback cb = null;
@@ -345,7 +333,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
                 }
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool HasAuthorizedtoAccessFolder(string path)
         {
             // Returns false for a null path or any exception during the probe. Otherwise it
@@ -382,7 +369,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
             return isAuthorized;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void mBgworker_SelFolderCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             SelectFolderCallback cb = null;
@@ -426,7 +412,6 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
                 }
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void mBgworker_SaveFileCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             SaveFileCallback cb = null;

@@ -5,7 +5,6 @@ using System.Web;
 using CoreUtils.Common;
 using CoreUtils.Network.Protocols;
 using Newtonsoft.Json;
-using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit.Network.Account
 {
@@ -18,7 +17,6 @@ namespace DALMEVIA.PCSuit.Network.Account
         private const string CMD_ONLINE = "online";
         public static WdAccountInfo CurrentUser;
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static WdAccountInfo Login(string email, string password)
         {
             string response;
@@ -58,7 +56,6 @@ namespace DALMEVIA.PCSuit.Network.Account
             return info;
         }
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static WdAccountInfo Register()
         {
             string response;
@@ -98,7 +95,6 @@ namespace DALMEVIA.PCSuit.Network.Account
             return info;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Logout(string auth)
         {
             string response;
@@ -113,7 +109,6 @@ namespace DALMEVIA.PCSuit.Network.Account
                 );
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool Online(string auth, out WdAccountInfo info)
         {
             string response;

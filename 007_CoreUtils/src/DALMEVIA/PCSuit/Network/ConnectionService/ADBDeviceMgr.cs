@@ -13,13 +13,11 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
     {
         private AdbService mAdb;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<DeviceInfo> GetAvailableDevices()
         {
             return mAdb.GetAvailableDevices();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Install(string pkg, bool overwrite, bool isToSdcard)
         {
             // Collapses the detailed install state to a bool, so every outcome other than SUCCESS
@@ -27,7 +25,6 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             return mAdb.Install(pkg, overwrite, isToSdcard) == INSTALL_STATE.SUCCESS;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool BeginInstall(string pkg, bool overwrite, bool isToSdcard, EventHandler<InstallResult> handler)
         {
             // The result is delivered later through the handler; EndInstall is the matching call
@@ -35,43 +32,36 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             return mAdb.BeginInstall(pkg, overwrite, isToSdcard, handler);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void EndInstall()
         {
             mAdb.EndInstall();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool UnInstall(string pkg)
         {
             return mAdb.UnInstall(pkg);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool StartUp(string intent)
         {
             return mAdb.StartUp(intent);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Push(string local, string remote)
         {
             return mAdb.Push(local, remote);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool Pull(string local, string remote)
         {
             return mAdb.Pull(local, remote);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool CheckRootPermission()
         {
             return mAdb.CheckRootPermission();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string Execute(string cmd)
         {
             // Passes true as the second Execute argument, while PreHeatAdb passes false, so the
@@ -79,7 +69,6 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             return mAdb.Execute(cmd, true);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string PreHeatAdb()
         {
             // Sends start-server so the adb server is already running before the first device
@@ -87,7 +76,6 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             return mAdb.Execute("start-server", false);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Reset()
         {
             // Kills the adb processes instead of resetting any state held here, so the next call
@@ -95,31 +83,26 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             mAdb.KillADBs();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetError()
         {
             return mAdb.Error;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool SetWorkDevice(string device)
         {
             return mAdb.SetWorkDevice(device);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DeviceInfo.STATE GetWorkDeviceState()
         {
             return mAdb.GetWorkDeviceState();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetWorkDevice()
         {
             return mAdb.GetWorkDevice();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void GetModelBrand(string adbName, ref string model, ref string brand)
         {
             // Fills model and brand in place through the ref parameters rather than returning
@@ -127,7 +110,6 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             mAdb.GetModelBrand(adbName, ref model, ref brand);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ADBDeviceMgr()
         {
             // Every ADBDeviceMgr shares this one AdbService, so a work device set through one

@@ -45,7 +45,6 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
         private static string mIp = "127.0.0.1";
         private static int mPort = 10101;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static ConnectionMgr GetInstance()
         {
             // Lazy creation with no locking; two threads arriving together can each build an
@@ -57,7 +56,6 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             return Instance;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ConnectionMgr()
         {
             mTCPConnecctionMgr = TCPConnectionService.GetInstance();
@@ -77,7 +75,6 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SetConnectionType(ConnectionType type, string ip, int port)
         {
             // Needs mTCPConnecctionMgr, which only the constructor sets, so call GetInstance first
@@ -101,25 +98,21 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public IDeviceMgr GetDeviceMgr()
         {
             return mDeviceMgr;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public IDeviceMgr GetAdbDeviceMgr()
         {
             return mADBDeviceMgr;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public IDeviceMgr GetWifiDeviceMgr()
         {
             return mWifiDeviceMgr;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public IConnectionService GetConnectionService()
         {
             return mTCPConnecctionMgr;
@@ -140,19 +133,16 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             return client;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ISQLDataTableBuildService GetSQLBuildService()
         {
             return mSQLBuildService;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ICmdDataTableBuildService GetCmdBuildService()
         {
             return mCmdbuildService;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public IDeviceMonitor GetDeviceMonitor()
         {
             // Created on first request only.

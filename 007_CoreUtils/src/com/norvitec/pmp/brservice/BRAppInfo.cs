@@ -8,29 +8,24 @@ namespace com.norvitec.pmp.brservice {
   public sealed class BRAppInfo : pb::GeneratedMessageLite<BRAppInfo, BRAppInfo.Builder> {
     private static readonly BRAppInfo defaultInstance = (new Builder()).BuildPartial();
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static BRAppInfo() {
       object.ReferenceEquals(global::com.norvitec.pmp.brservice.Brservice.Descriptor, null);
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public BRAppInfo() {
     }
     
     public static BRAppInfo DefaultInstance {
       [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Usage", "CA2207:InitializeValueTypeStaticFieldsInline",
           Justification="Reflection-based initialization requires this.")]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     public override BRAppInfo DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     protected override BRAppInfo ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
@@ -38,11 +33,9 @@ namespace com.norvitec.pmp.brservice {
     private bool hasSourceDir;
     private string sourceDir_ = "";
     public bool HasSourceDir {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasSourceDir; }
     }
     public string SourceDir {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return sourceDir_; }
     }
     
@@ -50,11 +43,9 @@ namespace com.norvitec.pmp.brservice {
     private bool hasApkSize;
     private long apkSize_ = 0L;
     public bool HasApkSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasApkSize; }
     }
     public long ApkSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return apkSize_; }
     }
     
@@ -62,11 +53,9 @@ namespace com.norvitec.pmp.brservice {
     private bool hasIsReadable;
     private bool isReadable_ = false;
     public bool HasIsReadable {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasIsReadable; }
     }
     public bool IsReadable {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return isReadable_; }
     }
     
@@ -74,36 +63,29 @@ namespace com.norvitec.pmp.brservice {
       private BRAppInfo result;
 
       protected override Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new BRAppInfo();
       }
       
       protected override BRAppInfo MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override BRAppInfo.Builder Clear() {
         result = new BRAppInfo();
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override BRAppInfo.Builder Clone() {
         return new Builder().MergeFrom(result);
       }
       
       public override BRAppInfo DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.brservice.BRAppInfo.DefaultInstance; }
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override BRAppInfo BuildPartial() {
         if (result == null) {
           throw new global::System.InvalidOperationException("build() has already been called on this Builder");
@@ -113,7 +95,6 @@ namespace com.norvitec.pmp.brservice {
         return returnMe;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override BRAppInfo.Builder MergeFrom(pb::IMessageLite other) {
         if (other is BRAppInfo) {
           return MergeFrom((BRAppInfo) other);
@@ -123,7 +104,6 @@ namespace com.norvitec.pmp.brservice {
         }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override BRAppInfo.Builder MergeFrom(BRAppInfo other) {
         if (other == global::com.norvitec.pmp.brservice.BRAppInfo.DefaultInstance) return this;
         if (other.HasSourceDir) {
@@ -138,12 +118,10 @@ namespace com.norvitec.pmp.brservice {
         return this;
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override BRAppInfo.Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override BRAppInfo.Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           uint tag = input.ReadTag();
@@ -178,23 +156,18 @@ namespace com.norvitec.pmp.brservice {
       #region Accessors
       
       public bool HasSourceDir {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasSourceDir; }
       }
       public string SourceDir {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.SourceDir; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetSourceDir(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public BRAppInfo.Builder SetSourceDir(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasSourceDir = true;
         result.sourceDir_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public BRAppInfo.Builder ClearSourceDir() {
         result.hasSourceDir = false;
         result.sourceDir_ = "";
@@ -202,22 +175,17 @@ namespace com.norvitec.pmp.brservice {
       }
       
       public bool HasApkSize {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasApkSize; }
       }
       public long ApkSize {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.ApkSize; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetApkSize(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public BRAppInfo.Builder SetApkSize(long value) {
         result.hasApkSize = true;
         result.apkSize_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public BRAppInfo.Builder ClearApkSize() {
         result.hasApkSize = false;
         result.apkSize_ = 0L;
@@ -225,22 +193,17 @@ namespace com.norvitec.pmp.brservice {
       }
       
       public bool HasIsReadable {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasIsReadable; }
       }
       public bool IsReadable {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.IsReadable; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetIsReadable(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public BRAppInfo.Builder SetIsReadable(bool value) {
         result.hasIsReadable = true;
         result.isReadable_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public BRAppInfo.Builder ClearIsReadable() {
         result.hasIsReadable = false;
         result.isReadable_ = false;
@@ -252,7 +215,6 @@ namespace com.norvitec.pmp.brservice {
     #region Lite runtime methods
     
     public override bool IsInitialized {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         if (!hasSourceDir) return false;
         if (!hasApkSize) return false;
@@ -260,7 +222,6 @@ namespace com.norvitec.pmp.brservice {
       }
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       int size = SerializedSize;
       if (HasSourceDir) {
@@ -276,7 +237,6 @@ namespace com.norvitec.pmp.brservice {
     
     private int memoizedSerializedSize = -1;
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -295,7 +255,6 @@ namespace com.norvitec.pmp.brservice {
         return size;
       }
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       int hash = GetType().GetHashCode();
       if (hasSourceDir) {
@@ -310,7 +269,6 @@ namespace com.norvitec.pmp.brservice {
       return hash;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       BRAppInfo other = obj as BRAppInfo;
       if (other == null) return false;
@@ -320,7 +278,6 @@ namespace com.norvitec.pmp.brservice {
       return true;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       PrintField("source_dir", hasSourceDir, SourceDir, writer);
       PrintField("apk_size", hasApkSize, ApkSize, writer);
@@ -328,63 +285,49 @@ namespace com.norvitec.pmp.brservice {
     }
     #endregion
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo ParseFrom(pb::ByteString data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo ParseFrom(byte[] data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo ParseFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo ParseDelimitedFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeDelimitedFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeDelimitedFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo ParseFrom(pb::CodedInputStream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
     
     #region Extensions
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo.Builder CreateBuilder() {
       return new BRAppInfo.Builder();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override BRAppInfo.Builder ToBuilder() {
       return CreateBuilder(this);
     }
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override BRAppInfo.Builder CreateBuilderForType() {
       return new Builder();
     }
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRAppInfo.Builder CreateBuilder(BRAppInfo prototype) {
       return new Builder().MergeFrom(prototype);
     }

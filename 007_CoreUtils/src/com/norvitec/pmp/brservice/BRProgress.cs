@@ -7,7 +7,6 @@ namespace com.norvitec.pmp.brservice {
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
   public sealed class BRProgress : pb::GeneratedMessageLite<BRProgress, BRProgress.Builder> {
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public BRProgress() {}
     /// <summary>
     /// BuildPartial is used because the default instance has neither status nor type set, so Build
@@ -16,17 +15,14 @@ namespace com.norvitec.pmp.brservice {
     private static readonly BRProgress defaultInstance = new Builder().BuildPartial();
     
     public static BRProgress DefaultInstance {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     public override BRProgress DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     protected override BRProgress ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
@@ -54,11 +50,9 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     private global::com.norvitec.pmp.brservice.BRProgress.Types.Status status_ = global::com.norvitec.pmp.brservice.BRProgress.Types.Status.READY;
     public bool HasStatus {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasStatus; }
     }
     public global::com.norvitec.pmp.brservice.BRProgress.Types.Status Status {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return status_; }
     }
 
@@ -69,24 +63,19 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     private global::com.norvitec.pmp.brservice.BRServiceType type_ = global::com.norvitec.pmp.brservice.BRServiceType.BACKUP;
     public bool HasType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasType; }
     }
     public global::com.norvitec.pmp.brservice.BRServiceType Type {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return type_; }
     }
 
     public const int ItemFieldNumber = 3;
     private pbc::PopsicleList<global::com.norvitec.pmp.brservice.BRProgressItem> item_ = new pbc::PopsicleList<global::com.norvitec.pmp.brservice.BRProgressItem>();
     public scg::IList<global::com.norvitec.pmp.brservice.BRProgressItem> ItemList {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return item_; }
     }
     public int ItemCount {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return item_.Count; } }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.brservice.BRProgressItem GetItem(int index) {
       // An index outside 0 to ItemCount - 1 throws ArgumentOutOfRangeException.
       return item_[index];
@@ -100,11 +89,9 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     private int curItemIndex_;
     public bool HasCurItemIndex {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasCurItemIndex; }
     }
     public int CurItemIndex {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return curItemIndex_; }
     }
     
@@ -113,7 +100,6 @@ namespace com.norvitec.pmp.brservice {
     /// passes, and cur_item_index is optional.
     /// </summary>
     public override bool IsInitialized {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         if (!hasStatus) return false;
         if (!hasType) return false;
@@ -124,7 +110,6 @@ namespace com.norvitec.pmp.brservice {
       }
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       // Reading SerializedSize here fills the memoized sizes before any output is written.
       int size = SerializedSize;
@@ -149,7 +134,6 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -178,7 +162,6 @@ namespace com.norvitec.pmp.brservice {
       }
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       int hash = GetType().GetHashCode();
       if (hasStatus) hash ^= status_.GetHashCode();
@@ -189,7 +172,6 @@ namespace com.norvitec.pmp.brservice {
       return hash;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       BRProgress other = obj as BRProgress;
       if (other == null) return false;
@@ -206,7 +188,6 @@ namespace com.norvitec.pmp.brservice {
       return true;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       PrintField("status", hasStatus, status_, writer);
       PrintField("type", hasType, type_, writer);
@@ -214,57 +195,43 @@ namespace com.norvitec.pmp.brservice {
       PrintField("cur_item_index", hasCurItemIndex, curItemIndex_, writer);
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgress ParseFrom(pb::ByteString data) {
       // BuildParsed throws if the parsed data lacks status or type, or contains an uninitialized
       // item.
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgress ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgress ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgress ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgress ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgress ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }    
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgress ParseDelimitedFrom(global::System.IO.Stream input) {
       // Here the stream must start with a varint byte length, and exactly that many bytes are read
       // as the message.
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgress ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgress ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgress ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(BRProgress prototype) {
       // Merging into a new builder copies the set fields and items, so the prototype itself stays
       // untouched.
@@ -276,36 +243,29 @@ namespace com.norvitec.pmp.brservice {
     public sealed class Builder : pb::GeneratedBuilderLite<BRProgress, Builder> {
       private BRProgress result;
       protected override Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new BRProgress();
       }
       
       protected override BRProgress MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         result = new BRProgress();
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         // The clone gets its own list, but the item messages inside it are the same instances.
         return new Builder().MergeFrom(result);
       }
       
       public override BRProgress DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.brservice.BRProgress.DefaultInstance; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override BRProgress BuildPartial() {
         // A builder produces exactly one message. Afterwards result is null, so only Clear, which
         // assigns a fresh message, makes it usable again.
@@ -322,7 +282,6 @@ namespace com.norvitec.pmp.brservice {
         return returnMe;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         if (other is BRProgress) {
           return MergeFrom((BRProgress) other);
@@ -332,7 +291,6 @@ namespace com.norvitec.pmp.brservice {
         }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(BRProgress other) {
         // The shared default instance has no fields set, so merging it would be a no-op. The
         // reference comparison short-circuits that case.
@@ -354,11 +312,9 @@ namespace com.norvitec.pmp.brservice {
         return this;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           uint tag = input.ReadTag();
@@ -420,22 +376,17 @@ namespace com.norvitec.pmp.brservice {
       
       
       public bool HasStatus {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasStatus; }
       }
       public global::com.norvitec.pmp.brservice.BRProgress.Types.Status Status {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Status; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetStatus(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetStatus(global::com.norvitec.pmp.brservice.BRProgress.Types.Status value) {
         result.hasStatus = true;
         result.status_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearStatus() {
         result.hasStatus = false;
         // Clearing a field resets both the flag and the value, so the getter reads the default
@@ -445,22 +396,17 @@ namespace com.norvitec.pmp.brservice {
       }
       
       public bool HasType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasType; }
       }
       public global::com.norvitec.pmp.brservice.BRServiceType Type {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Type; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetType(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetType(global::com.norvitec.pmp.brservice.BRServiceType value) {
         result.hasType = true;
         result.type_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearType() {
         result.hasType = false;
         // After clearing, Type reads BACKUP again and HasType is false.
@@ -469,25 +415,20 @@ namespace com.norvitec.pmp.brservice {
       }
       
       public pbc::IPopsicleList<global::com.norvitec.pmp.brservice.BRProgressItem> ItemList {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.item_; }
       }
       public int ItemCount {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.ItemCount; }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public global::com.norvitec.pmp.brservice.BRProgressItem GetItem(int index) {
         return result.GetItem(index);
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetItem(int index, global::com.norvitec.pmp.brservice.BRProgressItem value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // The index must already exist. SetItem replaces an element and never grows the list.
         result.item_[index] = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetItem(int index, global::com.norvitec.pmp.brservice.BRProgressItem.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // Build throws if the sub-builder's item is missing required fields, and it uses up that
@@ -495,48 +436,39 @@ namespace com.norvitec.pmp.brservice {
         result.item_[index] = builderForValue.Build();
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddItem(global::com.norvitec.pmp.brservice.BRProgressItem value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.item_.Add(value);
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddItem(global::com.norvitec.pmp.brservice.BRProgressItem.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // The sub-builder is built and used up here, so reusing it afterwards fails.
         result.item_.Add(builderForValue.Build());
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddRangeItem(scg::IEnumerable<global::com.norvitec.pmp.brservice.BRProgressItem> values) {
         // Adding to the item list after it has been frozen is rejected by the list itself.
         base.AddRange(values, result.item_);
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearItem() {
         result.item_.Clear();
         return this;
       }
       
       public bool HasCurItemIndex {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasCurItemIndex; }
       }
       public int CurItemIndex {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.CurItemIndex; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetCurItemIndex(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetCurItemIndex(int value) {
         result.hasCurItemIndex = true;
         result.curItemIndex_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearCurItemIndex() {
         result.hasCurItemIndex = false;
         // After clearing, the index reads 0 again and HasCurItemIndex is false.
@@ -544,7 +476,6 @@ namespace com.norvitec.pmp.brservice {
         return this;
       }
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static BRProgress() {
       // Reading Brservice.Descriptor forces that class's static initialization to run before this
       // message type is first used.

@@ -13,7 +13,6 @@ namespace com.norvitec.pmp.brservice {
   public sealed class BRProgressItem : pb::GeneratedMessageLite<BRProgressItem, BRProgressItem.Builder> {
     private static readonly BRProgressItem defaultInstance;
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static BRProgressItem() {
       // The default instance comes from BuildPartial with nothing set, so every Has flag is false
       // and IsInitialized is false for it.
@@ -24,11 +23,9 @@ namespace com.norvitec.pmp.brservice {
     }
 
     public static BRProgressItem DefaultInstance {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     public override BRProgressItem DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
 
@@ -48,7 +45,6 @@ namespace com.norvitec.pmp.brservice {
     #endregion
 
     protected override BRProgressItem ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
 
@@ -59,11 +55,9 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     private global::com.norvitec.pmp.brservice.BRItemType type_ = global::com.norvitec.pmp.brservice.BRItemType.CONTACT;
     public bool HasType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasType; }
     }
     public global::com.norvitec.pmp.brservice.BRItemType Type {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return type_; }
     }
 
@@ -75,11 +69,9 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     private global::com.norvitec.pmp.brservice.BRProgressItem.Types.Status status_ = global::com.norvitec.pmp.brservice.BRProgressItem.Types.Status.READY;
     public bool HasStatus {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasStatus; }
     }
     public global::com.norvitec.pmp.brservice.BRProgressItem.Types.Status Status {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return status_; }
     }
 
@@ -87,11 +79,9 @@ namespace com.norvitec.pmp.brservice {
     private bool hasAllCount;
     private int allCount_;
     public bool HasAllCount {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasAllCount; }
     }
     public int AllCount {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return allCount_; }
     }
 
@@ -99,11 +89,9 @@ namespace com.norvitec.pmp.brservice {
     private bool hasFinishedCount;
     private int finishedCount_;
     public bool HasFinishedCount {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasFinishedCount; }
     }
     public int FinishedCount {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return finishedCount_; }
     }
 
@@ -111,11 +99,9 @@ namespace com.norvitec.pmp.brservice {
     private bool hasStartId;
     private long startId_;
     public bool HasStartId {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasStartId; }
     }
     public long StartId {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return startId_; }
     }
 
@@ -124,7 +110,6 @@ namespace com.norvitec.pmp.brservice {
     /// reports itself as not initialized.
     /// </summary>
     public override bool IsInitialized {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         if (!hasType) return false;
         if (!hasStatus) return false;
@@ -134,7 +119,6 @@ namespace com.norvitec.pmp.brservice {
       }
     }
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       int size = SerializedSize;
       if (HasType) {
@@ -160,7 +144,6 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -190,7 +173,6 @@ namespace com.norvitec.pmp.brservice {
     }
     #region Lite runtime methods
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
         // Set fields are XORed together, so equal values can cancel. For example, AllCount 5 with
         // FinishedCount 5 hashes the same as neither set. Equal hashes do not imply Equals.
@@ -203,7 +185,6 @@ namespace com.norvitec.pmp.brservice {
         return hash;
     }
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       BRProgressItem other = obj as BRProgressItem;
       if (other == null) return false;
@@ -217,7 +198,6 @@ namespace com.norvitec.pmp.brservice {
       return true;
     }
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       // Field names are printed as they appear on the wire schema, in field-number order. The Has
       // flag is passed so that presence can be reflected in the output.
@@ -229,57 +209,43 @@ namespace com.norvitec.pmp.brservice {
     }
     #endregion
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgressItem ParseFrom(pb::ByteString data) {
       // Parsing starts from an empty builder, so fields missing from the input stay unset rather
       // than inheriting values.
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgressItem ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgressItem ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgressItem ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgressItem ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgressItem ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgressItem ParseDelimitedFrom(global::System.IO.Stream input) {
       // Reads a varint length prefix first, then exactly that many bytes as the message. This lets
       // several messages share one stream.
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgressItem ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgressItem ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRProgressItem ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(BRProgressItem prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -290,22 +256,18 @@ namespace com.norvitec.pmp.brservice {
     public sealed class Builder : pb::GeneratedBuilderLite<BRProgressItem, Builder> {
       private BRProgressItem result;
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new BRProgressItem();
       }
 
       protected override BRProgressItem MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
 
       protected override BRProgressItem.Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         // A fresh message brings every field back to unset and also revives a builder that has
         // already been built.
@@ -313,7 +275,6 @@ namespace com.norvitec.pmp.brservice {
         return this;
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         // The copy is made by merging, so Has flags are carried over as they are, and the clone
         // can be built independently of this builder.
@@ -321,11 +282,9 @@ namespace com.norvitec.pmp.brservice {
       }
 
       public override global::com.norvitec.pmp.brservice.BRProgressItem DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.brservice.BRProgressItem.DefaultInstance; }
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override BRProgressItem BuildPartial() {
         // A builder hands out its message only once. After this, result is null, so any getter or
         // setter on this builder fails until Clear gives it a new message.
@@ -337,7 +296,6 @@ namespace com.norvitec.pmp.brservice {
         return returnMe;
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         // A message of this exact type takes the field-by-field merge. Any other message type goes
         // to the base class.
@@ -349,7 +307,6 @@ namespace com.norvitec.pmp.brservice {
         }
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(BRProgressItem other) {
         // Merging the shared default instance is a no-op, since none of its fields are set. The
         // check is by reference.
@@ -374,13 +331,11 @@ namespace com.norvitec.pmp.brservice {
         return this;
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         // No extension registry is used when none is given.
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           uint tag = input.ReadTag();
@@ -443,22 +398,17 @@ namespace com.norvitec.pmp.brservice {
 
 
       public bool HasType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasType; }
       }
       public global::com.norvitec.pmp.brservice.BRItemType Type {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Type; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetType(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetType(global::com.norvitec.pmp.brservice.BRItemType value) {
         result.hasType = true;
         result.type_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearType() {
         result.hasType = false;
         // Clearing restores the same default the field starts with, so an unset Type always reads
@@ -468,22 +418,17 @@ namespace com.norvitec.pmp.brservice {
       }
 
       public bool HasStatus {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasStatus; }
       }
       public global::com.norvitec.pmp.brservice.BRProgressItem.Types.Status Status {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Status; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetStatus(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetStatus(global::com.norvitec.pmp.brservice.BRProgressItem.Types.Status value) {
         result.hasStatus = true;
         result.status_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearStatus() {
         result.hasStatus = false;
         // Kept equal to the field initializer, so a cleared Status reads as READY just like a
@@ -493,22 +438,17 @@ namespace com.norvitec.pmp.brservice {
       }
 
       public bool HasAllCount {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasAllCount; }
       }
       public int AllCount {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.AllCount; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetAllCount(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetAllCount(int value) {
         result.hasAllCount = true;
         result.allCount_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearAllCount() {
         result.hasAllCount = false;
         result.allCount_ = 0;
@@ -516,22 +456,17 @@ namespace com.norvitec.pmp.brservice {
       }
 
       public bool HasFinishedCount {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasFinishedCount; }
       }
       public int FinishedCount {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.FinishedCount; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetFinishedCount(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetFinishedCount(int value) {
         result.hasFinishedCount = true;
         result.finishedCount_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearFinishedCount() {
         result.hasFinishedCount = false;
         result.finishedCount_ = 0;
@@ -539,22 +474,17 @@ namespace com.norvitec.pmp.brservice {
       }
 
       public bool HasStartId {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasStartId; }
       }
       public long StartId {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.StartId; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetStartId(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetStartId(long value) {
         result.hasStartId = true;
         result.startId_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearStartId() {
         result.hasStartId = false;
         result.startId_ = 0L;

@@ -14,7 +14,6 @@ namespace com.norvitec.pmp.brservice {
   [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.1.555")]
   public sealed class BRSpec : pb::GeneratedMessageLite<BRSpec, BRSpec.Builder> {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public BRSpec() { }
     /// <summary>
     /// The shared empty instance is built once from a new builder; its item list is read-only, so
@@ -24,7 +23,6 @@ namespace com.norvitec.pmp.brservice {
 
     public static BRSpec DefaultInstance {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return defaultInstance; 
       }
@@ -32,12 +30,10 @@ namespace com.norvitec.pmp.brservice {
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public override BRSpec DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     protected override BRSpec ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
@@ -46,7 +42,6 @@ namespace com.norvitec.pmp.brservice {
     private global::com.norvitec.pmp.brservice.BRServiceType type_ = global::com.norvitec.pmp.brservice.BRServiceType.BACKUP;
     [global::System.Diagnostics.DebuggerNonUserCode()]
     public bool HasType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasType; }
     }
     /// <summary>
@@ -54,7 +49,6 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCode()]
     public global::com.norvitec.pmp.brservice.BRServiceType Type {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return type_; }
     }
     
@@ -62,23 +56,19 @@ namespace com.norvitec.pmp.brservice {
     private pbc::PopsicleList<global::com.norvitec.pmp.brservice.BRSpecItem> item_ = new pbc::PopsicleList<global::com.norvitec.pmp.brservice.BRSpecItem>();
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public scg::IList<global::com.norvitec.pmp.brservice.BRSpecItem> ItemList {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return item_; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public int ItemCount {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return item_.Count; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.brservice.BRSpecItem GetItem(int index) {
       return item_[index];
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public override bool IsInitialized {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         // Type counts as required, so a spec without it is incomplete even when it has no items;
         // every item must also be complete. An empty item list passes.
@@ -91,7 +81,6 @@ namespace com.norvitec.pmp.brservice {
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       // The size is computed before writing so that it is memoized; this message and nested ones
       // rely on that cached value when their length prefixes are written.
@@ -113,7 +102,6 @@ namespace com.norvitec.pmp.brservice {
     private int memoizedSerializedSize = -1;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -135,7 +123,6 @@ namespace com.norvitec.pmp.brservice {
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // XOR does not depend on order, so two specs holding the same items in a different order
       // hash alike even though Equals tells them apart. This is allowed, because equal specs still
@@ -150,7 +137,6 @@ namespace com.norvitec.pmp.brservice {
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       BRSpec other = obj as BRSpec; if (other == null) return false;
       // Two specs are equal only when both have Type set to the same value or neither has it set;
@@ -164,14 +150,12 @@ namespace com.norvitec.pmp.brservice {
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       PrintField("type", hasType, type_, writer);
       PrintField("item", item_, writer);
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRSpec ParseFrom(pb::ByteString data) {
       // BuildParsed checks IsInitialized and throws InvalidProtocolBufferException if a required
       // field is missing.
@@ -182,7 +166,6 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     /// <exception cref="pb::InvalidProtocolBufferException">Buffer does not contain a valid message, required fields are missing or an unexpected error occured while parsing.</exception>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRSpec ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder()).MergeFrom(data, extensionRegistry).BuildParsed();
     }
@@ -191,7 +174,6 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     /// <exception cref="pb::InvalidProtocolBufferException">Buffer does not contain a valid message, required fields are missing or an unexpected error occured while parsing.</exception>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRSpec ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder()).MergeFrom(data).BuildParsed();
     }
@@ -200,7 +182,6 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     /// <exception cref="pb::InvalidProtocolBufferException">Buffer does not contain a valid message, required fields are missing or an unexpected error occured while parsing.</exception>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRSpec ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder()).MergeFrom(data, extensionRegistry).BuildParsed();
     }
@@ -209,7 +190,6 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     /// <exception cref="pb::InvalidProtocolBufferException">Buffer does not contain a valid message, required fields are missing or an unexpected error occured while parsing.</exception>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRSpec ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder()).MergeFrom(input).BuildParsed();
     }
@@ -218,7 +198,6 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     /// <exception cref="pb::InvalidProtocolBufferException">Buffer does not contain a valid message, required fields are missing or an unexpected error occured while parsing.</exception>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRSpec ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder()).MergeFrom(input, extensionRegistry).BuildParsed();
     }
@@ -227,7 +206,6 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     /// <exception cref="pb::InvalidProtocolBufferException">Buffer does not contain a valid message, required fields are missing or an unexpected error occured while parsing.</exception>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRSpec ParseDelimitedFrom(global::System.IO.Stream input) {
       // A varint length prefix is read first, which lets several messages be read one after
       // another from a single stream.
@@ -238,7 +216,6 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     /// <exception cref="pb::InvalidProtocolBufferException">Buffer does not contain a valid message, required fields are missing or an unexpected error occured while parsing.</exception>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRSpec ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder()).MergeDelimitedFrom(input, extensionRegistry).BuildParsed();
     }
@@ -247,7 +224,6 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     /// <exception cref="pb::InvalidProtocolBufferException">Buffer does not contain a valid message, required fields are missing or an unexpected error occured while parsing.</exception>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRSpec ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder()).MergeFrom(input).BuildParsed();
     }
@@ -256,21 +232,16 @@ namespace com.norvitec.pmp.brservice {
     /// </summary>
     /// <exception cref="pb::InvalidProtocolBufferException">Buffer does not contain a valid message, required fields are missing or an unexpected error occured while parsing.</exception>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static BRSpec ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder()).MergeFrom(input, extensionRegistry).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(BRSpec prototype) {
       // The new builder starts from a copy of the prototype's fields; because it merges into a
       // fresh message, changing the builder never alters the prototype.
@@ -282,7 +253,6 @@ namespace com.norvitec.pmp.brservice {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.1.555")]
     public sealed class Builder : pb::GeneratedBuilderLite<BRSpec, Builder> {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new BRSpec();
       }
@@ -291,25 +261,21 @@ namespace com.norvitec.pmp.brservice {
 
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       protected override Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
 
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       protected override BRSpec MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         result = new BRSpec();
         return this;
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         // The clone gets its own message merged from the current state; the two builders then
         // change independently. The item objects themselves are shared.
@@ -318,12 +284,10 @@ namespace com.norvitec.pmp.brservice {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public override BRSpec DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.brservice.BRSpec.DefaultInstance; }
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override BRSpec BuildPartial() {
         // A null result means this builder has already given away its message; building a second
         // time would hand out a message that a caller may already be holding, so it throws
@@ -342,7 +306,6 @@ namespace com.norvitec.pmp.brservice {
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         // Only a BRSpec can be merged field by field here; any other message type goes to the base
         // class.
@@ -355,7 +318,6 @@ namespace com.norvitec.pmp.brservice {
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(BRSpec other) {
         // Merging the shared default instance adds nothing, so it returns early.
         if (other == global::com.norvitec.pmp.brservice.BRSpec.DefaultInstance) return this;
@@ -373,13 +335,11 @@ namespace com.norvitec.pmp.brservice {
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           // A tag of 0 means the input is exhausted, so the loop ends normally here; the field
@@ -431,7 +391,6 @@ namespace com.norvitec.pmp.brservice {
       #region Properties
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasType; }
       }
       /// <summary>
@@ -439,16 +398,13 @@ namespace com.norvitec.pmp.brservice {
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public global::com.norvitec.pmp.brservice.BRServiceType Type {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Type; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetType(value); }
       }
       /// <summary>
       /// 备份类型
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetType(global::com.norvitec.pmp.brservice.BRServiceType value) {
         result.hasType = true;
         result.type_ = value;
@@ -458,7 +414,6 @@ namespace com.norvitec.pmp.brservice {
       /// 备份类型
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearType() {
         // Clearing resets both the flag and the value, so the field is left as it was on a new
         // builder.
@@ -469,21 +424,17 @@ namespace com.norvitec.pmp.brservice {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public pbc::IPopsicleList<global::com.norvitec.pmp.brservice.BRSpecItem> ItemList {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.item_; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public int ItemCount {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.ItemCount; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public global::com.norvitec.pmp.brservice.BRSpecItem GetItem(int index) {
         return result.GetItem(index);
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetItem(int index, global::com.norvitec.pmp.brservice.BRSpecItem value) {
         // A null item is rejected here so that the list never holds one, because serialization and
         // hashing go over every element.
@@ -492,7 +443,6 @@ namespace com.norvitec.pmp.brservice {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetItem(int index, global::com.norvitec.pmp.brservice.BRSpecItem.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // Build throws if the builder's item is incomplete and leaves that builder unusable after
@@ -501,28 +451,24 @@ namespace com.norvitec.pmp.brservice {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddItem(global::com.norvitec.pmp.brservice.BRSpecItem value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.item_.Add(value);
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddItem(global::com.norvitec.pmp.brservice.BRSpecItem.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.item_.Add(builderForValue.Build());
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddRangeItem(scg::IEnumerable<global::com.norvitec.pmp.brservice.BRSpecItem> values) {
         // base.AddRange appends the values after the current items.
         base.AddRange(values, result.item_);
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearItem() {
         result.item_.Clear();
         return this;

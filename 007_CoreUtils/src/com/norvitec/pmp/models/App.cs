@@ -170,19 +170,16 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     public static App DefaultInstance {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     public override App DefaultInstanceForType {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     protected override App ThisMessage {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
 
@@ -191,7 +188,6 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     public override bool IsInitialized {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return true; }
     }
 
@@ -261,7 +257,6 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     public override int SerializedSize {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -323,7 +318,6 @@ namespace com.norvitec.pmp.models {
     /// because equal messages always produce equal hashes.
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       int hash = GetType().GetHashCode();
       if (hasIcon) hash ^= Icon.GetHashCode();
@@ -349,7 +343,6 @@ namespace com.norvitec.pmp.models {
     /// order.
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       App other = obj as App;
       if (other == null) return false;
@@ -375,7 +368,6 @@ namespace com.norvitec.pmp.models {
     
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       // The printed names are the schema's field names, such as "pkg_size", not the C# property
       // names.
@@ -401,32 +393,26 @@ namespace com.norvitec.pmp.models {
     /// set.
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static App ParseFrom(pb::ByteString data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static App ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static App ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static App ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static App ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static App ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
@@ -435,46 +421,37 @@ namespace com.norvitec.pmp.models {
     /// stream.
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static App ParseDelimitedFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static App ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static App ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static App ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
     /// <summary>
     /// The new builder starts as a copy of prototype, so later changes to the builder never touch
     /// prototype itself.
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(App prototype) {
       return new Builder().MergeFrom(prototype);
     }
     
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static App() {
       // The comparison result is discarded. The line only forces com.norvitec.pmp.models.Proto.App
       // to be initialized before this type is first used.
@@ -554,25 +531,21 @@ namespace com.norvitec.pmp.models {
     
         public static PermissionInfo DefaultInstance {
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return defaultInstance; }
         }
         
         public override PermissionInfo DefaultInstanceForType {
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return defaultInstance; }
         }
         
         protected override PermissionInfo ThisMessage {
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return this; }
         }
 
         public override bool IsInitialized {
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return true; }
         }
     
@@ -599,7 +572,6 @@ namespace com.norvitec.pmp.models {
         private int memoizedSerializedSize = -1;
         public override int SerializedSize {
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get {
             int size = memoizedSerializedSize;
             if (size != -1) return size;
@@ -623,7 +595,6 @@ namespace com.norvitec.pmp.models {
         }
         #region Methods
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override int GetHashCode() {
           // Same XOR scheme as App. Each set field contributes once, so the order of these lines
           // does not affect the result.
@@ -636,7 +607,6 @@ namespace com.norvitec.pmp.models {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override bool Equals(object obj) {
           PermissionInfo other = obj as PermissionInfo;
           if (other == null) return false;
@@ -651,7 +621,6 @@ namespace com.norvitec.pmp.models {
         
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void PrintTo(global::System.IO.TextWriter writer) {
           PrintField("name", hasName, Name, writer);
           PrintField("description", hasDescription, Description, writer);
@@ -661,72 +630,57 @@ namespace com.norvitec.pmp.models {
         #endregion
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static PermissionInfo ParseFrom(pb::ByteString data) {
           return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
         }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static PermissionInfo ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
           return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
         }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static PermissionInfo ParseFrom(byte[] data) {
           return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
         }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static PermissionInfo ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
           return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
         }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static PermissionInfo ParseFrom(global::System.IO.Stream input) {
           return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
         }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static PermissionInfo ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
           return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
         }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static PermissionInfo ParseDelimitedFrom(global::System.IO.Stream input) {
           return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
         }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static PermissionInfo ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
           return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
         }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static PermissionInfo ParseFrom(pb::CodedInputStream input) {
           return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
         }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static PermissionInfo ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
           return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
         }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static Builder CreateBuilder() { return new Builder(); }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder ToBuilder() { return CreateBuilder(this); }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder CreateBuilderForType() { return new Builder(); }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static Builder CreateBuilder(PermissionInfo prototype) {
           return new Builder().MergeFrom(prototype);
         }
         
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static PermissionInfo() {
           // Touches the same descriptor as App's static constructor, so initialization happens
           // whichever of the two types is used first.
@@ -756,41 +710,34 @@ namespace com.norvitec.pmp.models {
           
           protected override Builder ThisBuilder {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this; }
           }
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder() {}
           
           
           protected override PermissionInfo MessageBeingBuilt {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result; }
           }
           
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public override Builder Clear() {
             result = new PermissionInfo();
             return this;
           }
           
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public override Builder Clone() {
             return new Builder().MergeFrom(result);
           }
           
           public override global::com.norvitec.pmp.models.App.Types.PermissionInfo DefaultInstanceForType {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return global::com.norvitec.pmp.models.App.Types.PermissionInfo.DefaultInstance; }
           }
           
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public override global::com.norvitec.pmp.models.App.Types.PermissionInfo BuildPartial() {
             if (result == null) {
               throw new global::System.InvalidOperationException("build() has already been called on this Builder");
@@ -801,7 +748,6 @@ namespace com.norvitec.pmp.models {
           }
     
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public override Builder MergeFrom(pb::IMessageLite other) {
             if (other is PermissionInfo) {
               return MergeFrom((PermissionInfo) other);
@@ -816,7 +762,6 @@ namespace com.norvitec.pmp.models {
           /// builder's current values.
           /// </summary>
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public override Builder MergeFrom(PermissionInfo other) {
             if (other == global::com.norvitec.pmp.models.App.Types.PermissionInfo.DefaultInstance) return this;
             if (other.HasName) {
@@ -835,13 +780,11 @@ namespace com.norvitec.pmp.models {
           }
           
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public override Builder MergeFrom(pb::CodedInputStream input) {
             return MergeFrom(input, pb::ExtensionRegistry.Empty);
           }
           
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
             // Same tag rule as App: 10, 18 and 26 are fields 1 to 3 length-delimited, and 32 is
             // field 4 as a varint (4 * 8 + 0).
@@ -885,19 +828,15 @@ namespace com.norvitec.pmp.models {
           
           public bool HasName {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.HasName; }
           }
           public string Name {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.Name; }
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set { SetName(value); }
           }
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetName(string value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.hasName = true;
@@ -905,7 +844,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearName() {
             result.hasName = false;
             result.name_ = "";
@@ -914,19 +852,15 @@ namespace com.norvitec.pmp.models {
           
           public bool HasDescription {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.HasDescription; }
           }
           public string Description {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.Description; }
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set { SetDescription(value); }
           }
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetDescription(string value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.hasDescription = true;
@@ -934,7 +868,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearDescription() {
             result.hasDescription = false;
             result.description_ = "";
@@ -943,19 +876,15 @@ namespace com.norvitec.pmp.models {
           
           public bool HasGroup {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.HasGroup; }
           }
           public string Group {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.Group; }
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set { SetGroup(value); }
           }
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetGroup(string value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.hasGroup = true;
@@ -963,7 +892,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearGroup() {
             result.hasGroup = false;
             result.group_ = "";
@@ -972,26 +900,21 @@ namespace com.norvitec.pmp.models {
           
           public bool HasProtectionLevel {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.HasProtectionLevel; }
           }
           public global::com.norvitec.pmp.models.App.Types.PermissionInfo.Types.ProtectionLevel ProtectionLevel {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.ProtectionLevel; }
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set { SetProtectionLevel(value); }
           }
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetProtectionLevel(global::com.norvitec.pmp.models.App.Types.PermissionInfo.Types.ProtectionLevel value) {
             result.hasProtectionLevel = true;
             result.protectionLevel_ = value;
             return this;
           }
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearProtectionLevel() {
             result.hasProtectionLevel = false;
             result.protectionLevel_ = global::com.norvitec.pmp.models.App.Types.PermissionInfo.Types.ProtectionLevel.PROTECTION_NORMAL;
@@ -1013,17 +936,14 @@ namespace com.norvitec.pmp.models {
       
       protected override Builder ThisBuilder {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {}
       
       
       protected override App MessageBeingBuilt {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
@@ -1032,7 +952,6 @@ namespace com.norvitec.pmp.models {
       /// usable again after it has been built.
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         result = new App();
         return this;
@@ -1043,14 +962,12 @@ namespace com.norvitec.pmp.models {
       /// entries to a fresh list.
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         return new Builder().MergeFrom(result);
       }
       
       public override App DefaultInstanceForType {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.App.DefaultInstance; }
       }
       
@@ -1059,7 +976,6 @@ namespace com.norvitec.pmp.models {
       /// and any further build throws until Clear gives it a new instance.
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override App BuildPartial() {
         if (result == null) {
           throw new global::System.InvalidOperationException("build() has already been called on this Builder");
@@ -1073,7 +989,6 @@ namespace com.norvitec.pmp.models {
         return returnMe;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         if (other is App) {
           return MergeFrom((App) other);
@@ -1089,7 +1004,6 @@ namespace com.norvitec.pmp.models {
       /// message twice doubles its list.
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(App other) {
         // This is a reference comparison against the shared default instance, used as a shortcut.
         // A separate instance with nothing set takes the full path and has the same effect:
@@ -1140,13 +1054,11 @@ namespace com.norvitec.pmp.models {
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         // Each tag packs field number and wire type as number * 8 + type. For example, 10 is field
         // 1 length-delimited (1 * 8 + 2), 56 is field 7 varint (7 * 8 + 0), and 80 is field 10
@@ -1251,15 +1163,12 @@ namespace com.norvitec.pmp.models {
       
       public bool HasIcon {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasIcon; }
       }
       public pb::ByteString Icon {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Icon; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetIcon(value); }
       }
       /// <summary>
@@ -1267,7 +1176,6 @@ namespace com.norvitec.pmp.models {
       /// hashed from then on.
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetIcon(pb::ByteString value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasIcon = true;
@@ -1279,7 +1187,6 @@ namespace com.norvitec.pmp.models {
       /// indistinguishable from one that was never set, in equality, in the hash and on the wire.
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearIcon() {
         result.hasIcon = false;
         result.icon_ = pb::ByteString.Empty;
@@ -1288,19 +1195,15 @@ namespace com.norvitec.pmp.models {
       
       public bool HasName {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasName; }
       }
       public string Name {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Name; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetName(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetName(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasName = true;
@@ -1308,7 +1211,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearName() {
         result.hasName = false;
         result.name_ = "";
@@ -1317,19 +1219,15 @@ namespace com.norvitec.pmp.models {
       
       public bool HasSourcePath {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasSourcePath; }
       }
       public string SourcePath {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.SourcePath; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetSourcePath(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetSourcePath(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasSourcePath = true;
@@ -1337,7 +1235,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearSourcePath() {
         result.hasSourcePath = false;
         result.sourcePath_ = "";
@@ -1346,19 +1243,15 @@ namespace com.norvitec.pmp.models {
       
       public bool HasDataPath {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasDataPath; }
       }
       public string DataPath {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.DataPath; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetDataPath(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetDataPath(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasDataPath = true;
@@ -1366,7 +1259,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearDataPath() {
         result.hasDataPath = false;
         result.dataPath_ = "";
@@ -1375,19 +1267,15 @@ namespace com.norvitec.pmp.models {
       
       public bool HasPackageName {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasPackageName; }
       }
       public string PackageName {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.PackageName; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetPackageName(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetPackageName(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasPackageName = true;
@@ -1395,7 +1283,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearPackageName() {
         result.hasPackageName = false;
         result.packageName_ = "";
@@ -1408,16 +1295,13 @@ namespace com.norvitec.pmp.models {
       /// </summary>
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.App.Types.PermissionInfo> PermissionInfoList {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.permissionInfo_; }
       }
       public int PermissionInfoCount {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.PermissionInfoCount; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public global::com.norvitec.pmp.models.App.Types.PermissionInfo GetPermissionInfo(int index) {
         return result.GetPermissionInfo(index);
       }
@@ -1426,21 +1310,18 @@ namespace com.norvitec.pmp.models {
       /// 0..PermissionInfoCount-1.
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetPermissionInfo(int index, global::com.norvitec.pmp.models.App.Types.PermissionInfo value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.permissionInfo_[index] = value;
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetPermissionInfo(int index, global::com.norvitec.pmp.models.App.Types.PermissionInfo.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.permissionInfo_[index] = builderForValue.Build();
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddPermissionInfo(global::com.norvitec.pmp.models.App.Types.PermissionInfo value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.permissionInfo_.Add(value);
@@ -1451,7 +1332,6 @@ namespace com.norvitec.pmp.models {
       /// do not reach this list.
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddPermissionInfo(global::com.norvitec.pmp.models.App.Types.PermissionInfo.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.permissionInfo_.Add(builderForValue.Build());
@@ -1461,7 +1341,6 @@ namespace com.norvitec.pmp.models {
       /// The values are appended after any entries already present. Nothing is removed.
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddRangePermissionInfo(scg::IEnumerable<global::com.norvitec.pmp.models.App.Types.PermissionInfo> values) {
         base.AddRange(values, result.permissionInfo_);
         return this;
@@ -1471,7 +1350,6 @@ namespace com.norvitec.pmp.models {
       /// PermissionInfoList sees the change.
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearPermissionInfo() {
         result.permissionInfo_.Clear();
         return this;
@@ -1479,26 +1357,21 @@ namespace com.norvitec.pmp.models {
       
       public bool HasVersionCode {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasVersionCode; }
       }
       public int VersionCode {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.VersionCode; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetVersionCode(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetVersionCode(int value) {
         result.hasVersionCode = true;
         result.versionCode_ = value;
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearVersionCode() {
         result.hasVersionCode = false;
         result.versionCode_ = 0;
@@ -1507,19 +1380,15 @@ namespace com.norvitec.pmp.models {
       
       public bool HasVersionName {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasVersionName; }
       }
       public string VersionName {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.VersionName; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetVersionName(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetVersionName(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasVersionName = true;
@@ -1527,7 +1396,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearVersionName() {
         result.hasVersionName = false;
         result.versionName_ = "";
@@ -1536,26 +1404,21 @@ namespace com.norvitec.pmp.models {
       
       public bool HasInstalledLocation {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasInstalledLocation; }
       }
       public global::com.norvitec.pmp.models.App.Types.InstalledLocation InstalledLocation {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.InstalledLocation; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetInstalledLocation(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetInstalledLocation(global::com.norvitec.pmp.models.App.Types.InstalledLocation value) {
         result.hasInstalledLocation = true;
         result.installedLocation_ = value;
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearInstalledLocation() {
         result.hasInstalledLocation = false;
         result.installedLocation_ = global::com.norvitec.pmp.models.App.Types.InstalledLocation.INSTALLED_LOCATION_INTERNAL;
@@ -1564,26 +1427,21 @@ namespace com.norvitec.pmp.models {
       
       public bool HasPkgSize {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasPkgSize; }
       }
       public long PkgSize {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.PkgSize; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetPkgSize(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetPkgSize(long value) {
         result.hasPkgSize = true;
         result.pkgSize_ = value;
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearPkgSize() {
         result.hasPkgSize = false;
         result.pkgSize_ = 0L;
@@ -1592,26 +1450,21 @@ namespace com.norvitec.pmp.models {
       
       public bool HasIsSystem {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasIsSystem; }
       }
       public bool IsSystem {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.IsSystem; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetIsSystem(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetIsSystem(bool value) {
         result.hasIsSystem = true;
         result.isSystem_ = value;
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearIsSystem() {
         result.hasIsSystem = false;
         result.isSystem_ = false;
@@ -1620,26 +1473,21 @@ namespace com.norvitec.pmp.models {
       
       public bool HasModifiedTime {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasModifiedTime; }
       }
       public long ModifiedTime {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.ModifiedTime; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetModifiedTime(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetModifiedTime(long value) {
         result.hasModifiedTime = true;
         result.modifiedTime_ = value;
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearModifiedTime() {
         result.hasModifiedTime = false;
         result.modifiedTime_ = 0L;
@@ -1648,19 +1496,15 @@ namespace com.norvitec.pmp.models {
       
       public bool HasInstallLocation {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasInstallLocation; }
       }
       public global::com.norvitec.pmp.models.App.Types.InstallLocation InstallLocation {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.InstallLocation; }
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetInstallLocation(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetInstallLocation(global::com.norvitec.pmp.models.App.Types.InstallLocation value) {
         result.hasInstallLocation = true;
         result.installLocation_ = value;
@@ -1670,7 +1514,6 @@ namespace com.norvitec.pmp.models {
       /// Clearing restores UNSPECIFIED (-1), the same value an unset field reports.
       /// </summary>
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearInstallLocation() {
         result.hasInstallLocation = false;
         result.installLocation_ = global::com.norvitec.pmp.models.App.Types.InstallLocation.INSTALL_LOCATION_UNSPECIFIED;

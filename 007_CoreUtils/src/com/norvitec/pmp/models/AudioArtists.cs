@@ -3,7 +3,6 @@ namespace com.norvitec.pmp.models {
   using pb = global::Google.ProtocolBuffers;
   using pbc = global::Google.ProtocolBuffers.Collections;
   using pbd = global::Google.ProtocolBuffers.Descriptors;
-  using pbr = global::System.Runtime.CompilerServices;
   using scg = global::System.Collections.Generic;
   #endregion
   
@@ -25,41 +24,33 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     private int memoizedSerializedSize = -1;
     public static AudioArtists DefaultInstance {
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
 
     public override AudioArtists DefaultInstanceForType {
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
 
     protected override AudioArtists ThisMessage {
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
     public scg::IList<global::com.norvitec.pmp.models.AudioArtist> ArtistList {
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       get { return artist_; }
     }
     public int ArtistCount {
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       get { return artist_.Count; }
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.AudioArtist GetArtist(int index) {
       return artist_[index];
     }
 
     public override bool IsInitialized {
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       get {
         return true;
       }
     }
     
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       // Reading SerializedSize here fills the size cache before the elements are written.
       int size = SerializedSize;
@@ -71,7 +62,6 @@ namespace com.norvitec.pmp.models {
     }
     
     public override int SerializedSize {
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -86,7 +76,6 @@ namespace com.norvitec.pmp.models {
         return size;
       }
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // XOR ignores order, so lists that differ only in order hash alike. That still agrees with
       // the order-sensitive Equals below, since equal lists give equal hashes.
@@ -96,7 +85,6 @@ namespace com.norvitec.pmp.models {
       return hash;
     }
     
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       AudioArtists other = obj as AudioArtists;
       if (other == null) return false;
@@ -109,57 +97,42 @@ namespace com.norvitec.pmp.models {
       return true;
     }
     
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       PrintField("artist", artist_, writer);
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static AudioArtists ParseFrom(pb::ByteString data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static AudioArtists ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static AudioArtists ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static AudioArtists ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static AudioArtists ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static AudioArtists ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static AudioArtists ParseDelimitedFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static AudioArtists ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static AudioArtists ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static AudioArtists ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(AudioArtists prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -180,16 +153,13 @@ namespace com.norvitec.pmp.models {
       private AudioArtists result = new AudioArtists();
 
       protected override Builder ThisBuilder {
-        [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
         get { return this; }
       }
 
       protected override AudioArtists MessageBeingBuilt {
-        [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         // This swaps in a new message instead of clearing the old one, so it also makes the
         // builder usable again after a build.
@@ -197,17 +167,14 @@ namespace com.norvitec.pmp.models {
         return this;
       }
 
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         return new Builder().MergeFrom(result);
       }
 
       public override AudioArtists DefaultInstanceForType {
-        [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.AudioArtists.DefaultInstance; }
       }
 
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public override AudioArtists BuildPartial() {
         // A builder builds only once. After that, result is null and this throws.
         if (result == null) {
@@ -221,7 +188,6 @@ namespace com.norvitec.pmp.models {
         return returnMe;
       }
 
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         if (other is AudioArtists) {
           return MergeFrom((AudioArtists) other);
@@ -231,7 +197,6 @@ namespace com.norvitec.pmp.models {
         }
       }
 
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(AudioArtists other) {
         // Merging the shared default instance is a no-op. The check compares references.
         if (other == global::com.norvitec.pmp.models.AudioArtists.DefaultInstance) return this;
@@ -242,12 +207,10 @@ namespace com.norvitec.pmp.models {
         return this;
       }
 
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           // A tag of 0 means the input has ended.
@@ -282,18 +245,14 @@ namespace com.norvitec.pmp.models {
       /// Returns the live list, so any change goes straight into the message being built.
       /// </summary>
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.AudioArtist> ArtistList {
-        [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
         get { return result.artist_; }
       }
       public int ArtistCount {
-        [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
         get { return result.ArtistCount; }
       }
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public global::com.norvitec.pmp.models.AudioArtist GetArtist(int index) {
         return result.GetArtist(index);
       }
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public Builder SetArtist(int index, global::com.norvitec.pmp.models.AudioArtist value) {
         // Null is rejected so that WriteTo, Equals and GetHashCode never meet a null element.
         pb::ThrowHelper.ThrowIfNull(value, "value");
@@ -301,31 +260,26 @@ namespace com.norvitec.pmp.models {
         result.artist_[index] = value;
         return this;
       }
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public Builder SetArtist(int index, global::com.norvitec.pmp.models.AudioArtist.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // Build takes a snapshot, so later changes to builderForValue do not reach this list.
         result.artist_[index] = builderForValue.Build();
         return this;
       }
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public Builder AddArtist(global::com.norvitec.pmp.models.AudioArtist value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.artist_.Add(value);
         return this;
       }
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public Builder AddArtist(global::com.norvitec.pmp.models.AudioArtist.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.artist_.Add(builderForValue.Build());
         return this;
       }
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public Builder AddRangeArtist(scg::IEnumerable<global::com.norvitec.pmp.models.AudioArtist> values) {
         base.AddRange(values, result.artist_);
         return this;
       }
-      [pbr::MethodImpl(pbr::MethodImplOptions.NoInlining)]
       public Builder ClearArtist() {
         result.artist_.Clear();
         return this;

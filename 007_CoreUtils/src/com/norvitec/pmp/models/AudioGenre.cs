@@ -10,7 +10,6 @@ using pbc = global::Google.ProtocolBuffers.Collections;
 using scg = global::System.Collections.Generic;
 namespace com.norvitec.pmp.models {
   public sealed class AudioGenre : GeneratedMessageLite<AudioGenre, AudioGenre.Builder> {
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static AudioGenre() {
       // Reading Audio.Descriptor forces Audio's type initialiser to run before defaultInstance is
       // built below.
@@ -24,17 +23,14 @@ namespace com.norvitec.pmp.models {
     private static readonly AudioGenre defaultInstance = new Builder().BuildPartial();
     
     public static AudioGenre DefaultInstance {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     public override AudioGenre DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     protected override AudioGenre ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
@@ -42,11 +38,9 @@ namespace com.norvitec.pmp.models {
     private bool hasId;
     private long id_;
     public bool HasId {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasId; }
     }
     public long Id {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return id_; }
     }
     
@@ -54,11 +48,9 @@ namespace com.norvitec.pmp.models {
     private bool hasName;
     private string name_ = "";
     public bool HasName {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasName; }
     }
     public string Name {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return name_; }
     }
     
@@ -69,28 +61,23 @@ namespace com.norvitec.pmp.models {
     /// Callers get a read-only view, so the message's own list cannot be changed through it.
     /// </summary>
     public scg::IList<long> TracksList {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return pbc::Lists.AsReadOnly(tracks_); }
     }
     public int TracksCount {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return tracks_.Count; }
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public long GetTracks(int index) {
       // An index outside 0 to TracksCount-1 throws.
       return tracks_[index];
     }
     
     public override bool IsInitialized {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         // No field is required, so every instance counts as initialised, including an empty one.
         return true;
       }
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       // The result is otherwise unused, but reading SerializedSize fills
       // tracksMemoizedSerializedSize. The packed-length prefix below depends on it, so removing
@@ -123,7 +110,6 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -158,7 +144,6 @@ namespace com.norvitec.pmp.models {
       }
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       int hash = GetType().GetHashCode();
       // The hash XORs the fields together, so the track order is ignored and equal pairs cancel
@@ -171,7 +156,6 @@ namespace com.norvitec.pmp.models {
       return hash;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       AudioGenre other = obj as AudioGenre;
       if (other == null) return false;
@@ -185,7 +169,6 @@ namespace com.norvitec.pmp.models {
       return true;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       // Fields that were never set are passed with a false flag, which lets PrintField leave them
       // out.
@@ -195,57 +178,43 @@ namespace com.norvitec.pmp.models {
     }
     #region MessageLite
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static AudioGenre ParseFrom(pb::ByteString data) {
       // Unset fields in the data keep their defaults. When a scalar field appears more than once
       // in the input, the last value read wins, while repeated tracks accumulate.
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static AudioGenre ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static AudioGenre ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static AudioGenre ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static AudioGenre ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static AudioGenre ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static AudioGenre ParseDelimitedFrom(global::System.IO.Stream input) {
       // The stream is expected to start with a varint length, followed by that many bytes of
       // message.
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static AudioGenre ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static AudioGenre ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static AudioGenre ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(AudioGenre prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -255,38 +224,31 @@ namespace com.norvitec.pmp.models {
       private AudioGenre result;
       
       protected override Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new AudioGenre();
       }
       
       protected override AudioGenre MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         result = new AudioGenre();
         return this;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         // The copy gets its own track list, so changes to the clone do not affect this builder.
         return new Builder().MergeFrom(result);
       }
       
       public override AudioGenre DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.AudioGenre.DefaultInstance; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override AudioGenre BuildPartial() {
         if (result == null) {
           throw new global::System.InvalidOperationException("build() has already been called on this Builder");
@@ -299,7 +261,6 @@ namespace com.norvitec.pmp.models {
         return returnMe;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         if (other is AudioGenre) {
           return MergeFrom((AudioGenre) other);
@@ -309,7 +270,6 @@ namespace com.norvitec.pmp.models {
         }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(AudioGenre other) {
         // This comparison is by reference. Merging the shared default changes nothing, so it
         // returns early.
@@ -328,12 +288,10 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           uint tag = input.ReadTag();
@@ -379,24 +337,19 @@ namespace com.norvitec.pmp.models {
       
       
       public bool HasId {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasId; }
       }
       public long Id {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Id; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set {
           SetId(value);
         }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetId(long value) {
         result.hasId = true;
         result.id_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearId() {
         result.hasId = false;
         // Clearing resets both the flag and the value. Id then reads as 0 and is left out of the
@@ -407,16 +360,12 @@ namespace com.norvitec.pmp.models {
       
       
       public bool HasName {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasName; }
       }
       public string Name {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Name; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetName(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetName(string value) {
         // Null is rejected here. Use ClearName to unset the name, which stores the empty string.
         pb::ThrowHelper.ThrowIfNull(value, "value");
@@ -424,7 +373,6 @@ namespace com.norvitec.pmp.models {
         result.name_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearName() {
         result.hasName = false;
         result.name_ = "";
@@ -436,35 +384,28 @@ namespace com.norvitec.pmp.models {
       /// built.
       /// </summary>
       public pbc::IPopsicleList<long> TracksList {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.tracks_; }
       }
       public int TracksCount {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.TracksCount; }
         }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public long GetTracks(int index) {
         return result.GetTracks(index);
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetTracks(int index, long value) {
         // This replaces an existing entry, and an index outside the current count throws.
         result.tracks_[index] = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddTracks(long value) {
         result.tracks_.Add(value);
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddRangeTracks(scg::IEnumerable<long> values) {
         // The values are appended after any tracks already present.
         base.AddRange(values, result.tracks_);
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearTracks() {
         result.tracks_.Clear();
         return this;
@@ -472,7 +413,6 @@ namespace com.norvitec.pmp.models {
     }
     #endregion
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public AudioGenre() {
       // A new instance starts with no Id, an empty name and an empty, still-writable track list.
       name_ = "";

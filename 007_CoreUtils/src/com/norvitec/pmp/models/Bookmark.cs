@@ -15,17 +15,14 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     private static readonly Bookmark defaultInstance = new Builder().BuildPartial();
     public static Bookmark DefaultInstance {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
 
     public override Bookmark DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     protected override Bookmark ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
@@ -113,119 +110,93 @@ namespace com.norvitec.pmp.models {
     
     #region Properties
     public bool HasId {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasId; }
     }
     public long Id {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return id_; }
     }
     
     public bool HasTitle {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasTitle; }
     }
     public string Title {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return title_; }
     }
     
     public bool HasUrl {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasUrl; }
     }
     public string Url {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return url_; }
     }
     
     public bool HasVisits {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasVisits; }
     }
     public int Visits {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return visits_; }
     }
     
     public bool HasDate {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasDate; }
     }
     public long Date {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return date_; }
     }
     
     public bool HasCreated {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasCreated; }
     }
     public long Created {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return created_; }
     }
     
     public bool HasDescription {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasDescription; }
     }
     public string Description {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return description_; }
     }
     
     public bool HasBookmark_ {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasBookmark_; }
     }
     public int Bookmark_ {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return bookmark_; }
     }
     
     public bool HasFavicon {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasFavicon; }
     }
     public pb::ByteString Favicon {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return favicon_; }
     }
     
     public bool HasThumbnail {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasThumbnail; }
     }
     public pb::ByteString Thumbnail {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return thumbnail_; }
     }
     
     public bool HasTouchIcon {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasTouchIcon; }
     }
     public pb::ByteString TouchIcon {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return touchIcon_; }
     }
     
     public bool HasUserEntered {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasUserEntered; }
     }
     public int UserEntered {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return userEntered_; }
     }
     
     public bool HasFolder {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasFolder; }
     }
     public string Folder {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return folder_; }
     }
     #endregion
@@ -234,13 +205,11 @@ namespace com.norvitec.pmp.models {
     /// No field is required, so every record counts as initialized, including an empty one.
     /// </summary>
     public override bool IsInitialized {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return true;
       }
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       // Reading SerializedSize here fills memoizedSerializedSize before any field is written, so a
       // later size query on the same record costs nothing.
@@ -293,7 +262,6 @@ namespace com.norvitec.pmp.models {
     }
     
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         // The cached size is only valid because the record cannot change after it is built. Any
         // path that mutated a built record would leave this cache stale, and WriteTo would
@@ -352,7 +320,6 @@ namespace com.norvitec.pmp.models {
     }
     
     #region object methods
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // Only fields whose Has flag is set contribute, matching Equals, so equal records hash
       // alike. XOR leaves an unset field and a field whose value hashes to 0 indistinguishable,
@@ -374,7 +341,6 @@ namespace com.norvitec.pmp.models {
       return hash;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       Bookmark other = obj as Bookmark;
       if (other == null) return false;
@@ -396,7 +362,6 @@ namespace com.norvitec.pmp.models {
       return true;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       // Labels use the wire field names, such as "touch_icon", not the C# property names.
       PrintField("id", hasId, id_, writer);
@@ -416,58 +381,44 @@ namespace com.norvitec.pmp.models {
     #endregion
     
     #region Static Methods
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmark ParseFrom(pb::ByteString data) {
       // Every ParseFrom overload starts from a fresh Builder, so fields missing from the input
       // keep their defaults and Has stays false for them.
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmark ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmark ParseFrom(byte[] data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmark ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmark ParseFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmark ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmark ParseDelimitedFrom(global::System.IO.Stream input) {
       // This reads a varint length prefix first and then exactly that many bytes. It pairs with a
       // writer that emits the same prefix, and several records can follow each other on one
       // stream.
       return CreateBuilder().MergeDelimitedFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmark ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeDelimitedFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmark ParseFrom(pb::CodedInputStream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmark ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(Bookmark prototype) {
       // Only fields present on the prototype are copied. ByteString values are immutable, so the
       // copy shares them instead of duplicating the bytes.
@@ -475,14 +426,12 @@ namespace com.norvitec.pmp.models {
     }
     #endregion
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static Bookmark() {
       // Reading the Descriptor property forces the static initializer of Proto.Bookmark to run
       // before this type is used. The comparison result itself is discarded.
       object.ReferenceEquals(global::com.norvitec.pmp.models.Proto.Bookmark.Descriptor, null);
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public Bookmark() {
       // Strings and bytes start empty rather than null, and the setters reject null, so a getter
       // never returns null.
@@ -509,21 +458,17 @@ namespace com.norvitec.pmp.models {
       private Bookmark result;
       
       protected override Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new Bookmark();
       }
       
       protected override Bookmark MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         // This drops the current record instead of resetting its fields, so a record already
         // handed out by BuildPartial is never touched.
@@ -531,7 +476,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         // The copy holds only fields whose Has flag is set. Later changes to either Builder do not
         // affect the other.
@@ -539,11 +483,9 @@ namespace com.norvitec.pmp.models {
       }
       
       public override Bookmark DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.Bookmark.DefaultInstance; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Bookmark BuildPartial() {
         // After one build, result is null, and this guard turns a second build into an
         // InvalidOperationException.
@@ -557,7 +499,6 @@ namespace com.norvitec.pmp.models {
         return returnMe;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         // Any other message type goes to the base class handling, which works through the generic
         // message interface.
@@ -569,7 +510,6 @@ namespace com.norvitec.pmp.models {
         }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(Bookmark other) {
         // This is a reference comparison. The shared empty record has no fields set, so merging it
         // would change nothing anyway.
@@ -618,14 +558,12 @@ namespace com.norvitec.pmp.models {
         return this;
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         // With an empty registry, no extensions are recognized, and every unmatched tag takes the
         // unknown field path.
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         // The loop ends only at the end of input or at an end-group tag. Every other tag is
         // consumed, so each pass moves the stream forward.
@@ -718,16 +656,12 @@ namespace com.norvitec.pmp.models {
       
       #region Properties
       public bool HasId {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasId; }
       }
       public long Id {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Id; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetId(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetId(long value) {
         // Numeric setters accept any value, including negative and zero, and mark the field
         // present regardless.
@@ -735,7 +669,6 @@ namespace com.norvitec.pmp.models {
         result.id_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearId() {
         // Clearing restores both the flag and the value, so the getter returns 0 again and the
         // field is no longer written.
@@ -745,16 +678,12 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasTitle {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasTitle; }
       }
       public string Title {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Title; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetTitle(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetTitle(string value) {
         // Null is rejected here. That keeps the promise that string and bytes getters never return
         // null, which Equals and GetHashCode depend on.
@@ -763,7 +692,6 @@ namespace com.norvitec.pmp.models {
         result.title_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearTitle() {
         result.hasTitle = false;
         // The value goes back to "" rather than null, for the same reason as the null check in the
@@ -773,23 +701,18 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasUrl {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasUrl; }
       }
       public string Url {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Url; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetUrl(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetUrl(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasUrl = true;
         result.url_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearUrl() {
         result.hasUrl = false;
         result.url_ = "";
@@ -797,22 +720,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasVisits {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasVisits; }
       }
       public int Visits {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Visits; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetVisits(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetVisits(int value) {
         result.hasVisits = true;
         result.visits_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearVisits() {
         result.hasVisits = false;
         result.visits_ = 0;
@@ -820,22 +738,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasDate {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasDate; }
       }
       public long Date {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Date; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetDate(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetDate(long value) {
         result.hasDate = true;
         result.date_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearDate() {
         result.hasDate = false;
         result.date_ = 0L;
@@ -843,22 +756,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasCreated {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasCreated; }
       }
       public long Created {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Created; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetCreated(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetCreated(long value) {
         result.hasCreated = true;
         result.created_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearCreated() {
         result.hasCreated = false;
         result.created_ = 0L;
@@ -866,23 +774,18 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasDescription {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasDescription; }
       }
       public string Description {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Description; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetDescription(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetDescription(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasDescription = true;
         result.description_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearDescription() {
         result.hasDescription = false;
         result.description_ = "";
@@ -890,22 +793,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasBookmark_ {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasBookmark_; }
       }
       public int Bookmark_ {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Bookmark_; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetBookmark_(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetBookmark_(int value) {
         result.hasBookmark_ = true;
         result.bookmark_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearBookmark_() {
         result.hasBookmark_ = false;
         result.bookmark_ = 0;
@@ -913,16 +811,12 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasFavicon {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasFavicon; }
       }
       public pb::ByteString Favicon {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Favicon; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetFavicon(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetFavicon(pb::ByteString value) {
         // The bytes are kept by reference. ByteString is immutable, so sharing it with the caller
         // cannot change this record.
@@ -931,7 +825,6 @@ namespace com.norvitec.pmp.models {
         result.favicon_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearFavicon() {
         result.hasFavicon = false;
         // The value goes back to ByteString.Empty, not null, so Favicon stays safe to read after
@@ -941,23 +834,18 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasThumbnail {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasThumbnail; }
       }
       public pb::ByteString Thumbnail {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Thumbnail; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetThumbnail(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetThumbnail(pb::ByteString value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasThumbnail = true;
         result.thumbnail_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearThumbnail() {
         result.hasThumbnail = false;
         result.thumbnail_ = pb::ByteString.Empty;
@@ -965,23 +853,18 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasTouchIcon {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasTouchIcon; }
       }
       public pb::ByteString TouchIcon {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.TouchIcon; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetTouchIcon(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetTouchIcon(pb::ByteString value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasTouchIcon = true;
         result.touchIcon_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearTouchIcon() {
         result.hasTouchIcon = false;
         result.touchIcon_ = pb::ByteString.Empty;
@@ -989,22 +872,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasUserEntered {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasUserEntered; }
       }
       public int UserEntered {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.UserEntered; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetUserEntered(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetUserEntered(int value) {
         result.hasUserEntered = true;
         result.userEntered_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearUserEntered() {
         result.hasUserEntered = false;
         result.userEntered_ = 0;
@@ -1012,23 +890,18 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasFolder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasFolder; }
       }
       public string Folder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Folder; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetFolder(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetFolder(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasFolder = true;
         result.folder_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearFolder() {
         result.hasFolder = false;
         result.folder_ = "";

@@ -21,19 +21,16 @@ namespace com.norvitec.pmp.models {
     private int memoizedSerializedSize;
     
     public static Bookmarks DefaultInstance {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return defaultInstance;
       }
     }
     
     public override Bookmarks DefaultInstanceForType {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     protected override Bookmarks ThisMessage {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
@@ -43,7 +40,6 @@ namespace com.norvitec.pmp.models {
     /// </code>
     /// </summary>
     public System.Collections.Generic.IList<Bookmark> BookmarkList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return bookmark_; }
     }
     /// <summary>
@@ -52,19 +48,15 @@ namespace com.norvitec.pmp.models {
     /// </code>
     /// </summary>
     public int BookmarkCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return bookmark_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public Bookmark GetBookmark(int index) {
       return bookmark_[index];
     }
     
     public override bool IsInitialized {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return true; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(Google.ProtocolBuffers.CodedOutputStream output) {
       // Reading the size first fills the memoized value before any bytes are written; the value
       // itself is not used here.
@@ -77,7 +69,6 @@ namespace com.norvitec.pmp.models {
     }
     
     public override int SerializedSize {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         // The cache is checked first so repeated calls, including the one from WriteTo, do not
         // walk the list again.
@@ -100,7 +91,6 @@ namespace com.norvitec.pmp.models {
     }
     #pragma warning disable 1591, 0612
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // Starting from the type's hash keeps an empty Bookmarks distinct from an empty message of
       // another type.
@@ -113,7 +103,6 @@ namespace com.norvitec.pmp.models {
       return hash;
     }
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       Bookmarks other = obj as Bookmarks;
       if (other == null) return false;
@@ -126,69 +115,53 @@ namespace com.norvitec.pmp.models {
       return true;
     }
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(System.IO.TextWriter writer) {
       PrintField("bookmark", bookmark_, writer);
     }
     
     
     #region Static Methods
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmarks ParseFrom(Google.ProtocolBuffers.ByteString data) {
       // Every parse path builds a fresh builder and finishes with BuildParsed, so the parsed
       // message is frozen like one made through Build.
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmarks ParseFrom(Google.ProtocolBuffers.ByteString data, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmarks ParseFrom(byte[] data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmarks ParseFrom(byte[] data, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmarks ParseFrom(System.IO.Stream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmarks ParseFrom(System.IO.Stream input, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmarks ParseDelimitedFrom(System.IO.Stream input) {
       return CreateBuilder().MergeDelimitedFrom(input).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmarks ParseDelimitedFrom(System.IO.Stream input, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeDelimitedFrom(input, extensionRegistry).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmarks ParseFrom(Google.ProtocolBuffers.CodedInputStream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Bookmarks ParseFrom(Google.ProtocolBuffers.CodedInputStream input, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
     #endregion
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(Bookmarks prototype) {
       return new Builder().MergeFrom(prototype);
     }
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static Bookmarks() {
       // The default instance goes through BuildPartial so its list is read-only, like any other
       // built message.
@@ -198,7 +171,6 @@ namespace com.norvitec.pmp.models {
       object.ReferenceEquals(global::com.norvitec.pmp.models.Proto.Bookmark.Descriptor, null);
     }
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public Bookmarks() {
       bookmark_ = new Google.ProtocolBuffers.Collections.PopsicleList<Bookmark>();
       // A new message starts with an uncached size; see memoizedSerializedSize.
@@ -212,20 +184,16 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     public sealed class Builder : Google.ProtocolBuffers.GeneratedBuilderLite<Bookmarks, Builder> {
       private Bookmarks result;
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new Bookmarks();
       }
       protected override Builder ThisBuilder {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
       protected override Bookmarks MessageBeingBuilt {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         // Clear replaces the message rather than emptying it, so a message already handed out by
         // BuildPartial is never touched and the builder becomes usable again.
@@ -233,7 +201,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         // The clone merges a copy of the current list into a new message, so later edits on either
         // builder do not show up in the other.
@@ -241,11 +208,9 @@ namespace com.norvitec.pmp.models {
       }
       
       public override Bookmarks DefaultInstanceForType {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.Bookmarks.DefaultInstance; }
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Bookmarks BuildPartial() {
         // A null result means this builder already produced its message; reuse would mutate a
         // message that is meant to be immutable.
@@ -262,7 +227,6 @@ namespace com.norvitec.pmp.models {
         return returnMe;
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(Google.ProtocolBuffers.IMessageLite other) {
         // Messages of another type go to the base merge instead of being cast.
         if (other is Bookmarks) {
@@ -273,7 +237,6 @@ namespace com.norvitec.pmp.models {
         }
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(Bookmarks other) {
         // Merging the default instance is a no-op, so it returns early; the reference check is
         // enough because it is the only default.
@@ -285,12 +248,10 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(Google.ProtocolBuffers.CodedInputStream input) {
         return MergeFrom(input, Google.ProtocolBuffers.ExtensionRegistry.Empty);
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(Google.ProtocolBuffers.CodedInputStream input, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
         while (true) {
           uint tag = input.ReadTag();
@@ -333,7 +294,6 @@ namespace com.norvitec.pmp.models {
       public Google.ProtocolBuffers.Collections.IPopsicleList<Bookmark> BookmarkList {
         // This returns the live list of the message being built, so edits through it change the
         // builder's result directly.
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.bookmark_; }
       }
       /// <summary>
@@ -342,7 +302,6 @@ namespace com.norvitec.pmp.models {
       /// </code>
       /// </summary>
       public int BookmarkCount {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.BookmarkCount; }
       }
       /// <summary>
@@ -350,7 +309,6 @@ namespace com.norvitec.pmp.models {
       /// repeated .Proto.Bookmark bookmark = 1;
       /// </code>
       /// </summary>
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Bookmark GetBookmark(int index) {
         return result.GetBookmark(index);
       }
@@ -359,7 +317,6 @@ namespace com.norvitec.pmp.models {
       /// repeated .Proto.Bookmark bookmark = 1;
       /// </code>
       /// </summary>
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetBookmark(int index, Bookmark value) {
         // Null entries are rejected up front because the size and write code call into every
         // element.
@@ -372,7 +329,6 @@ namespace com.norvitec.pmp.models {
       /// repeated .Proto.Bookmark bookmark = 1;
       /// </code>
       /// </summary>
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetBookmark(int index, Bookmark.Builder builderForValue) {
         Google.ProtocolBuffers.ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // The nested builder is built at this moment; later changes to that builder do not reach
@@ -385,7 +341,6 @@ namespace com.norvitec.pmp.models {
       /// repeated .Proto.Bookmark bookmark = 1;
       /// </code>
       /// </summary>
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddBookmark(Bookmark value) {
         Google.ProtocolBuffers.ThrowHelper.ThrowIfNull(value, "value");
         result.bookmark_.Add(value);
@@ -396,7 +351,6 @@ namespace com.norvitec.pmp.models {
       /// repeated .Proto.Bookmark bookmark = 1;
       /// </code>
       /// </summary>
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddBookmark(Bookmark.Builder builderForValue) {
         Google.ProtocolBuffers.ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.bookmark_.Add(builderForValue.Build());
@@ -407,7 +361,6 @@ namespace com.norvitec.pmp.models {
       /// repeated .Proto.Bookmark bookmark = 1;
       /// </code>
       /// </summary>
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddRangeBookmark(System.Collections.Generic.IEnumerable<Bookmark> values) {
         // The base helper adds every value from the sequence in order to the live list.
         base.AddRange(values, result.bookmark_);
@@ -418,7 +371,6 @@ namespace com.norvitec.pmp.models {
       /// repeated .Proto.Bookmark bookmark = 1;
       /// </code>
       /// </summary>
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearBookmark() {
         result.bookmark_.Clear();
         return this;
@@ -433,13 +385,11 @@ namespace com.norvitec.pmp.models {
   /// </summary>
   public static class Calendar {
     #region Extension registration
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static void RegisterAllExtensions(Google.ProtocolBuffers.ExtensionRegistry registry) {
     }
     #endregion
     #region Descriptor
     internal static readonly object Descriptor;
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static Calendar() {
       // Null is assigned on purpose; nothing in this holder depends on a real descriptor.
       Descriptor = null;

@@ -286,17 +286,14 @@ namespace com.norvitec.pmp.models {
         /// Shared read-only empty Diff; callers must not try to change it.
         /// </summary>
         public static Diff DefaultInstance {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return defaultInstance; }
         }
 
         public override Diff DefaultInstanceForType {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return defaultInstance; }
         }
 
         protected override Diff ThisMessage {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return this; }
         }
 
@@ -304,103 +301,82 @@ namespace com.norvitec.pmp.models {
         /// Check HasId before trusting Id; an absent id reads as 0.
         /// </summary>
         public bool HasId {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return hasId; }
         }
         public long Id {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return id_; }
         }
 
         public bool HasAccountName {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return hasAccountName; }
         }
         /// <summary>
         /// Returns "" when unset, never null, so use HasAccountName to tell absent from empty.
         /// </summary>
         public string AccountName {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return accountName_; }
         }
 
         public bool HasAccountType {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return hasAccountType; }
         }
         public string AccountType {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return accountType_; }
         }
 
         public bool HasSourceId {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return hasSourceId; }
         }
         public string SourceId {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return sourceId_; }
         }
 
         public bool HasTimesContacted {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return hasTimesContacted; }
         }
         public int TimesContacted {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return timesContacted_; }
         }
 
         public bool HasLastTimeContacted {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return hasLastTimeContacted; }
         }
         /// <summary>
         /// Returned as the raw long; no unit or conversion is applied here.
         /// </summary>
         public long LastTimeContacted {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return lastTimeContacted_; }
         }
 
         public bool HasStarred {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return hasStarred; }
         }
         public int Starred {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return starred_; }
         }
 
         public bool HasCustomRingtone {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return hasCustomRingtone; }
         }
         public string CustomRingtone {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return customRingtone_; }
         }
 
         public bool HasSendToVoicemail {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return hasSendToVoicemail; }
         }
         public int SendToVoicemail {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return sendToVoicemail_; }
         }
 
         public bool HasDirty {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return hasDirty; }
         }
         public int Dirty {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return dirty_; }
         }
 
         public bool HasName {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return hasName; }
         }
         /// <summary>
@@ -408,7 +384,6 @@ namespace com.norvitec.pmp.models {
         /// comparing with null.
         /// </summary>
         public global::com.norvitec.pmp.models.ContactName Name {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return name_; }
         }
 
@@ -417,29 +392,23 @@ namespace com.norvitec.pmp.models {
         /// through it throw and do not change the diff.
         /// </summary>
         public scg::IList<global::com.norvitec.pmp.models.ContactAddress> AddressAddedList {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return addressAdded_; }
         }
         public int AddressAddedCount {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return addressAdded_.Count; }
         }
         /// <summary>
         /// Index must be in 0..AddressAddedCount-1; anything else throws from the list indexer.
         /// </summary>
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public global::com.norvitec.pmp.models.ContactAddress GetAddressAdded(int index) {
           return addressAdded_[index];
         }
         public scg::IList<global::com.norvitec.pmp.models.ContactAddress> AddressUpdatedList {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return addressUpdated_; }
         }
         public int AddressUpdatedCount {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return addressUpdated_.Count; }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public global::com.norvitec.pmp.models.ContactAddress GetAddressUpdated(int index) {
           return addressUpdated_[index];
         }
@@ -448,42 +417,33 @@ namespace com.norvitec.pmp.models {
         /// callers cannot alter the ids even through the IList interface.
         /// </summary>
         public scg::IList<long> AddressDeletedList {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return pbc::Lists.AsReadOnly(addressDeleted_); }
         }
         public int AddressDeletedCount {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return addressDeleted_.Count; }
         }
         /// <summary>
         /// Same index rule as the other getters; an empty list throws for any index, including 0.
         /// </summary>
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public long GetAddressDeleted(int index) {
           return addressDeleted_[index];
         }
 
         public scg::IList<global::com.norvitec.pmp.models.ContactEmail> EmailAddedList {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return emailAdded_; }
         }
         public int EmailAddedCount {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return emailAdded_.Count; }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public global::com.norvitec.pmp.models.ContactEmail GetEmailAdded(int index) {
           return emailAdded_[index];
         }
         public scg::IList<global::com.norvitec.pmp.models.ContactEmail> EmailUpdatedList {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return emailUpdated_; }
         }
         public int EmailUpdatedCount {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return emailUpdated_.Count; }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public global::com.norvitec.pmp.models.ContactEmail GetEmailUpdated(int index) {
           return emailUpdated_[index];
         }
@@ -491,39 +451,30 @@ namespace com.norvitec.pmp.models {
         /// Same read-only wrapping as AddressDeletedList.
         /// </summary>
         public scg::IList<long> EmailDeletedList {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return pbc::Lists.AsReadOnly(emailDeleted_); }
         }
         public int EmailDeletedCount {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return emailDeleted_.Count; }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public long GetEmailDeleted(int index) {
           return emailDeleted_[index];
         }
 
         public scg::IList<global::com.norvitec.pmp.models.ContactEvent> EventAddedList {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return eventAdded_; }
         }
         public int EventAddedCount {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return eventAdded_.Count; }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public global::com.norvitec.pmp.models.ContactEvent GetEventAdded(int index) {
           return eventAdded_[index];
         }
         public scg::IList<global::com.norvitec.pmp.models.ContactEvent> EventUpdatedList {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return eventUpdated_; }
         }
         public int EventUpdatedCount {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return eventUpdated_.Count; }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public global::com.norvitec.pmp.models.ContactEvent GetEventUpdated(int index) {
           return eventUpdated_[index];
         }
@@ -531,14 +482,11 @@ namespace com.norvitec.pmp.models {
         /// Deleted event ids come back read-only as well; use EventDeletedCount for the bounds.
         /// </summary>
         public scg::IList<long> EventDeletedList {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return pbc::Lists.AsReadOnly(eventDeleted_); }
         }
         public int EventDeletedCount {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return eventDeleted_.Count; }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public long GetEventDeleted(int index) {
           return eventDeleted_[index];
         }
@@ -548,19 +496,15 @@ namespace com.norvitec.pmp.models {
         /// removes the contact's membership only.
         /// </summary>
         public scg::IList<global::com.norvitec.pmp.models.ContactGroupMembership> GroupAddedList {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return groupAdded_; }
         }
         public int GroupAddedCount {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return groupAdded_.Count; }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public global::com.norvitec.pmp.models.ContactGroupMembership GetGroupAdded(int index) {
           return groupAdded_[index];
         }
         public scg::IList<global::com.norvitec.pmp.models.ContactGroupMembership> GroupUpdatedList {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return groupUpdated_; }
         }
       }

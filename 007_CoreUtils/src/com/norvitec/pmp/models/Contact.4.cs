@@ -14,7 +14,6 @@ namespace com.norvitec.pmp.models {
      /// or the length prefixes written for an enclosing message will not match the bytes emitted.
      /// </summary>
      public override int SerializedSize {
-       [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
        get {
         int size = memoizedSerializedSize;
         // -1 marks a size not yet computed. Any other value is returned as is, so the cached size
@@ -256,7 +255,6 @@ namespace com.norvitec.pmp.models {
     /// cancel each other out. Equal diffs still always hash the same, because Equals requires the
     /// same fields set, equal values and equal lists.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // Seeding with the type hash keeps an empty diff from hashing to 0, and separates it from
       // other message types with the same field values.
@@ -350,7 +348,6 @@ namespace com.norvitec.pmp.models {
         hash ^= i.GetHashCode();
       return hash;
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       Diff other = obj as Diff;
       // A null or non-Diff argument is never equal, so comparing with another message type returns

@@ -9,7 +9,6 @@ namespace com.norvitec.pmp.models {
   public static partial class Types {
     public sealed partial class Diff : pb::GeneratedMessageLite<Diff, Diff.Builder> {
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       override public void PrintTo(global::System.IO.TextWriter writer) {
         // Singular fields pass their has-flag so only set values print; repeated fields print
         // their lists. Names are the schema field names, not the C# ones, so "IM_added" keeps that
@@ -73,21 +72,17 @@ namespace com.norvitec.pmp.models {
         /// the concrete builder.
         /// </summary>
         protected override Builder ThisBuilder {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return this; }
         }
 
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder() {
           result = new Diff();
         }
 
         protected override Diff MessageBeingBuilt {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result; }
         }
 
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder Clear() {
           // Clear swaps in a new Diff rather than emptying the old one, so a message already built
           // is untouched and the builder becomes usable again after a build.
@@ -95,7 +90,6 @@ namespace com.norvitec.pmp.models {
           return this;
         }
 
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder Clone() {
           // The copy is a new builder with the current fields merged in, so later changes to
           // either builder stay separate.
@@ -103,11 +97,9 @@ namespace com.norvitec.pmp.models {
         }
 
         public override Diff DefaultInstanceForType {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return global::com.norvitec.pmp.models.Contact.Types.Diff.DefaultInstance; }
         }
 
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Diff BuildPartial() {
           // A builder is single-use: BuildPartial hands off its Diff and sets result to null, so a
           // second build, or any use of MessageBeingBuilt, finds null and this throws
@@ -160,7 +152,6 @@ namespace com.norvitec.pmp.models {
           return returnMe;
         }
 
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder MergeFrom(pb::IMessageLite other) {
           // A Diff takes the typed merge overload; any other message type goes to the base
           // implementation.
@@ -179,57 +170,43 @@ namespace com.norvitec.pmp.models {
         object.ReferenceEquals(global::com.norvitec.pmp.models.Proto.Contact.Descriptor, null);
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Diff ParseFrom(pb::ByteString data) {
         // Each ParseFrom merges the input into a fresh builder and finishes with BuildParsed; the
         // overloads differ only in the input source and whether an extension registry is passed.
         return((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Diff ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
         return((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Diff ParseFrom(byte[] data) {
         return((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Diff ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
         return((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Diff ParseFrom(global::System.IO.Stream input) {
         return((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Diff ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
         return((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Diff ParseDelimitedFrom(global::System.IO.Stream input) {
         // The delimited form reads a length prefix and then that many bytes, so several Diffs
         // written one after another can share one stream.
         return((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Diff ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
         return((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Diff ParseFrom(pb::CodedInputStream input) {
         return((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Diff ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         return((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Builder CreateBuilder() { return new Builder(); }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       override public Builder ToBuilder() { return CreateBuilder(this); }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       override public Builder CreateBuilderForType() { return new Builder(); }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Builder CreateBuilder(Diff prototype) {
         // The prototype's set fields are merged into an empty Diff; fields it leaves unset keep
         // their defaults.

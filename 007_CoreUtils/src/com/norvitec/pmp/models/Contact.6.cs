@@ -8,7 +8,6 @@ namespace com.norvitec.pmp.models {
       public sealed partial class Diff : pb::GeneratedMessageLite<Diff, Diff.Builder> {
         public sealed partial class Builder : pb::GeneratedBuilderLite<Diff, Builder> {
           
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearStarred() {
             // Clearing drops both the presence flag and the stored value, so a later read gives
             // zero and the field is not written when the diff is serialized.
@@ -18,16 +17,12 @@ namespace com.norvitec.pmp.models {
           }
           
           public bool HasCustomRingtone {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.HasCustomRingtone; }
           }
           public string CustomRingtone {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.CustomRingtone; }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set { SetCustomRingtone(value); }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetCustomRingtone(string value) {
             // A null ringtone throws; to remove the field call ClearCustomRingtone, which also
             // resets the value to an empty string.
@@ -36,7 +31,6 @@ namespace com.norvitec.pmp.models {
             result.customRingtone_ = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearCustomRingtone() {
             result.hasCustomRingtone = false;
             // After a clear, HasCustomRingtone is false, so an empty string read back cannot be
@@ -46,16 +40,12 @@ namespace com.norvitec.pmp.models {
           }
           
           public bool HasSendToVoicemail {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.HasSendToVoicemail; }
           }
           public int SendToVoicemail {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.SendToVoicemail; }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set { SetSendToVoicemail(value); }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetSendToVoicemail(int value) {
             // Any int is accepted, including zero; setting zero still marks the field as present,
             // which is what separates an explicit zero from an unset field.
@@ -63,7 +53,6 @@ namespace com.norvitec.pmp.models {
             result.sendToVoicemail_ = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearSendToVoicemail() {
             // The flag is what counts on the wire: after a clear the value is zero and
             // HasSendToVoicemail is false.
@@ -73,16 +62,12 @@ namespace com.norvitec.pmp.models {
           }
           
           public bool HasDirty {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.HasDirty; }
           }
           public int Dirty {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.Dirty; }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set { SetDirty(value); }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetDirty(int value) {
             // Setting zero here still records that the dirty field changed, because presence is
             // tracked apart from the value.
@@ -90,7 +75,6 @@ namespace com.norvitec.pmp.models {
             result.dirty_ = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearDirty() {
             // After a clear, Dirty reads zero and HasDirty is false, so the field is left out of
             // the diff.
@@ -100,16 +84,12 @@ namespace com.norvitec.pmp.models {
           }
           
           public bool HasName {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.HasName; }
           }
           public global::com.norvitec.pmp.models.ContactName Name {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.Name; }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set { SetName(value); }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetName(global::com.norvitec.pmp.models.ContactName value) {
             // A null name throws here instead of being treated as a clear; use ClearName to remove
             // the name from the diff.
@@ -118,7 +98,6 @@ namespace com.norvitec.pmp.models {
             result.name_ = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetName(global::com.norvitec.pmp.models.ContactName.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             result.hasName = true;
@@ -127,7 +106,6 @@ namespace com.norvitec.pmp.models {
             result.name_ = builderForValue.Build();
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder MergeName(global::com.norvitec.pmp.models.ContactName value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             // An existing non-default name is merged field by field into a copy and rebuilt with
@@ -147,7 +125,6 @@ namespace com.norvitec.pmp.models {
             result.hasName = true;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearName() {
             result.hasName = false;
             // Clearing resets the name to the shared default instance as well as dropping the
@@ -161,18 +138,14 @@ namespace com.norvitec.pmp.models {
           /// through it show up in the diff directly.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactAddress> AddressAddedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.addressAdded_; }
           }
           public int AddressAddedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.AddressAddedCount; }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactAddress GetAddressAdded(int index) {
             return result.GetAddressAdded(index);
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetAddressAdded(int index, global::com.norvitec.pmp.models.ContactAddress value) {
             // Indexes follow normal list rules: an index outside zero to count minus one throws
             // and nothing is added.
@@ -180,7 +153,6 @@ namespace com.norvitec.pmp.models {
             result.addressAdded_[index] = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetAddressAdded(int index, global::com.norvitec.pmp.models.ContactAddress.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // The builder is built at once, so edits made to it afterwards do not change the
@@ -188,26 +160,22 @@ namespace com.norvitec.pmp.models {
             result.addressAdded_[index] = builderForValue.Build();
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddAddressAdded(global::com.norvitec.pmp.models.ContactAddress value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.addressAdded_.Add(value);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddAddressAdded(global::com.norvitec.pmp.models.ContactAddress.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             result.addressAdded_.Add(builderForValue.Build());
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeAddressAdded(scg::IEnumerable<global::com.norvitec.pmp.models.ContactAddress> values) {
             // The base AddRange copies every item into the list; a null among the values is
             // rejected there rather than stored.
             base.AddRange(values, result.addressAdded_);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearAddressAdded() {
             // Only the added addresses are cleared; the updated and deleted lists are left as they
             // are.
@@ -220,47 +188,38 @@ namespace com.norvitec.pmp.models {
           /// from changed ones; the same address may appear in both, since nothing here checks.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactAddress> AddressUpdatedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.addressUpdated_; }
           }
           public int AddressUpdatedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.AddressUpdatedCount; }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactAddress GetAddressUpdated(int index) {
             return result.GetAddressUpdated(index);
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetAddressUpdated(int index, global::com.norvitec.pmp.models.ContactAddress value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.addressUpdated_[index] = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetAddressUpdated(int index, global::com.norvitec.pmp.models.ContactAddress.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             result.addressUpdated_[index] = builderForValue.Build();
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddAddressUpdated(global::com.norvitec.pmp.models.ContactAddress value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.addressUpdated_.Add(value);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddAddressUpdated(global::com.norvitec.pmp.models.ContactAddress.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             result.addressUpdated_.Add(builderForValue.Build());
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeAddressUpdated(scg::IEnumerable<global::com.norvitec.pmp.models.ContactAddress> values) {
             base.AddRange(values, result.addressUpdated_);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearAddressUpdated() {
             result.addressUpdated_.Clear();
             return this;
@@ -271,36 +230,29 @@ namespace com.norvitec.pmp.models {
           /// removed address travels in the diff.
           /// </summary>
           public pbc::IPopsicleList<long> AddressDeletedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.addressDeleted_; }
           }
           public int AddressDeletedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.AddressDeletedCount; }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public long GetAddressDeleted(int index) {
             return result.GetAddressDeleted(index);
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetAddressDeleted(int index, long value) {
             // Ids are stored as given; zero, negative and duplicate ids are all accepted without a
             // check.
             result.addressDeleted_[index] = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddAddressDeleted(long value) {
             result.addressDeleted_.Add(value);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeAddressDeleted(scg::IEnumerable<long> values) {
             // Values are appended in order after any ids already present, and duplicates are kept.
             base.AddRange(values, result.addressDeleted_);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearAddressDeleted() {
             result.addressDeleted_.Clear();
             return this;
@@ -310,50 +262,41 @@ namespace com.norvitec.pmp.models {
           /// Live list of e-mails added to the contact; writes through it change the diff directly.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactEmail> EmailAddedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.emailAdded_; }
           }
           public int EmailAddedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.EmailAddedCount; }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactEmail GetEmailAdded(int index) {
             return result.GetEmailAdded(index);
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetEmailAdded(int index, global::com.norvitec.pmp.models.ContactEmail value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             // An index outside the list throws and the list is left unchanged.
             result.emailAdded_[index] = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetEmailAdded(int index, global::com.norvitec.pmp.models.ContactEmail.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // The builder is built now, so later edits to it are not seen in this diff.
             result.emailAdded_[index] = builderForValue.Build();
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddEmailAdded(global::com.norvitec.pmp.models.ContactEmail value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.emailAdded_.Add(value);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddEmailAdded(global::com.norvitec.pmp.models.ContactEmail.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             result.emailAdded_.Add(builderForValue.Build());
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeEmailAdded(scg::IEnumerable<global::com.norvitec.pmp.models.ContactEmail> values) {
             // Appends in order after existing entries; duplicates are not removed.
             base.AddRange(values, result.emailAdded_);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearEmailAdded() {
             result.emailAdded_.Clear();
             return this;
@@ -364,47 +307,38 @@ namespace com.norvitec.pmp.models {
           /// e-mail from appearing in both.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactEmail> EmailUpdatedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.emailUpdated_; }
           }
           public int EmailUpdatedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.EmailUpdatedCount; }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactEmail GetEmailUpdated(int index) {
             return result.GetEmailUpdated(index);
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetEmailUpdated(int index, global::com.norvitec.pmp.models.ContactEmail value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.emailUpdated_[index] = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetEmailUpdated(int index, global::com.norvitec.pmp.models.ContactEmail.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             result.emailUpdated_[index] = builderForValue.Build();
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddEmailUpdated(global::com.norvitec.pmp.models.ContactEmail value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.emailUpdated_.Add(value);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddEmailUpdated(global::com.norvitec.pmp.models.ContactEmail.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             result.emailUpdated_.Add(builderForValue.Build());
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeEmailUpdated(scg::IEnumerable<global::com.norvitec.pmp.models.ContactEmail> values) {
             base.AddRange(values, result.emailUpdated_);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearEmailUpdated() {
             result.emailUpdated_.Clear();
             return this;
@@ -414,35 +348,28 @@ namespace com.norvitec.pmp.models {
           /// Deleted e-mails are given as long ids only; no full e-mail record is kept for them.
           /// </summary>
           public pbc::IPopsicleList<long> EmailDeletedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.emailDeleted_; }
           }
           public int EmailDeletedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.EmailDeletedCount; }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public long GetEmailDeleted(int index) {
             return result.GetEmailDeleted(index);
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetEmailDeleted(int index, long value) {
             // Any long is accepted, and duplicate ids stay as they are.
             result.emailDeleted_[index] = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddEmailDeleted(long value) {
             result.emailDeleted_.Add(value);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeEmailDeleted(scg::IEnumerable<long> values) {
             // Ids are appended in the order the sequence yields them.
             base.AddRange(values, result.emailDeleted_);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearEmailDeleted() {
             result.emailDeleted_.Clear();
             return this;
@@ -453,25 +380,20 @@ namespace com.norvitec.pmp.models {
           /// diff.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactEvent> EventAddedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.eventAdded_; }
           }
           public int EventAddedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.EventAddedCount; }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactEvent GetEventAdded(int index) {
             return result.GetEventAdded(index);
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetEventAdded(int index, global::com.norvitec.pmp.models.ContactEvent value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             // An index outside the list throws and nothing is replaced.
             result.eventAdded_[index] = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetEventAdded(int index, global::com.norvitec.pmp.models.ContactEvent.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // The builder is built at this point, so later changes to it do not reach the stored
@@ -479,26 +401,22 @@ namespace com.norvitec.pmp.models {
             result.eventAdded_[index] = builderForValue.Build();
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddEventAdded(global::com.norvitec.pmp.models.ContactEvent value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.eventAdded_.Add(value);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddEventAdded(global::com.norvitec.pmp.models.ContactEvent.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             result.eventAdded_.Add(builderForValue.Build());
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeEventAdded(scg::IEnumerable<global::com.norvitec.pmp.models.ContactEvent> values) {
             // Values are appended after existing entries; a null among them is rejected by the
             // base AddRange.
             base.AddRange(values, result.eventAdded_);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearEventAdded() {
             result.eventAdded_.Clear();
             return this;
@@ -509,47 +427,38 @@ namespace com.norvitec.pmp.models {
           /// stay distinct.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactEvent> EventUpdatedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.eventUpdated_; }
           }
           public int EventUpdatedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.EventUpdatedCount; }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactEvent GetEventUpdated(int index) {
             return result.GetEventUpdated(index);
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetEventUpdated(int index, global::com.norvitec.pmp.models.ContactEvent value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.eventUpdated_[index] = value;
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetEventUpdated(int index, global::com.norvitec.pmp.models.ContactEvent.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             result.eventUpdated_[index] = builderForValue.Build();
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddEventUpdated(global::com.norvitec.pmp.models.ContactEvent value) {
             pb::ThrowHelper.ThrowIfNull(value, "value");
             result.eventUpdated_.Add(value);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddEventUpdated(global::com.norvitec.pmp.models.ContactEvent.Builder builderForValue) {
             pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             result.eventUpdated_.Add(builderForValue.Build());
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeEventUpdated(scg::IEnumerable<global::com.norvitec.pmp.models.ContactEvent> values) {
             base.AddRange(values, result.eventUpdated_);
             return this;
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearEventUpdated() {
             result.eventUpdated_.Clear();
             return this;
@@ -560,14 +469,11 @@ namespace com.norvitec.pmp.models {
           /// are accepted.
           /// </summary>
           public pbc::IPopsicleList<long> EventDeletedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.eventDeleted_; }
           }
           public int EventDeletedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return result.EventDeletedCount; }
           }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public long GetEventDeleted(int index) {
             // Reading past the end throws; use EventDeletedCount to bound the index.
             return result.GetEventDeleted(index);

@@ -17,7 +17,6 @@ namespace com.norvitec.pmp.models {
           /// so unlike the record setters there is no null check.
           /// </summary>
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetEventDeleted(int index, long value) {
             result.eventDeleted_[index] = value;
             return this;
@@ -26,7 +25,6 @@ namespace com.norvitec.pmp.models {
           /// Appends one id. Nothing checks for duplicates, so adding the same id twice leaves two
           /// entries and the count grows by 2.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddEventDeleted(long value) {
             result.eventDeleted_.Add(value);
             return this;
@@ -36,7 +34,6 @@ namespace com.norvitec.pmp.models {
           /// example, with {3} present, adding {8, 3} gives {3, 8, 3}. To replace the contents,
           /// call ClearEventDeleted first.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeEventDeleted(scg::IEnumerable<long> values) {
             base.AddRange(values, result.eventDeleted_);
             return this;
@@ -45,7 +42,6 @@ namespace com.norvitec.pmp.models {
           /// Empties only the deleted-event list. The group, IM, nickname and note lists keep their
           /// entries, and clearing an empty list changes nothing.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearEventDeleted() {
             result.eventDeleted_.Clear();
             return this;
@@ -57,7 +53,6 @@ namespace com.norvitec.pmp.models {
           /// AddGroupAdded and SetGroupAdded perform.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactGroupMembership> GroupAddedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.groupAdded_;
             }
@@ -65,14 +60,12 @@ namespace com.norvitec.pmp.models {
           
           /// <value>The number of elements in the GroupAdded list.</value>
           public int GroupAddedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.GroupAddedCount;
             }
           }
           /// <param name="index">The index of the element to return.</param>
           /// <returns>The element at the given index.</returns>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactGroupMembership GetGroupAdded(int index) {
             return result.GetGroupAdded(index);
           }
@@ -80,7 +73,6 @@ namespace com.norvitec.pmp.models {
           /// <param name="value">The new element.</param>
           /// <returns>This builder</returns>
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetGroupAdded(int index, global::com.norvitec.pmp.models.ContactGroupMembership value) {
             // Replaces an element that already exists and never grows the list, so index must be
             // from 0 to GroupAddedCount - 1. The null check runs before the write, so a null value
@@ -90,7 +82,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetGroupAdded(int index, global::com.norvitec.pmp.models.ContactGroupMembership.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // Build() runs before the assignment, so if it throws, the element at index keeps its
@@ -100,7 +91,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddGroupAdded(global::com.norvitec.pmp.models.ContactGroupMembership value) {
             // Appends after the existing elements with no duplicate check, so the same membership
             // added twice appears twice. A null argument throws before the list is touched.
@@ -109,7 +99,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddGroupAdded(global::com.norvitec.pmp.models.ContactGroupMembership.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // Build() runs before Add, so a failing Build appends nothing. Later changes to
@@ -118,7 +107,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           /// <param name="values">The value to add</param>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeGroupAdded(scg::IEnumerable<global::com.norvitec.pmp.models.ContactGroupMembership> values) {
             // Appends in enumeration order and keeps what is already in the list. Use
             // ClearGroupAdded first to replace the contents instead of extending them.
@@ -128,7 +116,6 @@ namespace com.norvitec.pmp.models {
           /// <summary>
           /// Removes all elements of the GroupAdded list.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearGroupAdded() {
             result.groupAdded_.Clear();
             return this;
@@ -139,7 +126,6 @@ namespace com.norvitec.pmp.models {
           /// the result directly, without the null checks of AddGroupUpdated and SetGroupUpdated.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactGroupMembership> GroupUpdatedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.groupUpdated_;
             }
@@ -147,14 +133,12 @@ namespace com.norvitec.pmp.models {
           
           /// <value>The number of elements in the GroupUpdated list.</value>
           public int GroupUpdatedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.GroupUpdatedCount;
             }
           }
           /// <param name="index">The index of the element to return.</param>
           /// <returns>The element at the given index.</returns>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactGroupMembership GetGroupUpdated(int index) {
             return result.GetGroupUpdated(index);
           }
@@ -162,7 +146,6 @@ namespace com.norvitec.pmp.models {
           /// <param name="value">The new element.</param>
           /// <returns>This builder</returns>
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetGroupUpdated(int index, global::com.norvitec.pmp.models.ContactGroupMembership value) {
             // Replaces an existing element, so index must be below GroupUpdatedCount. The null
             // check comes first, so a null value leaves the list unchanged.
@@ -171,7 +154,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetGroupUpdated(int index, global::com.norvitec.pmp.models.ContactGroupMembership.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // The builder is built now. If Build throws, nothing is replaced, and later edits to
@@ -180,7 +162,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddGroupUpdated(global::com.norvitec.pmp.models.ContactGroupMembership value) {
             // No duplicate check is made, so the same membership can appear in both GroupAdded and
             // GroupUpdated, or twice in one list.
@@ -189,7 +170,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddGroupUpdated(global::com.norvitec.pmp.models.ContactGroupMembership.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // Build() is evaluated before Add, so a failing Build leaves the count as it was.
@@ -197,7 +177,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           /// <param name="values">The value to add</param>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeGroupUpdated(scg::IEnumerable<global::com.norvitec.pmp.models.ContactGroupMembership> values) {
             base.AddRange(values, result.groupUpdated_);
             return this;
@@ -205,7 +184,6 @@ namespace com.norvitec.pmp.models {
           /// <summary>
           /// Removes all elements of the GroupUpdated list.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearGroupUpdated() {
             result.groupUpdated_.Clear();
             return this;
@@ -217,7 +195,6 @@ namespace com.norvitec.pmp.models {
           /// changes through it are not copied.
           /// </summary>
           public pbc::IPopsicleList<long> GroupDeletedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.groupDeleted_;
             }
@@ -225,14 +202,12 @@ namespace com.norvitec.pmp.models {
           
           /// <value>The number of elements in the GroupDeleted list.</value>
           public int GroupDeletedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.GroupDeletedCount;
             }
           }
           /// <param name="index">The index of the element to return.</param>
           /// <returns>The element at the given index.</returns>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public long GetGroupDeleted(int index) {
             return result.GetGroupDeleted(index);
           }
@@ -240,7 +215,6 @@ namespace com.norvitec.pmp.models {
           /// <param name="value">The new element.</param>
           /// <returns>This builder</returns>
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetGroupDeleted(int index, long value) {
             // Replaces an id in place, so index must be from 0 to GroupDeletedCount - 1. There is
             // no null check because the value is a long.
@@ -248,14 +222,12 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddGroupDeleted(long value) {
             // Appends without looking for duplicates, so an id added twice is listed twice.
             result.groupDeleted_.Add(value);
             return this;
           }
           /// <param name="values">The value to add</param>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeGroupDeleted(scg::IEnumerable<long> values) {
             base.AddRange(values, result.groupDeleted_);
             return this;
@@ -263,7 +235,6 @@ namespace com.norvitec.pmp.models {
           /// <summary>
           /// Removes all elements of the GroupDeleted list.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearGroupDeleted() {
             // Only GroupDeleted is emptied. GroupAdded and GroupUpdated keep their elements.
             result.groupDeleted_.Clear();
@@ -275,7 +246,6 @@ namespace com.norvitec.pmp.models {
           /// checks of AddIMAdded and SetIMAdded.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactIM> IMAddedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.iMAdded_;
             }
@@ -283,14 +253,12 @@ namespace com.norvitec.pmp.models {
           
           /// <value>The number of elements in the IMAdded list.</value>
           public int IMAddedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.IMAddedCount;
             }
           }
           /// <param name="index">The index of the element to return.</param>
           /// <returns>The element at the given index.</returns>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactIM GetIMAdded(int index) {
             return result.GetIMAdded(index);
           }
@@ -298,7 +266,6 @@ namespace com.norvitec.pmp.models {
           /// <param name="value">The new element.</param>
           /// <returns>This builder</returns>
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetIMAdded(int index, global::com.norvitec.pmp.models.ContactIM value) {
             // Replaces an existing element, so index must be below IMAddedCount. The null check
             // runs first, so a null value throws before anything changes.
@@ -307,7 +274,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetIMAdded(int index, global::com.norvitec.pmp.models.ContactIM.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // Build() runs before the write, so a throwing Build leaves the old element. The
@@ -316,7 +282,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddIMAdded(global::com.norvitec.pmp.models.ContactIM value) {
             // Appends after the existing elements with no duplicate check.
             ThrowHelper.ThrowIfNull(value, "value");
@@ -324,7 +289,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddIMAdded(global::com.norvitec.pmp.models.ContactIM.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // A failing Build appends nothing, because the element is built before Add runs.
@@ -332,7 +296,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           /// <param name="values">The value to add</param>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeIMAdded(scg::IEnumerable<global::com.norvitec.pmp.models.ContactIM> values) {
             base.AddRange(values, result.iMAdded_);
             return this;
@@ -340,7 +303,6 @@ namespace com.norvitec.pmp.models {
           /// <summary>
           /// Removes all elements of the IMAdded list.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearIMAdded() {
             result.iMAdded_.Clear();
             return this;
@@ -351,7 +313,6 @@ namespace com.norvitec.pmp.models {
           /// null checks in AddIMUpdated and SetIMUpdated.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactIM> IMUpdatedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.iMUpdated_;
             }
@@ -359,14 +320,12 @@ namespace com.norvitec.pmp.models {
           
           /// <value>The number of elements in the IMUpdated list.</value>
           public int IMUpdatedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.IMUpdatedCount;
             }
           }
           /// <param name="index">The index of the element to return.</param>
           /// <returns>The element at the given index.</returns>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactIM GetIMUpdated(int index) {
             return result.GetIMUpdated(index);
           }
@@ -374,7 +333,6 @@ namespace com.norvitec.pmp.models {
           /// <param name="value">The new element.</param>
           /// <returns>This builder</returns>
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetIMUpdated(int index, global::com.norvitec.pmp.models.ContactIM value) {
             // Replaces an element that already exists. index runs from 0 to IMUpdatedCount - 1,
             // and a null value throws before the write.
@@ -383,7 +341,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetIMUpdated(int index, global::com.norvitec.pmp.models.ContactIM.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // The value is built here and then assigned. Edits to builderForValue after this call
@@ -392,14 +349,12 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddIMUpdated(global::com.norvitec.pmp.models.ContactIM value) {
             ThrowHelper.ThrowIfNull(value, "value");
             result.iMUpdated_.Add(value);
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddIMUpdated(global::com.norvitec.pmp.models.ContactIM.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // Build() is evaluated first, so if it throws, the list is unchanged.
@@ -407,7 +362,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           /// <param name="values">The value to add</param>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeIMUpdated(scg::IEnumerable<global::com.norvitec.pmp.models.ContactIM> values) {
             base.AddRange(values, result.iMUpdated_);
             return this;
@@ -415,7 +369,6 @@ namespace com.norvitec.pmp.models {
           /// <summary>
           /// Removes all elements of the IMUpdated list.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearIMUpdated() {
             result.iMUpdated_.Clear();
             return this;
@@ -426,7 +379,6 @@ namespace com.norvitec.pmp.models {
           /// carry full ContactIM records.
           /// </summary>
           public pbc::IPopsicleList<long> IMDeletedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.iMDeleted_;
             }
@@ -434,14 +386,12 @@ namespace com.norvitec.pmp.models {
           
           /// <value>The number of elements in the IMDeleted list.</value>
           public int IMDeletedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.IMDeletedCount;
             }
           }
           /// <param name="index">The index of the element to return.</param>
           /// <returns>The element at the given index.</returns>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public long GetIMDeleted(int index) {
             return result.GetIMDeleted(index);
           }
@@ -449,7 +399,6 @@ namespace com.norvitec.pmp.models {
           /// <param name="value">The new element.</param>
           /// <returns>This builder</returns>
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetIMDeleted(int index, long value) {
             // Overwrites an id in place and never appends, so index must be below IMDeletedCount.
             // No null check is needed for a long.
@@ -457,14 +406,12 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddIMDeleted(long value) {
             // There is no duplicate check, so an id can appear more than once.
             result.iMDeleted_.Add(value);
             return this;
           }
           /// <param name="values">The value to add</param>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeIMDeleted(scg::IEnumerable<long> values) {
             base.AddRange(values, result.iMDeleted_);
             return this;
@@ -472,7 +419,6 @@ namespace com.norvitec.pmp.models {
           /// <summary>
           /// Removes all elements of the IMDeleted list.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearIMDeleted() {
             result.iMDeleted_.Clear();
             return this;
@@ -483,7 +429,6 @@ namespace com.norvitec.pmp.models {
           /// checks in AddNicknameAdded and SetNicknameAdded.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactNickname> NicknameAddedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.nicknameAdded_;
             }
@@ -491,14 +436,12 @@ namespace com.norvitec.pmp.models {
           
           /// <value>The number of elements in the NicknameAdded list.</value>
           public int NicknameAddedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.NicknameAddedCount;
             }
           }
           /// <param name="index">The index of the element to return.</param>
           /// <returns>The element at the given index.</returns>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactNickname GetNicknameAdded(int index) {
             return result.GetNicknameAdded(index);
           }
@@ -506,7 +449,6 @@ namespace com.norvitec.pmp.models {
           /// <param name="value">The new element.</param>
           /// <returns>This builder</returns>
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetNicknameAdded(int index, global::com.norvitec.pmp.models.ContactNickname value) {
             // Replaces an existing element. index must be from 0 to NicknameAddedCount - 1, and a
             // null value throws before the list is written.
@@ -515,7 +457,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetNicknameAdded(int index, global::com.norvitec.pmp.models.ContactNickname.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // Build() runs before the assignment, so a throwing Build keeps the old element. Later
@@ -524,7 +465,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddNicknameAdded(global::com.norvitec.pmp.models.ContactNickname value) {
             // Appends without a duplicate check, after the elements already present.
             ThrowHelper.ThrowIfNull(value, "value");
@@ -532,7 +472,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddNicknameAdded(global::com.norvitec.pmp.models.ContactNickname.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // The element is built before Add, so a failing Build appends nothing.
@@ -540,7 +479,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           /// <param name="values">The value to add</param>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeNicknameAdded(scg::IEnumerable<global::com.norvitec.pmp.models.ContactNickname> values) {
             base.AddRange(values, result.nicknameAdded_);
             return this;
@@ -548,7 +486,6 @@ namespace com.norvitec.pmp.models {
           /// <summary>
           /// Removes all elements of the NicknameAdded list.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearNicknameAdded() {
             result.nicknameAdded_.Clear();
             return this;
@@ -559,7 +496,6 @@ namespace com.norvitec.pmp.models {
           /// null checks of the Add and Set methods.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactNickname> NicknameUpdatedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.nicknameUpdated_;
             }
@@ -567,14 +503,12 @@ namespace com.norvitec.pmp.models {
           
           /// <value>The number of elements in the NicknameUpdated list.</value>
           public int NicknameUpdatedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.NicknameUpdatedCount;
             }
           }
           /// <param name="index">The index of the element to return.</param>
           /// <returns>The element at the given index.</returns>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactNickname GetNicknameUpdated(int index) {
             return result.GetNicknameUpdated(index);
           }
@@ -582,7 +516,6 @@ namespace com.norvitec.pmp.models {
           /// <param name="value">The new element.</param>
           /// <returns>This builder</returns>
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetNicknameUpdated(int index, global::com.norvitec.pmp.models.ContactNickname value) {
             // index must already exist, because the list is not grown here. The null check comes
             // before the write.
@@ -591,7 +524,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetNicknameUpdated(int index, global::com.norvitec.pmp.models.ContactNickname.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // The stored nickname is the message built at this call. If Build throws, the old
@@ -600,14 +532,12 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddNicknameUpdated(global::com.norvitec.pmp.models.ContactNickname value) {
             ThrowHelper.ThrowIfNull(value, "value");
             result.nicknameUpdated_.Add(value);
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddNicknameUpdated(global::com.norvitec.pmp.models.ContactNickname.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // Build() is evaluated before Add, so a failure leaves NicknameUpdatedCount unchanged.
@@ -615,7 +545,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           /// <param name="values">The value to add</param>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeNicknameUpdated(scg::IEnumerable<global::com.norvitec.pmp.models.ContactNickname> values) {
             base.AddRange(values, result.nicknameUpdated_);
             return this;
@@ -623,7 +552,6 @@ namespace com.norvitec.pmp.models {
           /// <summary>
           /// Removes all elements of the NicknameUpdated list.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearNicknameUpdated() {
             result.nicknameUpdated_.Clear();
             return this;
@@ -634,7 +562,6 @@ namespace com.norvitec.pmp.models {
           /// holds.
           /// </summary>
           public pbc::IPopsicleList<long> NicknameDeletedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.nicknameDeleted_;
             }
@@ -642,14 +569,12 @@ namespace com.norvitec.pmp.models {
           
           /// <value>The number of elements in the NicknameDeleted list.</value>
           public int NicknameDeletedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.NicknameDeletedCount;
             }
           }
           /// <param name="index">The index of the element to return.</param>
           /// <returns>The element at the given index.</returns>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public long GetNicknameDeleted(int index) {
             return result.GetNicknameDeleted(index);
           }
@@ -657,7 +582,6 @@ namespace com.norvitec.pmp.models {
           /// <param name="value">The new element.</param>
           /// <returns>This builder</returns>
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetNicknameDeleted(int index, long value) {
             // Replaces an id in place, so index must be below NicknameDeletedCount. There is no
             // null check because the value is a long.
@@ -665,14 +589,12 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddNicknameDeleted(long value) {
             // There is no duplicate check, so the same id added twice is listed twice.
             result.nicknameDeleted_.Add(value);
             return this;
           }
           /// <param name="values">The value to add</param>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeNicknameDeleted(scg::IEnumerable<long> values) {
             base.AddRange(values, result.nicknameDeleted_);
             return this;
@@ -680,7 +602,6 @@ namespace com.norvitec.pmp.models {
           /// <summary>
           /// Removes all elements of the NicknameDeleted list.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearNicknameDeleted() {
             result.nicknameDeleted_.Clear();
             return this;
@@ -691,7 +612,6 @@ namespace com.norvitec.pmp.models {
           /// checks in AddNoteAdded and SetNoteAdded.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactNote> NoteAddedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.noteAdded_;
             }
@@ -699,14 +619,12 @@ namespace com.norvitec.pmp.models {
           
           /// <value>The number of elements in the NoteAdded list.</value>
           public int NoteAddedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.NoteAddedCount;
             }
           }
           /// <param name="index">The index of the element to return.</param>
           /// <returns>The element at the given index.</returns>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactNote GetNoteAdded(int index) {
             return result.GetNoteAdded(index);
           }
@@ -714,7 +632,6 @@ namespace com.norvitec.pmp.models {
           /// <param name="value">The new element.</param>
           /// <returns>This builder</returns>
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetNoteAdded(int index, global::com.norvitec.pmp.models.ContactNote value) {
             // Replaces an existing element, so index must be below NoteAddedCount. A null value
             // throws before anything is written.
@@ -723,7 +640,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder SetNoteAdded(int index, global::com.norvitec.pmp.models.ContactNote.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // Build() runs first, so a throwing Build leaves the element at index untouched. The
@@ -732,7 +648,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddNoteAdded(global::com.norvitec.pmp.models.ContactNote value) {
             // Appends after the existing elements. Nothing rejects a duplicate note.
             ThrowHelper.ThrowIfNull(value, "value");
@@ -740,7 +655,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811", Justification = "Reflection-based code uses this.")]
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddNoteAdded(global::com.norvitec.pmp.models.ContactNote.Builder builderForValue) {
             ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
             // The note is built before Add, so a failing Build leaves the list as it was.
@@ -748,7 +662,6 @@ namespace com.norvitec.pmp.models {
             return this;
           }
           /// <param name="values">The value to add</param>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder AddRangeNoteAdded(scg::IEnumerable<global::com.norvitec.pmp.models.ContactNote> values) {
             base.AddRange(values, result.noteAdded_);
             return this;
@@ -756,7 +669,6 @@ namespace com.norvitec.pmp.models {
           /// <summary>
           /// Removes all elements of the NoteAdded list.
           /// </summary>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public Builder ClearNoteAdded() {
             result.noteAdded_.Clear();
             return this;
@@ -767,7 +679,6 @@ namespace com.norvitec.pmp.models {
           /// null checks made by the Add and Set methods.
           /// </summary>
           public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactNote> NoteUpdatedList {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.noteUpdated_;
             }
@@ -775,14 +686,12 @@ namespace com.norvitec.pmp.models {
           
           /// <value>The number of elements in the NoteUpdated list.</value>
           public int NoteUpdatedCount {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
               return result.NoteUpdatedCount;
             }
           }
           /// <param name="index">The index of the element to return.</param>
           /// <returns>The element at the given index.</returns>
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           public global::com.norvitec.pmp.models.ContactNote GetNoteUpdated(int index) {
             // Reads from the message under construction. index runs from 0 to NoteUpdatedCount -
             // 1.

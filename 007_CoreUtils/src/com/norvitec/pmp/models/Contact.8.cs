@@ -11,7 +11,6 @@ namespace com.norvitec.pmp.models {
                     /// Replaces an entry that must already exist; Set never grows the list, so an
                     /// index equal to or past the count is out of range.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetNoteUpdated(int index, global::com.norvitec.pmp.models.ContactNote value) {
                         // Null is rejected before the list is touched, so a failed call leaves the
                         // entry unchanged.
@@ -20,7 +19,6 @@ namespace com.norvitec.pmp.models {
                         return this;
                     }
         
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetNoteUpdated(int index, com.norvitec.pmp.models.ContactNote.Builder builderForValue) {
                         // The null check comes first, so Build is never called on a null builder
                         // and the list is left unchanged.
@@ -33,24 +31,20 @@ namespace com.norvitec.pmp.models {
                     /// Appends at the end, so the new entry's index equals the count before the
                     /// call; duplicates are kept as separate entries.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddNoteUpdated(global::com.norvitec.pmp.models.ContactNote value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.noteUpdated_.Add(value);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddNoteUpdated(com.norvitec.pmp.models.ContactNote.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.noteUpdated_.Add(builderForValue.Build());
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddRangeNoteUpdated(scg::IEnumerable<global::com.norvitec.pmp.models.ContactNote> values) {
                         base.AddRange(values, result.noteUpdated_);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder ClearNoteUpdated() {
                         result.noteUpdated_.Clear();
                         return this;
@@ -62,7 +56,6 @@ namespace com.norvitec.pmp.models {
                     /// edits made through it change what the builder will produce.
                     /// </summary>
                     public pbc::IPopsicleList<long> NoteDeletedList {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.noteDeleted_; }
                     }
                     /// <summary>
@@ -70,32 +63,26 @@ namespace com.norvitec.pmp.models {
                     /// Add, Set and Clear made so far.
                     /// </summary>
                     public int NoteDeletedCount {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.NoteDeletedCount; }
                     }
                     /// <summary>
                     /// The index must be below NoteDeletedCount.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public long GetNoteDeleted(int index) {
                         return result.GetNoteDeleted(index);
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetNoteDeleted(int index, long value) {
                         result.noteDeleted_[index] = value;
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddNoteDeleted(long value) {
                         result.noteDeleted_.Add(value);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddRangeNoteDeleted(scg::IEnumerable<long> values) {
                         base.AddRange(values, result.noteDeleted_);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder ClearNoteDeleted() {
                         result.noteDeleted_.Clear();
                         return this;
@@ -107,17 +94,14 @@ namespace com.norvitec.pmp.models {
                     /// through it has the same effect as the builder's own Add and Clear methods.
                     /// </summary>
                     public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactOrganization> OrganizationAddedList {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.organizationAdded_; }
                     }
                     public int OrganizationAddedCount {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.OrganizationAddedCount; }
                     }
                     /// <summary>
                     /// The index must be below OrganizationAddedCount.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public global::com.norvitec.pmp.models.ContactOrganization GetOrganizationAdded(int index) {
                         return result.GetOrganizationAdded(index);
                     }
@@ -125,7 +109,6 @@ namespace com.norvitec.pmp.models {
                     /// Replaces an existing entry; null is rejected before the list is touched, and
                     /// the index must already be in range.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetOrganizationAdded(int index, global::com.norvitec.pmp.models.ContactOrganization value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.organizationAdded_[index] = value;
@@ -136,7 +119,6 @@ namespace com.norvitec.pmp.models {
                     /// The builder is built at call time, and the built message replaces the entry
                     /// at the index.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetOrganizationAdded(int index, com.norvitec.pmp.models.ContactOrganization.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.organizationAdded_[index] = builderForValue.Build();
@@ -146,24 +128,20 @@ namespace com.norvitec.pmp.models {
                     /// <summary>
                     /// Appends at the end; the new entry's index equals the count before the call.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddOrganizationAdded(global::com.norvitec.pmp.models.ContactOrganization value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.organizationAdded_.Add(value);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddOrganizationAdded(com.norvitec.pmp.models.ContactOrganization.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.organizationAdded_.Add(builderForValue.Build());
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddRangeOrganizationAdded(scg::IEnumerable<global::com.norvitec.pmp.models.ContactOrganization> values) {
                         base.AddRange(values, result.organizationAdded_);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder ClearOrganizationAdded() {
                         result.organizationAdded_.Clear();
                         return this;
@@ -175,17 +153,14 @@ namespace com.norvitec.pmp.models {
                     /// being built.
                     /// </summary>
                     public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactOrganization> OrganizationUpdatedList {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.organizationUpdated_; }
                     }
                     public int OrganizationUpdatedCount {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.OrganizationUpdatedCount; }
                     }
                     /// <summary>
                     /// The index must be below OrganizationUpdatedCount.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public global::com.norvitec.pmp.models.ContactOrganization GetOrganizationUpdated(int index) {
                         return result.GetOrganizationUpdated(index);
                     }
@@ -193,7 +168,6 @@ namespace com.norvitec.pmp.models {
                     /// Replaces an existing entry; null is rejected first, and Set never grows the
                     /// list.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetOrganizationUpdated(int index, global::com.norvitec.pmp.models.ContactOrganization value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.organizationUpdated_[index] = value;
@@ -204,7 +178,6 @@ namespace com.norvitec.pmp.models {
                     /// The builder is built at call time, and the built message replaces the entry
                     /// at the index.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetOrganizationUpdated(int index, com.norvitec.pmp.models.ContactOrganization.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.organizationUpdated_[index] = builderForValue.Build();
@@ -214,24 +187,20 @@ namespace com.norvitec.pmp.models {
                     /// <summary>
                     /// Appends at the end; duplicates are kept as separate entries.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddOrganizationUpdated(global::com.norvitec.pmp.models.ContactOrganization value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.organizationUpdated_.Add(value);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddOrganizationUpdated(com.norvitec.pmp.models.ContactOrganization.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.organizationUpdated_.Add(builderForValue.Build());
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddRangeOrganizationUpdated(scg::IEnumerable<global::com.norvitec.pmp.models.ContactOrganization> values) {
                         base.AddRange(values, result.organizationUpdated_);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder ClearOrganizationUpdated() {
                         result.organizationUpdated_.Clear();
                         return this;
@@ -243,36 +212,29 @@ namespace com.norvitec.pmp.models {
                     /// reference see later Add, Set and Clear calls made on the builder.
                     /// </summary>
                     public pbc::IPopsicleList<long> OrganizationDeletedList {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.organizationDeleted_; }
                     }
                     public int OrganizationDeletedCount {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.OrganizationDeletedCount; }
                     }
                     /// <summary>
                     /// The index must be below OrganizationDeletedCount.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public long GetOrganizationDeleted(int index) {
                         return result.GetOrganizationDeleted(index);
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetOrganizationDeleted(int index, long value) {
                         result.organizationDeleted_[index] = value;
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddOrganizationDeleted(long value) {
                         result.organizationDeleted_.Add(value);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddRangeOrganizationDeleted(scg::IEnumerable<long> values) {
                         base.AddRange(values, result.organizationDeleted_);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder ClearOrganizationDeleted() {
                         result.organizationDeleted_.Clear();
                         return this;
@@ -284,31 +246,26 @@ namespace com.norvitec.pmp.models {
                     /// being built.
                     /// </summary>
                     public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactPhone> PhoneAddedList {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.phoneAdded_; }
                     }
                     public int PhoneAddedCount {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.PhoneAddedCount; }
                     }
                     /// <summary>
                     /// The index must be below PhoneAddedCount.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public global::com.norvitec.pmp.models.ContactPhone GetPhoneAdded(int index) {
                         return result.GetPhoneAdded(index);
                     }
                     /// <summary>
                     /// Replaces an existing entry; null is rejected before the list is touched.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetPhoneAdded(int index, global::com.norvitec.pmp.models.ContactPhone value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.phoneAdded_[index] = value;
                         return this;
                     }
         
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetPhoneAdded(int index, com.norvitec.pmp.models.ContactPhone.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.phoneAdded_[index] = builderForValue.Build();
@@ -318,24 +275,20 @@ namespace com.norvitec.pmp.models {
                     /// <summary>
                     /// Appends at the end; the new entry's index equals the count before the call.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddPhoneAdded(global::com.norvitec.pmp.models.ContactPhone value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.phoneAdded_.Add(value);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddPhoneAdded(com.norvitec.pmp.models.ContactPhone.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.phoneAdded_.Add(builderForValue.Build());
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddRangePhoneAdded(scg::IEnumerable<global::com.norvitec.pmp.models.ContactPhone> values) {
                         base.AddRange(values, result.phoneAdded_);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder ClearPhoneAdded() {
                         result.phoneAdded_.Clear();
                         return this;
@@ -347,17 +300,14 @@ namespace com.norvitec.pmp.models {
                     /// checked for null by this builder.
                     /// </summary>
                     public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactPhone> PhoneUpdatedList {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.phoneUpdated_; }
                     }
                     public int PhoneUpdatedCount {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.PhoneUpdatedCount; }
                     }
                     /// <summary>
                     /// The index must be below PhoneUpdatedCount.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public global::com.norvitec.pmp.models.ContactPhone GetPhoneUpdated(int index) {
                         return result.GetPhoneUpdated(index);
                     }
@@ -365,14 +315,12 @@ namespace com.norvitec.pmp.models {
                     /// Replaces an existing entry; null is rejected first, and Set never grows the
                     /// list.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetPhoneUpdated(int index, global::com.norvitec.pmp.models.ContactPhone value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.phoneUpdated_[index] = value;
                         return this;
                     }
         
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetPhoneUpdated(int index, com.norvitec.pmp.models.ContactPhone.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.phoneUpdated_[index] = builderForValue.Build();
@@ -382,24 +330,20 @@ namespace com.norvitec.pmp.models {
                     /// <summary>
                     /// Appends at the end; duplicates are kept.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddPhoneUpdated(global::com.norvitec.pmp.models.ContactPhone value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.phoneUpdated_.Add(value);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddPhoneUpdated(com.norvitec.pmp.models.ContactPhone.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.phoneUpdated_.Add(builderForValue.Build());
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddRangePhoneUpdated(scg::IEnumerable<global::com.norvitec.pmp.models.ContactPhone> values) {
                         base.AddRange(values, result.phoneUpdated_);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder ClearPhoneUpdated() {
                         result.phoneUpdated_.Clear();
                         return this;
@@ -411,36 +355,29 @@ namespace com.norvitec.pmp.models {
                     /// being built.
                     /// </summary>
                     public pbc::IPopsicleList<long> PhoneDeletedList {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.phoneDeleted_; }
                     }
                     public int PhoneDeletedCount {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.PhoneDeletedCount; }
                     }
                     /// <summary>
                     /// The index must be below PhoneDeletedCount.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public long GetPhoneDeleted(int index) {
                         return result.GetPhoneDeleted(index);
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetPhoneDeleted(int index, long value) {
                         result.phoneDeleted_[index] = value;
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddPhoneDeleted(long value) {
                         result.phoneDeleted_.Add(value);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddRangePhoneDeleted(scg::IEnumerable<long> values) {
                         base.AddRange(values, result.phoneDeleted_);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder ClearPhoneDeleted() {
                         result.phoneDeleted_.Clear();
                         return this;
@@ -452,31 +389,26 @@ namespace com.norvitec.pmp.models {
                     /// the null checks in the Set and Add methods.
                     /// </summary>
                     public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactPhoto> PhotoAddedList {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.photoAdded_; }
                     }
                     public int PhotoAddedCount {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.PhotoAddedCount; }
                     }
                     /// <summary>
                     /// The index must be below PhotoAddedCount.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public global::com.norvitec.pmp.models.ContactPhoto GetPhotoAdded(int index) {
                         return result.GetPhotoAdded(index);
                     }
                     /// <summary>
                     /// Replaces an existing entry; null is rejected before the list is touched.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetPhotoAdded(int index, global::com.norvitec.pmp.models.ContactPhoto value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.photoAdded_[index] = value;
                         return this;
                     }
         
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetPhotoAdded(int index, com.norvitec.pmp.models.ContactPhoto.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.photoAdded_[index] = builderForValue.Build();
@@ -486,24 +418,20 @@ namespace com.norvitec.pmp.models {
                     /// <summary>
                     /// Appends at the end; the new entry's index equals the count before the call.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddPhotoAdded(global::com.norvitec.pmp.models.ContactPhoto value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.photoAdded_.Add(value);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddPhotoAdded(com.norvitec.pmp.models.ContactPhoto.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.photoAdded_.Add(builderForValue.Build());
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddRangePhotoAdded(scg::IEnumerable<global::com.norvitec.pmp.models.ContactPhoto> values) {
                         base.AddRange(values, result.photoAdded_);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder ClearPhotoAdded() {
                         result.photoAdded_.Clear();
                         return this;
@@ -515,17 +443,14 @@ namespace com.norvitec.pmp.models {
                     /// being built.
                     /// </summary>
                     public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactPhoto> PhotoUpdatedList {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.photoUpdated_; }
                     }
                     public int PhotoUpdatedCount {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.PhotoUpdatedCount; }
                     }
                     /// <summary>
                     /// The index must be below PhotoUpdatedCount.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public global::com.norvitec.pmp.models.ContactPhoto GetPhotoUpdated(int index) {
                         return result.GetPhotoUpdated(index);
                     }
@@ -533,14 +458,12 @@ namespace com.norvitec.pmp.models {
                     /// Replaces an existing entry; null is rejected first, and Set never grows the
                     /// list.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetPhotoUpdated(int index, global::com.norvitec.pmp.models.ContactPhoto value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.photoUpdated_[index] = value;
                         return this;
                     }
         
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetPhotoUpdated(int index, com.norvitec.pmp.models.ContactPhoto.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.photoUpdated_[index] = builderForValue.Build();
@@ -550,24 +473,20 @@ namespace com.norvitec.pmp.models {
                     /// <summary>
                     /// Appends at the end; duplicates are kept.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddPhotoUpdated(global::com.norvitec.pmp.models.ContactPhoto value) {
                         pb::ThrowHelper.ThrowIfNull(value, "value");
                         result.photoUpdated_.Add(value);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddPhotoUpdated(com.norvitec.pmp.models.ContactPhoto.Builder builderForValue) {
                         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
                         result.photoUpdated_.Add(builderForValue.Build());
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddRangePhotoUpdated(scg::IEnumerable<global::com.norvitec.pmp.models.ContactPhoto> values) {
                         base.AddRange(values, result.photoUpdated_);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder ClearPhotoUpdated() {
                         result.photoUpdated_.Clear();
                         return this;
@@ -579,36 +498,29 @@ namespace com.norvitec.pmp.models {
                     /// see every later change.
                     /// </summary>
                     public pbc::IPopsicleList<long> PhotoDeletedList {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.photoDeleted_; }
                     }
                     public int PhotoDeletedCount {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.PhotoDeletedCount; }
                     }
                     /// <summary>
                     /// The index must be below PhotoDeletedCount.
                     /// </summary>
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public long GetPhotoDeleted(int index) {
                         return result.GetPhotoDeleted(index);
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder SetPhotoDeleted(int index, long value) {
                         result.photoDeleted_[index] = value;
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddPhotoDeleted(long value) {
                         result.photoDeleted_.Add(value);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder AddRangePhotoDeleted(scg::IEnumerable<long> values) {
                         base.AddRange(values, result.photoDeleted_);
                         return this;
                     }
-                    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                     public Builder ClearPhotoDeleted() {
                         result.photoDeleted_.Clear();
                         return this;
@@ -620,7 +532,6 @@ namespace com.norvitec.pmp.models {
                     /// being built.
                     /// </summary>
                     public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactRelation> RelationAddedList {
-                        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                         get { return result.relationAdded_; }
                     }
                 }

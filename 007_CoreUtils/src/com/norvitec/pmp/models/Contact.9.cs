@@ -15,7 +15,7 @@ namespace com.norvitec.pmp.models {
       /// </summary>
       private Contact result;
 
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearId() {
         // Each clear follows the same pattern: lower the presence flag, then reset the stored
         // value to the type default. The getters then report the default, and the Has property
@@ -27,7 +27,7 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       public bool HasAccountName {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.HasAccountName; }
       }
       /// <summary>
@@ -35,12 +35,12 @@ namespace com.norvitec.pmp.models {
       /// string, not null.
       /// </summary>
       public string AccountName {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.AccountName; }
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          set { SetAccountName(value); }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetAccountName(string value) {
         // A null string is rejected before any state changes. A failed call therefore leaves both
         // the flag and the old value untouched. To unset the field, call ClearAccountName instead
@@ -50,7 +50,7 @@ namespace com.norvitec.pmp.models {
         result.accountName_ = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearAccountName() {
         result.hasAccountName = false;
         // This resets to the empty string, not null, so AccountName never returns null after a
@@ -59,16 +59,16 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       public bool HasAccountType {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.HasAccountType; }
       }
       public string AccountType {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.AccountType; }
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          set { SetAccountType(value); }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetAccountType(string value) {
         // Null is rejected before anything is written, so a failed set leaves the account type as
         // it was. Use ClearAccountType to remove it.
@@ -77,23 +77,23 @@ namespace com.norvitec.pmp.models {
         result.accountType_ = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearAccountType() {
         result.hasAccountType = false;
         result.accountType_ = "";
         return this;
       }
       public bool HasSourceId {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.HasSourceId; }
       }
       public string SourceId {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.SourceId; }
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          set { SetSourceId(value); }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetSourceId(string value) {
         // Null is rejected before the flag is raised. A failed call keeps the previous source id
         // and its presence state.
@@ -102,23 +102,23 @@ namespace com.norvitec.pmp.models {
         result.sourceId_ = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearSourceId() {
         result.hasSourceId = false;
         result.sourceId_ = "";
         return this;
       }
       public bool HasTimesContacted {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.HasTimesContacted; }
       }
       public int TimesContacted {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.TimesContacted; }
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          set { SetTimesContacted(value); }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetTimesContacted(int value) {
         // Numeric setters take any int, including zero and negatives, without checks. Setting 0
         // still marks the field present, which differs from ClearTimesContacted even though both
@@ -127,23 +127,23 @@ namespace com.norvitec.pmp.models {
         result.timesContacted_ = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearTimesContacted() {
         result.hasTimesContacted = false;
         result.timesContacted_ = 0;
         return this;
       }
       public bool HasLastTimeContacted {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.HasLastTimeContacted; }
       }
       public long LastTimeContacted {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.LastTimeContacted; }
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          set { SetLastTimeContacted(value); }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetLastTimeContacted(long value) {
         // There is no range check on this long. Setting 0L marks it present, while
         // ClearLastTimeContacted sets 0L and marks it absent.
@@ -151,23 +151,23 @@ namespace com.norvitec.pmp.models {
         result.lastTimeContacted_ = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearLastTimeContacted() {
         result.hasLastTimeContacted = false;
         result.lastTimeContacted_ = 0L;
         return this;
       }
       public bool HasStarred {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.HasStarred; }
       }
       public int Starred {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.Starred; }
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          set { SetStarred(value); }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetStarred(int value) {
         // Any int is stored as given. Nothing here limits Starred to 0 or 1, and 0 set explicitly
         // still counts as present.
@@ -175,23 +175,23 @@ namespace com.norvitec.pmp.models {
         result.starred_ = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearStarred() {
         result.hasStarred = false;
         result.starred_ = 0;
         return this;
       }
       public bool HasCustomRingtone {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.HasCustomRingtone; }
       }
       public string CustomRingtone {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.CustomRingtone; }
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          set { SetCustomRingtone(value); }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetCustomRingtone(string value) {
         // Null is rejected before writing. To remove a ringtone, call ClearCustomRingtone, which
         // stores the empty string and lowers the flag.
@@ -200,46 +200,46 @@ namespace com.norvitec.pmp.models {
         result.customRingtone_ = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearCustomRingtone() {
         result.hasCustomRingtone = false;
         result.customRingtone_ = "";
         return this;
       }
       public bool HasSendToVoicemail {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.HasSendToVoicemail; }
       }
       public int SendToVoicemail {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.SendToVoicemail; }
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          set { SetSendToVoicemail(value); }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetSendToVoicemail(int value) {
         // Any int is accepted. An explicit 0 is kept as present, unlike ClearSendToVoicemail.
         result.hasSendToVoicemail = true;
         result.sendToVoicemail_ = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearSendToVoicemail() {
         result.hasSendToVoicemail = false;
         result.sendToVoicemail_ = 0;
         return this;
       }
       public bool HasDirty {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.HasDirty; }
       }
       public int Dirty {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.Dirty; }
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          set { SetDirty(value); }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetDirty(int value) {
         // Any int is accepted with no range check. An explicit 0 counts as present, while
         // ClearDirty makes the field absent.
@@ -247,14 +247,14 @@ namespace com.norvitec.pmp.models {
         result.dirty_ = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearDirty() {
         result.hasDirty = false;
         result.dirty_ = 0;
         return this;
       }
       public bool HasName {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.HasName; }
       }
       /// <summary>
@@ -262,12 +262,12 @@ namespace com.norvitec.pmp.models {
       /// tell a set name from a cleared one.
       /// </summary>
       public com.norvitec.pmp.models.ContactName Name {
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          get { return result.Name; }
-         [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
          set { SetName(value); }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetName(com.norvitec.pmp.models.ContactName value) {
         // Null is rejected before the flag or value change. SetName replaces the whole name,
         // unlike MergeName, which keeps fields the new value does not set.
@@ -276,7 +276,7 @@ namespace com.norvitec.pmp.models {
         result.name_ = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetName(com.norvitec.pmp.models.ContactName.Builder builderForValue) {
         // The builder is checked for null first, and then Build is called once. The stored name is
         // the message built at that moment, so later edits to builderForValue do not reach this
@@ -286,7 +286,7 @@ namespace com.norvitec.pmp.models {
         result.name_ = builderForValue.Build();
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder MergeName(com.norvitec.pmp.models.ContactName value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // Merging only happens when a name is already present and it is not the shared default
@@ -307,7 +307,7 @@ namespace com.norvitec.pmp.models {
         result.hasName = true;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearName() {
         // The flag is lowered first so that HasName is false even though Name still returns a
         // non-null default.
@@ -322,7 +322,7 @@ namespace com.norvitec.pmp.models {
       /// it change this contact directly, and the same holds for the other list properties below.
       /// </summary>
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactAddress> AddressList {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.address_; }
       }
       /// <summary>
@@ -330,16 +330,16 @@ namespace com.norvitec.pmp.models {
       /// through AddressList.
       /// </summary>
       public int AddressCount {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.AddressCount; }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.models.ContactAddress GetAddress(int index) {
         // Reads straight from the message under construction, so it reflects all edits made so
         // far. The index must be within 0 to AddressCount - 1.
         return result.GetAddress(index);
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetAddress(int index, global::com.norvitec.pmp.models.ContactAddress value) {
         // The null check comes before the write, so a null value leaves the list unchanged.
         pb::ThrowHelper.ThrowIfNull(value, "value");
@@ -348,7 +348,7 @@ namespace com.norvitec.pmp.models {
         result.address_[index] = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetAddress(int index, global::com.norvitec.pmp.models.ContactAddress.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // Build runs before the slot is written. If Build throws, the existing entry at index
@@ -356,7 +356,7 @@ namespace com.norvitec.pmp.models {
         result.address_[index] = builderForValue.Build();
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddAddress(global::com.norvitec.pmp.models.ContactAddress value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // Appending keeps insertion order, and duplicates are allowed. Nothing here compares the
@@ -364,7 +364,7 @@ namespace com.norvitec.pmp.models {
         result.address_.Add(value);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddAddress(global::com.norvitec.pmp.models.ContactAddress.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // The builder is turned into a message now, so changes made to it after this call are not
@@ -372,14 +372,14 @@ namespace com.norvitec.pmp.models {
         result.address_.Add(builderForValue.Build());
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddRangeAddress(scg::IEnumerable<global::com.norvitec.pmp.models.ContactAddress> values) {
         // The whole sequence is appended in order through the base helper. Unlike the single-item
         // adds, no null check on values or its items is made in this method itself.
         base.AddRange(values, result.address_);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearAddress() {
         // This empties the list in place. Any reference obtained earlier from AddressList sees the
         // list become empty.
@@ -387,18 +387,18 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactEmail> EmailList {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.email_; }
       }
       public int EmailCount {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.EmailCount; }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.models.ContactEmail GetEmail(int index) {
         return result.GetEmail(index);
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetEmail(int index, global::com.norvitec.pmp.models.ContactEmail value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // Only an existing index can be replaced. Use AddEmail to grow the list. A null value is
@@ -406,7 +406,7 @@ namespace com.norvitec.pmp.models {
         result.email_[index] = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetEmail(int index, global::com.norvitec.pmp.models.ContactEmail.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // Build is called before the assignment, so the stored e-mail is a snapshot of the builder
@@ -414,52 +414,52 @@ namespace com.norvitec.pmp.models {
         result.email_[index] = builderForValue.Build();
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddEmail(global::com.norvitec.pmp.models.ContactEmail value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // Entries are appended in call order, and repeated e-mails are kept as separate entries.
         result.email_.Add(value);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddEmail(global::com.norvitec.pmp.models.ContactEmail.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.email_.Add(builderForValue.Build());
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddRangeEmail(scg::IEnumerable<global::com.norvitec.pmp.models.ContactEmail> values) {
         // The items are appended after any existing e-mails, in the order the sequence yields
         // them.
         base.AddRange(values, result.email_);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearEmail() {
         // The list is cleared in place, so references from EmailList see the change.
         result.email_.Clear();
         return this;
       }
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactEvent> EventList {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.event_; }
       }
       public int EventCount {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.EventCount; }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.models.ContactEvent GetEvent(int index) {
         return result.GetEvent(index);
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetEvent(int index, global::com.norvitec.pmp.models.ContactEvent value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // The index must name an existing event. This never extends the list.
         result.event_[index] = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetEvent(int index, global::com.norvitec.pmp.models.ContactEvent.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // The event is built now, and later edits to builderForValue do not change the stored
@@ -467,43 +467,43 @@ namespace com.norvitec.pmp.models {
         result.event_[index] = builderForValue.Build();
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddEvent(global::com.norvitec.pmp.models.ContactEvent value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // Appends at the end. Duplicates are not detected.
         result.event_.Add(value);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddEvent(global::com.norvitec.pmp.models.ContactEvent.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.event_.Add(builderForValue.Build());
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddRangeEvent(scg::IEnumerable<global::com.norvitec.pmp.models.ContactEvent> values) {
         // Appends every item, keeping the existing events ahead of the new ones.
         base.AddRange(values, result.event_);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearEvent() {
         result.event_.Clear();
         return this;
       }
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactGroupMembership> GroupList {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.group_; }
       }
       public int GroupCount {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.GroupCount; }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.models.ContactGroupMembership GetGroup(int index) {
         return result.GetGroup(index);
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetGroup(int index, global::com.norvitec.pmp.models.ContactGroupMembership value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // The slot must already exist. Out-of-range indexes fail rather than growing the group
@@ -511,14 +511,14 @@ namespace com.norvitec.pmp.models {
         result.group_[index] = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetGroup(int index, global::com.norvitec.pmp.models.ContactGroupMembership.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // Build is called once here. The stored membership does not follow later builder changes.
         result.group_[index] = builderForValue.Build();
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddGroup(global::com.norvitec.pmp.models.ContactGroupMembership value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // Group memberships are appended in order, and adding the same membership twice keeps both
@@ -526,36 +526,36 @@ namespace com.norvitec.pmp.models {
         result.group_.Add(value);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddGroup(global::com.norvitec.pmp.models.ContactGroupMembership.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.group_.Add(builderForValue.Build());
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddRangeGroup(scg::IEnumerable<global::com.norvitec.pmp.models.ContactGroupMembership> values) {
         // Items are appended after the current memberships in enumeration order.
         base.AddRange(values, result.group_);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearGroup() {
         result.group_.Clear();
         return this;
       }
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactIM> IMList {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.iM_; }
       }
       public int IMCount {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.IMCount; }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.models.ContactIM GetIM(int index) {
         return result.GetIM(index);
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetIM(int index, global::com.norvitec.pmp.models.ContactIM value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // Replaces an existing handle only. Valid indexes run from 0 to IMCount - 1; for example,
@@ -563,97 +563,97 @@ namespace com.norvitec.pmp.models {
         result.iM_[index] = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetIM(int index, global::com.norvitec.pmp.models.ContactIM.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // The handle is built at call time, so the list holds that snapshot.
         result.iM_[index] = builderForValue.Build();
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddIM(global::com.norvitec.pmp.models.ContactIM value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // Handles are appended in order, and duplicates are kept.
         result.iM_.Add(value);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddIM(global::com.norvitec.pmp.models.ContactIM.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.iM_.Add(builderForValue.Build());
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddRangeIM(scg::IEnumerable<global::com.norvitec.pmp.models.ContactIM> values) {
         // The new handles go after the existing ones, in enumeration order.
         base.AddRange(values, result.iM_);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearIM() {
         result.iM_.Clear();
         return this;
       }
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactNickname> NicknameList {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.nickname_; }
       }
       public int NicknameCount {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.NicknameCount; }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.models.ContactNickname GetNickname(int index) {
         return result.GetNickname(index);
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetNickname(int index, global::com.norvitec.pmp.models.ContactNickname value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // Only existing indexes can be replaced. Use AddNickname to add.
         result.nickname_[index] = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetNickname(int index, global::com.norvitec.pmp.models.ContactNickname.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // Build runs before the write, so a failing build leaves the old nickname in place.
         result.nickname_[index] = builderForValue.Build();
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddNickname(global::com.norvitec.pmp.models.ContactNickname value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         // Appends at the end. The same nickname may appear more than once.
         result.nickname_.Add(value);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddNickname(global::com.norvitec.pmp.models.ContactNickname.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.nickname_.Add(builderForValue.Build());
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddRangeNickname(scg::IEnumerable<global::com.norvitec.pmp.models.ContactNickname> values) {
         // Appends all items after the current nicknames.
         base.AddRange(values, result.nickname_);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearNickname() {
         // Empties the nickname list in place. Any view from NicknameList reflects this.
         result.nickname_.Clear();
         return this;
       }
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.ContactNote> NoteList {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.note_; }
       }
       public int NoteCount {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.NoteCount; }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.models.ContactNote GetNote(int index) {
         // Reads from the message being built. An index outside 0 to NoteCount - 1 fails in the
         // same way as the other Get methods.

@@ -88,14 +88,12 @@ public sealed partial class Contact : GeneratedMessageLite<Contact, Contact.Buil
     /// object.
     /// </summary>
     public static Contact DefaultInstance {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return defaultInstance;
       }
     }
     
     public override Contact DefaultInstanceForType {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return defaultInstance;
       }
@@ -105,106 +103,83 @@ public sealed partial class Contact : GeneratedMessageLite<Contact, Contact.Buil
     /// Lets the generic base class return this as a Contact without casting.
     /// </summary>
     protected override Contact ThisMessage {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
     public  bool HasId {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasId; }
     }
     public  long Id {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return id_; }
     }
     
     public  bool HasAccountName {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasAccountName; }
     }
     public  string AccountName {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return accountName_; }
     }
     
     public  bool HasAccountType {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasAccountType; }
     }
     public  string AccountType {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return accountType_; }
     }
     
     public  bool HasSourceId {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasSourceId; }
     }
     public  string SourceId {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return sourceId_; }
     }
     
     public  bool HasTimesContacted {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasTimesContacted; }
     }
     public  int TimesContacted {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return timesContacted_; }
     }
     
     public  bool HasLastTimeContacted {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasLastTimeContacted; }
     }
     public  long LastTimeContacted {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return lastTimeContacted_; }
     }
     
     public  bool HasStarred {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasStarred; }
     }
     public  int Starred {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return starred_; }
     }
     
     public  bool HasCustomRingtone {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasCustomRingtone; }
     }
     public  string CustomRingtone {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return customRingtone_; }
     }
     
     public  bool HasSendToVoicemail {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasSendToVoicemail; }
     }
     public  int SendToVoicemail {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return sendToVoicemail_; }
     }
     
     public  bool HasDirty {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasDirty; }
     }
     public  int Dirty {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return dirty_; }
     }
     
     public  bool HasName {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasName; }
     }
     public  global::com.norvitec.pmp.models.ContactName Name {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return name_; }
     }
     
@@ -212,158 +187,122 @@ public sealed partial class Contact : GeneratedMessageLite<Contact, Contact.Buil
     /// Returns the live internal list, not a snapshot.
     /// </summary>
     public scg::IList<global::com.norvitec.pmp.models.ContactAddress> AddressList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return address_; }
     }
     public int AddressCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return address_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactAddress GetAddress(int index) {
       // The index must be in 0 to AddressCount - 1. Any other value throws from the list indexer.
       return address_[index];
     }
     
     public scg::IList<global::com.norvitec.pmp.models.ContactEmail> EmailList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return email_; }
     }
     public int EmailCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return email_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactEmail GetEmail(int index) {
       return email_[index];
     }
     
     public scg::IList<global::com.norvitec.pmp.models.ContactEvent> EventList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return event_; }
     }
     public int EventCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return event_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactEvent GetEvent(int index) {
       return event_[index];
     }
     
     public scg::IList<global::com.norvitec.pmp.models.ContactGroupMembership> GroupList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return group_; }
     }
     public int GroupCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return group_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactGroupMembership GetGroup(int index) {
       return group_[index];
     }
     
     public scg::IList<global::com.norvitec.pmp.models.ContactIM> IMList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return iM_; }
     }
     public int IMCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return iM_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactIM GetIM(int index) {
       return iM_[index];
     }
     
     public scg::IList<global::com.norvitec.pmp.models.ContactNickname> NicknameList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return nickname_; }
     }
     public int NicknameCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return nickname_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactNickname GetNickname(int index) {
       return nickname_[index];
     }
     
     public scg::IList<global::com.norvitec.pmp.models.ContactNote> NoteList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return note_; }
     }
     public int NoteCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return note_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactNote GetNote(int index) {
       return note_[index];
     }
     
     public scg::IList<global::com.norvitec.pmp.models.ContactOrganization> OrganizationList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return organization_; }
     }
     public int OrganizationCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return organization_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactOrganization GetOrganization(int index) {
       return organization_[index];
     }
     
     public scg::IList<global::com.norvitec.pmp.models.ContactPhone> PhoneList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return phone_; }
     }
     public int PhoneCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return phone_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactPhone GetPhone(int index) {
       return phone_[index];
     }
     
     public scg::IList<global::com.norvitec.pmp.models.ContactPhoto> PhotoList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return photo_; }
     }
     public int PhotoCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return photo_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactPhoto GetPhoto(int index) {
       return photo_[index];
     }
     
     public scg::IList<global::com.norvitec.pmp.models.ContactRelation> RelationList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return relation_; }
     }
     public int RelationCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return relation_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactRelation GetRelation(int index) {
       return relation_[index];
     }
     
     public scg::IList<global::com.norvitec.pmp.models.ContactWebsite> WebsiteList {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return website_; }
     }
     public int WebsiteCount {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return website_.Count; }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.ContactWebsite GetWebsite(int index) {
       return website_[index];
     }
@@ -373,7 +312,6 @@ public sealed partial class Contact : GeneratedMessageLite<Contact, Contact.Buil
     /// Contact for missing fields.
     /// </summary>
     public override bool IsInitialized {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return true;
       }
@@ -384,7 +322,6 @@ public sealed partial class Contact : GeneratedMessageLite<Contact, Contact.Buil
     /// repeated list in turn. Readers still accept any order, but keeping this order keeps output
     /// byte-stable for equal messages.
     /// </summary>
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       // Reading SerializedSize first fills memoizedSerializedSize for this message before any
       // bytes are written. The value itself is not used below.
@@ -473,7 +410,6 @@ public sealed partial class Contact : GeneratedMessageLite<Contact, Contact.Buil
     /// an embedded Contact disagree with its bytes.
     /// </summary>
     public override int SerializedSize {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         // The cached size is only valid because an instance seen through these getters is not
         // changed afterwards. A mutation after the first read would leave a stale size here.
@@ -568,7 +504,6 @@ public sealed partial class Contact : GeneratedMessageLite<Contact, Contact.Buil
     /// XOR combines the parts, so the result does not depend on list order, even though Equals
     /// does. Two equal messages still hash the same, which is all the hash contract needs.
     /// </summary>
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // The type's hash is mixed in so that an empty Contact does not hash to 0 like other empty
       // messages.
@@ -616,7 +551,6 @@ public sealed partial class Contact : GeneratedMessageLite<Contact, Contact.Buil
     /// Value equality. Field presence must match, and each present value must be equal. Repeated
     /// fields must match in length and element by element in order.
     /// </summary>
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       // Using as makes a null argument or any non-Contact object simply unequal, with no
       // exception.

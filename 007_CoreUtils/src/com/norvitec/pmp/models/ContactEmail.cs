@@ -32,11 +32,9 @@ namespace com.norvitec.pmp.models {
     private bool hasId;
     private long id_;
     public bool HasId {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasId; }
     }
     public long Id {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return id_; }
     }
     
@@ -46,11 +44,9 @@ namespace com.norvitec.pmp.models {
     private bool hasAddress;
     private string address_ = "";
     public bool HasAddress {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasAddress; }
     }
     public string Address {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return address_; }
     }
     
@@ -64,11 +60,9 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     private global::com.norvitec.pmp.models.ContactEmail.Types.Type type_ = global::com.norvitec.pmp.models.ContactEmail.Types.Type.CE_HOME;
     public bool HasType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasType; }
     }
     public global::com.norvitec.pmp.models.ContactEmail.Types.Type Type {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return type_; }
     }
     
@@ -78,11 +72,9 @@ namespace com.norvitec.pmp.models {
     private bool hasLabel;
     private string label_ = "";
     public bool HasLabel {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasLabel; }
     }
     public string Label {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return label_; }
     }
     
@@ -92,11 +84,9 @@ namespace com.norvitec.pmp.models {
     private bool hasDisplayName;
     private string displayName_ = "";
     public bool HasDisplayName {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasDisplayName; }
     }
     public string DisplayName {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return displayName_; }
     }
     
@@ -110,11 +100,9 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     private int isPrimary_;
     public bool HasIsPrimary {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasIsPrimary; }
     }
     public int IsPrimary {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return isPrimary_; }
     }
     
@@ -123,17 +111,14 @@ namespace com.norvitec.pmp.models {
     #endregion
     
     public static ContactEmail DefaultInstance {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     public override ContactEmail DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     protected override ContactEmail ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
@@ -141,7 +126,6 @@ namespace com.norvitec.pmp.models {
     /// No field is required, so building a parsed message never fails for missing fields.
     /// </summary>
     public override bool IsInitialized {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return true;
       }
@@ -150,7 +134,6 @@ namespace com.norvitec.pmp.models {
     /// <summary>
     /// Writes only the fields whose presence flag is set, in ascending field number order.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       int size = SerializedSize;
       if (HasId) {
@@ -181,7 +164,6 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -214,7 +196,6 @@ namespace com.norvitec.pmp.models {
     /// Only fields that are set feed the hash, matching Equals, so equal messages always hash
     /// alike.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       int hash = GetType().GetHashCode();
       if (hasId) hash ^= id_.GetHashCode();
@@ -230,7 +211,6 @@ namespace com.norvitec.pmp.models {
     /// Presence counts: an Address explicitly set to "" is not equal to an Address that was never
     /// set.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       ContactEmail other = obj as ContactEmail;
       if (other == null) return false;
@@ -243,7 +223,6 @@ namespace com.norvitec.pmp.models {
       return true;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       PrintField("id", hasId, id_, writer);
       PrintField("address", hasAddress, address_, writer);
@@ -256,62 +235,47 @@ namespace com.norvitec.pmp.models {
     /// All ParseFrom overloads merge into a fresh builder, so fields missing from the input keep
     /// their defaults.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEmail ParseFrom(pb::ByteString data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEmail ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEmail ParseFrom(byte[] data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEmail ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEmail ParseFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEmail ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
     /// <summary>
     /// Reads a length prefix first, so several messages can follow each other on one stream.
     /// </summary>
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEmail ParseDelimitedFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeDelimitedFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEmail ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeDelimitedFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEmail ParseFrom(pb::CodedInputStream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEmail ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(ContactEmail prototype) {
       return new Builder().MergeFrom(prototype);
     }
     
     // Constructors and field initializers
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static ContactEmail() {
       // The default instance is an empty message with no flags set; MergeFrom relies on it to skip
       // no-op merges.
@@ -320,7 +284,6 @@ namespace com.norvitec.pmp.models {
       // initialization to run before this type is used.
       object.ReferenceEquals(global::com.norvitec.pmp.models.Proto.Contact.Descriptor, null);
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public ContactEmail() { }
     
     /// <summary>
@@ -328,7 +291,6 @@ namespace com.norvitec.pmp.models {
     /// message out.
     /// </summary>
     public sealed class Builder : pb::GeneratedBuilderLite<ContactEmail, Builder> {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new ContactEmail();
       }
@@ -336,14 +298,12 @@ namespace com.norvitec.pmp.models {
       private ContactEmail result;
       
       protected override Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
       /// <summary>
       /// Replaces the message rather than clearing fields, which also makes the builder usable
       /// again after a build.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         result = new ContactEmail();
         return this;
@@ -351,18 +311,15 @@ namespace com.norvitec.pmp.models {
       /// <summary>
       /// Copies only the fields that are set, so presence flags carry over to the clone.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         return new Builder().MergeFrom(result);
       }
 
       protected override ContactEmail MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
 
       public override ContactEmail DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.ContactEmail.DefaultInstance; }
       }
 
@@ -370,7 +327,6 @@ namespace com.norvitec.pmp.models {
       /// Detaching result stops later setter calls from changing a message that has already been
       /// handed out. A second build throws, and Clear must be called before reuse.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override ContactEmail BuildPartial() {
         if (result == null) {
           throw new global::System.InvalidOperationException("build() has already been called on this Builder");
@@ -384,7 +340,6 @@ namespace com.norvitec.pmp.models {
       /// Messages of any other type go through the base merge, which works on their serialized
       /// form.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         if (other is ContactEmail) {
           return MergeFrom((ContactEmail) other);
@@ -398,7 +353,6 @@ namespace com.norvitec.pmp.models {
       /// Only fields set on other overwrite this builder; unset fields leave current values alone.
       /// For example, merging a message with only Label set changes Label and nothing else.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(ContactEmail other) {
         // The shared default has no fields set, so merging it changes nothing.
         if (other == global::com.norvitec.pmp.models.ContactEmail.DefaultInstance) return this;
@@ -423,12 +377,10 @@ namespace com.norvitec.pmp.models {
         return this;
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
 
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           // Reading goes on until end of input or an end-group tag; repeated tags overwrite
@@ -490,22 +442,17 @@ namespace com.norvitec.pmp.models {
       
       #region id
       public bool HasId {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasId; }
       }
       public long Id {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Id; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetId(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetId(long value) {
         result.hasId = true;
         result.id_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearId() {
         result.hasId = false;
         result.id_ = 0L;
@@ -514,16 +461,12 @@ namespace com.norvitec.pmp.models {
       #endregion
       #region address
       public bool HasAddress {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasAddress; }
       }
       public string Address {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Address; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetAddress(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetAddress(string value) {
         // A null string is rejected here, so the string fields are never null; ClearAddress is the
         // way to unset.
@@ -532,7 +475,6 @@ namespace com.norvitec.pmp.models {
         result.address_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearAddress() {
         result.hasAddress = false;
         result.address_ = "";
@@ -541,26 +483,21 @@ namespace com.norvitec.pmp.models {
       #endregion
       #region type
       public bool HasType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasType; }
       }
       public global::com.norvitec.pmp.models.ContactEmail.Types.Type Type {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Type; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetType(value); }
       }
       /// <summary>
       /// Unlike parsing, this accepts any value of the enum type, including numbers outside the
       /// defined members.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetType(global::com.norvitec.pmp.models.ContactEmail.Types.Type value) {
         result.hasType = true;
         result.type_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearType() {
         result.hasType = false;
         result.type_ = global::com.norvitec.pmp.models.ContactEmail.Types.Type.CE_HOME;
@@ -569,23 +506,18 @@ namespace com.norvitec.pmp.models {
       #endregion
       #region label
       public bool HasLabel {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasLabel; }
       }
       public string Label {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Label; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetLabel(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetLabel(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasLabel = true;
         result.label_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearLabel() {
         result.hasLabel = false;
         result.label_ = "";
@@ -594,23 +526,18 @@ namespace com.norvitec.pmp.models {
       #endregion
       #region display_name
       public bool HasDisplayName {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasDisplayName; }
       }
       public string DisplayName {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.DisplayName; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetDisplayName(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetDisplayName(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasDisplayName = true;
         result.displayName_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearDisplayName() {
         result.hasDisplayName = false;
         result.displayName_ = "";
@@ -619,25 +546,20 @@ namespace com.norvitec.pmp.models {
       #endregion
       #region is_primary
       public bool HasIsPrimary {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasIsPrimary; }
       }
       public int IsPrimary {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.IsPrimary; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetIsPrimary(value); }
       }
       /// <summary>
       /// Any int is accepted; the value is not limited to 0 and 1.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetIsPrimary(int value) {
         result.hasIsPrimary = true;
         result.isPrimary_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearIsPrimary() {
         result.hasIsPrimary = false;
         result.isPrimary_ = 0;

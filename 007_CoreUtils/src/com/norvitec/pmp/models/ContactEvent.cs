@@ -22,78 +22,65 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     private int memoizedSerializedSize;
     public static ContactEvent DefaultInstance {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return defaultInstance;
       }
     }
     public override ContactEvent DefaultInstanceForType {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return defaultInstance;
       }
     }
     protected override ContactEvent ThisMessage {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return this;
       }
     }
     public bool HasId {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasId;
       }
     }
     public long Id {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return id_;
       }
     }
     public bool HasStartDate {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasStartDate;
       }
     }
     public string StartDate {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return startDate_;
       }
     }
     public bool HasType {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasType;
       }
     }
     public global::com.norvitec.pmp.models.ContactEvent.Types.Type Type {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return type_;
       }
     }
     public bool HasLabel {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasLabel;
       }
     }
     public string Label {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return label_;
       }
     }
     public override bool IsInitialized {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return true;
       }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(Google.ProtocolBuffers.CodedOutputStream output) {
       // Reading SerializedSize here fills the size cache before any field is written.
       int size = this.SerializedSize;
@@ -112,7 +99,6 @@ namespace com.norvitec.pmp.models {
       }
     }
     public override int SerializedSize {
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         // -1 means the size has not been computed yet. Caching is valid only because a built
         // message no longer changes.
@@ -138,7 +124,6 @@ namespace com.norvitec.pmp.models {
         return size;
       }
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // Only set fields are folded in, so an unset field and a field explicitly set to its default
       // give different hashes. This matches Equals.
@@ -149,7 +134,6 @@ namespace com.norvitec.pmp.models {
       if (hasLabel) hash ^= label_.GetHashCode();
       return hash;
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       ContactEvent other = obj as ContactEvent;
       if (other == null) return false;
@@ -160,7 +144,6 @@ namespace com.norvitec.pmp.models {
       if (hasLabel != other.hasLabel || (hasLabel && !label_.Equals(other.label_))) return false;
       return true;
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       // Each field is printed only when its presence flag is set, in field-number order.
       PrintField("id", hasId, id_, writer);
@@ -168,62 +151,47 @@ namespace com.norvitec.pmp.models {
       PrintField("type", hasType, type_, writer);
       PrintField("label", hasLabel, label_, writer);
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEvent ParseFrom(Google.ProtocolBuffers.ByteString data) {
       // All ParseFrom overloads build with BuildParsed, which takes the result of a fresh builder.
       // Each call therefore returns a new message.
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEvent ParseFrom(Google.ProtocolBuffers.ByteString data, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEvent ParseFrom(byte[] data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEvent ParseFrom(byte[] data, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEvent ParseFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEvent ParseFrom(global::System.IO.Stream input, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEvent ParseDelimitedFrom(global::System.IO.Stream input) {
       // This reads a varint length prefix first and then exactly that many bytes, so several
       // messages can share one stream.
       return CreateBuilder().MergeDelimitedFrom(input).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEvent ParseDelimitedFrom(global::System.IO.Stream input, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeDelimitedFrom(input, extensionRegistry).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEvent ParseFrom(Google.ProtocolBuffers.CodedInputStream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactEvent ParseFrom(Google.ProtocolBuffers.CodedInputStream input, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(ContactEvent prototype) {
       return new Builder().MergeFrom(prototype);
     }
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static ContactEvent() {
       // The shared default instance is built with no fields set. MergeFrom compares against it by
       // reference to skip merging.
@@ -233,7 +201,6 @@ namespace com.norvitec.pmp.models {
       object.ReferenceEquals(global::com.norvitec.pmp.models.Proto.Contact.Descriptor, null);
     }
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public ContactEvent() {
       // Unset fields hold these defaults, so getters never return null. The presence flags, not
       // these values, decide what is written or compared.
@@ -252,36 +219,29 @@ namespace com.norvitec.pmp.models {
       private ContactEvent result;
       
       protected override Builder ThisBuilder {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new ContactEvent();
       }
       protected override ContactEvent MessageBeingBuilt {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         // A fresh message is created so that any message already returned is not touched.
         result = new ContactEvent();
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         // The copy takes only the fields that are set, so presence flags carry over exactly.
         return new Builder().MergeFrom(result);
       }
       
       public override ContactEvent DefaultInstanceForType {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.ContactEvent.DefaultInstance; }
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override ContactEvent BuildPartial() {
         if (result == null) {
           throw new global::System.InvalidOperationException("build() has already been called on this Builder");
@@ -294,7 +254,6 @@ namespace com.norvitec.pmp.models {
         return returnMe;
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(Google.ProtocolBuffers.IMessageLite other) {
         // Messages of another type go to the base merge. A ContactEvent takes the field-by-field
         // path below.
@@ -306,7 +265,6 @@ namespace com.norvitec.pmp.models {
         }
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(ContactEvent other) {
         // Merging the default instance is a no-op, because none of its presence flags are set. A
         // separately built empty message still goes through the checks below and gives the same
@@ -329,14 +287,12 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(Google.ProtocolBuffers.CodedInputStream input) {
         // With an empty registry, no extensions are recognised. Every unknown tag is handled by
         // ParseUnknownField.
         return MergeFrom(input, Google.ProtocolBuffers.ExtensionRegistry.Empty);
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(Google.ProtocolBuffers.CodedInputStream input, Google.ProtocolBuffers.ExtensionRegistry extensionRegistry) {
         while (true) {
           uint tag = input.ReadTag();
@@ -388,22 +344,17 @@ namespace com.norvitec.pmp.models {
       
       
       public bool HasId {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.hasId; }
       }
       public long Id {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Id; }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetId(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetId(long value) {
         result.hasId = true;
         result.id_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearId() {
         // Clearing resets both the flag and the value, so a cleared field hashes and compares like
         // one never set.
@@ -413,16 +364,12 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasStartDate {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.hasStartDate; }
       }
       public string StartDate {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.StartDate; }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetStartDate(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetStartDate(string value) {
         // Null is rejected. Use ClearStartDate to unset the field, which resets it to the empty
         // string.
@@ -431,7 +378,6 @@ namespace com.norvitec.pmp.models {
         result.startDate_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearStartDate() {
         result.hasStartDate = false;
         result.startDate_ = "";
@@ -439,22 +385,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasType {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.hasType; }
       }
       public global::com.norvitec.pmp.models.ContactEvent.Types.Type Type {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Type; }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetType(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetType(global::com.norvitec.pmp.models.ContactEvent.Types.Type value) {
         result.hasType = true;
         result.type_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearType() {
         result.hasType = false;
         // The value returns to the constructor default as well as the flag, keeping both ways of
@@ -464,16 +405,12 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasLabel {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.hasLabel; }
       }
       public string Label {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Label; }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetLabel(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetLabel(string value) {
         // Null is rejected. Use ClearLabel to unset the field.
         Google.ProtocolBuffers.ThrowHelper.ThrowIfNull(value, "value");
@@ -481,7 +418,6 @@ namespace com.norvitec.pmp.models {
         result.label_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearLabel() {
         result.hasLabel = false;
         result.label_ = "";

@@ -5,28 +5,22 @@ namespace com.norvitec.pmp.models {
   public sealed class ContactIM : pb::GeneratedMessageLite<global::com.norvitec.pmp.models.ContactIM, global::com.norvitec.pmp.models.ContactIM.Builder> {
   
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactIM ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       // Every ParseFrom overload builds a fresh builder, merges the input and calls BuildParsed.
       // Each returns a new message and never changes an existing one.
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static global::com.norvitec.pmp.models.ContactIM.Builder CreateBuilder() { return new global::com.norvitec.pmp.models.ContactIM.Builder(); }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override global::com.norvitec.pmp.models.ContactIM.Builder ToBuilder() { return CreateBuilder(this); }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override global::com.norvitec.pmp.models.ContactIM.Builder CreateBuilderForType() { return new Builder(); }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static global::com.norvitec.pmp.models.ContactIM.Builder CreateBuilder(global::com.norvitec.pmp.models.ContactIM prototype) {
       return new Builder().MergeFrom(prototype);
     }
 
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static ContactIM() {
       // Reading Contact.Descriptor forces that class's static initialization to run before this
       // type is used. The comparison's result is discarded; only the access matters.
@@ -38,12 +32,10 @@ namespace com.norvitec.pmp.models {
       private global::com.norvitec.pmp.models.ContactIM result;
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new global::com.norvitec.pmp.models.ContactIM();
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override global::com.norvitec.pmp.models.ContactIM.Builder Clear() {
         // Replaces result instead of resetting it in place, because the old one may already be a
         // built message held by callers.
@@ -51,7 +43,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override global::com.norvitec.pmp.models.ContactIM.Builder Clone() {
         // Clone copies through MergeFrom, so the new builder holds its own message. Later changes
         // to either builder do not reach the other.
@@ -60,12 +51,10 @@ namespace com.norvitec.pmp.models {
       
       public override global::com.norvitec.pmp.models.ContactIM DefaultInstanceForType {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.ContactIM.DefaultInstance; }
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override global::com.norvitec.pmp.models.ContactIM BuildPartial() {
         // Ownership of result passes to the caller and the field is nulled, so the builder cannot
         // change a message already handed out. A second call throws. Clear installs a fresh
@@ -79,7 +68,6 @@ namespace com.norvitec.pmp.models {
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         if (other is global::com.norvitec.pmp.models.ContactIM) {
           return MergeFrom((global::com.norvitec.pmp.models.ContactIM) other);
@@ -91,7 +79,6 @@ namespace com.norvitec.pmp.models {
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(global::com.norvitec.pmp.models.ContactIM other) {
         // Merging the shared default instance adds nothing, since none of its fields is set.
         if (other == global::com.norvitec.pmp.models.ContactIM.DefaultInstance) return this;
@@ -120,7 +107,6 @@ namespace com.norvitec.pmp.models {
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         // With the empty registry, extensions are not recognized and are handled like any other
         // unknown field.
@@ -128,7 +114,6 @@ namespace com.norvitec.pmp.models {
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         // Reads tags until the input ends or an end-group tag appears. Fields found are merged
         // into the current result. A field seen twice, or one already set before the call, ends
@@ -198,18 +183,14 @@ namespace com.norvitec.pmp.models {
       
       public bool HasId {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasId; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public long Id {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Id; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetId(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetId(long value) {
         // Setting a value marks the field present even when it equals the default. So SetId(0)
         // still writes field 1 and still counts in Equals and GetHashCode.
@@ -218,7 +199,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearId() {
         result.hasId = false;
         result.id_ = 0L;
@@ -227,18 +207,14 @@ namespace com.norvitec.pmp.models {
       
       public bool HasData {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasData; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public string Data {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Data; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetData(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetData(string value) {
         // Null is rejected rather than stored. ClearData unsets the field and restores "".
         pb::ThrowHelper.ThrowIfNull(value, "value");
@@ -247,7 +223,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearData() {
         result.hasData = false;
         result.data_ = "";
@@ -256,25 +231,20 @@ namespace com.norvitec.pmp.models {
       
       public bool HasType {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasType; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.models.ContactIM.Types.Type Type {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Type; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetType(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetType(global::com.norvitec.pmp.models.ContactIM.Types.Type value) {
         result.hasType = true;
         result.type_ = value;
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearType() {
         result.hasType = false;
         result.type_ = global::com.norvitec.pmp.models.ContactIM.Types.Type.CI_HOME;
@@ -283,18 +253,14 @@ namespace com.norvitec.pmp.models {
       
       public bool HasLabel {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasLabel; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public string Label {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Label; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetLabel(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetLabel(string value) {
         // Null is rejected. ClearLabel unsets the field and restores "".
         pb::ThrowHelper.ThrowIfNull(value, "value");
@@ -303,7 +269,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearLabel() {
         result.hasLabel = false;
         result.label_ = "";
@@ -312,25 +277,20 @@ namespace com.norvitec.pmp.models {
       
       public bool HasProtocol {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasProtocol; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.models.ContactIM.Types.Protocol Protocol {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Protocol; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetProtocol(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetProtocol(global::com.norvitec.pmp.models.ContactIM.Types.Protocol value) {
         result.hasProtocol = true;
         result.protocol_ = value;
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearProtocol() {
         result.hasProtocol = false;
         result.protocol_ = global::com.norvitec.pmp.models.ContactIM.Types.Protocol.CI_AIM;
@@ -339,18 +299,14 @@ namespace com.norvitec.pmp.models {
       
       public bool HasCustomProtocol {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasCustomProtocol; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public string CustomProtocol {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.CustomProtocol; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetCustomProtocol(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetCustomProtocol(string value) {
         // Null is rejected. ClearCustomProtocol unsets the field and restores "".
         pb::ThrowHelper.ThrowIfNull(value, "value");
@@ -359,7 +315,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearCustomProtocol() {
         result.hasCustomProtocol = false;
         result.customProtocol_ = "";
@@ -369,14 +324,12 @@ namespace com.norvitec.pmp.models {
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       protected override Builder ThisBuilder {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
       
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       protected override global::com.norvitec.pmp.models.ContactIM MessageBeingBuilt {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
     }
@@ -428,31 +381,26 @@ namespace com.norvitec.pmp.models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public static ContactIM DefaultInstance {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override ContactIM DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     protected override ContactIM ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public bool HasId {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasId; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public long Id {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return id_; }
     }
     
@@ -461,13 +409,11 @@ namespace com.norvitec.pmp.models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public bool HasData {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasData; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public string Data {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return data_; }
     }
     
@@ -480,13 +426,11 @@ namespace com.norvitec.pmp.models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public bool HasType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasType; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public global::com.norvitec.pmp.models.ContactIM.Types.Type Type {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return type_; }
     }
     
@@ -495,13 +439,11 @@ namespace com.norvitec.pmp.models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public bool HasLabel {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasLabel; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public string Label {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return label_; }
     }
     
@@ -514,13 +456,11 @@ namespace com.norvitec.pmp.models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public bool HasProtocol {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasProtocol; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public global::com.norvitec.pmp.models.ContactIM.Types.Protocol Protocol {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return protocol_; }
     }
     
@@ -529,13 +469,11 @@ namespace com.norvitec.pmp.models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public bool HasCustomProtocol {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasCustomProtocol; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public string CustomProtocol {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return customProtocol_; }
     }
     
@@ -544,14 +482,12 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     public override bool IsInitialized {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return true;
       }
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public override void WriteTo(pb::CodedOutputStream output) {
       int size = SerializedSize;
@@ -586,7 +522,6 @@ namespace com.norvitec.pmp.models {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -619,7 +554,6 @@ namespace com.norvitec.pmp.models {
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public override int GetHashCode() {
       // Only set fields enter the hash, matching Equals, so equal messages hash equally. XOR makes
@@ -636,7 +570,6 @@ namespace com.norvitec.pmp.models {
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ProtoGen", "2.4.0.0")]
     public override bool Equals(object obj) {
       ContactIM other = obj as ContactIM;
@@ -660,7 +593,6 @@ namespace com.norvitec.pmp.models {
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       // Printed names use snake case, such as custom_protocol, rather than the C# property names.
       PrintField("id", hasId, id_, writer);
@@ -672,49 +604,40 @@ namespace com.norvitec.pmp.models {
     }
     #region MessageLite methods
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactIM ParseFrom(pb::ByteString data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactIM ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactIM ParseFrom(byte[] data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactIM ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactIM ParseFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactIM ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactIM ParseDelimitedFrom(global::System.IO.Stream input) {
       // The stream starts with a varint byte count, and only that many bytes are read as this
       // message. Several messages can therefore follow one another in one stream.
       return CreateBuilder().MergeDelimitedFrom(input).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactIM ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeDelimitedFrom(input, extensionRegistry).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactIM ParseFrom(pb::CodedInputStream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }

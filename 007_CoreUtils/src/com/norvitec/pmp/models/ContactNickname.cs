@@ -56,21 +56,17 @@ namespace com.norvitec.pmp.models {
       private int memoizedSerializedSize = -1;
 
       public static ContactNickname DefaultInstance {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return defaultInstance; }
       }
       
       public override ContactNickname DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return defaultInstance; }
       }
       
       protected override ContactNickname ThisMessage {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       static ContactNickname() {
         // Touching the file descriptor forces the static initialization of the containing
         // Proto.Contact class before this type is used.
@@ -78,43 +74,34 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasId {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasId; }
       }
       public long Id {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return id_; }
       }
       
       public bool HasName {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasName; }
       }
       public string Name {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return name_; }
       }
       
       public bool HasType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasType; }
       }
       public global::com.norvitec.pmp.models.ContactNickname.Types.Type Type {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return type_; }
       }
       
       public bool HasLabel {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return hasLabel; }
       }
       public string Label {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return label_; }
       }
       
       public override bool IsInitialized {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get {
           // No field is required, so any combination of set and unset fields is a complete
           // message.
@@ -122,7 +109,6 @@ namespace com.norvitec.pmp.models {
         }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override void WriteTo(pb::CodedOutputStream output) {
         // Reading the size first fills the memoized value. The written fields below must match the
         // set that SerializedSize counts.
@@ -142,7 +128,6 @@ namespace com.norvitec.pmp.models {
       }
       
       public override int SerializedSize {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get {
           // The cached size is returned as is once computed. An empty message caches 0, which is
           // distinct from the -1 marker.
@@ -170,7 +155,6 @@ namespace com.norvitec.pmp.models {
         }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override int GetHashCode() {
         // Only fields that are set are mixed in, so two messages that are equal under Equals hash
         // the same. An unset field that holds its default counts differently from the same value
@@ -183,7 +167,6 @@ namespace com.norvitec.pmp.models {
         return hash;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override bool Equals(object obj) {
         ContactNickname other = obj as ContactNickname;
         if (other == null) return false;
@@ -196,7 +179,6 @@ namespace com.norvitec.pmp.models {
         return true;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override void PrintTo(global::System.IO.TextWriter writer) {
         PrintField("id", hasId, id_, writer);
         PrintField("name", hasName, name_, writer);
@@ -205,63 +187,49 @@ namespace com.norvitec.pmp.models {
       }
       #region MessageLite methods
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactNickname ParseFrom(pb::ByteString data) {
         // BuildParsed returns the message without checking IsInitialized, which here is always
         // true anyway.
         return CreateBuilder().MergeFrom(data).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactNickname ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
         return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactNickname ParseFrom(byte[] data) {
         return CreateBuilder().MergeFrom(data).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactNickname ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
         return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactNickname ParseFrom(global::System.IO.Stream input) {
         return CreateBuilder().MergeFrom(input).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactNickname ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
         return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactNickname ParseDelimitedFrom(global::System.IO.Stream input) {
         // The input is expected to start with a varint length prefix, and only that many bytes are
         // read as this message.
         return CreateBuilder().MergeDelimitedFrom(input).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactNickname ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
         return CreateBuilder().MergeDelimitedFrom(input, extensionRegistry).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactNickname ParseFrom(pb::CodedInputStream input) {
         return CreateBuilder().MergeFrom(input).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static ContactNickname ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Builder CreateBuilder() {
         return new Builder();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder ToBuilder() {
         return CreateBuilder(this);
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder CreateBuilderForType() {
         return new Builder();
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public static Builder CreateBuilder(ContactNickname prototype) {
         // This copies only the fields that are set on the prototype into a fresh builder.
         return new Builder().MergeFrom(prototype);
@@ -271,22 +239,18 @@ namespace com.norvitec.pmp.models {
       public sealed class Builder : pb::GeneratedBuilderLite<ContactNickname, Builder> {
         private ContactNickname result;
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder() {
           result = new ContactNickname();
         }
         
         protected override Builder ThisBuilder {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return this; }
         }
         
         protected override ContactNickname MessageBeingBuilt {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result; }
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder Clear() {
           // A fresh instance replaces the old one, which leaves a message already returned by
           // BuildPartial untouched, and makes the builder usable again after a build.
@@ -294,7 +258,6 @@ namespace com.norvitec.pmp.models {
           return this;
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder Clone() {
           // The copy takes only the fields that are set. It throws if this builder has already
           // been built, because result is null.
@@ -302,11 +265,9 @@ namespace com.norvitec.pmp.models {
         }
         
         public override ContactNickname DefaultInstanceForType {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return global::com.norvitec.pmp.models.ContactNickname.DefaultInstance; }
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override ContactNickname BuildPartial() {
           // A builder hands out its instance once. After that, result is null and every accessor
           // or setter on this builder would fail until Clear() gives it a new instance.
@@ -320,7 +281,6 @@ namespace com.norvitec.pmp.models {
           return returnMe;
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder MergeFrom(pb::IMessageLite other) {
           if (other is ContactNickname) {
             return MergeFrom((ContactNickname) other);
@@ -330,7 +290,6 @@ namespace com.norvitec.pmp.models {
           }
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder MergeFrom(ContactNickname other) {
           // The shared default has no fields set, so merging it is a no-op. This check compares
           // references only; an empty message that is a different instance still goes through the
@@ -353,12 +312,10 @@ namespace com.norvitec.pmp.models {
           return this;
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder MergeFrom(pb::CodedInputStream input) {
           return MergeFrom(input, pb::ExtensionRegistry.Empty);
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
           // The loop exits only through a return, on a zero tag or an end-group tag. A read that
           // fails throws and leaves the builder partly merged.
@@ -417,22 +374,17 @@ namespace com.norvitec.pmp.models {
         
         #region Properties
         public bool HasId {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasId; }
         }
         public long Id {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.Id; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetId(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetId(long value) {
           result.hasId = true;
           result.id_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearId() {
           // Clearing sets the presence flag back to false, and also resets the value so that Id
           // reads 0 again.
@@ -442,16 +394,12 @@ namespace com.norvitec.pmp.models {
         }
         
         public bool HasName {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasName; }
         }
         public string Name {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.Name; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetName(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetName(string value) {
           // Null is rejected so that name_ never holds null. Hashing and Equals call methods on it
           // without a null check.
@@ -460,7 +408,6 @@ namespace com.norvitec.pmp.models {
           result.name_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearName() {
           result.hasName = false;
           result.name_ = "";
@@ -468,22 +415,17 @@ namespace com.norvitec.pmp.models {
         }
         
         public bool HasType {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasType; }
         }
         public global::com.norvitec.pmp.models.ContactNickname.Types.Type Type {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.Type; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetType(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetType(global::com.norvitec.pmp.models.ContactNickname.Types.Type value) {
           result.hasType = true;
           result.type_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearType() {
           result.hasType = false;
           // The value goes back to the default so an unset Type reads the same as on a fresh
@@ -493,16 +435,12 @@ namespace com.norvitec.pmp.models {
         }
         
         public bool HasLabel {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.HasLabel; }
         }
         public string Label {
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           get { return result.Label; }
-          [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
           set { SetLabel(value); }
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder SetLabel(string value) {
           // The same null rule applies to label_, for the same reason.
           pb::ThrowHelper.ThrowIfNull(value, "value");
@@ -510,7 +448,6 @@ namespace com.norvitec.pmp.models {
           result.label_ = value;
           return this;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Builder ClearLabel() {
           result.hasLabel = false;
           result.label_ = "";

@@ -38,72 +38,58 @@ namespace com.norvitec.pmp.models
         private int memoizedSerializedSize;
 
         public static ContactPhone DefaultInstance {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return defaultInstance; }
         }
 
         public override ContactPhone DefaultInstanceForType {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return defaultInstance; }
         }
 
         protected override ContactPhone ThisMessage {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this; }
         }
 
         public bool HasId {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.hasId; }
         }
 
         public long Id {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.id_; }
         }
 
         public bool HasNumber {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.hasNumber; }
         }
 
         public string Number {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.number_; }
         }
 
         public bool HasType {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.hasType; }
         }
 
         public ContactPhone.Types.Type Type {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.type_; }
         }
 
         public bool HasLabel {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.hasLabel; }
         }
 
         public string Label {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.label_; }
         }
 
         public bool HasIsPrimary {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.hasIsPrimary; }
         }
 
         public int IsPrimary {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { return this.isPrimary_; }
         }
 
         public override bool IsInitialized {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get { 
                 // No field is required, so a message with any or all fields unset still builds and
                 // parses.
@@ -111,7 +97,6 @@ namespace com.norvitec.pmp.models
             }
         }
 
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void WriteTo(pb::CodedOutputStream output) {
             // Reading SerializedSize here fills memoizedSerializedSize before any bytes go out.
             // WriteTo does not use the returned value itself.
@@ -137,7 +122,6 @@ namespace com.norvitec.pmp.models
         }
 
         public override int SerializedSize {
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
                 // -1 means the size has not been computed yet, and only the constructor sets it.
                 // The cached size is never reset, so it stays right only while no field changes
@@ -172,7 +156,6 @@ namespace com.norvitec.pmp.models
             }
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override int GetHashCode() {
             // Only set fields enter the hash. This matches Equals, which ignores the stored value
             // of an unset field. Starting from the type's hash mixes the message type into the
@@ -186,7 +169,6 @@ namespace com.norvitec.pmp.models
             return hash;
         }
 
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override bool Equals(object obj) {
             ContactPhone other = obj as ContactPhone;
             if (other == null)
@@ -207,7 +189,6 @@ namespace com.norvitec.pmp.models
             return true;
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void PrintTo(global::System.IO.TextWriter writer) {
             PrintField("id", hasId, id_, writer);
             PrintField("number", hasNumber, number_, writer);
@@ -221,59 +202,44 @@ namespace com.norvitec.pmp.models
         /// Every parse starts from a fresh builder, so fields absent from the input stay unset and
         /// keep the constructor defaults.
         /// </summary>
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static ContactPhone ParseFrom(pb::ByteString data) {
             return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static ContactPhone ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
             return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static ContactPhone ParseFrom(byte[] data) {
             return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static ContactPhone ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
             return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static ContactPhone ParseFrom(global::System.IO.Stream input) {
             return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static ContactPhone ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
             return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static ContactPhone ParseDelimitedFrom(global::System.IO.Stream input) {
             return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static ContactPhone ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
             return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static ContactPhone ParseFrom(pb::CodedInputStream input) {
             return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static ContactPhone ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
             return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static Builder CreateBuilder() { return new Builder(); }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder ToBuilder() { return CreateBuilder(this); }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override Builder CreateBuilderForType() { return new Builder(); }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static Builder CreateBuilder(ContactPhone prototype) {
           return new Builder().MergeFrom(prototype);
         }
         
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static ContactPhone() {
             // The shared default has every Has flag false and holds the constructor defaults
             // below.
@@ -283,7 +249,6 @@ namespace com.norvitec.pmp.models
             object.ReferenceEquals(global::com.norvitec.pmp.models.Proto.Contact.Descriptor, null);
         }
         
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ContactPhone() {
             // Unset fields read as these values: empty strings, Id 0, IsPrimary 0, and Type
             // CP_HOME rather than the zero value CP_CUSTOM. ClearNumber, ClearType and ClearLabel
@@ -301,21 +266,17 @@ namespace com.norvitec.pmp.models
         public sealed class Builder : global::Google.ProtocolBuffers.GeneratedBuilderLite<ContactPhone, Builder> {
             private ContactPhone result;
             protected override Builder ThisBuilder {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return this; }
             }
             
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public Builder() {
                 result = new ContactPhone();
             }
             
             protected override ContactPhone MessageBeingBuilt {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return result; }
             }
             
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public override Builder Clear() {
                 // Replacing the instance, instead of resetting its fields, also makes the builder
                 // usable again after a build.
@@ -323,7 +284,6 @@ namespace com.norvitec.pmp.models
                 return this;
             }
             
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public override Builder Clone() {
                 // Clone copies through MergeFrom, so only set fields carry over, along with their
                 // Has flags.
@@ -331,11 +291,9 @@ namespace com.norvitec.pmp.models
             }
             
             public override ContactPhone DefaultInstanceForType {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return global::com.norvitec.pmp.models.ContactPhone.DefaultInstance; }
             }
             
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public override ContactPhone BuildPartial() {
                 // Building hands over the instance instead of copying it. result becomes null, so
                 // a second build throws. Getters, setters and Clone also need result and fail
@@ -348,7 +306,6 @@ namespace com.norvitec.pmp.models
                 return returnMe;
             }
             
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public override Builder MergeFrom(pb::IMessageLite other) {
                 // Only a ContactPhone is merged field by field here. Any other message type goes
                 // to the base builder.
@@ -360,7 +317,6 @@ namespace com.norvitec.pmp.models
                 }
             }
             
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public override Builder MergeFrom(ContactPhone other) {
                 // This is only a reference check. A different instance with no fields set also
                 // changes nothing, because every copy below depends on a Has flag. Set fields in
@@ -384,12 +340,10 @@ namespace com.norvitec.pmp.models
                 return this;
             }
             
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public override Builder MergeFrom(pb::CodedInputStream input) {
                 return MergeFrom(input, pb::ExtensionRegistry.Empty);
             }
             
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
                 while (true) {
                     uint tag = input.ReadTag();
@@ -449,22 +403,17 @@ namespace com.norvitec.pmp.models
 
             
             public bool HasId {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return result.HasId; }
             }
             public long Id {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return result.Id; }
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set { SetId(value); }
             }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public Builder SetId(long value) {
                 result.hasId = true;
                 result.id_ = value;
                 return this;
             }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public Builder ClearId() {
                 result.hasId = false;
                 result.id_ = 0L;
@@ -472,16 +421,12 @@ namespace com.norvitec.pmp.models
             }
             
             public bool HasNumber {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return result.HasNumber; }
             }
             public string Number {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return result.Number; }
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set { SetNumber(value); }
             }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public Builder SetNumber(string value) {
                 // Null is refused. To unset the field, call ClearNumber instead.
                 pb::ThrowHelper.ThrowIfNull(value, "value");
@@ -489,7 +434,6 @@ namespace com.norvitec.pmp.models
                 result.number_ = value;
                 return this;
             }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public Builder ClearNumber() {
                 result.hasNumber = false;
                 result.number_ = "";
@@ -497,22 +441,17 @@ namespace com.norvitec.pmp.models
             }
             
             public bool HasType {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return result.HasType; }
             }
             public global::com.norvitec.pmp.models.ContactPhone.Types.Type Type {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return result.Type; }
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set { SetType(value); }
             }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public Builder SetType(global::com.norvitec.pmp.models.ContactPhone.Types.Type value) {
                 result.hasType = true;
                 result.type_ = value;
                 return this;
             }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public Builder ClearType() {
                 result.hasType = false;
                 result.type_ = global::com.norvitec.pmp.models.ContactPhone.Types.Type.CP_HOME;
@@ -520,16 +459,12 @@ namespace com.norvitec.pmp.models
             }
             
             public bool HasLabel {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return result.HasLabel; }
             }
             public string Label {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return result.Label; }
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set { SetLabel(value); }
             }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public Builder SetLabel(string value) {
                 // Null is refused. To unset the field, call ClearLabel instead.
                 pb::ThrowHelper.ThrowIfNull(value, "value");
@@ -537,7 +472,6 @@ namespace com.norvitec.pmp.models
                 result.label_ = value;
                 return this;
             }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public Builder ClearLabel() {
                 result.hasLabel = false;
                 result.label_ = "";
@@ -545,22 +479,17 @@ namespace com.norvitec.pmp.models
             }
             
             public bool HasIsPrimary {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return result.HasIsPrimary; }
             }
             public int IsPrimary {
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 get { return result.IsPrimary; }
-                [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 set { SetIsPrimary(value); }
             }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public Builder SetIsPrimary(int value) {
                 result.hasIsPrimary = true;
                 result.isPrimary_ = value;
                 return this;
             }
-            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public Builder ClearIsPrimary() {
                 result.hasIsPrimary = false;
                 result.isPrimary_ = 0;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using Google.ProtocolBuffers;
 using Google.ProtocolBuffers.Collections;
 using Google.ProtocolBuffers.Descriptors;
@@ -19,7 +18,6 @@ namespace com.norvitec.pmp.models
                 public sealed partial class Builder : GeneratedBuilderLite<Diff, Builder>
                 {
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public override Builder MergeFrom(Diff other) {
                       // Merging the shared empty instance changes nothing, so it returns at once
                       // without checking each field.
@@ -180,14 +178,12 @@ namespace com.norvitec.pmp.models
                     }
 
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public override Builder MergeFrom(pb::CodedInputStream input) {
                       // Parsing with an empty registry means extension fields are not recognised
                       // and go through the unknown-field path.
                       return MergeFrom(input, pb::ExtensionRegistry.Empty);
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
                       // Each tag is the field number shifted left three bits, ORed with the wire
                       // type; for example 90 is field 11 with wire type 2 (length-delimited) and
@@ -476,7 +472,6 @@ namespace com.norvitec.pmp.models
 
 
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder SetId(long value) {
                       // The has-flag is set together with the value so that MergeFrom and
                       // serialization treat a set 0 as present.
@@ -485,7 +480,6 @@ namespace com.norvitec.pmp.models
                       return this;
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder ClearId() {
                       // Clearing resets both the flag and the value to the field default, so Id
                       // reads 0 afterwards and other messages will no longer overwrite with it
@@ -500,29 +494,22 @@ namespace com.norvitec.pmp.models
                     /// setter and merge so far.
                     /// </summary>
                     public bool HasId {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.HasId; }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
                     public long Id {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.Id; }
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       set { SetId(value); }
                     }
                     public bool HasAccountName {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.HasAccountName; }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
                     public string AccountName {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.AccountName; }
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       set { SetAccountName(value); }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder SetAccountName(string value) {
                       // Null is rejected before any state changes, so a failed call leaves the
                       // previous AccountName and its flag as they were.
@@ -532,7 +519,6 @@ namespace com.norvitec.pmp.models
                       return this;
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder ClearAccountName() {
                       result.hasAccountName = false;
                       // After a clear the getter returns an empty string rather than null, and
@@ -541,18 +527,14 @@ namespace com.norvitec.pmp.models
                       return this;
                     }
                     public bool HasAccountType {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.HasAccountType; }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
                     public string AccountType {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.AccountType; }
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       set { SetAccountType(value); }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder SetAccountType(string value) {
                       // Null is rejected before the flag is set, so a failed call changes nothing.
                       pb::ThrowHelper.ThrowIfNull(value, "value");
@@ -561,7 +543,6 @@ namespace com.norvitec.pmp.models
                       return this;
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder ClearAccountType() {
                       result.hasAccountType = false;
                       // AccountType reads as an empty string after clearing, and the has-flag is
@@ -570,18 +551,14 @@ namespace com.norvitec.pmp.models
                       return this;
                     }
                     public bool HasSourceId {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.HasSourceId; }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
                     public string SourceId {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.SourceId; }
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       set { SetSourceId(value); }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder SetSourceId(string value) {
                       // Null is rejected before the flag is set, which keeps the has-flag and the
                       // value consistent.
@@ -591,7 +568,6 @@ namespace com.norvitec.pmp.models
                       return this;
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder ClearSourceId() {
                       result.hasSourceId = false;
                       // SourceId reads as an empty string after clearing, and the has-flag is
@@ -600,18 +576,14 @@ namespace com.norvitec.pmp.models
                       return this;
                     }
                     public bool HasTimesContacted {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.HasTimesContacted; }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
                     public int TimesContacted {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.TimesContacted; }
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       set { SetTimesContacted(value); }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder SetTimesContacted(int value) {
                       // Any int is accepted, including negatives, with no range check.
                       result.hasTimesContacted = true;
@@ -619,7 +591,6 @@ namespace com.norvitec.pmp.models
                       return this;
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder ClearTimesContacted() {
                       // Clearing sets the count back to 0 and marks it absent.
                       result.hasTimesContacted = false;
@@ -627,18 +598,14 @@ namespace com.norvitec.pmp.models
                       return this;
                     }
                     public bool HasLastTimeContacted {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.HasLastTimeContacted; }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
                     public long LastTimeContacted {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.LastTimeContacted; }
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       set { SetLastTimeContacted(value); }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder SetLastTimeContacted(long value) {
                       // The value is stored as given, with no check on its range or unit.
                       result.hasLastTimeContacted = true;
@@ -646,7 +613,6 @@ namespace com.norvitec.pmp.models
                       return this;
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder ClearLastTimeContacted() {
                       // Clearing sets the value back to 0 and marks it absent.
                       result.hasLastTimeContacted = false;
@@ -654,18 +620,14 @@ namespace com.norvitec.pmp.models
                       return this;
                     }
                     public bool HasStarred {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.HasStarred; }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
                     public int Starred {
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       get { return result.Starred; }
-                      [MethodImpl(MethodImplOptions.NoInlining)]
                       set { SetStarred(value); }
                     }
                     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-                    [MethodImpl(MethodImplOptions.NoInlining)]
                     public Builder SetStarred(int value) {
                       // Any int is stored here; the builder does not limit it to a set of flag
                       // values.

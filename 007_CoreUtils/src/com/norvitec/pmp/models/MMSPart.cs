@@ -16,24 +16,20 @@ namespace com.norvitec.pmp.models {
 
     public static MMSPart DefaultInstance {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
 
     public override MMSPart DefaultInstanceForType {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     protected override MMSPart ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static MMSPart() {
       object.ReferenceEquals(global::com.norvitec.pmp.models.Mms.Descriptor, null);
     }
@@ -43,12 +39,10 @@ namespace com.norvitec.pmp.models {
     private long id_;
     public bool HasId {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasId; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public long Id {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return id_; }
     }
     
@@ -57,12 +51,10 @@ namespace com.norvitec.pmp.models {
     private long mid_;
     public bool HasMid {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasMid; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public long Mid {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return mid_; }
     }
     
@@ -71,12 +63,10 @@ namespace com.norvitec.pmp.models {
     private int seq_;
     public bool HasSeq {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasSeq; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public int Seq {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return seq_; }
     }
     
@@ -85,12 +75,10 @@ namespace com.norvitec.pmp.models {
     private string ct_ = "";
     public bool HasCt {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasCt; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public string Ct {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return ct_; }
     }
     
@@ -99,12 +87,10 @@ namespace com.norvitec.pmp.models {
     private string name_ = "";
     public bool HasName {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasName; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public string Name {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return name_; }
     }
     
@@ -113,12 +99,10 @@ namespace com.norvitec.pmp.models {
     private string chset_ = "";
     public bool HasChset {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasChset; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public string Chset {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return chset_; }
     }
     
@@ -127,12 +111,10 @@ namespace com.norvitec.pmp.models {
     private string cd_ = "";
     public bool HasCd {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasCd; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public string Cd {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return cd_; }
     }
     
@@ -141,12 +123,10 @@ namespace com.norvitec.pmp.models {
     private string fn_ = "";
     public bool HasFn {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasFn; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public string Fn {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return fn_; }
     }
     
@@ -155,12 +135,10 @@ namespace com.norvitec.pmp.models {
     private string cid_ = "";
     public bool HasCid {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasCid; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public string Cid {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return cid_; }
     }
     
@@ -169,12 +147,10 @@ namespace com.norvitec.pmp.models {
     private string cl_ = "";
     public bool HasCl {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasCl; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public string Cl {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return cl_; }
     }
     
@@ -183,12 +159,10 @@ namespace com.norvitec.pmp.models {
     private string cttS_ = "";
     public bool HasCttS {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasCttS; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public string CttS {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return cttS_; }
     }
     
@@ -197,12 +171,10 @@ namespace com.norvitec.pmp.models {
     private string cttT_ = "";
     public bool HasCttT {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasCttT; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public string CttT {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return cttT_; }
     }
     
@@ -211,12 +183,10 @@ namespace com.norvitec.pmp.models {
     private string data_ = "";
     public bool HasData {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasData; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public string Data {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return data_; }
     }
     
@@ -225,25 +195,21 @@ namespace com.norvitec.pmp.models {
     private string text_ = "";
     public bool HasText {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasText; }
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public string Text {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return text_; }
     }
     
     public override bool IsInitialized {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return true;
       }
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       int size = SerializedSize;
       if (HasId) {
@@ -293,7 +259,6 @@ namespace com.norvitec.pmp.models {
     private int memoizedSerializedSize = -1;
     public override int SerializedSize {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -347,7 +312,6 @@ namespace com.norvitec.pmp.models {
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       int hash = GetType().GetHashCode();
       if (hasId) hash ^= id_.GetHashCode();
@@ -368,7 +332,6 @@ namespace com.norvitec.pmp.models {
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       MMSPart other = obj as MMSPart;
       if (other == null) {
@@ -393,7 +356,6 @@ namespace com.norvitec.pmp.models {
     }
     
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       PrintField("id", hasId, id_, writer);
       PrintField("mid", hasMid, mid_, writer);
@@ -413,52 +375,42 @@ namespace com.norvitec.pmp.models {
     
     #region MergeFrom(Stream) and MergeDelimitedFrom(Stream) implementation
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static MMSPart ParseFrom(pb::ByteString data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static MMSPart ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static MMSPart ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static MMSPart ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static MMSPart ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static MMSPart ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static MMSPart ParseDelimitedFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static MMSPart ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static MMSPart ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static MMSPart ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
@@ -466,16 +418,12 @@ namespace com.norvitec.pmp.models {
     
     #region Builder
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(MMSPart prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -485,42 +433,35 @@ namespace com.norvitec.pmp.models {
     public sealed class Builder : pb::GeneratedBuilderLite<MMSPart, Builder> {
       private MMSPart result;
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new MMSPart();
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       protected override MMSPart MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         result = new MMSPart();
         return this;
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         return new Builder().MergeFrom(result);
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       protected override Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
       
       public override MMSPart DefaultInstanceForType {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.MMSPart.DefaultInstance; }
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override MMSPart BuildPartial() {
         if (result == null) {
           throw new global::System.InvalidOperationException("build() has already been called on this Builder");
@@ -531,7 +472,6 @@ namespace com.norvitec.pmp.models {
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         if (other is MMSPart) {
           return MergeFrom((MMSPart) other);
@@ -542,7 +482,6 @@ namespace com.norvitec.pmp.models {
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(MMSPart other) {
         if (other == global::com.norvitec.pmp.models.MMSPart.DefaultInstance) return this;
         if (other.HasId) {
@@ -591,13 +530,11 @@ namespace com.norvitec.pmp.models {
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           uint tag = input.ReadTag();
@@ -675,25 +612,20 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasId {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasId; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public long Id {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Id; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetId(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetId(long value) {
         result.hasId = true;
         result.id_ = value;
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearId() {
         result.hasId = false;
         result.id_ = 0L;
@@ -702,25 +634,20 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasMid {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasMid; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public long Mid {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Mid; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetMid(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetMid(long value) {
         result.hasMid = true;
         result.mid_ = value;
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearMid() {
         result.hasMid = false;
         result.mid_ = 0L;
@@ -729,25 +656,20 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasSeq {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasSeq; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public int Seq {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Seq; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetSeq(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetSeq(int value) {
         result.hasSeq = true;
         result.seq_ = value;
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearSeq() {
         result.hasSeq = false;
         result.seq_ = 0;
@@ -756,18 +678,14 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasCt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasCt; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public string Ct {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Ct; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetCt(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetCt(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasCt = true;
@@ -775,7 +693,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearCt() {
         result.hasCt = false;
         result.ct_ = "";
@@ -784,18 +701,14 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasName {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasName; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public string Name {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Name; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetName(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetName(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasName = true;
@@ -803,7 +716,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearName() {
         result.hasName = false;
         result.name_ = "";
@@ -812,18 +724,14 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasChset {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasChset; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public string Chset {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Chset; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetChset(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetChset(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasChset = true;
@@ -831,7 +739,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearChset() {
         result.hasChset = false;
         result.chset_ = "";
@@ -840,18 +747,14 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasCd {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasCd; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public string Cd {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Cd; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetCd(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetCd(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasCd = true;
@@ -859,7 +762,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearCd() {
         result.hasCd = false;
         result.cd_ = "";
@@ -868,18 +770,14 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasFn {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasFn; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public string Fn {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Fn; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetFn(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetFn(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasFn = true;
@@ -887,7 +785,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearFn() {
         result.hasFn = false;
         result.fn_ = "";
@@ -896,18 +793,14 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasCid {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasCid; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public string Cid {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Cid; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetCid(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetCid(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasCid = true;
@@ -915,7 +808,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearCid() {
         result.hasCid = false;
         result.cid_ = "";
@@ -924,18 +816,14 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasCl {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasCl; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public string Cl {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Cl; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetCl(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetCl(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasCl = true;
@@ -943,7 +831,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearCl() {
         result.hasCl = false;
         result.cl_ = "";
@@ -952,18 +839,14 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasCttS {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasCttS; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public string CttS {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.CttS; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetCttS(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetCttS(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasCttS = true;
@@ -971,7 +854,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearCttS() {
         result.hasCttS = false;
         result.cttS_ = "";
@@ -980,18 +862,14 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasCttT {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasCttT; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public string CttT {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.CttT; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetCttT(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetCttT(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasCttT = true;
@@ -999,7 +877,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearCttT() {
         result.hasCttT = false;
         result.cttT_ = "";
@@ -1008,18 +885,14 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasData {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasData; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public string Data {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Data; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetData(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetData(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasData = true;
@@ -1027,7 +900,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearData() {
         result.hasData = false;
         result.data_ = "";
@@ -1036,18 +908,14 @@ namespace com.norvitec.pmp.models {
       
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public bool HasText {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasText; }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public string Text {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Text; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetText(value); }
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetText(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasText = true;
@@ -1055,7 +923,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearText() {
         result.hasText = false;
         result.text_ = "";

@@ -6,7 +6,6 @@ using scg = global::System.Collections.Generic;
 
 namespace com.norvitec.pmp.models {
   public sealed class MediaVideos : pb::GeneratedMessageLite<MediaVideos, MediaVideos.Builder> {
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public MediaVideos() {
       video_ = new pb::Collections.PopsicleList<global::com.norvitec.pmp.models.MediaVideo>();
       // -1 marks the serialized size as not yet computed. A real size is never negative, so the
@@ -23,21 +22,21 @@ namespace com.norvitec.pmp.models {
     private pb::Collections.PopsicleList<global::com.norvitec.pmp.models.MediaVideo> video_;
     private int memoizedSerializedSize;
     public static MediaVideos DefaultInstance {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return defaultInstance; }
     }
     
     public override MediaVideos DefaultInstanceForType {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return defaultInstance; }
     }
     
     protected override MediaVideos ThisMessage {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return this; }
     }
     
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     static MediaVideos() {
       // Reading a static member of another generated class forces that class's static initializer
       // to run before this type is used. The result of the comparison is discarded on purpose.
@@ -45,20 +44,20 @@ namespace com.norvitec.pmp.models {
     }
     
     public scg::IList<global::com.norvitec.pmp.models.MediaVideo> VideoList {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return video_; }
     }
     public int VideoCount {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return video_.Count; }
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public global::com.norvitec.pmp.models.MediaVideo GetVideo(int index) {
       return video_[index];
     }
     
     public override bool IsInitialized {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get {
         // The message has no required fields, so any instance, including an empty one, counts as
         // initialized.
@@ -66,7 +65,7 @@ namespace com.norvitec.pmp.models {
       }
     }
     
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override void WriteTo(pb::CodedOutputStream output) {
       // Reading SerializedSize here computes and caches the size before any element is written.
       int size = SerializedSize;
@@ -78,7 +77,7 @@ namespace com.norvitec.pmp.models {
     }
     
     public override int SerializedSize {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get {
         // The cached size is never reset. It stays correct because BuildPartial makes the list
         // read-only, so the element count cannot change after the message is built.
@@ -95,7 +94,7 @@ namespace com.norvitec.pmp.models {
         return size;
       }
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override int GetHashCode() {
       // XOR makes the hash ignore element order, and two equal elements cancel each other out.
       // This stays consistent with Equals, which is order-sensitive and stricter, because equal
@@ -104,7 +103,7 @@ namespace com.norvitec.pmp.models {
       foreach(var element in video_) hash ^= element.GetHashCode();
       return hash;
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override bool Equals(object obj) {
       MediaVideos other = obj as MediaVideos;
       if (other == null) return false;
@@ -118,7 +117,7 @@ namespace com.norvitec.pmp.models {
       return true;
     }
     
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       // The list is printed under the field name "video".
       PrintField("video", video_, writer);
@@ -126,59 +125,59 @@ namespace com.norvitec.pmp.models {
     
     
     #region Static Methods
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static MediaVideos ParseFrom(pb::ByteString data) {
       // Each ParseFrom overload starts from a fresh builder and finishes with BuildParsed. A parse
       // therefore never shares state with another message.
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static MediaVideos ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static MediaVideos ParseFrom(byte[] data) {
       return CreateBuilder().MergeFrom(data).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static MediaVideos ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(data, extensionRegistry).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static MediaVideos ParseFrom(global::System.IO.Stream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static MediaVideos ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static MediaVideos ParseDelimitedFrom(global::System.IO.Stream input) {
       // The delimited form reads a length prefix first, so several messages can be read one after
       // another from the same stream.
       return CreateBuilder().MergeDelimitedFrom(input).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static MediaVideos ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeDelimitedFrom(input, extensionRegistry).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static MediaVideos ParseFrom(pb::CodedInputStream input) {
       return CreateBuilder().MergeFrom(input).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static MediaVideos ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return CreateBuilder().MergeFrom(input, extensionRegistry).BuildParsed();
     }
     #endregion
     
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static Builder CreateBuilder() { return new Builder(); }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static Builder CreateBuilder(MediaVideos prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -188,21 +187,21 @@ namespace com.norvitec.pmp.models {
       private MediaVideos result;
       
       protected override Builder ThisBuilder {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return this; }
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder() {
         result = new MediaVideos();
       }
       
       protected override MediaVideos MessageBeingBuilt {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result; }
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder Clear() {
         // Clearing swaps in a fresh message rather than emptying the list. This also lets a
         // builder be used again after BuildPartial.
@@ -210,7 +209,7 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder Clone() {
         // The clone gets its own list containing the same elements, so later adds or removes on
         // either builder do not affect the other.
@@ -218,11 +217,11 @@ namespace com.norvitec.pmp.models {
       }
       
       public override MediaVideos DefaultInstanceForType {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return global::com.norvitec.pmp.models.MediaVideos.DefaultInstance; }
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override MediaVideos BuildPartial() {
         // A null result means this builder has already produced its message. Each builder yields
         // exactly one message.
@@ -238,7 +237,7 @@ namespace com.norvitec.pmp.models {
         return returnMe;
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(pb::IMessageLite other) {
         // A message of this exact type takes the typed path. Any other message goes to the base
         // implementation.
@@ -250,7 +249,7 @@ namespace com.norvitec.pmp.models {
         }
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(MediaVideos other) {
         // This is a reference comparison with the shared empty instance. Merging it would add
         // nothing, so it returns early.
@@ -263,13 +262,13 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         // Without a registry, parsing uses the empty one, so no extension fields are recognised.
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           uint tag = input.ReadTag();
@@ -312,18 +311,18 @@ namespace com.norvitec.pmp.models {
       /// the result.
       /// </summary>
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.MediaVideo> VideoList {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.video_; }
       }
       public int VideoCount {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.VideoCount; }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.models.MediaVideo GetVideo(int index) {
         return result.GetVideo(index);
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetVideo(int index, global::com.norvitec.pmp.models.MediaVideo value) {
         // Null elements are rejected here so that serialization and Equals never meet a null
         // entry.
@@ -331,7 +330,7 @@ namespace com.norvitec.pmp.models {
         result.video_[index] = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetVideo(int index, global::com.norvitec.pmp.models.MediaVideo.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // The builder passed in is built at the point of the call. Later changes to it are not
@@ -339,26 +338,26 @@ namespace com.norvitec.pmp.models {
         result.video_[index] = builderForValue.Build();
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddVideo(global::com.norvitec.pmp.models.MediaVideo value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.video_.Add(value);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddVideo(global::com.norvitec.pmp.models.MediaVideo.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // The element is built from the builder when it is added.
         result.video_.Add(builderForValue.Build());
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddRangeVideo(scg::IEnumerable<global::com.norvitec.pmp.models.MediaVideo> values) {
         // The base helper appends every value in enumeration order.
         base.AddRange(values, result.video_);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearVideo() {
         result.video_.Clear();
         return this;
@@ -374,7 +373,6 @@ namespace com.norvitec.pmp.models {
 namespace com.norvitec.pmp {
   public static class ProtocolV1 {
     #region Lite extension registration
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static void RegisterAllExtensions(pb::ExtensionRegistry registry) {
     }
     #endregion

@@ -10,38 +10,28 @@ namespace com.norvitec.pmp.models {
       SMS, SMS.Builder> {
     private static readonly SMS defaultInstance;
     public static SMS DefaultInstance {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return defaultInstance;
       }
     }
 
     public override SMS DefaultInstanceForType {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return defaultInstance;
       }
     }
     protected override SMS ThisMessage {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return this;
       }
     }
     public bool HasId {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasId;
       }
     }
     private bool hasId;
     public long Id {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return id_;
       }
@@ -54,16 +44,12 @@ namespace com.norvitec.pmp.models {
     public const int IdFieldNumber = 1;
     private long id_;
     public bool HasThreadId {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasThreadId;
       }
     }
     private bool hasThreadId;
     public long ThreadId {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return threadId_;
       }
@@ -71,16 +57,12 @@ namespace com.norvitec.pmp.models {
     public const int ThreadIdFieldNumber = 2;
     private long threadId_;
     public bool HasAddress {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasAddress;
       }
     }
     private bool hasAddress;
     public string Address {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return address_;
       }
@@ -93,16 +75,12 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     private string address_ = "";
     public bool HasDate {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasDate;
       }
     }
     private bool hasDate;
     public long Date {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return date_;
       }
@@ -110,16 +88,12 @@ namespace com.norvitec.pmp.models {
     public const int DateFieldNumber = 4;
     private long date_;
     public bool HasProtocol {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasProtocol;
       }
     }
     private bool hasProtocol;
     public int Protocol {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return protocol_;
       }
@@ -127,16 +101,12 @@ namespace com.norvitec.pmp.models {
     public const int ProtocolFieldNumber = 5;
     private int protocol_;
     public bool HasRead {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasRead;
       }
     }
     private bool hasRead;
     public int Read {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return read_;
       }
@@ -144,16 +114,12 @@ namespace com.norvitec.pmp.models {
     public const int ReadFieldNumber = 6;
     private int read_;
     public bool HasStatus {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasStatus;
       }
     }
     private bool hasStatus;
     public int Status {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return status_;
       }
@@ -161,16 +127,12 @@ namespace com.norvitec.pmp.models {
     public const int StatusFieldNumber = 7;
     private int status_;
     public bool HasType {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasType;
       }
     }
     private bool hasType;
     public int Type {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return type_;
       }
@@ -178,16 +140,12 @@ namespace com.norvitec.pmp.models {
     public const int TypeFieldNumber = 8;
     private int type_;
     public bool HasSubject {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasSubject;
       }
     }
     private bool hasSubject;
     public string Subject {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return subject_;
       }
@@ -195,16 +153,12 @@ namespace com.norvitec.pmp.models {
     public const int SubjectFieldNumber = 9;
     private string subject_ = "";
     public bool HasBody {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasBody;
       }
     }
     private bool hasBody;
     public string Body {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return body_;
       }
@@ -212,16 +166,12 @@ namespace com.norvitec.pmp.models {
     public const int BodyFieldNumber = 10;
     private string body_ = "";
     public bool HasServiceCenter {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return hasServiceCenter;
       }
     }
     private bool hasServiceCenter;
     public string ServiceCenter {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return serviceCenter_;
       }
@@ -233,15 +183,11 @@ namespace com.norvitec.pmp.models {
     /// missing field.
     /// </summary>
     public override bool IsInitialized {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return true;
       }
     }
     
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       int size = SerializedSize;
       // Fields are written in ascending field number, and only when their presence flag is set.
@@ -289,8 +235,6 @@ namespace com.norvitec.pmp.models {
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize {
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -339,8 +283,6 @@ namespace com.norvitec.pmp.models {
       }
     }
     
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // The hash starts from the type's hash and folds in only present fields, matching the rule
       // in Equals. Equal messages have the same flags and values and therefore the same hash.
@@ -359,8 +301,6 @@ namespace com.norvitec.pmp.models {
       return hash;
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       SMS other = obj as SMS;
       if (other == null) return false;
@@ -391,8 +331,6 @@ namespace com.norvitec.pmp.models {
       return true;
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       PrintField("id", hasId, id_, writer);
       PrintField("thread_id", hasThreadId, threadId_, writer);
@@ -407,78 +345,50 @@ namespace com.norvitec.pmp.models {
       PrintField("service_center", hasServiceCenter, serviceCenter_, writer);
     }
     #region MergeFrom various formats
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMS ParseFrom(pb::ByteString data) {
       // The fresh builder starts with nothing set, so fields absent from the input stay unset in
       // the result.
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMS ParseFrom(pb::ByteString data,
         pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMS ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMS ParseFrom(byte[] data,
         pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMS ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMS ParseFrom(global::System.IO.Stream input,
         pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMS ParseDelimitedFrom(global::System.IO.Stream input) {
       // Reads a varint length prefix and then that many bytes, so several messages can follow one
       // another on one stream.
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMS ParseDelimitedFrom(global::System.IO.Stream input,
         pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMS ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMS ParseFrom(pb::CodedInputStream input,
         pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
     #endregion
     
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [System.Runtime.CompilerServices.MethodImpl(
-        System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(SMS prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -502,44 +412,30 @@ namespace com.norvitec.pmp.models {
         SMS, Builder> {
       private SMS result;
       protected override Builder ThisBuilder {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new SMS();
       }
       protected override SMS MessageBeingBuilt {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         // Replacing the instance rather than resetting each field also makes the builder usable
         // again after a build.
         result = new SMS();
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         // Copies the present fields into a new builder, so later changes to either builder do not
         // reach the other. It reads result, so it fails after a build.
         return new Builder().MergeFrom(result);
       }
       public override SMS DefaultInstanceForType {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.SMS.DefaultInstance; }
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override SMS BuildPartial() {
         // result is null only after a build. From then on, getters and setters also dereference
         // null until Clear assigns a new instance.
@@ -553,8 +449,6 @@ namespace com.norvitec.pmp.models {
         return returnMe;
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         // Only an SMS takes the field-by-field path below; any other message type goes to the base
         // class merge.
@@ -566,8 +460,6 @@ namespace com.norvitec.pmp.models {
         }
       }
 
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(SMS other) {
         // Merging the default instance would copy nothing, so it returns at once. A null argument
         // passes this check and throws at the first presence test.
@@ -609,14 +501,10 @@ namespace com.norvitec.pmp.models {
         }
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         // The loop exits only through the returns below.
         while (true) {
@@ -692,20 +580,12 @@ namespace com.norvitec.pmp.models {
       
       
       public bool HasId {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasId; }
       }
       public long Id {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Id; }
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetId(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetId(long value) {
         // The flag is set even when value is 0. The field is then still written, hashed and
         // compared as present; the other setters behave the same way.
@@ -713,8 +593,6 @@ namespace com.norvitec.pmp.models {
         result.id_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearId() {
         // Clearing restores the default and drops the flag. The field is then omitted from the
         // output, and Equals treats it as never set.
@@ -724,27 +602,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasThreadId {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasThreadId; }
       }
       public long ThreadId {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.ThreadId; }
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetThreadId(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetThreadId(long value) {
         result.hasThreadId = true;
         result.threadId_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearThreadId() {
         result.hasThreadId = false;
         result.threadId_ = 0L;
@@ -752,20 +620,12 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasAddress {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasAddress; }
       }
       public string Address {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Address; }
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetAddress(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetAddress(string value) {
         // Null is rejected before the flag or value changes, so a failed call leaves the field as
         // it was. Absence is expressed with ClearAddress instead.
@@ -774,8 +634,6 @@ namespace com.norvitec.pmp.models {
         result.address_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearAddress() {
         result.hasAddress = false;
         result.address_ = "";
@@ -783,27 +641,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasDate {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasDate; }
       }
       public long Date {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Date; }
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetDate(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetDate(long value) {
         result.hasDate = true;
         result.date_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearDate() {
         result.hasDate = false;
         result.date_ = 0L;
@@ -811,27 +659,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasProtocol {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasProtocol; }
       }
       public int Protocol {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Protocol; }
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetProtocol(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetProtocol(int value) {
         result.hasProtocol = true;
         result.protocol_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearProtocol() {
         result.hasProtocol = false;
         result.protocol_ = 0;
@@ -839,27 +677,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasRead {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasRead; }
       }
       public int Read {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Read; }
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetRead(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetRead(int value) {
         result.hasRead = true;
         result.read_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearRead() {
         result.hasRead = false;
         result.read_ = 0;
@@ -867,27 +695,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasStatus {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasStatus; }
       }
       public int Status {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Status; }
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetStatus(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetStatus(int value) {
         result.hasStatus = true;
         result.status_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearStatus() {
         result.hasStatus = false;
         result.status_ = 0;
@@ -895,27 +713,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasType {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasType; }
       }
       public int Type {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Type; }
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetType(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetType(int value) {
         result.hasType = true;
         result.type_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearType() {
         result.hasType = false;
         result.type_ = 0;
@@ -923,28 +731,18 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasSubject {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasSubject; }
       }
       public string Subject {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Subject; }
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetSubject(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetSubject(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasSubject = true;
         result.subject_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearSubject() {
         result.hasSubject = false;
         result.subject_ = "";
@@ -952,28 +750,18 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasBody {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasBody; }
       }
       public string Body {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Body; }
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetBody(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetBody(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasBody = true;
         result.body_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearBody() {
         result.hasBody = false;
         result.body_ = "";
@@ -981,28 +769,18 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasServiceCenter {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasServiceCenter; }
       }
       public string ServiceCenter {
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.ServiceCenter; }
-        [System.Runtime.CompilerServices.MethodImpl(
-            System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetServiceCenter(value); }
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetServiceCenter(string value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.hasServiceCenter = true;
         result.serviceCenter_ = value;
         return this;
       }
-      [System.Runtime.CompilerServices.MethodImpl(
-          System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearServiceCenter() {
         result.hasServiceCenter = false;
         result.serviceCenter_ = "";

@@ -7,7 +7,6 @@ using scg = global::System.Collections.Generic;
 namespace com.norvitec.pmp.models {
   #region Messages
   public sealed class SMSs : pb::GeneratedMessageLite<SMSs, SMSs.Builder> {
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public SMSs() { }
     /// <summary>
     /// The shared empty instance is built once with no entries. Comparing against it by reference
@@ -20,15 +19,12 @@ namespace com.norvitec.pmp.models {
     private int memoizedSerializedSize = -1;
 
     public static SMSs DefaultInstance {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     public override SMSs DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     protected override SMSs ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
@@ -37,27 +33,22 @@ namespace com.norvitec.pmp.models {
     /// change it.
     /// </summary>
     public scg::IList<global::com.norvitec.pmp.models.SMS> SmsList {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return sms_; }
     }
     public int SmsCount {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return sms_.Count; }
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public global::com.norvitec.pmp.models.SMS GetSms(int index) {
       // An index outside 0..SmsCount-1 throws from the list indexer.
       return sms_[index];
     }
     
     public override bool IsInitialized {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         return true;
       }
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       // Reading SerializedSize here fills the cache before writing.
       int size = SerializedSize;
@@ -67,7 +58,6 @@ namespace com.norvitec.pmp.models {
     }
     
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         // -1 means the size has not been computed yet. A cached value stays correct only while the
         // list no longer changes, which BuildPartial ensures by making it read-only.
@@ -85,7 +75,6 @@ namespace com.norvitec.pmp.models {
       }
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // XOR makes the hash independent of entry order, while Equals compares in order. Equal lists
       // always hash alike, but reordered lists also collide.
@@ -95,7 +84,6 @@ namespace com.norvitec.pmp.models {
       return hash;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       // Returns false for null or any other type. Entries are compared pairwise, so the same
       // messages in a different order are not equal.
@@ -107,59 +95,44 @@ namespace com.norvitec.pmp.models {
       return true;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       PrintField("sms", sms_, writer);
     }
 
     #region Static Methods
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMSs ParseFrom(pb::ByteString data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMSs ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMSs ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMSs ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMSs ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMSs ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMSs ParseDelimitedFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMSs ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMSs ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static SMSs ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(SMSs prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -169,27 +142,22 @@ namespace com.norvitec.pmp.models {
       private SMSs result;
 
       protected override Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {
         result = new SMSs();
       }
       
       protected override SMSs MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         // Replaces the message under construction instead of clearing it, so a message already
         // returned by BuildPartial is left untouched.
         result = new SMSs();
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         // The copy starts from a new builder and merges the current entries, so later edits to
         // either builder do not affect the other.
@@ -197,7 +165,6 @@ namespace com.norvitec.pmp.models {
       }
       
       public override SMSs DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.SMSs.DefaultInstance; }
       }
       
@@ -205,7 +172,6 @@ namespace com.norvitec.pmp.models {
       /// Freezes the list and gives away the message, then nulls result so this builder can no
       /// longer change it. Any later Build, BuildPartial or setter on this builder fails.
       /// </summary>
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override SMSs BuildPartial() {
         if (result == null) {
           throw new global::System.InvalidOperationException("build() has already been called on this Builder");
@@ -218,7 +184,6 @@ namespace com.norvitec.pmp.models {
         return returnMe;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         // A different message type is passed to the base merge instead of being cast here.
         if (other is SMSs) {
@@ -229,7 +194,6 @@ namespace com.norvitec.pmp.models {
         }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(SMSs other) {
         // Merging the shared empty instance adds nothing, so it returns early.
         if (other == global::com.norvitec.pmp.models.SMSs.DefaultInstance) return this;
@@ -241,12 +205,10 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           // A tag of 0 marks the end of the input. An end-group tag means this message was read as
@@ -286,18 +248,14 @@ namespace com.norvitec.pmp.models {
       /// into that message.
       /// </summary>
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.SMS> SmsList {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.sms_; }
       }
       public int SmsCount {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.SmsCount; }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public global::com.norvitec.pmp.models.SMS GetSms(int index) {
         return result.GetSms(index);
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetSms(int index, global::com.norvitec.pmp.models.SMS value) {
         // Null entries are rejected up front, because WriteTo and SerializedSize would fail on
         // them later.
@@ -305,39 +263,33 @@ namespace com.norvitec.pmp.models {
         result.sms_[index] = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetSms(int index, global::com.norvitec.pmp.models.SMS.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // Build runs on the given builder, so that builder cannot be reused afterwards.
         result.sms_[index] = builderForValue.Build();
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddSms(global::com.norvitec.pmp.models.SMS value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.sms_.Add(value);
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddSms(global::com.norvitec.pmp.models.SMS.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         result.sms_.Add(builderForValue.Build());
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder AddRangeSms(scg::IEnumerable<global::com.norvitec.pmp.models.SMS> values) {
         // AddRange is applied to the list of the message under construction, and what it does with
         // a null inside values is left to the base class.
         base.AddRange(values, result.sms_);
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearSms() {
         result.sms_.Clear();
         return this;
       }
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static SMSs() {
       // Reading Sms.Descriptor forces that type's static initializer to run before SMSs is used.
       // The comparison result is discarded on purpose.

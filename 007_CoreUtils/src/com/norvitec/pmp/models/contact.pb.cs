@@ -34,53 +34,42 @@ namespace com.norvitec.pmp.models {
     private int memoizedSerializedSize = -1;
     
     public static ContactRelation DefaultInstance {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     public override ContactRelation DefaultInstanceForType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return defaultInstance; }
     }
     
     protected override ContactRelation ThisMessage {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return this; }
     }
     
     public bool HasId {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasId; }
     }
     public long Id {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return id_; }
     }
     
     public bool HasName {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasName; }
     }
     public string Name {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return name_; }
     }
     
     public bool HasType {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasType; }
     }
     public global::com.norvitec.pmp.models.ContactRelation.Types.Type Type {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return type_; }
     }
     
     public bool HasLabel {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return hasLabel; }
     }
     public string Label {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return label_; }
     }
     
@@ -88,11 +77,9 @@ namespace com.norvitec.pmp.models {
     /// There are no required fields, so every instance is complete, even one with no fields set.
     /// </summary>
     public override bool IsInitialized {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get { return true; }
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WriteTo(pb::CodedOutputStream output) {
       // Reading SerializedSize fills the size cache before writing starts. The fields are written
       // in field-number order, and a field is written only when its Has flag is set, even if it
@@ -113,7 +100,6 @@ namespace com.norvitec.pmp.models {
     }
     
     public override int SerializedSize {
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       get {
         // The cached size of -1 means not yet computed. The cache is never reset, which is correct
         // only because a message no longer changes once its builder has released it.
@@ -138,7 +124,6 @@ namespace com.norvitec.pmp.models {
       }
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode() {
       // The hash mixes in only fields whose Has flag is set, which matches Equals. A field set
       // explicitly to its default value, such as Name = "", still changes both the hash and
@@ -151,7 +136,6 @@ namespace com.norvitec.pmp.models {
       return hash;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj) {
       ContactRelation other = obj as ContactRelation;
       if (other == null) return false;
@@ -164,7 +148,6 @@ namespace com.norvitec.pmp.models {
       return true;
     }
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void PrintTo(global::System.IO.TextWriter writer) {
       // Fields are printed only when their Has flag is set, in field-number order.
       PrintField("id", hasId, id_, writer);
@@ -174,57 +157,43 @@ namespace com.norvitec.pmp.models {
     }
     #region MessageLite methods
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactRelation ParseFrom(pb::ByteString data) {
       // BuildParsed is used after parsing. IsInitialized is always true here, since this message
       // has no required fields.
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactRelation ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactRelation ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactRelation ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactRelation ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactRelation ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactRelation ParseDelimitedFrom(global::System.IO.Stream input) {
       // A delimited message is preceded by its length, so several messages can be read one after
       // another from the same stream.
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactRelation ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactRelation ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static ContactRelation ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder ToBuilder() { return CreateBuilder(this); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override Builder CreateBuilderForType() { return new Builder(); }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static Builder CreateBuilder(ContactRelation prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -234,18 +203,14 @@ namespace com.norvitec.pmp.models {
       private ContactRelation result = new ContactRelation();
       
       protected override Builder ThisBuilder {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return this; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder() {}
       protected override ContactRelation MessageBeingBuilt {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clear() {
         // Clear starts a fresh instance, and is the only way to reuse a builder after
         // BuildPartial.
@@ -253,7 +218,6 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder Clone() {
         // Clone copies only the fields that are present. It relies on result not being null, so it
         // is usable only before build.
@@ -261,11 +225,9 @@ namespace com.norvitec.pmp.models {
       }
       
       public override ContactRelation DefaultInstanceForType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return global::com.norvitec.pmp.models.ContactRelation.DefaultInstance; }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override ContactRelation BuildPartial() {
         // This check makes a second build fail. Setters and MergeFrom do not check for null, so
         // they fail on result instead.
@@ -280,7 +242,6 @@ namespace com.norvitec.pmp.models {
         return returnMe;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::IMessageLite other) {
         if (other is ContactRelation) {
           return MergeFrom((ContactRelation) other);
@@ -290,7 +251,6 @@ namespace com.norvitec.pmp.models {
         }
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(ContactRelation other) {
         // Merging the shared default instance has no effect, so the field-by-field copy is skipped
         // for it. Any other instance whose Has flags are all false also changes nothing.
@@ -312,12 +272,10 @@ namespace com.norvitec.pmp.models {
         return this;
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           // Tag = (field number << 3) | wire type. Example: field 1 varint is (1<<3)|0 = 8, field
@@ -370,22 +328,17 @@ namespace com.norvitec.pmp.models {
       
       
       public bool HasId {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasId; }
       }
       public long Id {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Id; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetId(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetId(long value) {
         result.hasId = true;
         result.id_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearId() {
         result.hasId = false;
         // Resetting id_ to 0 keeps the field matching a fresh instance, even though Equals and
@@ -395,16 +348,12 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasName {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasName; }
       }
       public string Name {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Name; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetName(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetName(string value) {
         // A null value is rejected before any flag is set, so a failed call leaves the builder
         // unchanged.
@@ -413,7 +362,6 @@ namespace com.norvitec.pmp.models {
         result.name_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearName() {
         result.hasName = false;
         result.name_ = "";
@@ -421,22 +369,17 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasType {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasType; }
       }
       public global::com.norvitec.pmp.models.ContactRelation.Types.Type Type {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Type; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetType(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetType(global::com.norvitec.pmp.models.ContactRelation.Types.Type value) {
         result.hasType = true;
         result.type_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearType() {
         result.hasType = false;
         // Clearing restores the same defaults the field initialisers use, so a cleared field
@@ -446,16 +389,12 @@ namespace com.norvitec.pmp.models {
       }
       
       public bool HasLabel {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.HasLabel; }
       }
       public string Label {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get { return result.Label; }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set { SetLabel(value); }
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder SetLabel(string value) {
         // As with SetName, a null value is rejected before hasLabel is touched.
         pb::ThrowHelper.ThrowIfNull(value, "value");
@@ -463,14 +402,12 @@ namespace com.norvitec.pmp.models {
         result.label_ = value;
         return this;
       }
-      [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public Builder ClearLabel() {
         result.hasLabel = false;
         result.label_ = "";
         return this;
       }
     }
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static ContactRelation() {
       // Touching the file descriptor makes the descriptor class's static initialiser run before
       // this type is used. The comparison result itself is discarded.

@@ -9,7 +9,6 @@ namespace com.norvitec.pmp.models {
   /// overloads.
   /// </summary>
   public sealed class CallLogs : pb::GeneratedMessageLite<CallLogs, CallLogs.Builder> {
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public CallLogs() {}
     public const int CallLogFieldNumber = 1;
     /// <summary>
@@ -24,17 +23,17 @@ namespace com.norvitec.pmp.models {
     private int memoizedSerializedSize = -1;
     
     public static CallLogs DefaultInstance {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return defaultInstance; }
     }
     
     public override CallLogs DefaultInstanceForType {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return defaultInstance; }
     }
     
     protected override CallLogs ThisMessage {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return this; }
     }
     
@@ -43,14 +42,14 @@ namespace com.norvitec.pmp.models {
     /// read-only.
     /// </summary>
     public scg::IList<global::com.norvitec.pmp.models.CallLog> CallLogList {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return callLog_; }
     }
     public int CallLogCount {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get { return callLog_.Count; }
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public global::com.norvitec.pmp.models.CallLog GetCallLog(int index) {
       // An index outside 0..CallLogCount-1 throws from the list.
       return callLog_[index];
@@ -61,13 +60,13 @@ namespace com.norvitec.pmp.models {
     /// examined here.
     /// </summary>
     public override bool IsInitialized {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get {
         return true;
       }
     }
     
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override void WriteTo(pb::CodedOutputStream output) {
       // The records are written in list order as field 1, one length-delimited entry each. An
       // empty list writes nothing.
@@ -78,7 +77,7 @@ namespace com.norvitec.pmp.models {
     }
     
     public override int SerializedSize {
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       get {
         // The cached size is only safe because a built message's list is read-only. -1 means it
         // has not been computed yet. An empty list caches 0.
@@ -123,27 +122,27 @@ namespace com.norvitec.pmp.models {
     /// Each ParseFrom overload starts from a fresh builder, so the result holds only the records
     /// found in the input.
     /// </summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static CallLogs ParseFrom(pb::ByteString data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static CallLogs ParseFrom(pb::ByteString data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static CallLogs ParseFrom(byte[] data) {
       return ((Builder) CreateBuilder().MergeFrom(data)).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static CallLogs ParseFrom(byte[] data, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(data, extensionRegistry)).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static CallLogs ParseFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static CallLogs ParseFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
@@ -151,31 +150,31 @@ namespace com.norvitec.pmp.models {
     /// The delimited form first reads a varint length and then stops after that many bytes. This
     /// lets several messages follow each other in one stream.
     /// </summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static CallLogs ParseDelimitedFrom(global::System.IO.Stream input) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input)).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static CallLogs ParseDelimitedFrom(global::System.IO.Stream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeDelimitedFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static CallLogs ParseFrom(pb::CodedInputStream input) {
       return ((Builder) CreateBuilder().MergeFrom(input)).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static CallLogs ParseFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
       return ((Builder) CreateBuilder().MergeFrom(input, extensionRegistry)).BuildParsed();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static Builder CreateBuilder() {
       return new Builder();
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override Builder ToBuilder() {
       return CreateBuilder(this);
     }
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override Builder CreateBuilderForType() {
       return new Builder();
     }
@@ -183,7 +182,7 @@ namespace com.norvitec.pmp.models {
     /// Starts from a copy of the prototype's records, so the builder can add to them without
     /// touching the prototype.
     /// </summary>
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static Builder CreateBuilder(CallLogs prototype) {
       return new Builder().MergeFrom(prototype);
     }
@@ -198,38 +197,38 @@ namespace com.norvitec.pmp.models {
       private CallLogs result;
       
       protected override Builder ThisBuilder {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return this; }
       }
 
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder() {
         result = new CallLogs();
       }
       
       protected override CallLogs MessageBeingBuilt {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result; }
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder Clear() {
         // A fresh message also makes the builder usable again after a build.
         result = new CallLogs();
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder Clone() {
         // The clone gets its own list, so later changes to either builder do not affect the other.
         return new Builder().MergeFrom(result);
       }
       
       public override CallLogs DefaultInstanceForType {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return global::com.norvitec.pmp.models.CallLogs.DefaultInstance; }
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override CallLogs BuildPartial() {
         // After a build, result is null. A second build throws here, and the other builder members
         // would fail on the null until Clear is called.
@@ -246,7 +245,7 @@ namespace com.norvitec.pmp.models {
         return returnMe;
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(pb::IMessageLite other) {
         if (other is CallLogs) {
           return MergeFrom((CallLogs) other);
@@ -256,7 +255,7 @@ namespace com.norvitec.pmp.models {
         }
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(CallLogs other) {
         // Merging the shared empty instance changes nothing, so it is skipped by reference.
         if (other == global::com.norvitec.pmp.models.CallLogs.DefaultInstance) return this;
@@ -271,12 +270,12 @@ namespace com.norvitec.pmp.models {
       /// <summary>
       /// Uses the empty registry, so no extensions are recognised in this overload.
       /// </summary>
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(pb::CodedInputStream input) {
         return MergeFrom(input, pb::ExtensionRegistry.Empty);
       }
       
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public override Builder MergeFrom(pb::CodedInputStream input, pb::ExtensionRegistry extensionRegistry) {
         while (true) {
           uint tag = input.ReadTag();
@@ -313,18 +312,18 @@ namespace com.norvitec.pmp.models {
       
       
       public pbc::IPopsicleList<global::com.norvitec.pmp.models.CallLog> CallLogList {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.callLog_; }
       }
       public int CallLogCount {
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get { return result.CallLogCount; }
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public global::com.norvitec.pmp.models.CallLog GetCallLog(int index) {
         return result.GetCallLog(index);
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetCallLog(int index, global::com.norvitec.pmp.models.CallLog value) {
         // Null records are refused so the list never holds null. Equals and GetHashCode depend on
         // that.
@@ -334,33 +333,33 @@ namespace com.norvitec.pmp.models {
         result.callLog_[index] = value;
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder SetCallLog(int index, global::com.norvitec.pmp.models.CallLog.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // The nested builder is built now, so reusing it afterwards throws on its next build.
         result.callLog_[index] = builderForValue.Build();
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddCallLog(global::com.norvitec.pmp.models.CallLog value) {
         pb::ThrowHelper.ThrowIfNull(value, "value");
         result.callLog_.Add(value);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddCallLog(global::com.norvitec.pmp.models.CallLog.Builder builderForValue) {
         pb::ThrowHelper.ThrowIfNull(builderForValue, "builderForValue");
         // As with SetCallLog, the nested builder is consumed by Build.
         result.callLog_.Add(builderForValue.Build());
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder AddRangeCallLog(scg::IEnumerable<global::com.norvitec.pmp.models.CallLog> values) {
         // Appends after the existing records, keeping their order.
         base.AddRange(values, result.callLog_);
         return this;
       }
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       public Builder ClearCallLog() {
         // Only the list is emptied. The builder stays usable.
         result.callLog_.Clear();
@@ -385,12 +384,10 @@ namespace com.norvitec.pmp.models.Proto {
     internal static readonly object Descriptor;
     
     #region Extension registration
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static void RegisterAllExtensions(pb::ExtensionRegistry registry) {
     }
     #endregion
     
-    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     static Contact() {
       Descriptor = null;
     }

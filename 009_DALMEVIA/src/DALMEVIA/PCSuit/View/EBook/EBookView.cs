@@ -64,12 +64,12 @@ namespace DALMEVIA.PCSuit.View.EBook
 
         private event MessageEventHandler MessageReceived
         {
-            [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
                 EventHandler += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
                 EventHandler -= value;
@@ -88,7 +88,6 @@ namespace DALMEVIA.PCSuit.View.EBook
         #endregion members...        
         
         #region both constructors, used when Is need check normally and check not need
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public EBookView(Panel f, MainForm.MessageHandler h, MainForm.JSExternalCall j, string p)
             : base(f, h, j, p)
         {
@@ -106,7 +105,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             mImportManager.ImportStateChanged2 += OnImportStateChanged;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public EBookView(Panel f, MainForm.MessageHandler h, MainForm.JSExternalCall j, string p, bool retrievedDataNeeded)
             : base(f, h, j, p, retrievedDataNeeded)
         {
@@ -124,7 +122,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             mImportManager.ImportStateChanged2 += OnImportStateChanged;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void OnImportStateChanged(object d, EBookImportProgressArgs e)
         {
             if (e.State == EBookImportTaskState.TRANSFERRED)
@@ -163,7 +160,6 @@ namespace DALMEVIA.PCSuit.View.EBook
         #endregion both constructors, used when Is need check normally and check not need
 
         #region override methods...
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void DoSwitchMode(DeviceConnectionStatus mode)
         {
             switch (mode)
@@ -184,7 +180,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void OnEBookInfoMultiDelete(object d, DeletedEBookListEventArgs e)
         {
             if (e != null && e.statusCode == FileTransferStatusCode.SUCCESS)
@@ -199,7 +194,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void OnEBookInfoEdit(object d, EBookStatusEventArgs e)
         {
             if (e != null && e.statusCode == FileTransferStatusCode.SUCCESS)
@@ -214,7 +208,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void OnEBookListQuery(object d, EBookListStatusEventArgs e)
         {
             if (e != null && e.statusCode == FileTransferStatusCode.SUCCESS)
@@ -256,14 +249,12 @@ namespace DALMEVIA.PCSuit.View.EBook
             NotifyFinishAction();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SetEventHandler(MessageEventHandler handler)
         {
             EventHandler = null;
             EventHandler += handler;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void RetrieveData()
         {
             if (mIsBranchConfigChanged)
@@ -277,19 +268,16 @@ namespace DALMEVIA.PCSuit.View.EBook
             ProcessResponse(Response.CreateNormalResponse("loaddefault", null));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void NotifyStartAction()
         {
             ProcessResponse(Response.CreateNormalResponse("startaction", null));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void NotifyFinishAction()
         {
             ProcessResponse(Response.CreateNormalResponse("finishaction", null));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void SynchronizeData()
         {
             mLocalAdapter.Refresh();
@@ -297,7 +285,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             NotifyStartAction();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void RefreshBooksList()
         {
             if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.SUCCESS)
@@ -312,23 +299,19 @@ namespace DALMEVIA.PCSuit.View.EBook
             NotifyStartAction();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void PushDataToView()
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Load()
         {
             this.mBrowser.Url = new Uri(Path.Combine(mWebpath, @"EBook\ebook.html"));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Refresh()
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void DoSearchCore(string key)
         {
             if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.LIMIT_MODE
@@ -376,7 +359,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void NotifyOffline()
         {
             if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.OFFLINE)
@@ -385,18 +367,15 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Quit()
         {
             mImportManager.RemoveAllTasks();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Disconnect()
         {
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ProcessRequest(string action, string json)
         {
             switch (action)
@@ -452,7 +431,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void ProcessResponse(Response response)
         {
             if (EventHandler != null && mPageReady)
@@ -473,7 +451,6 @@ namespace DALMEVIA.PCSuit.View.EBook
         }
         #endregion override methods...
         #region mod_audio related methods
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ImportMultiFiles()
         {
             string downloadFolder = CommonUtil.GetCommonImportExportFolderPath();
@@ -487,7 +464,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             FENVILIADialog.SelectMultiFiles("EBook Files(" + fileList + ")|" + fileList, downloadFolder, OnImportFilesSelected);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnImportFilesSelected(bool suc, string[] fileFullPathList, string file)
         {
             if (suc == true)
@@ -527,7 +503,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ImportDirectoryFiles()
         {
             string downloadFolder = CommonUtil.GetCommonImportExportFolderPath();
@@ -536,7 +511,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             FENVILIADialog.SelectFolder(downloadFolder, null, new SelectFolderCallback(OnImportFolderSelected));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnImportFolderSelected(bool suc, string folder, object args)
         {
             try
@@ -584,7 +558,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ImportExportBooks(string json)
         {
             if (json != null)
@@ -642,7 +615,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnExportFolderSelected(bool suc, string folder, object args)
         {
             try
@@ -691,7 +663,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddTransferTask(bool isImport, string local, string savePath, string fileName, string extension, long size, FileTransfer2.FileTransferTask.Mode mode, bool ratio)
         {
             FileTransfer.FileTransferTask transferTask = new FileTransfer.FileTransferTask(
@@ -761,7 +732,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTransferError(object d, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             Response errorResponse = Response.CreateErrorResponse("ImportExportBooks", ((ResourceTaskEventArgs)e.Args).statusString, (ResourceTaskEventArgs)e.Args);
@@ -790,7 +760,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTransferProgress(object d, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             int currentIndex;
@@ -840,7 +809,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTransferFinished(object d, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             BookImportTask finishedTask = null;
@@ -928,7 +896,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void QueryEBookList()
         {
             if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DeviceConnectionStatus.SUCCESS)
@@ -939,7 +906,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             mLocalAdapter.LoadEBooksAsync();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void UpdateEbook(string json)
         {
             if (json != null)
@@ -949,7 +915,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void DeleteEbookList(string json)
         {
             if (json != null)
@@ -960,7 +925,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void PreviewEBook(string json)
         {
             if (!string.IsNullOrEmpty(json))
@@ -1008,7 +972,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void OnPreviewProgress(object d, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             if (e != null && e.Args != null && e.Args is TransferProgressEventArgs)
@@ -1018,7 +981,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void OnPreviewFinished(object d, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             ProcessResponse(Response.CreateNormalResponse("PreviewEBook", null));
@@ -1026,13 +988,11 @@ namespace DALMEVIA.PCSuit.View.EBook
             Process.Start(new ProcessStartInfo { FileName = mPullTask.TaskItem.destPath });
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void OnPreviewError(object d, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             ProcessResponse(Response.CreateErrorResponse("PreviewEBook", null));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void GetSDCardSize()
         {
             Response response = Response.CreateNormalResponse("getsdcardsize", ViewUtils.GetSDCardAvaibableSize());
@@ -1041,7 +1001,6 @@ namespace DALMEVIA.PCSuit.View.EBook
         #endregion mod_audio related methods
         #region mod_appcenter related methods
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void LogCategoryClick(String s)
         {
             AppMarketCategoryClickLog clickLog = new AppMarketCategoryClickLog(s);
@@ -1049,7 +1008,6 @@ namespace DALMEVIA.PCSuit.View.EBook
                             JsonConvert.SerializeObject(clickLog)), false);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApiDownload(string json)
         {
             if (!string.IsNullOrEmpty(json))
@@ -1067,7 +1025,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApiDownload2(string json)
         {
             if (!string.IsNullOrEmpty(json))
@@ -1085,7 +1042,6 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApiDownload3(string json)
         {
             try
@@ -1101,7 +1057,6 @@ namespace DALMEVIA.PCSuit.View.EBook
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApiInstall(string json)
         {
             if (!string.IsNullOrEmpty(json))
@@ -1119,7 +1074,6 @@ namespace DALMEVIA.PCSuit.View.EBook
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApiOpenLink(string json)
         {
             try
@@ -1132,13 +1086,11 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApiSetting(string json)
         {
             MainForm.Api.OpenSetting(Setting.EBOOK);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ApiSwitchTab(string json)
         {
             if (!string.IsNullOrEmpty(json))

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit.View.Search
 {
@@ -10,7 +9,6 @@ namespace DALMEVIA.PCSuit.View.Search
     /// </summary>
     public class Matcher<T> where T : class
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddMatch(ref Dictionary<T, List<SearchMatch>> dic, T entity, List<SearchMatch> matchs)
         {
             // The entry may exist with a null list, so the key is checked first and the value is
@@ -22,7 +20,6 @@ namespace DALMEVIA.PCSuit.View.Search
             dic[entity].AddRange(matchs);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<SearchMatch> Match(string entity, string keyword)
         {
             List<SearchMatch> matchs = new List<SearchMatch>();
@@ -56,7 +53,6 @@ namespace DALMEVIA.PCSuit.View.Search
             return matchs;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void MergeMatchs(Dictionary<T, List<SearchMatch>> matchs, List<T> filteredEntities, out List<T> result, out List<List<SearchMatch>> finalMatchs)
         {
             result = new List<T>();
@@ -91,7 +87,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// for result[j]. Every inner list gains one entry per kept entity, so the indexes stay
         /// aligned.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void MergeMatchs(List<Dictionary<T, List<SearchMatch>>> matchSet, List<T> filteredEntities, out List<T> result, out List<List<List<SearchMatch>>> finalMatchSet)
         {
             int matschSetSize = matchSet.Count;
@@ -146,7 +141,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// This sorts the caller's list in place, then folds it into disjoint ranges. Returns null
         /// for null or empty input, never an empty list.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<SearchMatch> Merge(List<SearchMatch> matchs)
         {
             if (matchs == null || matchs.Count == 0)
@@ -175,7 +169,6 @@ namespace DALMEVIA.PCSuit.View.Search
             return final;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool TryMergeMatch(SearchMatch m, SearchMatch ori, out SearchMatch merged, out SearchMatch tmp)
         {
             // Ranges that only touch end to start are still merged, because the gap test uses
@@ -206,7 +199,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         private class MatchOrderComparer : IComparer<SearchMatch>
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public int Compare(SearchMatch x, SearchMatch y)
             {
                 if (x.start > y.start)

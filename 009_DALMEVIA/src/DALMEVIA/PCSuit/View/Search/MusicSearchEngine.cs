@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using System.Runtime.CompilerServices;
 using DALMEVIA.PCSuit.View.Music;
 using SongEvents;
 
@@ -65,7 +64,6 @@ namespace DALMEVIA.PCSuit.View.Search
 
         #region constructor
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private MusicSearchEngine(List<Song> data)
         {
             mIndexByTitle = new FullTextIndex<Song>();
@@ -92,14 +90,12 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         public static MusicSearchEngine Default
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return mEngine; }
         }
 
         /// <summary>
         /// load data to MusicSearchEngine.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static MusicSearchEngine Load(List<Song> data)
         {
             //condition 1
@@ -126,7 +122,6 @@ namespace DALMEVIA.PCSuit.View.Search
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void deleteIndex(object sender, SongCacheEventArgs e)
         {
             lock (mIndexLock)
@@ -146,7 +141,6 @@ namespace DALMEVIA.PCSuit.View.Search
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void insertIndex(object sender, SongCacheEventArgs e)
         {
             lock (mIndexLock)
@@ -163,7 +157,6 @@ namespace DALMEVIA.PCSuit.View.Search
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void updateIndex(object sender, SongCacheEventArgs e)
         {
             lock (mIndexLock)
@@ -181,7 +174,6 @@ namespace DALMEVIA.PCSuit.View.Search
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void loadData(List<Song> data)
         {
             lock (mIndexLock)
@@ -207,7 +199,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// match request's condition from engine
         /// </summary>
         /// <param name="request"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Search(SearchRequest request)
         {
             //if state is BUILDINDEX, will not search and return anymore until state is READY.
@@ -354,7 +345,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <summary>
         /// Build fulltext index for mEngine. [Context: another thread]
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void BuildIndex()
         {
             //build index for mData
@@ -389,7 +379,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// Build fulltext index for mEngine. [Context: another thread]
         /// </summary>
         /// <param name="obj"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void BuildIndex(object obj)
         {
             // BUILDINDEX holds off Search and further loadData builds until the full rebuild
@@ -412,7 +401,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// exact(EN) → contains(CHN) → start-with(EN)
         /// </summary>
         /// <returns>match result map</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private List<Dictionary<Song, List<SearchMatch>>> matchContent(ref Dictionary<Song, List<SearchMatch>> matchSet, List<string> keywordBlocks, List<string> orginalBlocks, List<bool> chnFlags, MusicIndex index)
         {
             //1. select which index is going to be used to match
@@ -511,7 +499,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="song">The song.</param>
         /// <param name="index">The index.</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string getContent(Song song, MusicIndex index)
         {
             switch (index)
@@ -536,7 +523,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="request">The request.</param>
         /// <param name="result">The result.</param>
         /// <param name="finalMatchSet">The final match set.</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void project(SearchRequest request, List<Song> result, List<List<List<SearchMatch>>> finalMatchSet)
         {
             //project match song to client list
@@ -618,7 +604,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         /// <param name="data"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool isValidContent(string data)
         {
             //unkown artist

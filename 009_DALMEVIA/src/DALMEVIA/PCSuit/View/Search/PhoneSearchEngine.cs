@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using System.Runtime.CompilerServices;
 using static DALMEVIA.PCSuit.Contact;
 
 namespace DALMEVIA.PCSuit.View.Search
@@ -44,7 +43,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// Initializes a new instance of the <see cref="PhoneSearchEngine"/> class.
         /// </summary>
         /// <param name="data">The data.</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private PhoneSearchEngine(List<DALMEVIA.PCSuit.Contact.Phone> data)
         {            
             //initialize index            
@@ -65,14 +63,12 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         public static PhoneSearchEngine Default
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return mEngine; }
         }
 
         /// <summary>
         /// load data to PhoneSearchEngine.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static PhoneSearchEngine Load(List<DALMEVIA.PCSuit.Contact.Phone> data)
         {
             //condition 1
@@ -100,7 +96,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// Loads the specified data.
         /// </summary>
         /// <param name="data">The data.</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void loadData(List<DALMEVIA.PCSuit.Contact.Phone> data)
         {
             //a build in progress finishes before the new data replaces it; builds run one at a time.
@@ -118,7 +113,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// match request's condition from engine
         /// </summary>
         /// <param name="request"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Search(SearchRequest request)
         {
             //if state is BUILDINDEX, will not search and return anymore until state is READY.
@@ -182,7 +176,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         /// <param name="id">The id.</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DALMEVIA.PCSuit.Contact.Phone SearchById(string id)
         {
             if (!string.IsNullOrEmpty(id) && mIndexById.ContainsKey(id))
@@ -198,7 +191,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="request">The request.</param>
         /// <param name="phones">The phones.</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private List<DALMEVIA.PCSuit.Contact.Phone> filter(SearchRequest request, List<DALMEVIA.PCSuit.Contact.Phone> phones)
         {
             //filter
@@ -240,7 +232,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="filter"></param>
         /// <param name="phone"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool isInFilterBloack(SearchFilter filter, DALMEVIA.PCSuit.Contact.Phone phone)
         {
             // The int is read as a PhoneFilter; values it does not handle, and operators other
@@ -270,7 +261,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="phone">The phone.</param>
         /// <param name="content">The content.</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool eq(DALMEVIA.PCSuit.Contact.Phone phone, string content)
         {
             int value = 0;
@@ -290,7 +280,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <summary>
         /// Build id index for mEngine. [Context: another thread]
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override void BuildIndex()
         {
             //build id index for mIndexById
@@ -312,7 +301,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// Build id index for mEngine. [Context: another thread]
         /// </summary>
         /// <param name="obj"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void BuildIndex(object obj)
         {
             lock (mBuildLock)
@@ -335,7 +323,6 @@ namespace DALMEVIA.PCSuit.View.Search
         /// <param name="request">The request.</param>
         /// <param name="phones">The result.</param>
         /// <param name="matchs">The match set of number of phone.</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void project(SearchRequest request, List<DALMEVIA.PCSuit.Contact.Phone> phones, List<List<SearchMatch>> matchs)
         {
             //project results        

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DALMEVIA.PCSuit;
-using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit.View.Search
 {
@@ -11,7 +10,6 @@ namespace DALMEVIA.PCSuit.View.Search
     /// </summary>
     public class SMSSearchEngine : SearchEngine
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
 
         private SMSSearchEngine(List<SMS> data)
         {
@@ -22,10 +20,8 @@ namespace DALMEVIA.PCSuit.View.Search
         private static SMSSearchEngine mEngine;
         public static SMSSearchEngine Default
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return mEngine; }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
 
         public static SMSSearchEngine Load(List<SMS> data)
         {
@@ -48,14 +44,12 @@ namespace DALMEVIA.PCSuit.View.Search
         }
 
         private List<SMS> mData = null;
-        [MethodImpl(MethodImplOptions.NoInlining)]
 
         public override void BuildIndex()
         {
         }
 
         private object lockObject = null;
-        [MethodImpl(MethodImplOptions.NoInlining)]
 
         public void Update(List<SMS> data)
         {
@@ -65,7 +59,6 @@ namespace DALMEVIA.PCSuit.View.Search
                 state = SearchEngineState.READY;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
 
         public override void Search(SearchRequest request)
         {
@@ -167,7 +160,6 @@ namespace DALMEVIA.PCSuit.View.Search
                 state = SearchEngineState.READY;
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
 
         private List<SMS> FilterSMSs(SearchRequest request, List<SMS> SMSs)
         {
@@ -198,13 +190,11 @@ namespace DALMEVIA.PCSuit.View.Search
             }
             return output;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool MatchFilter(SearchFilter filter, SMS email)
         {
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddSearchResults(SearchRequest request, List<SMS> SMSs, List<List<List<SearchMatch>>> matchs)
         {
             for (int i = 0; i < SMSs.Count; i++)

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit.View.Search
 {
     public class SetUtil
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<T> Intersect<T>(List<List<T>> sets)
         {
             if (sets == null)
@@ -45,7 +43,6 @@ namespace DALMEVIA.PCSuit.View.Search
 
         public class LengthComparer<T> : Comparer<List<T>>
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             public override int Compare(List<T> x, List<T> y)
             {
                 if (x.Count > y.Count)

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 
 using CoreUtils;
-using System.Runtime.CompilerServices;
 
 namespace DALMEVIA.PCSuit.View.Search
 {
@@ -15,7 +14,6 @@ namespace DALMEVIA.PCSuit.View.Search
     public class TextNormalizer
     {
         public enum DeriveMode { Full = 1, Increment = 2, None = 3 }
-        [MethodImpl(MethodImplOptions.NoInlining)]
 
         public static List<string> Normalize(string input, ref List<bool> chnFlags)
         {
@@ -70,7 +68,6 @@ namespace DALMEVIA.PCSuit.View.Search
             }
             return output;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
 
         public static bool FormatKeyword(string keyword, out List<string> normalizedBlocks, out List<string> originalBlocks, out List<bool> chnFlags)
         {
@@ -101,7 +98,6 @@ namespace DALMEVIA.PCSuit.View.Search
             // This is false only when the keyword has no non-whitespace content.
             return normalizedBlocks.Count > 0;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
 
         public static bool ClusterChineseCharacter(ref List<string> normalizedBlocks, ref List<bool> chnFlags, out List<string> chinesePhrases, out List<string> chineseAcronyms, out List<SearchMatch> matchs, DeriveMode deriveMode)
         {
@@ -159,7 +155,6 @@ namespace DALMEVIA.PCSuit.View.Search
 
             return false;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void FlushChineseCluster(ref List<string> normalizedBlocks, ref List<bool> chnFlags, List<string> chinesePhrases, List<string> chineseAcronym, List<SearchMatch> matchs, DeriveMode deriveMode, ref bool chnStarted, ref List<string> chnNumberList, ref List<string> chnNumberSpells, ref int chnCount, int matchIter)
         {
             if (chnCount >= 1)
@@ -190,7 +185,6 @@ namespace DALMEVIA.PCSuit.View.Search
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<string> GetPrefixCombinations(ref List<string> chnNumberList)
         {
             if (chnNumberList.Count < 1)
@@ -206,7 +200,6 @@ namespace DALMEVIA.PCSuit.View.Search
 
             return combinations;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<string> GetAllCombinations(ref List<string> chnNumberList)
         {
             if (chnNumberList.Count < 1)
@@ -224,7 +217,6 @@ namespace DALMEVIA.PCSuit.View.Search
             return allCombinations;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<SearchMatch> GetPrefixMatches(ref List<string> normalizedBlocks, ref List<bool> chnFlags, int startIndex, int chnCount)
         {
             List<SearchMatch> localMatchs = new List<SearchMatch>();
@@ -250,7 +242,6 @@ namespace DALMEVIA.PCSuit.View.Search
             }
             return localMatchs;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<SearchMatch> GetAllMatches(ref List<string> normalizedBlocks, ref List<bool> chnFlags, int startIndex, int chnCount)
         {
             List<SearchMatch> localMatchs = new List<SearchMatch>();

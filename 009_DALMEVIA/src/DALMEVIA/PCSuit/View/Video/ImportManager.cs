@@ -88,7 +88,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// the static constructor seeds the counter with 500000.
         /// </summary>
         public static int CurrentTaskID {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get {
                 lock (lockObj) {
                     currentTaskID++;
@@ -101,24 +100,22 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Also redirects the convert manager's output folder, so later conversions land in the new
         /// directory. Paths already computed for existing tasks keep the old directory.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetTempDirPath(string tempDirPath) {
             this.tempDirPath = tempDirPath;
             this.convertManager.SetVideoFolder(tempDirPath);
         }
 
         internal event EventHandler<ImportStatusEventArgs> ImportStatusUpdated {
-            [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             add {
                 ImportStateChanged += value;
             }
-            [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
+            [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
                 ImportStateChanged -= value;
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetImportTaskTitle(int taskID) {
             if ( id2ImportTask == null || !this.id2ImportTask.ContainsKey(taskID) ) {
                 return null;
@@ -127,7 +124,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ImportTask GetImportTask(int taskID) {
             if ( id2ImportTask == null || !this.id2ImportTask.ContainsKey( taskID ) ) {
                 return null;
@@ -141,7 +137,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// constructs a DownloadManager before throwing. Event handlers are only attached once the
         /// directory is known to exist.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ImportManager(string tempDirPath) {
             id2ImportTask = new Dictionary<int, ImportTask>();
             url2TaskId = new Dictionary<string, int>();
@@ -172,7 +167,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Merge events are keyed by the import task id itself, because MergeParts passes tid to
         /// the combine manager. Events for unknown ids are ignored.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void CombineManager_StateChanged(object d, CombineStateEventArgs e) {
             if (!id2ImportTask.ContainsKey(e.TaskId) ) {
                 return;
@@ -207,7 +201,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// The finalizer shuts down the shared combine manager singleton, which also affects any
         /// other user of that instance.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         ~ImportManager() {
             if ( downloadManager != null ) {
                 downloadManager.Exit();
@@ -224,7 +217,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Finished events for unknown transfer ids are dropped. Status -107 is treated the same as
         /// COMPLETE, and -11 as a stop. Any other code leaves the state unchanged.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void TransferTask_Finished(object d, TaskEventArgs e) {
             lock ( transferTaskId2ImportTask ) {
                 if ( transferTaskId2ImportTask.ContainsKey(e.TaskID) ) {
@@ -257,7 +249,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Relays transfer progress and speed. As in the finished handler, Args must be
         /// TransferProgressEventArgs.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void TransferTask_Progress(object d, TaskEventArgs e) {
             if ( transferTaskId2ImportTask.ContainsKey(e.TaskID) ) {
                 ImportTask importTask = transferTaskId2ImportTask[e.TaskID];
@@ -273,7 +264,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Central handler for the convert manager. Every branch except MERGING only acts on
         /// convert ids registered in convertTaskId2ImportTask.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void ConvertManager_StateChanged(object d, ConvertStateEventArgs e) {
             if ( e.state == ConvertState.CONVERTED ) {
                 if ( convertTaskId2ImportTask.ContainsKey(e.TaskId) ) {
@@ -409,7 +399,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// When the device is still connected, the error is worded as a missing memory card rather
         /// than a generic transfer error.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void TransferTask_Error(object d, TaskEventArgs e) {
             if ( transferTaskId2ImportTask.ContainsKey(e.TaskID) ) {
                 ImportTask importTask = transferTaskId2ImportTask[e.TaskID];
@@ -426,7 +415,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// DownloadTask per video part, and the import-level state is derived from all its parts
         /// together.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void DownloadManager_DownloadStateChangeListener(object d, DownloadStateArgs e) {
             if ( e.state == DownloadState.STARTING ) {
                 if ( downloadTaskId2ImportTask.ContainsKey(e.sid) ) {
@@ -581,7 +569,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// to the statistics first. Then the file either goes straight to transfer, when the
         /// settings say no conversion is needed, or is queued for conversion.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void ConvertMergedFile(ImportTask task) {
             if ( task == null ) {
                 return;
@@ -650,7 +637,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// AddTaskCore), or the task id. A tid of zero or below is replaced with a freshly
         /// generated one.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int AddTask(ImportTask task, bool autoStart) {
             lock ( lockObj ) {
                 if ( task.tid <= 0 ) {
@@ -720,7 +706,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// existing entry with the same tid is reset to NEW and restarted, and -2 is returned
         /// without adding anything.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int AddTaskCore(ImportTask task, bool autoStart) {
             lock ( lockObj ) {
                 if ( ( !string.IsNullOrEmpty(task.url) && url2TaskId.ContainsKey(task.url) ) || ( !string.IsNullOrEmpty(task.fileName) && url2TaskId.ContainsKey(task.fileName) ) ) {
@@ -753,7 +738,6 @@ namespace DALMEVIA.PCSuit.View.Video {
             return task.tid;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool UpdateTask(int tid, string fileName) {
             return false;
         }
@@ -763,7 +747,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// conversion, else download, judged by which sub-task ids are set. Error states fall back
         /// to the stage before the failure. NEW starts a fresh download.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool StartTask(int tid) {
             if ( id2ImportTask.ContainsKey(tid) ) {
                 LogEx.TRACE("[Import]", "[ImportTask {0}] Start Task");
@@ -970,7 +953,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// are merged once. A single file skips the combine step entirely and goes straight to
         /// conversion.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void MergeParts(ImportTask task) {
             LogEx.TRACE("[ImportManager]", "Enter MergeParts");
             List<string> list = new List<string>();
@@ -1000,7 +982,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Stops whichever stage is active. For download and conversion, the final STOPPED state
         /// comes later from the manager's event rather than from here.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void StopTask(int tid) {
             if ( id2ImportTask.ContainsKey(tid) ) {
                 ImportTask importTask = id2ImportTask[tid];
@@ -1077,7 +1058,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Tears down the task in every sub-manager and map. isRemoving mutes progress events
         /// meanwhile and is cleared on both the normal and the exception path.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RemoveTask(int tid) {
             try {
                 isRemoving = true;
@@ -1140,7 +1120,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Clears queued work in the download, convert and combine managers and empties every map.
         /// Transfers queued in the transfer manager are not touched.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void RemoveAll() {
             downloadManager.RemoveAll();
             convertManager.ClearAll();
@@ -1159,7 +1138,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Shuts the sub-managers down and clears the maps. Unlike RemoveAll, the statistics in
         /// downloadLogs are kept.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Exit() {
             downloadManager.Exit();
             transferManager.RemoveAll();
@@ -1178,7 +1156,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Every status update goes through here. It carries the task's current state and Step
         /// along with the given progress, speed and message, and does nothing without listeners.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         void NotifyStateChanged(ImportTask task, double progress, double speed, string message) {
             if ( ImportStateChanged == null ) {
                 return;
@@ -1199,7 +1176,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// second merge of the same url reports nothing. The merged file must exist, since its
         /// length is read.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void ReportDownloadedVideo(ImportTask task) {
             Dictionary<string, VideoDownloaded> downloadIndex = CloudAddressResolver.DictOriginalUrl2VideoDownloaded;
             // A task without a url has no entry in the index.
@@ -1228,7 +1204,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// returns the source extension instead: the first part's format, or else the extension of
         /// the converted path.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetVideoFormat(ImportTask task) {
             string text = VideoInfoConverter.GetVideoFormatSetting();
             if ( text.Equals(ResourcesVideo.Video_NoTran) ) {
@@ -1244,7 +1219,6 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Seeds the shared id counter so that ids from CurrentTaskID start at 500001. AddTask only
         /// assigns one when the incoming tid is zero or negative.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static ImportManager() {
             lockObj = new object();
             currentTaskID = 500000;

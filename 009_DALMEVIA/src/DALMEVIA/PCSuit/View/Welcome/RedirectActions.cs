@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using DALMEVIA.PCSuit.View.Welcome;
 using CoreUtils.Common;
-using System.Runtime.CompilerServices;
 using DALMEVIA.PCSuit.Model.App;
 using DALMEVIA.PCSuit;
 using StorageModels;
@@ -566,7 +565,6 @@ namespace ProgressModels
     {
         public string percentage = string.Empty;
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public ProgressInfo(string percentage)
         {
             this.percentage = percentage;
@@ -581,7 +579,6 @@ namespace UpdateModels
         public bool hasUpdate;
         public bool autoUpdate;
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public UpdateStatus(bool hasUpdate,bool autoUpdate)
         {
             this.hasUpdate = hasUpdate;
@@ -601,7 +598,6 @@ namespace DriverInstallModels
         public DriverInstallStep step = DriverInstallStep.RequestUAC;
         public int percentage = 0;
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public DriverInstallProgress(DriverInstallStep step,int percentage)
         {
             this.step = step;
@@ -727,7 +723,6 @@ namespace ConfigOptionModels
         /// </summary>
         public Object value;
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public ConfigOption(string key, object value)
         {
             this.key = key;
@@ -766,7 +761,6 @@ namespace AdwordModels
         public String adword_url;
         public string adword_action;
 
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public AdwordEntry(string id, string path, string url, string action)
         {
             adword_id = id;

@@ -23,12 +23,10 @@ namespace com.norvitec.pmp.models.Proto {
         /// <summary>
         /// Registers nothing, so a registry passed in comes back unchanged.
         /// </summary>
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void RegisterAllExtensions(pb::ExtensionRegistry registry) {
         }
         #endregion
         #region Static constructor
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static Setting() {
             // Left null; it is only compared by reference.
             Descriptor = null;
