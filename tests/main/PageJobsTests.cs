@@ -26,7 +26,7 @@ namespace DALMEVIA.Tests.Main
         /// </summary>
         public void Dispose()
         {
-            ((AdapterParent)typeof(ViewFactory).Assembly.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
+            ((AdapterParent)typeof(ViewFactory).Assembly.GetType("PhoneSystem.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
                 .DoNetworkTaskCancellation();
         }
 

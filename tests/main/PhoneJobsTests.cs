@@ -31,7 +31,7 @@ namespace DALMEVIA.Tests.Main
         /// </summary>
         public void Dispose()
         {
-            ((AdapterParent)App.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
+            ((AdapterParent)App.GetType("PhoneSystem.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
                 .DoNetworkTaskCancellation();
         }
 
@@ -63,7 +63,7 @@ namespace DALMEVIA.Tests.Main
             // StartDaemon: am start and forward; then CreateSystemConnection on 127.0.0.1:10101.
             Assert.True(adb.StartUp("com.wd.AndroidDaemon/.AndroidDaemon"), "am start, forward");
             ConnectPhone();
-            Type sysType = App.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter");
+            Type sysType = App.GetType("PhoneSystem.SystemAdapter");
             object sys = sysType.GetMethod("GetInstance").Invoke(null, null);
             Assert.True((bool)sysType.GetMethod("RequestSystemNotification")
                 .Invoke(sys, new object[] { new NormalSystemNotificationCallBack(n => { }) }), "system link");
@@ -177,7 +177,7 @@ namespace DALMEVIA.Tests.Main
             // The daemon pushes the SMS notice (type 11) on the system link the system adapter keeps open.
             ConnectPhone();
             SystemNotification sms = null;
-            object sys = App.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter").GetMethod("GetInstance").Invoke(null, null);
+            object sys = App.GetType("PhoneSystem.SystemAdapter").GetMethod("GetInstance").Invoke(null, null);
             Assert.True((bool)sys.GetType().GetMethod("RequestSystemNotification").Invoke(sys, new object[]
                 { new NormalSystemNotificationCallBack(n => { if (n != null && n.Type == 11) sms = n; }) }), "system link");
 

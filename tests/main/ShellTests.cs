@@ -205,7 +205,7 @@ namespace DALMEVIA.Tests.Main
         /// <summary>Ends the system link as the system adapter does when the device goes away.</summary>
         public void Dispose()
         {
-            ((AdapterParent)typeof(MainForm).Assembly.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
+            ((AdapterParent)typeof(MainForm).Assembly.GetType("PhoneSystem.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
                 .DoNetworkTaskCancellation();
         }
 

@@ -46,7 +46,7 @@ namespace DALMEVIA.Tests.Main
         public void Dispose()
         {
             ConnectPhone(false);
-            ((AdapterParent)App.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
+            ((AdapterParent)App.GetType("PhoneSystem.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
                 .DoNetworkTaskCancellation();
         }
 
@@ -226,7 +226,7 @@ namespace DALMEVIA.Tests.Main
 
         public void Dispose()
         {
-            ((AdapterParent)typeof(MainForm).Assembly.GetType("fa9i70uZs3AFH0UeIFI.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
+            ((AdapterParent)typeof(MainForm).Assembly.GetType("PhoneSystem.SystemAdapter").GetMethod("GetInstance").Invoke(null, null))
                 .DoNetworkTaskCancellation();
         }
 

@@ -5,7 +5,7 @@ using AppInstallItems;
 using CoreUtils.Common;
 using CoreUtils.Properties;
 using CoreUtils.TaskMgr;
-using fa9i70uZs3AFH0UeIFI;
+using PhoneSystem;
 using TaskManagement;
 using Newtonsoft.Json;
 using DALMEVIA.PCSuit;
@@ -20,7 +20,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
-using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.Properties;
 using LogEx = CoreUtils.Common.LogEx;
@@ -450,14 +449,14 @@ namespace ApkTaskLib
 				// task ends in the transfer handlers.
 				if (mRunErrorMessage == ResourcesCoreUtils.INSTALL_FAILED_TIME_OUT)
 				{
-					FileTransfer.FileTransferTask task = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask()
+					FileTransfer.FileTransferTask task = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask()
 					{
 						destPath = GetTargetPath(taskItem.itemName),
 						fileName = taskItem.itemName,
 						fileSize = TypeConvert.GetBytesSizefromSizeString(taskItem.itemSize),
 						localPath = taskItem.path,
-						transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard,
-						transType = FileTransfer2.FileTransferTask.Type.App
+						transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard,
+						transType = FileTransferModels.FileTransferTask.Type.App
 					});
 					task.TransferProgress += TransferTask_TransferProgressEvent;
 					task.TaskFinishedEvent += TransferTask_TransferSuccessEvent;

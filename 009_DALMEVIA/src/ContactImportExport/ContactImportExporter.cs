@@ -8,7 +8,6 @@ namespace ContactImportExport
     using System.IO;
     using System.Runtime.CompilerServices;
     using System.Text;
-    using DALMEVIA.PCSuit;
     using LogEx = CoreUtils.Common.LogEx;
 
     /// <summary>
@@ -17,7 +16,7 @@ namespace ContactImportExport
     /// </summary>
     internal class ContactImportExporter
     {
-        private EventHandler<ImportProgress2.ImportProgressEventArgs> ContactImportProgress;
+        private EventHandler<ImportProgressEvents.ImportProgressEventArgs> ContactImportProgress;
 
         private AllContactInsertUpdateAdapter mContactAdapter;
         private int mContactImportingCount;
@@ -34,7 +33,7 @@ namespace ContactImportExport
         /// Add and remove lock on the instance so that handlers attached from other threads are not
         /// lost.
         /// </summary>
-        public event EventHandler<ImportProgress2.ImportProgressEventArgs> ImportProgress
+        public event EventHandler<ImportProgressEvents.ImportProgressEventArgs> ImportProgress
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
@@ -329,7 +328,7 @@ namespace ContactImportExport
                     LogEx.TRACE("[Contact]", "***********************************************************mContactInsertedIndex = " + this.mContactInsertedIndex);
                     if (this.ContactImportProgress != null)
                     {
-                        ImportProgress2.ImportProgressEventArgs progressArgs = new ImportProgress2.ImportProgressEventArgs();
+                        ImportProgressEvents.ImportProgressEventArgs progressArgs = new ImportProgressEvents.ImportProgressEventArgs();
                         // Example: 7 of 9 inserted gives 77.8. With a total of zero this is float
                         // division, giving NaN or Infinity rather than an exception.
                         progressArgs.Percentage = Math.Round((double) ((((float) this.mContactInsertedIndex) / ((float) this.mContactImportingCount)) * 100f), 1).ToString();

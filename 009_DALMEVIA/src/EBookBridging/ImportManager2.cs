@@ -14,7 +14,6 @@ using CoreUtils.Network.Protocols;
 using CoreUtils.TaskMgr;
 using Newtonsoft.Json;
 using ProgressEvents;
-using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Downloading;
 using DALMEVIA.PCSuit.Network;
 using DALMEVIA.PCSuit.View;
@@ -579,14 +578,14 @@ namespace EBookBridging
         {
             FileInfo info = new FileInfo(task.LocalFilePath);
             FileTransfer.FileTransferTask t = new FileTransfer.FileTransferTask(
-                new FileTransfer2.FileTransferTask()
+                new FileTransferModels.FileTransferTask()
                 {
                     fileName = info.Name,
                     localPath = info.FullName,
                     destPath = Path.Combine(MediaFormats.EBook.saveDir, info.Name),
                     fileSize = info.Length,
-                    transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard,
-                    transType = FileTransfer2.FileTransferTask.Type.EBook
+                    transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard,
+                    transType = FileTransferModels.FileTransferTask.Type.EBook
                 });
             t.TaskFinishedEvent += new EventHandler<TaskEventArgs>(this.OnTransferStateChanged);
             t.TaskErrorEvent += new EventHandler<TaskEventArgs>(this.OnTransferError);

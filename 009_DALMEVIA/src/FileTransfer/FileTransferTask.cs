@@ -18,7 +18,7 @@ using DALMEVIA.PCSuit.UserLog.Action.Performance;
 using System.Diagnostics;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using fa9i70uZs3AFH0UeIFI;
+using PhoneSystem;
 using LogEx = CoreUtils.Common.LogEx;
 using TypeConvert = CoreUtils.Common.TypeConvert;
 
@@ -48,7 +48,7 @@ namespace FileTransfer
 		/// <summary>
 		/// 传输任务的参数
 		/// </summary>
-		FileTransfer2.FileTransferTask taskItem = null;
+		FileTransferModels.FileTransferTask taskItem = null;
 
 		/// <summary>
 		/// APP 安装成功与否回调的标志
@@ -70,13 +70,13 @@ namespace FileTransfer
 		/// <summary>
 		/// event when photo transfer to pc
 		/// </summary>
-		fa9i70uZs3AFH0UeIFI.SystemAdapter systemNotificationAdapter = null;
+		PhoneSystem.SystemAdapter systemNotificationAdapter = null;
 
 		CacheMultiDeviceStatus multiDeviceStatus = null;
 		#endregion Member
 
 		#region Property
-		public FileTransfer2.FileTransferTask TaskItem
+		public FileTransferModels.FileTransferTask TaskItem
 		{
 			get
 			{
@@ -102,7 +102,7 @@ namespace FileTransfer
 		#endregion
 
 		#region Constructor
-		public FileTransferTask(FileTransfer2.FileTransferTask d)
+		public FileTransferTask(FileTransferModels.FileTransferTask d)
 		{
 			this.taskItem = d;
 
@@ -143,7 +143,7 @@ namespace FileTransfer
 			// because the adapter field guards the subscription.
 			if (tempConnectMode == DeviceConnectionStatus.Phone && this.systemNotificationAdapter == null)//连接模式初始化
 			{
-				systemNotificationAdapter = fa9i70uZs3AFH0UeIFI.SystemAdapter.GetInstance();
+				systemNotificationAdapter = PhoneSystem.SystemAdapter.GetInstance();
 				systemNotificationAdapter.VideoFileScanCompleted += SyncCentre_UpdateScanProduceCompleted;
 				systemNotificationAdapter.ImageFileScanCompleted += SyncCentre_UpdateScanProduceCompleted;
 			}
@@ -166,9 +166,9 @@ namespace FileTransfer
 		{
 			bool ret = true;
 
-			if (taskItem.transType == FileTransfer2.FileTransferTask.Type.App)//安装应用检查
+			if (taskItem.transType == FileTransferModels.FileTransferTask.Type.App)//安装应用检查
 			{
-				if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone || taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
+				if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone || taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard)
 				{
 					// The checking message and the result are shown only on the first check. Later
 					// runs repeat the check without a popup.
@@ -275,14 +275,14 @@ namespace FileTransfer
 
 				if (tempConnectMode == DeviceConnectionStatus.Phone) //phone connect
 				{
-						if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone ||
-							 taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard) //to phone				
+						if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone ||
+							 taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard) //to phone				
 						{
 							ConvertFullPath(ref taskItem.destPath);
 							this.fileProvider.PushFile(taskItem.localPath, taskItem.destPath, (TransFileCallback)SendFileComplete, (TransFileProgress)URI2Progressed, (ErrorCallback)TransferTaskOnError);
 						}
-						else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone ||
-							 taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromSDCard) //from phone
+						else if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromPhone ||
+							 taskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromSDCard) //from phone
 						{
 							ConvertFullPath(ref taskItem.localPath);
 							this.fileProvider.PullFile(taskItem.destPath, taskItem.localPath, (TransFileCallback)SendFileComplete, (TransFileProgress)URI2Progressed, (ErrorCallback)TransferTaskOnError);
@@ -296,17 +296,17 @@ namespace FileTransfer
 							tempConnectMode == DeviceConnectionStatus.WLAN ||
 							tempConnectMode == DeviceConnectionStatus.WLAN_Testing) //other connect
 				{
-					if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone) //to phone
+					if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone) //to phone
 					{
 						ConvertFullPath(ref taskItem.destPath);
 						fileProvider.PushFile(taskItem.localPath, taskItem.destPath, (TransFileCallback)SendFileComplete, (TransFileProgress)URI2Progressed, (ErrorCallback)TransferTaskOnError);
 					}
-					else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone) //from phone
+					else if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromPhone) //from phone
 					{
 						ConvertFullPath(ref taskItem.localPath);
 						fileProvider.PullFile(taskItem.destPath, taskItem.localPath, (TransFileCallback)SendFileComplete, (TransFileProgress)URI2Progressed, (ErrorCallback)TransferTaskOnError);
 					}
-					else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard) //to sdcard
+					else if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard) //to sdcard
 					{
 						// The memory card path is not served in PhoneTesting mode; the task fails
 						// with code -10 instead.
@@ -327,7 +327,7 @@ namespace FileTransfer
 						localDiskModel.TransferFile(taskItem.localPath, ref receivedDestDir, (TransFileCallback)SendFileComplete, (TransFileProgress)URI2Progressed, (ErrorCallback)TransferTaskOnError);
 
 					}
-					else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromSDCard) //from sdcard
+					else if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromSDCard) //from sdcard
 					{
 						if (tempConnectMode == DeviceConnectionStatus.PhoneTesting)
 						{
@@ -417,8 +417,8 @@ namespace FileTransfer
 						// path.
 						if (this.localDiskModel != null)
 						{
-							if (this.taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromSDCard
-								 || this.taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
+							if (this.taskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromSDCard
+								 || this.taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard)
 							{
 								this.localDiskModel.StopTransfer();
 								return;
@@ -432,8 +432,8 @@ namespace FileTransfer
 						{
 							if (this.taskItem != null)
 							{
-								if (this.taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone ||
-									 this.taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
+								if (this.taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone ||
+									 this.taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard)
 								{
 									this.fileProvider.StopPushFile();
 								}
@@ -454,11 +454,11 @@ namespace FileTransfer
 					{
 						if (this.taskItem != null)
 						{
-							if (this.taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone && this.fileProvider != null)
+							if (this.taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone && this.fileProvider != null)
 							{
 								this.fileProvider.StopPushFile();
 							}
-							else if (this.taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone && this.fileProvider != null)
+							else if (this.taskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromPhone && this.fileProvider != null)
 							{
 								this.fileProvider.StopPullFile();
 							}
@@ -509,23 +509,23 @@ namespace FileTransfer
 
 					switch (this.taskItem.transType)
 					{
-						case FileTransfer2.FileTransferTask.Type.Photo:
+						case FileTransferModels.FileTransferTask.Type.Photo:
 							mPerformanceLog.type = OpreationType.PHOTO;
 							isFileType = true;
 							break;
-						case FileTransfer2.FileTransferTask.Type.App:
+						case FileTransferModels.FileTransferTask.Type.App:
 							mPerformanceLog.type = OpreationType.APP;
 							isFileType = true;
 							break;
-						case FileTransfer2.FileTransferTask.Type.EBook:
+						case FileTransferModels.FileTransferTask.Type.EBook:
 							mPerformanceLog.type = OpreationType.EBOOK;
 							isFileType = true;
 							break;
-						case FileTransfer2.FileTransferTask.Type.Music:
+						case FileTransferModels.FileTransferTask.Type.Music:
 							mPerformanceLog.type = OpreationType.MUSIC;
 							isFileType = true;
 							break;
-						case FileTransfer2.FileTransferTask.Type.Video:
+						case FileTransferModels.FileTransferTask.Type.Video:
 							mPerformanceLog.type = OpreationType.AUDIO;
 							isFileType = true;
 							break;
@@ -574,7 +574,7 @@ namespace FileTransfer
 					// if to sdcard, the newpath is changed, so the taskItem.destPath must be updated.
 					if (tmpArgs.taskItem != null)
 					{
-						if (tmpArgs.taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
+						if (tmpArgs.taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard)
 						{
 							if (tmpArgs.taskItem.destPath != null && newPath != null)
 							{
@@ -611,17 +611,17 @@ namespace FileTransfer
 				// After a successful send of a video in Phone mode, finishing waits for the media
 				// scan event raised through the adapter. In every other case the task finishes at
 				// once.
-				if (this.taskItem.transType == FileTransfer2.FileTransferTask.Type.Video) //视频传输更新界面
+				if (this.taskItem.transType == FileTransferModels.FileTransferTask.Type.Video) //视频传输更新界面
 				{
 					if (statusCode == FileTransferStatusCode.ALLSucceeded || statusCode == FileTransferStatusCode.PartSucceeded)
 					{
 						DeviceConnectionStatus tempConnectMode = this.multiDeviceStatus.GetConnectedStatus();
-						if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone ||
-							taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)//上传时刷新手机端媒体库
+						if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone ||
+							taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard)//上传时刷新手机端媒体库
 						{
 							if (this.systemNotificationAdapter != null && tempConnectMode == DeviceConnectionStatus.Phone)
 							{
-								this.systemNotificationAdapter.ScanSdCardFiles(newPath, FileTransfer2.FileTransferTask.Type.Video);
+								this.systemNotificationAdapter.ScanSdCardFiles(newPath, FileTransferModels.FileTransferTask.Type.Video);
 							}
 							else // 连接模式
 							{
@@ -643,19 +643,19 @@ namespace FileTransfer
 						base.Error();
 					}
 				}
-				else if (this.taskItem.transType == FileTransfer2.FileTransferTask.Type.Photo) //图片传输更新界面
+				else if (this.taskItem.transType == FileTransferModels.FileTransferTask.Type.Photo) //图片传输更新界面
 				{
 					if (statusCode == FileTransferStatusCode.ALLSucceeded || statusCode == FileTransferStatusCode.PartSucceeded)
 					{
 						DeviceConnectionStatus tempConnectMode = this.multiDeviceStatus.GetConnectedStatus();
 
 						//update slide
-						if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone ||
-							taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)//上传时刷新手机端媒体库
+						if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone ||
+							taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard)//上传时刷新手机端媒体库
 						{
 							if (this.systemNotificationAdapter != null && tempConnectMode == DeviceConnectionStatus.Phone)
 							{
-								this.systemNotificationAdapter.ScanSdCardFiles(newPath, FileTransfer2.FileTransferTask.Type.Photo);
+								this.systemNotificationAdapter.ScanSdCardFiles(newPath, FileTransferModels.FileTransferTask.Type.Photo);
 							}
 							else // 连接模式
 							{
@@ -680,9 +680,9 @@ namespace FileTransfer
 						base.Error();
 					}
 				}
-				else if (this.taskItem.transType == FileTransfer2.FileTransferTask.Type.Music
-					|| this.taskItem.transType == FileTransfer2.FileTransferTask.Type.App
-					|| this.taskItem.transType == FileTransfer2.FileTransferTask.Type.EBook)
+				else if (this.taskItem.transType == FileTransferModels.FileTransferTask.Type.Music
+					|| this.taskItem.transType == FileTransferModels.FileTransferTask.Type.App
+					|| this.taskItem.transType == FileTransferModels.FileTransferTask.Type.EBook)
 				{
 					if (statusCode == FileTransferStatusCode.ALLSucceeded
 						|| statusCode == FileTransferStatusCode.PartSucceeded)//失败时，统一在TransferTaskOnError中处理

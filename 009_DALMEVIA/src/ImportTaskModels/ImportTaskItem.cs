@@ -12,7 +12,7 @@ namespace ImportTaskModels
     {
         public List<Contact> ContactsList;
         public List<Group> GroupsList;
-        public System.EventHandler<ImportProgress2.ImportProgressEventArgs> ImportProgressEvent;
+        public System.EventHandler<ImportProgressEvents.ImportProgressEventArgs> ImportProgressEvent;
         public ImportCallback ImportFinishedCallback;
     }
 }

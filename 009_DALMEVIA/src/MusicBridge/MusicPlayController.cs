@@ -26,7 +26,7 @@ namespace MusicBridge
         private readonly JSONDataCallback mMusiccallback;
         private int mErrcode;
         private TaskManagement.AutoStartTaskManager mTransferManager;
-        private aPZjH0uOuc0t2h1Haao.MusicPlayer mMp;
+        private MediaPlayback.MusicPlayer mMp;
         private int mCurrentId;
 
         internal MusicPlayController(CommandDelegates.CommandHandler jsCallback, JSONDataCallback musicCallback)
@@ -150,14 +150,14 @@ namespace MusicBridge
             {
                 // The local and destination roles look swapped here. localPath carries the phone
                 // path and destPath the local temp path, because the mode is GetFromSDCard.
-                FileTransfer.FileTransferTask fdf = new FileTransfer.FileTransferTask( new FileTransfer2.FileTransferTask()
+                FileTransfer.FileTransferTask fdf = new FileTransfer.FileTransferTask( new FileTransferModels.FileTransferTask()
                 {
                     localPath = ml.filename,
                     destPath = filename,
-                    fileName = MusicSync2.MusicMetadataSync.GetFileNameFromPath(filename),
+                    fileName = MusicSync.MusicMetadataSync.GetFileNameFromPath(filename),
                     fileSize = 0,
-                    transMode = FileTransfer2.FileTransferTask.Mode.GetFromSDCard,
-                    transType = FileTransfer2.FileTransferTask.Type.Music
+                    transMode = FileTransferModels.FileTransferTask.Mode.GetFromSDCard,
+                    transType = FileTransferModels.FileTransferTask.Type.Music
                 });
                 fdf.TransferCompleteCallback = OnTransferComplete;
                 fdf.TransferProgressCallback = OnTransferProgress;
@@ -308,7 +308,7 @@ namespace MusicBridge
 
             // A new player is created for each song. Its position callback forwards seek results
             // to the UI.
-            mMp = new aPZjH0uOuc0t2h1Haao.MusicPlayer(OnPlayerPosition);
+            mMp = new MediaPlayback.MusicPlayer(OnPlayerPosition);
             mMp.FileName = filePath;
 
             int ret = mMp.Play();
@@ -373,7 +373,7 @@ namespace MusicBridge
                 mMp = null;
             }
 
-            mMp = new aPZjH0uOuc0t2h1Haao.MusicPlayer(OnPlayerPosition);
+            mMp = new MediaPlayback.MusicPlayer(OnPlayerPosition);
             mMp.FileName = ret.filename;
             int resultId = mMp.Play();
             int song_duration = 0;

@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using CoreUtils.Common;
 using DALMEVIA.PCSuit.Music;
 using DALMEVIA.PCSuit;
-using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.Adapter.Music;
 using MusicImport.Models;
@@ -202,9 +201,9 @@ namespace MusicImport
                 MusicImportDownloadTask task;
                 lock (hashtask)
                 {
-                    // Entries are read as App.MusicImport2.MusicImportTask to check the type first. Only INTERNET
+                    // Entries are read as App.MusicImport.MusicImportTask to check the type first. Only INTERNET
                     // entries are cast to MusicImportDownloadTask and started by this class.
-                    App.MusicImport2.MusicImportTask entry = (App.MusicImport2.MusicImportTask)mImporttasklist[id];
+                    App.MusicImport.MusicImportTask entry = (App.MusicImport.MusicImportTask)mImporttasklist[id];
                     if (entry != null && entry.Type != TaskType.INTERNET)
                     {
                         continue;
@@ -311,7 +310,7 @@ namespace MusicImport
             MusicImportDownloadTask task;
             lock (hashtask)
             {
-                if (((App.MusicImport2.MusicImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
+                if (((App.MusicImport.MusicImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
                 {
                     LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : type wrong id #" + id);
                     return false;
@@ -429,7 +428,7 @@ namespace MusicImport
                 MusicImportDownloadTask task;
                 lock (hashtask)
                 {
-                    if (((App.MusicImport2.MusicImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
+                    if (((App.MusicImport.MusicImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
                     {
                         continue;
                     }
@@ -614,7 +613,7 @@ namespace MusicImport
                         return;
                     }
 
-                    App.MusicImport2.MusicImportTask task = (App.MusicImport2.MusicImportTask)mImporttasklist[taskid];
+                    App.MusicImport.MusicImportTask task = (App.MusicImport.MusicImportTask)mImporttasklist[taskid];
                     // Downloads whose url contains TOP100_DOWNLOAD_URL are rewritten before
                     // transfer. The prefix is removed, the text up to the first '&' is kept, and
                     // that text is appended to mTop100. For example, a remainder of "123&k=v"
@@ -683,7 +682,7 @@ namespace MusicImport
                 Hashtable hash = mImporttasklist;
                 lock (hash)
                 {
-                    App.MusicImport2.MusicImportTask task = (App.MusicImport2.MusicImportTask)mImporttasklist[taskid];
+                    App.MusicImport.MusicImportTask task = (App.MusicImport.MusicImportTask)mImporttasklist[taskid];
                     if (task != null)
                     {
                         task.Status = TaskStatus.DOWNLOADERROR;
@@ -720,7 +719,7 @@ namespace MusicImport
                 long iid = item.id;
 
                 Hashtable hashtask = mImporttasklist;
-                App.MusicImport2.MusicImportTask task;
+                App.MusicImport.MusicImportTask task;
                 lock (hashtask)
                 {
                     if (iid <= 0 || !mImporttasklist.ContainsKey(iid))
@@ -732,7 +731,7 @@ namespace MusicImport
                         ShowInternetTaskRemoved(iid);
                         return;
                     }
-                    task = (App.MusicImport2.MusicImportTask)mImporttasklist[iid];
+                    task = (App.MusicImport.MusicImportTask)mImporttasklist[iid];
                 }
 
                 if (task == null)
@@ -826,7 +825,7 @@ namespace MusicImport
                     return;
                 }
 
-                App.MusicImport2.MusicImportTask task = (App.MusicImport2.MusicImportTask)mImporttasklist[id];
+                App.MusicImport.MusicImportTask task = (App.MusicImport.MusicImportTask)mImporttasklist[id];
                 // If the file already exists, the status is set to DOWNLOAD rather than READY.
                 // This keeps the scanners, which start only READY tasks, from starting a new
                 // download for it.
@@ -906,10 +905,10 @@ namespace MusicImport
                 OnItemAdded(item);
 
                 Hashtable hashtask = mImporttasklist;
-                App.MusicImport2.MusicImportTask task;
+                App.MusicImport.MusicImportTask task;
                 lock (hashtask)
                 {
-                    task = (App.MusicImport2.MusicImportTask)mImporttasklist[taskid];
+                    task = (App.MusicImport.MusicImportTask)mImporttasklist[taskid];
                 }
                 if (task == null)
                 {
@@ -996,10 +995,10 @@ namespace MusicImport
                     OnItemAdded(item);
 
                     Hashtable hashtask = mImporttasklist;
-                    App.MusicImport2.MusicImportTask task;
+                    App.MusicImport.MusicImportTask task;
                     lock (hashtask)
                     {
-                        task = (App.MusicImport2.MusicImportTask)mImporttasklist[taskid];
+                        task = (App.MusicImport.MusicImportTask)mImporttasklist[taskid];
                     }
                     if (task == null)
                     {

@@ -12,7 +12,6 @@ using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit.Music;
 
 using CoreUtils.Common;
-using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.View.TaskViewer;
@@ -24,7 +23,7 @@ using DALMEVIA.PCSuit.Adapter.Music;
 using CommandDelegates;
 using App.Music.Commands;
 using App.Music.Tags;
-using App.MusicImport2;
+using App.MusicImport;
 using MusicImport.Paging;
 using MusicImport.Models;
 using MusicImport.Requests;

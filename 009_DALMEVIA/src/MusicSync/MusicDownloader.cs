@@ -21,7 +21,6 @@ using SongSaving;
 using App.Music.Commands;
 using App.Music.LrcPic;
 using TitleDelegates;
-using MusicSync2;
 using LogEx = CoreUtils.Common.LogEx;
 
 namespace MusicSync

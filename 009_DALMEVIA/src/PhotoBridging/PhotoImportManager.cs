@@ -1,5 +1,4 @@
 using DALMEVIA.PCSuit.DataStruct;
-using LUpuweWzDn1S3pjWISI;
 using TaskManagement;
 using DALMEVIA.PCSuit.View.TaskViewer;
 namespace PhotoBridging {
@@ -12,7 +11,7 @@ namespace PhotoBridging {
     using CoreUtils.Consts;
     using CoreUtils.Network.Protocols;
     using CoreUtils.TaskMgr;
-    using Photos.ImportProgress2;
+    using Photos.ImportProgressEvents;
     using Newtonsoft.Json;
     using DALMEVIA.PCSuit.CloudServer;
     using DALMEVIA.PCSuit.Cache;
@@ -26,7 +25,7 @@ namespace PhotoBridging {
     using DALMEVIA.PCSuit.View.Photo.Import;
     using DALMEVIA.PCSuit.Properties;
     using TransferTask = FileTransfer.FileTransferTask;
-    using TransferInfo = FileTransfer2.FileTransferTask;
+    using TransferInfo = FileTransferModels.FileTransferTask;
 
     using DownloadLog = DALMEVIA.PCSuit.UserLog.Action.DownloadLog;
     using TypeConvert = CoreUtils.Common.TypeConvert;

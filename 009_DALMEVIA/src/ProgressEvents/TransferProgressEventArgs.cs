@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using FileTransfer2;
+using FileTransferModels;
 using static DALMEVIA.PCSuit.Model.AppMarketUpgrade;
 
 namespace ProgressEvents

@@ -1,5 +1,5 @@
 using System;
-using FileTransfer2;
+using FileTransferModels;
 using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 
 namespace StatusEvents

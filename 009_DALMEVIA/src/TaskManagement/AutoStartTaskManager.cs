@@ -88,7 +88,7 @@ namespace TaskManagement
 
                         // A send to the SD card is accepted only if sdAvailable parses as a
                         // number; the parsed value itself is not compared with the file size.
-                        if (task.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
+                        if (task.TaskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard)
                         {
                             if (long.TryParse(DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo().sdAvailable, out availableMemory))
                             {
@@ -96,7 +96,7 @@ namespace TaskManagement
                                 return base.AddTask(DI, autoStart);
                             }
                         }
-                        else if (task.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone)
+                        else if (task.TaskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone)
                         {
                             availableMemory = TypeConvert.GetBytesSizefromSizeString(DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo().osStorageAvailable);
                             // A send to the phone is refused only when the converted free space is
@@ -107,7 +107,7 @@ namespace TaskManagement
                                 return base.AddTask(DI, autoStart);
                             }
                         }
-                        else if (task.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone || task.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromSDCard)
+                        else if (task.TaskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromPhone || task.TaskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromSDCard)
                         {
                             // Pulls from the device need no space check and always count toward
                             // the auto-start total.

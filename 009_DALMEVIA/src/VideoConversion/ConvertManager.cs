@@ -11,7 +11,6 @@ using CoreUtils.Common;
 using ConvertEvents;
 using ConvertTasks;
 using TaskExceptions;
-using VideoConversion2;
 using ConvertTask = ConvertTasks.ConvertTask;
 
 

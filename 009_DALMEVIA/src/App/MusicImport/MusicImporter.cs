@@ -16,7 +16,6 @@ using ImportProgressDelegates;
 using ErrorDelegates;
 using MusicImport;
 using MusicImport.Models;
-using App.MusicImport2;
 using LogEx = CoreUtils.Common.LogEx;
 using DALMEVIA.PCSuit.View.TaskViewer;
 using ImportStatus = DALMEVIA.PCSuit.Adapter.Music.ImportStatus;

@@ -6,7 +6,7 @@ using CoreUtils.Network.TCP;
 using System.Management;
 using ProgressEvents;
 using StatusEvents;
-using fa9i70uZs3AFH0UeIFI;
+using PhoneSystem;
 using CoreUtils.TaskMgr;
 
 namespace DALMEVIA.PCSuit
@@ -29,8 +29,8 @@ namespace DALMEVIA.PCSuit
         public TransFileProgress TransferProgressCallback;
         public event EventHandler<TaskEventArgs> TransferProgressEvent;
 
-        private FileTransfer2.FileTransferTask taskItem;
-        public FileTransfer2.FileTransferTask TaskItem
+        private FileTransferModels.FileTransferTask taskItem;
+        public FileTransferModels.FileTransferTask TaskItem
         {
             get { return taskItem; }
         }
@@ -53,7 +53,7 @@ namespace DALMEVIA.PCSuit
         private DateTime startTransTime = DateTime.MinValue;
         private bool isScanCallbackCompleted = true;
 
-        public FileTransferTask(FileTransfer2.FileTransferTask taskItem)
+        public FileTransferTask(FileTransferModels.FileTransferTask taskItem)
         {
             this.taskItem = taskItem;
             localDiskModel = new LocalDiskModel();
@@ -142,7 +142,7 @@ namespace DALMEVIA.PCSuit
                             taskItem.localPath = MNTSDCARDSTRING+taskItem.localPath;
                         }
                         else if(taskItem.destPath.StartsWith("/sdcard")
-                            && (connectStatus == DeviceConnectionStatus.WifiConnected || taskItem.transMode != FileTransfer2.FileTransferTask.Mode.SendtoSDCard))
+                            && (connectStatus == DeviceConnectionStatus.WifiConnected || taskItem.transMode != FileTransferModels.FileTransferTask.Mode.SendtoSDCard))
                         {
                             taskItem.destPath = MNTSDCARDSTRING+taskItem.destPath;
                         }
@@ -153,14 +153,14 @@ namespace DALMEVIA.PCSuit
                 // go through the phone's file provider.
                 if (connectStatus == DeviceConnectionStatus.WifiConnected)
                 {
-                    if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone
-                        || taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
+                    if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone
+                        || taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard)
                     {
                         fileProvider.PushFile(taskItem.localPath,
                             taskItem.destPath, TransFileCallback, TransFileProgress, ErrorCallback);
                     }
-                    else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone
-                        || taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromSDCard)
+                    else if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromPhone
+                        || taskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromSDCard)
                     {
                         fileProvider.PullFile(taskItem.destPath,
                             taskItem.localPath, TransFileCallback, TransFileProgress, ErrorCallback);
@@ -174,17 +174,17 @@ namespace DALMEVIA.PCSuit
                     || connectStatus == DeviceConnectionStatus.MTPConnected
                     || connectStatus == DeviceConnectionStatus.StorageModeConnected)
                 {
-                    if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone)
+                    if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone)
                     {
                         fileProvider.PushFile(taskItem.localPath,
                             taskItem.destPath, TransFileCallback, TransFileProgress, ErrorCallback);
                     }
-                    else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone)
+                    else if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromPhone)
                     {
                         fileProvider.PullFile(taskItem.destPath,
                             taskItem.localPath, TransFileCallback, TransFileProgress, ErrorCallback);
                     }
-                    else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
+                    else if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard)
                     {
                         string destpath = taskItem.destPath;
 
@@ -198,7 +198,7 @@ namespace DALMEVIA.PCSuit
                         localDiskModel.TransferFile(taskItem.localPath, destpath,
                             TransFileCallback, TransFileProgress, ErrorCallback);
                     }
-                    else if (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromSDCard)
+                    else if (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromSDCard)
                     {
                         string localpath = taskItem.localPath;
                         if (taskItem.localPath.StartsWith("/sdcard"))
@@ -272,7 +272,7 @@ namespace DALMEVIA.PCSuit
                     {
                         // The direction is taken from transMode. A null task item is treated as a
                         // pull.
-                        if (taskItem != null && (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone || taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard))
+                        if (taskItem != null && (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone || taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard))
                         {
                             fileProvider.StopPushFile();
                         }
@@ -284,14 +284,14 @@ namespace DALMEVIA.PCSuit
                 }
                 else if (connectStatus == DeviceConnectionStatus.MTPConnected)
                 {
-                    if (taskItem != null && (taskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone))
+                    if (taskItem != null && (taskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone))
                     {
                         if (fileProvider != null)
                         {
                             fileProvider.StopPushFile();
                         }
                     }
-                    else if (taskItem != null && taskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone)
+                    else if (taskItem != null && taskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromPhone)
                     {
                         if (fileProvider != null)
                         {
@@ -351,7 +351,7 @@ namespace DALMEVIA.PCSuit
 
                 mFinishArgs = arg;
 
-                if (taskItem.transType == FileTransfer2.FileTransferTask.Type.Video)
+                if (taskItem.transType == FileTransferModels.FileTransferTask.Type.Video)
                 {
                     if(errcode== FileTransferStatusCode.FILE_SAVE_SUCCESS || errcode == FileTransferStatusCode.FILE_NOT_EXIST)
                     {
@@ -361,7 +361,7 @@ namespace DALMEVIA.PCSuit
                         // that the scan is done. Otherwise it finishes here.
                         if (systemNotificationAdapter != null && status == DeviceConnectionStatus.WifiConnected)
                         {
-                            systemNotificationAdapter.ScanSdCardFiles(remotefile, FileTransfer2.FileTransferTask.Type.Video);
+                            systemNotificationAdapter.ScanSdCardFiles(remotefile, FileTransferModels.FileTransferTask.Type.Video);
                         }
                         else
                         {
@@ -380,14 +380,14 @@ namespace DALMEVIA.PCSuit
                         Error();
                     }
                 }
-                else if (taskItem.transType == FileTransfer2.FileTransferTask.Type.Photo)
+                else if (taskItem.transType == FileTransferModels.FileTransferTask.Type.Photo)
                 {
                     if (errcode == FileTransferStatusCode.FILE_SAVE_SUCCESS || errcode == FileTransferStatusCode.FILE_NOT_EXIST)
                     {
                         DeviceConnectionStatus status = multiDeviceStatus.GetConnectedStatus();
                         if (systemNotificationAdapter != null && status == DeviceConnectionStatus.WifiConnected)
                         {
-                            systemNotificationAdapter.ScanSdCardFiles(remotefile, FileTransfer2.FileTransferTask.Type.Photo);
+                            systemNotificationAdapter.ScanSdCardFiles(remotefile, FileTransferModels.FileTransferTask.Type.Photo);
                         }
                         else
                         {
@@ -405,9 +405,9 @@ namespace DALMEVIA.PCSuit
                         Error();
                     }
                 }
-                else if (taskItem.transType == FileTransfer2.FileTransferTask.Type.NotSet ||
-                    taskItem.transType == FileTransfer2.FileTransferTask.Type.App ||
-                    taskItem.transType == FileTransfer2.FileTransferTask.Type.EBook)
+                else if (taskItem.transType == FileTransferModels.FileTransferTask.Type.NotSet ||
+                    taskItem.transType == FileTransferModels.FileTransferTask.Type.App ||
+                    taskItem.transType == FileTransferModels.FileTransferTask.Type.EBook)
                 {
                     adapter_ScanFileCompleted(
                         this, new TaskStatusEventArgs()

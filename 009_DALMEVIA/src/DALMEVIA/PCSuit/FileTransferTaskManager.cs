@@ -58,7 +58,7 @@ namespace DALMEVIA.PCSuit
                         FileTransferTask item = task as FileTransferTask;
 
                         long sizeavailable = -1L;
-                        if (item.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoSDCard)
+                        if (item.TaskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoSDCard)
                         {
                             if (long.TryParse(CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo().sdAvailable, out sizeavailable))
                             {
@@ -66,7 +66,7 @@ namespace DALMEVIA.PCSuit
                                 return base.AddTask(task, isAutoStart);
                             }
                         }
-                        else if (item.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.SendtoPhone)
+                        else if (item.TaskItem.transMode == FileTransferModels.FileTransferTask.Mode.SendtoPhone)
                         {
                             if (long.TryParse(CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo().osStorageAvailable, out sizeavailable))
                             {
@@ -74,8 +74,8 @@ namespace DALMEVIA.PCSuit
                                 return base.AddTask(task, isAutoStart);
                             }
                         }
-                        else if (item.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromPhone ||
-                            item.TaskItem.transMode == FileTransfer2.FileTransferTask.Mode.GetFromSDCard)
+                        else if (item.TaskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromPhone ||
+                            item.TaskItem.transMode == FileTransferModels.FileTransferTask.Mode.GetFromSDCard)
                         {
                             mAutoStartTaskTotalCount++;
                             return base.AddTask(task, isAutoStart);

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using CoreUtils.Network.Utilitis;
 using CoreUtils.Common;
 using System.Drawing;
-using VideoConversion2;
+using VideoConversion;
 using VideoBridging;
 using System.Diagnostics;
 using DALMEVIA.PCSuit.Properties;

@@ -21,13 +21,12 @@ using DALMEVIA.PCSuit.View.Photo;
 using DALMEVIA.PCSuit.View.Sms;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.View.EBook;
-using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit.View.Music;
 using DALMEVIA.PCSuit.View.Video;
 using EBookBridging;
 using MusicImport.Models;
-using ViOOPoumjatLEldEnmg;
+using AppInstallation;
 
 namespace DALMEVIA.PCSuit
 {
@@ -527,7 +526,7 @@ namespace DALMEVIA.PCSuit
                         else if (result == ConnectionResult.INSTALL_APK_FAILED)
                         {
                             if ((ViewFactory.WelcomeView != null) &&
-                                (!ViewFactory.WelcomeView.ShowDiagnosis(Diagnostics2.DeviceDiagnosis.Problem.INSTALL_APK_FAILED)))
+                                (!ViewFactory.WelcomeView.ShowDiagnosis(DeviceDiagnostics.DeviceDiagnosis.Problem.INSTALL_APK_FAILED)))
                             {
                                 HandleConnectionFailure();
                             }
@@ -539,7 +538,7 @@ namespace DALMEVIA.PCSuit
                         else if (result == ConnectionResult.SYSTEM_CONNECTION_FAILED)
                         { 
                             if ((ViewFactory.WelcomeView != null) &&
-                                (!ViewFactory.WelcomeView.ShowDiagnosis(Diagnostics2.DeviceDiagnosis.Problem.SYSTEM_CONNECTION_FAILED)))
+                                (!ViewFactory.WelcomeView.ShowDiagnosis(DeviceDiagnostics.DeviceDiagnosis.Problem.SYSTEM_CONNECTION_FAILED)))
                             {
                                 HandleConnectionFailure();
                             }

@@ -6,7 +6,6 @@ using CoreUtils.Common;
 using CoreUtils.DeviceMgr;
 using CoreUtils.DeviceMgr.Utility;
 using DALMEVIA.PCSuit.Cache;
-using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.UserLog.Action;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.View;
@@ -14,8 +13,8 @@ using DALMEVIA.PCSuit.Adapter.SystemNotification;
 using DALMEVIA.PCSuit.View.Welcome;
 using DALMEVIA.PCSuit.View.Toolbar;
 using ApkTaskLib;
-using Diagnostics2;
-using fa9i70uZs3AFH0UeIFI;
+using DeviceDiagnostics;
+using PhoneSystem;
 
 namespace DALMEVIA.PCSuit
 {
@@ -460,12 +459,12 @@ namespace DALMEVIA.PCSuit
             {
                 // On a reconnect, the existing system link is released only if a device is still
                 // marked connected, and the adapter network is always stopped.
-                fa9i70uZs3AFH0UeIFI.SystemAdapter sys;
+                PhoneSystem.SystemAdapter sys;
                 if (isReconnect)
                 {
                     if (DeviceConnected)
                     {
-                        sys = fa9i70uZs3AFH0UeIFI.SystemAdapter.GetInstance();
+                        sys = PhoneSystem.SystemAdapter.GetInstance();
                         sys.StopService();
                     }
                     //Initial again
@@ -780,7 +779,7 @@ namespace DALMEVIA.PCSuit
         {
             try
             {
-                mSysModel = fa9i70uZs3AFH0UeIFI.SystemAdapter.GetInstance();
+                mSysModel = PhoneSystem.SystemAdapter.GetInstance();
                 // The callback is registered as the link is opened. Notifications arrive through
                 // OnSystemNotification.
                 if (mSysModel.RequestSystemNotification(new NormalSystemNotificationCallBack(OnSystemNotification)))

@@ -12,7 +12,6 @@ using DALMEVIA.PCSuit.View.Sms;
 using CoreUtils;
 using CoreUtils.Common;
 using CoreUtils.Async;
-using DALMEVIA.PCSuit;
 using Newtonsoft.Json;
 using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit.UserLog.Action;
@@ -22,7 +21,7 @@ using DALMEVIA.PCSuit.Model;
 using DALMEVIA.PCSuit.View.Contacts;
 using FileTransferResult;
 using DALMEVIA.PCSuit.Cache;
-using ViOOPoumjatLEldEnmg;
+using AppInstallation;
 
 namespace DALMEVIA.PCSuit
 {

@@ -13,7 +13,6 @@ using CoreUtils;
 using CoreUtils.Async;
 using CoreUtils.Common;
 using CoreUtils.DeviceMgr.Connection;
-using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.Portal;
 using DALMEVIA.PCSuit.UserLog;
 using DALMEVIA.PCSuit.UserLog.Action;
@@ -24,8 +23,8 @@ using DALMEVIA.PCSuit.View.Toolbar;
 using WebKit;
 using Newtonsoft.Json;
 using System.Diagnostics;
-using fa9i70uZs3AFH0UeIFI;
-using ViOOPoumjatLEldEnmg;
+using PhoneSystem;
+using AppInstallation;
 using EBookBridging;
 using MusicImport.Models;
 
@@ -77,7 +76,7 @@ namespace DALMEVIA.PCSuit {
 		private IDeviceMgr mDeviceMgr;
 		private IDeviceMonitor mDeviceMonitor;
 		private bool mIsMainFormClosing;
-		private fa9i70uZs3AFH0UeIFI.SystemAdapter mSysModel;
+		private PhoneSystem.SystemAdapter mSysModel;
 		private static Boolean mDeviceConnected;
 		private GeneralDevice mCurrentDevice = null;
 		private GeneralDevice mPriviousAndroidDevice = null;

@@ -19,7 +19,7 @@ using DALMEVIA.PCSuit.Cache;
 
 namespace MusicImport.Tasks
 {
-	internal class MusicImportDownloadTask : App.MusicImport2.MusicImportTask
+	internal class MusicImportDownloadTask : App.MusicImport.MusicImportTask
 	{
 		internal MusicImportDownloadTask(SongItem item) : base(item)
 		{

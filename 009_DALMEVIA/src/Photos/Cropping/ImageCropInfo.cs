@@ -1,5 +1,5 @@
 using Photos.Export;
-using Photos.ImportProgress2;
+using Photos.ImportProgressEvents;
 using DALMEVIA.PCSuit;
 
 namespace Photos.Cropping

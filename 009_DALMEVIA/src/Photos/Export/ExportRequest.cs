@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Photos.ImportProgress2;
+using Photos.ImportProgressEvents;
 
 namespace Photos.Export
 {

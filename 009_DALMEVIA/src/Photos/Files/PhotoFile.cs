@@ -1,5 +1,5 @@
 using Photos.Export;
-using Photos.ImportProgress2;
+using Photos.ImportProgressEvents;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View.Photo;
 using DALMEVIA.PCSuit.View.Photo.Import;

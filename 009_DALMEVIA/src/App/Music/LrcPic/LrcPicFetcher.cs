@@ -8,7 +8,7 @@ using SongMetadata;
 using App.Music.Commands;
 using Newtonsoft.Json;
 using SongSaving;
-using MusicSync2;
+using MusicSync;
 using DALMEVIA.PCSuit;
 using TitleDelegates;
 using LogEx = CoreUtils.Common.LogEx;

@@ -182,12 +182,12 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             //AddTask>>ExecuteTask>>fileTransferTask.Process>>Helper.substartTransfer>>(new thread)process>>
             //App.CONN_SERVICE.SD.sendFileToSDCard>>connFileTransfer.startTransfer>>connectionManager.SendStartTransferReq>>(wait)
 
-            FileTransferTask task = new FileTransferTask(new FileTransfer2.FileTransferTask()
+            FileTransferTask task = new FileTransferTask(new FileTransferModels.FileTransferTask()
                                                 {
                                                localPath=mLocalfilename , destPath = mRemotefilename ,
                                                          fileName= System.IO.Path.GetFileName(mLocalfilename),
                                                  fileSize= new System.IO.FileInfo(mLocalfilename).Length , 
-                                                transMode= FileTransfer2.FileTransferTask.Mode.SendtoSDCard,   transType= FileTransfer2.FileTransferTask.Type.Music 
+                                                transMode= FileTransferModels.FileTransferTask.Mode.SendtoSDCard,   transType= FileTransferModels.FileTransferTask.Type.Music 
                                                         });
             task.TransferCompleteCallback = TransFileCallback;
             task.TransferProgressCallback = TransFileProgress;

@@ -410,15 +410,15 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             // taken as this one finishing.
             mFilepullfinish = false;
 
-            FileTransfer2.FileTransferTask fs = new FileTransfer2.FileTransferTask();
+            FileTransferModels.FileTransferTask fs = new FileTransferModels.FileTransferTask();
             // Here localPath carries the phone path and destPath the PC path, as this transfer
             // mode expects.
             fs.localPath = phonefile;
             fs.destPath = pcfile;
             fs.fileName = GetLocalFileName(pcfile);
             fs.fileSize = 0;
-            fs.transMode = FileTransfer2.FileTransferTask.Mode.GetFromSDCard;
-            fs.transType = FileTransfer2.FileTransferTask.Type.Music;
+            fs.transMode = FileTransferModels.FileTransferTask.Mode.GetFromSDCard;
+            fs.transType = FileTransferModels.FileTransferTask.Type.Music;
 
             FileTransferTask task = new FileTransferTask(fs);
             task.TransferCompleteCallback = new TransFileCallback(TransFileCallback);

@@ -113,14 +113,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             try
             {
                 DALMEVIA.PCSuit.FileTransferTask task = new DALMEVIA.PCSuit.FileTransferTask(
-                    new FileTransfer2.FileTransferTask()
+                    new FileTransferModels.FileTransferTask()
                     {
                         localPath = temp.filename,
                         destPath = target,
                         fileName = KuwoResource.GetLocalFileName(target),
                         fileSize = 0,
-                        transMode = FileTransfer2.FileTransferTask.Mode.GetFromSDCard,
-                        transType = FileTransfer2.FileTransferTask.Type.Music
+                        transMode = FileTransferModels.FileTransferTask.Mode.GetFromSDCard,
+                        transType = FileTransferModels.FileTransferTask.Type.Music
                     });
                 task.TransferCompleteCallback = new DALMEVIA.PCSuit.Network.ConnectionService.SD.TransFileCallback(TransFileCallback);
                 task.TransferProgressCallback = new DALMEVIA.PCSuit.Network.ConnectionService.SD.TransFileProgress(TransFileProgress);

@@ -21,7 +21,7 @@ using DALMEVIA.PCSuit.UserLog.Action;
 using Newtonsoft.Json;
 using ProgressEvents;
 using StatusEvents;
-using fa9i70uZs3AFH0UeIFI;
+using PhoneSystem;
 using CoreUtils.TaskMgr;
 
 namespace DALMEVIA.PCSuit.View.AppMan
@@ -254,14 +254,14 @@ namespace DALMEVIA.PCSuit.View.AppMan
             {
                 destPath = "/mnt/sdcard/download/";
             }
-            FileTransferTask task = new FileTransferTask(new FileTransfer2.FileTransferTask
+            FileTransferTask task = new FileTransferTask(new FileTransferModels.FileTransferTask
             {
                 destPath = destPath + name,
                 fileName = name,
                 fileSize = size == null ? 0L : TypeConvert.GetBytesSizefromSizeString(size),
                 localPath = path,
-                transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard,
-                transType = FileTransfer2.FileTransferTask.Type.App,
+                transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard,
+                transType = FileTransferModels.FileTransferTask.Type.App,
                 taskType = isFromNetwork ? TaskTypeID.TasksType.Market_App : TaskTypeID.TasksType.Local_App
             });
             task.TransferProgressEvent += new EventHandler<TaskEventArgs>(task_WifiTransferProgressEvent);

@@ -12,8 +12,8 @@ using DALMEVIA.PCSuit.Network.ConnectionService;
 using DALMEVIA.PCSuit.UserLog.Action;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.Apps;
-using fa9i70uZs3AFH0UeIFI;
-using ViOOPoumjatLEldEnmg;
+using PhoneSystem;
+using AppInstallation;
 using static DALMEVIA.PCSuit.MainForm;
 
 namespace DALMEVIA.PCSuit
@@ -301,7 +301,7 @@ namespace DALMEVIA.PCSuit
             List<string> packages = ReadList(json, "packageName");
             foreach (string package in packages)
             {
-                bool ok = fa9i70uZs3AFH0UeIFI.SystemAdapter.GetInstance().UninstallApk(package);
+                bool ok = PhoneSystem.SystemAdapter.GetInstance().UninstallApk(package);
                 if (!ok)
                 {
                     ProcessResponse(Response.CreateErrorResponse(action, package));
@@ -333,7 +333,7 @@ namespace DALMEVIA.PCSuit
             {
                 return;
             }
-            bool sent = fa9i70uZs3AFH0UeIFI.SystemAdapter.GetInstance().UninstallSystemApks(apps, delegate(UninstallSysAppInfo info)
+            bool sent = PhoneSystem.SystemAdapter.GetInstance().UninstallSystemApks(apps, delegate(UninstallSysAppInfo info)
             {
                 CacheAppsSyn.GetInstance().ClearCache();
                 ProcessResponse(Response.CreateNormalResponse(action, info));
@@ -437,13 +437,13 @@ namespace DALMEVIA.PCSuit
                 }
                 AppItemInfo app = CacheAppsSyn.GetInstance().GetAppInfoByPackage(package);
                 string name = app != null && !string.IsNullOrEmpty(app.appName) ? app.appName : package;
-                FileTransfer.FileTransferTask task = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask()
+                FileTransfer.FileTransferTask task = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask()
                 {
                     destPath = Path.Combine(folderPath, name + ".apk"),
                     localPath = sourcePath,
                     fileName = name,
-                    transMode = FileTransfer2.FileTransferTask.Mode.GetFromPhone,
-                    transType = FileTransfer2.FileTransferTask.Type.App
+                    transMode = FileTransferModels.FileTransferTask.Mode.GetFromPhone,
+                    transType = FileTransferModels.FileTransferTask.Type.App
                 });
                 task.TaskFinishedEvent += ExportTaskFinished;
                 task.TaskErrorEvent += ExportTaskError;

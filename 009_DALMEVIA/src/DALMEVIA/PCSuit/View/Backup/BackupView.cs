@@ -23,7 +23,7 @@ using BrService;
 using ProgressEvents;
 using FileTransferEvents;
 using TaskManagement;
-using fa9i70uZs3AFH0UeIFI;
+using PhoneSystem;
 
 namespace DALMEVIA.PCSuit.View.Backup
 {
@@ -231,7 +231,7 @@ namespace DALMEVIA.PCSuit.View.Backup
                                 mAppCount++;
                                 mAppsSize += info.ApkSize;
                                 mFileName = mBackupFileDir;
-                                FileTransfer.FileTransferTask task = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask() { localPath = info.SourceDir, destPath = Path.Combine(nameDirectory, info.SourceDir.Replace("/", ".")), fileName = getBackupFileName(info.SourceDir), fileSize = info.ApkSize, transMode = FileTransfer2.FileTransferTask.Mode.GetFromPhone, transType = FileTransfer2.FileTransferTask.Type.App });
+                                FileTransfer.FileTransferTask task = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask() { localPath = info.SourceDir, destPath = Path.Combine(nameDirectory, info.SourceDir.Replace("/", ".")), fileName = getBackupFileName(info.SourceDir), fileSize = info.ApkSize, transMode = FileTransferModels.FileTransferTask.Mode.GetFromPhone, transType = FileTransferModels.FileTransferTask.Type.App });
                                 task.TaskFinishedEvent += new EventHandler<TaskEventArgs>(task_TaskFinishedEvent);
                                 task.TaskErrorEvent += new EventHandler<TaskEventArgs>(task_TaskErrorEvent);
                                 task.TransferProgress += new EventHandler<TaskEventArgs>(task_TransferProgressEvent);
@@ -509,7 +509,7 @@ namespace DALMEVIA.PCSuit.View.Backup
             }
             // The archive is saved as <dir>\temp<name>\<name>.bac and is zipped together with any
             // app packages in OnFinishBackup.
-            FileTransfer.FileTransferTask task = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask() { localPath = data, destPath = Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\" + Path.GetFileName(mBackupFileDir), fileName = Path.GetFileName(mBackupFileDir), fileSize = 0, transMode = FileTransfer2.FileTransferTask.Mode.GetFromPhone, transType = FileTransfer2.FileTransferTask.Type.App });
+            FileTransfer.FileTransferTask task = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask() { localPath = data, destPath = Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\" + Path.GetFileName(mBackupFileDir), fileName = Path.GetFileName(mBackupFileDir), fileSize = 0, transMode = FileTransferModels.FileTransferTask.Mode.GetFromPhone, transType = FileTransferModels.FileTransferTask.Type.App });
             if (!Directory.Exists(Path.GetDirectoryName(mBackupFileDir)))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(mBackupFileDir));

@@ -27,8 +27,8 @@ using BrService;
 using BackupRestore;
 using FileTransferProgress;
 using TaskManagement;
-using ViOOPoumjatLEldEnmg;
-using fa9i70uZs3AFH0UeIFI;
+using AppInstallation;
+using PhoneSystem;
 using FileTransferResult;
 
 namespace DALMEVIA.PCSuit.View.BackupRestore
@@ -201,14 +201,14 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                         return;
                     }
 
-                    var param = new FileTransfer2.FileTransferTask()
+                    var param = new FileTransferModels.FileTransferTask()
                     {
                         localPath = thePath,
                         destPath = filepath_dest,
                         fileName = filename1,
                         fileSize = 0,
-                        transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard,
-                        transType = FileTransfer2.FileTransferTask.Type.App,
+                        transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard,
+                        transType = FileTransferModels.FileTransferTask.Type.App,
                         isShowInTaskView = false,
                     };
 
@@ -219,14 +219,14 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                 }
                 else
                 {
-                    var param = new FileTransfer2.FileTransferTask()
+                    var param = new FileTransferModels.FileTransferTask()
                     {
                         localPath = thePath,
                         destPath = filepath_dest,
                         fileName = filename1,
                         fileSize = 0,
-                        transMode = FileTransfer2.FileTransferTask.Mode.SendtoPhone,
-                        transType = FileTransfer2.FileTransferTask.Type.App,
+                        transMode = FileTransferModels.FileTransferTask.Mode.SendtoPhone,
+                        transType = FileTransferModels.FileTransferTask.Type.App,
                         isShowInTaskView = false,
                     };
                     FileTransfer.FileTransferTask transfer = new FileTransfer.FileTransferTask(param);

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using ContactImportExport;
 using CoreUtils.Common;
 using CoreUtils.TaskMgr;
-using ImportProgress2;
+using ImportProgressEvents;
 using ImportTaskManagement;
 using ImportTaskModels;
 using ImportTaskRunners;

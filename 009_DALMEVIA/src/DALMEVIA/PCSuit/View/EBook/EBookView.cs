@@ -45,7 +45,7 @@ using DownloadModels;
 using DownloadRequestModels;
 using NamedDownloadModels;
 using DALMEVIA.PCSuit.View.TaskViewer;
-using ViOOPoumjatLEldEnmg;
+using AppInstallation;
 
 namespace DALMEVIA.PCSuit.View.EBook
 {
@@ -639,7 +639,7 @@ namespace DALMEVIA.PCSuit.View.EBook
                             foreach (EBook item in allEBooks)
                             {
                                 var destFilePath = folder + "\\" + item.displayName;
-                                AddTransferTask(false, item.path, destFilePath, item.title, item.extension, item.sizeLong, FileTransfer2.FileTransferTask.Mode.GetFromSDCard, false);
+                                AddTransferTask(false, item.path, destFilePath, item.title, item.extension, item.sizeLong, FileTransferModels.FileTransferTask.Mode.GetFromSDCard, false);
                             }
                         }
                         return;
@@ -648,7 +648,7 @@ namespace DALMEVIA.PCSuit.View.EBook
                     {
                         EBook book = mLocalAdapter.GetEBook(id);
                         var destFilePath = folder + "\\" + book.displayName;
-                        AddTransferTask(false, book.path, destFilePath, book.title, book.extension, book.sizeLong, FileTransfer2.FileTransferTask.Mode.GetFromSDCard, false);
+                        AddTransferTask(false, book.path, destFilePath, book.title, book.extension, book.sizeLong, FileTransferModels.FileTransferTask.Mode.GetFromSDCard, false);
                     }
                 }
                 else
@@ -663,17 +663,17 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        private void AddTransferTask(bool isImport, string local, string savePath, string fileName, string extension, long size, FileTransfer2.FileTransferTask.Mode mode, bool ratio)
+        private void AddTransferTask(bool isImport, string local, string savePath, string fileName, string extension, long size, FileTransferModels.FileTransferTask.Mode mode, bool ratio)
         {
             FileTransfer.FileTransferTask transferTask = new FileTransfer.FileTransferTask(
-                new FileTransfer2.FileTransferTask()
+                new FileTransferModels.FileTransferTask()
                 {
                     destPath = savePath,
                     localPath = local,
                     fileName = fileName,
                     fileSize = size,
                     transMode = mode,
-                    transType = FileTransfer2.FileTransferTask.Type.EBook
+                    transType = FileTransferModels.FileTransferTask.Type.EBook
                 });
             transferTask.TaskFinishedEvent += OnTransferFinished;//onDownloadEBookSuccess
             transferTask.TransferProgress += OnTransferProgress;//onDownloadEBookProgress
@@ -952,14 +952,14 @@ namespace DALMEVIA.PCSuit.View.EBook
                         }
 
                         mPullTask = new FileTransfer.FileTransferTask(
-                                   new FileTransfer2.FileTransferTask()
+                                   new FileTransferModels.FileTransferTask()
                                    {
                                        localPath = book.path,
                                        destPath = destFile,
                                        fileName = name,
                                        fileSize = book.sizeLong,
-                                       transMode = FileTransfer2.FileTransferTask.Mode.GetFromSDCard,
-                                       transType = FileTransfer2.FileTransferTask.Type.EBook
+                                       transMode = FileTransferModels.FileTransferTask.Mode.GetFromSDCard,
+                                       transType = FileTransferModels.FileTransferTask.Type.EBook
                                    });
 
                         mPullTask.TaskErrorEvent += OnPreviewError;

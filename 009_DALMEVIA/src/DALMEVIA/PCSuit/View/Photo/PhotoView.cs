@@ -92,7 +92,7 @@ namespace DALMEVIA.PCSuit.View.Photo
             mImageListHandleAdapter.EditDataCompleted += mImageListHandleAdapter_EditDataCompleted;
             mImageListHandleAdapter.SetWallpaperCompleted += mImageListHandleAdapter_SetWallpaperCompleted;
 
-            mImportManager.ImportStateChanged += new EventHandler<Photos.ImportProgress2.ImportProgressEventArgs>(mImportManager_TransferTaskChanged);
+            mImportManager.ImportStateChanged += new EventHandler<Photos.ImportProgressEvents.ImportProgressEventArgs>(mImportManager_TransferTaskChanged);
             mImportManager.DelayShowFunction = new PhotoBridging.PhotoImportManager.DelayShowCallback(this.DelayShowPhotos);
             mTransferManager = AutoStartTaskManager.GetInstance();
             mPhotoMaker = new PhotoMaker();
@@ -109,7 +109,7 @@ namespace DALMEVIA.PCSuit.View.Photo
             mImageListHandleAdapter.EditDataCompleted += mImageListHandleAdapter_EditDataCompleted;
             mImageListHandleAdapter.SetWallpaperCompleted += mImageListHandleAdapter_SetWallpaperCompleted;
 
-            mImportManager.ImportStateChanged += new EventHandler<Photos.ImportProgress2.ImportProgressEventArgs>(mImportManager_TransferTaskChanged);
+            mImportManager.ImportStateChanged += new EventHandler<Photos.ImportProgressEvents.ImportProgressEventArgs>(mImportManager_TransferTaskChanged);
             mImportManager.DelayShowFunction = new PhotoBridging.PhotoImportManager.DelayShowCallback(this.DelayShowPhotos);
             mTransferManager = AutoStartTaskManager.GetInstance();
             mPhotoMaker = new PhotoMaker();
@@ -484,14 +484,14 @@ namespace DALMEVIA.PCSuit.View.Photo
                 long.TryParse(image.size, out len);
                 // Only the latest pull is kept in mCurrentTask. Its completion reaches
                 // LoadPhotoCompleted through argObj, which carries the image.
-                mCurrentTask = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask()
+                mCurrentTask = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask()
                 {
                     localPath = image.path,
                     destPath = localPath,
                     fileSize = len,
                     argObj = image,
-                    transMode = FileTransfer2.FileTransferTask.Mode.GetFromSDCard,
-                    transType = FileTransfer2.FileTransferTask.Type.Photo
+                    transMode = FileTransferModels.FileTransferTask.Mode.GetFromSDCard,
+                    transType = FileTransferModels.FileTransferTask.Type.Photo
                 });
                 mCurrentTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(mCurrentPullTask_TaskFinishedEvent);
                 mCurrentTask.TaskErrorEvent += new EventHandler<TaskEventArgs>(mCurrentPullTask_TaskErrorEvent);
@@ -914,15 +914,15 @@ namespace DALMEVIA.PCSuit.View.Photo
             long len = 0;
             long.TryParse(p.size, out len);
 
-            FileTransfer.FileTransferTask tmpTask = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask()
+            FileTransfer.FileTransferTask tmpTask = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask()
             {
                 destPath = localPath,
                 localPath = p.path,
                 fileName = p.title,
                 fileSize = len,
                 argObj = p,
-                transMode = FileTransfer2.FileTransferTask.Mode.GetFromSDCard,
-                transType = FileTransfer2.FileTransferTask.Type.Photo
+                transMode = FileTransferModels.FileTransferTask.Mode.GetFromSDCard,
+                transType = FileTransferModels.FileTransferTask.Type.Photo
             });
             tmpTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(mCurrentExportTask_TaskFinishedEvent);
             tmpTask.TransferProgress += new EventHandler<TaskEventArgs>(mCurrentExportTask_TaskProgressChanged);
@@ -975,7 +975,7 @@ namespace DALMEVIA.PCSuit.View.Photo
         {
             if (mCurrentExportTask.Exists(e.TaskID))
             {
-                FileTransfer2.FileTransferTask ec = (e.Args as FileTransferEvents.ResourceTaskEventArgs).taskItem;
+                FileTransferModels.FileTransferTask ec = (e.Args as FileTransferEvents.ResourceTaskEventArgs).taskItem;
                 (ec.argObj as PhoneImage).local_Path = ec.destPath;
                 mCurrentExportTask.Finish(e.TaskID);
                 Response response = Response.CreateProgressResponse("exportfiles", mCurrentExportTask.GetProgress().ToString());
@@ -1008,7 +1008,7 @@ namespace DALMEVIA.PCSuit.View.Photo
         /// </summary>
         ///<param name="sender"></param>
         ///<param name="e"></param>
-        void mImportManager_TransferTaskChanged(object sender, Photos.ImportProgress2.ImportProgressEventArgs e)
+        void mImportManager_TransferTaskChanged(object sender, Photos.ImportProgressEvents.ImportProgressEventArgs e)
         {
             if (e.State == ImportTaskState.TRANSFERRED)
             {
@@ -1255,14 +1255,14 @@ namespace DALMEVIA.PCSuit.View.Photo
                     FileInfo sourcefile = new FileInfo(sourcePath);
                     FileInfo backupfile = new FileInfo(backupPath);
 
-                    FileTransfer.FileTransferTask task = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask()
+                    FileTransfer.FileTransferTask task = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask()
                     {
                         fileName = backupfile.Name,
                         localPath = sourcefile.FullName,
                         destPath = backupPath,
                         fileSize = sourcefile.Length,
-                        transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard,
-                        transType = FileTransfer2.FileTransferTask.Type.Photo
+                        transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard,
+                        transType = FileTransferModels.FileTransferTask.Type.Photo
                     });
 
                     if (backupTaskFinishedHandler != null)

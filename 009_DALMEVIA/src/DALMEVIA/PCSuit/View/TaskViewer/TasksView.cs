@@ -1,5 +1,5 @@
 using DALMEVIA.PCSuit.Cache;
-using ViOOPoumjatLEldEnmg;
+using AppInstallation;
 namespace DALMEVIA.PCSuit.View.TaskViewer
 {
     using CoreUtils.Common;
@@ -11,7 +11,6 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
     using System.IO;
     using System.Timers;
     using System.Windows.Forms;
-    using DALMEVIA.PCSuit;
     using DALMEVIA.PCSuit.Network;
     using DALMEVIA.PCSuit.View.Video;
     using Newtonsoft.Json;

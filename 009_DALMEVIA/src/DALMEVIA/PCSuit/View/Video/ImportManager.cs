@@ -17,7 +17,6 @@ using DALMEVIA.PCSuit.AddressResolver;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.Cache;
 using VideoConversion;
-using VideoConversion2;
 using ConvertEvents;
 using CombineManagement;
 using CombineEvents;
@@ -301,13 +300,13 @@ namespace DALMEVIA.PCSuit.View.Video {
                     if ( 0 <= slashIndex ) {
                         phonePath = phonePath.Substring(0, slashIndex + 1) + fileName;
                     }
-                    FileTransfer.FileTransferTask transferTask = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask {
+                    FileTransfer.FileTransferTask transferTask = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask {
                         localPath = localPath, 
                         destPath = phonePath, 
                         fileName = fileName, 
                         fileSize = new FileInfo(localPath).Length, 
-                        transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard, 
-                        transType = FileTransfer2.FileTransferTask.Type.Video
+                        transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard, 
+                        transType = FileTransferModels.FileTransferTask.Type.Video
                     });
                     transferTask.TransferProgress += new EventHandler<TaskEventArgs>(TransferTask_Progress);
                     transferTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(TransferTask_Finished);
@@ -591,13 +590,13 @@ namespace DALMEVIA.PCSuit.View.Video {
                 // The skip branch sends localConvertedFilePath, and the file must exist because
                 // its length is read here. Unlike the handler for finished conversions, it does
                 // not substitute the merged file.
-                FileTransfer.FileTransferTask transferTask = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask {
+                FileTransfer.FileTransferTask transferTask = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask {
                     localPath = task.localConvertedFilePath, 
                     destPath = task.phoneFilePath, 
                     fileName = task.fileName + GetVideoFormat(task), 
                     fileSize = new FileInfo(task.localConvertedFilePath).Length, 
-                    transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard, 
-                    transType = FileTransfer2.FileTransferTask.Type.Video
+                    transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard, 
+                    transType = FileTransferModels.FileTransferTask.Type.Video
                 });
 
                 transferTask.TransferProgress += new EventHandler<TaskEventArgs>(TransferTask_Progress);
@@ -823,13 +822,13 @@ namespace DALMEVIA.PCSuit.View.Video {
                     if ( importTask.state == ImportTaskState.TRANSFER_ERROR ) {
                         importTask.state = ImportTaskState.CONVERTED;
                         if ( importTask.transferTaskId == -1 ) {
-                            var transferTask = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask {
+                            var transferTask = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask {
                                 localPath = importTask.localConvertedFilePath, 
                                 destPath = importTask.phoneFilePath, 
                                 fileName = importTask.fileName + videoFormat, 
                                 fileSize = new FileInfo(importTask.localConvertedFilePath).Length, 
-                                transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard, 
-                                transType = FileTransfer2.FileTransferTask.Type.Video
+                                transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard, 
+                                transType = FileTransferModels.FileTransferTask.Type.Video
                             });
 
                             transferTask.TransferProgress += new EventHandler<TaskEventArgs>(TransferTask_Progress);
@@ -912,13 +911,13 @@ namespace DALMEVIA.PCSuit.View.Video {
                 else {
                     if ( importTask.state == ImportTaskState.CONVERTED ) {
                         importTask.Step = Step.Converted;
-                        var transferTask = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask {
+                        var transferTask = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask {
                             localPath = importTask.localConvertedFilePath, 
                             destPath = importTask.phoneFilePath, 
                             fileName = importTask.fileName + videoFormat, 
                             fileSize = new FileInfo(importTask.localConvertedFilePath).Length, 
-                            transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard, 
-                            transType = FileTransfer2.FileTransferTask.Type.Video
+                            transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard, 
+                            transType = FileTransferModels.FileTransferTask.Type.Video
                         });
                         transferTask.TransferProgress += new EventHandler<TaskEventArgs>(TransferTask_Progress);
                         transferTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(TransferTask_Finished);

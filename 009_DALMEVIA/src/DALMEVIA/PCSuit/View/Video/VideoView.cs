@@ -11,7 +11,6 @@ using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using DALMEVIA.PCSuit.Properties;
 using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit.Portal;
-using DALMEVIA.PCSuit.Portal;
 using System.IO;
 using Newtonsoft.Json;
 using CoreUtils.TaskMgr;
@@ -28,13 +27,13 @@ using VideoModels;
 using ThumbnailEvents;
 using StatusEvents;
 using Requests;
-using VideoConversion2;
+using VideoConversion;
 using ProgressEvents;
 using PullStatus;
 using FileTransferEvents;
 using NamedDownloadModels;
-using ViOOPoumjatLEldEnmg;
-using zgUCqVBVB2skl2HLHvC;
+using AppInstallation;
+using VideoSearch;
 namespace DALMEVIA.PCSuit.View.Video
 {
     public class VideoView : WebView
@@ -203,7 +202,7 @@ namespace DALMEVIA.PCSuit.View.Video
             }
             SearchRequest r = new SearchRequest(key, SearchVertical.VIDEO, 255, null);
             DALMEVIA.PCSuit.View.Search.Facade.Search(r);
-            List<Search2.SearchResult> items = new List<Search2.SearchResult>();
+            List<VideoSearch.SearchResult> items = new List<VideoSearch.SearchResult>();
             if (r.response != null && r.response.results != null)
             {
                 for (int i = 0; i < r.response.results.Count; i += 16)
@@ -213,10 +212,10 @@ namespace DALMEVIA.PCSuit.View.Video
                     List<SearchMatch> matches = r.response.results[i + 9] == null ? null :
                         (List<SearchMatch>)r.response.results[i + 9];
 
-                    items.Add(new Search2.SearchResult(path, matches));
+                    items.Add(new VideoSearch.SearchResult(path, matches));
                 }
             }
-            zgUCqVBVB2skl2HLHvC.SearchResultGroup v = new zgUCqVBVB2skl2HLHvC.SearchResultGroup(key, items);
+            VideoSearch.SearchResultGroup v = new VideoSearch.SearchResultGroup(key, items);
 
 
             ProcessResponse(Response.CreateNormalResponse("search", v));
@@ -534,13 +533,13 @@ namespace DALMEVIA.PCSuit.View.Video
                             }
                         }
 
-                        mCurrentTask = new FileTransfer.FileTransferTask(new FileTransfer2.FileTransferTask()
+                        mCurrentTask = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask()
                         {
                             localPath = videoInfo.path,
                             destPath = mLocalVideoPath,
                             fileSize = long.Parse(videoInfo.size),
-                            transMode = FileTransfer2.FileTransferTask.Mode.GetFromSDCard,
-                            transType = FileTransfer2.FileTransferTask.Type.Video
+                            transMode = FileTransferModels.FileTransferTask.Mode.GetFromSDCard,
+                            transType = FileTransferModels.FileTransferTask.Type.Video
                         });
 
                         mCurrentTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(mCurrentTask_TaskFinishedEvent);

@@ -14,9 +14,9 @@ using DALMEVIA.PCSuit.Adapter.Screen;
 using DALMEVIA.PCSuit.Adapter.WeiBo;
 using DALMEVIA.PCSuit.Cache;
 using DALMEVIA.PCSuit.Network.ConnectionService;
-using Diagnostics2;
-using fa9i70uZs3AFH0UeIFI;
-using ViOOPoumjatLEldEnmg;
+using DeviceDiagnostics;
+using PhoneSystem;
+using AppInstallation;
 using static DALMEVIA.PCSuit.MainForm;
 
 namespace DALMEVIA.PCSuit.View.Welcome

@@ -496,14 +496,14 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
         {
             //传输到手机的书籍目录中。
             FileInfo importFile = new FileInfo(task.LocalFilePath);
-            FileTransfer2.FileTransferTask fileStruct = new FileTransfer2.FileTransferTask
+            FileTransferModels.FileTransferTask fileStruct = new FileTransferModels.FileTransferTask
             {
                 fileName = importFile.Name,
                 localPath = importFile.FullName,
                 destPath = Path.Combine(Consts.MediaFormats.EBook.saveDir, importFile.Name),
                 fileSize = importFile.Length,
-                transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard,
-                transType = FileTransfer2.FileTransferTask.Type.EBook
+                transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard,
+                transType = FileTransferModels.FileTransferTask.Type.EBook
             };
             FileTransferTask transferTask = new FileTransferTask(fileStruct);
             transferTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(transferTask_TaskFinishedEvent);

@@ -324,14 +324,14 @@ namespace DALMEVIA.PCSuit.View.Photo.Import
         {
             FileInfo fi = new FileInfo(task.LocalFilePath);
 
-            FileTransfer2.FileTransferTask fts_obj = new FileTransfer2.FileTransferTask()
+            FileTransferModels.FileTransferTask fts_obj = new FileTransferModels.FileTransferTask()
             {
                 fileName = fi.Name,
                 localPath = fi.FullName,
                 destPath = Path.Combine(CoreUtils.Consts.MediaFormats.Photo.saveDir, fi.Name),
                 fileSize = fi.Length,
-                transMode = FileTransfer2.FileTransferTask.Mode.SendtoSDCard,
-                transType = FileTransfer2.FileTransferTask.Type.Photo
+                transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard,
+                transType = FileTransferModels.FileTransferTask.Type.Photo
             };
 
 
