@@ -75,10 +75,10 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
                 // into a local header, so this instance's metadata is left unchanged.
                 using (FileStream fileStream = new FileStream(fileName, FileMode.Open))
                 {
-                    byte[] array = new byte[9];
-                    fileStream.Read(array, 0, 9);
+                    byte[] headerBytes = new byte[9];
+                    fileStream.Read(headerBytes, 0, 9);
                     FlvHeader flvHeader = new FlvHeader();
-                    flvHeader.Init(array);
+                    flvHeader.Init(headerBytes);
                     result = flvHeader.IsFlv();
                 }
             }
@@ -109,12 +109,12 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
             // counts from where the stream was, not from the file start.
             if (fromBeginning)
             {
-                byte[] array = new byte[9];
-                if (!this.ReadBytes(inStream, array))
+                byte[] headerBytes = new byte[9];
+                if (!this.ReadBytes(inStream, headerBytes))
                 {
                     return false;
                 }
-                if (!this.header.Init(array))
+                if (!this.header.Init(headerBytes))
                 {
                     DownloadLog.E("header.Init() failed");
                     return false;
@@ -125,19 +125,19 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
                     return false;
                 }
             }
-            byte[] array2 = new byte[4];
+            byte[] sizeBytes = new byte[4];
             byte[] data = new byte[11];
             for (;;)
             {
-                if (!this.ReadBytes(inStream, array2))
+                if (!this.ReadBytes(inStream, sizeBytes))
                 {
-                    if ((long)this.mOffset >= inStream.Length)
+                    if (this.mOffset >= inStream.Length)
                     {
                         break;
                     }
                     return false;
                 }
-                Utils.ReadyNInt(array2, 0, 4);
+                Utils.ReadyNInt(sizeBytes, 0, 4);
                 if (!this.ReadBytes(inStream, data))
                 {
                     return false;
@@ -151,7 +151,7 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
                     return false;
                 }
                 this.ParseTagHeader(flvTag);
-                int num = 0;
+                int consumed = 0;
                 if (flvTag.Type == FlvTag.DataType.SCRIPT)
                 {
                     // A script tag larger than the rest of the stream is rejected before a buffer
@@ -160,8 +160,8 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
                     {
                         return false;
                     }
-                    byte[] array3 = new byte[flvTag.DataSize];
-                    if (!this.ReadBytes(inStream, array3))
+                    byte[] scriptData = new byte[flvTag.DataSize];
+                    if (!this.ReadBytes(inStream, scriptData))
                     {
                         return false;
                     }
@@ -169,22 +169,22 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
                     {
                         return false;
                     }
-                    if (!this.header.ParseMetaData(array3))
+                    if (!this.header.ParseMetaData(scriptData))
                     {
                         return false;
                     }
                     // The script data was read in full, so nothing is left to skip. CheckOffset(0)
                     // then passes without an end check, and no seek is made.
-                    num = (int)flvTag.DataSize;
+                    consumed = (int)flvTag.DataSize;
                 }
                 else if (flvTag.Type == FlvTag.DataType.VEDIO)
                 {
-                    byte[] array4 = new byte[1];
-                    if (!this.ReadBytes(inStream, array4))
+                    byte[] firstDataByte = new byte[1];
+                    if (!this.ReadBytes(inStream, firstDataByte))
                     {
                         return false;
                     }
-                    flvTag.SetTagData(array4[0]);
+                    flvTag.SetTagData(firstDataByte[0]);
                     if (flvTag.FrameType == FlvTag.VidioFrameType.KEY_FRAME)
                     {
                         this._currentTag = flvTag;
@@ -195,20 +195,20 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
                         // first tag at 13. mOffset is then 25, and 25 - 12 = 13.
                         this.mKeyframePos = this.mOffset - 12U;
                     }
-                    num = 1;
+                    consumed = 1;
                 }
                 uint dataSize = flvTag.DataSize;
                 // A video tag has already had one data byte consumed, so only DataSize - 1 remain.
                 // A DataSize of 0 gives -1, and a size above int.MaxValue wraps to a negative
                 // number. Both make CheckOffset fail and end the scan with the last keyframe found
                 // so far.
-                if (!this.CheckOffset((int)((long)dataSize - (long)num), bytesReceived))
+                if (!this.CheckOffset((int)((long)dataSize - (long)consumed), bytesReceived))
                 {
                     break;
                 }
-                if (flvTag.Type != FlvTag.DataType.SCRIPT && (long)dataSize - (long)num > 0L)
+                if (flvTag.Type != FlvTag.DataType.SCRIPT && (long)dataSize - (long)consumed > 0L)
                 {
-                    inStream.Seek((long)dataSize - (long)num, SeekOrigin.Current);
+                    inStream.Seek((long)dataSize - (long)consumed, SeekOrigin.Current);
                 }
             }
             // If no keyframe was seen, these take the values left by an earlier call on this
@@ -227,12 +227,12 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
                 return false;
             }
             this.mOffset = 0U;
-            byte[] array = new byte[9];
-            if (!this.ReadBytes(inStream, array))
+            byte[] headerBytes = new byte[9];
+            if (!this.ReadBytes(inStream, headerBytes))
             {
                 return false;
             }
-            if (!this.header.Init(array))
+            if (!this.header.Init(headerBytes))
             {
                 DownloadLog.E("header.Init() failed");
                 return false;
@@ -242,13 +242,13 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
                 DownloadLog.E("the stream is not from a flv file");
                 return false;
             }
-            byte[] array2 = new byte[4];
+            byte[] sizeBytes = new byte[4];
             byte[] data = new byte[11];
-            if (!this.ReadBytes(inStream, array2))
+            if (!this.ReadBytes(inStream, sizeBytes))
             {
                 return false;
             }
-            Utils.ReadyNInt(array2, 0, 4);
+            Utils.ReadyNInt(sizeBytes, 0, 4);
             if (!this.ReadBytes(inStream, data))
             {
                 return false;
@@ -265,8 +265,8 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
                 {
                     return false;
                 }
-                byte[] array3 = new byte[flvTag.DataSize];
-                return this.ReadBytes(inStream, array3) && this.header.ParseMetaData(array3);
+                byte[] scriptData = new byte[flvTag.DataSize];
+                return this.ReadBytes(inStream, scriptData) && this.header.ParseMetaData(scriptData);
             }
             return false;
         }
@@ -310,21 +310,21 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
                     // The first chunk is at most 1024000 bytes, and duration and size are patched
                     // only into it, so durationPos and fileSizePos must fall inside that chunk. A
                     // 2,500,000-byte stream is copied as 1,024,000 + 1,024,000 + 452,000.
-                    long num = (1024000L > ms1.Length) ? ms1.Length : 1024000L;
-                    byte[] array = new byte[num];
+                    long chunkSize = (1024000L > ms1.Length) ? ms1.Length : 1024000L;
+                    byte[] buffer = new byte[chunkSize];
                     ms1.Seek(0L, SeekOrigin.Begin);
-                    ms1.Read(array, 0, (int)num);
-                    long num2 = num;
-                    Utils.WriteDouble(array, durationPos, duration);
-                    Utils.WriteDouble(array, fileSizePos, length);
-                    fileStream.Write(array, 0, array.Length);
-                    while (num2 < ms1.Length)
+                    ms1.Read(buffer, 0, (int)chunkSize);
+                    long copied = chunkSize;
+                    Utils.WriteDouble(buffer, durationPos, duration);
+                    Utils.WriteDouble(buffer, fileSizePos, length);
+                    fileStream.Write(buffer, 0, buffer.Length);
+                    while (copied < ms1.Length)
                     {
-                        num = ((1024000L > ms1.Length - num2) ? (ms1.Length - num2) : 1024000L);
-                        ms1.Seek(num2, SeekOrigin.Begin);
-                        ms1.Read(array, 0, (int)num);
-                        fileStream.Write(array, 0, (int)num);
-                        num2 += num;
+                        chunkSize = ((1024000L > ms1.Length - copied) ? (ms1.Length - copied) : 1024000L);
+                        ms1.Seek(copied, SeekOrigin.Begin);
+                        ms1.Read(buffer, 0, (int)chunkSize);
+                        fileStream.Write(buffer, 0, (int)chunkSize);
+                        copied += chunkSize;
                     }
                     // This method closes ms1, so the caller cannot use that stream afterwards.
                     ms1.Close();
@@ -342,7 +342,6 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
         }
         public bool AppendStream(byte[] rawData, double baseDuration)
         {
-            bool result;
             try
             {
                 using (FileStream fileStream = new FileStream(this.mFlvFile, FileMode.Append))
@@ -355,21 +354,19 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
             }
             catch (Exception)
             {
-                result = false;
-                return result;
+                return false;
             }
-            result = true;
-            return result;
+            return true;
         }
 
-        private bool SetTimeStamp(ref byte[] b, double d)
+        private bool SetTimeStamp(ref byte[] rawData, double baseDuration)
         {
-            using (MemoryStream memoryStream = new MemoryStream(b))
+            using (MemoryStream memoryStream = new MemoryStream(rawData))
             {
                 this.mOffset = 0U;
                 // The base is truncated before it is added to each timestamp, so 12345.9 shifts
                 // every tag by 12345.
-                uint num = (uint)d;
+                uint baseTimeStamp = (uint)baseDuration;
                 byte[] data = new byte[11];
                 for (;;)
                 {
@@ -385,33 +382,33 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
                     {
                         case FlvTag.DataType.SCRIPT:
                             // A script tag stops the rewrite. Tags already visited stay shifted
-                            // because the stream writes straight into b, while the rest keep their
+                            // because the stream writes straight into rawData, while the rest keep their
                             // original timestamps.
                             return false;
                         case FlvTag.DataType.VEDIO:
                         case FlvTag.DataType.AUDIO:
                         {
-                            uint value = flvTag.TimeStamp + num;
-                            byte[] array = Utils.UInt32ToArry(value);
+                            uint value = flvTag.TimeStamp + baseTimeStamp;
+                            byte[] stampBytes = Utils.UInt32ToArry(value);
                             // Bytes 4 to 7 of a tag header hold the timestamp: the 24-bit part
-                            // first, then the extended byte. array[0] is written last so that it
+                            // first, then the extended byte. stampBytes[0] is written last so that it
                             // lands in the extended slot.
-                            b[(int)(flvTag.Offset + 4U)] = array[1];
-                            b[(int)(flvTag.Offset + 4U + 1U)] = array[2];
-                            b[(int)(flvTag.Offset + 4U + 2U)] = array[3];
-                            b[(int)(flvTag.Offset + 4U + 3U)] = array[0];
+                            rawData[(int)(flvTag.Offset + 4U)] = stampBytes[1];
+                            rawData[(int)(flvTag.Offset + 4U + 1U)] = stampBytes[2];
+                            rawData[(int)(flvTag.Offset + 4U + 2U)] = stampBytes[3];
+                            rawData[(int)(flvTag.Offset + 4U + 3U)] = stampBytes[0];
                             break;
                         }
                     }
-                    uint num2 = flvTag.DataSize;
+                    uint dataSize = flvTag.DataSize;
                     // Each tag is skipped with its data and the 4-byte previous-tag-size that
                     // follows it, so the next read lands on a tag header. rawData must therefore
                     // start directly at a tag header, with no file header or leading size field.
-                    if (!this.CheckOffset((int)(num2 + 4U), (long)memoryStream.Length))
+                    if (!this.CheckOffset((int)(dataSize + 4U), memoryStream.Length))
                     {
                         break;
                     }
-                    memoryStream.Seek((long)(num2 + 4U), SeekOrigin.Current);
+                    memoryStream.Seek((long)(dataSize + 4U), SeekOrigin.Current);
                 }
             }
             return true;
@@ -459,13 +456,13 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
             try
             {
                 // A short read counts as failure, and the rest is not retried.
-                int num = inStream.Read(data, 0, data.Length);
-                if (num <= 0)
+                int bytesRead = inStream.Read(data, 0, data.Length);
+                if (bytesRead <= 0)
                 {
                     DownloadLog.E("bytesRead <= 0 ");
                     return false;
                 }
-                if (num != data.Length)
+                if (bytesRead != data.Length)
                 {
                     return false;
                 }
