@@ -86,18 +86,18 @@ namespace DALMEVIA.PCSuit
 
         private static readonly Type ByteArrayDataType = Type.GetType("System.Byte[]");
 
-        public static string BinaryObjectToString(object obj)
+        public static string BinaryObjectToString(object cell)
         {
             // A cell whose text form is empty is taken as having no value and gives null; any
             // other cell must hold a byte array or the cast throws.
-            return (obj.ToString() != "") ? Encoding.UTF8.GetString((byte[])obj) : null;
+            return (cell.ToString() != "") ? Encoding.UTF8.GetString((byte[])cell) : null;
         }
 
-        public static byte[] BinaryObjectToBytes(object obj)
+        public static byte[] BinaryObjectToBytes(object cell)
         {
             // Same rule as BinaryObjectToString: an empty text form gives null, anything else is
             // cast to a byte array.
-            return (obj.ToString() != "") ? (byte[])obj : null;
+            return (cell.ToString() != "") ? (byte[])cell : null;
         }
 
         /// <summary>
