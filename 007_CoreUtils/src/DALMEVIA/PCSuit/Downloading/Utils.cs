@@ -34,16 +34,16 @@ namespace DALMEVIA.PCSuit.Downloading
         /// <summary>
         /// Writes big-endian, the reverse of ReadyNInt with count 4.
         /// </summary>
-        public static byte[] UInt32ToArry(uint num)
+        public static byte[] UInt32ToArry(uint value)
         {
-            byte[] ffff = new byte[4];
+            byte[] bytes = new byte[4];
 
-            ffff[0] = (byte)((num >> 24) & 0xff);
-            ffff[1] = (byte)((num >> 16) & 0xff);
-            ffff[2] = (byte)((num >> 8) & 0xff);
-            ffff[3] = (byte)(num & 0xff);
+            bytes[0] = (byte)((value >> 24) & 0xff);
+            bytes[1] = (byte)((value >> 16) & 0xff);
+            bytes[2] = (byte)((value >> 8) & 0xff);
+            bytes[3] = (byte)(value & 0xff);
 
-            return ffff;
+            return bytes;
         }
 
         /// <summary>
@@ -58,9 +58,7 @@ namespace DALMEVIA.PCSuit.Downloading
                 data[7 - i] = arry[start + i];
             }
 
-            double num = BitConverter.ToDouble(data, 0);
-
-            return num;
+            return BitConverter.ToDouble(data, 0);
         }
 
         /// <summary>
@@ -87,8 +85,7 @@ namespace DALMEVIA.PCSuit.Downloading
         {
             // Decodes using the system's ANSI code page, so the result depends on the machine's
             // locale.
-            string tmp_str = Encoding.Default.GetString(arry, start, count);
-            return tmp_str;
+            return Encoding.Default.GetString(arry, start, count);
         }
 
         public static bool ReadBoolen(byte[] arry, int start)
