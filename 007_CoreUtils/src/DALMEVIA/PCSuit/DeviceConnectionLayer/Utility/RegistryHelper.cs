@@ -16,19 +16,17 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Utility
             // If this key cannot be opened, OpenSubKey returns null and the next line throws.
             RegistryKey registryKey = localMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Enum\\USB");
             string[] subKeyNames = registryKey.GetSubKeyNames();
-            string[] array = subKeyNames;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < subKeyNames.Length; i++)
             {
                 string deviceIdWithoutEnumerator;
                 // The id is recomputed from deviceInstanceId on every pass of the loop.
-                if (string.Equals(deviceIdWithoutEnumerator = array[i], DeviceHelper.GetDeviceIdWithoutEnumerator(deviceInstanceId), StringComparison.InvariantCultureIgnoreCase))
+                if (string.Equals(deviceIdWithoutEnumerator = subKeyNames[i], DeviceHelper.GetDeviceIdWithoutEnumerator(deviceInstanceId), StringComparison.InvariantCultureIgnoreCase))
                 {
-                    string[] subKeyNames2 = registryKey.OpenSubKey(deviceIdWithoutEnumerator).GetSubKeyNames();
-                    string[] array2 = subKeyNames2;
-                    for (int j = 0; j < array2.Length; j++)
+                    string[] instanceKeyNames = registryKey.OpenSubKey(deviceIdWithoutEnumerator).GetSubKeyNames();
+                    for (int j = 0; j < instanceKeyNames.Length; j++)
                     {
-                        string deviceInstanceId2;
-                        if (string.Equals(deviceInstanceId2 = array2[j], DeviceHelper.GetInstanceId(deviceInstanceId), StringComparison.InvariantCultureIgnoreCase))
+                        string instanceKeyName;
+                        if (string.Equals(instanceKeyName = instanceKeyNames[j], DeviceHelper.GetInstanceId(deviceInstanceId), StringComparison.InvariantCultureIgnoreCase))
                         {
                             return true;
                         }
