@@ -323,20 +323,20 @@ namespace DALMEVIA.PCSuit.Downloading
 
       // Counts whole 8192-byte buffers in the range; 1 MB gives 128, which selects frequency 3 and
       // span 5.
-      int num = (EndPos - StartPos) / DEFAULT_BUFFER_SIZE;
+      int bufferCount = (EndPos - StartPos) / DEFAULT_BUFFER_SIZE;
 
-      if (num <= 10)
+      if (bufferCount <= 10)
       {
         //速度极快或者短文件
         ProgressReportFrequence = 1;
         RateCalculateSpan = 1;
       }
-      else if (num <= 200)
+      else if (bufferCount <= 200)
       {
         ProgressReportFrequence = 3;
         RateCalculateSpan = 5;
       }
-      else if (num <= 1000)
+      else if (bufferCount <= 1000)
       {
         ProgressReportFrequence = 7;
         RateCalculateSpan = DEFAULT_CALCULATE_SPAN;
