@@ -584,13 +584,13 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
         /// Thread-pool entry point. Any argument that is not a ScanLevel is ignored. Exceptions are
         /// logged, because an unhandled one on a pool thread ends the process.
         /// </summary>
-        public void ScanDevices(object obj)
+        public void ScanDevices(object state)
         {
             try
             {
-                if (obj is ScanLevel)
+                if (state is ScanLevel)
                 {
-                    this.ScanDevices((ScanLevel)obj);
+                    this.ScanDevices((ScanLevel)state);
                 }
             }
             catch (Exception e)
