@@ -58,8 +58,7 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Install
 
                 // The first failing interface stops the loop, so later interfaces are never
                 // attempted and the registry check is skipped.
-                bool flag = driverInstaller.Install(device, di);
-                if (!flag)
+                if (!driverInstaller.Install(device, di))
                 {
                     isSuccess = false;
                     break;
