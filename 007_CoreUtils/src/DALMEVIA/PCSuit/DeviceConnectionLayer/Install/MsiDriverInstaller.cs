@@ -35,9 +35,9 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Install
             ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from Win32_Product");
             try
             {
-                foreach (ManagementObject obj in searcher.Get())
+                foreach (ManagementObject product in searcher.Get())
                 {
-                    string name = obj.Properties["PackageName"].Value.ToString();
+                    string name = product.Properties["PackageName"].Value.ToString();
                     if (name.Equals(packageName))
                     {
                         return true;
