@@ -635,11 +635,11 @@ namespace DALMEVIA.PCSuit.Downloading
         /// <summary>
         /// 下载过程中状态变化
         /// </summary>
-        /// <param name="obj">下载器</param>
+        /// <param name="sender">下载器</param>
         /// <param name="arg">参数</param>
-        private void DownloadStateChanged(Object obj, EventArgs arg)
+        private void DownloadStateChanged(Object sender, EventArgs arg)
         {
-            Downloader d = (Downloader)obj;
+            Downloader d = (Downloader)sender;
             // Values are read from the downloader once here, so every listener gets the same
             // snapshot.
             DownloadStateArgs a = new DownloadStateArgs();
