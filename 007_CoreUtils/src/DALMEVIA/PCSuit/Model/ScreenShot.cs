@@ -41,8 +41,8 @@ namespace DALMEVIA.PCSuit.Model
         /// </summary>
         private static byte[] FormatCommandString(string commandStr)
         {
-            int num = System.Text.Encoding.UTF8.GetBytes(commandStr).Length;
-            string strRe = string.Format("{0:X4}{1}", num, commandStr);
+            int byteCount = System.Text.Encoding.UTF8.GetBytes(commandStr).Length;
+            string strRe = string.Format("{0:X4}{1}", byteCount, commandStr);
             return System.Text.Encoding.UTF8.GetBytes(strRe);
         }
 
