@@ -24,8 +24,8 @@ namespace DALMEVIA.PCSuit.Network
             if (string.IsNullOrEmpty(eip))
                 return null;
 
-            char flag = eip[0];
-            if (flag == 'X' || flag == 'x')
+            char prefix = eip[0];
+            if (prefix == 'X' || prefix == 'x')
             {
                 string hexString = eip.Substring(1);
                 // Bad hex throws FormatException; only a null, empty or unknown prefix gives null.
@@ -33,7 +33,7 @@ namespace DALMEVIA.PCSuit.Network
 
                 return "192.168." + (lastPart >> 8) + "." + (lastPart & 0xff);
             }
-            else if (flag == 'Y' || flag == 'y')
+            else if (prefix == 'Y' || prefix == 'y')
             {
                 string hexString = eip.Substring(1);
                 uint ip = uint.Parse(hexString, System.Globalization.NumberStyles.HexNumber);
