@@ -72,34 +72,34 @@ namespace DALMEVIA.PCSuit
         private static string GetWarnFilename()
         {
             string applicationBase = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
-            string str2 = applicationBase + "warning_0.log";
-            string str3 = applicationBase + "warning_1.log";
-            string str4 = applicationBase + "warning_2.log";
-            string str5 = applicationBase + "warning_3.log";
+            string fileName = applicationBase + "warning_0.log";
+            string warningFile1 = applicationBase + "warning_1.log";
+            string warningFile2 = applicationBase + "warning_2.log";
+            string warningFile3 = applicationBase + "warning_3.log";
             try
             {
-                if (!File.Exists(str3))
+                if (!File.Exists(warningFile1))
                 {
-                    str2 = str3;
-                    if (File.Exists(str4))
+                    fileName = warningFile1;
+                    if (File.Exists(warningFile2))
                     {
-                        File.Delete(str4);
+                        File.Delete(warningFile2);
                     }
                 }
-                else if (!File.Exists(str4))
+                else if (!File.Exists(warningFile2))
                 {
-                    str2 = str4;
-                    if (File.Exists(str5))
+                    fileName = warningFile2;
+                    if (File.Exists(warningFile3))
                     {
-                        File.Delete(str5);
+                        File.Delete(warningFile3);
                     }
                 }
-                else if (!File.Exists(str5))
+                else if (!File.Exists(warningFile3))
                 {
-                    str2 = str5;
-                    if (File.Exists(str3))
+                    fileName = warningFile3;
+                    if (File.Exists(warningFile1))
                     {
-                        File.Delete(str3);
+                        File.Delete(warningFile1);
                     }
                 }
             }
@@ -107,7 +107,7 @@ namespace DALMEVIA.PCSuit
             {
             }
             // warning_0.log is used only when warning_1..3 all exist or a file check throws.
-            return str2;
+            return fileName;
         }
 
         public static void TRACE(string component, object msg)
@@ -157,13 +157,13 @@ namespace DALMEVIA.PCSuit
                     StreamWriter writer = File.AppendText(filepath);
                     // Concatenating with "" turns a null msg into an empty string instead of
                     // throwing.
-                    string str = "" + msg;
-                    string str2 = DateTime.Now.ToString("[HH:mm:ss:fff]");
+                    string message = "" + msg;
+                    string timeStamp = DateTime.Now.ToString("[HH:mm:ss:fff]");
                     // There is no separator between the parts, for example "[14:03:07:125]WARN
                     // :[SMS]text". The level strings are padded to six characters so columns line
                     // up.
-                    string str3 = str2 + level + component + str;
-                    writer.WriteLine(str3);
+                    string line = timeStamp + level + component + message;
+                    writer.WriteLine(line);
                     writer.Close();
                 }
                 finally
