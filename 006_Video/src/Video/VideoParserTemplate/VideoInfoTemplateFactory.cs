@@ -587,13 +587,13 @@ namespace Video.VideoParserTemplate
         /// </summary>
         public static List<Video.VideoParserTemplate.InfoPair> ReadInfoPairFromLocalFile(string key)
         {
-            string arg;
+            string fieldName;
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
             StreamReader streamReader = new StreamReader(string.Concat(key, ".info"));
-            while ((arg = streamReader.ReadLine()) != null)
+            while ((fieldName = streamReader.ReadLine()) != null)
             {
-                string[] strArrays = streamReader.ReadLine().Split(new string[] { "---" }, StringSplitOptions.None);
-                infoPairs.Add(new Video.VideoParserTemplate.InfoPair(arg, strArrays));
+                string[] patterns = streamReader.ReadLine().Split(new string[] { "---" }, StringSplitOptions.None);
+                infoPairs.Add(new Video.VideoParserTemplate.InfoPair(fieldName, patterns));
             }
             return infoPairs;
         }
