@@ -112,18 +112,18 @@ namespace DalteZa
             int is64Bit = 0;
             ManagementObjectSearcher searcher =
                 new ManagementObjectSearcher("select * from Win32_Processor");
-            ManagementObject obj = null;
-            foreach (ManagementObject content in searcher.Get())
+            ManagementObject lastProcessor = null;
+            foreach (ManagementObject processor in searcher.Get())
             {
-                obj = content;
+                lastProcessor = processor;
             }
             // AddressWidth is read from the last processor WMI returned; any value other than 32
             // or 64 leaves the result at 0.
-            if (obj.Properties["AddressWidth"].Value.ToString() == "32")
+            if (lastProcessor.Properties["AddressWidth"].Value.ToString() == "32")
             {
                 is64Bit = 32;
             }
-            if (obj.Properties["AddressWidth"].Value.ToString() == "64")
+            if (lastProcessor.Properties["AddressWidth"].Value.ToString() == "64")
             {
                 is64Bit = 64;
             }

@@ -22,10 +22,10 @@ namespace DalteZa
             // Only the last object will be used.  
             ManagementObject queryObj = null;
             // When there are several processors, the loop keeps only the last one enumerated.
-            foreach (ManagementObject obj in searcher.Get())
+            foreach (ManagementObject processor in searcher.Get())
             {
                 
-                queryObj = obj;
+                queryObj = processor;
                 
             }
 
