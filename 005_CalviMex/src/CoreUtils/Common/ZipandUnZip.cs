@@ -51,7 +51,7 @@ namespace CoreUtils.Common
                 Directory.CreateDirectory(unZipDir);
             }
 
-            bool flag = false;
+            bool found = false;
             try
             {
                 using (var s = new ZipInputStream(File.OpenRead(zipFilePath)))
@@ -73,9 +73,9 @@ namespace CoreUtils.Common
                         {
                             throw new IOException("Zip entry '" + entry.Name + "' is outside the target directory!");
                         }
-                        // Set for any matching entry, including directory-only entries. flag is
+                        // Set for any matching entry, including directory-only entries. found is
                         // false only when no entry matched itemName.
-                        flag = true;
+                        found = true;
                         string directoryName = Path.GetDirectoryName(entry.Name);
                         string fileName = Path.GetFileName(entry.Name);
                         if (directoryName.Length > 0)
@@ -116,12 +116,12 @@ namespace CoreUtils.Common
                 return false;
             }
 
-            if (!flag)
+            if (!found)
             {
                 err = "Couldn't find the specific file :" + itemName + "!";
             }
 
-            return flag;
+            return found;
         }
 
         /// <summary>
@@ -244,7 +244,7 @@ namespace CoreUtils.Common
             try
             {
                 byte[] data = System.Text.Encoding.Default.GetBytes(compressdata);
-                int PackedByteLength = (int)data.Length; // 待解压的数据长度
+                int PackedByteLength = data.Length; // 待解压的数据长度
                 string result;
                 using (MemoryStream memoryStream = new MemoryStream(data))
                 {
