@@ -48,11 +48,11 @@ namespace Video
                 }
                 rk.SetValue(key, value);
 
-            	var obj = rk.GetValue(key);
+            	var storedValue = rk.GetValue(key);
                 
                 rk.Close();
 
-            	return obj != null ? obj.ToString() : null;
+            	return storedValue != null ? storedValue.ToString() : null;
 
             }
             catch (Exception)
@@ -80,11 +80,11 @@ namespace Video
                     return null; ;
                 }
 
-                var obj = rk.GetValue(key);
+                var storedValue = rk.GetValue(key);
 
                 rk.Close();
 
-                return obj != null ? obj.ToString() : null;
+                return storedValue != null ? storedValue.ToString() : null;
 
             }
             catch (Exception)
