@@ -71,8 +71,8 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// <summary>
         /// 分析URL
         /// </summary>
-        /// <param name="obj">Url地址</param>
-        public void decodeUrl(object obj)
+        /// <param name="state">Url地址</param>
+        public void decodeUrl(object state)
         {
             // An empty url returns without raising the finish event, so the owner gets no result
             // for this session. A null Url throws here.
@@ -158,10 +158,10 @@ namespace DALMEVIA.PCSuit.AddressResolver
             {
                 foreach (var v in _videoList)
                 {
-                    var t1 = t.Substring(0, t.IndexOf(seperateCode));
+                    var baseTitle = t.Substring(0, t.IndexOf(seperateCode));
                     // A listed video with a null title, for example one added by a play page with
                     // no urls, never matches.
-                    if (t1.Equals(v.title))
+                    if (baseTitle.Equals(v.title))
                     {
                         foreach (var c in cmd.url)
                         {
@@ -246,7 +246,7 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// <returns>云返回数据</returns>
         private CloudReturnData GetAddressFromJSCloud(string url)
         {
-            var content = (string)null;
+            string content = null;
             content = HttpService.GetHttpResponseContent(url);
             if (content == null)
             {
@@ -356,7 +356,7 @@ namespace DALMEVIA.PCSuit.AddressResolver
                     {
                         _cloudReturn = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnParameter>(cloudData.data.ToString());
 
-                        foreach (var o in _cloudReturn.commands)
+                        foreach (var nextCmd in _cloudReturn.commands)
                         {
                             if (cmd.title != null)
                             {
@@ -364,15 +364,15 @@ namespace DALMEVIA.PCSuit.AddressResolver
                                 // successful results. For example, if url 1 fails, urls 0 and 2
                                 // give "t" and "t_'s_part_1".
                                 if (i == 0)
-                                    o.title = cmd.title;
+                                    nextCmd.title = cmd.title;
                                 else
-                                    o.title = cmd.title + seperateCode + i;
+                                    nextCmd.title = cmd.title + seperateCode + i;
                             }
-                            lstCmds.Add(o);
+                            lstCmds.Add(nextCmd);
 
-                            DownloadLog.D(o.code.ToString());
+                            DownloadLog.D(nextCmd.code.ToString());
 
-                            foreach (var s in o.url)
+                            foreach (var s in nextCmd.url)
                             {
                                 DownloadLog.D(s);
                             }
