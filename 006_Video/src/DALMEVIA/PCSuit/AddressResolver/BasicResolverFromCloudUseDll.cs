@@ -55,12 +55,12 @@ namespace DALMEVIA.PCSuit.AddressResolver
         public string Url { get { return _url; } set { _url = value; } }
         protected string Guid { get { return _guid; } set { _guid = value; } }
 
-        public void decodeUrl(object obj)
+        public void decodeUrl(object state)
         {
             if (Url.Equals("")) return;
 
-            DownloadCommand c0000 = new DownloadCommand(DownloadCommandCode.VIDEO_DOWNLOAD_BACK, new string[] { Url });
-            DownloadCommands.Enqueue(c0000);
+            DownloadCommand startCommand = new DownloadCommand(DownloadCommandCode.VIDEO_DOWNLOAD_BACK, new string[] { Url });
+            DownloadCommands.Enqueue(startCommand);
 
             // Work queue for one resolve session: the first page address goes in as
             // VIDEO_DOWNLOAD_BACK, and fetching it can add more commands, so the loop runs until
