@@ -187,7 +187,7 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// <returns>云返回数据</returns>
         private CloudReturnData GetAddressFromJSCloud(string url)
         {
-            var content = (string)null;
+            string content = null;
             // Null covers any download failure; the caller sees null either way and cannot tell a
             // download error from a cloud error.
             content = HttpService.GetHttpResponseContent(url);
