@@ -20,8 +20,8 @@ namespace Video
 
         private static void PrintCombinedPath()
         {
-            string str = Path.Combine(Path.Combine("d:/a", "abc"), "c");
-            Console.WriteLine(str);
+            string combinedPath = Path.Combine(Path.Combine("d:/a", "abc"), "c");
+            Console.WriteLine(combinedPath);
         }
 
         private static void PrintSampleText()
@@ -31,15 +31,15 @@ namespace Video
 
         private static void TestKu6DownloadPath()
         {
-            string str = "http://v.ku6.com/show/1YcCYpLOuG8LpxOh.html";
-            string httpResponseContent = CoreUtils.Network.Utilitis.VideoUtil.GetHttpResponseContent(str);
+            string pageUrl = "http://v.ku6.com/show/1YcCYpLOuG8LpxOh.html";
+            string httpResponseContent = CoreUtils.Network.Utilitis.VideoUtil.GetHttpResponseContent(pageUrl);
             // Only the Ku6 parser is used; the others are only constructed.
             YoukuDownloadPathParser youkuDownloadPathParser = new YoukuDownloadPathParser();
             Video.VideoDownloadPathParser.TudouDownloadPathParser tudouDownloadPathParser = new Video.VideoDownloadPathParser.TudouDownloadPathParser();
             Video.VideoDownloadPathParser.Ku6DownloadPathParser ku6DownloadPathParser = new Video.VideoDownloadPathParser.Ku6DownloadPathParser();
             Video.VideoDownloadPathParser.RenRenDownloadPathParser renRenDownloadPathParser = new Video.VideoDownloadPathParser.RenRenDownloadPathParser();
             Video.VideoDownloadPathParser.SinaDownloadPathParser sinaDownloadPathParser = new Video.VideoDownloadPathParser.SinaDownloadPathParser();
-            List<Video.VideoDownloadPathParser.DownloadCommand> downloadCommands = ku6DownloadPathParser.ParsePath(str, httpResponseContent);
+            List<Video.VideoDownloadPathParser.DownloadCommand> downloadCommands = ku6DownloadPathParser.ParsePath(pageUrl, httpResponseContent);
             foreach (Video.VideoDownloadPathParser.DownloadCommand downloadCommand in downloadCommands)
             {
                 Console.WriteLine(downloadCommand.code);
@@ -54,8 +54,8 @@ namespace Video
         private static void TestExtensionMatch()
         {
             // Prints ".mp4", the first group of the first match.
-            string str = videoTest.GetFirstGroup("(\\.mp4)", "bbs.mp4&ddd");
-            Console.WriteLine(str);
+            string extension = videoTest.GetFirstGroup("(\\.mp4)", "bbs.mp4&ddd");
+            Console.WriteLine(extension);
             Console.Read();
         }
 
@@ -69,29 +69,28 @@ namespace Video
                 // Null means no match, whereas an empty string means the group matched nothing.
                 return null;
             }
-            Group item = match.Groups[1];
-            return item.Value;
+            return match.Groups[1].Value;
         }
 
         private static void TestYoukuDescription()
         {
-            string str = "http://v.youku.com/v_playlist/f4383908o1p0.html";
-            string httpResponseContent = CoreUtils.Network.Utilitis.VideoUtil.GetHttpResponseContent(str);
+            string pageUrl = "http://v.youku.com/v_playlist/f4383908o1p0.html";
+            string httpResponseContent = CoreUtils.Network.Utilitis.VideoUtil.GetHttpResponseContent(pageUrl);
             List<string> regexAsSingleLine = CoreUtils.Network.Utilitis.VideoUtil.getRegexAsSingleLine("<meta name=\"description\" content=\"([^<>]*?)\"/?>", httpResponseContent);
             Console.WriteLine(regexAsSingleLine.Count);
-            foreach (string str1 in regexAsSingleLine)
+            foreach (string description in regexAsSingleLine)
             {
-                Console.WriteLine(str1);
+                Console.WriteLine(description);
             }
             Console.Read();
         }
 
         private static void TestSinaInfo()
         {
-            string str = "http://video.sina.com.cn/starshow/2010-05-08/18.html?opsubject_id=top1";
-            string httpResponseContent = CoreUtils.Network.Utilitis.VideoUtil.GetHttpResponseContent(str);
+            string pageUrl = "http://video.sina.com.cn/starshow/2010-05-08/18.html?opsubject_id=top1";
+            string httpResponseContent = CoreUtils.Network.Utilitis.VideoUtil.GetHttpResponseContent(pageUrl);
             VideoParser videoParser = new VideoParser();
-            List<Video.VideoParserTemplate.InfoPair> infoPairs = videoParser.ParseInfo(str, httpResponseContent);
+            List<Video.VideoParserTemplate.InfoPair> infoPairs = videoParser.ParseInfo(pageUrl, httpResponseContent);
             if (infoPairs.Count > 0)
             {
                 foreach (Video.VideoParserTemplate.InfoPair infoPair in infoPairs)
@@ -121,14 +120,14 @@ namespace Video
 
         internal static List<string> getRegexAsSingleLine(string Pattern, string Content)
         {
-            List<string> strs = new List<string>();
+            List<string> results = new List<string>();
             // Singleline lets "." cross line breaks, which the multi-line HTML templates need.
             // Each match adds group 1, and a pattern without a group adds "".
             foreach (Match match in Regex.Matches(Content, Pattern, RegexOptions.IgnoreCase | RegexOptions.Singleline))
             {
-                strs.Add(match.Groups[1].Value);
+                results.Add(match.Groups[1].Value);
             }
-            return strs;
+            return results;
         }
     }
 }

@@ -39,12 +39,12 @@ namespace CoreUtils.Network.Utilitis
 
         private static List<string> Matches(string Pattern, string Content, RegexOptions options)
         {
-            List<string> strs = new List<string>();
+            List<string> results = new List<string>();
             foreach (Match match in Regex.Matches(Content, Pattern, options))
             {
-                strs.Add(match.Groups[1].Value);
+                results.Add(match.Groups[1].Value);
             }
-            return strs;
+            return results;
         }
 
         /// <summary>
