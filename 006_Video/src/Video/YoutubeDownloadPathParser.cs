@@ -94,8 +94,7 @@ namespace Video
 
         private static string getImgSrcFromYoutubeHtml(String html)
         {
-            String res = VideoUtil.getRegexFirstMatch("<meta property=\"og:image\" content=\"(.*?)\" \\/>", html);
-            return res;
+            return VideoUtil.getRegexFirstMatch("<meta property=\"og:image\" content=\"(.*?)\" \\/>", html);
         }
 
         private string getBaseUrl(string url)
