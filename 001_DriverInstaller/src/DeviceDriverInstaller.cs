@@ -161,22 +161,22 @@ namespace DriverInstaller {
                 int childInst = 0;
                 int prevChildInst = 0;
 
-                int ret1 = CM_Get_Child(ref childInst, devInst.ToInt32(), 0);
-                if (ret1 == ERROR_SUCCESS) {
+                int childResult = CM_Get_Child(ref childInst, devInst.ToInt32(), 0);
+                if (childResult == ERROR_SUCCESS) {
                     do {
                         // A fresh 1024-byte buffer is taken per child and freed below whether or
                         // not the ID was read.
                         IntPtr buff = Marshal.AllocHGlobal(1024);
 
-                        int ret2 = CM_Get_Device_ID(childInst, buff, 1024, 0);
-                        if (ret2 == ERROR_SUCCESS) {
-                            string str = Marshal.PtrToStringAuto(buff);
+                        int idResult = CM_Get_Device_ID(childInst, buff, 1024, 0);
+                        if (idResult == ERROR_SUCCESS) {
+                            string childDeviceId = Marshal.PtrToStringAuto(buff);
 
-                            if (!String.IsNullOrEmpty(str)) {
+                            if (!String.IsNullOrEmpty(childDeviceId)) {
                                 // Duplicate device IDs are kept once, so the same hardware ID
                                 // isn't installed twice from one child.
-                                if (!ret.Contains(str)) {
-                                    ret.Add(str);
+                                if (!ret.Contains(childDeviceId)) {
+                                    ret.Add(childDeviceId);
                                 }
                             }
                         }
