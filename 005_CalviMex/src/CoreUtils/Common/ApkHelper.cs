@@ -1012,35 +1012,35 @@ namespace CoreUtils.Common
             {
                 // Puts dangerous entries before the others. List.Sort is not a stable sort, so the
                 // input order within each group may not be kept.
-                permissionsDescription.Sort(delegate(ApkHelper.PermissionDescription laig, ApkHelper.PermissionDescription huag)
+                permissionsDescription.Sort(delegate(ApkHelper.PermissionDescription first, ApkHelper.PermissionDescription second)
                 {
                     // The null branches are defensive only: the list built above never holds null
                     // items. If it did, nulls would sort last.
-                    if (laig == null && huag == null)
+                    if (first == null && second == null)
                     {
                         return 0;
                     }
                     else
                     {
-                        if (laig == null)
+                        if (first == null)
                         {
                             return 1;
                         }
-                        else if (huag == null)
+                        else if (second == null)
                         {
                             return -1;
                         }
                         else
                         {
-                            if (laig.isDanger && huag.isDanger)
+                            if (first.isDanger && second.isDanger)
                             {
                                 return 0;
                             }
-                            else if (laig.isDanger)
+                            else if (first.isDanger)
                             {
                                 return -1;
                             }
-                            else if (huag.isDanger)
+                            else if (second.isDanger)
                             {
                                 return 1;
                             }
