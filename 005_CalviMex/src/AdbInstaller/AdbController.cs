@@ -224,12 +224,10 @@ namespace AdbInstaller
             }
 
             string cmdline = "shell " + cmd;
-            string result = null;
 
             try
             {
-                result = Execute(cmdline, true);
-                return result;
+                return Execute(cmdline, true);
             }
             catch (CalviMex.ADBProblem)
             {
@@ -481,9 +479,7 @@ namespace AdbInstaller
             tmpChars = reg.Replace(tmpChars, "");
 
             //splite the chars with \n
-            string[] substr = tmpChars.Split('\n');
-
-            return substr;
+            return tmpChars.Split('\n');
         }
 
         //Execute a cmd by starting a process
@@ -580,8 +576,7 @@ namespace AdbInstaller
         private bool AdbExists()
         {
             //check if the adb.exe is in the current path
-            bool result = File.Exists(Application.StartupPath + @"\adb.exe");
-            return result; //all good
+            return File.Exists(Application.StartupPath + @"\adb.exe"); //all good
         }
 
         //Check all the ADB available handsets 
@@ -684,8 +679,8 @@ namespace AdbInstaller
             string dataPattern = @"\t*device[\r]?$";
             Regex regOnLine = new Regex(dataPattern);
 
-            string dataPattern2 = @"\toffline[\r]?$";
-            Regex regOffLine = new Regex(dataPattern2);
+            string offlinePattern = @"\toffline[\r]?$";
+            Regex regOffLine = new Regex(offlinePattern);
 
             #region 解析devices命令的返回结果，将当前电脑连接的设备加入到连接列表availableDevices当中
 
