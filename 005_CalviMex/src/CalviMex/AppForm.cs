@@ -43,7 +43,7 @@ namespace CalviMex
             bgWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bgWorker_RunWorkerCompleted);
         }
 
-        private void AppForm_Load(object o, EventArgs r)
+        private void AppForm_Load(object sender, EventArgs e)
         {
             this.wdjexeparth = getFENVILIAInstancePath();
             if (this.wdjexeparth == null && System.IO.File.Exists(System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "norvitec.exe") == true)
@@ -74,27 +74,27 @@ namespace CalviMex
             }
         }
 
-        private void setInstallApkPath(string o)
+        private void setInstallApkPath(string path)
         {
             try
             {
-                this.apkfilepath = o;
-                if (o == null)
+                this.apkfilepath = path;
+                if (path == null)
                 {
                     this.label_msg.Text = "文件路径为空无法安装软件。";
                     return;
                 }
-                if (o.StartsWith("wdjapk", true, null))
+                if (path.StartsWith("wdjapk", true, null))
                 {
-                    tryInstallFileByFENVILIAApk(o);
+                    tryInstallFileByFENVILIAApk(path);
                     return;
                 }
-                if (System.IO.File.Exists(o) == false)
+                if (System.IO.File.Exists(path) == false)
                 {
-                    this.label_msg.Text = "文件不存在：" + o;
+                    this.label_msg.Text = "文件不存在：" + path;
                     return;
                 }
-                readApk_andShow(o);
+                readApk_andShow(path);
             }
             catch (Exception e)
             {
@@ -102,7 +102,7 @@ namespace CalviMex
             }
         }
 
-        private void readApk_andShow(string o)
+        private void readApk_andShow(string apkPath)
         {
             label_filename.Text = "";
             label_version.Text = "";
@@ -111,7 +111,7 @@ namespace CalviMex
             this.Height = winformdefaultheight;
             permissionPanel.Height = deafultlabelheight;
             permissionPanel.Controls.Clear();
-            this.label_msg.Text = o;
+            this.label_msg.Text = apkPath;
             string tempPath = System.Environment.GetEnvironmentVariable("TEMP");
             if (tempPath == null)
             {
@@ -125,15 +125,15 @@ namespace CalviMex
             string initial_code = "";
             List<string> usesPermissions = new List<string>();
             List<ApkHelper.PermissionDescription> PermissionsDes = null;
-            ApkHelper.GetApkManifestInfo(o, out version_name, out package, out min_sdk_version, out initial_code, out label, out icon_url, out usesPermissions, out PermissionsDes);
-            System.IO.FileInfo f = new System.IO.FileInfo(o);
+            ApkHelper.GetApkManifestInfo(apkPath, out version_name, out package, out min_sdk_version, out initial_code, out label, out icon_url, out usesPermissions, out PermissionsDes);
+            System.IO.FileInfo f = new System.IO.FileInfo(apkPath);
             if ( label != null && label != "" )
             {
                 label_filename.Text = label == null ? "" : label;
             }
             else
             {
-                label_filename.Text = System.IO.Path.GetFileName(o) == null ? "" : System.IO.Path.GetFileName(o);
+                label_filename.Text = System.IO.Path.GetFileName(apkPath) == null ? "" : System.IO.Path.GetFileName(apkPath);
             }
             label_version.Text = version_name + " - " + SizeFormatter.FormatSize(f.Length);
             if ( min_sdk_version != null )
@@ -242,7 +242,7 @@ namespace CalviMex
             ResizeWindow();
         }
 
-        private void HideLowPermissionPanel(object o, EventArgs r)
+        private void HideLowPermissionPanel(object sender, EventArgs e)
         {
             if(lowPermissionPanel != null)
             {
@@ -254,7 +254,7 @@ namespace CalviMex
 
         }
 
-        private void ShowLowPermissionPanel(object o, EventArgs r)
+        private void ShowLowPermissionPanel(object sender, EventArgs e)
         {
             showPermission.Visible = false;
             if (lowPermissionPanel != null)
@@ -278,11 +278,11 @@ namespace CalviMex
             button_install.Enabled = true;
         }
 
-        private void tryInstallFileByFENVILIAApk(string o)
+        private void tryInstallFileByFENVILIAApk(string apkUrl)
         {
             try
             {
-                string url = o.Replace("wdjapk://", "");
+                string url = apkUrl.Replace("wdjapk://", "");
                 this.label_msg.Text = "正在下载(00.00%)......";
                 mCounter = 0;
                 mTimer.Stop();
@@ -301,9 +301,9 @@ namespace CalviMex
             }
         }
 
-        private void bgWorker_DoWork(object o, DoWorkEventArgs r)
+        private void bgWorker_DoWork(object sender, DoWorkEventArgs args)
         {
-            string url = r.Argument + "";
+            string url = args.Argument + "";
             try
             {
                 string tempPath = System.Environment.GetEnvironmentVariable("TEMP");
@@ -316,16 +316,16 @@ namespace CalviMex
                 tempfile += ".apk";
                 WebClient client = new WebClient();
                 client.DownloadFile(url, tempfile);
-                r.Result = new Pair(0, tempfile);
+                args.Result = new Pair(0, tempfile);
             }
             catch (Exception e)
             {
                 string err = "下载文件失败：" + e.Message;
-                r.Result = new Pair(1, err);
+                args.Result = new Pair(1, err);
             }
         }
 
-        private void bgWorker_RunWorkerCompleted(object o, RunWorkerCompletedEventArgs r)
+        private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs args)
         {
             try
             {
@@ -334,7 +334,7 @@ namespace CalviMex
                     mTimer.Stop();
                 }
                 this.label_msg.Text = "下载完成(100.00%)......";
-                Pair pair = (Pair)r.Result;
+                Pair pair = (Pair)args.Result;
                 int result = (int)pair.First;
                 string output = (string)pair.Second;
                 if (result != 0)
@@ -351,7 +351,7 @@ namespace CalviMex
             }
         }
 
-        private void showProgress(object o, EventArgs r)
+        private void showProgress(object sender, EventArgs e)
         {
             mTimer.Stop();
             mCounter += DateTime.Now.Ticks % (101 - mCounter / 100);
@@ -490,7 +490,7 @@ namespace CalviMex
             this.AllowDrop = true;
         }
         
-        private void button_install_Click(object o, EventArgs r)
+        private void button_install_Click(object sender, EventArgs args)
         {
             try
             {
@@ -506,12 +506,12 @@ namespace CalviMex
             }
         }
         
-        private void button_close_Click(object o, EventArgs r)
+        private void button_close_Click(object sender, EventArgs e)
         {
             Close();
         }
 
-        private void button_open_client_Click(object o, EventArgs r)
+        private void button_open_client_Click(object sender, EventArgs e)
         {
             try
             {
@@ -530,21 +530,21 @@ namespace CalviMex
             }
         }
 
-        private void AppForm_DragEnter(object o, DragEventArgs r)
+        private void AppForm_DragEnter(object sender, DragEventArgs e)
         {
-            if (r.Data.GetDataPresent(DataFormats.FileDrop))
+            if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
-                r.Effect = DragDropEffects.All;
+                e.Effect = DragDropEffects.All;
             }
             else
             {
-                r.Effect = DragDropEffects.None;
+                e.Effect = DragDropEffects.None;
             }
         }
 
-        private void AppForm_DragDrop(object o, DragEventArgs r)
+        private void AppForm_DragDrop(object sender, DragEventArgs e)
         {
-            string urlfilepath = ((Array)r.Data.GetData(DataFormats.FileDrop)).GetValue(0).ToString();
+            string urlfilepath = ((Array)e.Data.GetData(DataFormats.FileDrop)).GetValue(0).ToString();
             this.setInstallApkPath(urlfilepath);
         }
     }
