@@ -136,8 +136,7 @@ namespace DALMEVIA.PCSuit.AddressResolver
 
             if(urls != null && urls.Length > 0)
             {
-                string title = re.GetTitle();
-                result.title = title;
+                result.title = re.GetTitle();
                 result.urls = urls;
                 result.state = ResolveResultArgs.ResolveState.RESOLVED;
 
