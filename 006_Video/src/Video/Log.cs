@@ -32,7 +32,7 @@ namespace Video
         /// Every logging entry point funnels here, so changing this body changes the output of all
         /// of them at once.
         /// </summary>
-        private static void WriteToVideoLog(string e)
+        private static void WriteToVideoLog(string message)
         {
         }
 
