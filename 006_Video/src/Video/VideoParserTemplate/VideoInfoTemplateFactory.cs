@@ -115,15 +115,13 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetSinaTemplate()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            List<Video.VideoParserTemplate.InfoPair> infoPairs1 = infoPairs;
             string str = "title";
 
             List<string> strs = new List<string>()
             {
                 "<title>(.*?)</title>"
             };
-            infoPairs1.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs2 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
             string str1 = "tags";
             // "Meta" is written with a capital letter and "\\s*" allows no space before content;
             // these only match case-insensitively, which depends on how the consumer runs the
@@ -132,14 +130,13 @@ namespace Video.VideoParserTemplate
             {
                 "<Meta\\s+name=\"keywords\"\\s*content=\"([^<>]*)\"\\s*/?>"
             };
-            infoPairs2.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs3 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
             string str2 = "content";
             List<string> strs2 = new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s+content=\"([^<>]*)\"\\s*/>"
             };
-            infoPairs3.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
             return infoPairs;
         }
 
@@ -149,42 +146,37 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetKu6Template()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            List<Video.VideoParserTemplate.InfoPair> infoPairs1 = infoPairs;
             string str = "title";
 
             List<string> strs = new List<string>()
             {
                 "<title>(.*?)</title>"
             };
-            infoPairs1.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs2 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
             string str1 = "tags";
             List<string> strs1 = new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s*content=\"([^<>]*)\"\\s*/?>"
             };
-            infoPairs2.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs3 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
             string str2 = "content";
             List<string> strs2 = new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s+content=\"([^<>]*)\"\\s*/>"
             };
-            infoPairs3.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs4 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
             string str3 = "category";
             List<string> strs3 = new List<string>()
             {
                 "[\\s*<a\\s+href=\"[^<>]*\"\\s*target=\"_blank\">([^<>]+)</a>\\s*] "
             };
-            infoPairs4.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs5 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
             string str4 = "relationVideo";
             List<string> strs4 = new List<string>()
             {
                 "<div\\s*class=\"[^<>]*\"\\s*id=\"relVideosModule\"\\s*>(.*?)</div>"
             };
-            infoPairs5.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
             return infoPairs;
         }
 
@@ -195,138 +187,121 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetTudouTemplate3()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            List<Video.VideoParserTemplate.InfoPair> infoPairs1 = infoPairs;
             string str = "tags";
             List<string> strs = new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\"/?>"
             };
-            infoPairs1.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs2 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
             string str1 = "title";
             List<string> strs1 = new List<string>()
             {
                 "<title>(.*?)</title>"
             };
-            infoPairs2.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs3 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
             string str2 = "category";
             List<string> strs2 = new List<string>()
             {
                 "title=\"[^<>]*频道\" target=\"_blank\" coords=\"LLA\">([^<>]*?)</a>"
             };
-            infoPairs3.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs4 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
             string str3 = "content";
             List<string> strs3 = new List<string>()
             {
                 "<meta\\s+name=\"Description\"\\s+content=\"([^<>]*?)\"\\s*/>"
             };
-            infoPairs4.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs5 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
             string str4 = "uploadTime";
             List<string> strs4 = new List<string>()
             {
                 "<li>创建于\\s*: <em>(.*?)</em>"
             };
-            infoPairs5.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs6 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
             string str5 = "playList";
             List<string> strs5 = new List<string>()
             {
                 "(<ol id=\"slidelist\">.*</ol>)"
             };
-            infoPairs6.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
             return infoPairs;
         }
 
         private static List<Video.VideoParserTemplate.InfoPair> GetTudouTemplate2()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            List<Video.VideoParserTemplate.InfoPair> infoPairs1 = infoPairs;
             string str = "title";
 
             List<string> strs = new List<string>()
             {
                 "<title>(.*?)</title>"
             };
-            infoPairs1.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs2 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
             string str1 = "tags";
             List<string> strs1 = new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\"\\s*/?>"
             };
-            infoPairs2.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs3 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
             string str2 = "content";
             List<string> strs2 = new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s+content=\"([^<>]*)\"\\s*/>"
             };
-            infoPairs3.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs4 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
             string str3 = "category";
             List<string> strs3 = new List<string>()
             {
                 "<li class=\"chosen\"><a class=\"[^<>]*\" href=\"[^<>]*\" title=\"([^<>]*)\">\\1</a>"
             };
-            infoPairs4.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs5 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
             string str4 = "relationVideo";
             List<string> strs4 = new List<string>()
             {
                 "<div\\s+class=\"caption\">\\s*<h3>相关的视频</h3>\\s*</div>(.*)<div\\s+class=\"bottom\">\\s*<div\\s+class=\"pagebox\">"
             };
-            infoPairs5.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
             return infoPairs;
         }
 
         private static List<Video.VideoParserTemplate.InfoPair> GetTudouTemplate1()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            List<Video.VideoParserTemplate.InfoPair> infoPairs1 = infoPairs;
             string str = "tags";
             List<string> strs = new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\"\\s*/?>"
             };
-            infoPairs1.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs2 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
             string str1 = "title";
             List<string> strs1 = new List<string>()
             {
                 "<title>(.*?)</title>"
             };
-            infoPairs2.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs3 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
             string str2 = "category";
             List<string> strs2 = new List<string>()
             {
                 "title=\"[^<>]*频道\" target=\"_blank\"\\s*>([^<>]*?)</a>"
             };
-            infoPairs3.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs4 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
             string str3 = "content";
             List<string> strs3 = new List<string>()
             {
                 "<meta\\s+name=\"Description\"\\s+content=\"([^<>]*?)\"\\s*/>"
             };
-            infoPairs4.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs5 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
             string str4 = "uploadTime";
             List<string> strs4 = new List<string>()
             {
                 "<li>上传\\s*: <em>(.*?)</em>"
             };
-            infoPairs5.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs6 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
             string str5 = "relationVideo";
             List<string> strs5 = new List<string>()
             {
                 "(<div class=\"rl\" id=\"relV\">.*<div class=\"rf\"></div></div>)"
             };
-            infoPairs6.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
             return infoPairs;
         }
 
@@ -337,90 +312,78 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetYoukuNormalTemplate()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            List<Video.VideoParserTemplate.InfoPair> infoPairs1 = infoPairs;
             string str = "id";
             List<string> strs = new List<string>()
             {
                 "var\\s+videoId\\s+=\\s+'(\\d+)'"
             };
-            infoPairs1.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs2 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
             string str1 = "id2";
             List<string> strs1 = new List<string>()
             {
                 "var\\s*videoId2\\s*=\\s*'([^<>]+?)'"
             };
-            infoPairs2.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs3 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
             string str2 = "title";
             List<string> strs2 = new List<string>()
             {
                 "<title>(.*?)</title>"
             };
-            infoPairs3.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs4 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
             string str3 = "tags";
             List<string> strs3 = new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\">"
             };
-            infoPairs4.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs5 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
             string str4 = "category";
             List<string> strs4 = new List<string>()
             {
                 "<span\\s+id=\"cateInfo\"><a\\s+href=\"[^<>]*?\"\\s+target=\"_blank\"\\s+charset=\"400-02-1\">([^<>]+)</a></span>"
             };
-            infoPairs5.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs6 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
             string str5 = "content";
             List<string> strs5 = new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s+content=\"([^<>]*)\"\\s*/>"
             };
-            infoPairs6.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs7 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
             string str6 = "up";
             List<string> strs6 = new List<string>()
             {
                 "顶:\\s*<span\\s+class=\"num\">\\s*(\\d+)\\s*</span>"
             };
-            infoPairs7.Add(new Video.VideoParserTemplate.InfoPair(str6, strs6));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs8 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str6, strs6));
             string str7 = "down";
             List<string> strs7 = new List<string>()
             {
                 "踩:\\s*<span\\s+class=\"num\">\\s*(\\d+)\\s*</span>"
             };
-            infoPairs8.Add(new Video.VideoParserTemplate.InfoPair(str7, strs7));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs9 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str7, strs7));
             string str8 = "comment";
             List<string> strs8 = new List<string>()
             {
                 "评论:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
             };
-            infoPairs9.Add(new Video.VideoParserTemplate.InfoPair(str8, strs8));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs10 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str8, strs8));
             string str9 = "harvest";
             List<string> strs9 = new List<string>()
             {
                 "收藏:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
             };
-            infoPairs10.Add(new Video.VideoParserTemplate.InfoPair(str9, strs9));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs11 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str9, strs9));
             string str10 = "quote";
             List<string> strs10 = new List<string>()
             {
                 "引用:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
             };
-            infoPairs11.Add(new Video.VideoParserTemplate.InfoPair(str10, strs10));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs12 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str10, strs10));
             string str11 = "score";
             List<string> strs11 = new List<string>()
             {
                 "荣誉:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
             };
-            infoPairs12.Add(new Video.VideoParserTemplate.InfoPair(str11, strs11));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str11, strs11));
             return infoPairs;
         }
 
@@ -431,91 +394,79 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetYoukuPlayList2Template()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            List<Video.VideoParserTemplate.InfoPair> infoPairs1 = infoPairs;
             string str = "id";
             List<string> strs = new List<string>()
             {
                 "var\\s+videoId\\s+=\\s+'(\\d+)'"
             };
-            infoPairs1.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs2 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
             string str1 = "id2";
             List<string> strs1 = new List<string>()
             {
                 "var\\s*videoId2\\s*=\\s*'([^<>]+?)'"
             };
-            infoPairs2.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs3 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
             string str2 = "title";
             List<string> strs2 = new List<string>()
             {
                 "<title>(.*?)</title>"
             };
-            infoPairs3.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs4 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
             string str3 = "tags";
             List<string> strs3 = new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\">"
             };
-            infoPairs4.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs5 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
             string str4 = "category";
             List<string> strs4 = new List<string>()
             {
                 "<div\\s+class=\"crumbs\">(.*?)</div>",
                 ">([^<>]+?)</a>"
             };
-            infoPairs5.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs6 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
             string str5 = "content";
             List<string> strs5 = new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s*content=\"([^<>]*)\"\\s*/?>"
             };
-            infoPairs6.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs7 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
             string str6 = "up";
             List<string> strs6 = new List<string>()
             {
                 "顶:\\s*<span\\s+class=\"num\">\\s*(\\d+)\\s*</span>"
             };
-            infoPairs7.Add(new Video.VideoParserTemplate.InfoPair(str6, strs6));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs8 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str6, strs6));
             string str7 = "down";
             List<string> strs7 = new List<string>()
             {
                 "踩:\\s*<span\\s+class=\"num\">\\s*(\\d+)\\s*</span>"
             };
-            infoPairs8.Add(new Video.VideoParserTemplate.InfoPair(str7, strs7));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs9 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str7, strs7));
             string str8 = "comment";
             List<string> strs8 = new List<string>()
             {
                 "评论:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
             };
-            infoPairs9.Add(new Video.VideoParserTemplate.InfoPair(str8, strs8));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs10 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str8, strs8));
             string str9 = "harvest";
             List<string> strs9 = new List<string>()
             {
                 "收藏:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
             };
-            infoPairs10.Add(new Video.VideoParserTemplate.InfoPair(str9, strs9));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs11 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str9, strs9));
             string str10 = "quote";
             List<string> strs10 = new List<string>()
             {
                 "引用:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
             };
-            infoPairs11.Add(new Video.VideoParserTemplate.InfoPair(str10, strs10));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs12 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str10, strs10));
             string str11 = "score";
             List<string> strs11 = new List<string>()
             {
                 "荣誉:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
             };
-            infoPairs12.Add(new Video.VideoParserTemplate.InfoPair(str11, strs11));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str11, strs11));
             return infoPairs;
         }
 
@@ -526,56 +477,49 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetYoukuPlayList1Template()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            List<Video.VideoParserTemplate.InfoPair> infoPairs1 = infoPairs;
             string str = "id";
             List<string> strs = new List<string>()
             {
                 "var\\s+videoId\\s+=\\s+'(\\d+)'"
             };
-            infoPairs1.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs2 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
             string str1 = "id2";
             List<string> strs1 = new List<string>()
             {
                 "var\\s*videoId2\\s*=\\s*'([^<>]+?)'"
             };
-            infoPairs2.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs3 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
             string str2 = "title";
             List<string> strs2 = new List<string>()
             {
                 "<title>(.*?)</title>"
             };
-            infoPairs3.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs4 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
             string str3 = "tags";
             List<string> strs3 = new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\">"
             };
-            infoPairs4.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs5 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
             string str4 = "category";
             List<string> strs4 = new List<string>()
             {
                 "<div\\s+class=\"crumbs\">(.*?)</div>",
                 ">([^<>]+?)</a>"
             };
-            infoPairs5.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs6 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
             string str5 = "content";
             List<string> strs5 = new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s+content=\"([^<>]*)\"\\s*/>"
             };
-            infoPairs6.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
-            List<Video.VideoParserTemplate.InfoPair> infoPairs7 = infoPairs;
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
             string str6 = "play";
             List<string> strs6 = new List<string>()
             {
                 "集均播放:\\s+<span\\s+class=\"num\">(\\d+)</span>"
             };
-            infoPairs7.Add(new Video.VideoParserTemplate.InfoPair(str6, strs6));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str6, strs6));
             return infoPairs;
         }
 
