@@ -277,13 +277,13 @@ namespace Video
                 {
                     sb.Append("&");
                 }
-                string str = nvc[key];
+                string pairValue = nvc[key];
                 // '?', '&' and '"' in a value become spaces so a value cannot start a new pair;
                 // "a&b=c" is sent as "a b=c". Keys are appended as they are.
-                str = str.Replace('?', ' ');
-                str = str.Replace('&', ' ');
-                str = str.Replace('\"', ' ');
-                sb.Append(string.Format("{0}={1}", key, str));
+                pairValue = pairValue.Replace('?', ' ');
+                pairValue = pairValue.Replace('&', ' ');
+                pairValue = pairValue.Replace('\"', ' ');
+                sb.Append(string.Format("{0}={1}", key, pairValue));
             }
 
             string postContent = sb.ToString();
