@@ -52,7 +52,7 @@ namespace Google.ProtocolBuffers
             return Encoding.UTF8.GetString(bytes, 0, bytes.Length);
         }
 
-        /// <summary>The content as UTF-8 text (009 parses a numeric body this way).</summary>
+        /// <summary>The content as UTF-8 text (the main program parses a numeric body this way).</summary>
         public override string ToString()
         {
             return ToStringUtf8();
