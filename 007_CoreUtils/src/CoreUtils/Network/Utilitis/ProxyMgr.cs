@@ -20,12 +20,12 @@ namespace CoreUtils.Network.Utilitis
             {
                 return ProxyType.NONE;
             }
-            string str2 = keyValue;
-            if (str2 != null)
+            string status = keyValue;
+            if (status != null)
             {
-                if (!(str2 == "0"))
+                if (!(status == "0"))
                 {
-                    if (str2 == "2")
+                    if (status == "2")
                     {
                         return ProxyType.USER_PROXY;
                     }
@@ -41,14 +41,14 @@ namespace CoreUtils.Network.Utilitis
 
         public static ProxyMgr.Proxy GetProxy()
         {
-            string str = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyServerIP);
-            string ip = Config.Decrypt(str);
-            str = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyServerPort);
-            string port = Config.Decrypt(str);
-            str = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyUsername);
-            string user = Config.Decrypt(str);
-            str = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyPasswd);
-            string password = Config.Decrypt(str);
+            string encrypted = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyServerIP);
+            string ip = Config.Decrypt(encrypted);
+            encrypted = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyServerPort);
+            string port = Config.Decrypt(encrypted);
+            encrypted = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyUsername);
+            string user = Config.Decrypt(encrypted);
+            encrypted = UserSettings.GetKeyValue(UserSettings.Type.Common_ProxyPasswd);
+            string password = Config.Decrypt(encrypted);
             // Address and port must both decrypt to non-empty text or null is returned; user and
             // password may be empty.
             if (!string.IsNullOrEmpty(ip) && !string.IsNullOrEmpty(port))
@@ -70,14 +70,14 @@ namespace CoreUtils.Network.Utilitis
             // and load.
             if (proxy != null)
             {
-                string str = Config.Encrypt(proxy.Ip);
-                string str2 = Config.Encrypt(proxy.Port);
-                string str3 = Config.Encrypt(proxy.User);
-                string str4 = Config.Encrypt(proxy.Password);
-                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyServerIP, str);
-                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyServerPort, str2);
-                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyUsername, str3);
-                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyPasswd, str4);
+                string encryptedIp = Config.Encrypt(proxy.Ip);
+                string encryptedPort = Config.Encrypt(proxy.Port);
+                string encryptedUser = Config.Encrypt(proxy.User);
+                string encryptedPassword = Config.Encrypt(proxy.Password);
+                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyServerIP, encryptedIp);
+                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyServerPort, encryptedPort);
+                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyUsername, encryptedUser);
+                UserSettings.SetKeyValue(UserSettings.Type.Common_ProxyPasswd, encryptedPassword);
             }
         }
 
