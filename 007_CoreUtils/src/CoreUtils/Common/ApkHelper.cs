@@ -302,10 +302,10 @@ namespace CoreUtils.Common {
                 // even if no public entry point has run yet.
                 if (mTempFileName == null) ReleaseDumpTool();
 
-                string str = " dump badging \"" + apkFilePath + "\"";
+                string arguments = " dump badging \"" + apkFilePath + "\"";
                 var info = new ProcessStartInfo();
                 info.FileName = mTempFileName;
-                info.Arguments = str;
+                info.Arguments = arguments;
                 info.ErrorDialog = false;
                 info.CreateNoWindow = true;
                 info.UseShellExecute = false;
@@ -325,8 +325,8 @@ namespace CoreUtils.Common {
                     manifestString = Encoding.UTF8.GetString(Encoding.Default.GetBytes(manifestString));
                 }
                 if (getPermission) {
-                    str = " dump permissions \"" + apkFilePath + "\"";
-                    info.Arguments = str;
+                    arguments = " dump permissions \"" + apkFilePath + "\"";
+                    info.Arguments = arguments;
                     proc.StartInfo = info;
                     proc.Start();
                     permissionString = proc.StandardOutput.ReadToEnd();
