@@ -269,9 +269,9 @@ namespace CoreUtils.Cloud
                 }
                 else if (rtnData.code == CloudAPICode.ACCOUNT_LOCKED)
                 {
-                    string str = "";
-                    str = CloudAPICodeMsg.GetAPICodeDescription(rtnData.code)+",请在"+FormatTime(int.Parse(rtnData.msg))+"后登陆!";
-                    LoginCB(false, rtnData.code,str);
+                    string message = "";
+                    message = CloudAPICodeMsg.GetAPICodeDescription(rtnData.code)+",请在"+FormatTime(int.Parse(rtnData.msg))+"后登陆!";
+                    LoginCB(false, rtnData.code,message);
                 }
                 else
                     LoginCB(false, rtnData.code, CloudAPICodeMsg.GetAPICodeDescription(rtnData.code));
