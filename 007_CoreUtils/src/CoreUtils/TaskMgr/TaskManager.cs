@@ -197,13 +197,13 @@ namespace CoreUtils.TaskMgr
         /// <returns>是否成功</returns>
         public bool Stop(int taskID)
         {
-            Task task1 = null;
+            Task task = null;
 
             lock (mTaskReady)
             {
                 if (mTaskReady.ContainsKey(taskID))
                 {
-                    task1 = mTaskReady[taskID];
+                    task = mTaskReady[taskID];
                     mTaskReady.Remove(taskID);
                 }
             }
@@ -212,22 +212,22 @@ namespace CoreUtils.TaskMgr
             {
                 if (mTaskRunning.ContainsKey(taskID))
                 {
-                    task1 = mTaskRunning[taskID];
+                    task = mTaskRunning[taskID];
                     mTaskRunning.Remove(taskID);
                 }
             }
 
-            if (task1 != null)
+            if (task != null)
             {
                 lock (mTaskNotReady)
                 {
                     if (!mTaskNotReady.ContainsKey(taskID))
                     {
-                        mTaskNotReady.Add(taskID, task1);
+                        mTaskNotReady.Add(taskID, task);
                     }
                 }
 
-                task1.Stop();
+                task.Stop();
                 return true;
             }
 
@@ -239,18 +239,18 @@ namespace CoreUtils.TaskMgr
         /// <returns>是否成功</returns>
         public bool Remove(int taskID)
         {
-            Task task1 = null;
+            Task task = null;
             lock (mTaskRunning)
             {
                 if (mTaskRunning.ContainsKey(taskID))
                 {
-                    task1 = mTaskRunning[taskID];
+                    task = mTaskRunning[taskID];
                     mTaskRunning.Remove(taskID);
                 }
             }
-            if (task1 != null)
+            if (task != null)
             {
-                task1.Stop();
+                task.Stop();
             }
             lock (mTaskNotReady)
             {
