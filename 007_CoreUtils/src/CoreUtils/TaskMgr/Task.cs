@@ -44,8 +44,8 @@ namespace CoreUtils.TaskMgr
         {
             taskState = TaskState.RUNNING;
             // Background thread, so a task still running never keeps the process alive at exit.
-            Thread task = new Thread(new ThreadStart(this.Run)) { IsBackground = true };
-            task.Start();
+            Thread thread = new Thread(new ThreadStart(this.Run)) { IsBackground = true };
+            thread.Start();
         }
         /// <summary>
         /// 终止当前任务
