@@ -117,12 +117,12 @@ namespace CoreUtils.Network.TCP
         /// Runs on a thread-pool thread and reports DATASEND_FAIL with the original bytes; a null
         /// state or null callback does nothing.
         /// </summary>
-        private void DoCallback(object b)
+        private void DoCallback(object state)
         {
-            if (b == null)
+            if (state == null)
                 return;
 
-            var t = (MyCallback)b;
+            var t = (MyCallback)state;
             var callback = t.callback;
             if (callback != null)
             {
