@@ -71,11 +71,11 @@ namespace CoreUtils.DeviceMgr.Search
         {
             if (value is Name)
             {
-                Name b = value as Name;
+                Name other = value as Name;
 
                 // This key's regex is run against the other key's pattern text, not its regex; for
                 // example Name("^A") matches Name("Android") but not the reverse.
-                return regex.IsMatch(b.pattern);
+                return regex.IsMatch(other.pattern);
             }
 
             return false;
