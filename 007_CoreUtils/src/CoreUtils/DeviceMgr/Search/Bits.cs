@@ -75,7 +75,7 @@ namespace CoreUtils.DeviceMgr.Search
             // Only another Bits can match; null or any other type returns false.
             if (value is Bits)
             {
-                Bits b = value as Bits;
+                Bits other = value as Bits;
 
                 // 如果查询条件为Other,自动为相同
                 if (bit == OSBit.None)
@@ -83,7 +83,7 @@ namespace CoreUtils.DeviceMgr.Search
                     return true;
                 }
 
-                return bit == b.bit;
+                return bit == other.bit;
             }
             return false;
         }
