@@ -131,13 +131,13 @@ namespace CoreUtils.DeviceMgr
                 File.Delete(TMP_STATIC_MAP_FILE);
             }
             Downloader downloader = new Downloader(GetMapFileUrl(), TMP_STATIC_MAP_FILE);
-            downloader.StateListener += (b, d) =>
+            downloader.StateListener += (sender, e) =>
             {
                 //下载文件成功的时候，进行复制
-                if (b != null)
+                if (sender != null)
                 {
-                    Downloader thl = b as Downloader;
-                    if (thl.State == DownloadState.FINISHED)
+                    Downloader source = sender as Downloader;
+                    if (source.State == DownloadState.FINISHED)
                     {
                         Boolean hasValue = true;
                         try
