@@ -75,7 +75,7 @@ namespace CoreUtils.DeviceMgr.Utility
                                 string filePath = GetEntryPath(entry.Name);     
                                 // File.Create overwrites an existing file of the same name without
                                 // asking.
-                                using (FileStream stream1 = File.Create(filePath))     
+                                using (FileStream fileStream = File.Create(filePath))     
                                 {     
                                     int bufferSize = BUFFER_SIZE;     
                                     byte[] bytes = new byte[bufferSize];     
@@ -87,7 +87,7 @@ namespace CoreUtils.DeviceMgr.Utility
                                         // 25. One event fires per 2048-byte block, so large
                                         // archives raise many events.
                                         RaiseZipStateChanged(ZipState.Zip, (double)zi.Position / zipSize * 100);     
-                                        stream1.Write(bytes, 0, bufferSize);     
+                                        fileStream.Write(bytes, 0, bufferSize);     
                                     }     
                                 }     
                             }     
