@@ -76,10 +76,10 @@ namespace CoreUtils.DeviceMgr
             // callers must pass an id of at least that length. Only the first 21 upper-cased
             // characters are matched, as a substring of each ADB device id.
             targetDeviceId = targetDeviceId.ToUpper().Substring(0, 21);
-            List<string> list = DeviceHelper.GetAllADBDeviceIdUppers();
+            List<string> adbDeviceIds = DeviceHelper.GetAllADBDeviceIdUppers();
             string deviceId = null;
             var hasMatched = false;
-            foreach (var adbDeviceId in list)
+            foreach (var adbDeviceId in adbDeviceIds)
             {
                 if (adbDeviceId.Contains(targetDeviceId))
                 {
@@ -113,10 +113,10 @@ namespace CoreUtils.DeviceMgr
 
         public void StartCollectInLocal()
         {
-            List<string> list = DeviceHelper.GetAllADBDeviceIdUppers();
+            List<string> adbDeviceIds = DeviceHelper.GetAllADBDeviceIdUppers();
             // Old zips are cleared only when at least one device is connected; a failed delete
             // aborts the whole local backup.
-            if (list.Count > 0)
+            if (adbDeviceIds.Count > 0)
             {
                 var zipDir = new DirectoryInfo(DRIVER_DIR_PATH);
                 var zipFiles = zipDir.GetFiles("*.zip");
@@ -133,7 +133,7 @@ namespace CoreUtils.DeviceMgr
                     return;
                 }
             }
-            foreach (var item in list)
+            foreach (var item in adbDeviceIds)
             {
                 var devicePath = GetTargetPathName(item, os);
                 BackupDriverLocalEx(item, devicePath);
