@@ -852,7 +852,7 @@ namespace CoreUtils.DeviceMgr.Utility
             IntPtr deviceInfoSet=new IntPtr();
             uint index = 0;
             bool bResult = false;
-            List<string> list = new List<string>();
+            List<string> adbPaths = new List<string>();
             try
             {
                 deviceInfoSet = Win32Api.SetupDiGetClassDevs(ref ADB_INTERFACE_CLASS, IntPtr.Zero,
@@ -887,7 +887,7 @@ namespace CoreUtils.DeviceMgr.Utility
                             // path does not match ADB_DEVICE_PATTERN, this throws and the whole
                             // list is discarded.
                             tempadbPath = tempadbPath.Replace('#', '\\');
-                            list.Add(tempadbPath);
+                            adbPaths.Add(tempadbPath);
                         }
                     }
                     index++;
@@ -896,7 +896,7 @@ namespace CoreUtils.DeviceMgr.Utility
             }
             catch (Exception)
             {
-                list = new List<string>();
+                adbPaths = new List<string>();
             }
             finally
             {
@@ -905,7 +905,7 @@ namespace CoreUtils.DeviceMgr.Utility
                     Win32Api.SetupDiDestroyDeviceInfoList(deviceInfoSet);
                 }
             }
-            return list;
+            return adbPaths;
         }
 
         /// <summary>
@@ -1233,7 +1233,7 @@ namespace CoreUtils.DeviceMgr.Utility
         public static bool IsReadyOfAndroidDeviceByDeviceId(string deviceInstanceId)
         {
             bool rv = false;
-            List<string> list = DeviceHelper.ListADBDevices();
+            List<string> adbDevices = DeviceHelper.ListADBDevices();
             List<string> childList = GetChildren(deviceInstanceId);
 
             if (childList.Count > 0)
@@ -1243,14 +1243,14 @@ namespace CoreUtils.DeviceMgr.Utility
                     // ListADBDevices entries come from lower-case interface paths, so each child
                     // id is lower-cased before the Contains check. The else branch lower-cases
                     // deviceInstanceId the same way.
-                    if (list.Contains(child.ToLower()))
+                    if (adbDevices.Contains(child.ToLower()))
                     {
                         rv = true;
                         break;
                     }
                 }
             }
-            else if (list.Contains((deviceInstanceId ?? string.Empty).ToLower()))
+            else if (adbDevices.Contains((deviceInstanceId ?? string.Empty).ToLower()))
             {
                 rv = true;
             }
@@ -1338,11 +1338,11 @@ namespace CoreUtils.DeviceMgr.Utility
             if (string.IsNullOrEmpty(deviceId))
                 return false;
 
-            Dictionary<string, DeviceProperties> list = DeviceHelper.GetDevicePropertiesList();
-            if (!list.ContainsKey(deviceId))
+            Dictionary<string, DeviceProperties> devicePropertiesList = DeviceHelper.GetDevicePropertiesList();
+            if (!devicePropertiesList.ContainsKey(deviceId))
                 return false;
 
-            DeviceProperties tempProperty = list[deviceId];
+            DeviceProperties tempProperty = devicePropertiesList[deviceId];
             // GetVid returns null when there is no VID_ part, so the ?? fallback keeps ToUpper
             // from throwing.
             string vid = (DeviceHelper.GetVid(deviceId) ?? string.Empty).ToUpper();
