@@ -70,8 +70,7 @@ namespace CoreUtils.Common
         {
             SHA256 hash = new SHA256Managed();
 
-            byte[] ret = hash.ComputeHash(data, offset, length);
-            return ret;
+            return hash.ComputeHash(data, offset, length);
         }
     }
 }
