@@ -67,10 +67,10 @@ namespace CoreUtils.Common
         #region PRIVATE
 
         /// <summary>
-        /// obj only fits WaitCallback. Errors are logged because an unhandled exception on a pool
+        /// state only fits WaitCallback. Errors are logged because an unhandled exception on a pool
         /// thread ends the process.
         /// </summary>
-        private void CreateStartupFile(Object obj)
+        private void CreateStartupFile(Object state)
         {
             try
             {
