@@ -322,7 +322,7 @@ namespace CoreUtils.Network.TCP
 
             Thread thread = new Thread(ReceivedThreadFunc);
             thread.IsBackground = true;
-            thread.Start(state as object);
+            thread.Start(state);
         }
 
         private void ReceivedThreadFunc(Object obj)
