@@ -258,7 +258,7 @@ namespace CoreUtils.Cloud
             CloudReturnData rtnData = CallCloudAPI(Api, UseKey, Param);
             if(rtnData == null)
             {
-                LoginCB(false, -1,"网络连接出错");
+                LoginCB(false, CloudAPICode.UNDEFINED,"网络连接出错");
             }
             else{
                 if(rtnData.code == CloudAPICode.LOGIN_SUCCESS)
