@@ -26,7 +26,7 @@ namespace CoreUtils.Network.Transfer {
                 DataTableMarshal dataTableMarshal = new DataTableMarshal();
                 // Type 0x02 with 6 fields: uri, projection, selection, args, order, dataTypes. The
                 // count must match the fields added.
-                dataTableMarshal.AddHeader(ref qID, 0x02, 1, 6);
+                dataTableMarshal.AddHeader(ref qID, (int)DataTableHeaderType.Type.Query, 1, 6);
                 ICmdDataTableBuildService cmdService = DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.GetInstance().GetCmdBuildService();
                 dataTableMarshal.AddString(uri);
                 dataTableMarshal.AddBinary(cmdService.CreateSubTable(projection));
@@ -62,7 +62,7 @@ namespace CoreUtils.Network.Transfer {
                 DataTableMarshal dataTableMarshal = new DataTableMarshal();
                 // Type 0x09 with 8 fields: the six query fields plus startIndex and length, sent
                 // as decimal strings, e.g. 20 is sent as "20".
-                dataTableMarshal.AddHeader(ref qID, 0x09, 1, 8);
+                dataTableMarshal.AddHeader(ref qID, (int)DataTableHeaderType.Type.QueryPartData, 1, 8);
                 dataTableMarshal.AddString(uri);
                 dataTableMarshal.AddBinary(cmdService.CreateSubTable(projection));
                 dataTableMarshal.AddString(selection);
@@ -101,7 +101,7 @@ namespace CoreUtils.Network.Transfer {
                 }
 
                 // Type 0x05 with 5 fields: uri, keysValue, where, args, dataTypes.
-                dataTableMarshal.AddHeader(ref messageID, 0x05, 1, 5);
+                dataTableMarshal.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Update, 1, 5);
                 dataTableMarshal.AddString(uri);
 
                 dataTableMarshal.AddBinary(cmdService.CreateSubTable(keysValue));
@@ -131,7 +131,7 @@ namespace CoreUtils.Network.Transfer {
                 DataTableMarshal dataTableMarshal = new DataTableMarshal();
                 // Type 0x03 with 3 fields: uri, where, selectionArgs. Unlike update, an empty
                 // where is not rejected.
-                dataTableMarshal.AddHeader(ref messageID, 0x03, 1, 3);
+                dataTableMarshal.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Delete, 1, 3);
                 dataTableMarshal.AddString(uri);
                 dataTableMarshal.AddString(where);
                 dataTableMarshal.AddBinary(cmdService.CreateSubTable(selectionArgs));
@@ -176,7 +176,7 @@ namespace CoreUtils.Network.Transfer {
 
                 // Type 0x04 with 3 fields: uri, the key/value table and dataTypes. Keys and values
                 // go into one table.
-                dataTableMarshal.AddHeader(ref messageID, 0x04, 1, 3);
+                dataTableMarshal.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Insert, 1, 3);
                 dataTableMarshal.AddString(uri);
                 dataTableMarshal.AddBinary(cmdService.CreateSubTable(keys, values));
                 dataTableMarshal.AddBinary(cmdService.CreateSubTable(dataTypes));
@@ -209,7 +209,7 @@ namespace CoreUtils.Network.Transfer {
 
                 // Same type and field layout as the array version of insert, so the receiver reads
                 // both alike.
-                dataTableMarshal.AddHeader(ref messageID, 0x04, 1, 3);
+                dataTableMarshal.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Insert, 1, 3);
                 dataTableMarshal.AddString(uri);
                 dataTableMarshal.AddBinary(cmdService.CreateSubTable(dt));
                 dataTableMarshal.AddBinary(cmdService.CreateSubTable(dataTypes));
@@ -255,7 +255,7 @@ namespace CoreUtils.Network.Transfer {
 
                 // Type 0x05 with 5 fields: same layout as the DataTable version of update, with
                 // keys and values in one table.
-                dataTableMarshal.AddHeader(ref messageID, 0x05, 1, 5);
+                dataTableMarshal.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Update, 1, 5);
                 dataTableMarshal.AddString(uri);
 
                 dataTableMarshal.AddBinary(cmdService.CreateSubTable(keys, values));
