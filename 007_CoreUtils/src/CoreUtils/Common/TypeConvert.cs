@@ -32,7 +32,7 @@ namespace CoreUtils.Common
             int cc = dt.Columns.Count;
             // The header carries the message id, type 1, and the row and column counts; ByteToData
             // reads these four fields back in the same order.
-            dmr.AddHeader(ref messageID, 1, rc, cc);
+            dmr.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Data, rc, cc);
             for (int i = 0; i < rc; i++)
             {
                 for (int j = 0; j < cc; j++)
