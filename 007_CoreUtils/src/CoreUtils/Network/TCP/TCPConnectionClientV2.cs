@@ -80,14 +80,14 @@ namespace CoreUtils.Network.TCP
 
         public static bool IsConnectingThroughProxy()
         {
-            var f = new InternetConnectionState_e();
-            InternetGetConnectedState(ref f, 0);
-            var ret = false;
-            if ((f & InternetConnectionState_e.INTERNET_CONNECTION_PROXY) != 0)
+            var flags = new InternetConnectionState_e();
+            InternetGetConnectedState(ref flags, 0);
+            var isConnectingThroughProxy = false;
+            if ((flags & InternetConnectionState_e.INTERNET_CONNECTION_PROXY) != 0)
             {
-                ret = true;
+                isConnectingThroughProxy = true;
             }
-            return ret;
+            return isConnectingThroughProxy;
         }
 
         private TCPConnectionClientV2(string ip, int port)
