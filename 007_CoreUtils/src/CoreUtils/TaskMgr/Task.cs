@@ -101,7 +101,7 @@ namespace CoreUtils.TaskMgr
         protected bool Error()
         {
             taskState = TaskState.ERROR;
-            bool r = false;
+            bool delivered = false;
             try
             {
                 if (TaskErrorEvent != null)
@@ -109,7 +109,7 @@ namespace CoreUtils.TaskMgr
                     TaskErrorEvent(this, new TaskEventArgs { TaskID = mTaskID, Args = mErrorArgs });
                     // Set only when an outside listener exists and returns without throwing; true
                     // tells the caller that the error was delivered.
-                    r = true;
+                    delivered = true;
                 }
             }
             catch (Exception ex)
@@ -124,7 +124,7 @@ namespace CoreUtils.TaskMgr
                 ForTaskManagerErrorEvent(this, new TaskEventArgs { TaskID = mTaskID, Args = mErrorArgs });
             }
 
-            return r;
+            return delivered;
         }
 
         /// <summary>
