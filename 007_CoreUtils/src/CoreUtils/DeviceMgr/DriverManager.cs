@@ -239,12 +239,12 @@ namespace CoreUtils.DeviceMgr
                 File.Delete(TMP_STATIC_MAP_FILE);
             }
 
-            var d = new DALMEVIA.PCSuit.Downloading.Downloader(GetDriverTablePath(), TMP_STATIC_MAP_FILE);
-            d.StateListener += TryCopyMapFile;
+            var downloader = new DALMEVIA.PCSuit.Downloading.Downloader(GetDriverTablePath(), TMP_STATIC_MAP_FILE);
+            downloader.StateListener += TryCopyMapFile;
 
             OnInstallStateChanged(InstallState.StartUpdateMapFile, 0);
 
-            d.Start();
+            downloader.Start();
         }
 
         private string GetDriverTablePath()
@@ -480,9 +480,9 @@ namespace CoreUtils.DeviceMgr
                 }
             }
 
-            var d = new DALMEVIA.PCSuit.Downloading.Downloader(currentDriver.Location.Path, driverDownloadPath);
-            d.StateListener += DriverDownloadingProgress;
-            d.Start();
+            var downloader = new DALMEVIA.PCSuit.Downloading.Downloader(currentDriver.Location.Path, driverDownloadPath);
+            downloader.StateListener += DriverDownloadingProgress;
+            downloader.Start();
         }
 
         private void DriverDownloadingProgress(object sender, EventArgs e)
