@@ -427,10 +427,10 @@ namespace CoreUtils.DeviceMgr.DTable
             XmlNode rotateNode = deviceNode.SelectSingleNode("./Rotate");
             if (rotateNode != null)
             {
-                int d = 0;
+                int rotateDeg = 0;
                 // A Rotate value that does not parse gives 0 rather than failing.
-                int.TryParse(rotateNode.InnerText, out d);
-                device.RotateDeg = d;
+                int.TryParse(rotateNode.InnerText, out rotateDeg);
+                device.RotateDeg = rotateDeg;
             }
             XmlNode sdNode = deviceNode.SelectSingleNode("./SD");
             if (sdNode != null)
