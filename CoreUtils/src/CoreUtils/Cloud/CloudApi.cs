@@ -258,7 +258,7 @@ namespace CoreUtils.Cloud
             CloudReturnData rtnData = CallCloudAPI(Api, UseKey, Param);
             if(rtnData == null)
             {
-                LoginCB(false, -1,"网络连接出错");
+                LoginCB(false, CloudAPICode.UNDEFINED,"网络连接出错");
             }
             else{
                 if(rtnData.code == CloudAPICode.LOGIN_SUCCESS)
@@ -269,9 +269,9 @@ namespace CoreUtils.Cloud
                 }
                 else if (rtnData.code == CloudAPICode.ACCOUNT_LOCKED)
                 {
-                    string str = "";
-                    str = CloudAPICodeMsg.GetAPICodeDescription(rtnData.code)+",请在"+FormatTime(int.Parse(rtnData.msg))+"后登陆!";
-                    LoginCB(false, rtnData.code,str);
+                    string message = "";
+                    message = CloudAPICodeMsg.GetAPICodeDescription(rtnData.code)+",请在"+FormatTime(int.Parse(rtnData.msg))+"后登陆!";
+                    LoginCB(false, rtnData.code,message);
                 }
                 else
                     LoginCB(false, rtnData.code, CloudAPICodeMsg.GetAPICodeDescription(rtnData.code));
