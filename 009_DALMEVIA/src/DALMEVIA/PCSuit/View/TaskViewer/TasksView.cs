@@ -34,7 +34,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
         /// <summary>
         /// Base id for finished tasks restored from the cache file. It keeps them apart from the
         /// small ids given to restored unfinished tasks and from ids owned by the handlers.
-        /// CancelTask and CacheTaskListLoad both write it as the literal 0xf4240.
+        /// CancelTask and CacheTaskListLoad both use it.
         /// </summary>
         private const int HISTORYSUCCESSSTARTID = 0xf4240;
         private event MessageEventHandler EventHandler;
@@ -55,7 +55,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                 {
                     return 0;
                 }
-                int num = 0;
+                int count = 0;
                 lock (this.mTaskList)
                 {
                     foreach (TasksData data in this.mTaskList)
@@ -64,11 +64,11 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                         // Null entries are skipped here.
                         if ((data != null) && ((data.dataContent == null) || !data.dataContent.isSuccessFinished))
                         {
-                            num++;
+                            count++;
                         }
                     }
                 }
-                return num;
+                return count;
             }
         }
 
@@ -104,7 +104,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
         {
             // Any earlier subscriber is cleared first, so at most one handler receives messages
             // from this view.
-            this.EventHandler = (MessageEventHandler)null;
+            this.EventHandler = null;
             this.EventHandler += handler;
         }
 
@@ -149,7 +149,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
         {
             try
             {
-                bool flag = false;
+                bool hasPendingSoftwareTask = false;
                 // The first loop only decides whether a first-run tip is shown. A software task
                 // counts as pending unless it is both flagged finished and has success status.
                 foreach (TasksData data in this.mTaskList)
@@ -158,12 +158,12 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                     {
                         if (!data.dataContent.isSuccessFinished || (data.status != TaskTypeID.TasksStatus.TASKS_STATUS_SUCCESS))
                         {
-                            flag = true;
+                            hasPendingSoftwareTask = true;
                             break;
                         }
                     }
                 }
-                if (flag)
+                if (hasPendingSoftwareTask)
                 {
                     string keyValue = UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStartTransferConnected_Notify);
                     // The tip is shown only while the tip setting is empty. ShowDialog
@@ -183,18 +183,18 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                 // exactly "True".
                 if ((s == true.ToString()) && (this.mTaskList != null))
                 {
-                    foreach (TasksData data3 in this.mTaskList)
+                    foreach (TasksData task in this.mTaskList)
                     {
-                        if (((data3 != null) && (data3.dataContent != null)) && (data3.dataContent.type == TaskContent.Type.TaskContent_software))
+                        if (((task != null) && (task.dataContent != null)) && (task.dataContent.type == TaskContent.Type.TaskContent_software))
                         {
-                            if (!data3.dataContent.isSuccessFinished || (data3.status != TaskTypeID.TasksStatus.TASKS_STATUS_SUCCESS))
+                            if (!task.dataContent.isSuccessFinished || (task.status != TaskTypeID.TasksStatus.TASKS_STATUS_SUCCESS))
                             {
-                                switch (data3.type)
+                                switch (task.type)
                                 {
                                     case TaskTypeID.TasksType.TASKS_TYPE_WRAPPER_OK:
                                     case TaskTypeID.TasksType.TASKS_TYPE_WRAPPER_FAILED:
                                     case TaskTypeID.TasksType.TASKS_TYPE_BACKUP_PRE2_4:
-                                        AppInstallCoordinator.GetInstance().ResumeTask(data3.type, data3.id);
+                                        AppInstallCoordinator.GetInstance().ResumeTask(task.type, task.id);
                                         break;
 
                                     case TaskTypeID.TasksType.TASKS_TYPE_APP_INTERNET_OK:
@@ -202,7 +202,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                                             SongItem song = new SongItem();
                                             // If the id does not parse, TryParse leaves it at 0,
                                             // and a zero id means no retry is sent.
-                                            long.TryParse(data3.id, out song.id);
+                                            long.TryParse(task.id, out song.id);
                                             if (song.id != 0L)
                                             {
                                                 MusicImportManager.GetInstance().DispatchLocalImportAction("music_taskview_local_retry", JsonConvert.SerializeObject(song));
@@ -211,11 +211,11 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                                         }
                                     case TaskTypeID.TasksType.TASKS_TYPE_APP_INTERNET_FAIL:
                                         {
-                                            SongItem song2 = new SongItem();
-                                            long.TryParse(data3.id, out song2.id);
-                                            if (song2.id != 0L)
+                                            SongItem song = new SongItem();
+                                            long.TryParse(task.id, out song.id);
+                                            if (song.id != 0L)
                                             {
-                                                MusicImportManager.GetInstance().DispatchInternetImportAction("music_taskview_internet_retry", JsonConvert.SerializeObject(song2));
+                                                MusicImportManager.GetInstance().DispatchInternetImportAction("music_taskview_internet_retry", JsonConvert.SerializeObject(song));
                                             }
                                             break;
                                         }
@@ -227,7 +227,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                                             // the whole loop at that point.
                                             TaskBase local_retry = new TaskBase
                                             {
-                                                TaskId = Convert.ToInt32(data3.id),
+                                                TaskId = Convert.ToInt32(task.id),
                                                 state = TaskState.STOP
                                             };
                                             VideoImportController.GetInstance().HandleCommand("starttask", JsonConvert.SerializeObject(local_retry));
@@ -235,15 +235,15 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                                         }
                                     case TaskTypeID.TasksType.TASKS_TYPE_EBOOK_INTERNET_OK:
                                     case TaskTypeID.TasksType.TASKS_TYPE_EBOOK_INTERNET_FAIL:
-                                        ImportManager2.GetInstance().ResumeTaskFromText(data3.id);
+                                        ImportManager2.GetInstance().ResumeTaskFromText(task.id);
                                         break;
 
                                     case TaskTypeID.TasksType.TASKS_TYPE_PICTURE_SINA:
-                                        PhotoImportManager.GetInstance().ResumeTask(Convert.ToInt32(data3.id));
+                                        PhotoImportManager.GetInstance().ResumeTask(Convert.ToInt32(task.id));
                                         break;
 
                                     case TaskTypeID.TasksType.TASKS_TYPE_PICTURE:
-                                        PhotoImportManager.GetInstance().StartTask(Convert.ToInt32(data3.id));
+                                        PhotoImportManager.GetInstance().StartTask(Convert.ToInt32(task.id));
                                         break;
                                 }
                             }
@@ -318,13 +318,13 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
         {
             try
             {
-                bool flag = true;
+                bool autoResume = true;
                 string s = UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStartTaskStarted);
                 // Auto-resume is on unless the setting reads exactly "False". A missing or empty
                 // value keeps it on.
                 if (s == false.ToString())
                 {
-                    flag = false;
+                    autoResume = false;
                 }
                 if (this.mNotSuccessTaskList != null)
                 {
@@ -332,11 +332,11 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                     {
                         // With auto-resume off, every restored task shows the start icon so the
                         // user can resume it by hand.
-                        if (!flag)
+                        if (!autoResume)
                         {
                             data.isShowStartIcon = true;
                         }
-                        bool transferAtEnd = flag;
+                        bool transferAtEnd = autoResume;
                         // Restored software tasks are never transferred at the end, whatever the
                         // auto-resume setting says.
                         if ((data.dataContent != null) && (data.dataContent.type == TaskContent.Type.TaskContent_software))
@@ -376,25 +376,25 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
 
         private int GetTaskIndex(TasksData data)
         {
-            int num = -1;
-            string str;
+            int index = -1;
+            string key;
             lock (this.mTaskList)
             {
                 // A task's identity is its numeric type followed by its id, joined as text with no
                 // separator. For example, type 3 with id "12" gives "312", which is the same key
                 // as type 31 with id "2". Every lookup in this class builds the key the same way,
                 // so a change here has to be made in all of them.
-                str = ((int)data.type).ToString() + data.id.ToString();
+                key = ((int)data.type).ToString() + data.id.ToString();
                 for (int i = 0; i < this.mTaskList.Count; i++)
                 {
-                    if ((((int)this.mTaskList[i].type).ToString() + this.mTaskList[i].id.ToString()) == str)
+                    if ((((int)this.mTaskList[i].type).ToString() + this.mTaskList[i].id.ToString()) == key)
                     {
-                        num = i;
+                        index = i;
                         break;
                     }
                 }
             }
-            return num;
+            return index;
         }
 
         private void UpdateProgress(TasksData data)
@@ -460,13 +460,13 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
         /// </summary>
         private void RemoveTaskFromSuccess(TaskTypeID.TasksType type, string id)
         {
-            string str;
+            string key;
             lock (this.mSuccessTaskList)
             {
-                str = ((int)type).ToString() + id.ToString();
+                key = ((int)type).ToString() + id.ToString();
                 for (int i = 0; i < this.mSuccessTaskList.Count; i++)
                 {
-                    if ((((int)this.mSuccessTaskList[i].type).ToString() + this.mSuccessTaskList[i].id.ToString()) == str)
+                    if ((((int)this.mSuccessTaskList[i].type).ToString() + this.mSuccessTaskList[i].id.ToString()) == key)
                     {
                         this.mSuccessTaskList.RemoveAt(i);
                         break;
@@ -477,27 +477,27 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
 
         private int RemoveTaskFromList(TaskTypeID.TasksType type, string id)
         {
-            int num = -1;
-            string str;
+            int removedIndex = -1;
+            string key;
             lock (this.mTaskList)
             {
-                str = ((int)type).ToString() + id.ToString();
+                key = ((int)type).ToString() + id.ToString();
                 for (int i = 0; i < this.mTaskList.Count; i++)
                 {
-                    if ((((int)this.mTaskList[i].type).ToString() + this.mTaskList[i].id.ToString()) == str)
+                    if ((((int)this.mTaskList[i].type).ToString() + this.mTaskList[i].id.ToString()) == key)
                     {
                         this.mTaskList.RemoveAt(i);
-                        num = i;
+                        removedIndex = i;
                         break;
                     }
                 }
             }
-            return num;
+            return removedIndex;
         }
 
         private int GetNotSuccessTaskCountInTasksList()
         {
-            int num = 0;
+            int count = 0;
             lock (this.mTaskList)
             {
                 foreach (TasksData data in this.mTaskList)
@@ -506,11 +506,11 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                     // instead of being skipped.
                     if ((data.dataContent == null) || ((data.dataContent != null) && !data.dataContent.isSuccessFinished))
                     {
-                        num++;
+                        count++;
                     }
                 }
             }
-            return num;
+            return count;
         }
 
         public int GetAllTaskCount()
@@ -559,7 +559,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                     WebView.NotifyMainForm(this, this.EventHandler, "taskmanagerwindowshow", "1", null);
                 }
                 this.ResetStatusIconStatus(ref data);
-                bool flag = false;
+                bool isNewTask = false;
                 lock (this.mTaskList)
                 {
                     // GetTaskIndex locks mTaskList again. This is allowed because C# monitors are
@@ -571,7 +571,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                         // only the status is copied over. A missing title is taken from the stored
                         // entry so the page and the status view keep showing a name.
                         this.mTaskList.Insert(0, data);
-                        flag = true;
+                        isNewTask = true;
                     }
                     else
                     {
@@ -587,7 +587,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                     this.UpdateDataContent(data);
                 }
                 // The new-task banner is shown only for a task that was not in the list before.
-                if (flag)
+                if (isNewTask)
                 {
                     var json_cmd = new TaskTitleInfo { title = data.title };
                     if (ViewFactory.TasksStatusView != null)
@@ -666,10 +666,10 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
 
         private void NotifyTasksStatusViewUpdate(ProgressInfo firstInfo)
         {
-            int num = this.GetNotSuccessTaskCountInTasksList();
+            int unfinishedCount = this.GetNotSuccessTaskCountInTasksList();
             // The "not all tasks succeeded" flag is raised only when unfinished tasks exist and
             // none of them is downloading or queued, which means everything left has stopped.
-            bool showNotAllTaskSuccess = (num == 0) ? false : true;
+            bool showNotAllTaskSuccess = (unfinishedCount == 0) ? false : true;
             if (showNotAllTaskSuccess && (this.mTaskList != null))
             {
                 lock (this.mTaskList)
@@ -693,7 +693,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
             }
             var totaltask = new TaskSummary
             {
-                count = num,
+                count = unfinishedCount,
                 bandwidth = DownloadedHelper.GetInstance().DownloadedSize,
                 isShowNotAllTaskSuccess = showNotAllTaskSuccess,
                 firstInfo = firstInfo
@@ -712,27 +712,27 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
         /// </summary>
         private ProgressInfo GetFirstTaskInfo(TasksData info)
         {
-            ProgressInfo info2 = null;
+            ProgressInfo progressInfo = null;
             TasksData data = null;
             if (this.mTaskList != null)
             {
                 lock (this.mTaskList)
                 {
-                    foreach (TasksData data2 in this.mTaskList)
+                    foreach (TasksData task in this.mTaskList)
                     {
-                        if ((data2 != null) && (data2.status == TaskTypeID.TasksStatus.TASKS_STATUS_DOWNLOADING))
+                        if ((task != null) && (task.status == TaskTypeID.TasksStatus.TASKS_STATUS_DOWNLOADING))
                         {
-                            data = data2;
+                            data = task;
                             break;
                         }
                     }
                     if (data == null)
                     {
-                        foreach (TasksData data3 in this.mTaskList)
+                        foreach (TasksData task in this.mTaskList)
                         {
-                            if ((data3 != null) && (data3.status == TaskTypeID.TasksStatus.TASKS_STATUS_QUEUED))
+                            if ((task != null) && (task.status == TaskTypeID.TasksStatus.TASKS_STATUS_QUEUED))
                             {
-                                data = data3;
+                                data = task;
                                 break;
                             }
                         }
@@ -742,17 +742,16 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                 {
                     if ((info != null) && (info.status != TaskTypeID.TasksStatus.TASKS_STATUS_SUCCESS))
                     {
-                        int num = (int)data.type;
-                        if ((num.ToString() + data.id.ToString()) != (((int)info.type).ToString() + info.id.ToString()))
+                        if ((((int)data.type).ToString() + data.id.ToString()) != (((int)info.type).ToString() + info.id.ToString()))
                         {
-                            return info2;
+                            return progressInfo;
                         }
                     }
-                    info2 = new ProgressInfo();
+                    progressInfo = new ProgressInfo();
                     if ((info == null) || (info.status == TaskTypeID.TasksStatus.TASKS_STATUS_SUCCESS))
                     {
-                        info2.name = data.title;
-                        info2.precent = data.percentage;
+                        progressInfo.name = data.title;
+                        progressInfo.precent = data.percentage;
                     }
                     else
                     {
@@ -760,17 +759,17 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                         // message "Downloading" and title "a.mp3" give "Downloading a.mp3".
                         if ((info.status == TaskTypeID.TasksStatus.TASKS_STATUS_DOWNLOADING) && (info.message != null) && (info.title != null))
                         {
-                            info2.name = info.message + " " + info.title;
+                            progressInfo.name = info.message + " " + info.title;
                         }
                         else
                         {
-                            info2.name = info.title;
+                            progressInfo.name = info.title;
                         }
-                        info2.precent = info.percentage;
+                        progressInfo.precent = info.percentage;
                     }
                 }
             }
-            return info2;
+            return progressInfo;
         }
 
         public override void Refresh()
@@ -844,8 +843,8 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
         {
             // The window size hint counts live tasks plus restored finished entries. This is the
             // same total as GetAllTaskCount.
-            int num = this.mTaskList.Count + ((this.mSuccessTaskList == null) ? 0 : this.mSuccessTaskList.Count);
-            WebView.NotifyMainForm(this, this.EventHandler, "taskmanagerwindowresize", num.ToString(), null);
+            int taskCount = this.mTaskList.Count + ((this.mSuccessTaskList == null) ? 0 : this.mSuccessTaskList.Count);
+            WebView.NotifyMainForm(this, this.EventHandler, "taskmanagerwindowresize", taskCount.ToString(), null);
         }
 
         public override void ProcessResponse(Response response)
@@ -951,7 +950,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                     // CacheTaskListLoad. They only need removing from the local lists and the
                     // page. Any other id, including one that does not parse as an int, goes to the
                     // handler for its task type.
-                    if (int.TryParse(info.id, out result) && (result >= 0xf4240))
+                    if (int.TryParse(info.id, out result) && (result >= HISTORYSUCCESSSTARTID))
                     {
                         this.RemoveTaskFromSuccess(info.type, info.id);
                         TasksData data = new TasksData
@@ -1205,11 +1204,11 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
             {
                 if (File.Exists(this.mNotSuccessCachePath))
                 {
-                    string str = File.ReadAllText(this.mNotSuccessCachePath);
+                    string notSuccessJson = File.ReadAllText(this.mNotSuccessCachePath);
                     // A cache file that fails to read or parse goes to the global exception
                     // handler. If the unfinished file fails, the finished list is not loaded
                     // either.
-                    this.mNotSuccessTaskList = JsonConvert.DeserializeObject<List<TasksData>>(str);
+                    this.mNotSuccessTaskList = JsonConvert.DeserializeObject<List<TasksData>>(notSuccessJson);
                     if (this.mNotSuccessTaskList != null)
                     {
                         for (int j = 0; j < this.mNotSuccessTaskList.Count; j++)
@@ -1227,8 +1226,8 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                 }
                 if (File.Exists(this.mSuccessCachePath))
                 {
-                    string str2 = File.ReadAllText(this.mSuccessCachePath);
-                    this.mSuccessTaskList = JsonConvert.DeserializeObject<List<TasksData>>(str2);
+                    string successJson = File.ReadAllText(this.mSuccessCachePath);
+                    this.mSuccessTaskList = JsonConvert.DeserializeObject<List<TasksData>>(successJson);
                     if (this.mSuccessTaskList != null)
                     {
                         for (int i = 0; i < this.mSuccessTaskList.Count; i++)
@@ -1238,7 +1237,7 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                             // third cached entry gets id "1000002". Any id the page sends back
                             // that parses to 1000000 or more is therefore taken to be a cached
                             // finished entry rather than a live task of a handler.
-                            this.mSuccessTaskList[i].id = (0xf4240 + i).ToString();
+                            this.mSuccessTaskList[i].id = (HISTORYSUCCESSSTARTID + i).ToString();
                             this.mSuccessTaskList[i].state = PCSuit.Properties.Resources.Task_Finished;
                             // Restored finished entries are forced into a fixed finished state
                             // with start and retry icons hidden. The cancel icon is left as saved,
