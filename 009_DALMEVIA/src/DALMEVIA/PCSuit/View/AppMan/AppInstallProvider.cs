@@ -32,8 +32,8 @@ namespace DALMEVIA.PCSuit.View.AppMan
     internal class AppInstallProvider
     {
         #region 私有变量
-        private EventHandler<AppInstallProviderProgressArgs> bw;
-        private EventHandler<EventArgs> bx;
+        private EventHandler<AppInstallProviderProgressArgs> mInstallProgressHandler;
+        private EventHandler<EventArgs> mInstallTaskFinishedHandler;
         #endregion
 
         /// <summary>
@@ -46,12 +46,12 @@ namespace DALMEVIA.PCSuit.View.AppMan
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                this.bw += value;
+                this.mInstallProgressHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                this.bw -= value;
+                this.mInstallProgressHandler -= value;
             }
         }
 
@@ -60,12 +60,12 @@ namespace DALMEVIA.PCSuit.View.AppMan
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                this.bx += value;
+                this.mInstallTaskFinishedHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                this.bx -= value;
+                this.mInstallTaskFinishedHandler -= value;
             }
         }
         //
@@ -270,7 +270,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
             int taskID;
             var typeState = TaskTypeID.TasksType.Local_App;
             var message = (string)null;
-            var str2 = (string)null;
+            var taskMessage = (string)null;
             var antoStart = false;
             if (isFromNetwork)
             {
@@ -304,12 +304,12 @@ namespace DALMEVIA.PCSuit.View.AppMan
                 {
                     FileTransferTaskManager.GetInstance().Start(taskID);
                     message = DALMEVIA.PCSuit.Properties.ResourcesApp.AppMan_Waiting_Text;
-                    str2 = DALMEVIA.PCSuit.Properties.ResourcesApp.AppMan_Install_Ready;
+                    taskMessage = DALMEVIA.PCSuit.Properties.ResourcesApp.AppMan_Install_Ready;
                 }
                 else
                 {
                     message = DALMEVIA.PCSuit.Properties.Resources.Task_Paused;
-                    str2 = DALMEVIA.PCSuit.Properties.ResourcesApp.AppMan_Install_Ready;
+                    taskMessage = DALMEVIA.PCSuit.Properties.ResourcesApp.AppMan_Install_Ready;
                     antoStart = true;
                 }
                 typeState = TaskTypeID.TasksType.Market_App;
@@ -322,7 +322,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
             {
                 taskID = FileTransferTaskManager.GetInstance().AddTask(task, isAutoStart);
                 message = isAutoStart ? DALMEVIA.PCSuit.Properties.ResourcesApp.AppMan_Waiting_Text : DALMEVIA.PCSuit.Properties.Resources.Task_Paused;
-                str2 = isAutoStart ? DALMEVIA.PCSuit.Properties.Resources.Task_Queuing : null;
+                taskMessage = isAutoStart ? DALMEVIA.PCSuit.Properties.Resources.Task_Queuing : null;
                 typeState = TaskTypeID.TasksType.Local_App;
                 antoStart = !isAutoStart;
             }
@@ -333,7 +333,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
                     type = typeState,
                     id = taskID.ToString(),
                     title = name,
-                    message = str2,
+                    message = taskMessage,
                     isShowCancelIcon = true,
                     isShowStartIcon = antoStart,
                     state = message,
@@ -352,7 +352,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
         {
             if ((e != null) && (e.Args != null))
             {
-                TransferProgressEventArgs e2 = (TransferProgressEventArgs)e.Args;
+                TransferProgressEventArgs progressArgs = (TransferProgressEventArgs)e.Args;
                 int taskID = e.TaskID;
                 lock (mInstallIDMapDownloadID)
                 {
@@ -362,17 +362,17 @@ namespace DALMEVIA.PCSuit.View.AppMan
                         taskID = (int)mInstallIDMapDownloadID[taskID];
                     }
                 }
-                LogEx.TRACE("[APP]", "Install ************** sid=" + taskID + "; title=; percentage=" + Math.Round(e2.progress, 1));
+                LogEx.TRACE("[APP]", "Install ************** sid=" + taskID + "; title=; percentage=" + Math.Round(progressArgs.progress, 1));
                 if (this.mIsShowProgressInTaskPanel)
                 {
                     ViewFactory.TasksView.UpdateTaskViewItem(new TasksData
                     {
-                        type = (e2.taskItem == null) ? TaskTypeID.TasksType.Local_App : e2.taskItem.taskType,
+                        type = (progressArgs.taskItem == null) ? TaskTypeID.TasksType.Local_App : progressArgs.taskItem.taskType,
                         id = taskID.ToString(),
                         message = DALMEVIA.PCSuit.Properties.Resources.Task_to_Import,
-                        percentage = Math.Round(e2.progress, 0).ToString(),
+                        percentage = Math.Round(progressArgs.progress, 0).ToString(),
                         isShowCancelIcon = true,
-                        state = Math.Round(e2.progress, 0) + "%",
+                        state = Math.Round(progressArgs.progress, 0) + "%",
                         status = TaskTypeID.TasksStatus.Success
                     });
                 }
@@ -389,14 +389,14 @@ namespace DALMEVIA.PCSuit.View.AppMan
                 // the row created by the download.
                 if (args.taskItem.taskType == TaskTypeID.TasksType.Market_App)
                 {
-                    int num2;
+                    int downloadID;
                     lock (mInstallIDMapDownloadID)
                     {
                         if (mInstallIDMapDownloadID.ContainsKey(taskID))
                         {
-                            num2 = (int)mInstallIDMapDownloadID[taskID];
+                            downloadID = (int)mInstallIDMapDownloadID[taskID];
                             mInstallIDMapDownloadID.Remove(taskID);
-                            taskID = num2;
+                            taskID = downloadID;
                         }
                     }
                     lock (mDownloadIDMapInstallID)
@@ -407,18 +407,18 @@ namespace DALMEVIA.PCSuit.View.AppMan
                         }
                     }
                 }
-                bool flag = false;
+                bool installSent = false;
                 // Transfer success alone is not enough: the row is shown as finished only if the
                 // install command for the copied file was also sent, otherwise it is marked
                 // failed.
                 if ((args.taskItem != null) && SystemAdapter.GetInstance().InstallApk(args.taskItem.destPath))
                 {
                     LogEx.TRACE("[APP]", string.Concat(new object[] { "Install ************** sid=", taskID, "; title=", args.taskItem.fileName, "; finished" }));
-                    flag = true;
+                    installSent = true;
                 }
                 if (this.mIsShowProgressInTaskPanel)
                 {
-                    if (flag)
+                    if (installSent)
                     {
                         ViewFactory.TasksView.FinishTaskViewItem(new TasksData
                         {
@@ -443,11 +443,11 @@ namespace DALMEVIA.PCSuit.View.AppMan
                         });
                     }
                 }
-                if (this.bw != null)
+                if (this.mInstallProgressHandler != null)
                 {
-                    AppInstallProviderProgressArgs args2 = new AppInstallProviderProgressArgs();
-                    FileTransferTaskManager.GetInstance().GetTransferState(out args2.index, out args2.count, out args2.precent);
-                    this.bw(this, args2);
+                    AppInstallProviderProgressArgs progressArgs = new AppInstallProviderProgressArgs();
+                    FileTransferTaskManager.GetInstance().GetTransferState(out progressArgs.index, out progressArgs.count, out progressArgs.precent);
+                    this.mInstallProgressHandler(this, progressArgs);
                 }
             }
         }
@@ -525,7 +525,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
             int taskID;
             var typeState = TaskTypeID.TasksType.Local_App;
             var message = (string)null;
-            var str2 = (string)null;
+            var taskMessage = (string)null;
             var antoStart = false;
             if (isFromNetwork)
             {
@@ -561,12 +561,12 @@ namespace DALMEVIA.PCSuit.View.AppMan
                 {
                     this.mInstallManager.Start(taskID);
                     message = ResourcesApp.AppMan_Waiting_Text;
-                    str2 = ResourcesApp.AppMan_Install_Text;
+                    taskMessage = ResourcesApp.AppMan_Install_Text;
                 }
                 else
                 {
                     message = DALMEVIA.PCSuit.Properties.Resources.Task_Paused;
-                    str2 = ResourcesApp.AppMan_Install_Text;
+                    taskMessage = ResourcesApp.AppMan_Install_Text;
                     antoStart = true;
                 }
                 typeState = TaskTypeID.TasksType.Market_App;
@@ -582,7 +582,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
                     taskID = mInstallManager.AddTask(task, isAutoStart);
                 }
                 message = isAutoStart ? ResourcesApp.AppMan_Waiting_Text : DALMEVIA.PCSuit.Properties.Resources.Task_Paused;
-                str2 = isAutoStart ? DALMEVIA.PCSuit.Properties.Resources.Task_Queuing : null;
+                taskMessage = isAutoStart ? DALMEVIA.PCSuit.Properties.Resources.Task_Queuing : null;
                 typeState = TaskTypeID.TasksType.Local_App;
                 antoStart = !isAutoStart;
             }
@@ -593,7 +593,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
                     type = typeState,
                     id = taskID.ToString(),
                     title = name,
-                    message = str2,
+                    message = taskMessage,
                     isShowCancelIcon = true,
                     isShowStartIcon = antoStart,
                     state = message,
@@ -695,14 +695,14 @@ namespace DALMEVIA.PCSuit.View.AppMan
                 // existing row.
                 if (args.taskItem.apkType == TaskTypeID.TasksType.Market_App)
                 {
-                    int num2;
+                    int downloadID;
                     lock (this.mInstallIDMapDownloadID)
                     {
                         if (this.mInstallIDMapDownloadID.ContainsKey(taskID))
                         {
-                            num2 = (int)this.mInstallIDMapDownloadID[taskID];
+                            downloadID = (int)this.mInstallIDMapDownloadID[taskID];
                             this.mInstallIDMapDownloadID.Remove(taskID);
-                            taskID = num2;
+                            taskID = downloadID;
                         }
                     }
                     lock (this.mDownloadIDMapInstallID)
@@ -729,11 +729,11 @@ namespace DALMEVIA.PCSuit.View.AppMan
             }
             // The overall progress callback runs even when the event args are null, so subscribers
             // are told of every finished task.
-            if (this.bw != null)
+            if (this.mInstallProgressHandler != null)
             {
-                AppInstallProviderProgressArgs args2 = new AppInstallProviderProgressArgs();
-                FileTransferTaskManager.GetInstance().GetTransferState(out args2.index, out args2.count, out args2.precent);
-                this.bw(this, args2);
+                AppInstallProviderProgressArgs progressArgs = new AppInstallProviderProgressArgs();
+                FileTransferTaskManager.GetInstance().GetTransferState(out progressArgs.index, out progressArgs.count, out progressArgs.precent);
+                this.mInstallProgressHandler(this, progressArgs);
             }
         }
         //
@@ -743,9 +743,9 @@ namespace DALMEVIA.PCSuit.View.AppMan
         {
             // The all-finished callback is raised only when no market download is still pending,
             // because a finishing download adds another install afterwards.
-            if ((this.mDownloadingMarketApp != null) && (this.mDownloadingMarketApp.Count == 0) && (this.bx != null))
+            if ((this.mDownloadingMarketApp != null) && (this.mDownloadingMarketApp.Count == 0) && (this.mInstallTaskFinishedHandler != null))
             {
-                this.bx(this, new EventArgs());
+                this.mInstallTaskFinishedHandler(this, new EventArgs());
             }
         }
         //
@@ -992,25 +992,25 @@ namespace DALMEVIA.PCSuit.View.AppMan
         /// </summary>
         private void RemoveFinishedApk(int downLoadTaskId)
         {
-            string str2 = null;
-            string str3 = null;
-            if ((this.mDownloadManager != null) && this.mDownloadManager.GetTaskInfo(downLoadTaskId, ref str2, ref str3))
+            string url = null;
+            string targetFile = null;
+            if ((this.mDownloadManager != null) && this.mDownloadManager.GetTaskInfo(downLoadTaskId, ref url, ref targetFile))
             {
-                bool flag = false;
+                bool isEmpty = false;
                 lock (this.mDownloadingMarketApp)
                 {
-                    if (this.mDownloadingMarketApp.ContainsKey(str2))
+                    if (this.mDownloadingMarketApp.ContainsKey(url))
                     {
-                        this.mDownloadingMarketApp.Remove(str2);
+                        this.mDownloadingMarketApp.Remove(url);
                     }
                     if (this.mDownloadingMarketApp.Count == 0)
                     {
-                        flag = true;
+                        isEmpty = true;
                     }
                 }
-                if (flag && (this.bx != null))
+                if (isEmpty && (this.mInstallTaskFinishedHandler != null))
                 {
-                    this.bx(this, new EventArgs());
+                    this.mInstallTaskFinishedHandler(this, new EventArgs());
                 }
             }
         }
@@ -1025,10 +1025,10 @@ namespace DALMEVIA.PCSuit.View.AppMan
                 // The panel ID is an integer task ID; a non-numeric ID makes Convert.ToInt32
                 // throw.
                 int downLoadTaskId = Convert.ToInt32(id);
-                int num2 = -1;
+                int installID = -1;
                 this.RemoveFinishedApk(downLoadTaskId);
                 // For a market app the panel ID is the download ID and the install ID is looked
-                // up; for a local app the panel ID already is the install ID. num2 stays -1 when
+                // up; for a local app the panel ID already is the install ID. installID stays -1 when
                 // no install exists yet.
                 if (type == TaskTypeID.TasksType.Market_App)
                 {
@@ -1036,18 +1036,18 @@ namespace DALMEVIA.PCSuit.View.AppMan
                     {
                         if (this.mDownloadIDMapInstallID.ContainsKey(downLoadTaskId))
                         {
-                            num2 = (int)this.mDownloadIDMapInstallID[downLoadTaskId];
+                            installID = (int)this.mDownloadIDMapInstallID[downLoadTaskId];
                             this.mDownloadIDMapInstallID.Remove(downLoadTaskId);
                         }
                     }
                 }
                 else if (type == TaskTypeID.TasksType.Local_App)
                 {
-                    num2 = downLoadTaskId;
+                    installID = downLoadTaskId;
                 }
                 lock (this.mInstallManager)
                 {
-                    this.mInstallManager.Remove(num2);
+                    this.mInstallManager.Remove(installID);
                 }
                 // The panel ID is always passed to the download manager too, since a market row
                 // may still be downloading and have no install task yet.
@@ -1059,9 +1059,9 @@ namespace DALMEVIA.PCSuit.View.AppMan
                 {
                     lock (this.mInstallIDMapDownloadID)
                     {
-                        if (this.mInstallIDMapDownloadID.ContainsKey(num2))
+                        if (this.mInstallIDMapDownloadID.ContainsKey(installID))
                         {
-                            this.mInstallIDMapDownloadID.Remove(num2);
+                            this.mInstallIDMapDownloadID.Remove(installID);
                         }
                     }
                 }
@@ -1081,7 +1081,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
             if (!string.IsNullOrEmpty(id))
             {
                 int key = Convert.ToInt32(id);
-                int num2 = -1;
+                int installID = -1;
                 // Retry restarts the install when one exists for this row; only a market app with
                 // no install yet (failed during download) falls back to restarting the download.
                 if (type == TaskTypeID.TasksType.Market_App)
@@ -1090,19 +1090,19 @@ namespace DALMEVIA.PCSuit.View.AppMan
                     {
                         if (this.mDownloadIDMapInstallID.ContainsKey(key))
                         {
-                            num2 = (int)this.mDownloadIDMapInstallID[key];
+                            installID = (int)this.mDownloadIDMapInstallID[key];
                         }
                     }
                 }
                 else
                 {
-                    num2 = key;
+                    installID = key;
                 }
-                if (num2 != -1)
+                if (installID != -1)
                 {
                     lock (this.mInstallManager)
                     {
-                        this.mInstallManager.Start(num2);
+                        this.mInstallManager.Start(installID);
                     }
                     ViewFactory.TasksView.UpdateTaskViewItem(new TasksData
                     {
@@ -1152,28 +1152,28 @@ namespace DALMEVIA.PCSuit.View.AppMan
                     status = TaskTypeID.TasksStatus.Success
                 });
                 int key = Convert.ToInt32(id);
-                int num2 = -1;
+                int installID = -1;
                 if (type == TaskTypeID.TasksType.Market_App)
                 {
                     lock (this.mDownloadIDMapInstallID)
                     {
                         if (this.mDownloadIDMapInstallID.ContainsKey(key))
                         {
-                            num2 = (int)this.mDownloadIDMapInstallID[key];
+                            installID = (int)this.mDownloadIDMapInstallID[key];
                         }
                     }
                 }
                 else
                 {
-                    num2 = key;
+                    installID = key;
                 }
                 // Unlike retry, start resumes both the install (when known) and the download with
                 // the same ID, since the row may be paused in either stage.
-                if (num2 != -1)
+                if (installID != -1)
                 {
                     lock (this.mInstallManager)
                     {
-                        this.mInstallManager.Start(num2);
+                        this.mInstallManager.Start(installID);
                     }
                 }
                 if (key != -1)
