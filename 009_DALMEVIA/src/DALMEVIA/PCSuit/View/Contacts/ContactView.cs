@@ -559,12 +559,12 @@ namespace DALMEVIA.PCSuit.View.Contacts
             // ringtones are sent, without waiting for the phone.
             if (!MusicImportManager.GetInstance().TryShowRingtoneList(new JSONDataCallback(OnRingtonesReceived)))
             {
-                List<Contact.Ringtone> list = new List<Contact.Ringtone>();
+                List<Contact.Ringtone> ringtones = new List<Contact.Ringtone>();
                 if (CacheContactsSyn.GetInstance().GetRingtoneInternalList() != null)
                 {
-                    list.AddRange(CacheContactsSyn.GetInstance().GetRingtoneInternalList());
+                    ringtones.AddRange(CacheContactsSyn.GetInstance().GetRingtoneInternalList());
                 }
-                ProcessResponse(Response.CreateNormalResponse("music_show_ringtone_list",list));
+                ProcessResponse(Response.CreateNormalResponse("music_show_ringtone_list",ringtones));
             }
         }
 
@@ -572,7 +572,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
         {
             if (status == 0)
             {
-                List<RemoteSongInfo> list = null;
+                List<RemoteSongInfo> songs = null;
                 try
                 {
                     // A wrapped reply is reduced to its bare array by dropping the wrapper prefix
@@ -582,25 +582,25 @@ namespace DALMEVIA.PCSuit.View.Contacts
                         json = json.Replace("{\"ringtones\":", "");
                         json = json.TrimEnd(new char[] { '}' });
                     }
-                    list = JsonConvert.DeserializeObject<List<RemoteSongInfo>>(json);
+                    songs = JsonConvert.DeserializeObject<List<RemoteSongInfo>>(json);
                 }
                 catch (Exception)
                 {
                 }
 
-                List<Contact.Ringtone> list2 = new List<Contact.Ringtone>();
+                List<Contact.Ringtone> ringtones = new List<Contact.Ringtone>();
                 if (CacheContactsSyn.GetInstance().GetRingtoneInternalList() != null)
                 {
-                    list2.AddRange(CacheContactsSyn.GetInstance().GetRingtoneInternalList());
+                    ringtones.AddRange(CacheContactsSyn.GetInstance().GetRingtoneInternalList());
                 }
 
-                if (list != null)
+                if (songs != null)
                 {
-                    foreach (RemoteSongInfo ring in list)
+                    foreach (RemoteSongInfo ring in songs)
                     {
                         // Phone songs are given media-store content URIs built from their ids and
                         // are listed after the built-in ringtones.
-                        list2.Add(new DALMEVIA.PCSuit.Contact.Ringtone
+                        ringtones.Add(new DALMEVIA.PCSuit.Contact.Ringtone
                         {
                             uri_id = "content://media/external/audio/media/" + ring.id,
                             title = ring.title,
@@ -610,7 +610,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                     }
                 }
 
-                ProcessResponse(Response.CreateNormalResponse("music_show_ringtone_list", list2));
+                ProcessResponse(Response.CreateNormalResponse("music_show_ringtone_list", ringtones));
             }
         }
 
@@ -2283,7 +2283,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
             }
 
             //remove the invalid email
-            List<string> emailList1 = new List<string>();
+            List<string> recipients = new List<string>();
             foreach (EmailToSend e in emailArray)
             {
                 if (!string.IsNullOrEmpty(e.email) && IsValidEmail(e.email))
@@ -2302,24 +2302,24 @@ namespace DALMEVIA.PCSuit.View.Contacts
                     {
                         if (string.IsNullOrEmpty(e.name))
                         {
-                            emailList1.Add(string.Format("{0}", e.email));
+                            recipients.Add(string.Format("{0}", e.email));
                         }
                         else
                         {
                             // Names arrive HTML-encoded from the page and are decoded before they
                             // go into the mailto text.
-                            emailList1.Add(string.Format("{0} ({1})", HttpUtility.HtmlDecode(e.name), e.email));
+                            recipients.Add(string.Format("{0} ({1})", HttpUtility.HtmlDecode(e.name), e.email));
                         }
                     }
                     else
                     {
-                        emailList1.Add(string.Format("{0}", e.email));
+                        recipients.Add(string.Format("{0}", e.email));
                     }
                 }
             }
-            if (emailList1.Count > 0)
+            if (recipients.Count > 0)
             {
-                string c = "mailto:" + string.Join(";", emailList1.ToArray());
+                string c = "mailto:" + string.Join(";", recipients.ToArray());
                 // A mailto text longer than URI_MAX_LENGTH (1970 characters) is refused and is not
                 // opened.
                 if (c.Length > URI_MAX_LENGTH)
@@ -3394,14 +3394,14 @@ namespace DALMEVIA.PCSuit.View.Contacts
 
                 if (current.phones != null && current.phones.Count > 0)
                 {
-                    List<string> temp2 = new List<string>();
+                    List<string> numbers = new List<string>();
                     for (int i = 0; i < current.phones.Count; i++)
                     {
-                        Contact.Phone phone1 = current.phones[i];
+                        Contact.Phone contactPhone = current.phones[i];
                         // The primary phone is moved to the front of the joined phone text, so the
                         // match offsets of the numbers already added are shifted right by its
                         // length plus one.
-                        if (phone1._id == current.person.primary_phone_id)
+                        if (contactPhone._id == current.person.primary_phone_id)
                         {
 
                             if (phoneMatchs != null)
@@ -3410,7 +3410,7 @@ namespace DALMEVIA.PCSuit.View.Contacts
                                 {
                                     foreach (SearchMatch s in nameMatch)
                                     {
-                                        s.start = s.start + phone1.number.Length + 1;
+                                        s.start = s.start + contactPhone.number.Length + 1;
                                     }
 
                                     if (phoneMatchs[current][i] != null)
@@ -3423,13 +3423,13 @@ namespace DALMEVIA.PCSuit.View.Contacts
                                     // The running offset advances past this number and one
                                     // separator character, so the next number's match positions
                                     // line up with the joined text.
-                                    index = index + phone1.number.Length + 1;
+                                    index = index + contactPhone.number.Length + 1;
                                 }
 
                             }
                             // The primary number is placed first and the other numbers keep their
                             // order.
-                            temp2.Insert(0, phone1.number);
+                            numbers.Insert(0, contactPhone.number);
 
                         }
                         else
@@ -3442,33 +3442,33 @@ namespace DALMEVIA.PCSuit.View.Contacts
                                     {
                                         nameMatch.Add(new SearchMatch(index + phoneMatchs[current][i][0].start, phoneMatchs[current][i][0].length));
                                     }
-                                    index = index + phone1.number.Length + 1;
+                                    index = index + contactPhone.number.Length + 1;
 
                                 }
 
                             }
 
 
-                            temp2.Add(phone1.number);
+                            numbers.Add(contactPhone.number);
 
                         }
 
                     }
-                    phone = (string.Join(", ", temp2.ToArray()));
+                    phone = (string.Join(", ", numbers.ToArray()));
                 }
                 string email = null;
                 index = 0;
                 if (current.emails != null && current.emails.Count > 0)
                 {
-                    List<string> temp2 = new List<string>();
-                    Contact.Email email1 = null;
+                    List<string> addresses = new List<string>();
+                    Contact.Email contactEmail = null;
                     for (int i = 0; i < current.emails.Count; i++)
                     {
-                        email1 = current.emails[i];
+                        contactEmail = current.emails[i];
                         // There are two passes: the first emits only the primary e-mail and stops,
                         // and the second emits the rest. This way the primary address always leads
                         // the joined text.
-                        if (email1._id == current.person.primary_email_id)
+                        if (contactEmail._id == current.person.primary_email_id)
                         {
                             if (emailMatchs != null)
                             {
@@ -3484,18 +3484,18 @@ namespace DALMEVIA.PCSuit.View.Contacts
                                     }
                                     // The offset advances by the address length plus one, so later
                                     // e-mail matches are placed after this address.
-                                    index = index + email1.address.Length + 1;
+                                    index = index + contactEmail.address.Length + 1;
                                 }
 
                             }
-                            temp2.Add(email1.address);
+                            addresses.Add(contactEmail.address);
                             break;
                         }
                     }
                     for (int i = 0; i < current.emails.Count; i++)
                     {
-                        email1 = current.emails[i];
-                        if (email1._id != current.person.primary_email_id)
+                        contactEmail = current.emails[i];
+                        if (contactEmail._id != current.person.primary_email_id)
                         {
                             if (emailMatchs != null)
                             {
@@ -3509,15 +3509,15 @@ namespace DALMEVIA.PCSuit.View.Contacts
                                         }
 
                                     }
-                                    index = index + email1.address.Length + 1;
+                                    index = index + contactEmail.address.Length + 1;
                                 }
 
                             }
-                            temp2.Add(email1.address);
+                            addresses.Add(contactEmail.address);
                         }
                     }
 
-                    email = (string.Join(", ", temp2.ToArray()));
+                    email = (string.Join(", ", addresses.ToArray()));
                 }
                 // A missing starred flag is sent as "0", so the page always receives either the
                 // flag as stored or "0".
