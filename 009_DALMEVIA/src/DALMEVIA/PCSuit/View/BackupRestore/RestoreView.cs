@@ -110,15 +110,15 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             get { return isRestoreSetting; }
         }
 
-		private void onIntercomResponse(BrServiceClient.BRActionType i,object obj)
+		private void onIntercomResponse(BrServiceClient.BRActionType i,object payload)
 		{
 			switch(i)
 			{
 				case BrServiceClient.BRActionType.GetFilePath:
-					OnFilePath(obj);
+					OnFilePath(payload);
 					break;
 				case BrServiceClient.BRActionType.GetProgress:
-					onIntercomProgress(obj);
+					onIntercomProgress(payload);
 					break;
 				case BrServiceClient.BRActionType.GetErro:
 				case BrServiceClient.BRActionType.TimeOut:
@@ -141,17 +141,17 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
         /// <summary>
         /// 获取存放在PC端的file
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnFilePath(object obj)
+        /// <param name="filePath"></param>
+        private void OnFilePath(object filePath)
         {
-            mFileInPhone = obj as string;
-            string filepath_dest = obj as string;
-            string filename1 = System.IO.Path.GetFileName(filepath_dest);
+            mFileInPhone = filePath as string;
+            string filepath_dest = filePath as string;
+            string phoneFileName = System.IO.Path.GetFileName(filepath_dest);
             // The archive is extracted into a "temp<name>\" folder next to the local backup, and
             // the expected file is that folder plus the phone-side file name.
-            string thePath = System.IO.Path.Combine(mRestoreCheckInfo.location.localDir + "temp" + System.IO.Path.GetFileNameWithoutExtension(filename1) + "\\", filename1);
+            string thePath = System.IO.Path.Combine(mRestoreCheckInfo.location.localDir + "temp" + System.IO.Path.GetFileNameWithoutExtension(phoneFileName) + "\\", phoneFileName);
             string errMsg = "";
-            bool successFlg = CoreUtils.Common.ZipandUnZip.UnZipFile(mRestoreCheckInfo.location.localDir + mRestoreCheckInfo.location.fileName, null, mRestoreCheckInfo.location.localDir + "temp" + System.IO.Path.GetFileNameWithoutExtension(filename1) + "\\", null, out errMsg);
+            bool successFlg = CoreUtils.Common.ZipandUnZip.UnZipFile(mRestoreCheckInfo.location.localDir + mRestoreCheckInfo.location.fileName, null, mRestoreCheckInfo.location.localDir + "temp" + System.IO.Path.GetFileNameWithoutExtension(phoneFileName) + "\\", null, out errMsg);
             if (successFlg)
             {
                 if (!File.Exists(thePath))
@@ -169,11 +169,11 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                     }
                     if (!File.Exists(thePath))
                     {
-                        thePath = CommonUtil.GetBackupPath() + filename1;
+                        thePath = CommonUtil.GetBackupPath() + phoneFileName;
                     }
                     if (!File.Exists(thePath))
                     {
-                        thePath = CommonUtil.GetCommonFileFolder() + filename1;
+                        thePath = CommonUtil.GetCommonFileFolder() + phoneFileName;
                     }
                 }
                 // mRestoreCheckInfo is replaced so that later steps see the extracted file. Its
@@ -205,7 +205,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                     {
                         localPath = thePath,
                         destPath = filepath_dest,
-                        fileName = filename1,
+                        fileName = phoneFileName,
                         fileSize = 0,
                         transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard,
                         transType = FileTransferModels.FileTransferTask.Type.App,
@@ -223,7 +223,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                     {
                         localPath = thePath,
                         destPath = filepath_dest,
-                        fileName = filename1,
+                        fileName = phoneFileName,
                         fileSize = 0,
                         transMode = FileTransferModels.FileTransferTask.Mode.SendtoPhone,
                         transType = FileTransferModels.FileTransferTask.Type.App,
@@ -266,9 +266,9 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             BrServiceClient.GetInstance().SendSpecCommand("pmp://br/startSpec", System.IO.Path.GetFileName(mFileInPhone), this.mRestoreSpec);
         }
 
-		private void onIntercomProgress(object obj)
+		private void onIntercomProgress(object data)
 		{
-			BRProgress pp = obj as BRProgress;
+			BRProgress pp = data as BRProgress;
 			if(pp==null){
 				return;
 			}
@@ -349,7 +349,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 		}
 
         #region 手机存储位置变化后刷新界面
-        private void GetBackupPath(object obj)
+        private void GetBackupPath(object state)
         {
             try
             {
@@ -695,8 +695,8 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                         info.items.Add(temp);
                     }
                 }
-                string jsonStr1 = JsonConvert.SerializeObject(info);
-                RefreshRestoreFrame("do_selectrestorefile", jsonStr1);
+                string infoJson = JsonConvert.SerializeObject(info);
+                RefreshRestoreFrame("do_selectrestorefile", infoJson);
                 return;
 
             }
@@ -1118,21 +1118,21 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
             {
                 if ("refresh_restore_confirm" == action)
                 {
-                    List<RestoreConfirmItem> list = null;
+                    List<RestoreConfirmItem> confirmItems = null;
                     try
                     {
-                        list = JsonConvert.DeserializeObject<List<RestoreConfirmItem>>(arg);
+                        confirmItems = JsonConvert.DeserializeObject<List<RestoreConfirmItem>>(arg);
                     }
                     catch (System.Exception)
                     {
                     }
-                    if (list != null)
+                    if (confirmItems != null)
                     {
                         int wd_contactcount=0,wd_contactgroupcount = 0;
 						bool contact_flag=false;
                         /*遍历列表，分离出联系人恢复信息*/
                         List<RestoreConfirmItem> tmpRemove = new List<RestoreConfirmItem>();
-                        foreach (RestoreConfirmItem it in list)
+                        foreach (RestoreConfirmItem it in confirmItems)
                         {
                             if (ResourcesRestore.Contact == it.name)
                             {
@@ -1165,7 +1165,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                         // enumerating it throws.
                         foreach(RestoreConfirmItem pi in tmpRemove)
                         {
-                            list.Remove(pi);
+                            confirmItems.Remove(pi);
                         }
                         if(mGroupCount+mContactCount>0)
                         {
@@ -1175,10 +1175,10 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
                         		// file and its delete count is the sum of the two rows. Example: 5
                         		// groups and 20 contacts with 2 and 8 to delete gives add "25" and
                         		// delete "10".
-                        		list.Insert(0,new RestoreConfirmItem(){ addInfo=(mGroupCount+mContactCount).ToString(),delInfo=(wd_contactcount+wd_contactgroupcount).ToString(),name="联系人及分组"});
+                        		confirmItems.Insert(0,new RestoreConfirmItem(){ addInfo=(mGroupCount+mContactCount).ToString(),delInfo=(wd_contactcount+wd_contactgroupcount).ToString(),name="联系人及分组"});
 							}
                         }
-                        arg = JsonConvert.SerializeObject(list);
+                        arg = JsonConvert.SerializeObject(confirmItems);
                     }
                 }
 
@@ -1661,7 +1661,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 		bool GetDirname(ref string f,ref string s,string str)
 		{
 			int position=str.Length-1;
-			bool flag=false;
+			bool found=false;
 			for(;position>=0;position--)
 			{
 				if(str[position]=='\\' || str[position]==System.IO.Path.DirectorySeparatorChar)
@@ -1671,7 +1671,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 			}
 			if(position!=0)
 			{
-				flag=true;
+				found=true;
 				for(int i=0;i<=position;i++)
 				{
 					s+=str[i];
@@ -1681,7 +1681,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 					f=f+str[j];
 				}
 			}
-			return flag;
+			return found;
 		}
 
         private void RefreshRestoreFrame(string action, string arg)
