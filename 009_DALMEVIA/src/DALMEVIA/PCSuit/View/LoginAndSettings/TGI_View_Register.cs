@@ -481,17 +481,17 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
                     }
                 case "savebackupsettings":
                     {
-                        backupSettings obj = (backupSettings)Newtonsoft.Json.JsonConvert.DeserializeObject(argv, typeof(backupSettings));
+                        backupSettings settings = (backupSettings)Newtonsoft.Json.JsonConvert.DeserializeObject(argv, typeof(backupSettings));
 
 
                         // The auto flag is always saved; items, frequency and mode are saved only
                         // when auto is on, so older values stay when it is off.
-                        UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackup, obj.auto.ToString());
-                        if (obj.auto)
+                        UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackup, settings.auto.ToString());
+                        if (settings.auto)
                         {
-                            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackupItems, obj.backupitems);
-                            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackupFerq, obj.ferq.ToString());
-                            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackupMode, obj.mode.ToString());
+                            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackupItems, settings.backupitems);
+                            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackupFerq, settings.ferq.ToString());
+                            UserSettings.SetKeyValue(UserSettings.Type.BackupRestore_AutoBackupMode, settings.mode.ToString());
                         }
 
                         OutCallJS("clientCallback", new string[] { "savebackupsettingsdone", null });
@@ -499,14 +499,14 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
                     }
                 case "dobindsns":
                     {
-                        Account4Cloud obj = (Account4Cloud)Newtonsoft.Json.JsonConvert.DeserializeObject(argv, typeof(Account4Cloud));
-                        this.SnsAdapter.AddAccount(obj.email, obj.password, obj.type, new SNSAdapter.AdapterOperCallback(AddAccount_Callback));
+                        Account4Cloud snsAccount = (Account4Cloud)Newtonsoft.Json.JsonConvert.DeserializeObject(argv, typeof(Account4Cloud));
+                        this.SnsAdapter.AddAccount(snsAccount.email, snsAccount.password, snsAccount.type, new SNSAdapter.AdapterOperCallback(AddAccount_Callback));
                         break;
                     }
                 case "doeditsns":
                     {
-                        Account4Cloud obj = (Account4Cloud)Newtonsoft.Json.JsonConvert.DeserializeObject(argv, typeof(Account4Cloud));
-                        this.SnsAdapter.EditAccount(obj.email, obj.password, obj.type, new SNSAdapter.AdapterOperCallback(EditAccount_Callback));
+                        Account4Cloud snsAccount = (Account4Cloud)Newtonsoft.Json.JsonConvert.DeserializeObject(argv, typeof(Account4Cloud));
+                        this.SnsAdapter.EditAccount(snsAccount.email, snsAccount.password, snsAccount.type, new SNSAdapter.AdapterOperCallback(EditAccount_Callback));
                         break;
                     }
                 case "dounbindsns":
