@@ -114,7 +114,7 @@ namespace DALMEVIA.PCSuit.View.Search
         private void BindData(List<VideoItem> data)
         {
             // Waits for any job still indexing the previous list before swapping and clearing.
-            lock ((object)this.mData ?? data)
+            lock (this.mData ?? data)
             {
                 this.mData = data;
                 this.mIndexByTitle.Clear();
@@ -137,16 +137,16 @@ namespace DALMEVIA.PCSuit.View.Search
                 List<Dictionary<VideoItem, List<SearchMatch>>> matches = new List<Dictionary<VideoItem, List<SearchMatch>>>();
                 if (!string.IsNullOrEmpty(request.keyword))
                 {
-                    List<string> list;
+                    List<string> keywordBlocks;
                     List<string> originalBlocks;
                     List<bool> chnFlags;
                     // When the keyword cannot be normalised the search ends with no response set.
-                    if (!TextNormalizer.FormatKeyword(request.keyword, out list, out originalBlocks, out chnFlags))
+                    if (!TextNormalizer.FormatKeyword(request.keyword, out keywordBlocks, out originalBlocks, out chnFlags))
                     {
                         this.state = SearchEngineState.READY;
                         return;
                     }
-                    matches = this.Matching(ref d, list, originalBlocks, chnFlags);
+                    matches = this.Matching(ref d, keywordBlocks, originalBlocks, chnFlags);
                     videos = new List<VideoItem>();
                     if (matches.Count > 0)
                     {
@@ -187,14 +187,14 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         private List<Dictionary<VideoItem, List<SearchMatch>>> Matching(ref Dictionary<VideoItem, List<SearchMatch>> orginalMatchResult, List<string> keywordBlocks, List<string> orginalBlocks, List<bool> chnFlags)
         {
-            List<Dictionary<VideoItem, List<SearchMatch>>> list = new List<Dictionary<VideoItem, List<SearchMatch>>>();
+            List<Dictionary<VideoItem, List<SearchMatch>>> matchList = new List<Dictionary<VideoItem, List<SearchMatch>>>();
             for (int i = 0; i < keywordBlocks.Count; i++)
             {
                 // Non-flagged block with its own index key: the indexed entry is used as it
                 // stands.
                 if (this.mIndexByTitle.ContainsKey(keywordBlocks[i]) && !chnFlags[i])
                 {
-                    list.Add(this.mIndexByTitle[keywordBlocks[i]]);
+                    matchList.Add(this.mIndexByTitle[keywordBlocks[i]]);
                     foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair in this.mIndexByTitle[keywordBlocks[i]])
                     {
                         Matcher<VideoItem>.AddMatch(ref orginalMatchResult, pair.Key, pair.Value);
@@ -204,21 +204,21 @@ namespace DALMEVIA.PCSuit.View.Search
                 // original block, and matches are recomputed against that text.
                 if (this.mIndexByTitle.ContainsKey(keywordBlocks[i]) && chnFlags[i])
                 {
-                    Dictionary<VideoItem, List<SearchMatch>> dictionary2 = new Dictionary<VideoItem, List<SearchMatch>>();
-                    foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair2 in this.mIndexByTitle[keywordBlocks[i]])
+                    Dictionary<VideoItem, List<SearchMatch>> queryList = new Dictionary<VideoItem, List<SearchMatch>>();
+                    foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair in this.mIndexByTitle[keywordBlocks[i]])
                     {
-                        if (pair2.Key.title.ToLower().Contains(orginalBlocks[i]))
+                        if (pair.Key.title.ToLower().Contains(orginalBlocks[i]))
                         {
-                            List<SearchMatch> list2 = Matcher<VideoItem>.Match(pair2.Key.title, orginalBlocks[i]);
-                            dictionary2.Add(pair2.Key, list2);
+                            List<SearchMatch> matches = Matcher<VideoItem>.Match(pair.Key.title, orginalBlocks[i]);
+                            queryList.Add(pair.Key, matches);
                         }
                     }
-                    if (dictionary2.Count > 0)
+                    if (queryList.Count > 0)
                     {
-                        list.Add(dictionary2);
-                        foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair5 in dictionary2)
+                        matchList.Add(queryList);
+                        foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair in queryList)
                         {
-                            Matcher<VideoItem>.AddMatch(ref orginalMatchResult, pair5.Key, pair5.Value);
+                            Matcher<VideoItem>.AddMatch(ref orginalMatchResult, pair.Key, pair.Value);
                         }
                     }
                 }
@@ -226,27 +226,27 @@ namespace DALMEVIA.PCSuit.View.Search
                 // whole block. This needs a non-empty block, or Substring throws.
                 if (this.mIndexByTitle.ContainsKey(keywordBlocks[i].Substring(0, 1)) && !chnFlags[i])
                 {
-                    Dictionary<VideoItem, List<SearchMatch>> dictionary3 = this.mIndexByTitle[keywordBlocks[i].Substring(0, 1)];
-                    Dictionary<VideoItem, List<SearchMatch>> dictionary4 = new Dictionary<VideoItem, List<SearchMatch>>();
-                    foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair3 in dictionary3)
+                    Dictionary<VideoItem, List<SearchMatch>> indexList = this.mIndexByTitle[keywordBlocks[i].Substring(0, 1)];
+                    Dictionary<VideoItem, List<SearchMatch>> queryList = new Dictionary<VideoItem, List<SearchMatch>>();
+                    foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair in indexList)
                     {
-                        if (pair3.Key.title.ToLower().Contains(keywordBlocks[i]))
+                        if (pair.Key.title.ToLower().Contains(keywordBlocks[i]))
                         {
-                            List<SearchMatch> list3 = Matcher<VideoItem>.Match(pair3.Key.title, keywordBlocks[i]);
-                            dictionary4.Add(pair3.Key, list3);
+                            List<SearchMatch> matches = Matcher<VideoItem>.Match(pair.Key.title, keywordBlocks[i]);
+                            queryList.Add(pair.Key, matches);
                         }
                     }
-                    if (dictionary4.Count > 0)
+                    if (queryList.Count > 0)
                     {
-                        list.Add(dictionary4);
-                        foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair6 in dictionary4)
+                        matchList.Add(queryList);
+                        foreach (KeyValuePair<VideoItem, List<SearchMatch>> pair in queryList)
                         {
-                            Matcher<VideoItem>.AddMatch(ref orginalMatchResult, pair6.Key, pair6.Value);
+                            Matcher<VideoItem>.AddMatch(ref orginalMatchResult, pair.Key, pair.Value);
                         }
                     }
                 }
             }
-            return list;
+            return matchList;
         }
 
         /// <summary>
@@ -285,33 +285,33 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </summary>
         private List<VideoItem> FilterVideos(SearchRequest d, List<VideoItem> videos)
         {
-            List<VideoItem> list = null;
+            List<VideoItem> filtered = null;
             // A video is dropped as soon as any filter reports it as filtered.
             if ((d.filters != null) && (d.filters.Count > 0))
             {
-                list = new List<VideoItem>();
+                filtered = new List<VideoItem>();
                 foreach (VideoItem video in videos)
                 {
-                    bool flag = false;
+                    bool filteredOut = false;
                     foreach (SearchFilter filter in d.filters)
                     {
                         if (this.IsFiltered(filter, video))
                         {
-                            flag = true;
+                            filteredOut = true;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!filteredOut)
                     {
-                        list.Add(video);
+                        filtered.Add(video);
                     }
                 }
             }
             else
             {
-                list = videos;
+                filtered = videos;
             }
-            return list;
+            return filtered;
         }
 
         private bool IsFiltered(SearchFilter d, VideoItem videos)
