@@ -90,7 +90,7 @@ namespace DALMEVIA.PCSuit.View.Search
             }
 
             request.response = new SearchResponse();
-            List<Email> list = new List<Email>();
+            List<Email> candidates = new List<Email>();
 
             Dictionary<Email, List<SearchMatch>> keywordMatch = new Dictionary<Email, List<SearchMatch>>();
 
@@ -115,18 +115,18 @@ namespace DALMEVIA.PCSuit.View.Search
 
                 foreach (var dict in partialMatchs)
                 {
-                    foreach (var obj in dict.Keys)
+                    foreach (var email in dict.Keys)
                     {
-                        if (!list.Contains(obj))
+                        if (!candidates.Contains(email))
                         {
-                            list.Add(obj);
+                            candidates.Add(email);
                         }
                     }
                 }
             }
 
             // get filtered objects
-            List<Email> filtered = Filter(request, list);
+            List<Email> filtered = Filter(request, candidates);
 
             // merge matched objects
             List<Email> mergedList;
