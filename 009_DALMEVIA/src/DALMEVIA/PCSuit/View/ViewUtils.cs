@@ -210,7 +210,7 @@ namespace DALMEVIA.PCSuit.View
             }
         }
         
-        public static void SdInfoCallback(string cmd, int errcode, string obj)
+        public static void SdInfoCallback(string cmd, int errcode, string json)
         {
             try
             {
@@ -218,7 +218,7 @@ namespace DALMEVIA.PCSuit.View
                 // and swallowed, so this callback never throws.
                 if (errcode == 0)
                 {
-                    var info = JsonConvert.DeserializeObject<Music.SDCardInfoObject>(obj);
+                    var info = JsonConvert.DeserializeObject<Music.SDCardInfoObject>(json);
                     var deviceSysInfo = DALMEVIA.PCSuit.Cache.CacheDeviceSystemSync.GetInstance().GetDeviceSystemInfo();
                     if (deviceSysInfo != null)
                     {

@@ -652,16 +652,16 @@ namespace DALMEVIA.PCSuit.View.Welcome
         /// connected as MainForm connects a Wi-Fi device and is kept in the saved list the probe
         /// reaches. A refusal or no answer fails connectwifidevice.
         /// </summary>
-        private void OnWifiVerifyResponse(DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.ActionType type, object obj)
+        private void OnWifiVerifyResponse(DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.ActionType type, object result)
         {
             WifiDevice device = mVerifyingWifiDevice;
             if (device == null)
             {
                 return;
             }
-            if (type == DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.ActionType.GetKey && obj != null)
+            if (type == DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.ActionType.GetKey && result != null)
             {
-                AutoConnectInfo info = (AutoConnectInfo)obj;
+                AutoConnectInfo info = (AutoConnectInfo)result;
                 info.id = device.id;
                 device.key = info.key;
                 if (device.saveKey)
@@ -673,7 +673,7 @@ namespace DALMEVIA.PCSuit.View.Welcome
             }
             mVerifyingWifiDevice = null;
             if (type == DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.ActionType.Verify
-                && ((DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.DeviceVerify)obj).pass)
+                && ((DALMEVIA.PCSuit.Adapter.AutoConnect.WifiAutoConnectAdapter.DeviceVerify)result).pass)
             {
                 WifiDeviceMgr.GetInstance().AddWifiDeviceInSuspendList(device);
                 ConnectionMgr.GetInstance().GetDeviceMonitor().ConnectedWifiDevice = device;

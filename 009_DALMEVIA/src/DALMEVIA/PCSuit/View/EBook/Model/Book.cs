@@ -179,12 +179,12 @@ namespace DALMEVIA.PCSuit.View.EBook.Model
 			get
 			{
 				StringBuilder sb = new StringBuilder();
-				Boolean flag = true;
+				Boolean isFirst = true;
 				foreach (BookFormat format in this.SupportFormats)
 				{
-					if (flag)
+					if (isFirst)
 					{
-						flag = false;
+						isFirst = false;
 						sb.Append(format.ToString());
 					}
 					else
