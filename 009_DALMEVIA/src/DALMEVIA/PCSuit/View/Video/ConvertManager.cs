@@ -170,9 +170,9 @@ namespace DALMEVIA.PCSuit.View.Video
         /// Runs one conversion on a background thread, then removes its worker entry so another
         /// queued task can start.
         /// </summary>
-        private void ConvertWorkerThread(object obj)
+        private void ConvertWorkerThread(object state)
         {
-            ConvertTask task = obj as ConvertTask;
+            ConvertTask task = state as ConvertTask;
             task.state = ConvertState.CONVERTING;
 
             Trace.WriteLine(String.Format("[ConvertTask {0}] : Start Task", task.tid));

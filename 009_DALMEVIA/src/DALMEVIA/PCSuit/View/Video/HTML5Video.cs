@@ -350,12 +350,12 @@ namespace DALMEVIA.PCSuit.View.Video
     }
 
     /// <summary>
-    /// obj is the resolver id boxed by StartTask. The title is the last path segment before the
+    /// state is the resolver id boxed by StartTask. The title is the last path segment before the
     /// extension, and the format follows the same extension test as StartTask.
     /// </summary>
-    private void StartDirectTask(object obj)
+    private void StartDirectTask(object state)
     {
-      int sid = (int)obj;
+      int sid = (int)state;
       AnalyzeTask task;
       lock (lockObj)
       {
