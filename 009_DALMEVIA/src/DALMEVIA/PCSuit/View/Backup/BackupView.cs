@@ -277,12 +277,12 @@ namespace DALMEVIA.PCSuit.View.Backup
                         // character must stay a single non-digit with the backupable count
                         // directly before it.
                         mBackupInfo.infos[i].text = "共" + appList.AppInfoList.Count + "个，可备份" + (appList.AppInfoList.Count - mUnreadableApp.Count).ToString() + "个";
-                        String value1 = JsonConvert.SerializeObject(mBackupInfo);
+                        String overallJson = JsonConvert.SerializeObject(mBackupInfo);
 
                         // Busy state is cleared here because the overview is only complete once
                         // the app counts are known.
                         StopBusy();
-                        JSONCallback("refresh_backup_overall", 0, value1);
+                        JSONCallback("refresh_backup_overall", 0, overallJson);
                         break;
                     }
                 }
@@ -386,13 +386,13 @@ namespace DALMEVIA.PCSuit.View.Backup
             // transferBytes is cumulative for the current file, so only its growth since the last
             // event is added to mFinishedBytes. For example, with mAppsSize = 200, 50 bytes
             // already finished and the current file at 30, the result is 80*100/200 = 40%.
-            long progress1 = (arg.transferBytes + mFinishedBytes - mOldTransferBytes) * 100 / mAppsSize;
+            long percent = (arg.transferBytes + mFinishedBytes - mOldTransferBytes) * 100 / mAppsSize;
             ProgressPara progress = new ProgressPara();
             progress.module = APP_MODULE;
             mFinishedBytes += (arg.transferBytes - mOldTransferBytes);
             mOldTransferBytes = arg.transferBytes;
-            progress.percentage = progress1.ToString();
-            progress.operation = progress1.ToString() + "%";
+            progress.percentage = percent.ToString();
+            progress.operation = percent.ToString() + "%";
             string value = JsonConvert.SerializeObject(progress);
             JSONCallback("refresh_progress", 0, value);
             // The old and new values are compared by the timer to detect a stalled transfer.
@@ -537,8 +537,8 @@ namespace DALMEVIA.PCSuit.View.Backup
                 {
                     string propertiePath = Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\";
                     string password = "";
-                    bool b = CoreUtils.Common.ZipandUnZip.UnZipFile(Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\" + Path.GetFileName(mBackupFileDir), ".properties", Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\", null, out password);
-                    if (b)
+                    bool unzipped = CoreUtils.Common.ZipandUnZip.UnZipFile(Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\" + Path.GetFileName(mBackupFileDir), ".properties", Path.GetDirectoryName(mBackupFileDir) + "\\temp" + Path.GetFileName(mBackupFileDir).Substring(0, Path.GetFileName(mBackupFileDir).Length - 4) + "\\", null, out password);
+                    if (unzipped)
                     {
                         byte[] buffer;
                         using (FileStream fileread = new System.IO.FileStream(propertiePath + ".properties", FileMode.Open))
@@ -603,130 +603,130 @@ namespace DALMEVIA.PCSuit.View.Backup
 
                         mContactCount = 0;
                         mGroupCount = 0;
-                        BRSpec data1 = spec.Build();
+                        BRSpec backupSpec = spec.Build();
 
-                        BackupInfoV2 backupInfo1 = new BackupInfoV2();
-                        backupInfo1.infos = new List<BackupItemV2>();
+                        BackupInfoV2 backupInfo = new BackupInfoV2();
+                        backupInfo.infos = new List<BackupItemV2>();
 
-                        if (data1 == null)
+                        if (backupSpec == null)
                         {
                             return;
                         }
 
                         //判断app模块，是否需要计算应用个数
-                        for (int i = 0; i < data1.ItemList.Count; i++)
+                        for (int i = 0; i < backupSpec.ItemList.Count; i++)
                         {
-                            BRSpecItem backupItem = data1.GetItem(i);
+                            BRSpecItem backupItem = backupSpec.GetItem(i);
                             if ((backupItem.Type == BRItemType.CONTACT || backupItem.Type == BRItemType.CONTACTGROUP) && backupItem.Count == 0)
                             {
                                 break;
                             }
                         }
 
-                        for (int i = 0; i < data1.ItemList.Count; i++)
+                        for (int i = 0; i < backupSpec.ItemList.Count; i++)
                         {
-                            BackupItemV2 info1 = new BackupItemV2();
-                            BRSpecItem backupItem = data1.GetItem(i);
+                            BackupItemV2 itemInfo = new BackupItemV2();
+                            BRSpecItem backupItem = backupSpec.GetItem(i);
                             switch (backupItem.Type)
                             {
                                 case BRItemType.CONTACT:
-                                    info1.type = CONTACT_MODULE;
-                                    info1.name = "联系人";
+                                    itemInfo.type = CONTACT_MODULE;
+                                    itemInfo.name = "联系人";
                                     mContactCount = backupItem.Count;
                                     continue;
                                 case BRItemType.SETTING:
-                                    info1.type = SETTINGS_MODULE;
-                                    info1.name = "手机设置（测试版）";
+                                    itemInfo.type = SETTINGS_MODULE;
+                                    itemInfo.name = "手机设置（测试版）";
                                     break;
                                 case BRItemType.SMS:
-                                    info1.type = SMS_MODULE;
-                                    info1.name = "短信";
+                                    itemInfo.type = SMS_MODULE;
+                                    itemInfo.name = "短信";
                                     break;
                                 case BRItemType.BOOKMARK:
-                                    info1.type = BOOKMARK_MODULE;
-                                    info1.name = "书签";
+                                    itemInfo.type = BOOKMARK_MODULE;
+                                    itemInfo.name = "书签";
                                     break;
                                 case BRItemType.CALLLOG:
-                                    info1.type = CALLLOG_MODULE;
-                                    info1.name = "通话记录";
+                                    itemInfo.type = CALLLOG_MODULE;
+                                    itemInfo.name = "通话记录";
                                     break;
                                 case BRItemType.APP:
-                                    info1.type = APP_MODULE;
-                                    info1.name = "应用程序";
+                                    itemInfo.type = APP_MODULE;
+                                    itemInfo.name = "应用程序";
                                     break;
                                 case BRItemType.CONTACTGROUP:
-                                    info1.type = CONTACTGROUP_MODULE;
-                                    info1.name = "联系人组";
+                                    itemInfo.type = CONTACTGROUP_MODULE;
+                                    itemInfo.name = "联系人组";
                                     mGroupCount = backupItem.Count;
                                     continue;
                                 default:
                                     continue;
                             }
-                            if (info1.name != null)
+                            if (itemInfo.name != null)
                             {
                                 if (backupItem.Count > 0)
                                 {
-                                    info1.enable = true;
+                                    itemInfo.enable = true;
                                 }
                                 if (backupItem.HasCount)
                                 {
-                                    info1.text = backupItem.Count.ToString();
+                                    itemInfo.text = backupItem.Count.ToString();
                                 }
-                                backupInfo1.infos.Add(info1);
+                                backupInfo.infos.Add(itemInfo);
                             }
                         }
-                        BackupItemV2 mInfo1 = new BackupItemV2();
-                        mInfo1.type = CONTACT_MODULE;
-                        mInfo1.name = "联系人及分组";
+                        BackupItemV2 contactsInfo = new BackupItemV2();
+                        contactsInfo.type = CONTACT_MODULE;
+                        contactsInfo.name = "联系人及分组";
                         // The merged contacts row is added only when there is something to show,
                         // unlike the fresh overview, which always adds it.
                         if (mContactCount + mGroupCount > 0)
                         {
-                            mInfo1.text = (mContactCount + mGroupCount).ToString();
-                            mInfo1.enable = true;
-                            backupInfo1.infos.Insert(0, mInfo1);
+                            contactsInfo.text = (mContactCount + mGroupCount).ToString();
+                            contactsInfo.enable = true;
+                            backupInfo.infos.Insert(0, contactsInfo);
                         }
-                        mBackupInfo = backupInfo1;
+                        mBackupInfo = backupInfo;
                         mBackupInfo.location = Config.GetBackupPath();
-                        string value1 = JsonConvert.SerializeObject(mBackupInfo);
-                        JSONCallback("refresh_backup_overall", 0, value1);
+                        string json = JsonConvert.SerializeObject(mBackupInfo);
+                        JSONCallback("refresh_backup_overall", 0, json);
 
                         // Every module is then marked complete, because the phone-side part
                         // already finished before the download.
                         JSONCallback("resume_backup", 0, JsonConvert.SerializeObject("test"));
-                        ProgressPara progress1 = new ProgressPara();
-                        foreach (BRSpecItem item in data1.ItemList)
+                        ProgressPara moduleProgress = new ProgressPara();
+                        foreach (BRSpecItem item in backupSpec.ItemList)
                         {
                             if (item.HasType)
                             {
                                 switch (item.Type)
                                 {
                                     case BRItemType.BOOKMARK:
-                                        progress1.module = BOOKMARK_MODULE;
+                                        moduleProgress.module = BOOKMARK_MODULE;
                                         break;
                                     case BRItemType.CALLLOG:
-                                        progress1.module = CALLLOG_MODULE;
+                                        moduleProgress.module = CALLLOG_MODULE;
                                         break;
                                     case BRItemType.CONTACT:
-                                        progress1.module = CONTACT_MODULE;
+                                        moduleProgress.module = CONTACT_MODULE;
                                         break;
                                     case BRItemType.SETTING:
-                                        progress1.module = SETTINGS_MODULE;
+                                        moduleProgress.module = SETTINGS_MODULE;
                                         break;
                                     case BRItemType.SMS:
-                                        progress1.module = SMS_MODULE;
+                                        moduleProgress.module = SMS_MODULE;
                                         break;
                                     case BRItemType.CONTACTGROUP:
-                                        progress1.module = CONTACTGROUP_MODULE;
+                                        moduleProgress.module = CONTACTGROUP_MODULE;
                                         break;
                                     default:
                                         break;
                                 }
-                                progress1.operation = item.Count + "/" + item.Count;
-                                progress1.percentage = item.Count == 0 ? "100" : (item.Count * 100 / item.Count).ToString();
+                                moduleProgress.operation = item.Count + "/" + item.Count;
+                                moduleProgress.percentage = item.Count == 0 ? "100" : (item.Count * 100 / item.Count).ToString();
                             }
-                            value1 = JsonConvert.SerializeObject(progress1);
-                            JSONCallback("refresh_progress", 0, value1);
+                            json = JsonConvert.SerializeObject(moduleProgress);
+                            JSONCallback("refresh_progress", 0, json);
                         }
                     }
                 }
@@ -887,7 +887,7 @@ namespace DALMEVIA.PCSuit.View.Backup
         /// <returns></returns>
         private string getBackupFileName (string arg)
         {
-            string str = "";
+            string fileName = "";
             //移除最后一个分隔符
             int index = arg.Length - 1;
             for (; index >= 0; index--)
@@ -899,9 +899,9 @@ namespace DALMEVIA.PCSuit.View.Backup
             }
             for (int i = index + 1; i < arg.Length; i++)
             {
-                str += arg[i];
+                fileName += arg[i];
             }
-            return str;
+            return fileName;
         }
 
         /// <summary>
@@ -1166,10 +1166,10 @@ namespace DALMEVIA.PCSuit.View.Backup
                     {
                         if (CONTACTGROUP_MODULE == progress.module)
                         {
-                            string[] s1 = progress.operation.Split('/');
+                            string[] parts = progress.operation.Split('/');
                             int contactand;
                             progress.module = CONTACT_MODULE;
-                            int.TryParse(s1[0], out contactand);
+                            int.TryParse(parts[0], out contactand);
                             // The group phase counts toward the merged row as its first part. For
                             // example, with 100 contacts and 10 groups, group 5 shows 5/110 and
                             // 4%. The module is renamed to "contact" so the page updates a single
@@ -1181,9 +1181,9 @@ namespace DALMEVIA.PCSuit.View.Backup
                         }
                         else if (CONTACT_MODULE == progress.module)
                         {
-                            string[] s1 = progress.operation.Split('/');
+                            string[] parts = progress.operation.Split('/');
                             int contactand;
-                            int.TryParse(s1[0], out contactand);
+                            int.TryParse(parts[0], out contactand);
                             newProgressValue = (100 * (contactand + mGroupCount) / (mContactCount + mGroupCount)).ToString();
                             progress.operation = (contactand + mGroupCount) + "/" + (mContactCount + mGroupCount);
                             progress.percentage = newProgressValue;
@@ -1430,16 +1430,16 @@ namespace DALMEVIA.PCSuit.View.Backup
                         }
                     case CONTACT_MODULE:
                         {
-                            BRSpecItem.Builder contactItem1 = new BRSpecItem.Builder();
-                            contactItem1.SetType(BRItemType.CONTACTGROUP);
+                            BRSpecItem.Builder groupItem = new BRSpecItem.Builder();
+                            groupItem.SetType(BRItemType.CONTACTGROUP);
                             // The counts come from the last spec reply. Groups are added before
                             // contacts, which the merged progress in Json_OnData relies on.
-                            contactItem1.SetCount(mGroupCount);
-                            spec.AddItem(contactItem1.Build());
-                            BRSpecItem.Builder contactItem2 = new BRSpecItem.Builder();
-                            contactItem2.SetType(BRItemType.CONTACT);
-                            contactItem2.SetCount(mContactCount);
-                            spec.AddItem(contactItem2.Build());
+                            groupItem.SetCount(mGroupCount);
+                            spec.AddItem(groupItem.Build());
+                            BRSpecItem.Builder contactItem = new BRSpecItem.Builder();
+                            contactItem.SetType(BRItemType.CONTACT);
+                            contactItem.SetCount(mContactCount);
+                            spec.AddItem(contactItem.Build());
                             break;
                         }
                     case SMS_MODULE:
