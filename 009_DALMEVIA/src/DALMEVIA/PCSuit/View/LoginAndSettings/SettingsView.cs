@@ -253,34 +253,34 @@ namespace DALMEVIA.PCSuit.View.LoginAndSettings
             {
                 case "loadbakupsettings":
                     {
-                        backupSettings b = new backupSettings();
+                        backupSettings settings = new backupSettings();
                         // A missing or unparsable value leaves auto false, and the other settings
                         // are then neither read nor sent.
-                        Boolean.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackup), out b.auto);
-                        if (b.auto)
+                        Boolean.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackup), out settings.auto);
+                        if (settings.auto)
                         {
-                            b.backupitems = CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupItems);
+                            settings.backupitems = CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupItems);
                             // Unparsable cycle or size values become 0, because TryParse writes 0
                             // on failure.
-                            Int32.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupFerq), out b.ferq);
-                            Int32.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupMode), out b.mode);
+                            Int32.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupFerq), out settings.ferq);
+                            Int32.TryParse(CoreUtils.Common.UserSettings.GetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupMode), out settings.mode);
                         }
 
-                        string backupsetting = JsonConvert.SerializeObject(b);
+                        string backupsetting = JsonConvert.SerializeObject(settings);
                         OutCallJS("clientCallback", new String[] { "setBackupSetting", backupsetting });
                         break;
                     }
                 case "savebackupsettings":
                     {
-                        backupSettings b = JsonConvert.DeserializeObject<backupSettings>(argv);
-                        CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackup, b.auto.ToString());
+                        backupSettings settings = JsonConvert.DeserializeObject<backupSettings>(argv);
+                        CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackup, settings.auto.ToString());
                         // With auto off only the on/off flag is written, so earlier types, cycle
                         // and size stay stored.
-                        if (b.auto)
+                        if (settings.auto)
                         {
-                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupItems, b.backupitems);
-                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupFerq, b.ferq.ToString());
-                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupMode, b.mode.ToString());
+                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupItems, settings.backupitems);
+                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupFerq, settings.ferq.ToString());
+                            CoreUtils.Common.UserSettings.SetKeyValue(CoreUtils.Common.UserSettings.Type.BackupRestore_AutoBackupMode, settings.mode.ToString());
                         }
                         OutCallJS("clientCallback", new String[] { "alert", "备份设置保存成功!" });
                         break;

@@ -63,13 +63,13 @@ namespace DALMEVIA.PCSuit.View.Video
     {
       if (e.state == DALMEVIA.PCSuit.AddressResolver.ResolveResultArgs.ResolveState.RESOLVED)
       {
-        bool b = false;
+        bool exists = false;
         lock (lockObj)
         {
-          b = (addressResolveTaskId2AnalyzeTask.ContainsKey(e.sid));
+          exists = (addressResolveTaskId2AnalyzeTask.ContainsKey(e.sid));
         }
-        LogEx.TRACE("[Video]", "ResloveEventHandler existed : " + b);
-        if (b == true)
+        LogEx.TRACE("[Video]", "ResloveEventHandler existed : " + exists);
+        if (exists == true)
         {
           AnalyzeTask task = addressResolveTaskId2AnalyzeTask[e.sid];
           LogEx.TRACE("[Video]", "ResloveEventHandler videoList Count : " + (e.videoList != null ? e.videoList.Count : 0));

@@ -62,14 +62,14 @@ namespace DALMEVIA.PCSuit.View.Video
             // The first default name has no number and later ones get the counter, e.g. the base
             // name, then base+"1", then base+"2". The read happens outside the lock, so two
             // concurrent callers can receive the same name.
-            string str = String.Format(ResourcesVideo.Video_New + "{0}", currentVideoId == 0 ? "" : currentVideoId.ToString());
+            string name = String.Format(ResourcesVideo.Video_New + "{0}", currentVideoId == 0 ? "" : currentVideoId.ToString());
 
             lock (lockObj)
             {
                currentVideoId++;
             }
 
-            return str;
+            return name;
         }
     }
 

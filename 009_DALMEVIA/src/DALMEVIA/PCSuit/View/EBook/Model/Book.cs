@@ -121,28 +121,28 @@ namespace DALMEVIA.PCSuit.View.EBook.Model
 		{
 			get
 			{
-				String str = null;
+				String stateText = null;
 
 				// Any other state value gives null.
 				switch (mState)
 				{
 					case BookState.Completed:
-						str = ResourcesEBook.BookState_Finished;
+						stateText = ResourcesEBook.BookState_Finished;
 						break;
 
 					case BookState.Updating:
-						str = ResourcesEBook.BookState_Updating;
+						stateText = ResourcesEBook.BookState_Updating;
 						break;
 
 					case BookState.Part:
-						str = ResourcesEBook.BookState_Part;
+						stateText = ResourcesEBook.BookState_Part;
 						break;
 					case BookState.Unknown:
-						str = ResourcesEBook.BookState_Unknown;
+						stateText = ResourcesEBook.BookState_Unknown;
 						break;
 				}
 
-				return str;
+				return stateText;
 			}
 		}
 
