@@ -178,10 +178,10 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
                         box.ShowDialog();
                     }
                 }
-                string s = UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStartTransferConnected);
+                string autoTransferSetting = UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStartTransferConnected);
                 // Pending software tasks are resumed only when the auto-transfer setting reads
                 // exactly "True".
-                if ((s == true.ToString()) && (this.mTaskList != null))
+                if ((autoTransferSetting == true.ToString()) && (this.mTaskList != null))
                 {
                     foreach (TasksData task in this.mTaskList)
                     {
@@ -319,10 +319,10 @@ namespace DALMEVIA.PCSuit.View.TaskViewer
             try
             {
                 bool autoResume = true;
-                string s = UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStartTaskStarted);
+                string autoStartSetting = UserSettings.GetKeyValue(UserSettings.Type.Common_AutoStartTaskStarted);
                 // Auto-resume is on unless the setting reads exactly "False". A missing or empty
                 // value keeps it on.
-                if (s == false.ToString())
+                if (autoStartSetting == false.ToString())
                 {
                     autoResume = false;
                 }
