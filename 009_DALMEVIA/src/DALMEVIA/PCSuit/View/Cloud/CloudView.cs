@@ -145,12 +145,12 @@ namespace DALMEVIA.PCSuit.View.Cloud
                 case "do_updatenewphoto":
                     allContactAction = "update_photo2";
                     NowUpdateType = UPDATE_TYPE_AUTOCHECK;
-                    photoInfo[] updateList1 = JsonConvert.DeserializeObject<photoInfo[]>(json);
+                    photoInfo[] autoCheckList = JsonConvert.DeserializeObject<photoInfo[]>(json);
                     photoDataPool = new Dictionary<string, photoInfo>();
 
-                    for (int i = 0; i < updateList1.Length; i++)
+                    for (int i = 0; i < autoCheckList.Length; i++)
                     {
-                        photoDataPool.Add(updateList1[i].id, updateList1[i]);
+                        photoDataPool.Add(autoCheckList[i].id, autoCheckList[i]);
                     }
                     allContactQueryAdapter.GetContacts(new DALMEVIA.PCSuit.GetContactsCallback(GetContactCallback), null);
                     break;
@@ -161,12 +161,12 @@ namespace DALMEVIA.PCSuit.View.Cloud
                 case "do_manualupdate":
                     allContactAction = "update_photo";
                     NowUpdateType = UPDATE_TYPE_MANUALCHECK;
-                    photoInfo[] updateList2 = JsonConvert.DeserializeObject<photoInfo[]>(json);
+                    photoInfo[] manualCheckList = JsonConvert.DeserializeObject<photoInfo[]>(json);
                     photoDataPool = new Dictionary<string, photoInfo>();
 
-                    for (int i = 0; i < updateList2.Length; i++)
+                    for (int i = 0; i < manualCheckList.Length; i++)
                     {
-                        photoDataPool.Add(updateList2[i].id, updateList2[i]);
+                        photoDataPool.Add(manualCheckList[i].id, manualCheckList[i]);
                     }
                     allContactQueryAdapter.GetContacts(new DALMEVIA.PCSuit.GetContactsCallback(GetContactCallback), null);
                     break;
