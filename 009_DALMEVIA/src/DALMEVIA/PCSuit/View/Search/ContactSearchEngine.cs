@@ -858,25 +858,25 @@ namespace DALMEVIA.PCSuit.View.Search
             ref Dictionary<Contact, List<List<SearchMatch>>> phoneMatches,
             ref Dictionary<Contact, List<List<SearchMatch>>> emailMatches)
         {
-            var r1 = new Dictionary<Contact, List<SearchMatch>>();
+            var nameMatchesByContact = new Dictionary<Contact, List<SearchMatch>>();
             for (int i = 0; i < contacts.Count; i++)
             {
                 if (contacts[i] != null)
                 {
-                    // Only the first occurrence of a contact keeps its name matches. This keeps r1
+                    // Only the first occurrence of a contact keeps its name matches. This keeps nameMatchesByContact
                     // one-to-one with the contacts that get sorted.
-                    if (!r1.ContainsKey(contacts[i]))
+                    if (!nameMatchesByContact.ContainsKey(contacts[i]))
                     {
-                        r1.Add(contacts[i], nameMatches[i]);
+                        nameMatchesByContact.Add(contacts[i], nameMatches[i]);
                     }
                 }
             }
 
-            // Sorting reorders contacts only, so the name matches are kept in r1 by contact and
+            // Sorting reorders contacts only, so the name matches are kept in nameMatchesByContact by contact and
             // then rebuilt in the new order afterwards.
-            contacts.Sort(new ContactRanker(r1, phoneMatches, emailMatches));
+            contacts.Sort(new ContactRanker(nameMatchesByContact, phoneMatches, emailMatches));
 
-            // If a contact has no entry in r1 (for example a null entry in the list), the lookup
+            // If a contact has no entry in nameMatchesByContact (for example a null entry in the list), the lookup
             // throws. The empty catch then leaves nameMatches only partly rebuilt, so it can be
             // shorter than contacts.
             try
@@ -884,7 +884,7 @@ namespace DALMEVIA.PCSuit.View.Search
                 nameMatches.Clear();
                 foreach (Contact contact in contacts)
                 {
-                    nameMatches.Add(r1[contact]);
+                    nameMatches.Add(nameMatchesByContact[contact]);
                 }
             }
             catch
