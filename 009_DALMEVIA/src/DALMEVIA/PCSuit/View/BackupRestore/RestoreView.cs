@@ -1587,7 +1587,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 
 		void chagenewrap(RestoreCheckInfo restoreinfo)
 		{
-			BRSpec.Builder b=new BRSpec.Builder();
+			BRSpec.Builder specBuilder=new BRSpec.Builder();
 			BRSpecItem.Builder sp;
 			foreach (RestoreSingleItemInBackupFile rt in restoreinfo.items)
 			{
@@ -1604,7 +1604,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 						sp = new BRSpecItem.Builder();
 						sp.SetType(BRItemType.CONTACTGROUP);
 						sp.SetCount(mGroupCount);
-						b.AddItem(sp.Build());
+						specBuilder.AddItem(sp.Build());
 						sp = new BRSpecItem.Builder();
 						sp.SetType(BRItemType.CONTACT);
 						sp.SetCount(mContactCount);
@@ -1633,10 +1633,10 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 					default:
 						break;
 				}
-				b.AddItem(sp.Build());
+				specBuilder.AddItem(sp.Build());
 			}
-			b.SetType(BRServiceType.RESTORE);
-			mRestoreSpec=b.Build();
+			specBuilder.SetType(BRServiceType.RESTORE);
+			mRestoreSpec=specBuilder.Build();
 		}
 
 		void processPath(ref RestoreCheckInfo restoreinfo)
