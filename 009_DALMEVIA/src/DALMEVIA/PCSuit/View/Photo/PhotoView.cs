@@ -540,7 +540,7 @@ namespace DALMEVIA.PCSuit.View.Photo
 
         void mCurrentPullTask_TaskErrorEvent(object sender, TaskEventArgs e)
         {
-            LogEx.TRACE("[Image]", "TransferError:" + JsonConvert.SerializeObject((object)(FileTransferEvents.ResourceTaskEventArgs)e.Args));
+            LogEx.TRACE("[Image]", "TransferError:" + JsonConvert.SerializeObject((FileTransferEvents.ResourceTaskEventArgs)e.Args));
             ProcessResponse(Response.CreateErrorResponse("loadphoto", e.ToString()));
         }
 
