@@ -1658,13 +1658,13 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 		/// Splits a path at its last backslash (or the system's separator, as a file dialog gives it);
 		/// the directory part keeps the trailing separator. Example: "C:\b\x.bak" gives "C:\b\" and "x.bak".
 		/// </summary>
-		bool GetDirname(ref string f,ref string s,string str)
+		bool GetDirname(ref string fileName,ref string dirName,string fullPath)
 		{
-			int position=str.Length-1;
+			int position=fullPath.Length-1;
 			bool found=false;
 			for(;position>=0;position--)
 			{
-				if(str[position]=='\\' || str[position]==System.IO.Path.DirectorySeparatorChar)
+				if(fullPath[position]=='\\' || fullPath[position]==System.IO.Path.DirectorySeparatorChar)
 				{
 					break;
 				}
@@ -1674,11 +1674,11 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 				found=true;
 				for(int i=0;i<=position;i++)
 				{
-					s+=str[i];
+					dirName+=fullPath[i];
 				}
-				for(int j=position+1;j<str.Length;j++)
+				for(int j=position+1;j<fullPath.Length;j++)
 				{
-					f=f+str[j];
+					fileName=fileName+fullPath[j];
 				}
 			}
 			return found;
