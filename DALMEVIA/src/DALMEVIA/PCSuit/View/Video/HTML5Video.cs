@@ -63,13 +63,13 @@ namespace DALMEVIA.PCSuit.View.Video
     {
       if (e.state == DALMEVIA.PCSuit.AddressResolver.ResolveResultArgs.ResolveState.RESOLVED)
       {
-        bool b = false;
+        bool exists = false;
         lock (lockObj)
         {
-          b = (addressResolveTaskId2AnalyzeTask.ContainsKey(e.sid));
+          exists = (addressResolveTaskId2AnalyzeTask.ContainsKey(e.sid));
         }
-        LogEx.TRACE("[Video]", "ResloveEventHandler existed : " + b);
-        if (b == true)
+        LogEx.TRACE("[Video]", "ResloveEventHandler existed : " + exists);
+        if (exists == true)
         {
           AnalyzeTask task = addressResolveTaskId2AnalyzeTask[e.sid];
           LogEx.TRACE("[Video]", "ResloveEventHandler videoList Count : " + (e.videoList != null ? e.videoList.Count : 0));
@@ -350,12 +350,12 @@ namespace DALMEVIA.PCSuit.View.Video
     }
 
     /// <summary>
-    /// obj is the resolver id boxed by StartTask. The title is the last path segment before the
+    /// state is the resolver id boxed by StartTask. The title is the last path segment before the
     /// extension, and the format follows the same extension test as StartTask.
     /// </summary>
-    private void StartDirectTask(object obj)
+    private void StartDirectTask(object state)
     {
-      int sid = (int)obj;
+      int sid = (int)state;
       AnalyzeTask task;
       lock (lockObj)
       {
