@@ -158,8 +158,8 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     protected override bool CanRestartOne()
     {
       LogEx.WARN("[Music]", (object) ("[music-import]CanRestartOne trace : mRunningcount #" + (object) mRunningcount));
-      // Two is the limit on simultaneous downloads, the same value as MAX_TASK_COUNT.
-      return mRunningcount < 2L;
+      // MAX_TASK_COUNT (two) is the limit on simultaneous downloads.
+      return mRunningcount < MAX_TASK_COUNT;
     }
 
     protected override bool DownloadFinished()
@@ -176,7 +176,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
     protected override bool StartFirstTask()
     {
-      bool flag = false;
+      bool anyStarted = false;
       // Walks tasks in mImportidlist order, starting READY internet tasks until two downloads run;
       // returns true if at least one started.
       List<long> ids;
@@ -204,15 +204,15 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             // a numbered variant, so two downloads never write the same file.
             if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue((object) importTaskDownload.Item.filename))
             {
-              int num = 0;
-              while (++num < 50)
+              int copyNumber = 0;
+              while (++copyNumber < 50)
               {
                 // Retry names are "<artist> - <title> (n).<format>" for n = 1..49; if all 49 are
                 // taken the loop ends and the clashing filename stays unchanged.
-                string str = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + (object) num + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
-                if (!this.mMapfilenames.ContainsValue((object) str))
+                string candidateName = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + (object) copyNumber + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
+                if (!this.mMapfilenames.ContainsValue((object) candidateName))
                 {
-                  importTaskDownload.Item.filename = str;
+                  importTaskDownload.Item.filename = candidateName;
                   break;
                 }
               }
@@ -221,12 +221,12 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             // already present keeps its first recorded name.
             if (this.mMapfilenames != null && !this.mMapfilenames.ContainsKey((object) mImportid))
               this.mMapfilenames.Add((object) importTaskDownload.Item.id, (object) importTaskDownload.Item.filename);
-            int num1 = importTaskDownload.StartDown(true) ? 1 : 0;
+            int started = importTaskDownload.StartDown(true) ? 1 : 0;
             // mRunningcount rises only when StartDown returns true, so a failed start never takes
             // one of the two download slots.
-            mRunningcount += (long) num1;
-            importTaskDownload.Status = num1 != 0 ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
-            if (num1 != 0)
+            mRunningcount += (long) started;
+            importTaskDownload.Status = started != 0 ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
+            if (started != 0)
             {
               ImportProgress importProgress = new ImportProgress();
               importProgress.message = ResourcesMusic.Music_Import_Ready_Internet;
@@ -239,18 +239,18 @@ namespace DALMEVIA.PCSuit.Adapter.Music
               LogEx.WARN("[Music]", (object) ("[music-import]StartFirstTask warning : task start failed id #" + (object) mImportid));
               this.TaskViewInternetFinishTask(mImportid, 1L, ResourcesMusic.Music_Import_Error_Internet);
             }
-            if (!flag && num1 != 0)
-              flag = true;
+            if (!anyStarted && started != 0)
+              anyStarted = true;
             // Scanning stops once two downloads are running; remaining READY tasks wait for a
             // DownFinishedCallback to call StartNextDown.
-            if (mRunningcount >= 2L)
+            if (mRunningcount >= MAX_TASK_COUNT)
               break;
           }
         }
       }
-      if (!flag)
+      if (!anyStarted)
         LogEx.WARN("[Music]", (object) "[music-import]StartFirstTask warning : no task started");
-      return flag;
+      return anyStarted;
     }
 
     /// <summary>
@@ -259,7 +259,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     /// </summary>
     protected override bool RestartOneTask(long id)
     {
-      bool flag = false;
+      bool started = false;
       if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey((object) id))
       {
         LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : id not exist id #" + (object) id));
@@ -280,22 +280,22 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task is null #" + (object) id));
         return false;
       }
-      bool flag1 = true;
+      bool needDownload = true;
       try
       {
-        // If the existence check throws, flag1 stays true and the file is downloaded again.
-        flag1 = !File.Exists(importTaskDownload.Item.filename);
+        // If the existence check throws, needDownload stays true and the file is downloaded again.
+        needDownload = !File.Exists(importTaskDownload.Item.filename);
       }
       catch (Exception ex)
       {
         LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask needdownload : Exception #" + ex.Message));
       }
-      if (flag1)
+      if (needDownload)
       {
-        flag = importTaskDownload.StartDown(true);
-        mRunningcount += flag ? 1L : 0L;
-        importTaskDownload.Status = flag ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
-        if (flag)
+        started = importTaskDownload.StartDown(true);
+        mRunningcount += started ? 1L : 0L;
+        importTaskDownload.Status = started ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
+        if (started)
         {
           ImportProgress importProgress = new ImportProgress();
           importProgress.message = ResourcesMusic.Music_Import_Ready_Internet;
@@ -323,16 +323,16 @@ namespace DALMEVIA.PCSuit.Adapter.Music
           ImportBase.mToimportlist.Insert(0, id);
           if (ImportBase.mToimportlist.Count == 1)
           {
-            flag = importTaskDownload.StartTrans(true);
-            importTaskDownload.Status = flag ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
-            if (flag)
+            started = importTaskDownload.StartTrans(true);
+            importTaskDownload.Status = started ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
+            if (started)
             {
-              ImportProgress importProgress1 = new ImportProgress();
-              importProgress1.message = ResourcesMusic.Music_Import_Ready_Local;
-              importProgress1.speed = -1L;
-              importProgress1.percent = -1L;
-              importProgress1.caption = importTaskDownload.Item.caption;
-              this.TaskViewInternetProgress(id, importProgress1);
+              ImportProgress transferProgress = new ImportProgress();
+              transferProgress.message = ResourcesMusic.Music_Import_Ready_Local;
+              transferProgress.speed = -1L;
+              transferProgress.percent = -1L;
+              transferProgress.caption = importTaskDownload.Item.caption;
+              this.TaskViewInternetProgress(id, transferProgress);
             }
             else
             {
@@ -345,9 +345,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             importTaskDownload.Status = TaskStatus.READYTRANS;
         }
       }
-      if (!flag)
+      if (!started)
         LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start failed id #" + (object) id));
-      return flag;
+      return started;
     }
 
     /// <summary>
@@ -356,7 +356,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     /// </summary>
     protected bool StartNextDown()
     {
-      bool flag = false;
+      bool started = false;
       foreach (long mImportid in ImportBase.mImportidlist)
       {
         ImportTaskDownload importTaskDownload;
@@ -376,13 +376,13 @@ namespace DALMEVIA.PCSuit.Adapter.Music
           {
             if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue((object) importTaskDownload.Item.filename))
             {
-              int num = 0;
-              while (++num < 50)
+              int copyNumber = 0;
+              while (++copyNumber < 50)
               {
-                string str = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + (object) num + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
-                if (!this.mMapfilenames.ContainsValue((object) str))
+                string candidateName = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + (object) copyNumber + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
+                if (!this.mMapfilenames.ContainsValue((object) candidateName))
                 {
-                  importTaskDownload.Item.filename = str;
+                  importTaskDownload.Item.filename = candidateName;
                   break;
                 }
               }
@@ -395,10 +395,10 @@ namespace DALMEVIA.PCSuit.Adapter.Music
               {
                 if (!this.mMapfilenames.ContainsKey((object) mImportid))
                   this.mMapfilenames.Add((object) importTaskDownload.Item.id, (object) importTaskDownload.Item.filename);
-                flag = importTaskDownload.StartDown(true);
-                mRunningcount += flag ? 1L : 0L;
-                importTaskDownload.Status = flag ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
-                if (flag)
+                started = importTaskDownload.StartDown(true);
+                mRunningcount += started ? 1L : 0L;
+                importTaskDownload.Status = started ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
+                if (started)
                 {
                   ImportProgress importProgress = new ImportProgress();
                   importProgress.message = ResourcesMusic.Music_Import_Ready_Internet;
@@ -426,9 +426,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                   ImportBase.mToimportlist.Insert(0, mImportid);
                   if (ImportBase.mToimportlist.Count == 1)
                   {
-                    flag = importTaskDownload.StartTrans(true);
-                    importTaskDownload.Status = flag ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
-                    if (flag)
+                    started = importTaskDownload.StartTrans(true);
+                    importTaskDownload.Status = started ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
+                    if (started)
                     {
                       importProgress = new ImportProgress();
                       importProgress.message = ResourcesMusic.Music_Import_Ready_Local;
@@ -450,9 +450,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
           }
         }
       }
-      if (!flag)
+      if (!started)
         LogEx.WARN("[Music]", (object) "[music-import]StartNextDown warning : no task started");
-      return flag;
+      return started;
     }
 
     protected void DownProgressCallback(long id, ImportProgress p)
@@ -501,9 +501,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
           {
             if (ImportBase.mToimportlist.Count == 1)
             {
-              bool flag = importTask.StartTrans(true);
-              importTask.Status = flag ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
-              if (!flag)
+              bool started = importTask.StartTrans(true);
+              importTask.Status = started ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
+              if (!started)
               {
                 ImportBase.mToimportlist.Remove(id);
                 LogEx.WARN("[Music]", (object) ("[music-import]DownFinishedCallback warning : task start failed id #" + (object) id));
@@ -711,7 +711,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       try
       {
-        int num = 0;
+        int duplicateCount = 0;
         foreach (SongItem itemObject in JsonConvert.DeserializeObject<List<SongItem>>(args))
         {
           if (string.IsNullOrEmpty(itemObject.url))
@@ -722,7 +722,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
           {
             if (this.mMapsearchurls != null && itemObject.url != null && this.mMapsearchurls.ContainsValue((object) itemObject.url))
             {
-              ++num;
+              ++duplicateCount;
             }
             else
             {
@@ -768,8 +768,8 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       try
       {
-        string str = args;
-        if (string.IsNullOrEmpty(str))
+        string query = args;
+        if (string.IsNullOrEmpty(query))
         {
           LogEx.WARN("[Music]", (object) "[music-import]AddAndStartSearchMusic search key IsNullOrEmpty");
         }
@@ -779,7 +779,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             return;
           // JsonConvert.ToString quotes and escapes the query so it forms a valid JSON string
           // value.
-          this.mJscallback("music_portal_search_show", "{\"query\":" + JsonConvert.ToString(str) + "}");
+          this.mJscallback("music_portal_search_show", "{\"query\":" + JsonConvert.ToString(query) + "}");
         }
       }
       catch (Exception ex)
