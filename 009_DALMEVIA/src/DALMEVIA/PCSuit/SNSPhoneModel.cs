@@ -96,10 +96,10 @@ namespace DALMEVIA.PCSuit
                 else if ((this.mInsertUpdateMessageID != null) && this.mInsertUpdateMessageID.Contains(messageID))
                 {
                     this.mInsertUpdateMessageID.Remove(messageID);
-                    bool flag = this.HandleCallback(dt, type, null, this.updateDataCompleted, null);
+                    bool succeeded = this.HandleCallback(dt, type, null, this.updateDataCompleted, null);
                     // One event is raised for each successful reply, so a batch of N rows sends N
                     // completions, not one for the whole batch.
-                    if ((flag && (this.updateDataCompleted != null)))
+                    if ((succeeded && (this.updateDataCompleted != null)))
                     {
                         // A null statusString means success; the error paths put text into it.
                         this.updateDataCompleted(this, new SNSNormalEventArgs { statusString = null });
@@ -108,8 +108,8 @@ namespace DALMEVIA.PCSuit
                 else if ((this.mDeleteMessageID != null) && this.mDeleteMessageID.Contains(messageID))
                 {
                     this.mDeleteMessageID.Remove(messageID);
-                    bool flag2 = this.HandleCallback(dt, type, null, null, this.deleteDataCompleted);
-                    if ((flag2 && (this.deleteDataCompleted != null)))
+                    bool succeeded = this.HandleCallback(dt, type, null, null, this.deleteDataCompleted);
+                    if ((succeeded && (this.deleteDataCompleted != null)))
                     {
                         this.deleteDataCompleted(this, new SNSNormalEventArgs { statusString = null });
                     }
@@ -390,9 +390,9 @@ namespace DALMEVIA.PCSuit
                 {
                     this.mEssageIDMapDatatableType.Add(messageID, model.TableType);
                 }
-                int num2 = this.mDataProvider.SendData(sendBuf);
+                int sendResult = this.mDataProvider.SendData(sendBuf);
                 // A failed send takes back both entries so the pending count can still reach zero.
-                if (-1 == num2)
+                if (-1 == sendResult)
                 {
                     lock (this.mQueryMessageID)
                     {
@@ -406,7 +406,7 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        private void QuerySNSListThread(object obj)
+        private void QuerySNSListThread(object state)
         {
             try
             {
@@ -461,8 +461,8 @@ namespace DALMEVIA.PCSuit
                         {
                             updateMessageID.Add(messageID);
                         }
-                        int num2 = this.mDataProvider.SendData(buffer);
-                        if (-1 == num2)
+                        int sendResult = this.mDataProvider.SendData(buffer);
+                        if (-1 == sendResult)
                         {
                             lock (updateMessageID)
                             {
@@ -499,8 +499,8 @@ namespace DALMEVIA.PCSuit
                         {
                             updateMessageID.Add(messageID);
                         }
-                        int num2 = this.mDataProvider.SendData(buffer);
-                        if (-1 == num2)
+                        int sendResult = this.mDataProvider.SendData(buffer);
+                        if (-1 == sendResult)
                         {
                             lock (updateMessageID)
                             {
@@ -536,8 +536,8 @@ namespace DALMEVIA.PCSuit
                         {
                             updateMessageID.Add(messageID);
                         }
-                        int num2 = this.mDataProvider.SendData(buffer);
-                        if (-1 == num2)
+                        int sendResult = this.mDataProvider.SendData(buffer);
+                        if (-1 == sendResult)
                         {
                             lock (updateMessageID)
                             {
@@ -549,9 +549,9 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        private void InsertUpdateSNSListThread(object obj)
+        private void InsertUpdateSNSListThread(object state)
         {
-            PhoneSNS sns = (PhoneSNS)obj;
+            PhoneSNS sns = (PhoneSNS)state;
             try
             {
                 if (this.mDataProvider != null)
@@ -607,8 +607,8 @@ namespace DALMEVIA.PCSuit
                         {
                             deleteMessageID.Add(messageID);
                         }
-                        int num2 = this.mDataProvider.SendData(sendBuf);
-                        if (-1 == num2)
+                        int sendResult = this.mDataProvider.SendData(sendBuf);
+                        if (-1 == sendResult)
                         {
                             lock (deleteMessageID)
                             {
@@ -639,8 +639,8 @@ namespace DALMEVIA.PCSuit
                         {
                             deleteMessageID.Add(messageID);
                         }
-                        int num2 = this.mDataProvider.SendData(sendBuf);
-                        if (-1 == num2)
+                        int sendResult = this.mDataProvider.SendData(sendBuf);
+                        if (-1 == sendResult)
                         {
                             lock (deleteMessageID)
                             {
@@ -671,8 +671,8 @@ namespace DALMEVIA.PCSuit
                         {
                             deleteMessageID.Add(messageID);
                         }
-                        int num2 = this.mDataProvider.SendData(sendBuf);
-                        if (-1 == num2)
+                        int sendResult = this.mDataProvider.SendData(sendBuf);
+                        if (-1 == sendResult)
                         {
                             lock (deleteMessageID)
                             {
@@ -684,9 +684,9 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        private void DeleteSNSListThread(object obj)
+        private void DeleteSNSListThread(object state)
         {
-            PhoneSNS sns = (PhoneSNS)obj;
+            PhoneSNS sns = (PhoneSNS)state;
             try
             {
                 if (this.mDataProvider != null)
