@@ -180,8 +180,8 @@ namespace DALMEVIA.PCSuit
                 //查询photo
                 if (mPhonePersonPhoto != null && mPhonePersonPhoto.ContainsKey(prepareNumber))
                 {
-                    object obj = mPhonePersonPhoto[prepareNumber];
-                    if (obj != null)
+                    object photoEntry = mPhonePersonPhoto[prepareNumber];
+                    if (photoEntry != null)
                     {
                         // The value is the same object checked just above, read again by key.
                         string info = mPhonePersonPhoto[prepareNumber].ToString();
@@ -241,10 +241,10 @@ namespace DALMEVIA.PCSuit
                 string tempNumber = GetCompareString(number);
                 if (mPhonePersonNameTable != null && mPhonePersonNameTable.ContainsKey(tempNumber))
                 {
-                    object obj = mPhonePersonNameTable[tempNumber];
-                    if (obj != null)
+                    object nameEntry = mPhonePersonNameTable[tempNumber];
+                    if (nameEntry != null)
                     {
-                        result = obj.ToString();
+                        result = nameEntry.ToString();
                     }
                     else
                     {
@@ -269,10 +269,10 @@ namespace DALMEVIA.PCSuit
                 string tempNumber = GetCompareString(number);
                 if (mPhonePersonNickNameTable != null && mPhonePersonNickNameTable.ContainsKey(tempNumber))
                 {
-                    object obj = mPhonePersonNickNameTable[tempNumber];
-                    if (obj != null)
+                    object nickNameEntry = mPhonePersonNickNameTable[tempNumber];
+                    if (nickNameEntry != null)
                     {
-                        result = obj.ToString();
+                        result = nickNameEntry.ToString();
                     }
                     else
                     {
@@ -294,10 +294,10 @@ namespace DALMEVIA.PCSuit
                 string tempNumber =  GetCompareString(number);
                 if (mPhonePersonIdTable != null && mPhonePersonIdTable.ContainsKey(tempNumber))
                 {
-                    object obj = mPhonePersonIdTable[tempNumber];
-                    if (obj != null)
+                    object idEntry = mPhonePersonIdTable[tempNumber];
+                    if (idEntry != null)
                     {
-                        result = obj.ToString();
+                        result = idEntry.ToString();
                     }
                     else
                     {
