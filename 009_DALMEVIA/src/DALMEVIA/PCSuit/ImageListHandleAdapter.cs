@@ -286,7 +286,7 @@ namespace DALMEVIA.PCSuit
             QueryImageList(true);
         }
 
-        private void QueryImageListThread(object obj)
+        private void QueryImageListThread(object state)
         {
             try
             {
@@ -385,8 +385,8 @@ namespace DALMEVIA.PCSuit
             DataTable dt = null;
             try
             {
-                int messageID, flag;
-                TypeConvert.ByteToData(data, out messageID, out flag, out dt);
+                int messageID, headerType;
+                TypeConvert.ByteToData(data, out messageID, out headerType, out dt);
                 
                 bool bQuery = false;
                 bool bEdit = false;
@@ -394,7 +394,7 @@ namespace DALMEVIA.PCSuit
                 bool bSetWallpaper = false;
 
                 #region 判断类型
-                // A null table or a -1 flag is reported through the list that holds the id and
+                // A null table or a -1 headerType is reported through the list that holds the id and
                 // the event of that kind of request.
                 if (dt == null)
                 {
@@ -402,7 +402,7 @@ namespace DALMEVIA.PCSuit
                     CoreUtils.Common.LogEx.WARN("[Image]", "Trace from Model: Null Table Exception: " + errorMessage);
                     ErrorListCallBack(messageID, errorMessage);
                 }
-                else if (flag == -1)
+                else if (headerType == (int)DataTableHeaderType.Type.Exception)
                 {
                     errorMessage = messageID + ": " + Properties.Resources.Unsuccess_Operation + " \n";
 
@@ -889,11 +889,11 @@ namespace DALMEVIA.PCSuit
             ThreadPool.QueueUserWorkItem(new WaitCallback(DeleteImageListThread), idList);
         }
 
-        private void EditImageListThread(object obj)
+        private void EditImageListThread(object state)
         {
             try
             {
-                List<PhoneImage> imageItems = (List<PhoneImage>)obj;
+                List<PhoneImage> imageItems = (List<PhoneImage>)state;
 
                 if (imageItems != null)
                 {
@@ -991,11 +991,11 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        private void DeleteImageListThread(object obj)
+        private void DeleteImageListThread(object state)
         {
             try
             {
-                List<PhoneImage> imageItems = (List<PhoneImage>)obj;
+                List<PhoneImage> imageItems = (List<PhoneImage>)state;
                 if (imageItems != null)
                 {
                     DeviceConnectionStatus devStatus = this.phoneSys.GetConnectedStatus();
