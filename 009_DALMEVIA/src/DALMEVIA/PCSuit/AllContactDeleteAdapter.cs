@@ -558,30 +558,30 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// Remove the message id from the pending list and call back once no message is pending
         /// </summary>
-        /// <param name="d">Pending message ids</param>
-        private void CallBackDelegate(ref List<int> d, Int32 messageID, String errorMessage, BasicCallback delegateFunc)
+        /// <param name="pendingMessageIds">Pending message ids</param>
+        private void CallBackDelegate(ref List<int> pendingMessageIds, Int32 messageID, String errorMessage, BasicCallback delegateFunc)
         {
-            bool flag = false;
+            bool allReplied = false;
             // A null list means no delete of this kind has started, so there is nothing to clear.
-            if (d == null)
+            if (pendingMessageIds == null)
             {
                 return;
             }
-            lock (d)
+            lock (pendingMessageIds)
             {
-                if (d != null)
+                if (pendingMessageIds != null)
                 {
-                    if (d.Contains(messageID))
+                    if (pendingMessageIds.Contains(messageID))
                     {
-                        d.Remove(messageID);
-                        if (d.Count == 0)
+                        pendingMessageIds.Remove(messageID);
+                        if (pendingMessageIds.Count == 0)
                         {
-                            flag = true;
+                            allReplied = true;
                         }
                     }
                 }
             }
-            if (flag == true)
+            if (allReplied == true)
             {
                 if (delegateFunc != null)
                 {

@@ -262,11 +262,11 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             if (mJscallback != null)
             {
-                ConvertStatus obj = new ConvertStatus();
-                obj.errcode = errcode;
-                obj.filename = filename;
-                obj.duration = duration;
-                string jsonString = JsonConvert.SerializeObject(obj);
+                ConvertStatus status = new ConvertStatus();
+                status.errcode = errcode;
+                status.filename = filename;
+                status.duration = duration;
+                string jsonString = JsonConvert.SerializeObject(status);
                 mJscallback("music_play_song", jsonString);
             }
         }
@@ -312,11 +312,11 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
             if (mJscallback != null)
             {
-                ConvertStatus obj = new ConvertStatus();
-                obj.errcode = errcode;
-                obj.filename = filename;
-                obj.duration = duration;
-                string jsonString = JsonConvert.SerializeObject(obj);
+                ConvertStatus status = new ConvertStatus();
+                status.errcode = errcode;
+                status.filename = filename;
+                status.duration = duration;
+                string jsonString = JsonConvert.SerializeObject(status);
                 mJscallback("music_play_localsong", jsonString);
             }
 
