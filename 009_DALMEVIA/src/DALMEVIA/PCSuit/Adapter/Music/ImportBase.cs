@@ -133,8 +133,8 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         internal void ImportSelectDelete(string cmd, string args)
         {
-            SongItem obj = JsonConvert.DeserializeObject<SongItem>(args);
-            long id = obj.id;
+            SongItem song = JsonConvert.DeserializeObject<SongItem>(args);
+            long id = song.id;
             ImportSelectDeleteOne(id);
         }
 
@@ -145,9 +145,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         internal void ImportSelectStart(string cmd, string args)
         {
-            SongImportRequest obj = JsonConvert.DeserializeObject<SongImportRequest>(args);
-            bool kuwo = obj.kuwo;
-            string listname = obj.listname;
+            SongImportRequest request = JsonConvert.DeserializeObject<SongImportRequest>(args);
+            bool kuwo = request.kuwo;
+            string listname = request.listname;
             ImportSelectStartAll(kuwo, listname);
         }
 
@@ -158,8 +158,8 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         internal void TaskViewRetry(string cmd, string args)
         {
-            SongItem obj = JsonConvert.DeserializeObject<SongItem>(args);
-            long id = obj.id;
+            SongItem song = JsonConvert.DeserializeObject<SongItem>(args);
+            long id = song.id;
             ImportStartOne(id);
         }
 
