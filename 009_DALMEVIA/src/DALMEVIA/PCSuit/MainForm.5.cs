@@ -386,7 +386,7 @@ namespace DALMEVIA.PCSuit
         /// Runs on a thread-pool thread. Every outcome, including an exception, reaches
         /// OnApkUpdateCompleted, so the UI always hears back.
         /// </summary>
-		private void UpdateApkWorker(object obj)
+		private void UpdateApkWorker(object state)
         {  
             TransferResultEventArgs info = new TransferResultEventArgs();
             
@@ -559,7 +559,7 @@ namespace DALMEVIA.PCSuit
 	        UserActionLog.GetInstance().AddLog(new LogDataItem(buttonClickModel.GetClassName(), JsonConvert.SerializeObject(buttonClickModel)), true);
 		}
 		
-		private void LogAppStarted(object obj)
+		private void LogAppStarted(object state)
 		{
 			AppStartedLog appStartedLog = new AppStartedLog();
 			appStartedLog.args = Launcher.AppBootstrap.Arguments;

@@ -496,7 +496,7 @@ namespace DALMEVIA.PCSuit
 			return null;
 		}
 
-		private void QueryVideoListThread(object obj)
+		private void QueryVideoListThread(object state)
 		{
 			try {
 				DeviceConnectionStatus connectedStatus = phoneSys.GetConnectedStatus();
@@ -642,10 +642,10 @@ namespace DALMEVIA.PCSuit
 			}
 		}
 
-		private void EditVideoListThread(object obj)
+		private void EditVideoListThread(object state)
 		{
 			try {
-				List<Video> videoList = (List<Video>)obj;
+				List<Video> videoList = (List<Video>)state;
 				if (videoList != null) {
 					DeviceConnectionStatus connectedStatus = phoneSys.GetConnectedStatus();
 					if (connectedStatus == DeviceConnectionStatus.ANDROID_PHONE && mDataProvider != null) {
@@ -731,10 +731,10 @@ namespace DALMEVIA.PCSuit
 			}
 		}
 
-		private void DeleteVideoListThread(object obj)
+		private void DeleteVideoListThread(object state)
 		{
 			try {
-				List<Video> videoList = (List<Video>)obj;
+				List<Video> videoList = (List<Video>)state;
 				if (videoList != null) {
 					DeviceConnectionStatus connectedStatus = phoneSys.GetConnectedStatus();
 					if (connectedStatus == DeviceConnectionStatus.ANDROID_PHONE && mDataProvider != null) {

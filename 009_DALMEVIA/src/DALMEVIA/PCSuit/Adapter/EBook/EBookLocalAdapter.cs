@@ -473,10 +473,10 @@ namespace DALMEVIA.PCSuit.Adapter.EBook
 
         #region Private Method
 
-        private void EditThread(object obj)
+        private void EditThread(object state)
         {
             DeviceConnectionStatus status = CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
-            EditEBookData value = (EditEBookData)obj;
+            EditEBookData value = (EditEBookData)state;
             if (value != null)
             {
                 EBook item = CacheEBookSyn.GetInstance().GetEBookItem(value.id);
@@ -555,9 +555,9 @@ namespace DALMEVIA.PCSuit.Adapter.EBook
             }
         }
 
-        private void DeleteThread(object obj)
+        private void DeleteThread(object state)
         {
-            string[] value = (string[])obj;
+            string[] value = (string[])state;
             if (value != null)
             {
                 DeviceConnectionStatus status =
@@ -670,7 +670,7 @@ namespace DALMEVIA.PCSuit.Adapter.EBook
         /// Serves from the cache when it is filled. Otherwise it starts a scan unless one is
         /// already running, and in that case the caller gets no event from this call.
         /// </summary>
-        private void QueryHandle(object obj)
+        private void QueryHandle(object state)
         {
             List<EBook> eBooks = CacheEBookSyn.GetInstance().GetEBooks();
             if (eBooks != null && QueryDataCompleted != null)
@@ -689,12 +689,12 @@ namespace DALMEVIA.PCSuit.Adapter.EBook
                 {
                     CacheEBookSyn.GetInstance().SetCacheStatus(
                                 CacheWatcher.CacheStatus.Querying);
-                    QueryThread(obj);
+                    QueryThread(state);
                 }
             }
         }
 
-        private void QueryThread(object obj)
+        private void QueryThread(object state)
         {
             try
             {
