@@ -243,14 +243,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         /// </summary>
         /// <param name="cmd"></param>
         /// <param name="errcode"></param>
-        /// <param name="obj"></param>
-        private void KuwoParamsCallback(string cmd, int errcode, string obj)
+        /// <param name="json"></param>
+        private void KuwoParamsCallback(string cmd, int errcode, string json)
         {
             // Any failure (bad JSON, a null result, a download or push error) only logs a warning;
             // the import carries on without lyric or artwork.
             try
             {
-                var result = JsonConvert.DeserializeObject<TrackDetails>(obj);
+                var result = JsonConvert.DeserializeObject<TrackDetails>(json);
                 if (string.IsNullOrEmpty(result.localfile))
                 {
                     LogEx.WARN("[Music]", "[music-import]" + "KuwoParamsCallback localfile is empty");

@@ -312,11 +312,11 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 InsertLrcPicCallback(null, 0, null);
         }
 
-        private void KuwoParamsCallback(String cmd, Int32 errcode, String obj)
+        private void KuwoParamsCallback(String cmd, Int32 errcode, String json)
         {
             try
             {
-                TrackDetails jsobj = JsonConvert.DeserializeObject<TrackDetails>(obj);
+                TrackDetails jsobj = JsonConvert.DeserializeObject<TrackDetails>(json);
                 
                 #region kuwo req for local pic/lrc
                 // Handles replies to ShowLrcPic, but only when the phone's reply names both a
@@ -466,11 +466,11 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             mMusicdata.ExecuteJsonCmd("music_init_lrcpic", "{}", InitLrcPicCallback);
         }
 
-        void InitLrcPicCallback(String cmd, Int32 e, String obj)
+        void InitLrcPicCallback(String cmd, Int32 e, String json)
         {
             if (mMusiccallback != null)
             {
-                mMusiccallback(cmd, e, obj);
+                mMusiccallback(cmd, e, json);
             }
         }
 
