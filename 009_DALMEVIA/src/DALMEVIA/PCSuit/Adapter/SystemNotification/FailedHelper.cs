@@ -38,39 +38,39 @@ namespace DALMEVIA.PCSuit.Adapter.SystemNotification
             thread.Start(ip);
         }
 
-        private void DoWriteFailed(object obj)
+        private void DoWriteFailed(object address)
         {
             // A null address writes no log at all. An address that does not parse is logged with
             // OTHER for both reasons.
-            if (obj == null)
+            if (address == null)
             {
                 return;
             }
 
             IPAddress ip;
 
-            if(IPAddress.TryParse(obj.ToString(),out ip))
+            if(IPAddress.TryParse(address.ToString(),out ip))
             {
                 //获取地址失败的原因
-                FailReason reason1;
+                FailReason subnetReason;
 
                 if (IsInSameSubnet(ip))
                 {
-                    reason1 = FailReason.NOT_IN_SUBNET;
+                    subnetReason = FailReason.NOT_IN_SUBNET;
                 }
                 else
                 {
-                    reason1 = FailReason.IN_SUBNET;
+                    subnetReason = FailReason.IN_SUBNET;
                 }
 
                 //检测网络是否可以联通
-                FailReason reason2 = CheckNetwork(ip);
+                FailReason networkReason = CheckNetwork(ip);
 
                 //写入本地log日志
-                WriteFailedLogToLocalFile(reason1, reason2);
+                WriteFailedLogToLocalFile(subnetReason, networkReason);
 
                 //写入云端日志
-                WriteFailedLogToLocalServer(reason1, reason2, mType);
+                WriteFailedLogToLocalServer(subnetReason, networkReason, mType);
 
             }
             else
@@ -144,7 +144,7 @@ namespace DALMEVIA.PCSuit.Adapter.SystemNotification
                             if (address.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork && address.Address != null && address.IPv4Mask != null)
                             {
                                 int length = address.Address.GetAddressBytes().Length;
-                                int length2 = address.IPv4Mask.GetAddressBytes().Length;
+                                int maskLength = address.IPv4Mask.GetAddressBytes().Length;
                                 int lengthSrc = ip.GetAddressBytes().Length;
 
                                 byte[] AddressBytes = address.Address.GetAddressBytes();
@@ -152,7 +152,7 @@ namespace DALMEVIA.PCSuit.Adapter.SystemNotification
                                 byte[] MaskBytes = address.IPv4Mask.GetAddressBytes();
                                 // The byte lengths must match, so an IPv6 target never matches an
                                 // IPv4 address.
-                                if (length == length2 && length == lengthSrc)
+                                if (length == maskLength && length == lengthSrc)
                                 {
                                     bool same = true;
                                     for (int index = 0; index < length; index++)
