@@ -498,17 +498,17 @@ namespace DALMEVIA.PCSuit
         return;
       }
 
-      bool b = false;
+      bool sendNeeded = false;
       lock (mLogData)
       {
         mLogData.logPair.Add(content);
         if (mLogData.logPair.Count > OPERATIONCOUNT)
         {
-          b = true;
+          sendNeeded = true;
         }
       }
 
-      if (b)
+      if (sendNeeded)
       {
         new Thread(new ThreadStart(SendDataToServerThread)) { IsBackground = true }.Start();
       }

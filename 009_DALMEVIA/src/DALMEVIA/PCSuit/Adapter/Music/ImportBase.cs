@@ -692,14 +692,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 }
             }
 
-            bool b1 = StartNextTrans(id);
+            bool nextTransStarted = StartNextTrans(id);
 
             // 所有导入都完成
             bool bFinish = false;
             // Everything is finished when no further transfer started and downloads are done, or
             // when a subclass reports local transfers finished. The importer then goes idle and
             // the success count is reset.
-            if ((!b1 && DownloadFinished()) || LocalTransFinished())
+            if ((!nextTransStarted && DownloadFinished()) || LocalTransFinished())
             {
                 LogEx.WARN("[Music]", "[music-import]FinishedCallback trace : all task finish");
                 mImportstatus = ImportStatus.FREE;
