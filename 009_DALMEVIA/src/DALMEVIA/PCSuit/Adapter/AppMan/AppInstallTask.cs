@@ -97,12 +97,12 @@ namespace DALMEVIA.PCSuit.Adapter.AppMan
                 try
                 {
                     IDeviceMgr deviceMgr = ConnectionMgr.GetInstance().GetDeviceMgr();
-                    string str = deviceMgr.Execute(GETAPPINSTALLEDLOCATION);
-                    if (str != null && str.StartsWith("1"))
+                    string locationReply = deviceMgr.Execute(GETAPPINSTALLEDLOCATION);
+                    if (locationReply != null && locationReply.StartsWith("1"))
                     {
                         mDefaultStartupLocation = "1";
                     }
-                    else if (str != null && str.StartsWith("2"))
+                    else if (locationReply != null && locationReply.StartsWith("2"))
                     {
                         mDefaultStartupLocation = "2";
                     }
@@ -291,11 +291,11 @@ namespace DALMEVIA.PCSuit.Adapter.AppMan
         /// Progress is estimated, not measured: about 1,200,000 bytes per 300 ms step until 80%,
         /// then slower steps, capped at 99.
         /// </summary>
-        private void CalculateProgress(object obj)
+        private void CalculateProgress(object state)
         {
             try
             {
-                string[] infoArray = (string[])obj;
+                string[] infoArray = (string[])state;
                 long totalByteSize = TypeConvert.GetBytesSizefromSizeString(infoArray[1]);
 
                 if (totalByteSize != 0)

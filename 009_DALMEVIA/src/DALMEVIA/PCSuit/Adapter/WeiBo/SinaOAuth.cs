@@ -50,18 +50,18 @@ namespace DALMEVIA.PCSuit.Adapter.WeiBo
 
         internal static string Login(string username, string password, bool remember)
         {
-            string str = LoginWeiBo(username, password);
-            if (!string.IsNullOrEmpty(str))
+            string loginResult = LoginWeiBo(username, password);
+            if (!string.IsNullOrEmpty(loginResult))
             {
                 mUsername = username;
                 mPassword = password;
-                mLoginRet = str;
+                mLoginRet = loginResult;
                 if (remember)
                 {
                     SaveUserInfo();
                 }
             }
-            return str;
+            return loginResult;
         }
 
         internal static void Logout()
