@@ -668,21 +668,21 @@ namespace DALMEVIA.PCSuit
             }
 
              
-            int i2;
-            String key2;
-            for (i2 = 0; i2 < cloud.AccInfo.Length; i2++)
+            int cloudIndex;
+            String mergeKey;
+            for (cloudIndex = 0; cloudIndex < cloud.AccInfo.Length; cloudIndex++)
             {
-                key2 = cloud.AccInfo[i2].type + "_" + cloud.AccInfo[i2].login;
-                if (cloud_accounts.ContainsKey(key2))
+                mergeKey = cloud.AccInfo[cloudIndex].type + "_" + cloud.AccInfo[cloudIndex].login;
+                if (cloud_accounts.ContainsKey(mergeKey))
                 {
-                    cloud_accounts.Remove(key2);
+                    cloud_accounts.Remove(mergeKey);
                 }
-                cloud_accounts.Add(key2, cloud.AccInfo[i2]);
+                cloud_accounts.Add(mergeKey, cloud.AccInfo[cloudIndex]);
             }
             for (i = 0; i < phone.accounts.Count; i++)
             {
-                key2 = phone.accounts[i].sns_type + "_" + phone.accounts[i].sns_username;
-                if (!cloud_accounts.ContainsKey(key2))
+                mergeKey = phone.accounts[i].sns_type + "_" + phone.accounts[i].sns_username;
+                if (!cloud_accounts.ContainsKey(mergeKey))
                 {
                     toDelete.accounts.Add(phone.accounts[i]);
                 }
@@ -691,21 +691,21 @@ namespace DALMEVIA.PCSuit
             // is left referring to a deleted friend.
             for (i = 0; i < phone.friends.Count; i++)
             {
-                key2 = phone.friends[i].sns_type + "_" + phone.friends[i].friend_id;
-                if (!cloud_friends_merged.ContainsKey(key2))
+                mergeKey = phone.friends[i].sns_type + "_" + phone.friends[i].friend_id;
+                if (!cloud_friends_merged.ContainsKey(mergeKey))
                 {
                     toDelete.friends.Add(phone.friends[i]);
-                    if (phone_bindings.ContainsKey(key2))
+                    if (phone_bindings.ContainsKey(mergeKey))
                     {
-                        toDelete.relation.Add(phone_bindings[key2]);
+                        toDelete.relation.Add(phone_bindings[mergeKey]);
                     }
                 }
             }
 
             for (i = 0; i < cloud.AccInfo.Length; i++)
             {
-                key2 = cloud.AccInfo[i].type + "_" + cloud.AccInfo[i].login;
-                if (!phone_accounts.ContainsKey(key2))
+                mergeKey = cloud.AccInfo[i].type + "_" + cloud.AccInfo[i].login;
+                if (!phone_accounts.ContainsKey(mergeKey))
                 {
                     SNS_Accounts snsacc = new SNS_Accounts();
                     snsacc.sns_username = cloud.AccInfo[i].login;
@@ -837,20 +837,20 @@ namespace DALMEVIA.PCSuit
                 using (Stream stream = httpWebResponse.GetResponseStream())
                 {
 
-                    byte[] b = new byte[httpWebResponse.ContentLength];
+                    byte[] buffer = new byte[httpWebResponse.ContentLength];
                     int read = 0;
                     // Reading stops early if the stream ends before the declared length. In that
                     // case the unread tail stays zero in the encoded result.
-                    while (read < b.Length)
+                    while (read < buffer.Length)
                     {
-                        int n = stream.Read(b, read, b.Length - read);
+                        int n = stream.Read(buffer, read, buffer.Length - read);
                         if (n <= 0)
                         {
                             break;
                         }
                         read += n;
                     }
-                    return Convert.ToBase64String(b);
+                    return Convert.ToBase64String(buffer);
                 }
             }
         }
