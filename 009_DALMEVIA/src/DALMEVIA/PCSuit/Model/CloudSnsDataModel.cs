@@ -289,8 +289,8 @@ namespace DALMEVIA.PCSuit.Model
         public void UploadContacts(ContactsInfo Contacts, SnsOperDoneCallback callback)
         {
             UploadContactsDoneCB = callback;
-            String str = JsonConvert.SerializeObject((object)Contacts);
-            CloudApi.DoCallApi("sns.UploadContacts", true, str, UploadContactsCallback);
+            String json = JsonConvert.SerializeObject(Contacts);
+            CloudApi.DoCallApi("sns.UploadContacts", true, json, UploadContactsCallback);
         }
 
         private void UploadContactsCallback(CloudReturnData crd)
@@ -308,8 +308,8 @@ namespace DALMEVIA.PCSuit.Model
         public void UploadBindings(Bindings4CInfo Bindings, SnsOperDoneCallback callback)
         {
             UploadBindingsDoneCB = callback;
-            String str = JsonConvert.SerializeObject((object)Bindings);
-            CloudApi.DoCallApi("sns.UploadBindings", true, str, UploadBindingsCallback);
+            String json = JsonConvert.SerializeObject(Bindings);
+            CloudApi.DoCallApi("sns.UploadBindings", true, json, UploadBindingsCallback);
         }
 
         private void UploadBindingsCallback(CloudReturnData crd)
