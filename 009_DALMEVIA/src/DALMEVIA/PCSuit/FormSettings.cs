@@ -644,11 +644,11 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// 设置自定义分辨率输入框是否可用
         /// </summary>
-        /// <param name="b"></param>
-        private void EnableCustomResolution(bool b)
+        /// <param name="enabled"></param>
+        private void EnableCustomResolution(bool enabled)
         {
-            this.textBoxWidth.Enabled = b;
-            this.textBoxHeight.Enabled = b;
+            this.textBoxWidth.Enabled = enabled;
+            this.textBoxHeight.Enabled = enabled;
         }
 
         /// <summary>

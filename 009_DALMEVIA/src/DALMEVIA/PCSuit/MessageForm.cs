@@ -449,8 +449,8 @@ namespace DALMEVIA.PCSuit
             {
                 try
                 {
-                    Bitmap b = new Bitmap(d.photo);
-                    this.pbAvatar.Image = b;
+                    Bitmap avatar = new Bitmap(d.photo);
+                    this.pbAvatar.Image = avatar;
                 }
                 catch (Exception)
                 {

@@ -61,13 +61,13 @@ namespace DALMEVIA.PCSuit
                 this.mDestAccount = current;
                 if (dest.Count > 0)
                 {
-                    foreach (string str in dest)
+                    foreach (string account in dest)
                     {
                         // Null entries are skipped, and "sim" is dropped whatever its case, so the
                         // SIM is never offered as a target.
-                        if ((str != null) && (str.ToLower() != "sim"))
+                        if ((account != null) && (account.ToLower() != "sim"))
                         {
-                            this.destAccount.Items.Add(str);
+                            this.destAccount.Items.Add(account);
                         }
                     }
                     this.destAccount.SelectedIndex = 0;

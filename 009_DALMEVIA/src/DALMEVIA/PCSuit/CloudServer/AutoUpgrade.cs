@@ -76,7 +76,7 @@ namespace DALMEVIA.PCSuit.CloudServer
             ThreadPool.QueueUserWorkItem(GetVersionFromServer,callback);
         }
 
-        private void GetVersionFromServer(Object obj)
+        private void GetVersionFromServer(Object state)
         {
             try
             {
@@ -127,9 +127,9 @@ namespace DALMEVIA.PCSuit.CloudServer
             ThreadPool.QueueUserWorkItem(StartUpdateThread, downloadEvent);
         }
 
-        private void StartUpdateThread(Object obj)
+        private void StartUpdateThread(Object state)
         {
-            EventHandler downloadEvent = (EventHandler)obj;
+            EventHandler downloadEvent = (EventHandler)state;
             try
             {
                 if (!String.IsNullOrEmpty(mDownloadUrl))

@@ -33,7 +33,7 @@ namespace DALMEVIA.PCSuit.Components
             path.AddArc(0, this.pbDelete.Width / 2 - 1, (int) (this.pbDelete.Width / 2), (int) (this.pbDelete.Height / 2), 90f, 90f);
             path.AddLine(0, this.pbDelete.Height / 2, 0, 0);
             this.pbDelete.Region = new Region(path);
-            this.pbDelete.Click += delegate (object obj, EventArgs arg) {
+            this.pbDelete.Click += delegate (object sender, EventArgs arg) {
                 // The event is raised with this control as sender, not the inner PictureBox.
                 if (OnDelete != null)
                 {
