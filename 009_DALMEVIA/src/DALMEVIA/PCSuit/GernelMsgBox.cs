@@ -282,9 +282,9 @@ namespace DALMEVIA.PCSuit
             if (this.drag)
             {
                 Point location = new Point(e.X, e.Y);
-                Point point2 = base.PointToScreen(location);
-                Point point3 = new Point(point2.X - this.start_point.X, point2.Y - this.start_point.Y);
-                base.Location = point3;
+                Point screenLocation = base.PointToScreen(location);
+                Point newLocation = new Point(screenLocation.X - this.start_point.X, screenLocation.Y - this.start_point.Y);
+                base.Location = newLocation;
             }
         }
 

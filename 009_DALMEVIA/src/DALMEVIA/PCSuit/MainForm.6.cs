@@ -678,9 +678,9 @@ namespace DALMEVIA.PCSuit
         private void ShowConnectPhoneTipsIfNeeded()
         {
             Point position = Cursor.Position;
-            Point point = this.pnlToolBar.PointToScreen(this.buttonWelcome.Location);
-            Point point2 = this.pnlToolBar.PointToScreen(this.buttonApp.Location);
-            Point point3 = this.pnlToolBar.PointToScreen(this.buttonPhoto.Location);
+            Point welcomeLocation = this.pnlToolBar.PointToScreen(this.buttonWelcome.Location);
+            Point appLocation = this.pnlToolBar.PointToScreen(this.buttonApp.Location);
+            Point photoLocation = this.pnlToolBar.PointToScreen(this.buttonPhoto.Location);
 
             // Once contacts or SMS is enabled, a phone is taken as connected, and any tip on
             // screen is cleared.
@@ -692,7 +692,7 @@ namespace DALMEVIA.PCSuit
             }
             // The tip shows only when the cursor is over the span from the welcome button to the
             // app button, or over the photo button, within the welcome button's height.
-            if (!(((position.X > point.X && position.X < point2.X) || (position.X > point3.X && position.X < point3.X + this.buttonPhoto.Width)) && position.Y > point.Y && position.Y < point.Y + this.buttonWelcome.Height))
+            if (!(((position.X > welcomeLocation.X && position.X < appLocation.X) || (position.X > photoLocation.X && position.X < photoLocation.X + this.buttonPhoto.Width)) && position.Y > welcomeLocation.Y && position.Y < welcomeLocation.Y + this.buttonWelcome.Height))
             {
                 this.mIsShowingConnectPhoneTips = false;
                 return;
@@ -707,7 +707,7 @@ namespace DALMEVIA.PCSuit
 
             // The tip is placed at the cursor, relative to the welcome button, and stays for 1000
             // ms.
-            taskStatusTips.Show(ResourcesMainform.Tips_Connect_Phone, this.pnlToolBar, (position.X - point.X), (position.Y - point.Y), 1000);
+            taskStatusTips.Show(ResourcesMainform.Tips_Connect_Phone, this.pnlToolBar, (position.X - welcomeLocation.X), (position.Y - welcomeLocation.Y), 1000);
         }
 
         #endregion

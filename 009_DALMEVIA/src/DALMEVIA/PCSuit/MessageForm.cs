@@ -676,10 +676,10 @@ namespace DALMEVIA.PCSuit
         {
             if (drag)
             {
-                Point p = new Point(e.X, e.Y);
-                Point p1 = this.PointToScreen(p);
-                Point p2 = new Point(p1.X - start_point.X, p1.Y - start_point.Y);
-                Location = p2;
+                Point cursorPoint = new Point(e.X, e.Y);
+                Point screenPoint = this.PointToScreen(cursorPoint);
+                Point newLocation = new Point(screenPoint.X - start_point.X, screenPoint.Y - start_point.Y);
+                Location = newLocation;
 
             }
         }

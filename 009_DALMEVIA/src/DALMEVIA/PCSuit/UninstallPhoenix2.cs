@@ -29,13 +29,13 @@ namespace DALMEVIA.PCSuit
         {
             if (drag)
             {
-                Point p2 = new Point(e.X, e.Y);
-                Point p3 = this.PointToScreen(p2);
+                Point cursorPoint = new Point(e.X, e.Y);
+                Point screenPoint = this.PointToScreen(cursorPoint);
                 // The new location is the cursor's screen point minus the grab offset. For
                 // example, a grab at (20, 10) with the cursor at screen (520, 310) moves the form
                 // to (500, 300).
-                Point p4 = new Point(p3.X - this.start_point.X, p3.Y - this.start_point.Y);
-                this.Location = p4;
+                Point newLocation = new Point(screenPoint.X - this.start_point.X, screenPoint.Y - this.start_point.Y);
+                this.Location = newLocation;
             }
         }
 
