@@ -182,19 +182,19 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       List<long> ids;
       lock (ImportBase.mImporttasklist)
         ids = new List<long>((IEnumerable<long>) ImportBase.mImportidlist);
-      foreach (long mImportid in ids)
+      foreach (long taskId in ids)
       {
         ImportTaskDownload importTaskDownload;
         lock (ImportBase.mImporttasklist)
         {
-          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) mImportid];
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) taskId];
           if (importTask != null && importTask.Type != TaskType.INTERNET)
             continue;
           importTaskDownload = (ImportTaskDownload) importTask;
         }
         if (importTaskDownload == null)
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]StartFirstTask warning : task is null id #" + (object) mImportid));
+          LogEx.WARN("[Music]", (object) ("[music-import]StartFirstTask warning : task is null id #" + (object) taskId));
         }
         else
         {
@@ -219,7 +219,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             }
             // The id is recorded with its final filename so later tasks see it as taken; an id
             // already present keeps its first recorded name.
-            if (this.mMapfilenames != null && !this.mMapfilenames.ContainsKey((object) mImportid))
+            if (this.mMapfilenames != null && !this.mMapfilenames.ContainsKey((object) taskId))
               this.mMapfilenames.Add((object) importTaskDownload.Item.id, (object) importTaskDownload.Item.filename);
             int started = importTaskDownload.StartDown(true) ? 1 : 0;
             // mRunningcount rises only when StartDown returns true, so a failed start never takes
@@ -232,12 +232,12 @@ namespace DALMEVIA.PCSuit.Adapter.Music
               importProgress.message = ResourcesMusic.Music_Import_Ready_Internet;
               importProgress.percent = -1L;
               importProgress.speed = -1L;
-              this.TaskViewInternetProgress(mImportid, importProgress);
+              this.TaskViewInternetProgress(taskId, importProgress);
             }
             else
             {
-              LogEx.WARN("[Music]", (object) ("[music-import]StartFirstTask warning : task start failed id #" + (object) mImportid));
-              this.TaskViewInternetFinishTask(mImportid, 1L, ResourcesMusic.Music_Import_Error_Internet);
+              LogEx.WARN("[Music]", (object) ("[music-import]StartFirstTask warning : task start failed id #" + (object) taskId));
+              this.TaskViewInternetFinishTask(taskId, 1L, ResourcesMusic.Music_Import_Error_Internet);
             }
             if (!anyStarted && started != 0)
               anyStarted = true;
@@ -357,18 +357,18 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     protected bool StartNextDown()
     {
       bool started = false;
-      foreach (long mImportid in ImportBase.mImportidlist)
+      foreach (long taskId in ImportBase.mImportidlist)
       {
         ImportTaskDownload importTaskDownload;
         lock (ImportBase.mImporttasklist)
         {
-          if (((ImportTask) ImportBase.mImporttasklist[(object) mImportid]).Type != TaskType.INTERNET)
+          if (((ImportTask) ImportBase.mImporttasklist[(object) taskId]).Type != TaskType.INTERNET)
             continue;
-          importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[(object) mImportid];
+          importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[(object) taskId];
         }
         if (importTaskDownload == null)
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]StartNextDown warning : task is null #" + (object) mImportid));
+          LogEx.WARN("[Music]", (object) ("[music-import]StartNextDown warning : task is null #" + (object) taskId));
         }
         else
         {
@@ -391,9 +391,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             {
               // A task whose file already exists on disk and is already mapped skips the download
               // and goes straight to the transfer queue.
-              if (!this.mMapfilenames.ContainsKey((object) mImportid) || !File.Exists(importTaskDownload.Item.filename))
+              if (!this.mMapfilenames.ContainsKey((object) taskId) || !File.Exists(importTaskDownload.Item.filename))
               {
-                if (!this.mMapfilenames.ContainsKey((object) mImportid))
+                if (!this.mMapfilenames.ContainsKey((object) taskId))
                   this.mMapfilenames.Add((object) importTaskDownload.Item.id, (object) importTaskDownload.Item.filename);
                 started = importTaskDownload.StartDown(true);
                 mRunningcount += started ? 1L : 0L;
@@ -404,13 +404,13 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                   importProgress.message = ResourcesMusic.Music_Import_Ready_Internet;
                   importProgress.percent = -1L;
                   importProgress.speed = -1L;
-                  this.TaskViewInternetProgress(mImportid, importProgress);
+                  this.TaskViewInternetProgress(taskId, importProgress);
                   // Only one new download is started per call, matching the single slot freed by
                   // the finished or deleted task.
                   break;
                 }
-                LogEx.WARN("[Music]", (object) ("[music-import]StartOneTask warning : task start failed id #" + (object) mImportid));
-                this.TaskViewInternetFinishTask(mImportid, 1L, ResourcesMusic.Music_Import_Error_Internet);
+                LogEx.WARN("[Music]", (object) ("[music-import]StartOneTask warning : task start failed id #" + (object) taskId));
+                this.TaskViewInternetFinishTask(taskId, 1L, ResourcesMusic.Music_Import_Error_Internet);
               }
               else
               {
@@ -418,12 +418,12 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 importProgress.message = ResourcesMusic.Music_Import_Local_Wait;
                 importProgress.percent = -1L;
                 importProgress.speed = -1L;
-                this.TaskViewInternetProgress(mImportid, importProgress);
+                this.TaskViewInternetProgress(taskId, importProgress);
                 lock (ImportBase.mImporttasklist)
                 {
                   // The task goes to the head of mToimportlist; a transfer is started only when it
                   // is the sole entry, otherwise it waits as READYTRANS.
-                  ImportBase.mToimportlist.Insert(0, mImportid);
+                  ImportBase.mToimportlist.Insert(0, taskId);
                   if (ImportBase.mToimportlist.Count == 1)
                   {
                     started = importTaskDownload.StartTrans(true);
@@ -435,12 +435,12 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                       importProgress.speed = -1L;
                       importProgress.percent = -1L;
                       importProgress.caption = importTaskDownload.Item.caption;
-                      this.TaskViewInternetProgress(mImportid, importProgress);
+                      this.TaskViewInternetProgress(taskId, importProgress);
                       break;
                     }
-                    ImportBase.mToimportlist.Remove(mImportid);
-                    LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start local failed id #" + (object) mImportid));
-                    this.TaskViewInternetFinishTask(mImportid, 1L, ResourcesMusic.Music_Import_Error_Local);
+                    ImportBase.mToimportlist.Remove(taskId);
+                    LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start local failed id #" + (object) taskId));
+                    this.TaskViewInternetFinishTask(taskId, 1L, ResourcesMusic.Music_Import_Error_Local);
                   }
                   else
                     importTaskDownload.Status = TaskStatus.READYTRANS;
@@ -612,9 +612,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
     protected bool TaskInToImportList(long id)
     {
-      foreach (long mToimport in ImportBase.mToimportlist)
+      foreach (long queuedId in ImportBase.mToimportlist)
       {
-        if (id == mToimport)
+        if (id == queuedId)
           return true;
       }
       return false;
