@@ -50,11 +50,11 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       // RunWorkerAsync throws if a search is still running.
       try
       {
-        this.mBgworkersearch.RunWorkerAsync((object) args);
+        this.mBgworkersearch.RunWorkerAsync(args);
       }
       catch (InvalidOperationException ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]ImportSearchSong warning : Exception Message #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]ImportSearchSong warning : Exception Message #" + ex.Message);
       }
     }
 
@@ -68,7 +68,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       }
       catch (Exception ex)
       {
-        LogEx.TRACE("[Music]", (object) ("[music-import]ImportSearchSelect Exception Message #" + ex.Message));
+        LogEx.TRACE("[Music]", "[music-import]ImportSearchSelect Exception Message #" + ex.Message);
       }
     }
 
@@ -97,7 +97,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       BackgroundWorker backgroundWorker = sender as BackgroundWorker;
       string args = (string) e.Argument;
-      e.Result = (object) this.mUrlparser.SearchMp3(args);
+      e.Result = this.mUrlparser.SearchMp3(args);
       // Cancellation is checked only after SearchMp3 returns, so a running search is never
       // interrupted.
       if (backgroundWorker != null && backgroundWorker.CancellationPending)
@@ -118,7 +118,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       if (item == null)
       {
-        LogEx.WARN("[Music]", (object) "[music-import]AddImportTask warning : item is null");
+        LogEx.WARN("[Music]", "[music-import]AddImportTask warning : item is null");
       }
       else
       {
@@ -128,9 +128,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
           id = item.id;
           // Ids of zero or below and ids already queued are rejected, so a task is never added
           // twice.
-          if (id <= 0L || ImportBase.mImporttasklist.ContainsKey((object) id))
+          if (id <= 0L || ImportBase.mImporttasklist.ContainsKey(id))
           {
-            LogEx.WARN("[Music]", (object) ("[music-import]AddImportTask warning : id exist #" + (object) id));
+            LogEx.WARN("[Music]", "[music-import]AddImportTask warning : id exist #" + id);
             return;
           }
         }
@@ -147,9 +147,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         // the task was being built.
         lock (ImportBase.mImporttasklist)
         {
-          if (ImportBase.mImporttasklist.ContainsKey((object) id))
+          if (ImportBase.mImporttasklist.ContainsKey(id))
             return;
-          ImportBase.mImporttasklist.Add((object) id, (object) importTaskDownload);
+          ImportBase.mImporttasklist.Add(id, importTaskDownload);
           ImportBase.mImportidlist.Add(id);
         }
       }
@@ -157,7 +157,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
     protected override bool CanRestartOne()
     {
-      LogEx.WARN("[Music]", (object) ("[music-import]CanRestartOne trace : mRunningcount #" + (object) mRunningcount));
+      LogEx.WARN("[Music]", "[music-import]CanRestartOne trace : mRunningcount #" + mRunningcount);
       // MAX_TASK_COUNT (two) is the limit on simultaneous downloads.
       return mRunningcount < MAX_TASK_COUNT;
     }
@@ -168,7 +168,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       // counts as idle again.
       if (mRunningcount < 0L)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]DownloadFinished warning : mRunningcount wrong #" + (object) mRunningcount));
+        LogEx.WARN("[Music]", "[music-import]DownloadFinished warning : mRunningcount wrong #" + mRunningcount);
         mRunningcount = 0L;
       }
       return mRunningcount == 0L;
@@ -187,14 +187,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         ImportTaskDownload importTaskDownload;
         lock (ImportBase.mImporttasklist)
         {
-          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) taskId];
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[taskId];
           if (importTask != null && importTask.Type != TaskType.INTERNET)
             continue;
           importTaskDownload = (ImportTaskDownload) importTask;
         }
         if (importTaskDownload == null)
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]StartFirstTask warning : task is null id #" + (object) taskId));
+          LogEx.WARN("[Music]", "[music-import]StartFirstTask warning : task is null id #" + taskId);
         }
         else
         {
@@ -202,15 +202,15 @@ namespace DALMEVIA.PCSuit.Adapter.Music
           {
             // A task whose target filename is already claimed by another id in mMapfilenames gets
             // a numbered variant, so two downloads never write the same file.
-            if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue((object) importTaskDownload.Item.filename))
+            if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue(importTaskDownload.Item.filename))
             {
               int copyNumber = 0;
               while (++copyNumber < 50)
               {
                 // Retry names are "<artist> - <title> (n).<format>" for n = 1..49; if all 49 are
                 // taken the loop ends and the clashing filename stays unchanged.
-                string candidateName = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + (object) copyNumber + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
-                if (!this.mMapfilenames.ContainsValue((object) candidateName))
+                string candidateName = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + copyNumber + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
+                if (!this.mMapfilenames.ContainsValue(candidateName))
                 {
                   importTaskDownload.Item.filename = candidateName;
                   break;
@@ -219,12 +219,12 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             }
             // The id is recorded with its final filename so later tasks see it as taken; an id
             // already present keeps its first recorded name.
-            if (this.mMapfilenames != null && !this.mMapfilenames.ContainsKey((object) taskId))
-              this.mMapfilenames.Add((object) importTaskDownload.Item.id, (object) importTaskDownload.Item.filename);
+            if (this.mMapfilenames != null && !this.mMapfilenames.ContainsKey(taskId))
+              this.mMapfilenames.Add(importTaskDownload.Item.id, importTaskDownload.Item.filename);
             int started = importTaskDownload.StartDown(true) ? 1 : 0;
             // mRunningcount rises only when StartDown returns true, so a failed start never takes
             // one of the two download slots.
-            mRunningcount += (long) started;
+            mRunningcount += started;
             importTaskDownload.Status = started != 0 ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
             if (started != 0)
             {
@@ -236,7 +236,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             }
             else
             {
-              LogEx.WARN("[Music]", (object) ("[music-import]StartFirstTask warning : task start failed id #" + (object) taskId));
+              LogEx.WARN("[Music]", "[music-import]StartFirstTask warning : task start failed id #" + taskId);
               this.TaskViewInternetFinishTask(taskId, 1L, ResourcesMusic.Music_Import_Error_Internet);
             }
             if (!anyStarted && started != 0)
@@ -249,7 +249,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         }
       }
       if (!anyStarted)
-        LogEx.WARN("[Music]", (object) "[music-import]StartFirstTask warning : no task started");
+        LogEx.WARN("[Music]", "[music-import]StartFirstTask warning : no task started");
       return anyStarted;
     }
 
@@ -260,24 +260,24 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     protected override bool RestartOneTask(long id)
     {
       bool started = false;
-      if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey((object) id))
+      if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey(id))
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : id not exist id #" + (object) id));
+        LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : id not exist id #" + id);
         return false;
       }
       ImportTaskDownload importTaskDownload;
       lock (ImportBase.mImporttasklist)
       {
-        if (((ImportTask) ImportBase.mImporttasklist[(object) id]).Type != TaskType.INTERNET)
+        if (((ImportTask) ImportBase.mImporttasklist[id]).Type != TaskType.INTERNET)
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : type wrong id #" + (object) id));
+          LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : type wrong id #" + id);
           return false;
         }
-        importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[(object) id];
+        importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[id];
       }
       if (importTaskDownload == null)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task is null #" + (object) id));
+        LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task is null #" + id);
         return false;
       }
       bool needDownload = true;
@@ -288,7 +288,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       }
       catch (Exception ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask needdownload : Exception #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]RestartOneTask needdownload : Exception #" + ex.Message);
       }
       if (needDownload)
       {
@@ -305,7 +305,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         }
         else
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start failed id #" + (object) id));
+          LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task start failed id #" + id);
           this.TaskViewInternetFinishTask(id, 1L, ResourcesMusic.Music_Import_Error_Internet);
         }
       }
@@ -337,7 +337,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             else
             {
               ImportBase.mToimportlist.Remove(id);
-              LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start local failed id #" + (object) id));
+              LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task start local failed id #" + id);
               this.TaskViewInternetFinishTask(id, 1L, ResourcesMusic.Music_Import_Error_Local);
             }
           }
@@ -346,7 +346,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         }
       }
       if (!started)
-        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start failed id #" + (object) id));
+        LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task start failed id #" + id);
       return started;
     }
 
@@ -362,25 +362,25 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         ImportTaskDownload importTaskDownload;
         lock (ImportBase.mImporttasklist)
         {
-          if (((ImportTask) ImportBase.mImporttasklist[(object) taskId]).Type != TaskType.INTERNET)
+          if (((ImportTask) ImportBase.mImporttasklist[taskId]).Type != TaskType.INTERNET)
             continue;
-          importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[(object) taskId];
+          importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[taskId];
         }
         if (importTaskDownload == null)
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]StartNextDown warning : task is null #" + (object) taskId));
+          LogEx.WARN("[Music]", "[music-import]StartNextDown warning : task is null #" + taskId);
         }
         else
         {
           if (importTaskDownload.Status == TaskStatus.READY)
           {
-            if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue((object) importTaskDownload.Item.filename))
+            if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue(importTaskDownload.Item.filename))
             {
               int copyNumber = 0;
               while (++copyNumber < 50)
               {
-                string candidateName = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + (object) copyNumber + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
-                if (!this.mMapfilenames.ContainsValue((object) candidateName))
+                string candidateName = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + copyNumber + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
+                if (!this.mMapfilenames.ContainsValue(candidateName))
                 {
                   importTaskDownload.Item.filename = candidateName;
                   break;
@@ -391,10 +391,10 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             {
               // A task whose file already exists on disk and is already mapped skips the download
               // and goes straight to the transfer queue.
-              if (!this.mMapfilenames.ContainsKey((object) taskId) || !File.Exists(importTaskDownload.Item.filename))
+              if (!this.mMapfilenames.ContainsKey(taskId) || !File.Exists(importTaskDownload.Item.filename))
               {
-                if (!this.mMapfilenames.ContainsKey((object) taskId))
-                  this.mMapfilenames.Add((object) importTaskDownload.Item.id, (object) importTaskDownload.Item.filename);
+                if (!this.mMapfilenames.ContainsKey(taskId))
+                  this.mMapfilenames.Add(importTaskDownload.Item.id, importTaskDownload.Item.filename);
                 started = importTaskDownload.StartDown(true);
                 mRunningcount += started ? 1L : 0L;
                 importTaskDownload.Status = started ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
@@ -409,7 +409,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                   // the finished or deleted task.
                   break;
                 }
-                LogEx.WARN("[Music]", (object) ("[music-import]StartOneTask warning : task start failed id #" + (object) taskId));
+                LogEx.WARN("[Music]", "[music-import]StartOneTask warning : task start failed id #" + taskId);
                 this.TaskViewInternetFinishTask(taskId, 1L, ResourcesMusic.Music_Import_Error_Internet);
               }
               else
@@ -439,7 +439,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                       break;
                     }
                     ImportBase.mToimportlist.Remove(taskId);
-                    LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start local failed id #" + (object) taskId));
+                    LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task start local failed id #" + taskId);
                     this.TaskViewInternetFinishTask(taskId, 1L, ResourcesMusic.Music_Import_Error_Local);
                   }
                   else
@@ -451,7 +451,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         }
       }
       if (!started)
-        LogEx.WARN("[Music]", (object) "[music-import]StartNextDown warning : no task started");
+        LogEx.WARN("[Music]", "[music-import]StartNextDown warning : no task started");
       return started;
     }
 
@@ -468,14 +468,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       lock (ImportBase.mImporttasklist)
       {
-        if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey((object) id))
+        if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey(id))
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]DownFinishedCallback warning : id not exist #" + (object) id));
-          this.TaskViewInternetFinishTask(id, 0L, (string) null);
+          LogEx.WARN("[Music]", "[music-import]DownFinishedCallback warning : id not exist #" + id);
+          this.TaskViewInternetFinishTask(id, 0L, null);
           return;
         }
       }
-      LogEx.WARN("[Music]", (object) ("[music-import]DownFinishedCallback trace : download finish id #" + (object) id + "errcode #" + (object) errcode));
+      LogEx.WARN("[Music]", "[music-import]DownFinishedCallback trace : download finish id #" + id + "errcode #" + errcode);
       if (errcode == 0L)
       {
         // A task already queued for transfer is not queued twice; note this return also skips the
@@ -496,7 +496,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         lock (ImportBase.mImporttasklist)
         {
           ImportBase.mToimportlist.Insert(0, id);
-          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[id];
           if (importTask != null)
           {
             if (ImportBase.mToimportlist.Count == 1)
@@ -506,7 +506,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
               if (!started)
               {
                 ImportBase.mToimportlist.Remove(id);
-                LogEx.WARN("[Music]", (object) ("[music-import]DownFinishedCallback warning : task start failed id #" + (object) id));
+                LogEx.WARN("[Music]", "[music-import]DownFinishedCallback warning : task start failed id #" + id);
                 this.TaskViewInternetFinishTask(id, 1L, ResourcesMusic.Music_Import_Error_Local);
               }
             }
@@ -519,7 +519,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       {
         lock (ImportBase.mImporttasklist)
         {
-          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[id];
           if (importTask != null)
             importTask.Status = TaskStatus.ERROR;
         }
@@ -530,14 +530,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       // Every finished download, success or failure, frees one of the two slots, and the freed
       // slot is then offered to the next READY task.
       --mRunningcount;
-      LogEx.TRACE("[Music]", (object) ("[music-import]DownFinishedCallback mRunningcount-- id #" + (object) id + " mRunningcount #" + (object) mRunningcount));
+      LogEx.TRACE("[Music]", "[music-import]DownFinishedCallback mRunningcount-- id #" + id + " mRunningcount #" + mRunningcount);
       try
       {
         this.StartNextDown();
       }
       catch (Exception ex)
       {
-        LogEx.TRACE("[Music]", (object) ("[music-import]DownFinishedCallback Exception Message #" + ex.Message));
+        LogEx.TRACE("[Music]", "[music-import]DownFinishedCallback Exception Message #" + ex.Message);
       }
     }
 
@@ -550,19 +550,19 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         ImportTask importTask;
         lock (ImportBase.mImporttasklist)
         {
-          if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey((object) id))
+          if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey(id))
           {
-            LogEx.WARN("[Music]", (object) ("[music-import]ImportDeleteOne warning : id not exist #" + (object) id));
-            this.TaskViewInternetFinishTask(id, 0L, (string) null);
+            LogEx.WARN("[Music]", "[music-import]ImportDeleteOne warning : id not exist #" + id);
+            this.TaskViewInternetFinishTask(id, 0L, null);
             this.TaskViewInternetRemoveTask(id);
             return;
           }
-          importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+          importTask = (ImportTask) ImportBase.mImporttasklist[id];
         }
         if (importTask == null)
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]ImportDeleteOne warning : task is null #" + (object) id));
-          this.TaskViewInternetFinishTask(id, 0L, (string) null);
+          LogEx.WARN("[Music]", "[music-import]ImportDeleteOne warning : task is null #" + id);
+          this.TaskViewInternetFinishTask(id, 0L, null);
           this.TaskViewInternetRemoveTask(id);
         }
         else
@@ -593,7 +593,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       }
       catch (Exception ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]ImportDeleteOne warning : Exception Message #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]ImportDeleteOne warning : Exception Message #" + ex.Message);
       }
     }
 
@@ -607,7 +607,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       if (this.RestartOneTask(id))
         this.mImportstatus = ImportStatus.BUSY;
       else
-        LogEx.WARN("[Music]", (object) "[music-import]ImportStartOne warning : RestartOneTask failed");
+        LogEx.WARN("[Music]", "[music-import]ImportStartOne warning : RestartOneTask failed");
     }
 
     protected bool TaskInToImportList(long id)
@@ -624,13 +624,13 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       lock (ImportBase.mImporttasklist)
       {
-        if (!ImportBase.mImporttasklist.ContainsKey((object) id))
+        if (!ImportBase.mImporttasklist.ContainsKey(id))
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]ResetTask warning : task id not exist #" + (object) id));
+          LogEx.WARN("[Music]", "[music-import]ResetTask warning : task id not exist #" + id);
         }
         else
         {
-          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[id];
           // An existing file marks the task as past download (DOWNLOAD status) instead of READY.
           if (File.Exists(importTask.Item.filename))
             importTask.Status = TaskStatus.DOWNLOAD;
@@ -652,13 +652,13 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         SongItem musicFileItemObject = JsonConvert.DeserializeObject<SongItem>(args);
         if (string.IsNullOrEmpty(musicFileItemObject.url))
         {
-          LogEx.WARN("[Music]", (object) "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
+          LogEx.WARN("[Music]", "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
         }
         else
         {
           // A URL already queued is not added again; the caller still gets an empty JSON object
           // back.
-          if (this.mMapsearchurls != null && musicFileItemObject.url != null && this.mMapsearchurls.ContainsValue((object) musicFileItemObject.url))
+          if (this.mMapsearchurls != null && musicFileItemObject.url != null && this.mMapsearchurls.ContainsValue(musicFileItemObject.url))
           {
             this.mJscallback(cmd, "{}");
           }
@@ -678,16 +678,16 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             musicFileItemObject.filename = Config.GetOfflineMusicPath() + ImportInternet.FileNamePart(musicFileItemObject.artist) + " - " + ImportInternet.FileNamePart(musicFileItemObject.title) + "." + ImportInternet.FileNamePart(musicFileItemObject.format);
             musicFileItemObject.canadd = true;
             musicFileItemObject.caption = Path.GetFileName(musicFileItemObject.filename);
-            if (this.mMapsearchurls != null && !this.mMapsearchurls.ContainsKey((object) musicFileItemObject.id))
-              this.mMapsearchurls.Add((object) musicFileItemObject.id, (object) musicFileItemObject.url);
+            if (this.mMapsearchurls != null && !this.mMapsearchurls.ContainsKey(musicFileItemObject.id))
+              this.mMapsearchurls.Add(musicFileItemObject.id, musicFileItemObject.url);
             long id = musicFileItemObject.id;
             this.AddSelectTaskToList(musicFileItemObject);
             ImportTask importTask;
             lock (ImportBase.mImporttasklist)
-              importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+              importTask = (ImportTask) ImportBase.mImporttasklist[id];
             if (importTask == null)
             {
-              LogEx.WARN("[Music]", (object) ("[music-import]ImportSelectStartAll warning : task is null id #" + (object) id));
+              LogEx.WARN("[Music]", "[music-import]ImportSelectStartAll warning : task is null id #" + id);
             }
             else
             {
@@ -703,7 +703,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       }
       catch (Exception ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]AddAndStartPortalMusic warning : Exception Message #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]AddAndStartPortalMusic warning : Exception Message #" + ex.Message);
       }
     }
 
@@ -716,11 +716,11 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         {
           if (string.IsNullOrEmpty(itemObject.url))
           {
-            LogEx.WARN("[Music]", (object) "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
+            LogEx.WARN("[Music]", "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
           }
           else
           {
-            if (this.mMapsearchurls != null && itemObject.url != null && this.mMapsearchurls.ContainsValue((object) itemObject.url))
+            if (this.mMapsearchurls != null && itemObject.url != null && this.mMapsearchurls.ContainsValue(itemObject.url))
             {
               ++duplicateCount;
             }
@@ -736,16 +736,16 @@ namespace DALMEVIA.PCSuit.Adapter.Music
               itemObject.filename = Config.GetOfflineMusicPath() + ImportInternet.FileNamePart(itemObject.artist) + " - " + ImportInternet.FileNamePart(itemObject.title) + "." + ImportInternet.FileNamePart(itemObject.format);
               itemObject.canadd = true;
               itemObject.caption = Path.GetFileName(itemObject.filename);
-              if (this.mMapsearchurls != null && !this.mMapsearchurls.ContainsKey((object) itemObject.id))
-                this.mMapsearchurls.Add((object) itemObject.id, (object) itemObject.url);
+              if (this.mMapsearchurls != null && !this.mMapsearchurls.ContainsKey(itemObject.id))
+                this.mMapsearchurls.Add(itemObject.id, itemObject.url);
               long id = itemObject.id;
               this.AddSelectTaskToList(itemObject);
               ImportTask importTask;
               lock (ImportBase.mImporttasklist)
-                importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+                importTask = (ImportTask) ImportBase.mImporttasklist[id];
               if (importTask == null)
               {
-                LogEx.WARN("[Music]", (object) ("[music-import]ImportSelectStartAll warning : task is null id #" + (object) id));
+                LogEx.WARN("[Music]", "[music-import]ImportSelectStartAll warning : task is null id #" + id);
                 // A missing task ends the whole batch; items after it are not added.
                 break;
               }
@@ -760,7 +760,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       }
       catch (Exception ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]AddAndStartPortalMusicArray warning : Exception Message #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]AddAndStartPortalMusicArray warning : Exception Message #" + ex.Message);
       }
     }
 
@@ -771,7 +771,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         string query = args;
         if (string.IsNullOrEmpty(query))
         {
-          LogEx.WARN("[Music]", (object) "[music-import]AddAndStartSearchMusic search key IsNullOrEmpty");
+          LogEx.WARN("[Music]", "[music-import]AddAndStartSearchMusic search key IsNullOrEmpty");
         }
         else
         {
@@ -784,7 +784,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       }
       catch (Exception ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]AddAndStartSearchMusic warning : Exception Message #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]AddAndStartSearchMusic warning : Exception Message #" + ex.Message);
       }
     }
   }
