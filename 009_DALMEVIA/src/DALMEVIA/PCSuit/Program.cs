@@ -490,7 +490,7 @@ namespace DALMEVIA.PCSuit
 		/// <summary>
 		/// 预开启adb
 		/// </summary>
-		private static void StartupAdb(object obj)
+		private static void StartupAdb(object state)
 		{
 			try
 			{
@@ -502,7 +502,7 @@ namespace DALMEVIA.PCSuit
 		/// <summary>
 		/// 设置PCInfo相关值：Source， GUID IP，Clientversion，PcOS， pcscreenresolution
 		/// </summary>
-		private static void SetUserLogItems(object obj)
+		private static void SetUserLogItems(object state)
 		{
 			try
 			{
@@ -581,9 +581,9 @@ namespace DALMEVIA.PCSuit
 				ManagementObject myObject = null;
 				// Only the last processor returned is kept; all are expected to report the same
 				// address width.
-				foreach (ManagementObject obj in myCpu.Get())
+				foreach (ManagementObject processor in myCpu.Get())
 				{
-					myObject = obj;
+					myObject = processor;
 				}
 
 				// AddressWidth reflects the operating system's width, so a 64-bit CPU running a
@@ -612,11 +612,11 @@ namespace DALMEVIA.PCSuit
 		/// <summary>
 		/// 启动等待画面
 		/// </summary>
-		private static void ShowSplashForm(object obj)
+		private static void ShowSplashForm(object state)
 		{
 			try
 			{
-				mSplashForm = new SplashForm(obj);
+				mSplashForm = new SplashForm(state);
 				mSplashForm.mCancellationToken = mCTS.Token;
 				mSplashForm.ShowDialog();
 			}
@@ -685,9 +685,9 @@ namespace DALMEVIA.PCSuit
 			{
 				//命令行拼成字符串
 				string strCommond = "";
-				foreach (string str in args)
+				foreach (string arg in args)
 				{
-					strCommond = strCommond + str;
+					strCommond = strCommond + arg;
 					strCommond += "####";
 				}
 				// The byte count uses the system ANSI code page, matching the LPStr marshalling of
