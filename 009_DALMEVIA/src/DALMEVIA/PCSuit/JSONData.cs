@@ -145,7 +145,7 @@ namespace DALMEVIA.PCSuit
         }
         #endregion
 
-        internal bool ExecuteJsonCmd(string cmd, string obj, JSONDataCallback callback)
+        internal bool ExecuteJsonCmd(string cmd, string json, JSONDataCallback callback)
         {
             if (this.jsonProvider == null || this.DisableExcuteCommand())
             {
@@ -168,7 +168,7 @@ namespace DALMEVIA.PCSuit
             // Ids build up in this list unless a subclass removes them in RemoveMsgID, since the
             // base does nothing there.
             this.jsonMessageID.Add(this.currentmessageID);
-            this.transstr = obj;
+            this.transstr = json;
             this.cmdstr = cmd;
             // Each command's callback is held under its message id, so a reply reaches its own
             // caller even when another command was issued meanwhile.
@@ -190,7 +190,7 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        internal void JSONCallback(int msgid, int cmd, int errcode, string obj)
+        internal void JSONCallback(int msgid, int cmd, int errcode, string json)
         {
             // Replies with an id never issued are only logged and dropped.
             if (this.jsonMessageID != null && this.jsonMessageID.Contains(msgid))
@@ -201,7 +201,7 @@ namespace DALMEVIA.PCSuit
                     JSONDataCallback callback;
                     if (this.jsonCallbacks.TryGetValue(msgid, out callback) && callback != null)
                     {
-                        callback(this.GetRetCmd(cmd), errcode, obj);
+                        callback(this.GetRetCmd(cmd), errcode, json);
                     }
                     this.RemoveMsgID(cmd, msgid);
                     if (!this.jsonMessageID.Contains(msgid))
