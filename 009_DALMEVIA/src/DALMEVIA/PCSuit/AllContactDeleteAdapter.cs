@@ -614,7 +614,7 @@ namespace DALMEVIA.PCSuit
                     LogEx.WARN("[Contact]", "Trace from Model: Null Table Exception: " + mErrorMessage);
                     CallBackDelegate(ref deleteMessageID, messageID, mErrorMessage, deleteCallback);
                 }
-                else if (command == -1)
+                else if (command == (int)DataTableHeaderType.Type.Exception)
                 {
                     mErrorMessage += messageID + ": " + Resources.Unsuccess_Operation + " \n";
                     LogEx.ERROR("[Contact]", "Trace from Model: DataTableHeaderType.Type.Exception: " + mErrorMessage);

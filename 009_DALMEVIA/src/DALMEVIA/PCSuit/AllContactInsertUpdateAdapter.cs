@@ -491,7 +491,7 @@ namespace DALMEVIA.PCSuit
                 {
                     // A flag of -1 means the phone rejected the request; the first two columns of
                     // row 0 hold the error type and info.
-                    if (errorFlag == -1)
+                    if (errorFlag == (int)DataTableHeaderType.Type.Exception)
                     {
                         LogEx.ERROR("[Contact]","Trace from Model: " + d.ToString() + ": Insert or Update Unsuccessful! \n");
                         LogEx.ERROR("[Contact]","DataTable Error Type: " + TypeConvert.BinaryObjectToString(dt.Rows[0][0]));

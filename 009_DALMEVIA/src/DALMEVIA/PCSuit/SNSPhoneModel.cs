@@ -193,7 +193,7 @@ namespace DALMEVIA.PCSuit
                 statusString = Resources.Received_DataTable_Null + "\n";
                 LogEx.WARN("[SNS]", "Trace from Model: Null Table Exception: " + statusString);
             }
-            else if (-1 == type)
+            else if ((int)DataTableHeaderType.Type.Exception == type)
             {
                 statusString = Resources.Unsuccess_Operation + " \n";
                 LogEx.ERROR("[SNS]", "Trace from Model: DataTableHeaderType.Type.Exception: " + statusString);
@@ -211,7 +211,7 @@ namespace DALMEVIA.PCSuit
         /// </summary>
         private bool HandleCallback(DataTable dt, int type, EventHandler<SNSQueryEventArgs> QueryDataCompleted, EventHandler<SNSNormalEventArgs> UpdateDataCompleted, EventHandler<SNSNormalEventArgs> DeleteDataCompleted)
         {
-            if ((dt == null) || (-1 == type))
+            if ((dt == null) || ((int)DataTableHeaderType.Type.Exception == type))
             {
                 this.HandleErrorCallback(dt, type, QueryDataCompleted, UpdateDataCompleted, DeleteDataCompleted);
                 return false;
