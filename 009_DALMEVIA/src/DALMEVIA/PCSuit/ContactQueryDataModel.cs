@@ -104,7 +104,7 @@ namespace DALMEVIA.PCSuit
                     return;
                 }
                 //查询失败，给出具体错误
-                if (resultType == -1)
+                if (resultType == (int)DataTableHeaderType.Type.Exception)
                 {
                     LogEx.ERROR(@"[Contact]", "Query Unsuccessful! \n");
                     // A failed query reply is read as a table whose first row holds the error type

@@ -471,7 +471,7 @@ namespace DALMEVIA.PCSuit
                 }
                 // An outputType of -1 marks a device-side error. Row 0 then holds the error type
                 // and the error details, which are logged before the message is treated as failed.
-                if (outputType == -1)
+                if (outputType == (int)DataTableHeaderType.Type.Exception)
                 {
                     errorMessage += (messageId + ": " + DALMEVIA.PCSuit.Properties.Resources.Unsuccess_Operation + " \n");
                     CoreUtils.Common.LogEx.ERROR("[Contact]", "DataTable Error Type: " + CoreUtils.Common.TypeConvert.BinaryObjectToString(dataTable.Rows[0][0]));

@@ -1033,7 +1033,7 @@ namespace DALMEVIA.PCSuit
 
             try
             {
-                if (opType == -1)
+                if (opType == (int)DataTableHeaderType.Type.Exception)
                 {
                     LogEx.ERROR("[SMS]", "Exception found in Android! \n");
 
