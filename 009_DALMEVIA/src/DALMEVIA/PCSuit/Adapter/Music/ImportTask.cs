@@ -341,7 +341,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             }
 
             // Error -107 is treated like success: the song is still registered on the phone.
-            if (errcode == (int) EErrorCode.OK || errcode == -107)
+            if (errcode == (int) EErrorCode.OK || errcode == (int) FileTransferStatusCode.PUSH_ERROR_SAME_FILE)
             {
                 // With an ID of 0 or less, even a successful transfer is reported as a failure
                 // below.
