@@ -133,8 +133,8 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         internal void ImportSelectDelete(string cmd, string args)
         {
-            SongItem obj = JsonConvert.DeserializeObject<SongItem>(args);
-            long id = obj.id;
+            SongItem song = JsonConvert.DeserializeObject<SongItem>(args);
+            long id = song.id;
             ImportSelectDeleteOne(id);
         }
 
@@ -145,9 +145,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         internal void ImportSelectStart(string cmd, string args)
         {
-            SongImportRequest obj = JsonConvert.DeserializeObject<SongImportRequest>(args);
-            bool kuwo = obj.kuwo;
-            string listname = obj.listname;
+            SongImportRequest request = JsonConvert.DeserializeObject<SongImportRequest>(args);
+            bool kuwo = request.kuwo;
+            string listname = request.listname;
             ImportSelectStartAll(kuwo, listname);
         }
 
@@ -158,8 +158,8 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
         internal void TaskViewRetry(string cmd, string args)
         {
-            SongItem obj = JsonConvert.DeserializeObject<SongItem>(args);
-            long id = obj.id;
+            SongItem song = JsonConvert.DeserializeObject<SongItem>(args);
+            long id = song.id;
             ImportStartOne(id);
         }
 
@@ -692,14 +692,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 }
             }
 
-            bool b1 = StartNextTrans(id);
+            bool nextTransStarted = StartNextTrans(id);
 
             // 所有导入都完成
             bool bFinish = false;
             // Everything is finished when no further transfer started and downloads are done, or
             // when a subclass reports local transfers finished. The importer then goes idle and
             // the success count is reset.
-            if ((!b1 && DownloadFinished()) || LocalTransFinished())
+            if ((!nextTransStarted && DownloadFinished()) || LocalTransFinished())
             {
                 LogEx.WARN("[Music]", "[music-import]FinishedCallback trace : all task finish");
                 mImportstatus = ImportStatus.FREE;

@@ -50,11 +50,11 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       // RunWorkerAsync throws if a search is still running.
       try
       {
-        this.mBgworkersearch.RunWorkerAsync((object) args);
+        this.mBgworkersearch.RunWorkerAsync(args);
       }
       catch (InvalidOperationException ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]ImportSearchSong warning : Exception Message #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]ImportSearchSong warning : Exception Message #" + ex.Message);
       }
     }
 
@@ -68,7 +68,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       }
       catch (Exception ex)
       {
-        LogEx.TRACE("[Music]", (object) ("[music-import]ImportSearchSelect Exception Message #" + ex.Message));
+        LogEx.TRACE("[Music]", "[music-import]ImportSearchSelect Exception Message #" + ex.Message);
       }
     }
 
@@ -97,7 +97,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       BackgroundWorker backgroundWorker = sender as BackgroundWorker;
       string args = (string) e.Argument;
-      e.Result = (object) this.mUrlparser.SearchMp3(args);
+      e.Result = this.mUrlparser.SearchMp3(args);
       // Cancellation is checked only after SearchMp3 returns, so a running search is never
       // interrupted.
       if (backgroundWorker != null && backgroundWorker.CancellationPending)
@@ -118,7 +118,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       if (item == null)
       {
-        LogEx.WARN("[Music]", (object) "[music-import]AddImportTask warning : item is null");
+        LogEx.WARN("[Music]", "[music-import]AddImportTask warning : item is null");
       }
       else
       {
@@ -128,9 +128,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
           id = item.id;
           // Ids of zero or below and ids already queued are rejected, so a task is never added
           // twice.
-          if (id <= 0L || ImportBase.mImporttasklist.ContainsKey((object) id))
+          if (id <= 0L || ImportBase.mImporttasklist.ContainsKey(id))
           {
-            LogEx.WARN("[Music]", (object) ("[music-import]AddImportTask warning : id exist #" + (object) id));
+            LogEx.WARN("[Music]", "[music-import]AddImportTask warning : id exist #" + id);
             return;
           }
         }
@@ -147,9 +147,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         // the task was being built.
         lock (ImportBase.mImporttasklist)
         {
-          if (ImportBase.mImporttasklist.ContainsKey((object) id))
+          if (ImportBase.mImporttasklist.ContainsKey(id))
             return;
-          ImportBase.mImporttasklist.Add((object) id, (object) importTaskDownload);
+          ImportBase.mImporttasklist.Add(id, importTaskDownload);
           ImportBase.mImportidlist.Add(id);
         }
       }
@@ -157,9 +157,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
     protected override bool CanRestartOne()
     {
-      LogEx.WARN("[Music]", (object) ("[music-import]CanRestartOne trace : mRunningcount #" + (object) mRunningcount));
-      // Two is the limit on simultaneous downloads, the same value as MAX_TASK_COUNT.
-      return mRunningcount < 2L;
+      LogEx.WARN("[Music]", "[music-import]CanRestartOne trace : mRunningcount #" + mRunningcount);
+      // MAX_TASK_COUNT (two) is the limit on simultaneous downloads.
+      return mRunningcount < MAX_TASK_COUNT;
     }
 
     protected override bool DownloadFinished()
@@ -168,7 +168,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       // counts as idle again.
       if (mRunningcount < 0L)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]DownloadFinished warning : mRunningcount wrong #" + (object) mRunningcount));
+        LogEx.WARN("[Music]", "[music-import]DownloadFinished warning : mRunningcount wrong #" + mRunningcount);
         mRunningcount = 0L;
       }
       return mRunningcount == 0L;
@@ -176,25 +176,25 @@ namespace DALMEVIA.PCSuit.Adapter.Music
 
     protected override bool StartFirstTask()
     {
-      bool flag = false;
+      bool anyStarted = false;
       // Walks tasks in mImportidlist order, starting READY internet tasks until two downloads run;
       // returns true if at least one started.
       List<long> ids;
       lock (ImportBase.mImporttasklist)
         ids = new List<long>((IEnumerable<long>) ImportBase.mImportidlist);
-      foreach (long mImportid in ids)
+      foreach (long taskId in ids)
       {
         ImportTaskDownload importTaskDownload;
         lock (ImportBase.mImporttasklist)
         {
-          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) mImportid];
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[taskId];
           if (importTask != null && importTask.Type != TaskType.INTERNET)
             continue;
           importTaskDownload = (ImportTaskDownload) importTask;
         }
         if (importTaskDownload == null)
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]StartFirstTask warning : task is null id #" + (object) mImportid));
+          LogEx.WARN("[Music]", "[music-import]StartFirstTask warning : task is null id #" + taskId);
         }
         else
         {
@@ -202,55 +202,55 @@ namespace DALMEVIA.PCSuit.Adapter.Music
           {
             // A task whose target filename is already claimed by another id in mMapfilenames gets
             // a numbered variant, so two downloads never write the same file.
-            if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue((object) importTaskDownload.Item.filename))
+            if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue(importTaskDownload.Item.filename))
             {
-              int num = 0;
-              while (++num < 50)
+              int copyNumber = 0;
+              while (++copyNumber < 50)
               {
                 // Retry names are "<artist> - <title> (n).<format>" for n = 1..49; if all 49 are
                 // taken the loop ends and the clashing filename stays unchanged.
-                string str = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + (object) num + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
-                if (!this.mMapfilenames.ContainsValue((object) str))
+                string candidateName = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + copyNumber + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
+                if (!this.mMapfilenames.ContainsValue(candidateName))
                 {
-                  importTaskDownload.Item.filename = str;
+                  importTaskDownload.Item.filename = candidateName;
                   break;
                 }
               }
             }
             // The id is recorded with its final filename so later tasks see it as taken; an id
             // already present keeps its first recorded name.
-            if (this.mMapfilenames != null && !this.mMapfilenames.ContainsKey((object) mImportid))
-              this.mMapfilenames.Add((object) importTaskDownload.Item.id, (object) importTaskDownload.Item.filename);
-            int num1 = importTaskDownload.StartDown(true) ? 1 : 0;
+            if (this.mMapfilenames != null && !this.mMapfilenames.ContainsKey(taskId))
+              this.mMapfilenames.Add(importTaskDownload.Item.id, importTaskDownload.Item.filename);
+            int started = importTaskDownload.StartDown(true) ? 1 : 0;
             // mRunningcount rises only when StartDown returns true, so a failed start never takes
             // one of the two download slots.
-            mRunningcount += (long) num1;
-            importTaskDownload.Status = num1 != 0 ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
-            if (num1 != 0)
+            mRunningcount += started;
+            importTaskDownload.Status = started != 0 ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
+            if (started != 0)
             {
               ImportProgress importProgress = new ImportProgress();
               importProgress.message = ResourcesMusic.Music_Import_Ready_Internet;
               importProgress.percent = -1L;
               importProgress.speed = -1L;
-              this.TaskViewInternetProgress(mImportid, importProgress);
+              this.TaskViewInternetProgress(taskId, importProgress);
             }
             else
             {
-              LogEx.WARN("[Music]", (object) ("[music-import]StartFirstTask warning : task start failed id #" + (object) mImportid));
-              this.TaskViewInternetFinishTask(mImportid, 1L, ResourcesMusic.Music_Import_Error_Internet);
+              LogEx.WARN("[Music]", "[music-import]StartFirstTask warning : task start failed id #" + taskId);
+              this.TaskViewInternetFinishTask(taskId, 1L, ResourcesMusic.Music_Import_Error_Internet);
             }
-            if (!flag && num1 != 0)
-              flag = true;
+            if (!anyStarted && started != 0)
+              anyStarted = true;
             // Scanning stops once two downloads are running; remaining READY tasks wait for a
             // DownFinishedCallback to call StartNextDown.
-            if (mRunningcount >= 2L)
+            if (mRunningcount >= MAX_TASK_COUNT)
               break;
           }
         }
       }
-      if (!flag)
-        LogEx.WARN("[Music]", (object) "[music-import]StartFirstTask warning : no task started");
-      return flag;
+      if (!anyStarted)
+        LogEx.WARN("[Music]", "[music-import]StartFirstTask warning : no task started");
+      return anyStarted;
     }
 
     /// <summary>
@@ -259,43 +259,43 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     /// </summary>
     protected override bool RestartOneTask(long id)
     {
-      bool flag = false;
-      if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey((object) id))
+      bool started = false;
+      if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey(id))
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : id not exist id #" + (object) id));
+        LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : id not exist id #" + id);
         return false;
       }
       ImportTaskDownload importTaskDownload;
       lock (ImportBase.mImporttasklist)
       {
-        if (((ImportTask) ImportBase.mImporttasklist[(object) id]).Type != TaskType.INTERNET)
+        if (((ImportTask) ImportBase.mImporttasklist[id]).Type != TaskType.INTERNET)
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : type wrong id #" + (object) id));
+          LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : type wrong id #" + id);
           return false;
         }
-        importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[(object) id];
+        importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[id];
       }
       if (importTaskDownload == null)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task is null #" + (object) id));
+        LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task is null #" + id);
         return false;
       }
-      bool flag1 = true;
+      bool needDownload = true;
       try
       {
-        // If the existence check throws, flag1 stays true and the file is downloaded again.
-        flag1 = !File.Exists(importTaskDownload.Item.filename);
+        // If the existence check throws, needDownload stays true and the file is downloaded again.
+        needDownload = !File.Exists(importTaskDownload.Item.filename);
       }
       catch (Exception ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask needdownload : Exception #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]RestartOneTask needdownload : Exception #" + ex.Message);
       }
-      if (flag1)
+      if (needDownload)
       {
-        flag = importTaskDownload.StartDown(true);
-        mRunningcount += flag ? 1L : 0L;
-        importTaskDownload.Status = flag ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
-        if (flag)
+        started = importTaskDownload.StartDown(true);
+        mRunningcount += started ? 1L : 0L;
+        importTaskDownload.Status = started ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
+        if (started)
         {
           ImportProgress importProgress = new ImportProgress();
           importProgress.message = ResourcesMusic.Music_Import_Ready_Internet;
@@ -305,7 +305,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         }
         else
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start failed id #" + (object) id));
+          LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task start failed id #" + id);
           this.TaskViewInternetFinishTask(id, 1L, ResourcesMusic.Music_Import_Error_Internet);
         }
       }
@@ -323,21 +323,21 @@ namespace DALMEVIA.PCSuit.Adapter.Music
           ImportBase.mToimportlist.Insert(0, id);
           if (ImportBase.mToimportlist.Count == 1)
           {
-            flag = importTaskDownload.StartTrans(true);
-            importTaskDownload.Status = flag ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
-            if (flag)
+            started = importTaskDownload.StartTrans(true);
+            importTaskDownload.Status = started ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
+            if (started)
             {
-              ImportProgress importProgress1 = new ImportProgress();
-              importProgress1.message = ResourcesMusic.Music_Import_Ready_Local;
-              importProgress1.speed = -1L;
-              importProgress1.percent = -1L;
-              importProgress1.caption = importTaskDownload.Item.caption;
-              this.TaskViewInternetProgress(id, importProgress1);
+              ImportProgress transferProgress = new ImportProgress();
+              transferProgress.message = ResourcesMusic.Music_Import_Ready_Local;
+              transferProgress.speed = -1L;
+              transferProgress.percent = -1L;
+              transferProgress.caption = importTaskDownload.Item.caption;
+              this.TaskViewInternetProgress(id, transferProgress);
             }
             else
             {
               ImportBase.mToimportlist.Remove(id);
-              LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start local failed id #" + (object) id));
+              LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task start local failed id #" + id);
               this.TaskViewInternetFinishTask(id, 1L, ResourcesMusic.Music_Import_Error_Local);
             }
           }
@@ -345,9 +345,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             importTaskDownload.Status = TaskStatus.READYTRANS;
         }
       }
-      if (!flag)
-        LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start failed id #" + (object) id));
-      return flag;
+      if (!started)
+        LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task start failed id #" + id);
+      return started;
     }
 
     /// <summary>
@@ -356,33 +356,33 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     /// </summary>
     protected bool StartNextDown()
     {
-      bool flag = false;
-      foreach (long mImportid in ImportBase.mImportidlist)
+      bool started = false;
+      foreach (long taskId in ImportBase.mImportidlist)
       {
         ImportTaskDownload importTaskDownload;
         lock (ImportBase.mImporttasklist)
         {
-          if (((ImportTask) ImportBase.mImporttasklist[(object) mImportid]).Type != TaskType.INTERNET)
+          if (((ImportTask) ImportBase.mImporttasklist[taskId]).Type != TaskType.INTERNET)
             continue;
-          importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[(object) mImportid];
+          importTaskDownload = (ImportTaskDownload) ImportBase.mImporttasklist[taskId];
         }
         if (importTaskDownload == null)
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]StartNextDown warning : task is null #" + (object) mImportid));
+          LogEx.WARN("[Music]", "[music-import]StartNextDown warning : task is null #" + taskId);
         }
         else
         {
           if (importTaskDownload.Status == TaskStatus.READY)
           {
-            if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue((object) importTaskDownload.Item.filename))
+            if (this.mMapfilenames != null && importTaskDownload.Item.filename != null && this.mMapfilenames.ContainsValue(importTaskDownload.Item.filename))
             {
-              int num = 0;
-              while (++num < 50)
+              int copyNumber = 0;
+              while (++copyNumber < 50)
               {
-                string str = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + (object) num + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
-                if (!this.mMapfilenames.ContainsValue((object) str))
+                string candidateName = this.mMusicdownloadpath + ImportInternet.FileNamePart(importTaskDownload.Item.artist) + " - " + ImportInternet.FileNamePart(importTaskDownload.Item.title) + " (" + copyNumber + ")." + ImportInternet.FileNamePart(importTaskDownload.Item.format);
+                if (!this.mMapfilenames.ContainsValue(candidateName))
                 {
-                  importTaskDownload.Item.filename = str;
+                  importTaskDownload.Item.filename = candidateName;
                   break;
                 }
               }
@@ -391,26 +391,26 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             {
               // A task whose file already exists on disk and is already mapped skips the download
               // and goes straight to the transfer queue.
-              if (!this.mMapfilenames.ContainsKey((object) mImportid) || !File.Exists(importTaskDownload.Item.filename))
+              if (!this.mMapfilenames.ContainsKey(taskId) || !File.Exists(importTaskDownload.Item.filename))
               {
-                if (!this.mMapfilenames.ContainsKey((object) mImportid))
-                  this.mMapfilenames.Add((object) importTaskDownload.Item.id, (object) importTaskDownload.Item.filename);
-                flag = importTaskDownload.StartDown(true);
-                mRunningcount += flag ? 1L : 0L;
-                importTaskDownload.Status = flag ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
-                if (flag)
+                if (!this.mMapfilenames.ContainsKey(taskId))
+                  this.mMapfilenames.Add(importTaskDownload.Item.id, importTaskDownload.Item.filename);
+                started = importTaskDownload.StartDown(true);
+                mRunningcount += started ? 1L : 0L;
+                importTaskDownload.Status = started ? TaskStatus.DOWNLOAD : TaskStatus.ERROR;
+                if (started)
                 {
                   ImportProgress importProgress = new ImportProgress();
                   importProgress.message = ResourcesMusic.Music_Import_Ready_Internet;
                   importProgress.percent = -1L;
                   importProgress.speed = -1L;
-                  this.TaskViewInternetProgress(mImportid, importProgress);
+                  this.TaskViewInternetProgress(taskId, importProgress);
                   // Only one new download is started per call, matching the single slot freed by
                   // the finished or deleted task.
                   break;
                 }
-                LogEx.WARN("[Music]", (object) ("[music-import]StartOneTask warning : task start failed id #" + (object) mImportid));
-                this.TaskViewInternetFinishTask(mImportid, 1L, ResourcesMusic.Music_Import_Error_Internet);
+                LogEx.WARN("[Music]", "[music-import]StartOneTask warning : task start failed id #" + taskId);
+                this.TaskViewInternetFinishTask(taskId, 1L, ResourcesMusic.Music_Import_Error_Internet);
               }
               else
               {
@@ -418,29 +418,29 @@ namespace DALMEVIA.PCSuit.Adapter.Music
                 importProgress.message = ResourcesMusic.Music_Import_Local_Wait;
                 importProgress.percent = -1L;
                 importProgress.speed = -1L;
-                this.TaskViewInternetProgress(mImportid, importProgress);
+                this.TaskViewInternetProgress(taskId, importProgress);
                 lock (ImportBase.mImporttasklist)
                 {
                   // The task goes to the head of mToimportlist; a transfer is started only when it
                   // is the sole entry, otherwise it waits as READYTRANS.
-                  ImportBase.mToimportlist.Insert(0, mImportid);
+                  ImportBase.mToimportlist.Insert(0, taskId);
                   if (ImportBase.mToimportlist.Count == 1)
                   {
-                    flag = importTaskDownload.StartTrans(true);
-                    importTaskDownload.Status = flag ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
-                    if (flag)
+                    started = importTaskDownload.StartTrans(true);
+                    importTaskDownload.Status = started ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
+                    if (started)
                     {
                       importProgress = new ImportProgress();
                       importProgress.message = ResourcesMusic.Music_Import_Ready_Local;
                       importProgress.speed = -1L;
                       importProgress.percent = -1L;
                       importProgress.caption = importTaskDownload.Item.caption;
-                      this.TaskViewInternetProgress(mImportid, importProgress);
+                      this.TaskViewInternetProgress(taskId, importProgress);
                       break;
                     }
-                    ImportBase.mToimportlist.Remove(mImportid);
-                    LogEx.WARN("[Music]", (object) ("[music-import]RestartOneTask warning : task start local failed id #" + (object) mImportid));
-                    this.TaskViewInternetFinishTask(mImportid, 1L, ResourcesMusic.Music_Import_Error_Local);
+                    ImportBase.mToimportlist.Remove(taskId);
+                    LogEx.WARN("[Music]", "[music-import]RestartOneTask warning : task start local failed id #" + taskId);
+                    this.TaskViewInternetFinishTask(taskId, 1L, ResourcesMusic.Music_Import_Error_Local);
                   }
                   else
                     importTaskDownload.Status = TaskStatus.READYTRANS;
@@ -450,9 +450,9 @@ namespace DALMEVIA.PCSuit.Adapter.Music
           }
         }
       }
-      if (!flag)
-        LogEx.WARN("[Music]", (object) "[music-import]StartNextDown warning : no task started");
-      return flag;
+      if (!started)
+        LogEx.WARN("[Music]", "[music-import]StartNextDown warning : no task started");
+      return started;
     }
 
     protected void DownProgressCallback(long id, ImportProgress p)
@@ -468,14 +468,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       lock (ImportBase.mImporttasklist)
       {
-        if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey((object) id))
+        if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey(id))
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]DownFinishedCallback warning : id not exist #" + (object) id));
-          this.TaskViewInternetFinishTask(id, 0L, (string) null);
+          LogEx.WARN("[Music]", "[music-import]DownFinishedCallback warning : id not exist #" + id);
+          this.TaskViewInternetFinishTask(id, 0L, null);
           return;
         }
       }
-      LogEx.WARN("[Music]", (object) ("[music-import]DownFinishedCallback trace : download finish id #" + (object) id + "errcode #" + (object) errcode));
+      LogEx.WARN("[Music]", "[music-import]DownFinishedCallback trace : download finish id #" + id + "errcode #" + errcode);
       if (errcode == 0L)
       {
         // A task already queued for transfer is not queued twice; note this return also skips the
@@ -496,17 +496,17 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         lock (ImportBase.mImporttasklist)
         {
           ImportBase.mToimportlist.Insert(0, id);
-          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[id];
           if (importTask != null)
           {
             if (ImportBase.mToimportlist.Count == 1)
             {
-              bool flag = importTask.StartTrans(true);
-              importTask.Status = flag ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
-              if (!flag)
+              bool started = importTask.StartTrans(true);
+              importTask.Status = started ? TaskStatus.TRANSLATE : TaskStatus.ERROR;
+              if (!started)
               {
                 ImportBase.mToimportlist.Remove(id);
-                LogEx.WARN("[Music]", (object) ("[music-import]DownFinishedCallback warning : task start failed id #" + (object) id));
+                LogEx.WARN("[Music]", "[music-import]DownFinishedCallback warning : task start failed id #" + id);
                 this.TaskViewInternetFinishTask(id, 1L, ResourcesMusic.Music_Import_Error_Local);
               }
             }
@@ -519,7 +519,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       {
         lock (ImportBase.mImporttasklist)
         {
-          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[id];
           if (importTask != null)
             importTask.Status = TaskStatus.ERROR;
         }
@@ -530,14 +530,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       // Every finished download, success or failure, frees one of the two slots, and the freed
       // slot is then offered to the next READY task.
       --mRunningcount;
-      LogEx.TRACE("[Music]", (object) ("[music-import]DownFinishedCallback mRunningcount-- id #" + (object) id + " mRunningcount #" + (object) mRunningcount));
+      LogEx.TRACE("[Music]", "[music-import]DownFinishedCallback mRunningcount-- id #" + id + " mRunningcount #" + mRunningcount);
       try
       {
         this.StartNextDown();
       }
       catch (Exception ex)
       {
-        LogEx.TRACE("[Music]", (object) ("[music-import]DownFinishedCallback Exception Message #" + ex.Message));
+        LogEx.TRACE("[Music]", "[music-import]DownFinishedCallback Exception Message #" + ex.Message);
       }
     }
 
@@ -550,19 +550,19 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         ImportTask importTask;
         lock (ImportBase.mImporttasklist)
         {
-          if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey((object) id))
+          if (id <= 0L || !ImportBase.mImporttasklist.ContainsKey(id))
           {
-            LogEx.WARN("[Music]", (object) ("[music-import]ImportDeleteOne warning : id not exist #" + (object) id));
-            this.TaskViewInternetFinishTask(id, 0L, (string) null);
+            LogEx.WARN("[Music]", "[music-import]ImportDeleteOne warning : id not exist #" + id);
+            this.TaskViewInternetFinishTask(id, 0L, null);
             this.TaskViewInternetRemoveTask(id);
             return;
           }
-          importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+          importTask = (ImportTask) ImportBase.mImporttasklist[id];
         }
         if (importTask == null)
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]ImportDeleteOne warning : task is null #" + (object) id));
-          this.TaskViewInternetFinishTask(id, 0L, (string) null);
+          LogEx.WARN("[Music]", "[music-import]ImportDeleteOne warning : task is null #" + id);
+          this.TaskViewInternetFinishTask(id, 0L, null);
           this.TaskViewInternetRemoveTask(id);
         }
         else
@@ -593,7 +593,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       }
       catch (Exception ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]ImportDeleteOne warning : Exception Message #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]ImportDeleteOne warning : Exception Message #" + ex.Message);
       }
     }
 
@@ -607,14 +607,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       if (this.RestartOneTask(id))
         this.mImportstatus = ImportStatus.BUSY;
       else
-        LogEx.WARN("[Music]", (object) "[music-import]ImportStartOne warning : RestartOneTask failed");
+        LogEx.WARN("[Music]", "[music-import]ImportStartOne warning : RestartOneTask failed");
     }
 
     protected bool TaskInToImportList(long id)
     {
-      foreach (long mToimport in ImportBase.mToimportlist)
+      foreach (long queuedId in ImportBase.mToimportlist)
       {
-        if (id == mToimport)
+        if (id == queuedId)
           return true;
       }
       return false;
@@ -624,13 +624,13 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       lock (ImportBase.mImporttasklist)
       {
-        if (!ImportBase.mImporttasklist.ContainsKey((object) id))
+        if (!ImportBase.mImporttasklist.ContainsKey(id))
         {
-          LogEx.WARN("[Music]", (object) ("[music-import]ResetTask warning : task id not exist #" + (object) id));
+          LogEx.WARN("[Music]", "[music-import]ResetTask warning : task id not exist #" + id);
         }
         else
         {
-          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+          ImportTask importTask = (ImportTask) ImportBase.mImporttasklist[id];
           // An existing file marks the task as past download (DOWNLOAD status) instead of READY.
           if (File.Exists(importTask.Item.filename))
             importTask.Status = TaskStatus.DOWNLOAD;
@@ -652,13 +652,13 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         SongItem musicFileItemObject = JsonConvert.DeserializeObject<SongItem>(args);
         if (string.IsNullOrEmpty(musicFileItemObject.url))
         {
-          LogEx.WARN("[Music]", (object) "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
+          LogEx.WARN("[Music]", "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
         }
         else
         {
           // A URL already queued is not added again; the caller still gets an empty JSON object
           // back.
-          if (this.mMapsearchurls != null && musicFileItemObject.url != null && this.mMapsearchurls.ContainsValue((object) musicFileItemObject.url))
+          if (this.mMapsearchurls != null && musicFileItemObject.url != null && this.mMapsearchurls.ContainsValue(musicFileItemObject.url))
           {
             this.mJscallback(cmd, "{}");
           }
@@ -678,16 +678,16 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             musicFileItemObject.filename = Config.GetOfflineMusicPath() + ImportInternet.FileNamePart(musicFileItemObject.artist) + " - " + ImportInternet.FileNamePart(musicFileItemObject.title) + "." + ImportInternet.FileNamePart(musicFileItemObject.format);
             musicFileItemObject.canadd = true;
             musicFileItemObject.caption = Path.GetFileName(musicFileItemObject.filename);
-            if (this.mMapsearchurls != null && !this.mMapsearchurls.ContainsKey((object) musicFileItemObject.id))
-              this.mMapsearchurls.Add((object) musicFileItemObject.id, (object) musicFileItemObject.url);
+            if (this.mMapsearchurls != null && !this.mMapsearchurls.ContainsKey(musicFileItemObject.id))
+              this.mMapsearchurls.Add(musicFileItemObject.id, musicFileItemObject.url);
             long id = musicFileItemObject.id;
             this.AddSelectTaskToList(musicFileItemObject);
             ImportTask importTask;
             lock (ImportBase.mImporttasklist)
-              importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+              importTask = (ImportTask) ImportBase.mImporttasklist[id];
             if (importTask == null)
             {
-              LogEx.WARN("[Music]", (object) ("[music-import]ImportSelectStartAll warning : task is null id #" + (object) id));
+              LogEx.WARN("[Music]", "[music-import]ImportSelectStartAll warning : task is null id #" + id);
             }
             else
             {
@@ -703,7 +703,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       }
       catch (Exception ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]AddAndStartPortalMusic warning : Exception Message #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]AddAndStartPortalMusic warning : Exception Message #" + ex.Message);
       }
     }
 
@@ -711,18 +711,18 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       try
       {
-        int num = 0;
+        int duplicateCount = 0;
         foreach (SongItem itemObject in JsonConvert.DeserializeObject<List<SongItem>>(args))
         {
           if (string.IsNullOrEmpty(itemObject.url))
           {
-            LogEx.WARN("[Music]", (object) "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
+            LogEx.WARN("[Music]", "[music-import]AddAndStartPortalMusic url IsNullOrEmpty");
           }
           else
           {
-            if (this.mMapsearchurls != null && itemObject.url != null && this.mMapsearchurls.ContainsValue((object) itemObject.url))
+            if (this.mMapsearchurls != null && itemObject.url != null && this.mMapsearchurls.ContainsValue(itemObject.url))
             {
-              ++num;
+              ++duplicateCount;
             }
             else
             {
@@ -736,16 +736,16 @@ namespace DALMEVIA.PCSuit.Adapter.Music
               itemObject.filename = Config.GetOfflineMusicPath() + ImportInternet.FileNamePart(itemObject.artist) + " - " + ImportInternet.FileNamePart(itemObject.title) + "." + ImportInternet.FileNamePart(itemObject.format);
               itemObject.canadd = true;
               itemObject.caption = Path.GetFileName(itemObject.filename);
-              if (this.mMapsearchurls != null && !this.mMapsearchurls.ContainsKey((object) itemObject.id))
-                this.mMapsearchurls.Add((object) itemObject.id, (object) itemObject.url);
+              if (this.mMapsearchurls != null && !this.mMapsearchurls.ContainsKey(itemObject.id))
+                this.mMapsearchurls.Add(itemObject.id, itemObject.url);
               long id = itemObject.id;
               this.AddSelectTaskToList(itemObject);
               ImportTask importTask;
               lock (ImportBase.mImporttasklist)
-                importTask = (ImportTask) ImportBase.mImporttasklist[(object) id];
+                importTask = (ImportTask) ImportBase.mImporttasklist[id];
               if (importTask == null)
               {
-                LogEx.WARN("[Music]", (object) ("[music-import]ImportSelectStartAll warning : task is null id #" + (object) id));
+                LogEx.WARN("[Music]", "[music-import]ImportSelectStartAll warning : task is null id #" + id);
                 // A missing task ends the whole batch; items after it are not added.
                 break;
               }
@@ -760,7 +760,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
       }
       catch (Exception ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]AddAndStartPortalMusicArray warning : Exception Message #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]AddAndStartPortalMusicArray warning : Exception Message #" + ex.Message);
       }
     }
 
@@ -768,10 +768,10 @@ namespace DALMEVIA.PCSuit.Adapter.Music
     {
       try
       {
-        string str = args;
-        if (string.IsNullOrEmpty(str))
+        string query = args;
+        if (string.IsNullOrEmpty(query))
         {
-          LogEx.WARN("[Music]", (object) "[music-import]AddAndStartSearchMusic search key IsNullOrEmpty");
+          LogEx.WARN("[Music]", "[music-import]AddAndStartSearchMusic search key IsNullOrEmpty");
         }
         else
         {
@@ -779,12 +779,12 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             return;
           // JsonConvert.ToString quotes and escapes the query so it forms a valid JSON string
           // value.
-          this.mJscallback("music_portal_search_show", "{\"query\":" + JsonConvert.ToString(str) + "}");
+          this.mJscallback("music_portal_search_show", "{\"query\":" + JsonConvert.ToString(query) + "}");
         }
       }
       catch (Exception ex)
       {
-        LogEx.WARN("[Music]", (object) ("[music-import]AddAndStartSearchMusic warning : Exception Message #" + ex.Message));
+        LogEx.WARN("[Music]", "[music-import]AddAndStartSearchMusic warning : Exception Message #" + ex.Message);
       }
     }
   }

@@ -243,14 +243,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         /// </summary>
         /// <param name="cmd"></param>
         /// <param name="errcode"></param>
-        /// <param name="obj"></param>
-        private void KuwoParamsCallback(string cmd, int errcode, string obj)
+        /// <param name="json"></param>
+        private void KuwoParamsCallback(string cmd, int errcode, string json)
         {
             // Any failure (bad JSON, a null result, a download or push error) only logs a warning;
             // the import carries on without lyric or artwork.
             try
             {
-                var result = JsonConvert.DeserializeObject<TrackDetails>(obj);
+                var result = JsonConvert.DeserializeObject<TrackDetails>(json);
                 if (string.IsNullOrEmpty(result.localfile))
                 {
                     LogEx.WARN("[Music]", "[music-import]" + "KuwoParamsCallback localfile is empty");
@@ -341,7 +341,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             }
 
             // Error -107 is treated like success: the song is still registered on the phone.
-            if (errcode == (int) EErrorCode.OK || errcode == -107)
+            if (errcode == (int) EErrorCode.OK || errcode == (int) FileTransferStatusCode.PUSH_ERROR_SAME_FILE)
             {
                 // With an ID of 0 or less, even a successful transfer is reported as a failure
                 // below.
