@@ -29,8 +29,8 @@ namespace App.MusicImport
 
         private readonly BackgroundWorker mBgworker;
 
-        internal MusicImporter(CommandHandler d)
-            : base(d)
+        internal MusicImporter(CommandHandler jsCallback)
+            : base(jsCallback)
         {
             // Handlers are attached once here. The same worker is reused for every folder scan.
             mBgworker = new BackgroundWorker();
@@ -38,7 +38,7 @@ namespace App.MusicImport
             this.mBgworker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.OnScanFolderCompleted);
         }
 
-        internal void ImportFiles(string d, string e)
+        internal void ImportFiles(string action, string json)
         {
             // The previous selection is cleared before each new pick, so the list sent back holds
             // only this pick's files.
@@ -46,7 +46,7 @@ namespace App.MusicImport
             this.SelectMusicFiles();
         }
 
-        internal void ImportFolder(string d, string e)
+        internal void ImportFolder(string action, string json)
         {
             this.ResetSelectedList();
             this.SelectMusicFolder();
@@ -57,10 +57,10 @@ namespace App.MusicImport
             string folderpath = null;
             // A saved location is used only if it still exists on disk. Otherwise the dialog opens
             // with no start folder.
-            string text = UserSettings.GetKeyValue(UserSettings.Type.Music_FilePath);
-            if (!string.IsNullOrEmpty(text) && File.Exists(text))
+            string savedPath = UserSettings.GetKeyValue(UserSettings.Type.Music_FilePath);
+            if (!string.IsNullOrEmpty(savedPath) && File.Exists(savedPath))
             {
-                folderpath = text;
+                folderpath = savedPath;
             }
             FENVILIADialog.SelectMultiFiles(MUSIC_TYPE_FILTTER, folderpath, new SelectMultiFileCallback(this.OnFilesSelected));
         }
@@ -89,18 +89,18 @@ namespace App.MusicImport
 
         private void SelectMusicFolder()
         {
-            string text;
+            string startFolder;
             string keyValue = UserSettings.GetKeyValue(UserSettings.Type.Music_FolderPath);
             if (!string.IsNullOrEmpty(keyValue))
             {
-                text = keyValue;
+                startFolder = keyValue;
             }
             else
             {
                 // With no saved folder, the dialog starts in the user's Music folder.
-                text = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
+                startFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
             }
-            FENVILIADialog.SelectFolder(text, null, new SelectFolderCallback(this.OnFolderSelected));
+            FENVILIADialog.SelectFolder(startFolder, null, new SelectFolderCallback(this.OnFolderSelected));
         }
 
         private void OnFolderSelected(bool ok, string folder, object userdata)
@@ -134,79 +134,79 @@ namespace App.MusicImport
         /// Runs on the worker thread. "" + e.Argument turns a null argument into an empty string
         /// instead of throwing.
         /// </summary>
-        private void OnScanFolderDoWork(object d, DoWorkEventArgs e)
+        private void OnScanFolderDoWork(object sender, DoWorkEventArgs e)
         {
-            string text = "" + e.Argument;
-            UserSettings.SetKeyValue(UserSettings.Type.Music_FolderPath, text);
+            string folder = "" + e.Argument;
+            UserSettings.SetKeyValue(UserSettings.Type.Music_FolderPath, folder);
             // The trailing backslash is what lets FindMusicFiles append child names directly.
-            this.FindMusicFiles(text + "\\");
+            this.FindMusicFiles(folder + "\\");
         }
 
         /// <summary>
         /// Raised after the scan finishes, even if it ended early, so the collected list is always
         /// sent to the page.
         /// </summary>
-        private void OnScanFolderCompleted(object d, RunWorkerCompletedEventArgs e)
+        private void OnScanFolderCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.SendSelectedList("music_import_local_files");
         }
 
         /// <summary>
         /// Walks the tree depth-first, so every subfolder's files are queued before this folder's
-        /// own files. d must end with a backslash, because paths are built by appending names to
+        /// own files. folder must end with a backslash, because paths are built by appending names to
         /// it.
         /// </summary>
-        private void FindMusicFiles(string d)
+        private void FindMusicFiles(string folder)
         {
-            DirectoryInfo directoryInfo = new DirectoryInfo(d);
+            DirectoryInfo directoryInfo = new DirectoryInfo(folder);
             try
             {
                 DirectoryInfo[] directories = directoryInfo.GetDirectories();
                 for (int i = 0; i < directories.Length; i++)
                 {
-                    DirectoryInfo directoryInfo2 = directories[i];
+                    DirectoryInfo subdirectory = directories[i];
                     // A DirectoryInfo's string form is the path it was created from, here ending
                     // in a backslash. For example "C:\Music\" plus "Rock" plus "\" gives
                     // "C:\Music\Rock\".
-                    this.FindMusicFiles(directoryInfo + directoryInfo2.ToString() + "\\");
+                    this.FindMusicFiles(directoryInfo + subdirectory.ToString() + "\\");
                 }
                 // The extensions are scanned in the same order as MUSIC_TYPE_FILTTER, so a
                 // folder's files end up grouped by type in that order.
-                FileInfo[] files = directoryInfo.GetFiles("*.mp3");
-                for (int i = 0; i < files.Length; i++)
+                FileInfo[] mp3Files = directoryInfo.GetFiles("*.mp3");
+                for (int i = 0; i < mp3Files.Length; i++)
                 {
-                    FileInfo fileInfo = files[i];
-                    this.AddSelectedTask(directoryInfo + fileInfo.ToString(), fileInfo.Length, null);
+                    FileInfo mp3File = mp3Files[i];
+                    this.AddSelectedTask(directoryInfo + mp3File.ToString(), mp3File.Length, null);
                 }
-                FileInfo[] files2 = directoryInfo.GetFiles("*.wma");
-                for (int i = 0; i < files2.Length; i++)
+                FileInfo[] wmaFiles = directoryInfo.GetFiles("*.wma");
+                for (int i = 0; i < wmaFiles.Length; i++)
                 {
-                    FileInfo fileInfo2 = files2[i];
-                    this.AddSelectedTask(directoryInfo + fileInfo2.ToString(), fileInfo2.Length, null);
+                    FileInfo wmaFile = wmaFiles[i];
+                    this.AddSelectedTask(directoryInfo + wmaFile.ToString(), wmaFile.Length, null);
                 }
-                FileInfo[] files3 = directoryInfo.GetFiles("*.aac");
-                for (int i = 0; i < files3.Length; i++)
+                FileInfo[] aacFiles = directoryInfo.GetFiles("*.aac");
+                for (int i = 0; i < aacFiles.Length; i++)
                 {
-                    FileInfo fileInfo3 = files3[i];
-                    this.AddSelectedTask(directoryInfo + fileInfo3.ToString(), fileInfo3.Length, null);
+                    FileInfo aacFile = aacFiles[i];
+                    this.AddSelectedTask(directoryInfo + aacFile.ToString(), aacFile.Length, null);
                 }
-                FileInfo[] files4 = directoryInfo.GetFiles("*.ogg");
-                for (int i = 0; i < files4.Length; i++)
+                FileInfo[] oggFiles = directoryInfo.GetFiles("*.ogg");
+                for (int i = 0; i < oggFiles.Length; i++)
                 {
-                    FileInfo fileInfo4 = files4[i];
-                    this.AddSelectedTask(directoryInfo + fileInfo4.ToString(), fileInfo4.Length, null);
+                    FileInfo oggFile = oggFiles[i];
+                    this.AddSelectedTask(directoryInfo + oggFile.ToString(), oggFile.Length, null);
                 }
-                FileInfo[] files5 = directoryInfo.GetFiles("*.wav");
-                for (int i = 0; i < files5.Length; i++)
+                FileInfo[] wavFiles = directoryInfo.GetFiles("*.wav");
+                for (int i = 0; i < wavFiles.Length; i++)
                 {
-                    FileInfo fileInfo5 = files5[i];
-                    this.AddSelectedTask(directoryInfo + fileInfo5.ToString(), fileInfo5.Length, null);
+                    FileInfo wavFile = wavFiles[i];
+                    this.AddSelectedTask(directoryInfo + wavFile.ToString(), wavFile.Length, null);
                 }
-                FileInfo[] files6 = directoryInfo.GetFiles("*.m4a");
-                for (int i = 0; i < files6.Length; i++)
+                FileInfo[] m4aFiles = directoryInfo.GetFiles("*.m4a");
+                for (int i = 0; i < m4aFiles.Length; i++)
                 {
-                    FileInfo fileInfo6 = files6[i];
-                    this.AddSelectedTask(directoryInfo + fileInfo6.ToString(), fileInfo6.Length, null);
+                    FileInfo m4aFile = m4aFiles[i];
+                    this.AddSelectedTask(directoryInfo + m4aFile.ToString(), m4aFile.Length, null);
                 }
             }
             catch (Exception ex)
@@ -215,16 +215,16 @@ namespace App.MusicImport
             }
         }
 
-        public void AddFileToTaskView(SongItem d)
+        public void AddFileToTaskView(SongItem song)
         {
             MusicFileItemInfo musicFileItemInfo = new MusicFileItemInfo();
-            musicFileItemInfo.album = d.album;
-            musicFileItemInfo.artist = d.artist;
-            musicFileItemInfo.title = d.title;
-            musicFileItemInfo.duration = d.duration;
-            long num = this.AddSelectedTask(d.filename, d.filesize, musicFileItemInfo);
+            musicFileItemInfo.album = song.album;
+            musicFileItemInfo.artist = song.artist;
+            musicFileItemInfo.title = song.title;
+            musicFileItemInfo.duration = song.duration;
+            long taskId = this.AddSelectedTask(song.filename, song.filesize, musicFileItemInfo);
             // -1 means no task was added, so nothing is shown in the task view.
-            if (num == -1L)
+            if (taskId == -1L)
             {
                 return;
             }
@@ -232,11 +232,11 @@ namespace App.MusicImport
             ViewFactory.TasksView.AddTask(new TasksData
             {
                 type = TaskTypeID.TasksType.music_local_to_device,
-                id = num.ToString(),
+                id = taskId.ToString(),
                 isShowCancelIcon = true,
                 isShowRetryIcon = false,
                 status = TaskTypeID.TasksStatus.ready,
-                title = this.FindTask(num).Item.caption,
+                title = this.FindTask(taskId).Item.caption,
                 message = Resources.Task_Wait_Device,
                 state = Resources.Task_Paused,
                 percentage = null,
@@ -244,25 +244,24 @@ namespace App.MusicImport
                 dataContent = new TaskContent
                 {
                     isSuccessFinished = false,
-                    path = JsonConvert.SerializeObject(d),
-                    title = d.caption,
+                    path = JsonConvert.SerializeObject(song),
+                    title = song.caption,
                     type = TaskContent.Type.music_local_to_device
                 }
             });
         }
 
-        protected override void OnItemAdded(SongItem d)
+        protected override void OnItemAdded(SongItem item)
         {
-            if (d == null)
+            if (item == null)
             {
                 LogEx.WARN("[Music]", "[music-import]AddImportTask warning : item is null");
                 return;
             }
             // The id must be positive and not already queued. Duplicates and non-positive ids are
             // logged and dropped.
-            long id = d.id;
-            Hashtable obj = mImporttasklist;
-            lock (obj)
+            long id = item.id;
+            lock (mImporttasklist)
             {
                 if (id <= 0L || mImporttasklist.ContainsKey(id))
                 {
@@ -270,7 +269,7 @@ namespace App.MusicImport
                     return;
                 }
             }
-            MusicImportTask musicImportTask = new MusicImportTask(d);
+            MusicImportTask musicImportTask = new MusicImportTask(item);
             musicImportTask.Transfer = mTransferManager;
             musicImportTask.Usicdata = mMusicdata;
             musicImportTask.Progresscall = new ImportProgressHandler(this.UpdateTaskProgress);
@@ -279,8 +278,7 @@ namespace App.MusicImport
             musicImportTask.Type = TaskType.LOCAL;
             // The task table and both id lists are updated together under one lock, so they always
             // hold the same ids.
-            Hashtable obj2 = mImporttasklist;
-            lock (obj2)
+            lock (mImporttasklist)
             {
                 mImporttasklist.Add(id, musicImportTask);
                 mImportidlist.Add(id);
@@ -294,7 +292,7 @@ namespace App.MusicImport
         /// </summary>
         protected override bool CanStartImport()
         {
-            bool flag = false;
+            bool started = false;
             // A copy of mImportidlist taken under the lock is enumerated, so tasks removed on
             // another thread during this loop do not disturb it.
             List<long> ids;
@@ -305,8 +303,7 @@ namespace App.MusicImport
             foreach (long current in ids)
             {
                 MusicImportTask musicImportTask;
-                Hashtable obj = mImporttasklist;
-                lock (obj)
+                lock (mImporttasklist)
                 {
                     musicImportTask = (MusicImportTask)mImporttasklist[current];
                     if (musicImportTask != null && musicImportTask.Type != TaskType.LOCAL)
@@ -322,11 +319,11 @@ namespace App.MusicImport
                 {
                     if (musicImportTask.Status == TaskStatus.READY)
                     {
-                        flag = musicImportTask.StartTransfer(true);
+                        started = musicImportTask.StartTransfer(true);
                         // A task whose start fails is marked FAILED and reported with error code
                         // 1. The search then moves on to the next READY task.
-                        musicImportTask.Status = ((!flag) ? TaskStatus.FAILED : TaskStatus.TRANSLATE);
-                        if (flag)
+                        musicImportTask.Status = ((!started) ? TaskStatus.FAILED : TaskStatus.TRANSLATE);
+                        if (started)
                         {
                             ImportProgress importProgress = new ImportProgress();
                             importProgress.message = Resources.Task_to_Import;
@@ -345,25 +342,25 @@ namespace App.MusicImport
                     }
                     // Stop at the first task that actually started, so only one transfer runs at a
                     // time.
-                    if (flag)
+                    if (started)
                     {
                         break;
                     }
                 }
             }
-            if (!flag)
+            if (!started)
             {
                 LogEx.WARN("[Music]", "[music-import]StartFirstTask warning : no task started");
             }
-            return flag;
+            return started;
         }
 
         /// <summary>
         /// Removes one task, identified by the id inside the JSON song item.
         /// </summary>
-        protected override void OnRequestForwarded(string d)
+        protected override void OnRequestForwarded(string json)
         {
-            SongItem songItem = JsonConvert.DeserializeObject<SongItem>(d);
+            SongItem songItem = JsonConvert.DeserializeObject<SongItem>(json);
             long id = songItem.id;
             if (mImportidlist.Contains(id))
             {
@@ -393,13 +390,12 @@ namespace App.MusicImport
         /// After a failure, every local task is set back to READY. Then one is started if the
         /// importer is free or still marked busy.
         /// </summary>
-        protected override void OnTaskFailed(long d)
+        protected override void OnTaskFailed(long id)
         {
             this.ResetAllTasks();
             if (this.mImportstatus == ImportStatus.FREE || this.IsImportBusy())
             {
-                bool flag = this.CanStartImport();
-                if (flag)
+                if (this.CanStartImport())
                 {
                     this.mImportstatus = ImportStatus.BUSY;
                     return;
@@ -417,8 +413,7 @@ namespace App.MusicImport
         /// </summary>
         protected void ResetAllTasks()
         {
-            Hashtable obj = mImporttasklist;
-            lock (obj)
+            lock (mImporttasklist)
             {
                 this.mImportcount = 0L;
                 this.mTotalcount = 0L;
@@ -456,23 +451,18 @@ namespace App.MusicImport
         /// </summary>
         protected override bool ShouldForceFinish()
         {
-            Hashtable obj = mImporttasklist;
-            bool result;
-            lock (obj)
+            lock (mImporttasklist)
             {
                 foreach (long current in mImportidlist)
                 {
                     MusicImportTask musicImportTask = (MusicImportTask)mImporttasklist[current];
                     if (musicImportTask != null && musicImportTask.Type == TaskType.LOCAL)
                     {
-                        bool flag = false;
-                        result = flag;
-                        return result;
+                        return false;
                     }
                 }
             }
-            result = true;
-            return result;
+            return true;
         }
     }
 }
