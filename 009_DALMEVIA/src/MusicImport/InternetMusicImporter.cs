@@ -33,14 +33,14 @@ namespace MusicImport
         private readonly MusicSearchManager mUrlparser;
         private readonly string mMusicdownloadpath;
 
-        internal InternetMusicImporter(CommandHandler bar)
-            : base(bar)
+        internal InternetMusicImporter(CommandHandler jsCallback)
+            : base(jsCallback)
         {
             // The parser reports items that were already added through this callback, which shows
             // them in the view.
-            mUrlparser = new MusicSearchManager(bar, delegate(List<MusicFileItemInfo> existItems, bool b, bool d)
+            mUrlparser = new MusicSearchManager(jsCallback, delegate(List<MusicFileItemInfo> existItems, bool canPre, bool canNext)
             {
-                this.ShowHasAddedMusicTasks(existItems, b, d);
+                this.ShowHasAddedMusicTasks(existItems, canPre, canNext);
             });
             mBgworkersearch = new BackgroundWorker();
             mBgworkersearch.DoWork += DoWork;
@@ -118,9 +118,9 @@ namespace MusicImport
             SendSelectedList("music_import_internet_search");
         }
 
-        private void ShowHasAddedMusicTasks(List<MusicFileItemInfo> existItems, bool b, bool d)
+        private void ShowHasAddedMusicTasks(List<MusicFileItemInfo> existItems, bool canPre, bool canNext)
         {
-            AddSearchResults(existItems, b, d);
+            AddSearchResults(existItems, canPre, canNext);
         }
 
         protected override void OnItemAdded(SongItem item)

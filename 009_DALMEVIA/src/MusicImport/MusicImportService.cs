@@ -82,11 +82,11 @@ namespace MusicImport
         protected static AutoStartTaskManager mTransferManager;
         protected static MusicCommandAdapter mMusicdata;
 
-        internal MusicImportService(CommandHandler d)
+        internal MusicImportService(CommandHandler jsCallback)
         {
             try
             {
-                mJscallback = d;
+                mJscallback = jsCallback;
                 mMapfilenames = new Hashtable();
                 mMapsearchurls = new Hashtable();
                 mCurselectedlist = new SongListPage();
@@ -543,8 +543,7 @@ namespace MusicImport
             // CanStartImport returns false, so the base class alone never leaves FREE.
             if ((mImportstatus == ImportStatus.FREE) || IsImportBusy())
             {
-                bool b1 = CanStartImport();
-                if (b1)
+                if (CanStartImport())
                 {
                     mImportstatus = ImportStatus.BUSY;
                 }
@@ -772,13 +771,13 @@ namespace MusicImport
             // The next task is started only after this task's outcome has been recorded and, on
             // success, after it has been removed. StartNextTrans removes taskid from mToimportlist
             // before scanning, so a finished id is never picked again.
-            bool b1 = StartNextTrans(taskid);
+            bool nextStarted = StartNextTrans(taskid);
             bool buiupdate = false;
             // && binds tighter than ||, so this reads as "(nothing started and the queue is empty)
             // or a forced finish". A forced finish ends the run even when StartNextTrans did start
             // another task. Ending the run resets mSuccesscount, so the odd/even refresh pattern
             // restarts at the next run.
-            if ((!b1) && IsQueueEmpty() || ShouldForceFinish())
+            if ((!nextStarted) && IsQueueEmpty() || ShouldForceFinish())
             {
                 LogEx.WARN("[Music]", "[music-import]FinishedCallback trace : all task finish");
 
