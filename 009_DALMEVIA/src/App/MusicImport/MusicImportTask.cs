@@ -195,11 +195,11 @@ namespace App.MusicImport
 			// The timer is paused while this check runs and re-enabled only when there is no
 			// timeout, so a timed-out task never fires again.
 			this.mTimouttimer.Stop();
-			long num = DateTime.Now.Ticks / MILTICK_TO_TICK;
+			long nowMs = DateTime.Now.Ticks / MILTICK_TO_TICK;
 
 			// Both values are in milliseconds. The timer only checks every 10 s, so a stalled task
 			// is reported between 60 s and about 70 s after its last activity.
-			if (num - this.mLastactivetick > TIMEOUT_TIME)
+			if (nowMs - this.mLastactivetick > TIMEOUT_TIME)
 			{
 				this.Stop();
 				// A task in DOWNLOAD status reports the timeout only to Downfinishedcall. Every
@@ -424,7 +424,7 @@ namespace App.MusicImport
 			LogEx.WARN("[Music]", "[music-import]TransFileCallback id #" + this.ID + " error #" + code);
 
 			//结束传输任务
-			int num = (int)code;
+			int resultCode = (int)code;
 			// The id is reset to -1 so that a later Stop or RemoveTask does not touch a finished
 			// transfer.
 			if (this.mTranstaskid >= 0)
@@ -435,7 +435,7 @@ namespace App.MusicImport
 
 			// Codes 0 and -107 are both treated as a successful copy. Any other code falls through
 			// to the failure report below.
-			if (num == 0 || num == -107)
+			if (resultCode == (int)FileTransferStatusCode.SUCCESS || resultCode == (int)FileTransferStatusCode.PUSH_ERROR_SAME_FILE)
 			{
 				// A task whose ID is zero or negative skips registration and is reported through
 				// the failure path, even after a successful copy.
@@ -520,7 +520,7 @@ namespace App.MusicImport
 			this.StopTimeoutTimer();
 			// Codes are always reported as zero or negative. For example, 5 becomes -5 and -3
 			// stays -3.
-			int iRet = num > 0 ? -num : num;
+			int iRet = resultCode > 0 ? -resultCode : resultCode;
 			LogEx.TRACE("[Music]", "[music-import]TransFileCallback failed id #" + this.ID + " errcode #" + iRet);
 			this.Finishedcall(this.ID, iRet);
 		}
