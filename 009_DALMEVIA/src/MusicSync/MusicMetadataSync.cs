@@ -109,26 +109,26 @@ namespace MusicSync
 			// folder. The first one that exists wins.
 			if (songPath != null && System.IO.File.Exists(songPath))
 			{
-				string text = ChangeExtension(songPath, ".lrc");
-				if (System.IO.File.Exists(text))
+				string lyricPath = ChangeExtension(songPath, ".lrc");
+				if (System.IO.File.Exists(lyricPath))
 				{
-					return text;
+					return lyricPath;
 				}
 			}
 			if (lyricName != null)
 			{
-				string text = CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\" + lyricName + ".lrc";
-				if (System.IO.File.Exists(text))
+				string lyricPath = CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\" + lyricName + ".lrc";
+				if (System.IO.File.Exists(lyricPath))
 				{
-					return text;
+					return lyricPath;
 				}
 			}
 			if (MusicMetadataSync.IsValidMediaTag(artist) && MusicMetadataSync.IsValidMediaTag(title))
 			{
-				string text = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\", artist, title, ".lrc");
-				if (System.IO.File.Exists(text))
+				string lyricPath = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\", artist, title, ".lrc");
+				if (System.IO.File.Exists(lyricPath))
 				{
-					return text;
+					return lyricPath;
 				}
 			}
 			return null;
@@ -144,21 +144,21 @@ namespace MusicSync
 			}
 			if (songPath != null && System.IO.File.Exists(songPath))
 			{
-				string text = ChangeExtension(songPath, ".jpg");
-				if (System.IO.File.Exists(text))
+				string picturePath = ChangeExtension(songPath, ".jpg");
+				if (System.IO.File.Exists(picturePath))
 				{
-					return text;
+					return picturePath;
 				}
-				text = System.IO.Path.GetDirectoryName(songPath) + "\\" + artist + ".jpg";
-				if (System.IO.File.Exists(text))
+				picturePath = System.IO.Path.GetDirectoryName(songPath) + "\\" + artist + ".jpg";
+				if (System.IO.File.Exists(picturePath))
 				{
-					return text;
+					return picturePath;
 				}
 			}
-			string text2 = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + artist + ".jpg";
-			if (System.IO.File.Exists(text2))
+			string pictureFolderPath = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + artist + ".jpg";
+			if (System.IO.File.Exists(pictureFolderPath))
 			{
-				return text2;
+				return pictureFolderPath;
 			}
 			return null;
 		}
@@ -173,44 +173,44 @@ namespace MusicSync
 			{
 				// A .jpg with the song's own stem takes priority for both song and album pictures,
 				// so one file can serve as both.
-				string text = ChangeExtension(songPath, ".jpg");
-				if (System.IO.File.Exists(text))
+				string picturePath = ChangeExtension(songPath, ".jpg");
+				if (System.IO.File.Exists(picturePath))
 				{
-					return text;
+					return picturePath;
 				}
 				// With a usable artist, the name is "artist-album.jpg". Otherwise it is just
 				// "album.jpg".
 				if (MusicMetadataSync.IsValidMediaTag(artist))
 				{
-					text = BuildMediaFilePath(System.IO.Path.GetDirectoryName(songPath) + "\\", artist, album, ".jpg");
-					if (System.IO.File.Exists(text))
+					picturePath = BuildMediaFilePath(System.IO.Path.GetDirectoryName(songPath) + "\\", artist, album, ".jpg");
+					if (System.IO.File.Exists(picturePath))
 					{
-						return text;
+						return picturePath;
 					}
 				}
 				else
 				{
-					text = System.IO.Path.GetDirectoryName(songPath) + "\\" + album + ".jpg";
-					if (System.IO.File.Exists(text))
+					picturePath = System.IO.Path.GetDirectoryName(songPath) + "\\" + album + ".jpg";
+					if (System.IO.File.Exists(picturePath))
 					{
-						return text;
+						return picturePath;
 					}
 				}
 			}
 			if (MusicMetadataSync.IsValidMediaTag(artist))
 			{
-				string text = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\", artist, album, ".jpg");
-				if (System.IO.File.Exists(text))
+				string picturePath = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\", artist, album, ".jpg");
+				if (System.IO.File.Exists(picturePath))
 				{
-					return text;
+					return picturePath;
 				}
 			}
 			else
 			{
-				string text = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + album + ".jpg";
-				if (System.IO.File.Exists(text))
+				string picturePath = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + album + ".jpg";
+				if (System.IO.File.Exists(picturePath))
 				{
-					return text;
+					return picturePath;
 				}
 			}
 			return null;
@@ -293,18 +293,18 @@ namespace MusicSync
 			try
 			{
 				string lyricDir = CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\";
-				string text = BuildMediaFilePath(lyricDir, artist, title, ".lrc");
-				if (!MusicMetadataSync.IsInsideFolder(text, lyricDir))
+				string localPath = BuildMediaFilePath(lyricDir, artist, title, ".lrc");
+				if (!MusicMetadataSync.IsInsideFolder(localPath, lyricDir))
 				{
 					return null;
 				}
-				PullFile(text, remotePath);
+				PullFile(localPath, remotePath);
 				// A failed or timed-out pull leaves no file, so existence is the success test.
-				if (!System.IO.File.Exists(text))
+				if (!System.IO.File.Exists(localPath))
 				{
-					text = null;
+					localPath = null;
 				}
-				return text;
+				return localPath;
 			}
 			catch (Exception ex)
 			{
@@ -324,17 +324,17 @@ namespace MusicSync
 				string pictureDir = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\";
 				// Unlike album and lyric paths, this path holds the artist alone. It is still
 				// checked against the folder, since the artist text is untrusted.
-				string text = pictureDir + artist + ".jpg";
-				if (!MusicMetadataSync.IsInsideFolder(text, pictureDir))
+				string localPath = pictureDir + artist + ".jpg";
+				if (!MusicMetadataSync.IsInsideFolder(localPath, pictureDir))
 				{
 					return null;
 				}
-				PullFile(text, remotePath);
-				if (!System.IO.File.Exists(text))
+				PullFile(localPath, remotePath);
+				if (!System.IO.File.Exists(localPath))
 				{
-					text = null;
+					localPath = null;
 				}
-				return text;
+				return localPath;
 			}
 			catch (Exception ex)
 			{
@@ -352,17 +352,17 @@ namespace MusicSync
 			try
 			{
 				string pictureDir = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\";
-				string text = BuildMediaFilePath(pictureDir, artist, album, ".jpg");
-				if (!MusicMetadataSync.IsInsideFolder(text, pictureDir))
+				string localPath = BuildMediaFilePath(pictureDir, artist, album, ".jpg");
+				if (!MusicMetadataSync.IsInsideFolder(localPath, pictureDir))
 				{
 					return null;
 				}
-				PullFile(text, remotePath);
-				if (!System.IO.File.Exists(text))
+				PullFile(localPath, remotePath);
+				if (!System.IO.File.Exists(localPath))
 				{
-					text = null;
+					localPath = null;
 				}
-				return text;
+				return localPath;
 			}
 			catch (Exception ex)
 			{
@@ -395,23 +395,23 @@ namespace MusicSync
 				transType = FileTransferModels.FileTransferTask.Type.Music
 			});
 			task.TransferCompleteCallback = new DALMEVIA.PCSuit.Network.ConnectionService.SD.TransFileCallback(this.OnTransferComplete);
-			int num = this.mTransferManager.AddTask(task, true);
+			int taskId = this.mTransferManager.AddTask(task, true);
 			// A negative id means the task manager refused the task. No wait happens, and there is
 			// no id to stop.
-			if (num < 0)
+			if (taskId < 0)
 			{
-				CoreUtils.Common.LogEx.TRACE("[Music]", "PullFile taskid < 0 " + num);
+				CoreUtils.Common.LogEx.TRACE("[Music]", "PullFile taskid < 0 " + taskId);
 				return;
 			}
-			int num2 = 0;
+			int rounds = 0;
 			// Polls every 100 ms for at most 50 rounds, so the wait lasts about 5 seconds. If the
 			// transfer is still running after that, the task is stopped and callers see a missing
 			// file, which they return as null.
-			while (num2++ < 50 && !this.mFilepullfinish)
+			while (rounds++ < 50 && !this.mFilepullfinish)
 			{
 				System.Threading.Thread.Sleep(100);
 			}
-			this.mTransferManager.Stop(num);
+			this.mTransferManager.Stop(taskId);
 		}
 
 		internal void OnTransferComplete(string source, string dest, DALMEVIA.PCSuit.Network.ConnectionService.SD.FileTransferStatusCode status)
@@ -449,44 +449,44 @@ namespace MusicSync
 
 		internal static string ChangeExtension(string path, string extension)
 		{
-			int num = path.LastIndexOf(".");
+			int dotIndex = path.LastIndexOf(".");
 			// With no dot, or a dot only at index 0 such as ".hidden", the extension is appended
 			// instead of replacing anything. A dot in a folder name is also treated as the
 			// extension start.
-			if (num <= 0)
+			if (dotIndex <= 0)
 			{
 				return path + extension;
 			}
-			return path.Substring(0, num) + extension;
+			return path.Substring(0, dotIndex) + extension;
 		}
 
 		internal static string GetUrlFileStem(string url)
 		{
-			int num = url.LastIndexOf("/");
-			int num2 = url.LastIndexOf(".");
-			if (num > 0 && num2 > num)
+			int slashIndex = url.LastIndexOf("/");
+			int dotIndex = url.LastIndexOf(".");
+			if (slashIndex > 0 && dotIndex > slashIndex)
 			{
-				return url.Substring(num + 1, num2 - num - 1);
+				return url.Substring(slashIndex + 1, dotIndex - slashIndex - 1);
 			}
 			return url;
 		}
 
 		internal static string GetFileNameFromPath(string path)
 		{
-			int num = path.LastIndexOf("\\");
+			int backslashIndex = path.LastIndexOf("\\");
 			int length = path.Length;
 			// Paths with no backslash, or one only at index 0, are returned whole.
-			if (num <= 0)
+			if (backslashIndex <= 0)
 			{
 				return path;
 			}
 			// The length is always greater than the index found, so this guard never fires. A
 			// trailing backslash yields "".
-			if (length <= num)
+			if (length <= backslashIndex)
 			{
 				return path;
 			}
-			return path.Substring(num + 1, length - num - 1);
+			return path.Substring(backslashIndex + 1, length - backslashIndex - 1);
 		}
 
 		private const string REMOTE_ALPIC_DIR = "/sdcard/albumthumbs/";
