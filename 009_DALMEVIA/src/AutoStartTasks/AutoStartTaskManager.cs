@@ -44,13 +44,13 @@ namespace AutoStartTasks {
             {
                 if (base.mTaskRunning.Count > 0)
                 {
-                    List<int> list = new List<int>();
+                    List<int> hiddenIds = new List<int>();
                     foreach (KeyValuePair<int, Task> pair in base.mTaskRunning)
                     {
                         AppInstallTask installTask = pair.Value as AppInstallTask;
                         if (((installTask != null) && !installTask.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask.taskItem.apkType))
                         {
-                            list.Add(pair.Key);
+                            hiddenIds.Add(pair.Key);
                             installTask.Stop();
                             if (base.mTaskRunning.Count == 0)
                             {
@@ -58,42 +58,42 @@ namespace AutoStartTasks {
                             }
                         }
                     }
-                    foreach (int num in list)
+                    foreach (int id in hiddenIds)
                     {
-                        base.mTaskRunning.Remove(num);
+                        base.mTaskRunning.Remove(id);
                     }
                 }
             }
             lock (base.mTaskNotReady)
             {
-                List<int> list2 = new List<int>();
-                foreach (int num3 in base.mTaskNotReady.Keys)
+                List<int> hiddenIds = new List<int>();
+                foreach (int id in base.mTaskNotReady.Keys)
                 {
-                    AppInstallTask installTask2 = base.mTaskNotReady[num3] as AppInstallTask;
-                    if (((installTask2 != null) && !installTask2.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask2.taskItem.apkType))
+                    AppInstallTask installTask = base.mTaskNotReady[id] as AppInstallTask;
+                    if (((installTask != null) && !installTask.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask.taskItem.apkType))
                     {
-                        list2.Add(num3);
+                        hiddenIds.Add(id);
                     }
                 }
-                foreach (int num4 in list2)
+                foreach (int id in hiddenIds)
                 {
-                    base.mTaskNotReady.Remove(num4);
+                    base.mTaskNotReady.Remove(id);
                 }
             }
             lock (base.mTaskReady)
             {
-                List<int> list3 = new List<int>();
-                foreach (int num6 in base.mTaskReady.Keys)
+                List<int> hiddenIds = new List<int>();
+                foreach (int id in base.mTaskReady.Keys)
                 {
-                    AppInstallTask installTask3 = base.mTaskReady[num6] as AppInstallTask;
-                    if (((installTask3 != null) && !installTask3.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask3.taskItem.apkType))
+                    AppInstallTask installTask = base.mTaskReady[id] as AppInstallTask;
+                    if (((installTask != null) && !installTask.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask.taskItem.apkType))
                     {
-                        list3.Add(num6);
+                        hiddenIds.Add(id);
                     }
                 }
-                foreach (int num7 in list3)
+                foreach (int id in hiddenIds)
                 {
-                    base.mTaskReady.Remove(num7);
+                    base.mTaskReady.Remove(id);
                 }
             }
         }
@@ -114,8 +114,8 @@ namespace AutoStartTasks {
             {
                 return false;
             }
-            bool flag = base.StartMoreTask();
-            if (flag)
+            bool started = base.StartMoreTask();
+            if (started)
             {
                 this.mAutoStartTaskIndex++;
             }
@@ -130,7 +130,7 @@ namespace AutoStartTasks {
                     this.TasksFinished(this, new EventArgs());
                 }
             }
-            return flag;
+            return started;
         }
 
         internal void GetAutoStartProgress(out int index, out int total, out int percent)
