@@ -40,10 +40,10 @@ namespace MusicImport.Tasks
 			// created in that case.
 			if (this.mDowntaskid >= 0L)
 			{
-				object obj;
+				object syncRoot;
 				// The log dictionary is also touched from Stop and from download state callbacks,
 				// so every access holds its lock.
-				Monitor.Enter(obj = this.mDownloadLogs);
+				Monitor.Enter(syncRoot = this.mDownloadLogs);
 				try
 				{
 					if (!this.mDownloadLogs.ContainsKey(this.mDowntaskid))
@@ -83,7 +83,7 @@ namespace MusicImport.Tasks
 				}
 				finally
 				{
-					Monitor.Exit(obj);
+					Monitor.Exit(syncRoot);
 				}
 				// The timer starts only after the log entry exists, so a timeout can find it.
 				this.StartTimeoutTimer();
@@ -102,8 +102,8 @@ namespace MusicImport.Tasks
 			LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]Internet Stop id #", this.ID, " downid #", this.mDowntaskid}));
 			if (this.mDowntaskid >= 0L)
 			{
-				object obj;
-				Monitor.Enter(obj = this.mDownloadLogs);
+				object syncRoot;
+				Monitor.Enter(syncRoot = this.mDownloadLogs);
 				try
 				{
 					if (this.mDownloadLogs.ContainsKey(this.mDowntaskid))
@@ -117,7 +117,7 @@ namespace MusicImport.Tasks
 				}
 				finally
 				{
-					Monitor.Exit(obj);
+					Monitor.Exit(syncRoot);
 				}
 				LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]ImportTaskDownload StopTask trace : id #", this.ID, " mDowntaskid #", this.mDowntaskid}));
 				this.mDownload.StopTask((int)this.mDowntaskid);
@@ -201,8 +201,8 @@ namespace MusicImport.Tasks
 			// task again.
 			this.StopTimeoutTimer();
 			this.Downfinishedcall.Invoke(this.ID, resultCode);
-			object obj;
-			Monitor.Enter(obj = this.mDownloadLogs);
+			object syncRoot;
+			Monitor.Enter(syncRoot = this.mDownloadLogs);
 			try
 			{
 				if (this.mDownloadLogs.ContainsKey(this.mDowntaskid))
@@ -222,7 +222,7 @@ namespace MusicImport.Tasks
 			}
 			finally
 			{
-				Monitor.Exit(obj);
+				Monitor.Exit(syncRoot);
 			}
 		}
 
@@ -230,20 +230,20 @@ namespace MusicImport.Tasks
 		/// Partner download links are turned into signed links whose signature is the MD5 of a
 		/// secret prefix plus the product id; other URLs are returned unchanged.
 		/// </summary>
-		private string ResolveDownloadUrl(string d)
+		private string ResolveDownloadUrl(string url)
 		{
-			if (d.IndexOf("http://partner.top100.cn/down.aspx?id=") != -1)
+			if (url.IndexOf("http://partner.top100.cn/down.aspx?id=") != -1)
 			{
-				string text = d.Replace("http://partner.top100.cn/down.aspx?id=", "");
-				string s = "API_SECRET_PLACEHOLDERproductID" + text;
-				s = FormsAuthentication.HashPasswordForStoringInConfigFile(s, "MD5");
-				string str = "&api_sig=" + s;
-				string text2 = "http://partner.top100.cn/down2.ashx?api_key=API_KEY_PLACEHOLDER&productID=" + text;
-				text2 += str;
+				string productId = url.Replace("http://partner.top100.cn/down.aspx?id=", "");
+				string signature = "API_SECRET_PLACEHOLDERproductID" + productId;
+				signature = FormsAuthentication.HashPasswordForStoringInConfigFile(signature, "MD5");
+				string signatureParam = "&api_sig=" + signature;
+				string signedUrl = "http://partner.top100.cn/down2.ashx?api_key=API_KEY_PLACEHOLDER&productID=" + productId;
+				signedUrl += signatureParam;
 				// The whole URL, signature included, is lower-cased.
-				return text2.ToLower();
+				return signedUrl.ToLower();
 			}
-			return d;
+			return url;
 		}
 
 		internal DownloadManager mDownmanager;
