@@ -404,22 +404,22 @@ namespace App.Video
 				videos = new List<Video>();
 				mImageIDThumbnailList = new List<string>();
 				mImageIDThumbnailListStartIndex = 0;
-				for (int f = 0; f < table.Rows.Count; f++)
+				for (int i = 0; i < table.Rows.Count; i++)
 				{
 					Video item = new Video();
 					try
 					{
-						item._id = TypeConvert.BinaryObjectToString(table.Rows[f][0]);
-						item.display_name = TypeConvert.BinaryObjectToString(table.Rows[f][1]);
-						item.mime_type = TypeConvert.BinaryObjectToString(table.Rows[f][2]);
-						item.size = TypeConvert.BinaryObjectToString(table.Rows[f][3]);
-						item.title = TypeConvert.BinaryObjectToString(table.Rows[f][4]);
-						item.description = TypeConvert.BinaryObjectToString(table.Rows[f][6]);
-						item.duration = TypeConvert.BinaryObjectToString(table.Rows[f][7]);
-						item.path = TypeConvert.BinaryObjectToString(table.Rows[f][8]);
-						item.resolution = TypeConvert.BinaryObjectToString(table.Rows[f][11]);
-						item.tags = TypeConvert.BinaryObjectToString(table.Rows[f][12]);
-						item.category = TypeConvert.BinaryObjectToString(table.Rows[f][13]);
+						item._id = TypeConvert.BinaryObjectToString(table.Rows[i][0]);
+						item.display_name = TypeConvert.BinaryObjectToString(table.Rows[i][1]);
+						item.mime_type = TypeConvert.BinaryObjectToString(table.Rows[i][2]);
+						item.size = TypeConvert.BinaryObjectToString(table.Rows[i][3]);
+						item.title = TypeConvert.BinaryObjectToString(table.Rows[i][4]);
+						item.description = TypeConvert.BinaryObjectToString(table.Rows[i][6]);
+						item.duration = TypeConvert.BinaryObjectToString(table.Rows[i][7]);
+						item.path = TypeConvert.BinaryObjectToString(table.Rows[i][8]);
+						item.resolution = TypeConvert.BinaryObjectToString(table.Rows[i][11]);
+						item.tags = TypeConvert.BinaryObjectToString(table.Rows[i][12]);
+						item.category = TypeConvert.BinaryObjectToString(table.Rows[i][13]);
 						if (AdapterParent.apiValue >= 5)
 						{
 							// The thumbnail key is the row id at API level 5 and above and the
@@ -438,7 +438,7 @@ namespace App.Video
 						{
 							item.path = item.path.Substring("/mnt".Length);
 						}
-						string timeText = TypeConvert.BinaryObjectToString(table.Rows[f][5]);
+						string timeText = TypeConvert.BinaryObjectToString(table.Rows[i][5]);
 						long timeValue = long.MinValue;
 						if (timeText != null && long.TryParse(timeText, out timeValue))
 						{
@@ -448,12 +448,12 @@ namespace App.Video
 							timeValue /= 1000L;
 							item.datetaken = TypeConvert.GetStandardLocalTime(timeValue);
 						}
-						timeText = TypeConvert.BinaryObjectToString(table.Rows[f][9]);
+						timeText = TypeConvert.BinaryObjectToString(table.Rows[i][9]);
 						if (timeText != null && long.TryParse(timeText, out timeValue))
 						{
 							item.date_added = TypeConvert.GetStandardLocalTime(timeValue);
 						}
-						timeText = TypeConvert.BinaryObjectToString(table.Rows[f][10]);
+						timeText = TypeConvert.BinaryObjectToString(table.Rows[i][10]);
 						if (timeText != null && long.TryParse(timeText, out timeValue))
 						{
 							item.date_modified = TypeConvert.GetStandardLocalTime(timeValue);
@@ -606,12 +606,12 @@ namespace App.Video
 							{
 								try
 								{
-									string text = mVideoThumbnailsDirctory + rand.Next() + ".jpg";
-									image.Save(text, ImageFormat.Jpeg);
-									int num = FindVideoIndex(TypeConvert.BinaryObjectToString(table.Rows[i][0]));
-									if (num != -1)
+									string thumbnailPath = mVideoThumbnailsDirctory + rand.Next() + ".jpg";
+									image.Save(thumbnailPath, ImageFormat.Jpeg);
+									int videoIndex = FindVideoIndex(TypeConvert.BinaryObjectToString(table.Rows[i][0]));
+									if (videoIndex != -1)
 									{
-										videos[num].thumbnail_Path = text;
+										videos[videoIndex].thumbnail_Path = thumbnailPath;
 									}
 								}
 								catch (Exception ex)
@@ -637,9 +637,9 @@ namespace App.Video
 				}
 				RequestNextThumbnails();
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				GlobalException.GetInstance().Handle(ex2);
+				GlobalException.GetInstance().Handle(ex);
 			}
 			return null;
 		}
@@ -740,7 +740,7 @@ namespace App.Video
 		private void QueryLocalVideoList()
 		{
 			List<FileInfo> files = GetLocalVideoFiles();
-			List<Video> list = new List<Video>();
+			List<Video> videos = new List<Video>();
 			if (files != null)
 			{
 				for (int i = 0; i < files.Count; i++)
@@ -754,31 +754,31 @@ namespace App.Video
 						item._id = i.ToString();
 						item.path = fileInfo.FullName;
 						item.display_name = fileInfo.Name;
-						string text = null;
+						string title = null;
 						if (fileInfo.Name != null)
 						{
-							text = fileInfo.Name;
+							title = fileInfo.Name;
 							if (fileInfo.Extension != null)
 							{
 								// Cuts the name at the last occurrence of the extension. For
 								// example, "clip.mp4" gives the title "clip".
-								int num = fileInfo.Name.LastIndexOf(fileInfo.Extension);
-								if (num != -1)
+								int extensionIndex = fileInfo.Name.LastIndexOf(fileInfo.Extension);
+								if (extensionIndex != -1)
 								{
-									text = fileInfo.Name.Substring(0, num);
+									title = fileInfo.Name.Substring(0, extensionIndex);
 								}
 							}
 						}
-						item.title = text;
+						item.title = title;
 						item.size = fileInfo.Length.ToString();
 						item.date_added = fileInfo.CreationTime;
 						item.date_modified = fileInfo.LastWriteTime;
 						// Each thumbnail gets a random file name in the thumbnail folder, and a
 						// repeated number would overwrite an earlier file.
-						string text2 = mVideoThumbnailsDirctory + rand.Next() + ".jpg";
-						VideoManager.Retrieve(fileInfo.FullName, text2, ref item.resolution, ref item.duration);
-						item.thumbnail_Path = text2;
-						list.Add(item);
+						string thumbnailPath = mVideoThumbnailsDirctory + rand.Next() + ".jpg";
+						VideoManager.Retrieve(fileInfo.FullName, thumbnailPath, ref item.resolution, ref item.duration);
+						item.thumbnail_Path = thumbnailPath;
+						videos.Add(item);
 					}
 					catch (Exception ex)
 					{
@@ -792,18 +792,18 @@ namespace App.Video
 						QueryDataCompleted(this, new ThumbnailTaskEventArgs
 						{
 							statusCode = FileTransferStatusCode.success,
-							videoList = list,
+							videoList = videos,
 							statusString = null,
 							thumbnailStatus = ImageThumbnailStatus.StillQuerying
 						});
 						VideoLog videoLog = new VideoLog();
-						if (list == null)
+						if (videos == null)
 						{
 							videoLog.count = 0;
 						}
 						else
 						{
-							videoLog.count = list.Count;
+							videoLog.count = videos.Count;
 						}
 						UserActionLog.GetInstance().AddLog(new LogDataItem(videoLog.GetClassName(), JsonConvert.SerializeObject(videoLog)), false);
 					}
@@ -814,7 +814,7 @@ namespace App.Video
 				QueryDataCompleted(this, new ThumbnailTaskEventArgs
 				{
 					statusCode = FileTransferStatusCode.success,
-					videoList = list,
+					videoList = videos,
 					statusString = null,
 					thumbnailStatus = ImageThumbnailStatus.Finished
 				});
@@ -827,11 +827,11 @@ namespace App.Video
 			{
 				return false;
 			}
-			foreach (string text in directories)
+			foreach (string directory in directories)
 			{
 				// Case-insensitive substring match, so a folder name found anywhere in the path
 				// counts.
-				if (path.ToLower().Contains(text.ToLower()))
+				if (path.ToLower().Contains(directory.ToLower()))
 				{
 					return true;
 				}
@@ -843,28 +843,28 @@ namespace App.Video
 		{
 			try
 			{
-				List<Video> list = (List<Video>)state;
-				if (list != null)
+				List<Video> videos = (List<Video>)state;
+				if (videos != null)
 				{
 					DeviceConnectionStatus deviceConnectionStatus = phoneSys.GetConnectedStatus();
 					if (deviceConnectionStatus == DeviceConnectionStatus.Connected)
 					{
-						foreach (Video video in list)
+						foreach (Video video in videos)
 						{
 							if (video._id != null)
 							{
 								int messageID = -1;
 								byte[] buffer = null;
 								string uri = AndroidDataTables.VideoList.URI + "/" + video._id;
-								string text = null;
+								string modifiedTime = null;
 								if (video.date_modified != DateTime.MinValue)
 								{
 									// The offset is built from date_modified, as tested above. The
 									// result is sent as milliseconds relative to the standard
 									// local time origin.
 									TimeSpan timeSpan = video.date_modified - TypeConvert.GetStandardLocalTime();
-									long num = (long)timeSpan.TotalMilliseconds;
-									text = num.ToString();
+									long milliseconds = (long)timeSpan.TotalMilliseconds;
+									modifiedTime = milliseconds.ToString();
 								}
 								string[] value = new string[]
 								{
@@ -873,7 +873,7 @@ namespace App.Video
 									video.path,
 									video.tags,
 									video.category,
-									text
+									modifiedTime
 								};
 								buffer = SQLBuilder.BuildUpdateRawData(uri, AndroidDataTables.VideoList.InsertUpdateContents, value, null, null, AndroidDataTables.VideoList.InsertUpdateContentTypes, ref messageID, false);
 								if (messageID != -1)
@@ -903,21 +903,21 @@ namespace App.Video
 					}
 					else if ((deviceConnectionStatus == DeviceConnectionStatus.DiskDrive || deviceConnectionStatus == DeviceConnectionStatus.MTP) && localDiskModel != null)
 					{
-						foreach (Video video2 in list)
+						foreach (Video video in videos)
 						{
 							// Rename updates path by ref, so the timestamps below are applied to
 							// the renamed file.
-							localDiskModel.Rename(ref video2.path, video2.display_name);
-							FileInfo fileInfo = new FileInfo(video2.path);
+							localDiskModel.Rename(ref video.path, video.display_name);
+							FileInfo fileInfo = new FileInfo(video.path);
 							// DateTime.MinValue means "not set"; leaving a field at that value
 							// keeps the file's existing time.
-							if (video2.date_modified != DateTime.MinValue)
+							if (video.date_modified != DateTime.MinValue)
 							{
-								fileInfo.LastWriteTime = video2.date_modified;
+								fileInfo.LastWriteTime = video.date_modified;
 							}
-							if (video2.date_added != DateTime.MinValue)
+							if (video.date_added != DateTime.MinValue)
 							{
-								fileInfo.CreationTime = video2.date_added;
+								fileInfo.CreationTime = video.date_added;
 							}
 						}
 						if (EditDataCompleted != null)
@@ -953,13 +953,13 @@ namespace App.Video
 		{
 			try
 			{
-				List<Video> list = (List<Video>)state;
-				if (list != null)
+				List<Video> videos = (List<Video>)state;
+				if (videos != null)
 				{
 					DeviceConnectionStatus deviceConnectionStatus = phoneSys.GetConnectedStatus();
 					if (deviceConnectionStatus == DeviceConnectionStatus.Connected)
 					{
-						foreach (Video video in list)
+						foreach (Video video in videos)
 						{
 							if (video._id != null)
 							{
@@ -993,13 +993,13 @@ namespace App.Video
 					}
 					else if ((deviceConnectionStatus == DeviceConnectionStatus.DiskDrive || deviceConnectionStatus == DeviceConnectionStatus.MTP) && localDiskModel != null)
 					{
-						foreach (Video video2 in list)
+						foreach (Video video in videos)
 						{
-							if (video2 != null && video2.path != null)
+							if (video != null && video.path != null)
 							{
 								// Local deletes always report success; only an exception reports
 								// fileError.
-								FileUtil.SafeFileDelete(video2.path);
+								FileUtil.SafeFileDelete(video.path);
 							}
 						}
 						if (DeleteDataCompleted != null)
