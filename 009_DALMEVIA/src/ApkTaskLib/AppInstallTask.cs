@@ -75,10 +75,10 @@ namespace ApkTaskLib
 			}
 		}
 
-		public AppInstallTask(TaskItem d)
+		public AppInstallTask(TaskItem item)
 		{
 			startTime = DateTime.MinValue;
-			taskItem = d;
+			taskItem = item;
 			adbService = ConnectionMgr.GetInstance().GetDeviceMgr();
 			appTempPath = Config.GetExternalTempPath();
 		}
@@ -222,7 +222,7 @@ namespace ApkTaskLib
 				// earlier run would stop it at once.
 				isCalcluateProgressFinished = false;
 				DeviceConnectionStatus deviceConnectStatus = CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
-				LogEx.TRACE("[APP]", "AppInstallTask Run.... Status = " + ((object)deviceConnectStatus).ToString());
+				LogEx.TRACE("[APP]", "AppInstallTask Run.... Status = " + deviceConnectStatus.ToString());
 				if (deviceConnectStatus == DeviceConnectionStatus.CONNECTED_SDCARD_MOUNTED || deviceConnectStatus == DeviceConnectionStatus.CONNECTED || deviceConnectStatus == DeviceConnectionStatus.CONNECTED_PURE_PHONE)
 				{
 					mAppStopwatch = new Stopwatch();
@@ -235,7 +235,7 @@ namespace ApkTaskLib
 						{
 							taskItem.itemName,
 							taskItem.itemSize,
-							((object)taskItem.apkType).ToString(),
+							taskItem.apkType.ToString(),
 							base.TaskID.ToString()
 						});
 					}
@@ -342,7 +342,7 @@ namespace ApkTaskLib
 				// Elapsed times in later progress reports count from here.
 				startTime = DateTime.Now;
 				DeviceConnectionStatus deviceConnectStatus = CacheMultiDeviceStatus.GetInstance().GetConnectedStatus();
-				LogEx.TRACE("[APP]", "AppInstallTask Run.... Status = " + ((object)deviceConnectStatus).ToString());
+				LogEx.TRACE("[APP]", "AppInstallTask Run.... Status = " + deviceConnectStatus.ToString());
 				if (deviceConnectStatus == DeviceConnectionStatus.CONNECTED_SDCARD_MOUNTED || deviceConnectStatus == DeviceConnectionStatus.CONNECTED || deviceConnectStatus == DeviceConnectionStatus.CONNECTED_PURE_PHONE)
 				{
 					string installLocation = UserSettings.GetKeyValue(UserSettings.Type.App_DefaultInstalledLocation);
@@ -376,11 +376,11 @@ namespace ApkTaskLib
 					installFailedReason = DALMEVIA.PCSuit.Properties.Resources.Task_Wait_Device;
 				}
 			}
-			catch (Exception e2)
+			catch (Exception e)
 			{
 				installTask = false;
-				installFailedReason = e2.Message;
-				LogEx.TRACE("[APP]", e2.Message + e2.StackTrace);
+				installFailedReason = e.Message;
+				LogEx.TRACE("[APP]", e.Message + e.StackTrace);
 			}
 			if (!installTask)
 			{
@@ -412,7 +412,7 @@ namespace ApkTaskLib
 				// Timing is logged only for recognised devices.
 				if (mPerformanceLog.device != "other")
 				{
-					UserActionLog.GetInstance().AddLog(new LogDataItem(((UserLogBase)mPerformanceLog).GetClassName(), JsonConvert.SerializeObject((object)mPerformanceLog)), false, UserActionLog.LogType.ActionLogType.TRANSFER);
+					UserActionLog.GetInstance().AddLog(new LogDataItem(mPerformanceLog.GetClassName(), JsonConvert.SerializeObject(mPerformanceLog)), false, UserActionLog.LogType.ActionLogType.TRANSFER);
 				}
 				InstallProgressArgs progressArgs = new InstallProgressArgs
 				{
@@ -580,11 +580,11 @@ namespace ApkTaskLib
 		/// Estimates progress at 1,200,000 bytes per 300 ms tick while the install runs, then slows
 		/// and holds at 99.
 		/// </summary>
-		private void CalculateProgress(object obj)
+		private void CalculateProgress(object state)
 		{
 			try
 			{
-				string[] strs = (string[])obj;
+				string[] strs = (string[])state;
 				long itemSize = TypeConvert.GetBytesSizefromSizeString(strs[1]);
 				InstallProgressArgs progressArgs = null;
 				// A size of zero would divide by zero, so no estimate is made.
@@ -628,7 +628,7 @@ namespace ApkTaskLib
 					LogEx.TRACE("[APP]", "rate = " + rate.ToString("0.00"));
 					progressArgs = new InstallProgressArgs
 					{
-						progress = (double)rate,
+						progress = rate,
 						usedTime = TimeSpan.FromSeconds((DateTime.Now - startTime).TotalSeconds),
 						speed = 5E-324,
 						taskItem = taskItem
@@ -659,9 +659,8 @@ namespace ApkTaskLib
 					Error();
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Exception ex = ex2;
 				LogEx.ERROR("[APP]", "Error in Calculate Progress: " + ex.Message);
 				Error();
 			}
