@@ -71,24 +71,24 @@ namespace WebResourceDeployment
             // segment becomes a folder. For example, "DALMEVIA.PCSuit.newWeb.Sms.images.bg.png"
             // gives the segments [Sms, images, bg, png], which become the folder "Sms/images" and
             // the file "bg.png".
-            List<string> list = new List<string>(relativeName.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries));
+            List<string> segments = new List<string>(relativeName.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries));
             string path = null;
             string fileName = null;
             // Exactly two segments means the file sits directly under the root. For example,
             // "DALMEVIA.PCSuit.newWeb.base.css" deploys as "base.css". With fewer than two
             // segments, GetRange gets a negative index and throws, and ExtractResources catches
             // that.
-            if (list.Count == 2)
+            if (segments.Count == 2)
             {
                 path = null;
-                fileName = string.Join(".", list.ToArray());
+                fileName = string.Join(".", segments.ToArray());
             }
             else
             {
                 // Folders are joined with "/" and the result is passed to Path.Combine, so
                 // "Sms/images" lands under rootPath.
-                path = string.Join("/", list.GetRange(0, list.Count - 2).ToArray());
-                fileName = string.Join(".", list.GetRange(list.Count - 2, 2).ToArray());
+                path = string.Join("/", segments.GetRange(0, segments.Count - 2).ToArray());
+                fileName = string.Join(".", segments.GetRange(segments.Count - 2, 2).ToArray());
             }
             if (string.IsNullOrEmpty(path))
             {
@@ -154,7 +154,7 @@ namespace WebResourceDeployment
         {
             try
             {
-                bool flag = false;
+                bool oldFolderDeleted = false;
                 string path = CoreUtils.Common.Config.GetNewWebPath();
                 // Extraction is skipped only when all three hold: the folder exists, the stored
                 // "NewWebVersion" equals the running product version, and this is not the first
@@ -171,42 +171,42 @@ namespace WebResourceDeployment
                     try
                     {
                         Directory.Delete(path, true);
-                        flag = true;
+                        oldFolderDeleted = true;
                     }
                     catch (Exception exception)
                     {
                         CoreUtils.Common.LogEx.ERROR("[General]", exception.Message + exception.StackTrace);
-                        flag = false;
+                        oldFolderDeleted = false;
                     }
                 }
                 // The version is stored only after an existing folder was deleted. When the folder
                 // was absent, or deletion failed, nothing is recorded, so the next start finds a
                 // mismatch and deletes and unpacks again.
-                if (flag)
+                if (oldFolderDeleted)
                 {
                     CoreUtils.Common.Config.SetConfigValue("NewWebVersion", Application.ProductVersion.ToString());
                 }
-                List<string> list = new List<string>(Assembly.GetExecutingAssembly().GetManifestResourceNames());
+                List<string> resourceNames = new List<string>(Assembly.GetExecutingAssembly().GetManifestResourceNames());
                 // The shared group is the exact base.css file plus everything under css, js,
                 // images and Search. All of it goes to the same root, next to the feature folders.
-                this.mCommonResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsAllCssFile)));
-                this.mCommonResourceFiles.AddRange(list.FindAll(new Predicate<string>(this.IsCssResource)));
-                this.mCommonResourceFiles.AddRange(list.FindAll(new Predicate<string>(this.IsJsResource)));
-                this.mCommonResourceFiles.AddRange(list.FindAll(new Predicate<string>(this.IsImageResource)));
-                this.mCommonResourceFiles.AddRange(list.FindAll(new Predicate<string>(this.IsSearchResource)));
+                this.mCommonResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsAllCssFile)));
+                this.mCommonResourceFiles.AddRange(resourceNames.FindAll(new Predicate<string>(this.IsCssResource)));
+                this.mCommonResourceFiles.AddRange(resourceNames.FindAll(new Predicate<string>(this.IsJsResource)));
+                this.mCommonResourceFiles.AddRange(resourceNames.FindAll(new Predicate<string>(this.IsImageResource)));
+                this.mCommonResourceFiles.AddRange(resourceNames.FindAll(new Predicate<string>(this.IsSearchResource)));
                 // Each feature list is rebuilt on every extraction from the full manifest list.
-                this.mWelcomeResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsWelcomeResource)));
-                this.mTaskResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsTaskResource)));
-                this.mToolbarResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsToolbarResource)));
-                this.mAppManResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsAppManResource)));
-                this.mBackupRestoreResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsBackupRestoreResource)));
-                this.mContactResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsContactResource)));
-                this.mMusicResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsMusicResource)));
-                this.mSmsResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsSmsResource)));
-                this.mVideoResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsVideoResource)));
-                this.mCloudResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsCloudResource)));
-                this.mEBookResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsEBookResource)));
-                this.mPhotoResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsPhotoResource)));
+                this.mWelcomeResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsWelcomeResource)));
+                this.mTaskResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsTaskResource)));
+                this.mToolbarResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsToolbarResource)));
+                this.mAppManResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsAppManResource)));
+                this.mBackupRestoreResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsBackupRestoreResource)));
+                this.mContactResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsContactResource)));
+                this.mMusicResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsMusicResource)));
+                this.mSmsResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsSmsResource)));
+                this.mVideoResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsVideoResource)));
+                this.mCloudResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsCloudResource)));
+                this.mEBookResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsEBookResource)));
+                this.mPhotoResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsPhotoResource)));
                 this.DeployResourceFiles(ref this.mCommonResourceFiles);
                 this.DeployResourceFiles(ref this.mToolbarResourceFiles);
                 this.DeployResourceFiles(ref this.mWelcomeResourceFiles);
@@ -224,7 +224,7 @@ namespace WebResourceDeployment
                 // infoTab skips them.
                 if ((infoTab != null) && infoTab.isShowInfoTab)
                 {
-                    this.mInfoResourceFiles = new List<string>(list.FindAll(new Predicate<string>(this.IsInfoResource)));
+                    this.mInfoResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsInfoResource)));
                     this.DeployResourceFiles(ref this.mInfoResourceFiles);
                 }
             }
