@@ -128,7 +128,7 @@ namespace PhoneSystem
         /// earlier calls are then no longer delivered. The ID is registered before sending so a
         /// fast reply is not missed, and it is removed again if the send fails.
         /// </summary>
-        public bool RequestSystemNotification(NormalSystemNotificationCallBack d)
+        public bool RequestSystemNotification(NormalSystemNotificationCallBack callback)
         {
             bool sendResult;
             try
@@ -136,19 +136,17 @@ namespace PhoneSystem
                 mIsUpdatingApk = false;
                 int messageID = -1;
                 mSendNotificationMessageID = new List<int>();
-                mNotificationCallback = d;
+                mNotificationCallback = callback;
                 byte[] sendBuf = base.CmdBuilder.BuildSystemNotificationCmd(ref messageID);
                 if (messageID != -1)
                 {
-                    List<int> list = mSendNotificationMessageID;
-                    lock (list)
+                    lock (mSendNotificationMessageID)
                     {
                         mSendNotificationMessageID.Add(messageID);
                     }
                     if (!SendData(sendBuf))
                     {
-                        list = mSendNotificationMessageID;
-                        lock (list)
+                        lock (mSendNotificationMessageID)
                         {
                             mSendNotificationMessageID.Remove(messageID);
                         }
@@ -349,8 +347,7 @@ namespace PhoneSystem
                     {
                         if (mScanSdCardFileMessageID != null)
                         {
-                            Dictionary<int, FileTransferTask.Type> dictionary = mScanSdCardFileMessageID;
-                            lock (dictionary)
+                            lock (mScanSdCardFileMessageID)
                             {
                                 // The null check is repeated inside the lock because the field is
                                 // read once outside it before the lock is taken.
@@ -363,8 +360,7 @@ namespace PhoneSystem
                         }
                         if (mSendNotificationMessageID != null)
                         {
-                            List<int> list = mSendNotificationMessageID;
-                            lock (list)
+                            lock (mSendNotificationMessageID)
                             {
                                 // A notification ID is not removed after a reply, so one request
                                 // can receive any number of notifications until
@@ -383,8 +379,7 @@ namespace PhoneSystem
                     bool lastScanMessage = false;
                     if (scanVideoSDcardMessage)
                     {
-                        Dictionary<int, FileTransferTask.Type> dictionary = mScanSdCardFileMessageID;
-                        lock (dictionary)
+                        lock (mScanSdCardFileMessageID)
                         {
                             mScanSdCardFileMessageID.Remove(messageID);
                             if (mScanSdCardFileMessageID.Count == 0)
@@ -552,9 +547,9 @@ namespace PhoneSystem
                     }
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                LogEx.TRACE("[APP]", ex2.Message + ex2.StackTrace);
+                LogEx.TRACE("[APP]", ex.Message + ex.StackTrace);
             }
             UninstallSysAppCallback uninstallCallback = mUninstallCallback;
             if (uninstallCallback != null)
@@ -645,9 +640,9 @@ namespace PhoneSystem
                     }
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                globalException.Handle(ex2);
+                globalException.Handle(ex);
                 info.isValidDeviceInfo = false;
                 CacheDeviceSystemSync.GetInstance().SetDeviceSystemInfo(info);
             }
@@ -718,15 +713,13 @@ namespace PhoneSystem
                 {
                     mScanSdCardFileMessageID = new Dictionary<int, FileTransferTask.Type>();
                 }
-                Dictionary<int, FileTransferTask.Type> dictionary = mScanSdCardFileMessageID;
-                lock (dictionary)
+                lock (mScanSdCardFileMessageID)
                 {
                     mScanSdCardFileMessageID.Add(newMessageID, type);
                 }
                 if (!this.SendData(sendBuf))
                 {
-                    dictionary = mScanSdCardFileMessageID;
-                    lock (dictionary)
+                    lock (mScanSdCardFileMessageID)
                     {
                         mScanSdCardFileMessageID.Remove(newMessageID);
                     }
