@@ -47,9 +47,9 @@ namespace VideoConversion
         //当前任务
         private ConvertTask currentTask = null;
 
-        public void SetVideoFolder(string d)
+        public void SetVideoFolder(string folder)
         {
-            videoFolder = d;
+            videoFolder = folder;
         }
 
 
@@ -167,12 +167,12 @@ namespace VideoConversion
         /// Runs on a background worker thread, one per task, and takes the ConvertTask as its
         /// argument.
         /// </summary>
-        private void ConvertWorkerThread(object obj)
+        private void ConvertWorkerThread(object state)
         {
             try
             {
 
-                ConvertTask task = obj as ConvertTask;
+                ConvertTask task = state as ConvertTask;
                 task.state = ConvertState.CONVERTING;
                 Trace.WriteLine(string.Format("[ConvertTask {0}] : Start Task", task.TaskId));
                 SendFeedback(task);
@@ -183,7 +183,7 @@ namespace VideoConversion
                     //format
                     string format = VideoInfoConverter.GetVideoFormatSetting();
                     string video_resolution = VideoInfoConverter.GetResolutionSetting();
-                    VideoManager.VideoFormat f = VideoInfoConverter.ParseVideoFormat(format);
+                    VideoManager.VideoFormat videoFormat = VideoInfoConverter.ParseVideoFormat(format);
 
                     //file type
                     string fileType = Path.GetExtension(task.originalFile) ?? "".ToLower();
@@ -234,7 +234,7 @@ namespace VideoConversion
 
                     //没有【不转换的选项 - mp4】，且转换失败，就退出任务
                     if (!VideoInfoConverter.ShouldSkipConversion(format, fileType, video_resolution, video_resolution_selected) &&
-                        !convert.Convert(task.originalFile, task.convertedFile, f, target_resolution))
+                        !convert.Convert(task.originalFile, task.convertedFile, videoFormat, target_resolution))
                     {
                         lock (lockObj)
                         {
@@ -296,7 +296,7 @@ namespace VideoConversion
                 // Any exception is logged; the task is then marked ERROR, so a later stop does not stop
                 // the shared converter, and its worker entry is released so the slot can serve the next task.
                 LogEx.ERROR("ConvertManager", "ConvertWorkerThread failed " + ex.Message + ex.StackTrace);
-                ConvertTask failedTask = obj as ConvertTask;
+                ConvertTask failedTask = state as ConvertTask;
                 if (failedTask != null)
                 {
                     lock (lockObj)
@@ -322,11 +322,11 @@ namespace VideoConversion
                     {                        
                         // Dictionary order decides which NEW task runs next; it is not guaranteed
                         // to be insertion order.
-                        foreach (KeyValuePair<int, ConvertTask> task0 in requestQueue)
+                        foreach (KeyValuePair<int, ConvertTask> entry in requestQueue)
                         {
-                            if (task0.Value.state == ConvertState.NEW)
+                            if (entry.Value.state == ConvertState.NEW)
                             {
-                                task = task0.Value;
+                                task = entry.Value;
                                 break;
                             }
                         }
