@@ -17,9 +17,9 @@ namespace MoveTaskRunners
         private MoveTaskModels.MoveTaskItem mTaskItem;
         private AllContactInsertUpdateAdapter mInsertUpdateAdapter;
 
-        public MoveContactTask(MoveTaskModels.MoveTaskItem d)
+        public MoveContactTask(MoveTaskModels.MoveTaskItem item)
         {
-            this.mTaskItem = d;
+            this.mTaskItem = item;
             this.mInsertUpdateAdapter = AllContactInsertUpdateAdapter.GetInstance();
         }
 
@@ -50,11 +50,11 @@ namespace MoveTaskRunners
                             {
                                 contactItem = new Contact();
                                 Contact.Person person = new Contact.Person();
-                                ((IDAttribute) person)._id = moveAccount.groupMembers.personID;
+                                person._id = moveAccount.groupMembers.personID;
                                 person.account_name = moveAccount.destAccount.account_name;
                                 person.account_type = moveAccount.destAccount.account_type;
                                 contactItem.person = person;
-                                contactItem.raw_id = ((IDAttribute) moveAccount.groupMembers)._id;
+                                contactItem.raw_id = moveAccount.groupMembers._id;
                                 contactItem.groupsMember = new List<Contact.GroupMember>();
                                 contactItem.groupsMember.Add(moveAccount.groupMembers);
                             }
@@ -76,19 +76,19 @@ namespace MoveTaskRunners
         {
         }
         /// <summary>
-        /// Update errors in d are not checked; the next entry runs regardless.
+        /// Update errors in errorMessage are not checked; the next entry runs regardless.
         /// </summary>
-        private void OnContactUpdated(string d, Contact e)
+        private void OnContactUpdated(string errorMessage, Contact updatedContact)
         {
-            bool flag = true;
+            bool listEmpty = true;
             lock (this.mTaskItem)
             {
                 if (((this.mTaskItem.MoveList != null) && (this.mTaskItem.MoveList.Count > 0)))
                 {
-                    flag = false;
+                    listEmpty = false;
                 }
             }
-            if (flag)
+            if (listEmpty)
             {
                 this.OnMoveFinished(null, null);
             }
