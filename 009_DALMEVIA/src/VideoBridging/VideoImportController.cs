@@ -115,7 +115,7 @@ namespace VideoBridging
             Shutdown();
         }
 
-        internal void OnTaskLoaded(TasksType type, object data, bool flag)
+        internal void OnTaskLoaded(TasksType type, object data, bool transferAtEnd)
         {
             if (type == TasksType.Video && data is TaskContent)
             {
