@@ -83,24 +83,24 @@ namespace EBookSync
             mDeleteIdMapSourData = new Dictionary<int, string[]>();
         }
 
-        public override void OnDataReceived(byte[] b)
+        public override void OnDataReceived(byte[] data)
         {
-            ProcessReceivedData(b);
+            ProcessReceivedData(data);
         }
 
-        public override void OnDataReceivedError(int b)
+        public override void OnDataReceivedError(int messageId)
         {
-            ErrorHander(b);
+            ErrorHander(messageId);
         }
 
-        public override void OnDataSent(int b)
+        public override void OnDataSent(int messageId)
         {
-            LogEx.TRACE("[EBookLocalLog]", "Data sent: " + b);
+            LogEx.TRACE("[EBookLocalLog]", "Data sent: " + messageId);
         }
 
-        public override void OnDataSendError(int b)
+        public override void OnDataSendError(int messageId)
         {
-            ErrorHander(b);
+            ErrorHander(messageId);
         }
 
         /// <summary>
@@ -521,9 +521,9 @@ namespace EBookSync
             return CacheEBookSyn.GetInstance().GetEBookItem(id);
         }
 
-        public void EditEBookAsync(EditRequest b)
+        public void EditEBookAsync(EditRequest request)
         {
-            ThreadPool.QueueUserWorkItem(new WaitCallback(EditEvent), b);
+            ThreadPool.QueueUserWorkItem(new WaitCallback(EditEvent), request);
         }
         public void DeleteEBooksAsync(string[] id)
         {
@@ -766,10 +766,10 @@ namespace EBookSync
         /// </summary>
         private void QueryEvent(object arg)
         {
-            List<EBook> list = CacheEBookSyn.GetInstance().GetEBooks();
-            if (list != null && QueryCompleted != null)
+            List<EBook> eBooks = CacheEBookSyn.GetInstance().GetEBooks();
+            if (eBooks != null && QueryCompleted != null)
             {
-                QueryCompleted(this, new QueryResultArgs { eBookList = list, statusCode = FileTransferStatusCode.FileListSuccess, statusString = null });
+                QueryCompleted(this, new QueryResultArgs { eBookList = eBooks, statusCode = FileTransferStatusCode.FileListSuccess, statusString = null });
                 return;
             }
             if (CacheEBookSyn.GetInstance().GetCacheStatus() != CacheStatus.DATA_REQUESTING)

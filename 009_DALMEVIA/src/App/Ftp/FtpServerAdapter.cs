@@ -31,20 +31,20 @@ namespace App.Ftp
             CacheMultiDeviceStatus.GetInstance();
         }
 
-        public override void OnDataReceived(byte[] d)
+        public override void OnDataReceived(byte[] data)
         {
-            this.HandleDataReceived(d);
+            this.HandleDataReceived(data);
         }
 
-        public override void OnDataReceivedError(int d)
-        {
-        }
-
-        public override void OnDataSent(int d)
+        public override void OnDataReceivedError(int messageId)
         {
         }
 
-        public override void OnDataSendError(int d)
+        public override void OnDataSent(int messageId)
+        {
+        }
+
+        public override void OnDataSendError(int messageId)
         {
         }
 
@@ -54,11 +54,11 @@ namespace App.Ftp
 
         public bool StartFtpServer()
         {
-            // The builder reports through ic; if it stays -1, nothing is sent and false is
+            // The builder reports through messageId; if it stays -1, nothing is sent and false is
             // returned.
-            int ic = -1;
-            byte[] cmd = CmdBuilder.BuildStartFtpServerCmd(ref ic);
-            if (ic != -1)
+            int messageId = -1;
+            byte[] cmd = CmdBuilder.BuildStartFtpServerCmd(ref messageId);
+            if (messageId != -1)
             {
                 // True means only that the command was sent; the phone's reply is not checked
                 // here.
@@ -72,9 +72,9 @@ namespace App.Ftp
 
         public bool StopFtpServer()
         {
-            int ic = -1;
-            byte[] cmd = CmdBuilder.BuildStopFtpServerCmd(ref ic);
-            if (ic != -1)
+            int messageId = -1;
+            byte[] cmd = CmdBuilder.BuildStopFtpServerCmd(ref messageId);
+            if (messageId != -1)
             {
                 if (SendData(cmd))
                 {
@@ -84,7 +84,7 @@ namespace App.Ftp
             return false;
         }
 
-        public void HandleDataReceived(byte[] d)
+        public void HandleDataReceived(byte[] data)
         {
 
         }
