@@ -60,9 +60,9 @@ namespace ContactImportExport
             this.ImportNextGroup();
         }
 
-        internal void ImportContactsAndGroups(List<Contact> contactsList, List<Group> groupsList, ImportCallback d)
+        internal void ImportContactsAndGroups(List<Contact> contactsList, List<Group> groupsList, ImportCallback callback)
         {
-            this.mImportFinishedCallback = d;
+            this.mImportFinishedCallback = callback;
             this.mContactsList = contactsList;
             this.mGroupsList = groupsList;
             // Taken before duplicates are removed, so the total can exceed the inserts actually
@@ -72,34 +72,33 @@ namespace ContactImportExport
             this.ImportNextGroup();
         }
 
-        internal void ExportContacts(ContactImportExportHelper.Type d, string e, BasicCallback f)
+        internal void ExportContacts(ContactImportExportHelper.Type type, string filePath, BasicCallback callback)
         {
-            this.mExportFinishedCallback = f;
-            List<Contact> h = ContactsInfoProvider.GetInstance().GetContactsList();
-            List<Group> j = ContactsInfoProvider.GetInstance().GetGroupsList();
-            this.WriteExportFile(d, e, h, j);
+            this.mExportFinishedCallback = callback;
+            List<Contact> contacts = ContactsInfoProvider.GetInstance().GetContactsList();
+            List<Group> groups = ContactsInfoProvider.GetInstance().GetGroupsList();
+            this.WriteExportFile(type, filePath, contacts, groups);
         }
 
         /// <summary>
         /// A file that fails to parse is passed to the global handler and skipped, so the other
         /// files still import and the lists may come back partly filled.
         /// </summary>
-        internal void ParseImportFiles(string[] d, out List<Contact> e, out List<Group> f)
+        internal void ParseImportFiles(string[] files, out List<Contact> contacts, out List<Group> groups)
         {
-            e = null;
-            f = null;
-            if ((d != null) && (d.Length > 0))
+            contacts = null;
+            groups = null;
+            if ((files != null) && (files.Length > 0))
             {
-                e = new List<Contact>();
-                f = new List<Group>();
-                ContactImportExportHelper.Type j;
-                foreach (string file in d)
+                contacts = new List<Contact>();
+                groups = new List<Group>();
+                ContactImportExportHelper.Type fileType;
+                foreach (string file in files)
                 {
                     try
                     {
-                        j = this.DetectFileType(file);
-                        ContactImportExportHelper.Type x = j;
-                        switch (x)
+                        fileType = this.DetectFileType(file);
+                        switch (fileType)
                         {
                             case ContactImportExportHelper.Type.CSV_GmailToOutlook:
                             case ContactImportExportHelper.Type.CSV_MSOutLook:
@@ -107,12 +106,12 @@ namespace ContactImportExport
                             case ContactImportExportHelper.Type.CSV_Nokia:
                             case ContactImportExportHelper.Type.CSV_None:
                             {
-                                ContactsCSV.ImportCSV(ContactImportExportHelper.ToFileType(j), file, ref e, ref f);
+                                ContactsCSV.ImportCSV(ContactImportExportHelper.ToFileType(fileType), file, ref contacts, ref groups);
                                 break;
                             }
                             case ContactImportExportHelper.Type.vCard:
                             {
-                                ContactsVCard.ImportVCard(file, ref e, ref f);
+                                ContactsVCard.ImportVCard(file, ref contacts, ref groups);
                                 break;
                             }
                             default:
@@ -135,21 +134,21 @@ namespace ContactImportExport
         /// Unlike import, a failure here is handled and then rethrown to the caller;
         /// FileMode.Create truncates any existing file at the path.
         /// </summary>
-        internal void WriteExportFile(ContactImportExportHelper.Type d, string e, List<Contact> contactsList, List<Group> groupsList)
+        internal void WriteExportFile(ContactImportExportHelper.Type type, string filePath, List<Contact> contactsList, List<Group> groupsList)
         {
             try
             {
                 // GetDirectoryName returns null or empty for a bare file name, and
                 // Directory.Exists is false for those, so CreateDirectory is reached with that
                 // value.
-                string path = Path.GetDirectoryName(e);
+                string path = Path.GetDirectoryName(filePath);
                 if (!Directory.Exists(path))
                 {
                     Directory.CreateDirectory(path);
                 }
-                using (FileStream stream = new FileStream(e, FileMode.Create, FileAccess.ReadWrite))
+                using (FileStream stream = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite))
                 {
-                    switch (d)
+                    switch (type)
                     {
                         case ContactImportExportHelper.Type.CSV_GmailToOutlook:
                         case ContactImportExportHelper.Type.CSV_MSOutLook:
@@ -158,7 +157,7 @@ namespace ContactImportExport
                         {
                             using (StreamWriter sw = new StreamWriter(stream, Encoding.Default))
                             {
-                                ContactsCSV.ExportCSV(sw, ContactImportExportHelper.ToFileType(d), e, contactsList, groupsList);
+                                ContactsCSV.ExportCSV(sw, ContactImportExportHelper.ToFileType(type), filePath, contactsList, groupsList);
                             }
                             break;
                         }
@@ -166,7 +165,7 @@ namespace ContactImportExport
                         {
                             using (StreamWriter sw = new StreamWriter(stream, Encoding.Default))
                             {
-                                ContactsVCard.ExportVCard(sw, e, contactsList, groupsList);
+                                ContactsVCard.ExportVCard(sw, filePath, contactsList, groupsList);
                             }
                             break;
                         }
@@ -189,9 +188,9 @@ namespace ContactImportExport
         /// known header or one more than it; the first match in this order wins, so formats with
         /// equal counts always resolve to the earlier one.
         /// </summary>
-        private ContactImportExportHelper.Type DetectFileType(string d)
+        private ContactImportExportHelper.Type DetectFileType(string filePath)
         {
-            string extension = Path.GetExtension(d);
+            string extension = Path.GetExtension(filePath);
             // ToLower is culture-sensitive; Path.GetExtension returns null only for a null path,
             // so a null name throws here.
             if (extension.ToLower().Equals(".vcf"))
@@ -200,20 +199,20 @@ namespace ContactImportExport
             }
             if (extension.ToLower().Equals(".csv"))
             {
-                string[] cSVHeaderStringList = ContactsCSV.GetCSVHeaderStringList(d);
-                if (cSVHeaderStringList.Length.Equals(ContactsCSVFormats.GmailtoOutlook.Header.Length) || cSVHeaderStringList.Length.Equals((int) (ContactsCSVFormats.GmailtoOutlook.Header.Length + 1)))
+                string[] cSVHeaderStringList = ContactsCSV.GetCSVHeaderStringList(filePath);
+                if (cSVHeaderStringList.Length.Equals(ContactsCSVFormats.GmailtoOutlook.Header.Length) || cSVHeaderStringList.Length.Equals(ContactsCSVFormats.GmailtoOutlook.Header.Length + 1))
                 {
                     return ContactImportExportHelper.Type.CSV_GmailToOutlook;
                 }
-                if (cSVHeaderStringList.Length.Equals(ContactsCSVFormats.MSOutLook.Header.Length) || cSVHeaderStringList.Length.Equals((int) (ContactsCSVFormats.MSOutLook.Header.Length + 1)))
+                if (cSVHeaderStringList.Length.Equals(ContactsCSVFormats.MSOutLook.Header.Length) || cSVHeaderStringList.Length.Equals(ContactsCSVFormats.MSOutLook.Header.Length + 1))
                 {
                     return ContactImportExportHelper.Type.CSV_MSOutLook;
                 }
-                if (cSVHeaderStringList.Length.Equals(ContactsCSVFormats.WindowsMail.Header.Length) || cSVHeaderStringList.Length.Equals((int) (ContactsCSVFormats.WindowsMail.Header.Length + 1)))
+                if (cSVHeaderStringList.Length.Equals(ContactsCSVFormats.WindowsMail.Header.Length) || cSVHeaderStringList.Length.Equals(ContactsCSVFormats.WindowsMail.Header.Length + 1))
                 {
                     return ContactImportExportHelper.Type.CSV_WindowsMail;
                 }
-                if (cSVHeaderStringList.Length.Equals(ContactsCSVFormats.Nokia.Header.Length) || cSVHeaderStringList.Length.Equals((int) (ContactsCSVFormats.Nokia.Header.Length + 1)))
+                if (cSVHeaderStringList.Length.Equals(ContactsCSVFormats.Nokia.Header.Length) || cSVHeaderStringList.Length.Equals(ContactsCSVFormats.Nokia.Header.Length + 1))
                 {
                     return ContactImportExportHelper.Type.CSV_Nokia;
                 }
@@ -316,13 +315,13 @@ namespace ContactImportExport
         }
 
         /// <summary>
-        /// d is the error text (null on success); e is unused here.
+        /// errorMessage is the error text (null on success); newPersonId is unused here.
         /// </summary>
-        private void OnContactInserted(string d, string e)
+        private void OnContactInserted(string errorMessage, string newPersonId)
         {
             try
             {
-                if (d == null)
+                if (errorMessage == null)
                 {
                     this.mContactInsertedIndex++;
                     LogEx.TRACE("[Contact]", "***********************************************************mContactInsertedIndex = " + this.mContactInsertedIndex);
@@ -340,7 +339,7 @@ namespace ContactImportExport
                 }
                 else
                 {
-                    this.OnImportFailed(d);
+                    this.OnImportFailed(errorMessage);
                 }
             }
             catch (Exception exception)
@@ -349,24 +348,24 @@ namespace ContactImportExport
             }
         }
 
-        private void OnImportFailed(string d)
+        private void OnImportFailed(string errorMessage)
         {
-            this.mImportFinishedCallback(ImportStatus.Failed, d);
+            this.mImportFinishedCallback(ImportStatus.Failed, errorMessage);
         }
 
         /// <summary>
         /// On success, members that reference this group by name are repointed to the id the phone
-        /// returned in e, so later contact inserts link to the real group.
+        /// returned in newGroupId, so later contact inserts link to the real group.
         /// </summary>
-        private void OnGroupInserted(string d, string e)
+        private void OnGroupInserted(string errorMessage, string newGroupId)
         {
-            if (d != null)
+            if (errorMessage != null)
             {
-                this.OnImportFailed(d);
+                this.OnImportFailed(errorMessage);
             }
             else
             {
-                // If the group was skipped, e is null and the matching members get a null
+                // If the group was skipped, newGroupId is null and the matching members get a null
                 // group_id.
                 if (this.mContactsList != null)
                 {
@@ -378,7 +377,7 @@ namespace ContactImportExport
                             {
                                 if (member.group_id == this.mCurrentGroupName)
                                 {
-                                    member.group_id = e;
+                                    member.group_id = newGroupId;
                                 }
                             }
                         }
