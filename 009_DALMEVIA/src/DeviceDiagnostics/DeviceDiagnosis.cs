@@ -30,19 +30,19 @@ namespace DeviceDiagnostics
         /// Only DEVICE_OFFLINE, INSTALL_APK_FAILED and SYSTEM_CONNECTION_FAILED have entries; other
         /// problems return false.
         /// </summary>
-        internal static bool HasDiagnosis(Problem d)
+        internal static bool HasDiagnosis(Problem problem)
         {
-            return mDiagnosisTable.ContainsKey(d);
+            return mDiagnosisTable.ContainsKey(problem);
         }
 
         /// <summary>
         /// Returns null for problems with no entry, so callers must check before use.
         /// </summary>
-        internal static DiagnosisEntry FindDiagnosis(Problem d)
+        internal static DiagnosisEntry FindDiagnosis(Problem problem)
         {
-            if (HasDiagnosis(d))
+            if (HasDiagnosis(problem))
             {
-                return mDiagnosisTable[d];
+                return mDiagnosisTable[problem];
             }
             return null;
         }

@@ -10,12 +10,12 @@ namespace VideoProgress
         /// <summary>
         /// Arguments in order: id, percentage, message, speed.
         /// </summary>
-        public ProgressInfo(string d, double e, string f, double h)
+        public ProgressInfo(string id, double percentage, string message, double speed)
         {
-            this.id = d;
-            this.percentage = e;
-            this.message = f;
-            this.speed = h;
+            this.id = id;
+            this.percentage = percentage;
+            this.message = message;
+            this.speed = speed;
         }
     }
 }
