@@ -47,27 +47,27 @@ namespace VideoConversion
         /// Builds the PC-side item from a phone record. Tags are recomputed on every call, so "new"
         /// reflects today's date rather than what the phone stored.
         /// </summary>
-        internal static VideoItem ConvertToVideoInfo(Video d)
+        internal static VideoItem ConvertToVideoInfo(Video video)
         {
             VideoItem info = new VideoItem();
 
             string durationString;
             TimeSpan t;
-            if (!string.IsNullOrEmpty(d.duration))
+            if (!string.IsNullOrEmpty(video.duration))
             {
                 // duration holds milliseconds; a non-numeric value makes double.Parse throw. Days
                 // are dropped, so 90061000 ms (1 day 1:01:01) shows as 01:01:01.
-                t = TimeSpan.FromMilliseconds(double.Parse(d.duration));
+                t = TimeSpan.FromMilliseconds(double.Parse(video.duration));
                 durationString = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Hours, t.Minutes, t.Seconds);
                 info.durationString = durationString;
             }
 
             string sizeString;
             long size;
-            if (!string.IsNullOrEmpty(d.size))
+            if (!string.IsNullOrEmpty(video.size))
             {
                 size = 0;
-                if (long.TryParse(d.size, out size))
+                if (long.TryParse(video.size, out size))
                 {
                     sizeString = TypeConvert.SetBytesSizetoSizeString(size);
                 }
@@ -83,9 +83,9 @@ namespace VideoConversion
             }
             info.sizeString = sizeString;
 
-            if (!string.IsNullOrEmpty(d.path))
+            if (!string.IsNullOrEmpty(video.path))
             {
-                info.format = Path.GetExtension(d.path);
+                info.format = Path.GetExtension(video.path);
                 if (info.format.Contains("."))
                 {
                     info.format = info.format.Substring(1);
@@ -94,34 +94,34 @@ namespace VideoConversion
 
             // Dates before 2000 are treated as unset and replaced with now. This changes the
             // caller's record, so the video is then tagged "new".
-            if (d.date_added < new DateTime(2000, 1, 1, 0, 0, 0))
+            if (video.date_added < new DateTime(2000, 1, 1, 0, 0, 0))
             {
-                d.date_added = DateTime.Now;
+                video.date_added = DateTime.Now;
             }
 
-            info.tags = VideoTagsHelper.GetTags(d.tags);
+            info.tags = VideoTagsHelper.GetTags(video.tags);
             info.starred = VideoTagsHelper.IsStarTagged(info.tags);
             // Compares whole days elapsed with NEW_THRESHOLD; this must run after the date fix
             // above.
-            var isNew = (DateTime.Now - d.date_added).Days <= NEW_THRESHOLD ? true : false;
+            var isNew = (DateTime.Now - video.date_added).Days <= NEW_THRESHOLD ? true : false;
             VideoTagsHelper.CombineNewTag(isNew, ref info.tags);
 
-            info._id = d._id;
-            info.category = d.category;
-            info.date_added = d.date_added;
-            info.date_modified = d.date_modified;
-            info.datetaken = d.datetaken;
-            info.description = d.description;
-            info.display_name = d.display_name;
-            info.mime_type = d.mime_type;
-            info.path = d.path;
-            info.resolution = d.resolution;
-            info.size = d.size;
+            info._id = video._id;
+            info.category = video.category;
+            info.date_added = video.date_added;
+            info.date_modified = video.date_modified;
+            info.datetaken = video.datetaken;
+            info.description = video.description;
+            info.display_name = video.display_name;
+            info.mime_type = video.mime_type;
+            info.path = video.path;
+            info.resolution = video.resolution;
+            info.size = video.size;
             // The PC view wants a file URI with forward slashes; ConvertToVideo strips it back off
             // through VideoConvert2.
-            info.thumbnail_Path = VideoConvert(d.thumbnail_Path);
-            info.title = d.title;
-            info.duration = d.duration;
+            info.thumbnail_Path = VideoConvert(video.thumbnail_Path);
+            info.title = video.title;
+            info.duration = video.duration;
 
             return info;
         }

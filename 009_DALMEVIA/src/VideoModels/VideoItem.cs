@@ -15,13 +15,13 @@ namespace VideoModels
         /// Two items are equal when their _id values match, whatever their other fields hold; the
         /// cache's Contains and Remove calls rely on this.
         /// </summary>
-        public override bool Equals(object d)
+        public override bool Equals(object obj)
         {
-            if (d == null)
+            if (obj == null)
             {
                 return false;
             }
-            return d is VideoItem && this._id == (d as VideoItem)._id;
+            return obj is VideoItem && this._id == (obj as VideoItem)._id;
         }
 
         /// <summary>
@@ -30,16 +30,16 @@ namespace VideoModels
         /// </summary>
         public override int GetHashCode()
         {
-            int d = 0;
+            int hash = 0;
             try
             {
-                d = int.Parse(this._id);
+                hash = int.Parse(this._id);
             }
             catch
             {
-                d = 0;
+                hash = 0;
             }
-            return d;
+            return hash;
         }
     }
 }
