@@ -26,10 +26,10 @@ namespace SmsTasks
         /// null here. Batch sends pass whatever value is stored at that moment.
         /// </summary>
         private static string m_current_thread_id = null;
-        public SmsSendTask(SmsSendItem d)
+        public SmsSendTask(SmsSendItem item)
             : base()
         {
-            this.mTaskItem = d;
+            this.mTaskItem = item;
             this.mSmsAdapter = DALMEVIA.PCSuit.SMSNonQueryAdapter.GetInstance();
         }
 
