@@ -17,17 +17,17 @@ namespace FileNaming
         /// Returns null for null or empty input. Whitespace-only input gets a generated name.
         /// Otherwise forbidden characters are removed, not replaced.
         /// </summary>
-        public static string SanitizeFileName(string n)
+        public static string SanitizeFileName(string name)
         {
             string strName = null;
             // 不要把不合法的字符"转义成"_"
             // 不合法的字符不允许显示
-            if (string.IsNullOrEmpty(n))
+            if (string.IsNullOrEmpty(name))
             {
                 return null;
             }
 
-            strName = n.Trim();
+            strName = name.Trim();
             if (string.IsNullOrEmpty(strName))
             {
                 strName = GenerateNewName();
@@ -53,10 +53,10 @@ namespace FileNaming
         /// <summary>
         /// Guarantees a non-empty name, including when every character was removed.
         /// </summary>
-        public static string SanitizeNameOrDefault(string n)
+        public static string SanitizeNameOrDefault(string name)
         {
             string strName = null;
-            strName = SanitizeFileName(n);
+            strName = SanitizeFileName(name);
             if (string.IsNullOrEmpty(strName))
             {
                 strName = GenerateNewName();
