@@ -34,9 +34,9 @@ namespace AccountControl
             return mInstance;
         }
 
-        public void SetEventHandler( DALMEVIA.PCSuit.MainForm.MessageHandler b )
+        public void SetEventHandler( DALMEVIA.PCSuit.MainForm.MessageHandler handler )
         {
-            eventHandler = b;
+            eventHandler = handler;
         }
 
         public void HandleExternalCall( String operation, String json, DALMEVIA.PCSuit.MainForm.MessageHandler eventHandler, DALMEVIA.PCSuit.MainForm.JSExternalCall jsCaller )
@@ -159,7 +159,7 @@ namespace AccountControl
             
         }
 
-        private void refreshUser( object o )
+        private void refreshUser( object state )
         {
             WdAccountInfo accountInfo;
             // If the online check itself fails, the restored session is kept unchanged.
