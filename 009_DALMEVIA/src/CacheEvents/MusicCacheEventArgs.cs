@@ -31,9 +31,9 @@ namespace CacheEvents
                     data = value; 
             }
         }
-        internal MusicCacheEventArgs(MusicCacheOperation o ,List<Song> data)
+        internal MusicCacheEventArgs(MusicCacheOperation operation ,List<Song> data)
         {
-            this.Operation = o;
+            this.Operation = operation;
             this.Data = data;
         }
     }

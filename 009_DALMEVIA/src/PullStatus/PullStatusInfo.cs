@@ -12,11 +12,11 @@ namespace PullStatus
         /// The empty-string default is overwritten at once by the error argument, which may be
         /// null.
         /// </summary>
-        public PullStatusInfo(PullVideoState d, double e, string error)
+        public PullStatusInfo(PullVideoState state, double progress, string error)
         {
             this.error = string.Empty;
-            this.state = d;
-            this.progress = e;
+            this.state = state;
+            this.progress = progress;
             this.error = error;
         }
     }

@@ -10,8 +10,8 @@ namespace SongEvents
         private MusicCacheOperation operation;
         private List<Song> data;
 
-        internal SongCacheEventArgs(MusicCacheOperation d, List<Song> data) {
-            Operation = d;
+        internal SongCacheEventArgs(MusicCacheOperation operation, List<Song> data) {
+            Operation = operation;
             Data = data;
         }
 
