@@ -102,19 +102,19 @@ namespace EBookBridging
         {
             if (e.state == DownloadState.DOWNLOADING)
             {
-                bool b = false;
+                bool found = false;
                 EBookImportTask task = null;
                 lock (this.mDownload2Import)
                 {
-                    b = this.mDownload2Import.ContainsKey(e.sid);
-                    if (b)
+                    found = this.mDownload2Import.ContainsKey(e.sid);
+                    if (found)
                         task = this.mDownload2Import[e.sid];
                 }
 
                 // A download that was added but not yet reported moves from NEW to DOWNLOADING on
                 // its first DOWNLOADING event. A reset to zero progress is sent first so the task
                 // list switches to its downloading view before any real percentage arrives.
-                if (b && task.State == EBookImportTaskState.NEW)
+                if (found && task.State == EBookImportTaskState.NEW)
                 {
                     task.State = EBookImportTaskState.DOWNLOADING;
                     this.UpdateState(task.TaskID, task.State, 0, 0);
@@ -124,7 +124,7 @@ namespace EBookBridging
                 // task also delivers its first progress. The download manager reports progress as
                 // 0 to 100, and it is scaled to 0 to 1 here: 45 becomes 0.45. The task list
                 // handler later multiplies it back to a whole percent.
-                if (b && task.State == EBookImportTaskState.DOWNLOADING)
+                if (found && task.State == EBookImportTaskState.DOWNLOADING)
                 {
                     this.UpdateState(task.TaskID, task.State, e.progress / 100d, e.rate);
                     // One statistics record is opened per download id, on the first progress event
@@ -150,16 +150,16 @@ namespace EBookBridging
             }
             else if (e.state == DownloadState.ERROR)
             {
-                bool b = false;
+                bool found = false;
                 EBookImportTask task = null;
                 lock (this.mDownload2Import)
                 {
-                    b = this.mDownload2Import.ContainsKey(e.sid);
-                    if (b)
+                    found = this.mDownload2Import.ContainsKey(e.sid);
+                    if (found)
                         task = this.mDownload2Import[e.sid];
                 }
 
-                if (b)
+                if (found)
                 {
                     task.State = EBookImportTaskState.DOWNLOAD_ERROR;
                     this.UpdateState(task.TaskID, EBookImportTaskState.DOWNLOAD_ERROR, 0, 0);
@@ -182,16 +182,16 @@ namespace EBookBridging
             }
             else if (e.state == DownloadState.FINISHED)
             {
-                bool b = false;
+                bool found = false;
                 EBookImportTask task = null;
                 lock (this.mDownload2Import)
                 {
-                    b = this.mDownload2Import.ContainsKey(e.sid);
-                    if (b)
+                    found = this.mDownload2Import.ContainsKey(e.sid);
+                    if (found)
                         task = this.mDownload2Import[e.sid];
                 }
                 
-                if (b)
+                if (found)
                 {
                     task.State = EBookImportTaskState.DOWNLOADED;
                     task.LocalFilePath = e.localFile;
@@ -387,16 +387,16 @@ namespace EBookBridging
 
         public bool ResumeTask(int taskID)
         {
-            bool b = false;
+            bool found = false;
             EBookImportTask task = null;
             lock (this.mId2Import)
             {
-                b = this.mId2Import.ContainsKey(taskID);
-                if (b)
+                found = this.mId2Import.ContainsKey(taskID);
+                if (found)
                     task = this.mId2Import[taskID];
             }
 
-            if (!b) return false;
+            if (!found) return false;
 
             // Retrying a failed download reuses the existing download-manager task when there is
             // one. If StartTask refuses, the task drops back to DOWNLOAD_ERROR so the retry button
@@ -750,25 +750,25 @@ namespace EBookBridging
 
         private void OnTransferProgrssChanged(object sender, TaskEventArgs e)
         {
-            bool b = false;
+            bool found = false;
             EBookImportTask task = null;
             lock (this.mTransfer2Import)
             {
-                b = this.mTransfer2Import.ContainsKey(e.TaskID);
-                if (b)
+                found = this.mTransfer2Import.ContainsKey(e.TaskID);
+                if (found)
                     task = this.mTransfer2Import[e.TaskID];
             }
 
             // The first progress event moves a DOWNLOADED task to TRANSFERRING and sends zero
             // progress. The same event then falls into the next check and sends the real figure.
             // Progress from a removed or failed task is dropped.
-            if (b && task.State == EBookImportTaskState.DOWNLOADED)
+            if (found && task.State == EBookImportTaskState.DOWNLOADED)
             {
                 task.State = EBookImportTaskState.TRANSFERRING;
                 this.UpdateState(task.TaskID, task.State, 0, 0);
             }
 
-            if (b && task.State == EBookImportTaskState.TRANSFERRING)
+            if (found && task.State == EBookImportTaskState.TRANSFERRING)
             {
                 // Args is typed loosely. Only TransferProgressEventArgs carries progress and
                 // speed, and anything else is ignored.
@@ -783,15 +783,15 @@ namespace EBookBridging
 
         private void OnTransferError(object sender, TaskEventArgs e)
         {
-            bool b = false;
+            bool found = false;
             EBookImportTask task = null;
             lock (this.mTransfer2Import)
             {
-                b = this.mTransfer2Import.ContainsKey(e.TaskID);
-                if (b)
+                found = this.mTransfer2Import.ContainsKey(e.TaskID);
+                if (found)
                     task = this.mTransfer2Import[e.TaskID];
             }
-            if (b)
+            if (found)
             {
                 task.State = EBookImportTaskState.TRANSFER_ERROR;
                 this.UpdateState(task.TaskID, task.State, 0, 0);
@@ -800,16 +800,16 @@ namespace EBookBridging
 
         private void OnTransferStateChanged(object sender, TaskEventArgs e)
         {
-            bool b = false;
+            bool found = false;
             EBookImportTask task = null;
             lock (this.mTransfer2Import)
             {
-                b = this.mTransfer2Import.ContainsKey(e.TaskID);
-                if (b)
+                found = this.mTransfer2Import.ContainsKey(e.TaskID);
+                if (found)
                     task = this.mTransfer2Import[e.TaskID];
             }
 
-            if (b)
+            if (found)
             {
                 task.State = EBookImportTaskState.TRANSFERRED;
                 this.UpdateState(task.TaskID, task.State, 1, 0, task.LocalFilePath);
