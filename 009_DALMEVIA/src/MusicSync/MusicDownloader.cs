@@ -386,7 +386,7 @@ namespace MusicSync
             int count = 0;
             int pos;
             string line;
-            string text = "";
+            string lyrics = "";
             try
             {
                 lock (this)
@@ -404,7 +404,7 @@ namespace MusicSync
                         if ((pos >= 0) && (pos + 1 < line.Length))
                         {
                             line = line.Substring(pos + 1, line.Length - pos - 1);
-                            text = text + line + "\r\n";
+                            lyrics = lyrics + line + "\r\n";
                             count++;
                         }
                     }
@@ -412,7 +412,7 @@ namespace MusicSync
                     reader.Close();
                 }
 
-                return text;
+                return lyrics;
             }
             catch (Exception ex)
             {

@@ -905,7 +905,7 @@ namespace PhotoBridging {
         }
 
         public void RestoreTask(TaskTypeID.TasksType taskType,
-            object content, bool flag) {
+            object content, bool transferAtEnd) {
             if (((taskType == TaskTypeID.TasksType.Download) ||
                  ((taskType == TaskTypeID.TasksType.Import) &&
                   (content is TaskContent)))) {
