@@ -97,67 +97,67 @@ namespace BackupRestore
         /// <returns></returns>
         protected override string GetRetCmd(int nMessageID)
         {
-            string str = null;
+            string retCmd = null;
             switch (nMessageID)
             {
                 case (int)CommandSet201_300.CP_INITPAGE_RET:
-                    str = "refresh_backup_overall";
+                    retCmd = "refresh_backup_overall";
                     break;
                 case (int)CommandSet201_300.CP_BACKUP_RET:
-                    str = "backup_finish";
+                    retCmd = "backup_finish";
                     break;
                 case (int)CommandSet201_300.CP_BACKUPTOCLOUD_RET:
-                    str = "backup_finish";
+                    retCmd = "backup_finish";
                     break;
                 case (int)CommandSet201_300.CP_RESTORE_INITDATA_RET:
-                    str = "refresh_restore_confirm";
+                    retCmd = "refresh_restore_confirm";
                     break;
                 case (int)CommandSet201_300.CP_RESTORE_RET:
-                    str = "restore_finish";
+                    retCmd = "restore_finish";
                     break;
                 case (int)CommandSet201_300.CP_RESTORE_FROMCLOUD_RET:
-                    str = "restore_finish";
+                    retCmd = "restore_finish";
                     break;
                 case (int)CommandSet201_300.CP_BACKUP_INITDATA_RET_FIRSTLINE:
-                    str = "read_first_line";
+                    retCmd = "read_first_line";
                     break;
                 case (int)CommandSet201_300.CP_BACKUP_INITDATA_RET_LINE:
-                    str = "read_line";
+                    retCmd = "read_line";
                     break;
                 case (int)CommandSet201_300.CP_BACKUP_INITDATA_RET_END:
-                    str = "read_end";
+                    retCmd = "read_end";
                     break;
                 case (int)CommandSet201_300.CP_BACKUP_INITDATA_RET_CLOUD_USERNAME:
-                    str = "readfromcloud";
+                    retCmd = "readfromcloud";
                     break;
                 case (int)CommandSet201_300.CP_BACKUP_INITDATA_RET_CLOUD_USERNAME_END:
-                    str = "readfromcloudend";
+                    retCmd = "readfromcloudend";
                     break;
                 case (int)CommandSet201_300.CMD_PC_BACKUP_APPDATA:
-                    str = "backup_app";
+                    retCmd = "backup_app";
                     break;
                 case (int)CommandSet201_300.CMD_PC_RESTORE_APPDATA:
-                    str = "restore_app";
+                    retCmd = "restore_app";
                     break;
                 case (int)CommandSet201_300.CMD_PC_PROGRESS:
-                    str = "refresh_progress";
+                    retCmd = "refresh_progress";
                     break;
                 case (int)CommandSet201_300.CP_FILEWRITE:
-                    str = "open_write";
+                    retCmd = "open_write";
                     break;
                 case (int)CommandSet201_300.CP_FILEWRITE_DATA:
-                    str = "write";
+                    retCmd = "write";
                     break;
                 case (int)CommandSet201_300.CP_FILEWRITE_END:
-                    str = "close_write";
+                    retCmd = "close_write";
                     break;
                 // Pull-data replies map to do_nothing, so they are consumed without any page
                 // action.
                 case (int)CommandSet201_300.CMD_PC_PULLDATA:
-                    str = "do_nothing";
+                    retCmd = "do_nothing";
                     break;
             }
-            return str;
+            return retCmd;
         }
 
 
