@@ -245,11 +245,11 @@ namespace BrService
             }
             // Identifies this PC to the device as "DA_PC_" followed by the Base64 of the UTF-8 MAC
             // address string.
-            string str = "DA_PC_" + Convert.ToBase64String(Encoding.UTF8.GetBytes(WindowsHelper.GetMacAddress()));
-            builder.SetClient(str);
+            string clientId = "DA_PC_" + Convert.ToBase64String(Encoding.UTF8.GetBytes(WindowsHelper.GetMacAddress()));
+            builder.SetClient(clientId);
             requestBuilder.SetHeader(builder.Build());
-            RequestBody.Builder builder2 = RequestBody.CreateBuilder();
-            requestBuilder.SetBody(builder2.Build());
+            RequestBody.Builder bodyBuilder = RequestBody.CreateBuilder();
+            requestBuilder.SetBody(bodyBuilder.Build());
         }
 
         private void AddStringParameter(ref RequestBody.Builder bodyBuilder, string key, string text)
@@ -398,10 +398,10 @@ namespace BrService
         {
             Request.Builder builder = Request.CreateBuilder();
             this.BuildRequestHeader(ref builder, this.mMessageId.ToString(), action);
-            RequestBody.Builder builder2 = RequestBody.CreateBuilder();
-            this.AddStringParameter(ref builder2, "file_name", fileName);
-            this.AddSpecParameter(ref builder2, "brspec", spec);
-            builder.SetBody(builder2.Build());
+            RequestBody.Builder bodyBuilder = RequestBody.CreateBuilder();
+            this.AddStringParameter(ref bodyBuilder, "file_name", fileName);
+            this.AddSpecParameter(ref bodyBuilder, "brspec", spec);
+            builder.SetBody(bodyBuilder.Build());
             Request request = builder.Build();
             return this.PackRequest(request);
         }
@@ -410,9 +410,9 @@ namespace BrService
         {
             Request.Builder builder = Request.CreateBuilder();
             this.BuildRequestHeader(ref builder, this.mMessageId.ToString(), action);
-            RequestBody.Builder builder2 = RequestBody.CreateBuilder();
-            this.AddStringParameter(ref builder2, "file_name", fileName);
-            builder.SetBody(builder2.Build());
+            RequestBody.Builder bodyBuilder = RequestBody.CreateBuilder();
+            this.AddStringParameter(ref bodyBuilder, "file_name", fileName);
+            builder.SetBody(bodyBuilder.Build());
             Request request = builder.Build();
             // Starting a task arms the timeout. It stays armed until a progress reply or another
             // command stops it, or until it fires TimeOut.
@@ -598,13 +598,13 @@ namespace BrService
                 return progress;
             }
             BRProgress.Builder builder = new BRProgress.Builder();
-            BRProgressItem.Builder builder2 = new BRProgressItem.Builder();
-            builder2.SetAllCount(1);
-            builder2.SetFinishedCount(0);
-            builder2.SetStartId(0L);
-            builder2.SetStatus(BRProgressItem.Types.Status.READY);
-            builder2.SetType(BRItemType.CONTACT);
-            builder.AddItem(builder2.Build());
+            BRProgressItem.Builder itemBuilder = new BRProgressItem.Builder();
+            itemBuilder.SetAllCount(1);
+            itemBuilder.SetFinishedCount(0);
+            itemBuilder.SetStartId(0L);
+            itemBuilder.SetStatus(BRProgressItem.Types.Status.READY);
+            itemBuilder.SetType(BRItemType.CONTACT);
+            builder.AddItem(itemBuilder.Build());
             builder.SetCurItemIndex(0);
             builder.SetStatus(BRProgress.Types.Status.PAUSED);
             builder.SetType(BRServiceType.BACKUP);
