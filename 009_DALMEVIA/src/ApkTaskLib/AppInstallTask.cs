@@ -559,7 +559,7 @@ namespace ApkTaskLib
 				TransferProgressEventArgs progressArgs = (TransferProgressEventArgs)e.Args;
 				rightProgress = Math.Round(progressArgs.progress, 0);
 			}
-			InstallProgressArgs progressArgs2 = new InstallProgressArgs
+			InstallProgressArgs installArgs = new InstallProgressArgs
 			{
 				progress = rightProgress,
 				usedTime = TimeSpan.FromSeconds((DateTime.Now - startTime).TotalSeconds),
@@ -571,7 +571,7 @@ namespace ApkTaskLib
 				this.InstallProgressEvent(this, new TaskEventArgs
 				{
 					TaskID = base.TaskID,
-					Args = progressArgs2
+					Args = installArgs
 				});
 			}
 		}
