@@ -558,10 +558,10 @@ namespace BrService
                         }
                         case "vnd.pmp.dir/string":
                         {
-                            Strs strs2 = Strs.ParseFrom(response.Body.Content);
+                            Strs appPaths = Strs.ParseFrom(response.Body.Content);
                             if (this.mBackupMessageResponseEvent != null)
                             {
-                                this.mBackupMessageResponseEvent(BRActionType.GetAppPath, strs2);
+                                this.mBackupMessageResponseEvent(BRActionType.GetAppPath, appPaths);
                             }
                             return;
                         }
@@ -577,9 +577,9 @@ namespace BrService
                     }
                 }
             }
-            catch (System.Exception exception2)
+            catch (System.Exception exception)
             {
-                LogEx.TRACE("[" + base.GetType().Name + "]", "OnBackup failed: " + exception2.Message);
+                LogEx.TRACE("[" + base.GetType().Name + "]", "OnBackup failed: " + exception.Message);
             }
         }
 
