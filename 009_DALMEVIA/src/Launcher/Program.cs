@@ -450,7 +450,7 @@ namespace Launcher
             splashThread.IsBackground = true;
             try
             {
-                splashThread.Start((object)mCultureSettings);
+                splashThread.Start(mCultureSettings);
                 mSplashShown.WaitOne(5000);
             }
             catch (System.Threading.ThreadStateException /*ex*/)
