@@ -48,31 +48,31 @@ namespace MusicImport.Tasks
 				{
 					if (!this.mDownloadLogs.ContainsKey(this.mDowntaskid))
 					{
-					    DownloadLog o = new DownloadLog();
-                        o.url = "";
-                        o.format = base.Item.format;
-                        o.source = base.Item.from;
+					    DownloadLog downloadLog = new DownloadLog();
+                        downloadLog.url = "";
+                        downloadLog.format = base.Item.format;
+                        downloadLog.source = base.Item.from;
 						// Items whose artist is this marker are logged as ringtones; everything
 						// else counts as music.
 						if(base.Item.artist == "铃声")
 						{
-							o.title = base.Item.title;
-						    o.type = DownloadType.RINGTONE;
+							downloadLog.title = base.Item.title;
+						    downloadLog.type = DownloadType.RINGTONE;
 						}
 						else
 						{
 							if(base.Item.url.StartsWith("http://partner.top100.cn/"))
 							{
-								o.title = base.Item.title;
+								downloadLog.title = base.Item.title;
 							}
 						    else if(base.Item.url.StartsWith("http://down.5sing.com/"))
 							{
-								o.title = "5sing";
+								downloadLog.title = "5sing";
 							}
 							// Titles other than the two partner hosts stay unset in the log.
-							o.type = DownloadType.MUSIC;
+							downloadLog.type = DownloadType.MUSIC;
 						}
-						this.mDownloadLogs.Add(this.mDowntaskid, o);
+						this.mDownloadLogs.Add(this.mDowntaskid, downloadLog);
 					}
 					// Start is called even when an entry for this id already existed, restarting
 					// its timing.
@@ -164,21 +164,21 @@ namespace MusicImport.Tasks
 				case DownloadState.FINISHED:
 				{
 					LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]DownloadState.FINISHED id #", this.ID, " downid #", this.mDowntaskid}));
-					FileInfo f = new FileInfo(base.Item.filename);
-					base.Item.filesize = f.Length;
+					FileInfo fileInfo = new FileInfo(base.Item.filename);
+					base.Item.filesize = fileInfo.Length;
 					// An mp3 under 6144 bytes is reported as failure -202, while ringtones of any
 					// size pass.
-					if (base.Item.format.ToLower() == "mp3" && f.Length < 6144L && base.Item.artist != "铃声")
+					if (base.Item.format.ToLower() == "mp3" && fileInfo.Length < 6144L && base.Item.artist != "铃声")
 					{
 						this.FinishDownload(-202);
 					}
 					else
 					{
 						this.FinishDownload(0);
-						if (f != null && f.Exists)
+						if (fileInfo != null && fileInfo.Exists)
 						{
 							// Only successful downloads add their byte count to the running total.
-							DownloadedHelper.GetInstance().Add(f.Length);
+							DownloadedHelper.GetInstance().Add(fileInfo.Length);
 						}
 					}
 					break;
