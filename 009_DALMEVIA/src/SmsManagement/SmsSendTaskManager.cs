@@ -132,12 +132,12 @@ namespace SmsManagement
                     {
                         if (mTaskRunning.Count > 0)
                         {
-                            foreach (KeyValuePair<int, Task> p in mTaskRunning)
+                            foreach (KeyValuePair<int, Task> pair in mTaskRunning)
                             {
                                 // The cast requires that every task in this manager is an
                                 // SmsSendTask.
-                                SmsSendTask t = (SmsSendTask)p.Value;
-                                unsentTasks.Add(t.GetTaskItem());
+                                SmsSendTask task = (SmsSendTask)pair.Value;
+                                unsentTasks.Add(task.GetTaskItem());
                             }
                             mTaskRunning.Clear();
                         }
@@ -149,10 +149,10 @@ namespace SmsManagement
                     {
                         if (mTaskReady.Count > 0)
                         {
-                            foreach (KeyValuePair<int, Task> p in mTaskReady)
+                            foreach (KeyValuePair<int, Task> pair in mTaskReady)
                             {
-                                SmsSendTask t = (SmsSendTask)p.Value;
-                                unsentTasks.Add(t.GetTaskItem());
+                                SmsSendTask task = (SmsSendTask)pair.Value;
+                                unsentTasks.Add(task.GetTaskItem());
                             }
                             mTaskReady.Clear();
                         }
@@ -164,11 +164,11 @@ namespace SmsManagement
                     {
                         if (mTaskNotReady.Count > 0)
                         {
-                            foreach (KeyValuePair<int, Task> p in mTaskNotReady)
+                            foreach (KeyValuePair<int, Task> pair in mTaskNotReady)
                             {
-                                SmsSendTask t = (SmsSendTask)p.Value;
+                                SmsSendTask task = (SmsSendTask)pair.Value;
 
-                                unsentTasks.Add(t.GetTaskItem());
+                                unsentTasks.Add(task.GetTaskItem());
                             }
                             mTaskNotReady.Clear();
                         }
