@@ -438,7 +438,7 @@ namespace AppInstallation
                     destPath = "/mnt" + destPath;
                 }
 
-                FileTransfer.FileTransferTask t1 = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask
+                FileTransfer.FileTransferTask transferTask = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask
                 {
                     destPath = destPath + fileName,
                     fileName = appName,
@@ -450,9 +450,9 @@ namespace AppInstallation
                     apkInfo = sourceAppInfo,
                     isShowInTaskView = isShowInTaskView
                 });
-                t1.TransferProgress += new EventHandler<TaskEventArgs>(OnTransferProgress);
-                t1.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnTransferFinished);
-                t1.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnTransferError);
+                transferTask.TransferProgress += new EventHandler<TaskEventArgs>(OnTransferProgress);
+                transferTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnTransferFinished);
+                transferTask.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnTransferError);
 
                 TasksType taskType = TasksType.INSTALL_FILE;
                 int taskId = -1;
@@ -465,7 +465,7 @@ namespace AppInstallation
                 // in which case the row shows a start icon and waits.
                 if (isNetwork)
                 {
-                    taskId = mTransferManager.AddTask(t1, false);
+                    taskId = mTransferManager.AddTask(transferTask, false);
                     LogEx.TRACE(LOG_MODULE, "mInstallManager.AddTask****** taskID: " + taskId.ToString());
 
                     lock (mInstallIDMapDownloadID)
@@ -507,7 +507,7 @@ namespace AppInstallation
                 {
                     // A local install auto-starts only if asked. Otherwise it waits for the user,
                     // and the row shows a start icon.
-                    taskId = mTransferManager.AddTask(t1, isAutoInstall);
+                    taskId = mTransferManager.AddTask(transferTask, isAutoInstall);
                     pauseString = isAutoInstall ? Properties.Resources.Task_Paused : Properties.Resources.Task_Paused;
                     waitString = isAutoInstall ? Properties.Resources.Task_Queuing : Properties.Resources.Task_Wait_Device;
                     taskType = TasksType.INSTALL_FILE;
@@ -860,7 +860,7 @@ namespace AppInstallation
                 }
                 LogEx.TRACE(LOG_MODULE, "install task add");
 
-                AppInstallTask t1 = new AppInstallTask
+                AppInstallTask installTask = new AppInstallTask
                 (
                     new TaskItem
                      {
@@ -878,9 +878,9 @@ namespace AppInstallation
                          isShowInTaskView = isShowInTaskView
                      }
                 );
-                t1.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnInstallFinished);
-                t1.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnInstallError);
-                t1.InstallProgress += new EventHandler<TaskEventArgs>(OnInstallProgress);
+                installTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnInstallFinished);
+                installTask.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnInstallError);
+                installTask.InstallProgress += new EventHandler<TaskEventArgs>(OnInstallProgress);
 
                 LogEx.TRACE(LOG_MODULE, "isFromNetwork?");
                 TasksType taskType = TasksType.INSTALL_FILE;
@@ -894,7 +894,7 @@ namespace AppInstallation
                     // taken in CancelTask, StartTask and ResumeTask.
                     lock (mInstallManager)
                     {
-                        taskId = mInstallManager.AddTask(t1, false);
+                        taskId = mInstallManager.AddTask(installTask, false);
                     }
                     LogEx.TRACE(LOG_MODULE, "mInstallManager.AddTask****** taskID: " + taskId.ToString());
                     lock (mInstallIDMapDownloadID)
@@ -937,7 +937,7 @@ namespace AppInstallation
                 {
                     lock (mInstallManager)
                     {
-                        taskId = mInstallManager.AddTask(t1, isAutoInstall);
+                        taskId = mInstallManager.AddTask(installTask, isAutoInstall);
                     }
                     pauseString = Properties.Resources.Task_Paused;
                     waitString = isAutoInstall ? Properties.Resources.Task_Queuing : Properties.Resources.Task_Wait_Device;
@@ -1203,7 +1203,7 @@ namespace AppInstallation
         {
             try
             {
-                ConnectionCheckTask t1 = new ConnectionCheckTask
+                ConnectionCheckTask checkTask = new ConnectionCheckTask
                 (
                     new InstallTaskItem
                      {
@@ -1217,13 +1217,13 @@ namespace AppInstallation
                          mIsReinstall = isReinstall
                      }
                 );
-                t1.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnUnknownDeviceInstallFinished);
-                t1.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnUnknownDeviceInstallError);
+                checkTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnUnknownDeviceInstallFinished);
+                checkTask.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnUnknownDeviceInstallError);
 
                 //add task to UnknownDeviceInstallTaskManager
 
                 int taskId = -1;
-                taskId = SerialTaskManager.GetInstance().AddTask(t1, true);
+                taskId = SerialTaskManager.GetInstance().AddTask(checkTask, true);
                 LogEx.TRACE(LOG_MODULE, "UnknownDeviceInstallTaskManager.AddTask****** taskID: " + taskId.ToString());
 
                 //update to UI
