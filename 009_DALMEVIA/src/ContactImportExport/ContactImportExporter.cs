@@ -287,9 +287,9 @@ namespace ContactImportExport
             // completes.
             if (((this.mContactsList != null) && (this.mContactsList.Count > 0)) && !this.mIsCancelContactImported)
             {
-                Contact c = this.mContactsList[0];
+                Contact contact = this.mContactsList[0];
                 this.mContactsList.RemoveAt(0);
-                this.mContactAdapter.InsertContact(c, new InsertContactCallback(this.OnContactInserted));
+                this.mContactAdapter.InsertContact(contact, new InsertContactCallback(this.OnContactInserted));
             }
             else
             {

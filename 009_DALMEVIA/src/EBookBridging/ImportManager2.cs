@@ -985,25 +985,25 @@ namespace EBookBridging
                 || type == TaskTypeID.TasksType.EBOOK_SELECTIVE)
                 && data is TaskContent)
             {
-                TaskContent c = data as TaskContent;
+                TaskContent taskContent = data as TaskContent;
 
-                if (c.type == TaskContent.Type.FILE)
+                if (taskContent.type == TaskContent.Type.FILE)
                 {
                     // isShow is passed to the isSilent parameter. When it is true, the task starts
                     // at once and no waiting row is drawn.
-                    AddLocalFileTask(c.path, isShow);
+                    AddLocalFileTask(taskContent.path, isShow);
                     return;
                 }
 
-                if (c.type == TaskContent.Type.URL
-                    && !string.IsNullOrEmpty(c.path))
+                if (taskContent.type == TaskContent.Type.URL
+                    && !string.IsNullOrEmpty(taskContent.path))
                 {
                     // A row that is not valid JSON for the task, or that lacks a URL or name, is
                     // skipped silently, and the remaining rows still restore.
                     try
                     {
-                        EBookImportTask ef = JsonConvert.DeserializeObject<EBookImportTask>(c.path);
-                        this.AddDownloadWithReferral(ef.RemoteUrl, null, ef.FileName, isShow);
+                        EBookImportTask savedTask = JsonConvert.DeserializeObject<EBookImportTask>(taskContent.path);
+                        this.AddDownloadWithReferral(savedTask.RemoteUrl, null, savedTask.FileName, isShow);
                     }
                     catch
                     {
