@@ -114,8 +114,8 @@ namespace MusicSync
                     // Must be set before ExecuteJsonCmd so that KuwoParamsCallback takes the
                     // artist-only branch.
                     mDownloadtype = 1;
-                    string p = JsonConvert.SerializeObject(info);
-                    mMusicdata.ExecuteJsonCmd("music_kuwo_params", p, KuwoParamsCallback);
+                    string payload = JsonConvert.SerializeObject(info);
+                    mMusicdata.ExecuteJsonCmd("music_kuwo_params", payload, KuwoParamsCallback);
                 }
                 else
                 {
@@ -167,8 +167,8 @@ namespace MusicSync
                     info.type = 1;
 
                     mDownloadtype = 2;
-                    string p = JsonConvert.SerializeObject(info);
-                    mMusicdata.ExecuteJsonCmd("music_kuwo_params", p, KuwoParamsCallback);
+                    string payload = JsonConvert.SerializeObject(info);
+                    mMusicdata.ExecuteJsonCmd("music_kuwo_params", payload, KuwoParamsCallback);
                 }
             }
             catch (Exception ex)
@@ -331,13 +331,13 @@ namespace MusicSync
                 return;
             }
 
-            string p = JsonConvert.SerializeObject(new LrcPicFetchObject()
+            string payload = JsonConvert.SerializeObject(new LrcPicFetchObject()
             {
                 current = current,
                 total = total
             });
             if(!isCanceled)
-                mMusiccallback("music_batch_lrcpic", 0, p);
+                mMusiccallback("music_batch_lrcpic", 0, payload);
             // On the last song (current == total, for example 20 of 20), the GUI list is reloaded
             // from the database once.
             if ((current == total) && (total != 0))
@@ -352,8 +352,8 @@ namespace MusicSync
             song.arpic = CreateThumbnail(picPath);
             song.artist_id = artistId;
             song.artist = artist;
-            string p = JsonConvert.SerializeObject(song);
-            mMusiccallback("music_artist_pic", 0, p);
+            string payload = JsonConvert.SerializeObject(song);
+            mMusiccallback("music_artist_pic", 0, payload);
         }
 
         private void NotifyLrcPic(bool searching, int id, string title, string artist, string album, string lrcFile, string picPath)
@@ -371,8 +371,8 @@ namespace MusicSync
             song.searching = searching;
             song.lyric = GetLyricText(lrcFile);
             song.alpic = CreateThumbnail(picPath);
-            string p = JsonConvert.SerializeObject(song);
-            mMusiccallback("music_show_lrcpic", 0, p);
+            string payload = JsonConvert.SerializeObject(song);
+            mMusiccallback("music_show_lrcpic", 0, payload);
         }
 
         private string GetLyricText(string path)
@@ -528,10 +528,10 @@ namespace MusicSync
                     saveInfo.arpic = artistPic;
                     saveInfo.alpic = albumPic;
 
-                    string p = JsonConvert.SerializeObject(saveInfo);
+                    string payload = JsonConvert.SerializeObject(saveInfo);
                     // After the insert, InitLrcPic reloads the list so that the GUI sees the new
                     // record.
-                    mMusicdata.ExecuteJsonCmd("music_insert_lrcpic", p, InitLrcPic);
+                    mMusicdata.ExecuteJsonCmd("music_insert_lrcpic", payload, InitLrcPic);
                 }
 
                 // The artist picture is pushed even when the download did not yield a file, with

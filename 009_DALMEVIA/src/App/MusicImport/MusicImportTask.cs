@@ -306,9 +306,9 @@ namespace App.MusicImport
 			this.mRemotelyric = null;
 			this.mRemotearpic = null;
 			this.mRemotealpic = null;
-			string s = JsonConvert.SerializeObject(aeKuwoDataAdapter);
+			string payload = JsonConvert.SerializeObject(aeKuwoDataAdapter);
 			//执行命令
-			this.Usicdata.ExecuteJsonCmd("music_kuwo_params", s, this.AcquireLrcPicCallback);
+			this.Usicdata.ExecuteJsonCmd("music_kuwo_params", payload, this.AcquireLrcPicCallback);
 		} //End Sub AcquireAndUploadLrcPicAsync
 
 		/// <summary>
@@ -494,9 +494,9 @@ namespace App.MusicImport
 							}
 						}
 						//2.执行插入命令
-						string s = JsonConvert.SerializeObject(song);
+						string payload = JsonConvert.SerializeObject(song);
 						//执行命令
-						this.Usicdata.ExecuteJsonCmd("music_insert_song", s, this.OnInsertSongCallback);
+						this.Usicdata.ExecuteJsonCmd("music_insert_song", payload, this.OnInsertSongCallback);
 					}
 					else if (DeviceConnectionStatus.USB_DEBUG ==
 							 status || DeviceConnectionStatus.PHONE_ONLY_WITH_SDCARD ==
