@@ -283,10 +283,10 @@ namespace CombineManagement
                 
                 try
                 {
-                    VideoCombineState s = mCombiner.CombineFlv(id, task.fileparts, task.file);
+                    VideoCombineState combineState = mCombiner.CombineFlv(id, task.fileparts, task.file);
                     // Any other result sends the event with state left at its default value, while
                     // the task stays MERGING.
-                    switch (s)
+                    switch (combineState)
                     {
                         case VideoCombineState.Success:
                             task.State = DALMEVIA.PCSuit.View.Video.CombineState.MERGED;

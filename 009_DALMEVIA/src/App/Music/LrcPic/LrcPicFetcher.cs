@@ -132,8 +132,8 @@ namespace App.Music.LrcPic
                     SongMetadataInfo kuworeqobj = new SongMetadataInfo();
                     // The user field is the first 16 characters of the GUID with dashes removed. A
                     // GUID of 32 hex digits always leaves at least 16.
-                    String s = Config.GetGUIDValue().Replace("-", "");
-                    kuworeqobj.user = s.Substring(0,16);
+                    String guid = Config.GetGUIDValue().Replace("-", "");
+                    kuworeqobj.user = guid.Substring(0,16);
                     kuworeqobj.music_id = LrcPicObject.id;
                     kuworeqobj.title = LrcPicObject.title;
                     kuworeqobj.artist = LrcPicObject.artist;
