@@ -52,13 +52,13 @@ namespace VideoConversion
             VideoItem info = new VideoItem();
 
             string durationString;
-            TimeSpan t;
+            TimeSpan duration;
             if (!string.IsNullOrEmpty(video.duration))
             {
                 // duration holds milliseconds; a non-numeric value makes double.Parse throw. Days
                 // are dropped, so 90061000 ms (1 day 1:01:01) shows as 01:01:01.
-                t = TimeSpan.FromMilliseconds(double.Parse(video.duration));
-                durationString = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Hours, t.Minutes, t.Seconds);
+                duration = TimeSpan.FromMilliseconds(double.Parse(video.duration));
+                durationString = string.Format("{0:D2}:{1:D2}:{2:D2}", duration.Hours, duration.Minutes, duration.Seconds);
                 info.durationString = durationString;
             }
 
@@ -148,33 +148,33 @@ namespace VideoConversion
         /// </summary>
         internal static VideoItem BuildVideoInfoForPath(VideoDetail info, string dir)
         {
-            VideoItem i = new VideoItem();
-            i._id = info._id;
-            i.category = info.category;
+            VideoItem item = new VideoItem();
+            item._id = info._id;
+            item.category = info.category;
 
-            i.date_added = info.date_added;
-            i.date_modified = info.date_modified;
-            i.datetaken = info.datetaken;
-            i.description = info.description;
-            i.title = FileNameSanitizer.SanitizeNameOrDefault(info.title);
-            i.display_name = i.title + "." + info.format;
-            i.mime_type = info.mime_type;
-            i.path = Path.Combine(dir, i.display_name);
+            item.date_added = info.date_added;
+            item.date_modified = info.date_modified;
+            item.datetaken = info.datetaken;
+            item.description = info.description;
+            item.title = FileNameSanitizer.SanitizeNameOrDefault(info.title);
+            item.display_name = item.title + "." + info.format;
+            item.mime_type = info.mime_type;
+            item.path = Path.Combine(dir, item.display_name);
 
-            i.duration = info.duration;
-            i.resolution = info.resolution;
-            i.size = info.size;
-            i.format = info.format;
-            i.duration = info.duration;
+            item.duration = info.duration;
+            item.resolution = info.resolution;
+            item.size = info.size;
+            item.format = info.format;
+            item.duration = info.duration;
 
-            return i;
+            return item;
         }
 
         /// <summary>
         /// Builds the phone record from a PC item. The flags stamp the current time into date_added
         /// or date_modified instead of copying them.
         /// </summary>
-        internal static Video ConvertToVideo(VideoItem i, bool dateAdded, bool dateModified)
+        internal static Video ConvertToVideo(VideoItem item, bool dateAdded, bool dateModified)
         {
             Video video = new Video();
             if (dateModified)
@@ -183,7 +183,7 @@ namespace VideoConversion
             }
             else
             {
-                video.date_modified = i.date_modified;
+                video.date_modified = item.date_modified;
             }
 
             if (dateAdded)
@@ -192,47 +192,47 @@ namespace VideoConversion
             }
             else
             {
-                video.date_added = i.date_added;
+                video.date_added = item.date_added;
             }
 
-            video.title = i.title;
+            video.title = item.title;
 
             // The display name is rebuilt from the title so a renamed title carries through; with
             // no title the old display name is kept.
-            if (!string.IsNullOrEmpty(i.title))
+            if (!string.IsNullOrEmpty(item.title))
             {
-                video.display_name = i.title + '.' + i.format;
+                video.display_name = item.title + '.' + item.format;
             }
             else
             {
-                video.display_name = i.display_name;
+                video.display_name = item.display_name;
             }
 
             // The tag helpers below need a non-null list. Note this writes into the caller's item.
-            if (i.tags == null)
+            if (item.tags == null)
             {
-                i.tags = new List<string>();
+                item.tags = new List<string>();
             }
 
-            VideoTagsHelper.CombineStarTag(i.starred, ref i.tags);
+            VideoTagsHelper.CombineStarTag(item.starred, ref item.tags);
             // date_added here is the item's own, not the value just set on video, so
             // dateAdded=true does not make the item "new".
-            var isNew = (DateTime.Now - i.date_added).Days <= NEW_THRESHOLD ? true : false;
-            VideoTagsHelper.CombineNewTag(isNew, ref i.tags);
+            var isNew = (DateTime.Now - item.date_added).Days <= NEW_THRESHOLD ? true : false;
+            VideoTagsHelper.CombineNewTag(isNew, ref item.tags);
             // CombineTags drops "all" and duplicates, so the phone never stores the view-only tag.
-            video.tags = VideoTagsHelper.CombineTags(i.tags);
+            video.tags = VideoTagsHelper.CombineTags(item.tags);
 
-            video._id = i._id;
+            video._id = item._id;
 
-            video.category = i.category;
-            video.datetaken = i.datetaken;
-            video.description = i.description;
-            video.mime_type = i.mime_type;
-            video.resolution = i.resolution;
-            video.size = i.size;
-            video.thumbnail_Path = VideoConvert2(i.thumbnail_Path);
-            video.duration = i.duration;
-            video.path = i.path;
+            video.category = item.category;
+            video.datetaken = item.datetaken;
+            video.description = item.description;
+            video.mime_type = item.mime_type;
+            video.resolution = item.resolution;
+            video.size = item.size;
+            video.thumbnail_Path = VideoConvert2(item.thumbnail_Path);
+            video.duration = item.duration;
+            video.path = item.path;
 
             return video;
         }
