@@ -132,8 +132,7 @@ namespace MusicImport
             }
 
             long id = item.id;
-            Hashtable hashtask = mImporttasklist;
-            lock (hashtask)
+            lock (mImporttasklist)
             {
                 // Ids of zero or below, and duplicates, are rejected. The check is repeated under
                 // the second lock because another thread can add the same id between the two
@@ -154,8 +153,7 @@ namespace MusicImport
             task.Downfinishedcall = OnDownloadFinished;
             task.ID = id;
             task.Type = TaskType.INTERNET;
-            Hashtable hashadd = mImporttasklist;
-            lock (hashadd)
+            lock (mImporttasklist)
             {
                 if (!mImporttasklist.ContainsKey(id))
                 {
@@ -197,9 +195,8 @@ namespace MusicImport
             }
             foreach (long id in ids)
             {
-                Hashtable hashtask = mImporttasklist;
                 MusicImportDownloadTask task;
-                lock (hashtask)
+                lock (mImporttasklist)
                 {
                     // Entries are read as App.MusicImport.MusicImportTask to check the type first. Only INTERNET
                     // entries are cast to MusicImportDownloadTask and started by this class.
@@ -306,9 +303,8 @@ namespace MusicImport
                 return false;
             }
 
-            Hashtable hashtask = mImporttasklist;
             MusicImportDownloadTask task;
-            lock (hashtask)
+            lock (mImporttasklist)
             {
                 if (((App.MusicImport.MusicImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
                 {
@@ -371,8 +367,7 @@ namespace MusicImport
                 progress.speed = -1;
                 ShowInternetTaskProgress(id, progress);
 
-                Hashtable hash = mImporttasklist;
-                lock (hash)
+                lock (mImporttasklist)
                 {
                     if (!mToimportlist.Contains(id))
                     {
@@ -424,9 +419,8 @@ namespace MusicImport
             bool bret = false;
             foreach (long id in mImportidlist)
             {
-                Hashtable hashtask = mImporttasklist;
                 MusicImportDownloadTask task;
-                lock (hashtask)
+                lock (mImporttasklist)
                 {
                     if (((App.MusicImport.MusicImportTask)mImporttasklist[id]).Type != TaskType.INTERNET)
                     {
@@ -499,8 +493,7 @@ namespace MusicImport
                         progress.speed = -1;
                         ShowInternetTaskProgress(id, progress);
 
-                        Hashtable hash = mImporttasklist;
-                        lock (hash)
+                        lock (mImporttasklist)
                         {
                             // When the SD card has less free space than filesize, the task is
                             // shown as failed and paused with the no-space message, and it is not
@@ -565,8 +558,7 @@ namespace MusicImport
 
         protected void OnDownloadFinished(long taskid, long errorcode)
         {
-            Hashtable hashtask = mImporttasklist;
-            lock (hashtask)
+            lock (mImporttasklist)
             {
                 // Unknown or non-positive ids are reported through ShowInternetTaskFinished and
                 // return here. The running count is not decremented on this path.
@@ -603,8 +595,7 @@ namespace MusicImport
                 progress.speed = -1;
                 ShowInternetTaskProgress(taskid, progress);
 
-                Hashtable hash = mImporttasklist;
-                lock (hash)
+                lock (mImporttasklist)
                 {
                     // The task may have been removed between the two locks, so presence is checked
                     // again here.
@@ -679,8 +670,7 @@ namespace MusicImport
             }
             else
             {
-                Hashtable hash = mImporttasklist;
-                lock (hash)
+                lock (mImporttasklist)
                 {
                     App.MusicImport.MusicImportTask task = (App.MusicImport.MusicImportTask)mImporttasklist[taskid];
                     if (task != null)
@@ -718,9 +708,8 @@ namespace MusicImport
                 SongItem item = JsonConvert.DeserializeObject<SongItem>(data);
                 long iid = item.id;
 
-                Hashtable hashtask = mImporttasklist;
                 App.MusicImport.MusicImportTask task;
-                lock (hashtask)
+                lock (mImporttasklist)
                 {
                     if (iid <= 0 || !mImporttasklist.ContainsKey(iid))
                     {
@@ -816,8 +805,7 @@ namespace MusicImport
 
         protected void ResetTask(long id)
         {
-            Hashtable hashtemp = mImporttasklist;
-            lock (hashtemp)
+            lock (mImporttasklist)
             {
                 if (!mImporttasklist.ContainsKey(id))
                 {
@@ -904,9 +892,8 @@ namespace MusicImport
                 long taskid = item.id;
                 OnItemAdded(item);
 
-                Hashtable hashtask = mImporttasklist;
                 App.MusicImport.MusicImportTask task;
-                lock (hashtask)
+                lock (mImporttasklist)
                 {
                     task = (App.MusicImport.MusicImportTask)mImporttasklist[taskid];
                 }
@@ -994,9 +981,8 @@ namespace MusicImport
                     long taskid = item.id;
                     OnItemAdded(item);
 
-                    Hashtable hashtask = mImporttasklist;
                     App.MusicImport.MusicImportTask task;
-                    lock (hashtask)
+                    lock (mImporttasklist)
                     {
                         task = (App.MusicImport.MusicImportTask)mImporttasklist[taskid];
                     }
