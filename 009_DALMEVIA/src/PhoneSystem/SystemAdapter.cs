@@ -172,10 +172,10 @@ namespace PhoneSystem
         /// All commands go over the long-lived connection. This returns false when no connection
         /// service exists.
         /// </summary>
-        protected override bool SendData(byte[] d)
+        protected override bool SendData(byte[] data)
         {
             IConnectionService connectionService = ConnectionMgr.GetInstance().GetConnectionService();
-            return connectionService != null && connectionService.SendDataViaLongConnection(d, this.DataTransferStatusCallbak);
+            return connectionService != null && connectionService.SendDataViaLongConnection(data, this.DataTransferStatusCallbak);
         }
 
         public bool RequestSystemInfo()
@@ -263,12 +263,12 @@ namespace PhoneSystem
         /// Stores the callback that ProcessUninstallSystemApkResult invokes. A later call replaces
         /// it, so only the newest caller hears a reply.
         /// </summary>
-        public bool UninstallSystemApks(Dictionary<string, string> packagePaths, UninstallSysAppCallback d)
+        public bool UninstallSystemApks(Dictionary<string, string> packagePaths, UninstallSysAppCallback callback)
         {
             bool result;
             try
             {
-                mUninstallCallback = d;
+                mUninstallCallback = callback;
                 int messageID = -1;
                 byte[] sendBuf = base.CmdBuilder.BuildUnInstallSystemApkCmd(packagePaths, ref messageID);
                 result = (messageID != -1 && SendData(sendBuf));
@@ -296,9 +296,9 @@ namespace PhoneSystem
             return result;
         }
 
-        public override void OnDataReceived(byte[] d)
+        public override void OnDataReceived(byte[] data)
         {
-            this.HandleIncomingData(d);
+            this.HandleIncomingData(data);
         }
 
         public override void OnDataReceivedError(int messageid)
@@ -320,7 +320,7 @@ namespace PhoneSystem
         /// ScanSdCardFiles or RequestSystemNotification reaches a listener. The table is always
         /// disposed on exit, so callbacks must copy what they need before returning.
         /// </summary>
-        public void HandleIncomingData(byte[] d)
+        public void HandleIncomingData(byte[] data)
         {
             int messageID = 0;
             int dtType = 0;
@@ -329,7 +329,7 @@ namespace PhoneSystem
             {
                 try
                 {
-                    TypeConvert.ByteToData(d, out messageID, out dtType, out dataTable);
+                    TypeConvert.ByteToData(data, out messageID, out dtType, out dataTable);
                     bool scanVideoSDcardMessage = false;
                     bool scanImageSDcardMessage = false;
                     FileTransferTask.Type transType = FileTransferTask.Type.NotSet;
