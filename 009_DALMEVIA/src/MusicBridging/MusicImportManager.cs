@@ -91,7 +91,7 @@ namespace MusicBridging
         /// <summary>
         /// 请求铃声列表
         /// </summary>
-        public bool TryShowRingtoneList(JSONDataCallback cb)
+        public bool TryShowRingtoneList(JSONDataCallback callback)
         {
             // The ringtone list is only requested while the phone is linked through the daemon
             // (DeviceConnectionModeNone); otherwise this returns false without doing anything.
@@ -99,7 +99,7 @@ namespace MusicBridging
             if (mode == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.DeviceConnectionModeNone)
             {
                 _InitDaemon();
-                return mDaemoncmd.ExecuteJsonCmd("music_show_ringtone_list", "{}", cb);
+                return mDaemoncmd.ExecuteJsonCmd("music_show_ringtone_list", "{}", callback);
             }
 
             return false;
