@@ -206,12 +206,12 @@ namespace App.MusicImport
 				// other status reports it to Finishedcall. Both get the code -204.
 				if (this.Status == TaskStatus.DOWNLOAD && this.Downfinishedcall != null)
 				{
-					this.Downfinishedcall(this.ID, -204L);
+					this.Downfinishedcall(this.ID, (long)EErrorCode.UPDATE_TIMEOUT);
 					return;
 				}
 				if (this.Finishedcall != null)
 				{
-					this.Finishedcall(this.ID, -204L);
+					this.Finishedcall(this.ID, (long)EErrorCode.UPDATE_TIMEOUT);
 					return;
 				}
 				LogEx.TRACE("[Music]", "[music-import]TimeoutTimerEventProcessor timeout status #" + this.Status);
