@@ -173,20 +173,20 @@ namespace MusicSources
             if ((start < 0) || (end <= start))
                 return null;
 
-            int i = startToken.Length;
-            int x = endToken.Length;
-            if ((i <= 0) || (x <= 0))
+            int startTokenLength = startToken.Length;
+            int endTokenLength = endToken.Length;
+            if ((startTokenLength <= 0) || (endTokenLength <= 0))
                 return null;
 
-            int one = text.IndexOf(startToken, start);
-            if ((one < 0) || (end < one))
+            int startIndex = text.IndexOf(startToken, start);
+            if ((startIndex < 0) || (end < startIndex))
                 return null;
 
-            int two = text.IndexOf(endToken, one + i);
-            if ((two < 0) || (end < two))
+            int endIndex = text.IndexOf(endToken, startIndex + startTokenLength);
+            if ((endIndex < 0) || (end < endIndex))
                 return null;
 
-            return text.Substring(one + i, two - one - i);
+            return text.Substring(startIndex + startTokenLength, endIndex - startIndex - startTokenLength);
         }
 
         public static String HttpGetString(String url, Encoding encoding)
