@@ -551,9 +551,9 @@ namespace VideoAnalysis
                 AnalyzeStateChanged(this, e);
         }
     
-        private void ResolveDirectAddress(object o)
+        private void ResolveDirectAddress(object state)
         {
-            var taskId = (int)o;
+            var taskId = (int)state;
 
             AnalyzeTask vTask;
             lock (lockObj)
