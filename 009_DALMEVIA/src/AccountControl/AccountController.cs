@@ -34,9 +34,9 @@ namespace AccountControl
             return mInstance;
         }
 
-        public void SetEventHandler( DALMEVIA.PCSuit.MainForm.MessageHandler handler )
+        public void SetEventHandler( DALMEVIA.PCSuit.MainForm.MessageHandler b )
         {
-            eventHandler = handler;
+            eventHandler = b;
         }
 
         public void HandleExternalCall( String operation, String json, DALMEVIA.PCSuit.MainForm.MessageHandler eventHandler, DALMEVIA.PCSuit.MainForm.JSExternalCall jsCaller )

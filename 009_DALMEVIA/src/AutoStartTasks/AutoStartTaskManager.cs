@@ -69,8 +69,8 @@ namespace AutoStartTasks {
                 List<int> hiddenIds = new List<int>();
                 foreach (int id in base.mTaskNotReady.Keys)
                 {
-                    AppInstallTask installTask = base.mTaskNotReady[id] as AppInstallTask;
-                    if (((installTask != null) && !installTask.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask.taskItem.apkType))
+                    AppInstallTask installTask2 = base.mTaskNotReady[id] as AppInstallTask;
+                    if (((installTask2 != null) && !installTask2.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask2.taskItem.apkType))
                     {
                         hiddenIds.Add(id);
                     }
@@ -85,8 +85,8 @@ namespace AutoStartTasks {
                 List<int> hiddenIds = new List<int>();
                 foreach (int id in base.mTaskReady.Keys)
                 {
-                    AppInstallTask installTask = base.mTaskReady[id] as AppInstallTask;
-                    if (((installTask != null) && !installTask.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask.taskItem.apkType))
+                    AppInstallTask installTask3 = base.mTaskReady[id] as AppInstallTask;
+                    if (((installTask3 != null) && !installTask3.taskItem.isShowInTaskView) && (DALMEVIA.PCSuit.TaskTypeID.TasksType.RECOVERY == installTask3.taskItem.apkType))
                     {
                         hiddenIds.Add(id);
                     }

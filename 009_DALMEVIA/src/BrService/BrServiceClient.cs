@@ -577,9 +577,9 @@ namespace BrService
                     }
                 }
             }
-            catch (System.Exception exception)
+            catch (System.Exception exception2)
             {
-                LogEx.TRACE("[" + base.GetType().Name + "]", "OnBackup failed: " + exception.Message);
+                LogEx.TRACE("[" + base.GetType().Name + "]", "OnBackup failed: " + exception2.Message);
             }
         }
 

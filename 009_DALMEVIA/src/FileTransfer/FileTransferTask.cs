@@ -102,9 +102,9 @@ namespace FileTransfer
 		#endregion
 
 		#region Constructor
-		public FileTransferTask(FileTransferModels.FileTransferTask item)
+		public FileTransferTask(FileTransferModels.FileTransferTask d)
 		{
-			this.taskItem = item;
+			this.taskItem = d;
 
 			localDiskModel = new DALMEVIA.PCSuit.Network.ConnectionService.SD.LocalDiskConnectionHelper();
 

@@ -11,13 +11,13 @@ namespace ImportTaskRunners
         private ImportTaskModels.ImportTaskItem mTaskItem;
         private ContactImportExport.ContactImportExporter mImportExport;
 
-        public ImportTask2(ImportTaskModels.ImportTaskItem item)
+        public ImportTask2(ImportTaskModels.ImportTaskItem d)
         {
-            this.mTaskItem = item;
+            this.mTaskItem = d;
             this.mImportExport = new ContactImportExport.ContactImportExporter();
             // Subscribed here, before Run, so progress from the very first insert reaches the
             // handler.
-            this.mImportExport.ImportProgress += item.ImportProgressEvent;
+            this.mImportExport.ImportProgress += d.ImportProgressEvent;
         }
 
         /// <summary>
@@ -59,24 +59,24 @@ namespace ImportTaskRunners
             }
         }
 
-        private void FailTask(DALMEVIA.PCSuit.ImportStatus status, string errorString)
+        private void FailTask(DALMEVIA.PCSuit.ImportStatus d, string e)
         {
             this.Error();
-            this.mTaskItem.ImportFinishedCallback(status, errorString);
+            this.mTaskItem.ImportFinishedCallback(d, e);
         }
 
-        private void OnImportFinished(DALMEVIA.PCSuit.ImportStatus status, string errorString)
+        private void OnImportFinished(DALMEVIA.PCSuit.ImportStatus d, string e)
         {
             // A missing callback goes through FailTask, which then calls that null delegate and
             // throws.
-            if (((this.mTaskItem != null) && (this.mTaskItem.ImportFinishedCallback != null)) && (status != DALMEVIA.PCSuit.ImportStatus.Failed))
+            if (((this.mTaskItem != null) && (this.mTaskItem.ImportFinishedCallback != null)) && (d != DALMEVIA.PCSuit.ImportStatus.Failed))
             {
                 this.Finished();
-                this.mTaskItem.ImportFinishedCallback(status, errorString);
+                this.mTaskItem.ImportFinishedCallback(d, e);
             }
             else
             {
-                this.FailTask(status, errorString);
+                this.FailTask(d, e);
             }
         }
     }

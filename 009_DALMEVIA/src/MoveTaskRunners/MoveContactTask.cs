@@ -17,9 +17,9 @@ namespace MoveTaskRunners
         private MoveTaskModels.MoveTaskItem mTaskItem;
         private AllContactInsertUpdateAdapter mInsertUpdateAdapter;
 
-        public MoveContactTask(MoveTaskModels.MoveTaskItem item)
+        public MoveContactTask(MoveTaskModels.MoveTaskItem d)
         {
-            this.mTaskItem = item;
+            this.mTaskItem = d;
             this.mInsertUpdateAdapter = AllContactInsertUpdateAdapter.GetInstance();
         }
 

@@ -109,26 +109,26 @@ namespace MusicSync
 			// folder. The first one that exists wins.
 			if (songPath != null && System.IO.File.Exists(songPath))
 			{
-				string lyricPath = ChangeExtension(songPath, ".lrc");
-				if (System.IO.File.Exists(lyricPath))
+				string text = ChangeExtension(songPath, ".lrc");
+				if (System.IO.File.Exists(text))
 				{
-					return lyricPath;
+					return text;
 				}
 			}
 			if (lyricName != null)
 			{
-				string lyricPath = CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\" + lyricName + ".lrc";
-				if (System.IO.File.Exists(lyricPath))
+				string text = CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\" + lyricName + ".lrc";
+				if (System.IO.File.Exists(text))
 				{
-					return lyricPath;
+					return text;
 				}
 			}
 			if (MusicMetadataSync.IsValidMediaTag(artist) && MusicMetadataSync.IsValidMediaTag(title))
 			{
-				string lyricPath = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\", artist, title, ".lrc");
-				if (System.IO.File.Exists(lyricPath))
+				string text = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\", artist, title, ".lrc");
+				if (System.IO.File.Exists(text))
 				{
-					return lyricPath;
+					return text;
 				}
 			}
 			return null;
@@ -144,21 +144,21 @@ namespace MusicSync
 			}
 			if (songPath != null && System.IO.File.Exists(songPath))
 			{
-				string picturePath = ChangeExtension(songPath, ".jpg");
-				if (System.IO.File.Exists(picturePath))
+				string text = ChangeExtension(songPath, ".jpg");
+				if (System.IO.File.Exists(text))
 				{
-					return picturePath;
+					return text;
 				}
-				picturePath = System.IO.Path.GetDirectoryName(songPath) + "\\" + artist + ".jpg";
-				if (System.IO.File.Exists(picturePath))
+				text = System.IO.Path.GetDirectoryName(songPath) + "\\" + artist + ".jpg";
+				if (System.IO.File.Exists(text))
 				{
-					return picturePath;
+					return text;
 				}
 			}
-			string pictureFolderPath = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + artist + ".jpg";
-			if (System.IO.File.Exists(pictureFolderPath))
+			string text2 = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + artist + ".jpg";
+			if (System.IO.File.Exists(text2))
 			{
-				return pictureFolderPath;
+				return text2;
 			}
 			return null;
 		}
@@ -173,44 +173,44 @@ namespace MusicSync
 			{
 				// A .jpg with the song's own stem takes priority for both song and album pictures,
 				// so one file can serve as both.
-				string picturePath = ChangeExtension(songPath, ".jpg");
-				if (System.IO.File.Exists(picturePath))
+				string text = ChangeExtension(songPath, ".jpg");
+				if (System.IO.File.Exists(text))
 				{
-					return picturePath;
+					return text;
 				}
 				// With a usable artist, the name is "artist-album.jpg". Otherwise it is just
 				// "album.jpg".
 				if (MusicMetadataSync.IsValidMediaTag(artist))
 				{
-					picturePath = BuildMediaFilePath(System.IO.Path.GetDirectoryName(songPath) + "\\", artist, album, ".jpg");
-					if (System.IO.File.Exists(picturePath))
+					text = BuildMediaFilePath(System.IO.Path.GetDirectoryName(songPath) + "\\", artist, album, ".jpg");
+					if (System.IO.File.Exists(text))
 					{
-						return picturePath;
+						return text;
 					}
 				}
 				else
 				{
-					picturePath = System.IO.Path.GetDirectoryName(songPath) + "\\" + album + ".jpg";
-					if (System.IO.File.Exists(picturePath))
+					text = System.IO.Path.GetDirectoryName(songPath) + "\\" + album + ".jpg";
+					if (System.IO.File.Exists(text))
 					{
-						return picturePath;
+						return text;
 					}
 				}
 			}
 			if (MusicMetadataSync.IsValidMediaTag(artist))
 			{
-				string picturePath = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\", artist, album, ".jpg");
-				if (System.IO.File.Exists(picturePath))
+				string text = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\", artist, album, ".jpg");
+				if (System.IO.File.Exists(text))
 				{
-					return picturePath;
+					return text;
 				}
 			}
 			else
 			{
-				string picturePath = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + album + ".jpg";
-				if (System.IO.File.Exists(picturePath))
+				string text = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + album + ".jpg";
+				if (System.IO.File.Exists(text))
 				{
-					return picturePath;
+					return text;
 				}
 			}
 			return null;
@@ -293,18 +293,18 @@ namespace MusicSync
 			try
 			{
 				string lyricDir = CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\";
-				string localPath = BuildMediaFilePath(lyricDir, artist, title, ".lrc");
-				if (!MusicMetadataSync.IsInsideFolder(localPath, lyricDir))
+				string text = BuildMediaFilePath(lyricDir, artist, title, ".lrc");
+				if (!MusicMetadataSync.IsInsideFolder(text, lyricDir))
 				{
 					return null;
 				}
-				PullFile(localPath, remotePath);
+				PullFile(text, remotePath);
 				// A failed or timed-out pull leaves no file, so existence is the success test.
-				if (!System.IO.File.Exists(localPath))
+				if (!System.IO.File.Exists(text))
 				{
-					localPath = null;
+					text = null;
 				}
-				return localPath;
+				return text;
 			}
 			catch (Exception ex)
 			{
@@ -324,17 +324,17 @@ namespace MusicSync
 				string pictureDir = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\";
 				// Unlike album and lyric paths, this path holds the artist alone. It is still
 				// checked against the folder, since the artist text is untrusted.
-				string localPath = pictureDir + artist + ".jpg";
-				if (!MusicMetadataSync.IsInsideFolder(localPath, pictureDir))
+				string text = pictureDir + artist + ".jpg";
+				if (!MusicMetadataSync.IsInsideFolder(text, pictureDir))
 				{
 					return null;
 				}
-				PullFile(localPath, remotePath);
-				if (!System.IO.File.Exists(localPath))
+				PullFile(text, remotePath);
+				if (!System.IO.File.Exists(text))
 				{
-					localPath = null;
+					text = null;
 				}
-				return localPath;
+				return text;
 			}
 			catch (Exception ex)
 			{
@@ -352,17 +352,17 @@ namespace MusicSync
 			try
 			{
 				string pictureDir = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\";
-				string localPath = BuildMediaFilePath(pictureDir, artist, album, ".jpg");
-				if (!MusicMetadataSync.IsInsideFolder(localPath, pictureDir))
+				string text = BuildMediaFilePath(pictureDir, artist, album, ".jpg");
+				if (!MusicMetadataSync.IsInsideFolder(text, pictureDir))
 				{
 					return null;
 				}
-				PullFile(localPath, remotePath);
-				if (!System.IO.File.Exists(localPath))
+				PullFile(text, remotePath);
+				if (!System.IO.File.Exists(text))
 				{
-					localPath = null;
+					text = null;
 				}
-				return localPath;
+				return text;
 			}
 			catch (Exception ex)
 			{
@@ -395,12 +395,12 @@ namespace MusicSync
 				transType = FileTransferModels.FileTransferTask.Type.Music
 			});
 			task.TransferCompleteCallback = new DALMEVIA.PCSuit.Network.ConnectionService.SD.TransFileCallback(this.OnTransferComplete);
-			int taskId = this.mTransferManager.AddTask(task, true);
+			int num = this.mTransferManager.AddTask(task, true);
 			// A negative id means the task manager refused the task. No wait happens, and there is
 			// no id to stop.
-			if (taskId < 0)
+			if (num < 0)
 			{
-				CoreUtils.Common.LogEx.TRACE("[Music]", "PullFile taskid < 0 " + taskId);
+				CoreUtils.Common.LogEx.TRACE("[Music]", "PullFile taskid < 0 " + num);
 				return;
 			}
 			int rounds = 0;
@@ -411,7 +411,7 @@ namespace MusicSync
 			{
 				System.Threading.Thread.Sleep(100);
 			}
-			this.mTransferManager.Stop(taskId);
+			this.mTransferManager.Stop(num);
 		}
 
 		internal void OnTransferComplete(string source, string dest, DALMEVIA.PCSuit.Network.ConnectionService.SD.FileTransferStatusCode status)

@@ -10,9 +10,9 @@ namespace VideoSearch
         public string keyword;
         public List<VideoSearch.SearchResult> items;
 
-        public SearchResultGroup(string keyword, List<VideoSearch.SearchResult> items)
+        public SearchResultGroup(string d, List<VideoSearch.SearchResult> items)
         {
-            this.keyword = keyword;
+            this.keyword = d;
             this.items = items;
         }
     }

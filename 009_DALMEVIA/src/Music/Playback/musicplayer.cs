@@ -41,12 +41,12 @@ namespace Music.Playback {
 		/// If the player cannot be created, wmp stays null, the callback and timer handlers are
 		/// never attached, and every member falls back to its null-player result.
 		/// </summary>
-		internal MusicPlayer(PositionDelegates.PositionChangedHandler positionCallback) {
+		internal MusicPlayer(PositionDelegates.PositionChangedHandler b) {
 			mPositiontimer = new Timer();
 			mVolumetimer = new Timer();
 			try {
 				wmp = new WindowsMediaPlayerClass();
-				mPoscallback = positionCallback;
+				mPoscallback = b;
 				Mci.Mute = false;
 				Mci.Length = 0;
 				Mci.Volume2 = 0;
