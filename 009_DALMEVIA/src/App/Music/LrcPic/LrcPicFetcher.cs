@@ -177,7 +177,7 @@ namespace App.Music.LrcPic
         /// When Cancel is set nothing is finished, so the slot taken in StartFetch is released only
         /// by ClearQueue's reset.
         /// </summary>
-        private void BatchLrcPicCallback(string cmd, int errcode, string obj)
+        private void BatchLrcPicCallback(string cmd, int errcode, string json)
         {
             if (!Cancel)
             {
@@ -185,8 +185,8 @@ namespace App.Music.LrcPic
                 {
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback cmd : " + cmd);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback errcode : " + errcode);
-                    LogEx.TRACE("[Music]", "BatchLrcPicCallback obj : " + obj);
-                    SongMetadataInfo kuworeqobj = JsonConvert.DeserializeObject<SongMetadataInfo>(obj);
+                    LogEx.TRACE("[Music]", "BatchLrcPicCallback obj : " + json);
+                    SongMetadataInfo kuworeqobj = JsonConvert.DeserializeObject<SongMetadataInfo>(json);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback kuworeqobj.lrcfile : " + kuworeqobj.lrcfile);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback kuworeqobj.albumpic : " + kuworeqobj.albumpic);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback kuworeqobj.artistpic : " + kuworeqobj.artistpic);
@@ -320,7 +320,7 @@ namespace App.Music.LrcPic
             }
         }
 
-        private void InsertLrcPicCallback(string cmd, int errcode, string obj)
+        private void InsertLrcPicCallback(string cmd, int errcode, string json)
         {
             LogEx.TRACE("[Music]","InsertLrcPicCallback FinishOne");            
             FinishOne();
