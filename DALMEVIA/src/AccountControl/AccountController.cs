@@ -159,7 +159,7 @@ namespace AccountControl
             
         }
 
-        private void refreshUser( object o )
+        private void refreshUser( object state )
         {
             WdAccountInfo accountInfo;
             // If the online check itself fails, the restored session is kept unchanged.

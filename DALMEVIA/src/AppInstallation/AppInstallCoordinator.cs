@@ -860,7 +860,7 @@ namespace AppInstallation
                 }
                 LogEx.TRACE(LOG_MODULE, "install task add");
 
-                AppInstallTask t1 = new AppInstallTask
+                AppInstallTask installTask = new AppInstallTask
                 (
                     new TaskItem
                      {
@@ -878,9 +878,9 @@ namespace AppInstallation
                          isShowInTaskView = isShowInTaskView
                      }
                 );
-                t1.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnInstallFinished);
-                t1.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnInstallError);
-                t1.InstallProgress += new EventHandler<TaskEventArgs>(OnInstallProgress);
+                installTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnInstallFinished);
+                installTask.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnInstallError);
+                installTask.InstallProgress += new EventHandler<TaskEventArgs>(OnInstallProgress);
 
                 LogEx.TRACE(LOG_MODULE, "isFromNetwork?");
                 TasksType taskType = TasksType.INSTALL_FILE;
@@ -894,7 +894,7 @@ namespace AppInstallation
                     // taken in CancelTask, StartTask and ResumeTask.
                     lock (mInstallManager)
                     {
-                        taskId = mInstallManager.AddTask(t1, false);
+                        taskId = mInstallManager.AddTask(installTask, false);
                     }
                     LogEx.TRACE(LOG_MODULE, "mInstallManager.AddTask****** taskID: " + taskId.ToString());
                     lock (mInstallIDMapDownloadID)
@@ -937,7 +937,7 @@ namespace AppInstallation
                 {
                     lock (mInstallManager)
                     {
-                        taskId = mInstallManager.AddTask(t1, isAutoInstall);
+                        taskId = mInstallManager.AddTask(installTask, isAutoInstall);
                     }
                     pauseString = Properties.Resources.Task_Paused;
                     waitString = isAutoInstall ? Properties.Resources.Task_Queuing : Properties.Resources.Task_Wait_Device;
@@ -1203,7 +1203,7 @@ namespace AppInstallation
         {
             try
             {
-                ConnectionCheckTask t1 = new ConnectionCheckTask
+                ConnectionCheckTask checkTask = new ConnectionCheckTask
                 (
                     new InstallTaskItem
                      {
@@ -1217,13 +1217,13 @@ namespace AppInstallation
                          mIsReinstall = isReinstall
                      }
                 );
-                t1.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnUnknownDeviceInstallFinished);
-                t1.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnUnknownDeviceInstallError);
+                checkTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnUnknownDeviceInstallFinished);
+                checkTask.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnUnknownDeviceInstallError);
 
                 //add task to UnknownDeviceInstallTaskManager
 
                 int taskId = -1;
-                taskId = SerialTaskManager.GetInstance().AddTask(t1, true);
+                taskId = SerialTaskManager.GetInstance().AddTask(checkTask, true);
                 LogEx.TRACE(LOG_MODULE, "UnknownDeviceInstallTaskManager.AddTask****** taskID: " + taskId.ToString());
 
                 //update to UI

@@ -261,13 +261,13 @@ namespace Cache
         /// Sets the path only on the first item with this id; an unknown id changes nothing and
         /// reports nothing, and no event fires.
         /// </summary>
-        internal void SetThumbnailPath(string d, string e)
+        internal void SetThumbnailPath(string id, string path)
         {
             foreach (VideoModels.VideoItem current in this.cache)
             {
-                if (current._id == d)
+                if (current._id == id)
                 {
-                    current.thumbnail_Path = e;
+                    current.thumbnail_Path = path;
                     break;
                 }
             }
@@ -276,9 +276,9 @@ namespace Cache
         /// <summary>
         /// Looks in the index, not the list, so it reports ids as the index holds them.
         /// </summary>
-        internal bool ContainsId(string d)
+        internal bool ContainsId(string id)
         {
-            return this.index.ContainsKey(d);
+            return this.index.ContainsKey(id);
         }
     }
 }

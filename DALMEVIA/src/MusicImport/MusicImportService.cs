@@ -82,11 +82,11 @@ namespace MusicImport
         protected static AutoStartTaskManager mTransferManager;
         protected static MusicCommandAdapter mMusicdata;
 
-        internal MusicImportService(CommandHandler d)
+        internal MusicImportService(CommandHandler jsCallback)
         {
             try
             {
-                mJscallback = d;
+                mJscallback = jsCallback;
                 mMapfilenames = new Hashtable();
                 mMapsearchurls = new Hashtable();
                 mCurselectedlist = new SongListPage();
@@ -125,9 +125,8 @@ namespace MusicImport
         {
             // Every access to the static task collections locks this shared Hashtable instance.
             // Each id in mImportidlist is expected to map to a task, otherwise Stop throws.
-            Hashtable t1 = mImporttasklist;
             MusicImportTask task;
-            lock (t1)
+            lock (mImporttasklist)
             {
                 foreach (long id in mImportidlist)
                 {
@@ -456,8 +455,7 @@ namespace MusicImport
 
         private void ImportSelectDeleteOne(long id)
         {
-            Hashtable t1 = mImporttasklist;
-            lock (t1)
+            lock (mImporttasklist)
             {
                 // The existence check and RemoveTask run under separate locks.
                 if ((id <= 0) || (!mImporttasklist.ContainsKey(id)))
@@ -476,9 +474,8 @@ namespace MusicImport
             // the same lock and changes mImportidlist, which cannot be modified while it is being
             // enumerated.
             List<long> todels = new List<long>();
-            Hashtable t1 = mImporttasklist;
             MusicImportTask t2;
-            lock (t1)
+            lock (mImporttasklist)
             {
                 foreach (long id in mImportidlist)
                 {
@@ -509,8 +506,7 @@ namespace MusicImport
             }
             foreach (long id in ids)
             {
-                Hashtable t1 = mImporttasklist;
-                lock (t1)
+                lock (mImporttasklist)
                 {
                     t2 = (MusicImportTask)mImporttasklist[id];
                 }
@@ -543,8 +539,7 @@ namespace MusicImport
             // CanStartImport returns false, so the base class alone never leaves FREE.
             if ((mImportstatus == ImportStatus.FREE) || IsImportBusy())
             {
-                bool b1 = CanStartImport();
-                if (b1)
+                if (CanStartImport())
                 {
                     mImportstatus = ImportStatus.BUSY;
                 }
@@ -597,8 +592,7 @@ namespace MusicImport
             bool started = false;
             MusicImportTask t3;
             List<long> toscan;
-            Hashtable t1 = mImporttasklist;
-            lock (t1)
+            lock (mImporttasklist)
             {
                 // An empty queue is checked both before and after the removal. Either way the
                 // method returns false, and the caller reads that as "nothing started".
@@ -629,8 +623,7 @@ namespace MusicImport
             // lock is enumerated, so changes by another thread during the scan do not disturb it.
             foreach (long id in toscan)
             {
-                Hashtable t2 = mImporttasklist;
-                lock (t2)
+                lock (mImporttasklist)
                 {
                     t3 = (MusicImportTask)mImporttasklist[id];
                 }
@@ -700,8 +693,7 @@ namespace MusicImport
         {
             MusicImportTask t;
 
-            Hashtable t1 = mImporttasklist;
-            lock (t1)
+            lock (mImporttasklist)
             {
                 t = (MusicImportTask)mImporttasklist[taskid];
             }
@@ -723,8 +715,7 @@ namespace MusicImport
             LogEx.WARN("[Music]", "[music-import]FinishedCallback trace : translate finish id #" + taskid + " errcode #" + errcode);
 
             MusicImportTask t;
-            Hashtable t1 = mImporttasklist;
-            lock (t1)
+            lock (mImporttasklist)
             {
                 if (!mImporttasklist.ContainsKey(taskid))
                 {
@@ -772,13 +763,13 @@ namespace MusicImport
             // The next task is started only after this task's outcome has been recorded and, on
             // success, after it has been removed. StartNextTrans removes taskid from mToimportlist
             // before scanning, so a finished id is never picked again.
-            bool b1 = StartNextTrans(taskid);
+            bool nextStarted = StartNextTrans(taskid);
             bool buiupdate = false;
             // && binds tighter than ||, so this reads as "(nothing started and the queue is empty)
             // or a forced finish". A forced finish ends the run even when StartNextTrans did start
             // another task. Ending the run resets mSuccesscount, so the odd/even refresh pattern
             // restarts at the next run.
-            if ((!b1) && IsQueueEmpty() || ShouldForceFinish())
+            if ((!nextStarted) && IsQueueEmpty() || ShouldForceFinish())
             {
                 LogEx.WARN("[Music]", "[music-import]FinishedCallback trace : all task finish");
 
@@ -818,8 +809,7 @@ namespace MusicImport
             // One lock covers every per-id collection, so a task is never left in one list but
             // missing from another. Removing an id that is absent is a no-op for both List and
             // Hashtable.
-            Hashtable t1 = mImporttasklist;
-            lock (t1)
+            lock (mImporttasklist)
             {
                 mToimportlist.Remove(id);
                 mImportidlist.Remove(id);
@@ -833,8 +823,7 @@ namespace MusicImport
         protected int CompleteTask(long taskid, int retval)
         {
             MusicImportTask t;
-            Hashtable t1 = mImporttasklist;
-            lock (t1)
+            lock (mImporttasklist)
             {
                 t = (MusicImportTask)mImporttasklist[taskid];
             }
@@ -889,8 +878,7 @@ namespace MusicImport
             LogEx.TRACE("[Music]", "[music-import]TaskViewInternetFinishTask trace : id #" + taskid + " errcode #" + errcode + " msg #" + msg);
 
             bool buiupdate = false;
-            Hashtable t1 = mImporttasklist;
-            lock (t1)
+            lock (mImporttasklist)
             {
                 // buiupdate notes a task that was already removed. FindTask below then returns
                 // null and the method exits with no panel update.
@@ -984,9 +972,8 @@ namespace MusicImport
 
         protected void ShowInternetTaskProgress(long taskid, ImportProgress record)
         {
-            Hashtable t1 = mImporttasklist;
             MusicImportTask task;
-            lock (t1)
+            lock (mImporttasklist)
             {
                 task = (MusicImportTask)mImporttasklist[taskid];
 

@@ -403,11 +403,11 @@ namespace MusicSync
 				CoreUtils.Common.LogEx.TRACE("[Music]", "PullFile taskid < 0 " + num);
 				return;
 			}
-			int num2 = 0;
+			int rounds = 0;
 			// Polls every 100 ms for at most 50 rounds, so the wait lasts about 5 seconds. If the
 			// transfer is still running after that, the task is stopped and callers see a missing
 			// file, which they return as null.
-			while (num2++ < 50 && !this.mFilepullfinish)
+			while (rounds++ < 50 && !this.mFilepullfinish)
 			{
 				System.Threading.Thread.Sleep(100);
 			}
@@ -449,44 +449,44 @@ namespace MusicSync
 
 		internal static string ChangeExtension(string path, string extension)
 		{
-			int num = path.LastIndexOf(".");
+			int dotIndex = path.LastIndexOf(".");
 			// With no dot, or a dot only at index 0 such as ".hidden", the extension is appended
 			// instead of replacing anything. A dot in a folder name is also treated as the
 			// extension start.
-			if (num <= 0)
+			if (dotIndex <= 0)
 			{
 				return path + extension;
 			}
-			return path.Substring(0, num) + extension;
+			return path.Substring(0, dotIndex) + extension;
 		}
 
 		internal static string GetUrlFileStem(string url)
 		{
-			int num = url.LastIndexOf("/");
-			int num2 = url.LastIndexOf(".");
-			if (num > 0 && num2 > num)
+			int slashIndex = url.LastIndexOf("/");
+			int dotIndex = url.LastIndexOf(".");
+			if (slashIndex > 0 && dotIndex > slashIndex)
 			{
-				return url.Substring(num + 1, num2 - num - 1);
+				return url.Substring(slashIndex + 1, dotIndex - slashIndex - 1);
 			}
 			return url;
 		}
 
 		internal static string GetFileNameFromPath(string path)
 		{
-			int num = path.LastIndexOf("\\");
+			int backslashIndex = path.LastIndexOf("\\");
 			int length = path.Length;
 			// Paths with no backslash, or one only at index 0, are returned whole.
-			if (num <= 0)
+			if (backslashIndex <= 0)
 			{
 				return path;
 			}
 			// The length is always greater than the index found, so this guard never fires. A
 			// trailing backslash yields "".
-			if (length <= num)
+			if (length <= backslashIndex)
 			{
 				return path;
 			}
-			return path.Substring(num + 1, length - num - 1);
+			return path.Substring(backslashIndex + 1, length - backslashIndex - 1);
 		}
 
 		private const string REMOTE_ALPIC_DIR = "/sdcard/albumthumbs/";

@@ -128,7 +128,7 @@ namespace PhoneSystem
         /// earlier calls are then no longer delivered. The ID is registered before sending so a
         /// fast reply is not missed, and it is removed again if the send fails.
         /// </summary>
-        public bool RequestSystemNotification(NormalSystemNotificationCallBack d)
+        public bool RequestSystemNotification(NormalSystemNotificationCallBack callback)
         {
             bool sendResult;
             try
@@ -136,19 +136,17 @@ namespace PhoneSystem
                 mIsUpdatingApk = false;
                 int messageID = -1;
                 mSendNotificationMessageID = new List<int>();
-                mNotificationCallback = d;
+                mNotificationCallback = callback;
                 byte[] sendBuf = base.CmdBuilder.BuildSystemNotificationCmd(ref messageID);
                 if (messageID != -1)
                 {
-                    List<int> list = mSendNotificationMessageID;
-                    lock (list)
+                    lock (mSendNotificationMessageID)
                     {
                         mSendNotificationMessageID.Add(messageID);
                     }
                     if (!SendData(sendBuf))
                     {
-                        list = mSendNotificationMessageID;
-                        lock (list)
+                        lock (mSendNotificationMessageID)
                         {
                             mSendNotificationMessageID.Remove(messageID);
                         }
@@ -174,10 +172,10 @@ namespace PhoneSystem
         /// All commands go over the long-lived connection. This returns false when no connection
         /// service exists.
         /// </summary>
-        protected override bool SendData(byte[] d)
+        protected override bool SendData(byte[] data)
         {
             IConnectionService connectionService = ConnectionMgr.GetInstance().GetConnectionService();
-            return connectionService != null && connectionService.SendDataViaLongConnection(d, this.DataTransferStatusCallbak);
+            return connectionService != null && connectionService.SendDataViaLongConnection(data, this.DataTransferStatusCallbak);
         }
 
         public bool RequestSystemInfo()
@@ -265,12 +263,12 @@ namespace PhoneSystem
         /// Stores the callback that ProcessUninstallSystemApkResult invokes. A later call replaces
         /// it, so only the newest caller hears a reply.
         /// </summary>
-        public bool UninstallSystemApks(Dictionary<string, string> packagePaths, UninstallSysAppCallback d)
+        public bool UninstallSystemApks(Dictionary<string, string> packagePaths, UninstallSysAppCallback callback)
         {
             bool result;
             try
             {
-                mUninstallCallback = d;
+                mUninstallCallback = callback;
                 int messageID = -1;
                 byte[] sendBuf = base.CmdBuilder.BuildUnInstallSystemApkCmd(packagePaths, ref messageID);
                 result = (messageID != -1 && SendData(sendBuf));
@@ -298,9 +296,9 @@ namespace PhoneSystem
             return result;
         }
 
-        public override void OnDataReceived(byte[] d)
+        public override void OnDataReceived(byte[] data)
         {
-            this.HandleIncomingData(d);
+            this.HandleIncomingData(data);
         }
 
         public override void OnDataReceivedError(int messageid)
@@ -322,7 +320,7 @@ namespace PhoneSystem
         /// ScanSdCardFiles or RequestSystemNotification reaches a listener. The table is always
         /// disposed on exit, so callbacks must copy what they need before returning.
         /// </summary>
-        public void HandleIncomingData(byte[] d)
+        public void HandleIncomingData(byte[] data)
         {
             int messageID = 0;
             int dtType = 0;
@@ -331,7 +329,7 @@ namespace PhoneSystem
             {
                 try
                 {
-                    TypeConvert.ByteToData(d, out messageID, out dtType, out dataTable);
+                    TypeConvert.ByteToData(data, out messageID, out dtType, out dataTable);
                     bool scanVideoSDcardMessage = false;
                     bool scanImageSDcardMessage = false;
                     FileTransferTask.Type transType = FileTransferTask.Type.NotSet;
@@ -349,8 +347,7 @@ namespace PhoneSystem
                     {
                         if (mScanSdCardFileMessageID != null)
                         {
-                            Dictionary<int, FileTransferTask.Type> dictionary = mScanSdCardFileMessageID;
-                            lock (dictionary)
+                            lock (mScanSdCardFileMessageID)
                             {
                                 // The null check is repeated inside the lock because the field is
                                 // read once outside it before the lock is taken.
@@ -363,8 +360,7 @@ namespace PhoneSystem
                         }
                         if (mSendNotificationMessageID != null)
                         {
-                            List<int> list = mSendNotificationMessageID;
-                            lock (list)
+                            lock (mSendNotificationMessageID)
                             {
                                 // A notification ID is not removed after a reply, so one request
                                 // can receive any number of notifications until
@@ -383,8 +379,7 @@ namespace PhoneSystem
                     bool lastScanMessage = false;
                     if (scanVideoSDcardMessage)
                     {
-                        Dictionary<int, FileTransferTask.Type> dictionary = mScanSdCardFileMessageID;
-                        lock (dictionary)
+                        lock (mScanSdCardFileMessageID)
                         {
                             mScanSdCardFileMessageID.Remove(messageID);
                             if (mScanSdCardFileMessageID.Count == 0)
@@ -552,9 +547,9 @@ namespace PhoneSystem
                     }
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                LogEx.TRACE("[APP]", ex2.Message + ex2.StackTrace);
+                LogEx.TRACE("[APP]", ex.Message + ex.StackTrace);
             }
             UninstallSysAppCallback uninstallCallback = mUninstallCallback;
             if (uninstallCallback != null)
@@ -645,9 +640,9 @@ namespace PhoneSystem
                     }
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                globalException.Handle(ex2);
+                globalException.Handle(ex);
                 info.isValidDeviceInfo = false;
                 CacheDeviceSystemSync.GetInstance().SetDeviceSystemInfo(info);
             }
@@ -718,15 +713,13 @@ namespace PhoneSystem
                 {
                     mScanSdCardFileMessageID = new Dictionary<int, FileTransferTask.Type>();
                 }
-                Dictionary<int, FileTransferTask.Type> dictionary = mScanSdCardFileMessageID;
-                lock (dictionary)
+                lock (mScanSdCardFileMessageID)
                 {
                     mScanSdCardFileMessageID.Add(newMessageID, type);
                 }
                 if (!this.SendData(sendBuf))
                 {
-                    dictionary = mScanSdCardFileMessageID;
-                    lock (dictionary)
+                    lock (mScanSdCardFileMessageID)
                     {
                         mScanSdCardFileMessageID.Remove(newMessageID);
                     }

@@ -47,27 +47,27 @@ namespace VideoConversion
         /// Builds the PC-side item from a phone record. Tags are recomputed on every call, so "new"
         /// reflects today's date rather than what the phone stored.
         /// </summary>
-        internal static VideoItem ConvertToVideoInfo(Video d)
+        internal static VideoItem ConvertToVideoInfo(Video video)
         {
             VideoItem info = new VideoItem();
 
             string durationString;
-            TimeSpan t;
-            if (!string.IsNullOrEmpty(d.duration))
+            TimeSpan duration;
+            if (!string.IsNullOrEmpty(video.duration))
             {
                 // duration holds milliseconds; a non-numeric value makes double.Parse throw. Days
                 // are dropped, so 90061000 ms (1 day 1:01:01) shows as 01:01:01.
-                t = TimeSpan.FromMilliseconds(double.Parse(d.duration));
-                durationString = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Hours, t.Minutes, t.Seconds);
+                duration = TimeSpan.FromMilliseconds(double.Parse(video.duration));
+                durationString = string.Format("{0:D2}:{1:D2}:{2:D2}", duration.Hours, duration.Minutes, duration.Seconds);
                 info.durationString = durationString;
             }
 
             string sizeString;
             long size;
-            if (!string.IsNullOrEmpty(d.size))
+            if (!string.IsNullOrEmpty(video.size))
             {
                 size = 0;
-                if (long.TryParse(d.size, out size))
+                if (long.TryParse(video.size, out size))
                 {
                     sizeString = TypeConvert.SetBytesSizetoSizeString(size);
                 }
@@ -83,9 +83,9 @@ namespace VideoConversion
             }
             info.sizeString = sizeString;
 
-            if (!string.IsNullOrEmpty(d.path))
+            if (!string.IsNullOrEmpty(video.path))
             {
-                info.format = Path.GetExtension(d.path);
+                info.format = Path.GetExtension(video.path);
                 if (info.format.Contains("."))
                 {
                     info.format = info.format.Substring(1);
@@ -94,34 +94,34 @@ namespace VideoConversion
 
             // Dates before 2000 are treated as unset and replaced with now. This changes the
             // caller's record, so the video is then tagged "new".
-            if (d.date_added < new DateTime(2000, 1, 1, 0, 0, 0))
+            if (video.date_added < new DateTime(2000, 1, 1, 0, 0, 0))
             {
-                d.date_added = DateTime.Now;
+                video.date_added = DateTime.Now;
             }
 
-            info.tags = VideoTagsHelper.GetTags(d.tags);
+            info.tags = VideoTagsHelper.GetTags(video.tags);
             info.starred = VideoTagsHelper.IsStarTagged(info.tags);
             // Compares whole days elapsed with NEW_THRESHOLD; this must run after the date fix
             // above.
-            var isNew = (DateTime.Now - d.date_added).Days <= NEW_THRESHOLD ? true : false;
+            var isNew = (DateTime.Now - video.date_added).Days <= NEW_THRESHOLD ? true : false;
             VideoTagsHelper.CombineNewTag(isNew, ref info.tags);
 
-            info._id = d._id;
-            info.category = d.category;
-            info.date_added = d.date_added;
-            info.date_modified = d.date_modified;
-            info.datetaken = d.datetaken;
-            info.description = d.description;
-            info.display_name = d.display_name;
-            info.mime_type = d.mime_type;
-            info.path = d.path;
-            info.resolution = d.resolution;
-            info.size = d.size;
+            info._id = video._id;
+            info.category = video.category;
+            info.date_added = video.date_added;
+            info.date_modified = video.date_modified;
+            info.datetaken = video.datetaken;
+            info.description = video.description;
+            info.display_name = video.display_name;
+            info.mime_type = video.mime_type;
+            info.path = video.path;
+            info.resolution = video.resolution;
+            info.size = video.size;
             // The PC view wants a file URI with forward slashes; ConvertToVideo strips it back off
             // through VideoConvert2.
-            info.thumbnail_Path = VideoConvert(d.thumbnail_Path);
-            info.title = d.title;
-            info.duration = d.duration;
+            info.thumbnail_Path = VideoConvert(video.thumbnail_Path);
+            info.title = video.title;
+            info.duration = video.duration;
 
             return info;
         }
@@ -148,33 +148,33 @@ namespace VideoConversion
         /// </summary>
         internal static VideoItem BuildVideoInfoForPath(VideoDetail info, string dir)
         {
-            VideoItem i = new VideoItem();
-            i._id = info._id;
-            i.category = info.category;
+            VideoItem item = new VideoItem();
+            item._id = info._id;
+            item.category = info.category;
 
-            i.date_added = info.date_added;
-            i.date_modified = info.date_modified;
-            i.datetaken = info.datetaken;
-            i.description = info.description;
-            i.title = FileNameSanitizer.SanitizeNameOrDefault(info.title);
-            i.display_name = i.title + "." + info.format;
-            i.mime_type = info.mime_type;
-            i.path = Path.Combine(dir, i.display_name);
+            item.date_added = info.date_added;
+            item.date_modified = info.date_modified;
+            item.datetaken = info.datetaken;
+            item.description = info.description;
+            item.title = FileNameSanitizer.SanitizeNameOrDefault(info.title);
+            item.display_name = item.title + "." + info.format;
+            item.mime_type = info.mime_type;
+            item.path = Path.Combine(dir, item.display_name);
 
-            i.duration = info.duration;
-            i.resolution = info.resolution;
-            i.size = info.size;
-            i.format = info.format;
-            i.duration = info.duration;
+            item.duration = info.duration;
+            item.resolution = info.resolution;
+            item.size = info.size;
+            item.format = info.format;
+            item.duration = info.duration;
 
-            return i;
+            return item;
         }
 
         /// <summary>
         /// Builds the phone record from a PC item. The flags stamp the current time into date_added
         /// or date_modified instead of copying them.
         /// </summary>
-        internal static Video ConvertToVideo(VideoItem i, bool dateAdded, bool dateModified)
+        internal static Video ConvertToVideo(VideoItem item, bool dateAdded, bool dateModified)
         {
             Video video = new Video();
             if (dateModified)
@@ -183,7 +183,7 @@ namespace VideoConversion
             }
             else
             {
-                video.date_modified = i.date_modified;
+                video.date_modified = item.date_modified;
             }
 
             if (dateAdded)
@@ -192,47 +192,47 @@ namespace VideoConversion
             }
             else
             {
-                video.date_added = i.date_added;
+                video.date_added = item.date_added;
             }
 
-            video.title = i.title;
+            video.title = item.title;
 
             // The display name is rebuilt from the title so a renamed title carries through; with
             // no title the old display name is kept.
-            if (!string.IsNullOrEmpty(i.title))
+            if (!string.IsNullOrEmpty(item.title))
             {
-                video.display_name = i.title + '.' + i.format;
+                video.display_name = item.title + '.' + item.format;
             }
             else
             {
-                video.display_name = i.display_name;
+                video.display_name = item.display_name;
             }
 
             // The tag helpers below need a non-null list. Note this writes into the caller's item.
-            if (i.tags == null)
+            if (item.tags == null)
             {
-                i.tags = new List<string>();
+                item.tags = new List<string>();
             }
 
-            VideoTagsHelper.CombineStarTag(i.starred, ref i.tags);
+            VideoTagsHelper.CombineStarTag(item.starred, ref item.tags);
             // date_added here is the item's own, not the value just set on video, so
             // dateAdded=true does not make the item "new".
-            var isNew = (DateTime.Now - i.date_added).Days <= NEW_THRESHOLD ? true : false;
-            VideoTagsHelper.CombineNewTag(isNew, ref i.tags);
+            var isNew = (DateTime.Now - item.date_added).Days <= NEW_THRESHOLD ? true : false;
+            VideoTagsHelper.CombineNewTag(isNew, ref item.tags);
             // CombineTags drops "all" and duplicates, so the phone never stores the view-only tag.
-            video.tags = VideoTagsHelper.CombineTags(i.tags);
+            video.tags = VideoTagsHelper.CombineTags(item.tags);
 
-            video._id = i._id;
+            video._id = item._id;
 
-            video.category = i.category;
-            video.datetaken = i.datetaken;
-            video.description = i.description;
-            video.mime_type = i.mime_type;
-            video.resolution = i.resolution;
-            video.size = i.size;
-            video.thumbnail_Path = VideoConvert2(i.thumbnail_Path);
-            video.duration = i.duration;
-            video.path = i.path;
+            video.category = item.category;
+            video.datetaken = item.datetaken;
+            video.description = item.description;
+            video.mime_type = item.mime_type;
+            video.resolution = item.resolution;
+            video.size = item.size;
+            video.thumbnail_Path = VideoConvert2(item.thumbnail_Path);
+            video.duration = item.duration;
+            video.path = item.path;
 
             return video;
         }

@@ -40,39 +40,39 @@ namespace MusicImport.Tasks
 			// created in that case.
 			if (this.mDowntaskid >= 0L)
 			{
-				object obj;
+				object syncRoot;
 				// The log dictionary is also touched from Stop and from download state callbacks,
 				// so every access holds its lock.
-				Monitor.Enter(obj = this.mDownloadLogs);
+				Monitor.Enter(syncRoot = this.mDownloadLogs);
 				try
 				{
 					if (!this.mDownloadLogs.ContainsKey(this.mDowntaskid))
 					{
-					    DownloadLog o = new DownloadLog();
-                        o.url = "";
-                        o.format = base.Item.format;
-                        o.source = base.Item.from;
+					    DownloadLog downloadLog = new DownloadLog();
+                        downloadLog.url = "";
+                        downloadLog.format = base.Item.format;
+                        downloadLog.source = base.Item.from;
 						// Items whose artist is this marker are logged as ringtones; everything
 						// else counts as music.
 						if(base.Item.artist == "铃声")
 						{
-							o.title = base.Item.title;
-						    o.type = DownloadType.RINGTONE;
+							downloadLog.title = base.Item.title;
+						    downloadLog.type = DownloadType.RINGTONE;
 						}
 						else
 						{
 							if(base.Item.url.StartsWith("http://partner.top100.cn/"))
 							{
-								o.title = base.Item.title;
+								downloadLog.title = base.Item.title;
 							}
 						    else if(base.Item.url.StartsWith("http://down.5sing.com/"))
 							{
-								o.title = "5sing";
+								downloadLog.title = "5sing";
 							}
 							// Titles other than the two partner hosts stay unset in the log.
-							o.type = DownloadType.MUSIC;
+							downloadLog.type = DownloadType.MUSIC;
 						}
-						this.mDownloadLogs.Add(this.mDowntaskid, o);
+						this.mDownloadLogs.Add(this.mDowntaskid, downloadLog);
 					}
 					// Start is called even when an entry for this id already existed, restarting
 					// its timing.
@@ -83,7 +83,7 @@ namespace MusicImport.Tasks
 				}
 				finally
 				{
-					Monitor.Exit(obj);
+					Monitor.Exit(syncRoot);
 				}
 				// The timer starts only after the log entry exists, so a timeout can find it.
 				this.StartTimeoutTimer();
@@ -102,8 +102,8 @@ namespace MusicImport.Tasks
 			LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]Internet Stop id #", this.ID, " downid #", this.mDowntaskid}));
 			if (this.mDowntaskid >= 0L)
 			{
-				object obj;
-				Monitor.Enter(obj = this.mDownloadLogs);
+				object syncRoot;
+				Monitor.Enter(syncRoot = this.mDownloadLogs);
 				try
 				{
 					if (this.mDownloadLogs.ContainsKey(this.mDowntaskid))
@@ -117,7 +117,7 @@ namespace MusicImport.Tasks
 				}
 				finally
 				{
-					Monitor.Exit(obj);
+					Monitor.Exit(syncRoot);
 				}
 				LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]ImportTaskDownload StopTask trace : id #", this.ID, " mDowntaskid #", this.mDowntaskid}));
 				this.mDownload.StopTask((int)this.mDowntaskid);
@@ -164,21 +164,21 @@ namespace MusicImport.Tasks
 				case DownloadState.FINISHED:
 				{
 					LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]DownloadState.FINISHED id #", this.ID, " downid #", this.mDowntaskid}));
-					FileInfo f = new FileInfo(base.Item.filename);
-					base.Item.filesize = f.Length;
+					FileInfo fileInfo = new FileInfo(base.Item.filename);
+					base.Item.filesize = fileInfo.Length;
 					// An mp3 under 6144 bytes is reported as failure -202, while ringtones of any
 					// size pass.
-					if (base.Item.format.ToLower() == "mp3" && f.Length < 6144L && base.Item.artist != "铃声")
+					if (base.Item.format.ToLower() == "mp3" && fileInfo.Length < 6144L && base.Item.artist != "铃声")
 					{
 						this.FinishDownload(-202);
 					}
 					else
 					{
 						this.FinishDownload(0);
-						if (f != null && f.Exists)
+						if (fileInfo != null && fileInfo.Exists)
 						{
 							// Only successful downloads add their byte count to the running total.
-							DownloadedHelper.GetInstance().Add(f.Length);
+							DownloadedHelper.GetInstance().Add(fileInfo.Length);
 						}
 					}
 					break;
@@ -201,8 +201,8 @@ namespace MusicImport.Tasks
 			// task again.
 			this.StopTimeoutTimer();
 			this.Downfinishedcall.Invoke(this.ID, resultCode);
-			object obj;
-			Monitor.Enter(obj = this.mDownloadLogs);
+			object syncRoot;
+			Monitor.Enter(syncRoot = this.mDownloadLogs);
 			try
 			{
 				if (this.mDownloadLogs.ContainsKey(this.mDowntaskid))
@@ -222,7 +222,7 @@ namespace MusicImport.Tasks
 			}
 			finally
 			{
-				Monitor.Exit(obj);
+				Monitor.Exit(syncRoot);
 			}
 		}
 
@@ -230,20 +230,20 @@ namespace MusicImport.Tasks
 		/// Partner download links are turned into signed links whose signature is the MD5 of a
 		/// secret prefix plus the product id; other URLs are returned unchanged.
 		/// </summary>
-		private string ResolveDownloadUrl(string d)
+		private string ResolveDownloadUrl(string url)
 		{
-			if (d.IndexOf("http://partner.top100.cn/down.aspx?id=") != -1)
+			if (url.IndexOf("http://partner.top100.cn/down.aspx?id=") != -1)
 			{
-				string text = d.Replace("http://partner.top100.cn/down.aspx?id=", "");
-				string s = "API_SECRET_PLACEHOLDERproductID" + text;
-				s = FormsAuthentication.HashPasswordForStoringInConfigFile(s, "MD5");
-				string str = "&api_sig=" + s;
-				string text2 = "http://partner.top100.cn/down2.ashx?api_key=API_KEY_PLACEHOLDER&productID=" + text;
-				text2 += str;
+				string productId = url.Replace("http://partner.top100.cn/down.aspx?id=", "");
+				string signature = "API_SECRET_PLACEHOLDERproductID" + productId;
+				signature = FormsAuthentication.HashPasswordForStoringInConfigFile(signature, "MD5");
+				string signatureParam = "&api_sig=" + signature;
+				string signedUrl = "http://partner.top100.cn/down2.ashx?api_key=API_KEY_PLACEHOLDER&productID=" + productId;
+				signedUrl += signatureParam;
 				// The whole URL, signature included, is lower-cased.
-				return text2.ToLower();
+				return signedUrl.ToLower();
 			}
-			return d;
+			return url;
 		}
 
 		internal DownloadManager mDownmanager;

@@ -132,8 +132,8 @@ namespace App.Music.LrcPic
                     SongMetadataInfo kuworeqobj = new SongMetadataInfo();
                     // The user field is the first 16 characters of the GUID with dashes removed. A
                     // GUID of 32 hex digits always leaves at least 16.
-                    String s = Config.GetGUIDValue().Replace("-", "");
-                    kuworeqobj.user = s.Substring(0,16);
+                    String guid = Config.GetGUIDValue().Replace("-", "");
+                    kuworeqobj.user = guid.Substring(0,16);
                     kuworeqobj.music_id = LrcPicObject.id;
                     kuworeqobj.title = LrcPicObject.title;
                     kuworeqobj.artist = LrcPicObject.artist;
@@ -177,7 +177,7 @@ namespace App.Music.LrcPic
         /// When Cancel is set nothing is finished, so the slot taken in StartFetch is released only
         /// by ClearQueue's reset.
         /// </summary>
-        private void BatchLrcPicCallback(string cmd, int errcode, string obj)
+        private void BatchLrcPicCallback(string cmd, int errcode, string json)
         {
             if (!Cancel)
             {
@@ -185,8 +185,8 @@ namespace App.Music.LrcPic
                 {
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback cmd : " + cmd);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback errcode : " + errcode);
-                    LogEx.TRACE("[Music]", "BatchLrcPicCallback obj : " + obj);
-                    SongMetadataInfo kuworeqobj = JsonConvert.DeserializeObject<SongMetadataInfo>(obj);
+                    LogEx.TRACE("[Music]", "BatchLrcPicCallback obj : " + json);
+                    SongMetadataInfo kuworeqobj = JsonConvert.DeserializeObject<SongMetadataInfo>(json);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback kuworeqobj.lrcfile : " + kuworeqobj.lrcfile);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback kuworeqobj.albumpic : " + kuworeqobj.albumpic);
                     LogEx.TRACE("[Music]", "BatchLrcPicCallback kuworeqobj.artistpic : " + kuworeqobj.artistpic);
@@ -320,7 +320,7 @@ namespace App.Music.LrcPic
             }
         }
 
-        private void InsertLrcPicCallback(string cmd, int errcode, string obj)
+        private void InsertLrcPicCallback(string cmd, int errcode, string json)
         {
             LogEx.TRACE("[Music]","InsertLrcPicCallback FinishOne");            
             FinishOne();
