@@ -115,28 +115,21 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetSinaTemplate()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            string str = "title";
-
-            List<string> strs = new List<string>()
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("title", new List<string>()
             {
                 "<title>(.*?)</title>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            string str1 = "tags";
+            }));
             // "Meta" is written with a capital letter and "\\s*" allows no space before content;
             // these only match case-insensitively, which depends on how the consumer runs the
             // patterns.
-            List<string> strs1 = new List<string>()
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("tags", new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s*content=\"([^<>]*)\"\\s*/?>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            string str2 = "content";
-            List<string> strs2 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("content", new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s+content=\"([^<>]*)\"\\s*/>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
+            }));
             return infoPairs;
         }
 
@@ -146,37 +139,26 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetKu6Template()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            string str = "title";
-
-            List<string> strs = new List<string>()
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("title", new List<string>()
             {
                 "<title>(.*?)</title>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            string str1 = "tags";
-            List<string> strs1 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("tags", new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s*content=\"([^<>]*)\"\\s*/?>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            string str2 = "content";
-            List<string> strs2 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("content", new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s+content=\"([^<>]*)\"\\s*/>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            string str3 = "category";
-            List<string> strs3 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("category", new List<string>()
             {
                 "[\\s*<a\\s+href=\"[^<>]*\"\\s*target=\"_blank\">([^<>]+)</a>\\s*] "
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            string str4 = "relationVideo";
-            List<string> strs4 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("relationVideo", new List<string>()
             {
                 "<div\\s*class=\"[^<>]*\"\\s*id=\"relVideosModule\"\\s*>(.*?)</div>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
+            }));
             return infoPairs;
         }
 
@@ -187,121 +169,86 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetTudouTemplate3()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            string str = "tags";
-            List<string> strs = new List<string>()
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("tags", new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\"/?>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            string str1 = "title";
-            List<string> strs1 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("title", new List<string>()
             {
                 "<title>(.*?)</title>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            string str2 = "category";
-            List<string> strs2 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("category", new List<string>()
             {
                 "title=\"[^<>]*频道\" target=\"_blank\" coords=\"LLA\">([^<>]*?)</a>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            string str3 = "content";
-            List<string> strs3 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("content", new List<string>()
             {
                 "<meta\\s+name=\"Description\"\\s+content=\"([^<>]*?)\"\\s*/>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            string str4 = "uploadTime";
-            List<string> strs4 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("uploadTime", new List<string>()
             {
                 "<li>创建于\\s*: <em>(.*?)</em>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
-            string str5 = "playList";
-            List<string> strs5 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("playList", new List<string>()
             {
                 "(<ol id=\"slidelist\">.*</ol>)"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
+            }));
             return infoPairs;
         }
 
         private static List<Video.VideoParserTemplate.InfoPair> GetTudouTemplate2()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            string str = "title";
-
-            List<string> strs = new List<string>()
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("title", new List<string>()
             {
                 "<title>(.*?)</title>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            string str1 = "tags";
-            List<string> strs1 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("tags", new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\"\\s*/?>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            string str2 = "content";
-            List<string> strs2 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("content", new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s+content=\"([^<>]*)\"\\s*/>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            string str3 = "category";
-            List<string> strs3 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("category", new List<string>()
             {
                 "<li class=\"chosen\"><a class=\"[^<>]*\" href=\"[^<>]*\" title=\"([^<>]*)\">\\1</a>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            string str4 = "relationVideo";
-            List<string> strs4 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("relationVideo", new List<string>()
             {
                 "<div\\s+class=\"caption\">\\s*<h3>相关的视频</h3>\\s*</div>(.*)<div\\s+class=\"bottom\">\\s*<div\\s+class=\"pagebox\">"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
+            }));
             return infoPairs;
         }
 
         private static List<Video.VideoParserTemplate.InfoPair> GetTudouTemplate1()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            string str = "tags";
-            List<string> strs = new List<string>()
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("tags", new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\"\\s*/?>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            string str1 = "title";
-            List<string> strs1 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("title", new List<string>()
             {
                 "<title>(.*?)</title>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            string str2 = "category";
-            List<string> strs2 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("category", new List<string>()
             {
                 "title=\"[^<>]*频道\" target=\"_blank\"\\s*>([^<>]*?)</a>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            string str3 = "content";
-            List<string> strs3 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("content", new List<string>()
             {
                 "<meta\\s+name=\"Description\"\\s+content=\"([^<>]*?)\"\\s*/>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            string str4 = "uploadTime";
-            List<string> strs4 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("uploadTime", new List<string>()
             {
                 "<li>上传\\s*: <em>(.*?)</em>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
-            string str5 = "relationVideo";
-            List<string> strs5 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("relationVideo", new List<string>()
             {
                 "(<div class=\"rl\" id=\"relV\">.*<div class=\"rf\"></div></div>)"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
+            }));
             return infoPairs;
         }
 
@@ -312,78 +259,54 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetYoukuNormalTemplate()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            string str = "id";
-            List<string> strs = new List<string>()
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("id", new List<string>()
             {
                 "var\\s+videoId\\s+=\\s+'(\\d+)'"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            string str1 = "id2";
-            List<string> strs1 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("id2", new List<string>()
             {
                 "var\\s*videoId2\\s*=\\s*'([^<>]+?)'"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            string str2 = "title";
-            List<string> strs2 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("title", new List<string>()
             {
                 "<title>(.*?)</title>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            string str3 = "tags";
-            List<string> strs3 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("tags", new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\">"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            string str4 = "category";
-            List<string> strs4 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("category", new List<string>()
             {
                 "<span\\s+id=\"cateInfo\"><a\\s+href=\"[^<>]*?\"\\s+target=\"_blank\"\\s+charset=\"400-02-1\">([^<>]+)</a></span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
-            string str5 = "content";
-            List<string> strs5 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("content", new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s+content=\"([^<>]*)\"\\s*/>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
-            string str6 = "up";
-            List<string> strs6 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("up", new List<string>()
             {
                 "顶:\\s*<span\\s+class=\"num\">\\s*(\\d+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str6, strs6));
-            string str7 = "down";
-            List<string> strs7 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("down", new List<string>()
             {
                 "踩:\\s*<span\\s+class=\"num\">\\s*(\\d+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str7, strs7));
-            string str8 = "comment";
-            List<string> strs8 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("comment", new List<string>()
             {
                 "评论:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str8, strs8));
-            string str9 = "harvest";
-            List<string> strs9 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("harvest", new List<string>()
             {
                 "收藏:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str9, strs9));
-            string str10 = "quote";
-            List<string> strs10 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("quote", new List<string>()
             {
                 "引用:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str10, strs10));
-            string str11 = "score";
-            List<string> strs11 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("score", new List<string>()
             {
                 "荣誉:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str11, strs11));
+            }));
             return infoPairs;
         }
 
@@ -394,79 +317,55 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetYoukuPlayList2Template()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            string str = "id";
-            List<string> strs = new List<string>()
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("id", new List<string>()
             {
                 "var\\s+videoId\\s+=\\s+'(\\d+)'"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            string str1 = "id2";
-            List<string> strs1 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("id2", new List<string>()
             {
                 "var\\s*videoId2\\s*=\\s*'([^<>]+?)'"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            string str2 = "title";
-            List<string> strs2 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("title", new List<string>()
             {
                 "<title>(.*?)</title>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            string str3 = "tags";
-            List<string> strs3 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("tags", new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\">"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            string str4 = "category";
-            List<string> strs4 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("category", new List<string>()
             {
                 "<div\\s+class=\"crumbs\">(.*?)</div>",
                 ">([^<>]+?)</a>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
-            string str5 = "content";
-            List<string> strs5 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("content", new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s*content=\"([^<>]*)\"\\s*/?>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
-            string str6 = "up";
-            List<string> strs6 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("up", new List<string>()
             {
                 "顶:\\s*<span\\s+class=\"num\">\\s*(\\d+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str6, strs6));
-            string str7 = "down";
-            List<string> strs7 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("down", new List<string>()
             {
                 "踩:\\s*<span\\s+class=\"num\">\\s*(\\d+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str7, strs7));
-            string str8 = "comment";
-            List<string> strs8 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("comment", new List<string>()
             {
                 "评论:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str8, strs8));
-            string str9 = "harvest";
-            List<string> strs9 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("harvest", new List<string>()
             {
                 "收藏:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str9, strs9));
-            string str10 = "quote";
-            List<string> strs10 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("quote", new List<string>()
             {
                 "引用:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str10, strs10));
-            string str11 = "score";
-            List<string> strs11 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("score", new List<string>()
             {
                 "荣誉:\\s*<span[^<>]*>\\s*([\\d,]+)\\s*</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str11, strs11));
+            }));
             return infoPairs;
         }
 
@@ -477,49 +376,35 @@ namespace Video.VideoParserTemplate
         private static List<Video.VideoParserTemplate.InfoPair> GetYoukuPlayList1Template()
         {
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            string str = "id";
-            List<string> strs = new List<string>()
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("id", new List<string>()
             {
                 "var\\s+videoId\\s+=\\s+'(\\d+)'"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str, strs));
-            string str1 = "id2";
-            List<string> strs1 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("id2", new List<string>()
             {
                 "var\\s*videoId2\\s*=\\s*'([^<>]+?)'"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str1, strs1));
-            string str2 = "title";
-            List<string> strs2 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("title", new List<string>()
             {
                 "<title>(.*?)</title>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str2, strs2));
-            string str3 = "tags";
-            List<string> strs3 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("tags", new List<string>()
             {
                 "<Meta\\s+name=\"keywords\"\\s+content=\"([^<>]*?)\">"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str3, strs3));
-            string str4 = "category";
-            List<string> strs4 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("category", new List<string>()
             {
                 "<div\\s+class=\"crumbs\">(.*?)</div>",
                 ">([^<>]+?)</a>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str4, strs4));
-            string str5 = "content";
-            List<string> strs5 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("content", new List<string>()
             {
                 "<meta\\s+name=\"description\"\\s+content=\"([^<>]*)\"\\s*/>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str5, strs5));
-            string str6 = "play";
-            List<string> strs6 = new List<string>()
+            }));
+            infoPairs.Add(new Video.VideoParserTemplate.InfoPair("play", new List<string>()
             {
                 "集均播放:\\s+<span\\s+class=\"num\">(\\d+)</span>"
-            };
-            infoPairs.Add(new Video.VideoParserTemplate.InfoPair(str6, strs6));
+            }));
             return infoPairs;
         }
 
