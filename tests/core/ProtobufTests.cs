@@ -12,7 +12,7 @@ namespace DALMEVIA.Tests.Core
 {
     /// <summary>
     /// The protobuf exchange with the phone's backup/restore and Wi-Fi services: a Request framed
-    /// as 009 BrServiceClient sends it, a Response read back as its OnDataReceived reads it, and
+    /// as the main program's BrServiceClient sends it, a Response read back as its OnDataReceived reads it, and
     /// two wire rules those jobs rest on.
     /// </summary>
     public class ProtobufTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace DALMEVIA.Tests.UserLog
 {
     /// <summary>
-    /// Records are sent the way 009's UserActionLog sends them: each becomes a LogDataItem of its
+    /// Records are sent the way the main program's UserActionLog sends them: each becomes a LogDataItem of its
     /// event name and its JSON, gathered in a LogStruct that is written out as JSON.
     /// </summary>
     public class UserLogTests

@@ -9,7 +9,7 @@ namespace CoreUtils.Common
 {
     /// <summary>
     /// The program's folders and paths, and settings kept under the current user's registry key.
-    /// Joined from the partial copies in 008 (Download/Config.cs: paths, registry) and 006
+    /// Joined from the partial copies in DALMEVIA.PCSuit.DeviceConnectionLayer (Download/Config.cs: paths, registry) and Video
     /// (Video/Config.cs: first run, sources, DES Encrypt/Decrypt). Folder paths end with a separator
     /// so callers can append file names.
     /// </summary>

@@ -26,8 +26,7 @@ namespace CoreUtils.Consts
             , SNS_Accouts, SNS_Friends, SNS_Relation
             , CallLogs, RingTone_External, RingTone_Internal
             , Invalid
-            // The same tables under the names the main program's contact code uses (added for 009
-            // by mainContacts): people, organizations, phones, contact methods, photos, groups and
+            // The same tables under the names the main program's contact code uses: people, organizations, phones, contact methods, photos, groups and
             // members (level 3), contacts-contract data, raw contacts, groups, accounts and
             // contacts (level 5), ringtones.
             , PEOPLE = L3_People, CONTACT_ALL = L3_People, Contact = L3_People, WD_CONTACTS = L3_People

@@ -22,7 +22,7 @@ namespace CoreUtils.Consts
             , Night = 9
             , Ten = 10
             , Eleven = 11
-            // The same levels under the release names the main program uses (added for 009 by main1).
+            // The same levels under the release names the main program uses.
             , ANDROID_1_5 = Three
             , APILEVEL_ANDROID_1_5 = Three
             , ANDROID_1_6 = Four

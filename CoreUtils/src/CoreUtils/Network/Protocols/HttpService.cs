@@ -23,7 +23,7 @@ namespace CoreUtils.Network.Protocols
 
     /// <summary>
     /// HTTP GET/POST helpers for the whole program. Joined from the partial copies in
-    /// 008 (Download/HttpService.cs) and 006 (Video/HttpService.cs); every request goes through
+    /// DALMEVIA.PCSuit.DeviceConnectionLayer (Download/HttpService.cs) and Video (Video/HttpService.cs); every request goes through
     /// the proxy the settings give (ProxyMgr).
     /// </summary>
     public static class HttpService
