@@ -253,13 +253,13 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// write the insert operations to the device
         /// </summary>
-        /// <param name="obj">the group to be inserted</param>
-        private void DoInsertGroup(object obj)
+        /// <param name="newGroup">the group to be inserted</param>
+        private void DoInsertGroup(object newGroup)
         {
             /* add new group */
             try
             {
-                DALMEVIA.PCSuit.Group group = (DALMEVIA.PCSuit.Group)obj;
+                DALMEVIA.PCSuit.Group group = (DALMEVIA.PCSuit.Group)newGroup;
                 // The group is kept in a field so that OnData, which runs on another thread when
                 // the answer arrives, can fill in its device ID and cache it.
                 tmpInsertGroup = group;
@@ -299,12 +299,12 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// write the update operations to the device
         /// </summary>
-        /// <param name="obj">the group to be updated</param>
-        private void DoUpdateGroup(object obj)
+        /// <param name="changedGroup">the group to be updated</param>
+        private void DoUpdateGroup(object changedGroup)
         {
             try
             {
-                DALMEVIA.PCSuit.Group group = (DALMEVIA.PCSuit.Group)obj;
+                DALMEVIA.PCSuit.Group group = (DALMEVIA.PCSuit.Group)changedGroup;
                 // Messages are built and sent on a thread-pool thread so the calling thread is not
                 // blocked by device I/O.
                 if (group != null)
@@ -346,8 +346,8 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// delete the group
         /// </summary>
-        /// <param name="obj">the group to be deleted</param>
-        private void DoDeleteGroup(object obj)
+        /// <param name="groupIdOrIds">the group to be deleted</param>
+        private void DoDeleteGroup(object groupIdOrIds)
         {
             try
             {
@@ -356,9 +356,9 @@ namespace DALMEVIA.PCSuit
                 deleteMessageID = new System.Collections.Generic.List<int>();
                 errorMessage = "";
 
-                if (obj is System.Collections.Generic.List<string>)
+                if (groupIdOrIds is System.Collections.Generic.List<string>)
                 {
-                    System.Collections.Generic.List<string> groupIDs = (System.Collections.Generic.List<string>)obj;
+                    System.Collections.Generic.List<string> groupIDs = (System.Collections.Generic.List<string>)groupIdOrIds;
                     // The first group whose delete throws aborts the loop, and the remaining IDs
                     // in the list are not sent.
                     foreach (string groupId in groupIDs)
@@ -373,7 +373,7 @@ namespace DALMEVIA.PCSuit
                 else
                 {
                     // A single-ID request arrives here as a plain string.
-                    string groupId = (string)obj;
+                    string groupId = (string)groupIdOrIds;
                     DeleteOneGroup(groupId, ref deleteMessageID);
                 }
 
