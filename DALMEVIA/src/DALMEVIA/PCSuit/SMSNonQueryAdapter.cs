@@ -1028,7 +1028,7 @@ namespace DALMEVIA.PCSuit
         /// Completion handling for insert, update and delete. The flag marks a batch delete, where
         /// completion starts the next delete instead of calling back.
         /// </summary>
-        private void SMSCallBackLogic(int opType, NormalSMSCallBack normalCallback, DALMEVIA.PCSuit.BatcheDeleteSMSCallBack deleteCallback, int msgType, ref List<int> mMSGList, bool flag)
+        private void SMSCallBackLogic(int opType, NormalSMSCallBack normalCallback, DALMEVIA.PCSuit.BatcheDeleteSMSCallBack deleteCallback, int msgType, ref List<int> mMSGList, bool isBatchDelete)
         {
 
             try
@@ -1047,7 +1047,7 @@ namespace DALMEVIA.PCSuit
                         // For a failed delete in a batch, the remaining ids are cancelled and the
                         // callback gets a failure. Execution then falls through, so the id is
                         // still removed from the pending list and StartDelete may run once more.
-                        if (flag)
+                        if (isBatchDelete)
                         {
                             CancelDeletingSMS();
                         }
@@ -1072,7 +1072,7 @@ namespace DALMEVIA.PCSuit
                 }
                 if (action)
                 {
-                    if (flag)
+                    if (isBatchDelete)
                     {
                         StartDelete(null);
                     }
