@@ -468,11 +468,11 @@ namespace DALMEVIA.PCSuit
         {
             LogEx.TRACE("[Contact]","Trace from Model: Invoke Insert Update onData");
             DataTable dt = null;
-            int d = 0;
+            int messageId = 0;
             int errorFlag = 0;
             try
             {
-                TypeConvert.ByteToData(data, out d, out errorFlag, out dt);
+                TypeConvert.ByteToData(data, out messageId, out errorFlag, out dt);
                 #region diffTaskType
                 bool dataInsertOrUpdateUpdateType = false;
                 bool dataInsertOrUpdateMultiPhoneType = false;
@@ -482,10 +482,10 @@ namespace DALMEVIA.PCSuit
                 // callbacks carry every failure recorded so far.
                 if (dt == null || dt.Rows.Count == 0 || dt.Columns.Count == 0)
                 {
-                    LogEx.TRACE("[Contact]","Trace from Model: " + d.ToString() + ": " + Properties.Resources.Received_DataTable_Null + " \n");
-                    this.mErrorMessage += d.ToString() + ": " + Properties.Resources.Received_DataTable_Null + " \n";
-                    UpdateFailedStatus(ref updateMessageID, d, mErrorMessage, updateCallback);
-                    UpdateFailedStatus(ref insertMessageID, d, mErrorMessage, insertCallback);
+                    LogEx.TRACE("[Contact]","Trace from Model: " + messageId.ToString() + ": " + Properties.Resources.Received_DataTable_Null + " \n");
+                    this.mErrorMessage += messageId.ToString() + ": " + Properties.Resources.Received_DataTable_Null + " \n";
+                    UpdateFailedStatus(ref updateMessageID, messageId, mErrorMessage, updateCallback);
+                    UpdateFailedStatus(ref insertMessageID, messageId, mErrorMessage, insertCallback);
                 }
                 else
                 {
@@ -493,12 +493,12 @@ namespace DALMEVIA.PCSuit
                     // row 0 hold the error type and info.
                     if (errorFlag == (int)DataTableHeaderType.Type.Exception)
                     {
-                        LogEx.ERROR("[Contact]","Trace from Model: " + d.ToString() + ": Insert or Update Unsuccessful! \n");
+                        LogEx.ERROR("[Contact]","Trace from Model: " + messageId.ToString() + ": Insert or Update Unsuccessful! \n");
                         LogEx.ERROR("[Contact]","DataTable Error Type: " + TypeConvert.BinaryObjectToString(dt.Rows[0][0]));
                         LogEx.ERROR("[Contact]","DataTable Error Info: " + TypeConvert.BinaryObjectToString(dt.Rows[0][1]));
-                        this.mErrorMessage += d + ": " + Properties.Resources.Unsuccess_Operation + " \n";
-                        UpdateFailedStatus(ref updateMessageID, d, mErrorMessage, updateCallback);
-                        UpdateFailedStatus(ref insertMessageID, d, mErrorMessage, insertCallback);
+                        this.mErrorMessage += messageId + ": " + Properties.Resources.Unsuccess_Operation + " \n";
+                        UpdateFailedStatus(ref updateMessageID, messageId, mErrorMessage, updateCallback);
+                        UpdateFailedStatus(ref insertMessageID, messageId, mErrorMessage, insertCallback);
                     }
                     else
                     {
@@ -508,7 +508,7 @@ namespace DALMEVIA.PCSuit
                         {
                             lock (updateMessageID)
                             {
-                                if (updateMessageID.Contains(d))
+                                if (updateMessageID.Contains(messageId))
                                 {
                                     dataInsertOrUpdateUpdateType = true;
                                 }
@@ -518,7 +518,7 @@ namespace DALMEVIA.PCSuit
                         {
                             lock (addGroupMemberMessageID)
                             {
-                                if (addGroupMemberMessageID.Contains(d))
+                                if (addGroupMemberMessageID.Contains(messageId))
                                 {
                                     dataInsertOrUpdateMultiPhoneType = true;
                                 }
@@ -528,7 +528,7 @@ namespace DALMEVIA.PCSuit
                         {
                             lock (insertMessageID)
                             {
-                                if (insertMessageID.Contains(d))
+                                if (insertMessageID.Contains(messageId))
                                 {
                                     dataInsertOrUpdateInsertType = true;
                                 }
@@ -543,10 +543,10 @@ namespace DALMEVIA.PCSuit
                 {
                     // The first cell of the first row holds the row ID the phone assigned.
                     string iD = TypeConvert.BinaryObjectToString(dt.Rows[0][0]);
-                    SetMessageID(ref stillUpdateContact, d, iD,false);
+                    SetMessageID(ref stillUpdateContact, messageId, iD,false);
                     lock (updateMessageID)
                     {
-                        updateMessageID.Remove(d);
+                        updateMessageID.Remove(messageId);
                         if (updateMessageID.Count == 0) allResponseArrived = true;
                     }
 
@@ -594,7 +594,7 @@ namespace DALMEVIA.PCSuit
                     }
                     lock (addGroupMemberMessageID)
                     {
-                        addGroupMemberMessageID.Remove(d);
+                        addGroupMemberMessageID.Remove(messageId);
                         if (addGroupMemberMessageID.Count == 0) allResponseArrived = true;
                     }
                     if (allResponseArrived)
@@ -630,8 +630,8 @@ namespace DALMEVIA.PCSuit
                         // The reply to the main people row supplies the new contact ID; the
                         // remaining details can only be sent once it is known, so they are queued
                         // here and their IDs join insertMessageID before this ID is removed.
-                        if (insertPeopleMessageID == d
-                            || peopleMessageID == d)
+                        if (insertPeopleMessageID == messageId
+                            || peopleMessageID == messageId)
                         {
                             if (insertPeopleMessageID != -1)
                             {
@@ -644,10 +644,10 @@ namespace DALMEVIA.PCSuit
                             bool isInSert = InsertUpdateOtherInfo(ref newInsertContact, iD, iD, ref insertMessageID);
                         }
                         string idLocal = TypeConvert.BinaryObjectToString(dt.Rows[0][0]);
-                        SetMessageID(ref newInsertContact, d, idLocal, true);
+                        SetMessageID(ref newInsertContact, messageId, idLocal, true);
                         lock (insertMessageID)
                         {
-                            insertMessageID.Remove(d);
+                            insertMessageID.Remove(messageId);
                             // Completion is checked after the detail requests were added, so the
                             // list cannot empty between the people reply and the detail sends.
                             if (insertMessageID.Count == 0) allResponseArrived = true;
