@@ -230,8 +230,8 @@ namespace DALMEVIA.PCSuit
                 // point stays under the cursor. Example: grabbed at (50,10) with the cursor at
                 // screen (400,300) gives a form location of (350,290).
                 System.Drawing.Point location = new System.Drawing.Point(e.X, e.Y);
-                System.Drawing.Point point2 = base.PointToScreen(location);
-                base.Location = new System.Drawing.Point(point2.X - this.start_point.X, point2.Y - this.start_point.Y);
+                System.Drawing.Point cursorOnScreen = base.PointToScreen(location);
+                base.Location = new System.Drawing.Point(cursorOnScreen.X - this.start_point.X, cursorOnScreen.Y - this.start_point.Y);
             }
         }
 

@@ -325,8 +325,7 @@ namespace DALMEVIA.PCSuit
                     this.mSnslist = new PhoneSNS();
                 }
                 Consts.AndroidDataTables.Type type = (Consts.AndroidDataTables.Type)messageIDMapDatatableType[messageID];
-                Consts.AndroidDataTables.Type type2 = type;
-                switch (type2)
+                switch (type)
                 {
                     case Consts.AndroidDataTables.Type.SNS_Accouts:
                         this.mSnslist.accounts = new List<SNS_Accounts>();
