@@ -322,14 +322,14 @@ namespace DALMEVIA.PCSuit {
 						case "-videourl": {
 							String videoSourceUrl = ArgVideo;
 							if (!String.IsNullOrEmpty(videoSourceUrl)) {
-								((DALMEVIA.PCSuit.View.Video.VideoView)(object)mCurrentView).QueueCommand("addoutsideinternettask", videoSourceUrl);
+								((DALMEVIA.PCSuit.View.Video.VideoView)mCurrentView).QueueCommand("addoutsideinternettask", videoSourceUrl);
 							}
 							break;
 						}
 						case "-videotype": {
 							String videoSourceUrl = StringUtil.JustAfter(ArgVideo, "&url=", "==");
 							if (!String.IsNullOrEmpty(videoSourceUrl)) {
-								((DALMEVIA.PCSuit.View.Video.VideoView)(object)mCurrentView).QueueCommand("addoutsideinternettask", videoSourceUrl);
+								((DALMEVIA.PCSuit.View.Video.VideoView)mCurrentView).QueueCommand("addoutsideinternettask", videoSourceUrl);
 							}
 							break;
 						}
@@ -347,7 +347,7 @@ namespace DALMEVIA.PCSuit {
 						case "-musicurl": {
 							String musicSourceUrl = ArgMusic;
 							if (!String.IsNullOrEmpty(musicSourceUrl)) {
-								((DALMEVIA.PCSuit.View.Music.MusicView)(object)mCurrentView).SendCommand("music_portal_music_url", musicSourceUrl);
+								((DALMEVIA.PCSuit.View.Music.MusicView)mCurrentView).SendCommand("music_portal_music_url", musicSourceUrl);
 							}
 							break;
 						}
@@ -360,7 +360,7 @@ namespace DALMEVIA.PCSuit {
 							});
 							String musicSourceUrl = orgJson;
 							if (!String.IsNullOrEmpty(musicSourceUrl)) {
-								((DALMEVIA.PCSuit.View.Music.MusicView)(object)mCurrentView).SendCommand("music_portal_music_url", musicSourceUrl);
+								((DALMEVIA.PCSuit.View.Music.MusicView)mCurrentView).SendCommand("music_portal_music_url", musicSourceUrl);
 							}
 							break;
 						}
