@@ -413,7 +413,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
                 // failed.
                 if ((args.taskItem != null) && SystemAdapter.GetInstance().InstallApk(args.taskItem.destPath))
                 {
-                    LogEx.TRACE("[APP]", string.Concat(new object[] { "Install ************** sid=", taskID, "; title=", args.taskItem.fileName, "; finished" }));
+                    LogEx.TRACE("[APP]", "Install ************** sid=" + taskID + "; title=" + args.taskItem.fileName + "; finished");
                     installSent = true;
                 }
                 if (this.mIsShowProgressInTaskPanel)
@@ -625,7 +625,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
                         taskID = (int)this.mInstallIDMapDownloadID[taskID];
                     }
                 }
-                LogEx.TRACE("[APP]", string.Concat(new object[] { "Install ************** sid=", taskID, "; title=", args.taskItem.itemName, "; percentage=", Math.Round(args.progress, 1) }));
+                LogEx.TRACE("[APP]", "Install ************** sid=" + taskID + "; title=" + args.taskItem.itemName + "; percentage=" + Math.Round(args.progress, 1));
                 if (this.mIsShowProgressInTaskPanel)
                 {
                     ViewFactory.TasksView.UpdateTaskViewItem(new TasksData
@@ -713,7 +713,7 @@ namespace DALMEVIA.PCSuit.View.AppMan
                         }
                     }
                 }
-                LogEx.TRACE("[APP]", string.Concat(new object[] { "Install ************** sid=", taskID, "; title=", args.taskItem.itemName, "; finished" }));
+                LogEx.TRACE("[APP]", "Install ************** sid=" + taskID + "; title=" + args.taskItem.itemName + "; finished");
                 if (this.mIsShowProgressInTaskPanel)
                 {
                     ViewFactory.TasksView.FinishTaskViewItem(new TasksData
