@@ -1204,14 +1204,14 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// the converted path.
         /// </summary>
         public static string GetVideoFormat(ImportTask task) {
-            string text = VideoInfoConverter.GetVideoFormatSetting();
-            if ( text.Equals(ResourcesVideo.Video_NoTran) ) {
-                text = Path.GetExtension(task.localConvertedFilePath);
+            string format = VideoInfoConverter.GetVideoFormatSetting();
+            if ( format.Equals(ResourcesVideo.Video_NoTran) ) {
+                format = Path.GetExtension(task.localConvertedFilePath);
                 if ( task.downloadTasks.Count > 0 ) {
-                    text = task.downloadTasks[0].format;
+                    format = task.downloadTasks[0].format;
                 }
             }
-            return text;
+            return format;
         }
 
         /// <summary>
