@@ -109,26 +109,26 @@ namespace MusicSync
 			// folder. The first one that exists wins.
 			if (songPath != null && System.IO.File.Exists(songPath))
 			{
-				string text = ChangeExtension(songPath, ".lrc");
-				if (System.IO.File.Exists(text))
+				string lyricPath = ChangeExtension(songPath, ".lrc");
+				if (System.IO.File.Exists(lyricPath))
 				{
-					return text;
+					return lyricPath;
 				}
 			}
 			if (lyricName != null)
 			{
-				string text = CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\" + lyricName + ".lrc";
-				if (System.IO.File.Exists(text))
+				string lyricPath = CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\" + lyricName + ".lrc";
+				if (System.IO.File.Exists(lyricPath))
 				{
-					return text;
+					return lyricPath;
 				}
 			}
 			if (MusicMetadataSync.IsValidMediaTag(artist) && MusicMetadataSync.IsValidMediaTag(title))
 			{
-				string text = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\", artist, title, ".lrc");
-				if (System.IO.File.Exists(text))
+				string lyricPath = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\", artist, title, ".lrc");
+				if (System.IO.File.Exists(lyricPath))
 				{
-					return text;
+					return lyricPath;
 				}
 			}
 			return null;
@@ -144,21 +144,21 @@ namespace MusicSync
 			}
 			if (songPath != null && System.IO.File.Exists(songPath))
 			{
-				string text = ChangeExtension(songPath, ".jpg");
-				if (System.IO.File.Exists(text))
+				string picturePath = ChangeExtension(songPath, ".jpg");
+				if (System.IO.File.Exists(picturePath))
 				{
-					return text;
+					return picturePath;
 				}
-				text = System.IO.Path.GetDirectoryName(songPath) + "\\" + artist + ".jpg";
-				if (System.IO.File.Exists(text))
+				picturePath = System.IO.Path.GetDirectoryName(songPath) + "\\" + artist + ".jpg";
+				if (System.IO.File.Exists(picturePath))
 				{
-					return text;
+					return picturePath;
 				}
 			}
-			string text2 = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + artist + ".jpg";
-			if (System.IO.File.Exists(text2))
+			string libraryPicturePath = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + artist + ".jpg";
+			if (System.IO.File.Exists(libraryPicturePath))
 			{
-				return text2;
+				return libraryPicturePath;
 			}
 			return null;
 		}
@@ -173,44 +173,44 @@ namespace MusicSync
 			{
 				// A .jpg with the song's own stem takes priority for both song and album pictures,
 				// so one file can serve as both.
-				string text = ChangeExtension(songPath, ".jpg");
-				if (System.IO.File.Exists(text))
+				string picturePath = ChangeExtension(songPath, ".jpg");
+				if (System.IO.File.Exists(picturePath))
 				{
-					return text;
+					return picturePath;
 				}
 				// With a usable artist, the name is "artist-album.jpg". Otherwise it is just
 				// "album.jpg".
 				if (MusicMetadataSync.IsValidMediaTag(artist))
 				{
-					text = BuildMediaFilePath(System.IO.Path.GetDirectoryName(songPath) + "\\", artist, album, ".jpg");
-					if (System.IO.File.Exists(text))
+					picturePath = BuildMediaFilePath(System.IO.Path.GetDirectoryName(songPath) + "\\", artist, album, ".jpg");
+					if (System.IO.File.Exists(picturePath))
 					{
-						return text;
+						return picturePath;
 					}
 				}
 				else
 				{
-					text = System.IO.Path.GetDirectoryName(songPath) + "\\" + album + ".jpg";
-					if (System.IO.File.Exists(text))
+					picturePath = System.IO.Path.GetDirectoryName(songPath) + "\\" + album + ".jpg";
+					if (System.IO.File.Exists(picturePath))
 					{
-						return text;
+						return picturePath;
 					}
 				}
 			}
 			if (MusicMetadataSync.IsValidMediaTag(artist))
 			{
-				string text = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\", artist, album, ".jpg");
-				if (System.IO.File.Exists(text))
+				string picturePath = BuildMediaFilePath(CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\", artist, album, ".jpg");
+				if (System.IO.File.Exists(picturePath))
 				{
-					return text;
+					return picturePath;
 				}
 			}
 			else
 			{
-				string text = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + album + ".jpg";
-				if (System.IO.File.Exists(text))
+				string picturePath = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\" + album + ".jpg";
+				if (System.IO.File.Exists(picturePath))
 				{
-					return text;
+					return picturePath;
 				}
 			}
 			return null;
@@ -293,18 +293,18 @@ namespace MusicSync
 			try
 			{
 				string lyricDir = CoreUtils.Common.Config.GetExternalMusicPath() + "Lyric\\";
-				string text = BuildMediaFilePath(lyricDir, artist, title, ".lrc");
-				if (!MusicMetadataSync.IsInsideFolder(text, lyricDir))
+				string lyricPath = BuildMediaFilePath(lyricDir, artist, title, ".lrc");
+				if (!MusicMetadataSync.IsInsideFolder(lyricPath, lyricDir))
 				{
 					return null;
 				}
-				PullFile(text, remotePath);
+				PullFile(lyricPath, remotePath);
 				// A failed or timed-out pull leaves no file, so existence is the success test.
-				if (!System.IO.File.Exists(text))
+				if (!System.IO.File.Exists(lyricPath))
 				{
-					text = null;
+					lyricPath = null;
 				}
-				return text;
+				return lyricPath;
 			}
 			catch (Exception ex)
 			{
@@ -324,17 +324,17 @@ namespace MusicSync
 				string pictureDir = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\";
 				// Unlike album and lyric paths, this path holds the artist alone. It is still
 				// checked against the folder, since the artist text is untrusted.
-				string text = pictureDir + artist + ".jpg";
-				if (!MusicMetadataSync.IsInsideFolder(text, pictureDir))
+				string picturePath = pictureDir + artist + ".jpg";
+				if (!MusicMetadataSync.IsInsideFolder(picturePath, pictureDir))
 				{
 					return null;
 				}
-				PullFile(text, remotePath);
-				if (!System.IO.File.Exists(text))
+				PullFile(picturePath, remotePath);
+				if (!System.IO.File.Exists(picturePath))
 				{
-					text = null;
+					picturePath = null;
 				}
-				return text;
+				return picturePath;
 			}
 			catch (Exception ex)
 			{
@@ -352,17 +352,17 @@ namespace MusicSync
 			try
 			{
 				string pictureDir = CoreUtils.Common.Config.GetExternalMusicPath() + "Picture\\";
-				string text = BuildMediaFilePath(pictureDir, artist, album, ".jpg");
-				if (!MusicMetadataSync.IsInsideFolder(text, pictureDir))
+				string picturePath = BuildMediaFilePath(pictureDir, artist, album, ".jpg");
+				if (!MusicMetadataSync.IsInsideFolder(picturePath, pictureDir))
 				{
 					return null;
 				}
-				PullFile(text, remotePath);
-				if (!System.IO.File.Exists(text))
+				PullFile(picturePath, remotePath);
+				if (!System.IO.File.Exists(picturePath))
 				{
-					text = null;
+					picturePath = null;
 				}
-				return text;
+				return picturePath;
 			}
 			catch (Exception ex)
 			{
@@ -395,12 +395,12 @@ namespace MusicSync
 				transType = FileTransferModels.FileTransferTask.Type.Music
 			});
 			task.TransferCompleteCallback = new DALMEVIA.PCSuit.Network.ConnectionService.SD.TransFileCallback(this.OnTransferComplete);
-			int num = this.mTransferManager.AddTask(task, true);
+			int taskId = this.mTransferManager.AddTask(task, true);
 			// A negative id means the task manager refused the task. No wait happens, and there is
 			// no id to stop.
-			if (num < 0)
+			if (taskId < 0)
 			{
-				CoreUtils.Common.LogEx.TRACE("[Music]", "PullFile taskid < 0 " + num);
+				CoreUtils.Common.LogEx.TRACE("[Music]", "PullFile taskid < 0 " + taskId);
 				return;
 			}
 			int rounds = 0;
@@ -411,7 +411,7 @@ namespace MusicSync
 			{
 				System.Threading.Thread.Sleep(100);
 			}
-			this.mTransferManager.Stop(num);
+			this.mTransferManager.Stop(taskId);
 		}
 
 		internal void OnTransferComplete(string source, string dest, DALMEVIA.PCSuit.Network.ConnectionService.SD.FileTransferStatusCode status)
