@@ -171,15 +171,15 @@ namespace MusicImport
             SongItem ob = JsonConvert.DeserializeObject<SongItem>(args);
             long id = ob.id;
 
-            MusicImportTask t = null;
+            MusicImportTask task = null;
             if (mImporttasklist.ContainsKey(id))
             {
-                t = mImporttasklist[id] as MusicImportTask;
-                if (null != t)
+                task = mImporttasklist[id] as MusicImportTask;
+                if (null != task)
                 {
                     // A task whose download had failed goes straight to OnTaskFailed, whatever the
                     // device state.
-                    if (t.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.DOWNLOADERROR)
+                    if (task.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.DOWNLOADERROR)
                     {
                         this.OnTaskFailed(id);
                         return;
@@ -188,9 +188,9 @@ namespace MusicImport
             }
 
             DALMEVIA.PCSuit.Adapter.Music.TaskType tasktype = DALMEVIA.PCSuit.Adapter.Music.TaskType.INTERNET;
-            if (t != null)
+            if (task != null)
             {
-                tasktype = t.Type;
+                tasktype = task.Type;
             }
 
             // Without a usable device, the task is only shown as paused with a reason. Device
@@ -207,7 +207,7 @@ namespace MusicImport
                         data.isShowCancelIcon = true;
                         data.isShowRetryIcon = false;
                         data.status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Pause;
-                        data.title = (null == t || null == t.Item) ? null : t.Item.caption;
+                        data.title = (null == task || null == task.Item) ? null : task.Item.caption;
                         data.message = Resources.Task_Wait_Device;
                         data.state = Resources.Task_Paused;
                         data.percentage = null;
@@ -223,7 +223,7 @@ namespace MusicImport
                         data.isShowCancelIcon = true;
                         data.isShowRetryIcon = false;
                         data.status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Pause;
-                        data.title = (null == t || null == t.Item) ? null : t.Item.caption;
+                        data.title = (null == task || null == task.Item) ? null : task.Item.caption;
                         data.message = Resources.Task_Insert_SDCard;
                         data.state = Resources.Task_Paused;
                         data.percentage = null;
@@ -238,7 +238,7 @@ namespace MusicImport
                         // With too little SD space the task is shown as paused with a start icon
                         // instead of being passed on. Without a known task or item, the size check
                         // is skipped.
-                        if ((null!=t && null != t.Item) && (ViewUtils.GetSDCardAvaibableSize() < t.Item.filesize))
+                        if ((null!=task && null != task.Item) && (ViewUtils.GetSDCardAvaibableSize() < task.Item.filesize))
                         {
                             DALMEVIA.PCSuit.View.TaskViewer.TasksData data = new DALMEVIA.PCSuit.View.TaskViewer.TasksData();
                             data.type = (tasktype == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL) ? DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal : DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet;
@@ -256,8 +256,8 @@ namespace MusicImport
                             data.dataContent = new TaskContent();
                             data.dataContent.isSuccessFinished = false;
                             data.dataContent.type = TaskContent.Type.TYPE_MUSIC_LOCAL;
-                            data.dataContent.path = JsonConvert.SerializeObject(t.Item);
-                            data.dataContent.title = t.Item.caption;
+                            data.dataContent.path = JsonConvert.SerializeObject(task.Item);
+                            data.dataContent.title = task.Item.caption;
                             ViewFactory.TasksView.AddTask(data);
                             return;
                         }
@@ -474,13 +474,13 @@ namespace MusicImport
             // the same lock and changes mImportidlist, which cannot be modified while it is being
             // enumerated.
             List<long> todels = new List<long>();
-            MusicImportTask t2;
+            MusicImportTask task;
             lock (mImporttasklist)
             {
                 foreach (long id in mImportidlist)
                 {
-                    t2 = (MusicImportTask)mImporttasklist[id];
-                    if (t2.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.READY)
+                    task = (MusicImportTask)mImporttasklist[id];
+                    if (task.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.READY)
                     {
                         todels.Add(id);
                     }
@@ -495,7 +495,7 @@ namespace MusicImport
         
         protected void StartAllImportTasks(bool bautoget, string slistname)
         {
-            MusicImportTask t2;
+            MusicImportTask task;
 
             // A copy of mImportidlist is taken under the lock and enumerated, so tasks added or
             // removed on another thread during this loop do not disturb it.
@@ -508,9 +508,9 @@ namespace MusicImport
             {
                 lock (mImporttasklist)
                 {
-                    t2 = (MusicImportTask)mImporttasklist[id];
+                    task = (MusicImportTask)mImporttasklist[id];
                 }
-                if (null == t2)
+                if (null == task)
                 {
                     LogEx.WARN("[Music]", "[music-import]ImportSelectStartAll warning : task is null id #" + id);
                     continue;
@@ -518,19 +518,19 @@ namespace MusicImport
 
                 // Only NEW tasks are made READY and announced in the panel. The auto-fetch flag and
                 // target list name are applied here, so they must be set before any transfer starts.
-                if (t2.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.NEW)
+                if (task.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.NEW)
                 {
-                    t2.Status = DALMEVIA.PCSuit.Adapter.Music.TaskStatus.READY;
-                    t2.Autolrcpic = bautoget;
-                    t2.Listname = slistname;
+                    task.Status = DALMEVIA.PCSuit.Adapter.Music.TaskStatus.READY;
+                    task.Autolrcpic = bautoget;
+                    task.Listname = slistname;
 
-                    if (t2.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)
+                    if (task.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)
                     {
-                        ShowLocalTaskAdded(id, t2.Item);
+                        ShowLocalTaskAdded(id, task.Item);
                     }
-                    else if(t2.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.INTERNET)
+                    else if(task.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.INTERNET)
                     {
-                        ShowInternetTaskAdded(id, t2.Item);
+                        ShowInternetTaskAdded(id, task.Item);
                     }
                 }
             }
@@ -590,7 +590,7 @@ namespace MusicImport
         protected bool StartNextTrans(long finishedid)
         {
             bool started = false;
-            MusicImportTask t3;
+            MusicImportTask task;
             List<long> toscan;
             lock (mImporttasklist)
             {
@@ -625,19 +625,19 @@ namespace MusicImport
             {
                 lock (mImporttasklist)
                 {
-                    t3 = (MusicImportTask)mImporttasklist[id];
+                    task = (MusicImportTask)mImporttasklist[id];
                 }
 
-                if (null == t3)
+                if (null == task)
                 {
                     LogEx.WARN("[Music]", "[music-import]StartNextTrans warning : task is null id #" + id);
                 }
-                else if ((t3.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.READYTRANS) || (t3.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.READY))
+                else if ((task.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.READYTRANS) || (task.Status == DALMEVIA.PCSuit.Adapter.Music.TaskStatus.READY))
                 {
-                    if ((null!=t3.Item) && (ViewUtils.GetSDCardAvaibableSize() < t3.Item.filesize))
+                    if ((null!=task.Item) && (ViewUtils.GetSDCardAvaibableSize() < task.Item.filesize))
                     {
                         DALMEVIA.PCSuit.View.TaskViewer.TasksData data = new DALMEVIA.PCSuit.View.TaskViewer.TasksData();
-                        data.type = (t3.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL) ? DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal : DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet;
+                        data.type = (task.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL) ? DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportLocal : DALMEVIA.PCSuit.TaskTypeID.TasksType.MusicImportInternet;
                         data.status = DALMEVIA.PCSuit.TaskTypeID.TasksStatus.Unknown;
                         data.id = id.ToString();
 
@@ -652,24 +652,24 @@ namespace MusicImport
                         data.dataContent = new TaskContent();
                         data.dataContent.isSuccessFinished = false;
                         data.dataContent.type = TaskContent.Type.TYPE_MUSIC_LOCAL;
-                        data.dataContent.path = JsonConvert.SerializeObject(t3.Item);
-                        data.dataContent.title = t3.Item.caption;
+                        data.dataContent.path = JsonConvert.SerializeObject(task.Item);
+                        data.dataContent.title = task.Item.caption;
                         ViewFactory.TasksView.AddTask(data);
                     }
                     else
                     {
-                        started = t3.StartTransfer(true);
-                        t3.Status = (started == true) ? DALMEVIA.PCSuit.Adapter.Music.TaskStatus.TRANSLATE : DALMEVIA.PCSuit.Adapter.Music.TaskStatus.TRANSLATEFAIL;
+                        started = task.StartTransfer(true);
+                        task.Status = (started == true) ? DALMEVIA.PCSuit.Adapter.Music.TaskStatus.TRANSLATE : DALMEVIA.PCSuit.Adapter.Music.TaskStatus.TRANSLATEFAIL;
                         if (started == true)
                         {
                             break;
                         }
                         LogEx.WARN("[Music]", "[music-import]StartNextTrans warning : task start failed id #" + id);
-                        if (t3.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)
+                        if (task.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)
                         {
                             ShowLocalTaskFinished(id, 1, ResourcesMusic.Music_Import_Error_Local);
                         }
-                        else if (t3.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.INTERNET)
+                        else if (task.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.INTERNET)
                         {
                             ShowInternetTaskFinished(id, 1, ResourcesMusic.Music_Import_Error_Local);
                         }
@@ -677,7 +677,7 @@ namespace MusicImport
                 }
                 else
                 {
-                    LogEx.TRACE("[Music]", "[music-import]StartNextTrans not ready #" + id + " #" + t3.Status);
+                    LogEx.TRACE("[Music]", "[music-import]StartNextTrans not ready #" + id + " #" + task.Status);
                 }
             }
 
@@ -691,19 +691,19 @@ namespace MusicImport
 
         protected void UpdateTaskProgress(long taskid, ImportProgress record)
         {
-            MusicImportTask t;
+            MusicImportTask task;
 
             lock (mImporttasklist)
             {
-                t = (MusicImportTask)mImporttasklist[taskid];
+                task = (MusicImportTask)mImporttasklist[taskid];
             }
-            if (t != null)
+            if (task != null)
             {
-                if (t.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)
+                if (task.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)
                 {
                     ShowLocalTaskProgress(taskid, record);
                 }
-                else if (t.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.INTERNET)
+                else if (task.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.INTERNET)
                 {
                     ShowInternetTaskProgress(taskid, record);
                 }
@@ -714,7 +714,7 @@ namespace MusicImport
         {
             LogEx.WARN("[Music]", "[music-import]FinishedCallback trace : translate finish id #" + taskid + " errcode #" + errcode);
 
-            MusicImportTask t;
+            MusicImportTask task;
             lock (mImporttasklist)
             {
                 if (!mImporttasklist.ContainsKey(taskid))
@@ -725,36 +725,36 @@ namespace MusicImport
                     CompleteTask(taskid, 0);
                     return;
                 }
-                t = (MusicImportTask)mImporttasklist[taskid];
+                task = (MusicImportTask)mImporttasklist[taskid];
             }
-            if (null == t)
+            if (null == task)
             {
                 LogEx.WARN("[Music]", "[music-import]FinishedCallback warning : task is null id #" + taskid);
                 return;
             }
 
             // A wrong status is only logged, and the result is still applied.
-            if (t.Status != DALMEVIA.PCSuit.Adapter.Music.TaskStatus.TRANSLATE)
+            if (task.Status != DALMEVIA.PCSuit.Adapter.Music.TaskStatus.TRANSLATE)
             {
-                LogEx.WARN("[Music]", "[music-import]FinishedCallback warning : task status wrong #" + t.Status);
+                LogEx.WARN("[Music]", "[music-import]FinishedCallback warning : task status wrong #" + task.Status);
             }
 
             int Tlen = -1;
             if (errcode == 0)
             {
                 mSuccesscount++;
-                t.Status = DALMEVIA.PCSuit.Adapter.Music.TaskStatus.DELETE;
+                task.Status = DALMEVIA.PCSuit.Adapter.Music.TaskStatus.DELETE;
                 Tlen = CompleteTask(taskid, 0);
             }
             else
             {
-                t.Status = DALMEVIA.PCSuit.Adapter.Music.TaskStatus.ERROR;
+                task.Status = DALMEVIA.PCSuit.Adapter.Music.TaskStatus.ERROR;
 
-                if (t.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)
+                if (task.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)
                 {
                     ShowLocalTaskFinished(taskid, errcode, ResourcesMusic.Music_Import_Error_Local);
                 }
-                else if (t.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.INTERNET)
+                else if (task.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.INTERNET)
                 {
                     ShowInternetTaskFinished(taskid, errcode, ResourcesMusic.Music_Import_Error_Local);
                 }
@@ -822,20 +822,20 @@ namespace MusicImport
 
         protected int CompleteTask(long taskid, int retval)
         {
-            MusicImportTask t;
+            MusicImportTask task;
             lock (mImporttasklist)
             {
-                t = (MusicImportTask)mImporttasklist[taskid];
+                task = (MusicImportTask)mImporttasklist[taskid];
             }
-            if (null != t)
+            if (null != task)
             {
-                if (t.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)
+                if (task.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.LOCAL)
                 {
                     // Local tasks pass retval through, while internet tasks always report success
                     // here.
                     ShowLocalTaskFinished(taskid, retval, null);
                 }
-                else if (t.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.INTERNET)
+                else if (task.Type == DALMEVIA.PCSuit.Adapter.Music.TaskType.INTERNET)
                 {
                     ShowInternetTaskFinished(taskid, 0, null);
                 }
