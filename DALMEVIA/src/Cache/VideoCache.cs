@@ -55,13 +55,13 @@ namespace Cache
         /// Returns null for an unknown id instead of throwing; a null id throws from the dictionary
         /// lookup.
         /// </summary>
-        internal VideoModels.VideoItem this[string d]
+        internal VideoModels.VideoItem this[string id]
         {
             get
             {
-                if (this.index.ContainsKey(d))
+                if (this.index.ContainsKey(id))
                 {
-                    return this.index[d];
+                    return this.index[id];
                 }
                 return null;
             }
@@ -158,11 +158,11 @@ namespace Cache
             this.cache = new List<VideoModels.VideoItem>();
             this.index = new Dictionary<string, VideoModels.VideoItem>();
             this.Cache = data;
-            foreach (VideoModels.VideoItem d in data)
+            foreach (VideoModels.VideoItem video in data)
             {
-                if (!this.index.ContainsKey(d._id))
+                if (!this.index.ContainsKey(video._id))
                 {
-                    this.index.Add(d._id, d);
+                    this.index.Add(video._id, video);
                 }
             }
             if (this.OnRefresh != null)
@@ -177,26 +177,26 @@ namespace Cache
         /// </summary>
         internal void AddVideos(List<VideoModels.VideoItem> videos)
         {
-            List<VideoModels.VideoItem> d = new List<VideoModels.VideoItem>();
+            List<VideoModels.VideoItem> added = new List<VideoModels.VideoItem>();
             if (videos != null)
             {
-                foreach (VideoModels.VideoItem e in videos)
+                foreach (VideoModels.VideoItem video in videos)
                 {
                     // Contains compares by _id through Equals, so this is a linear scan per item.
-                    if (!this.Cache.Contains(e))
+                    if (!this.Cache.Contains(video))
                     {
-                        this.Cache.Add(e);
-                        if (!this.index.ContainsKey(e._id))
+                        this.Cache.Add(video);
+                        if (!this.index.ContainsKey(video._id))
                         {
-                            this.index.Add(e._id, e);
+                            this.index.Add(video._id, video);
                         }
-                        d.Add(e);
+                        added.Add(video);
                     }
                 }
             }
-            if (d.Count > 0 && this.OnInsert != null)
+            if (added.Count > 0 && this.OnInsert != null)
             {
-                this.OnInsert(this, new CacheEvents.CacheEventArgs(d));
+                this.OnInsert(this, new CacheEvents.CacheEventArgs(added));
             }
         }
 
@@ -206,26 +206,26 @@ namespace Cache
         /// </summary>
         internal void UpdateVideos(List<VideoModels.VideoItem> videos)
         {
-            List<VideoModels.VideoItem> d = new List<VideoModels.VideoItem>();
+            List<VideoModels.VideoItem> updated = new List<VideoModels.VideoItem>();
             if (videos != null)
             {
-                foreach (VideoModels.VideoItem e in videos)
+                foreach (VideoModels.VideoItem video in videos)
                 {
-                    if (this.Cache.Contains(e))
+                    if (this.Cache.Contains(video))
                     {
-                        this.Cache.Remove(e);
-                        this.Cache.Add(e);
-                        if (this.index.ContainsKey(e._id))
+                        this.Cache.Remove(video);
+                        this.Cache.Add(video);
+                        if (this.index.ContainsKey(video._id))
                         {
-                            this.index[e._id] = e;
+                            this.index[video._id] = video;
                         }
-                        d.Add(e);
+                        updated.Add(video);
                     }
                 }
             }
-            if (d.Count > 0 && this.OnUpdate != null)
+            if (updated.Count > 0 && this.OnUpdate != null)
             {
-                this.OnUpdate(this, new CacheEvents.CacheEventArgs(d));
+                this.OnUpdate(this, new CacheEvents.CacheEventArgs(updated));
             }
         }
 
@@ -235,25 +235,25 @@ namespace Cache
         /// </summary>
         internal void RemoveVideos(List<VideoModels.VideoItem> videos)
         {
-            List<VideoModels.VideoItem> d = new List<VideoModels.VideoItem>();
+            List<VideoModels.VideoItem> removed = new List<VideoModels.VideoItem>();
             if (videos != null)
             {
-                foreach (VideoModels.VideoItem e in videos)
+                foreach (VideoModels.VideoItem video in videos)
                 {
-                    if (this.Cache.Contains(e))
+                    if (this.Cache.Contains(video))
                     {
-                        this.Cache.Remove(e);
-                        if (this.index.ContainsKey(e._id))
+                        this.Cache.Remove(video);
+                        if (this.index.ContainsKey(video._id))
                         {
-                            this.index.Remove(e._id);
+                            this.index.Remove(video._id);
                         }
-                        d.Add(e);
+                        removed.Add(video);
                     }
                 }
             }
-            if (d.Count > 0 && this.OnDelete != null)
+            if (removed.Count > 0 && this.OnDelete != null)
             {
-                this.OnDelete(this, new CacheEvents.CacheEventArgs(d));
+                this.OnDelete(this, new CacheEvents.CacheEventArgs(removed));
             }
         }
 
