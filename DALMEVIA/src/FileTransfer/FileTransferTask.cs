@@ -102,9 +102,9 @@ namespace FileTransfer
 		#endregion
 
 		#region Constructor
-		public FileTransferTask(FileTransferModels.FileTransferTask d)
+		public FileTransferTask(FileTransferModels.FileTransferTask item)
 		{
-			this.taskItem = d;
+			this.taskItem = item;
 
 			localDiskModel = new DALMEVIA.PCSuit.Network.ConnectionService.SD.LocalDiskConnectionHelper();
 

@@ -11,13 +11,13 @@ namespace ImportTaskRunners
         private ImportTaskModels.ImportTaskItem mTaskItem;
         private ContactImportExport.ContactImportExporter mImportExport;
 
-        public ImportTask2(ImportTaskModels.ImportTaskItem d)
+        public ImportTask2(ImportTaskModels.ImportTaskItem taskItem)
         {
-            this.mTaskItem = d;
+            this.mTaskItem = taskItem;
             this.mImportExport = new ContactImportExport.ContactImportExporter();
             // Subscribed here, before Run, so progress from the very first insert reaches the
             // handler.
-            this.mImportExport.ImportProgress += d.ImportProgressEvent;
+            this.mImportExport.ImportProgress += taskItem.ImportProgressEvent;
         }
 
         /// <summary>
@@ -59,24 +59,24 @@ namespace ImportTaskRunners
             }
         }
 
-        private void FailTask(DALMEVIA.PCSuit.ImportStatus d, string e)
+        private void FailTask(DALMEVIA.PCSuit.ImportStatus status, string message)
         {
             this.Error();
-            this.mTaskItem.ImportFinishedCallback(d, e);
+            this.mTaskItem.ImportFinishedCallback(status, message);
         }
 
-        private void OnImportFinished(DALMEVIA.PCSuit.ImportStatus d, string e)
+        private void OnImportFinished(DALMEVIA.PCSuit.ImportStatus status, string message)
         {
             // A missing callback goes through FailTask, which then calls that null delegate and
             // throws.
-            if (((this.mTaskItem != null) && (this.mTaskItem.ImportFinishedCallback != null)) && (d != DALMEVIA.PCSuit.ImportStatus.Failed))
+            if (((this.mTaskItem != null) && (this.mTaskItem.ImportFinishedCallback != null)) && (status != DALMEVIA.PCSuit.ImportStatus.Failed))
             {
                 this.Finished();
-                this.mTaskItem.ImportFinishedCallback(d, e);
+                this.mTaskItem.ImportFinishedCallback(status, message);
             }
             else
             {
-                this.FailTask(d, e);
+                this.FailTask(status, message);
             }
         }
     }

@@ -41,12 +41,12 @@ namespace Music.Playback {
 		/// If the player cannot be created, wmp stays null, the callback and timer handlers are
 		/// never attached, and every member falls back to its null-player result.
 		/// </summary>
-		internal MusicPlayer(PositionDelegates.PositionChangedHandler b) {
+		internal MusicPlayer(PositionDelegates.PositionChangedHandler positionCallback) {
 			mPositiontimer = new Timer();
 			mVolumetimer = new Timer();
 			try {
 				wmp = new WindowsMediaPlayerClass();
-				mPoscallback = b;
+				mPoscallback = positionCallback;
 				Mci.Mute = false;
 				Mci.Length = 0;
 				Mci.Volume2 = 0;
