@@ -35,7 +35,7 @@ namespace MusicImport.Tasks
 			// any failure log both see the resolved form.
 			base.Item.url = this.ResolveDownloadUrl(base.Item.url);
 			this.mDowntaskid = this.mDownload.AddTask(base.Item.url, base.Item.filename, autoStart);
-			LogEx.WARN("[Music]",string.Concat(new object[]{"[music-import]StartDown id #", this.ID, " downid #", this.mDowntaskid}));
+			LogEx.WARN("[Music]","[music-import]StartDown id #" + this.ID + " downid #" + this.mDowntaskid);
 			// A negative id means the manager refused the task; no log entry or timeout timer is
 			// created in that case.
 			if (this.mDowntaskid >= 0L)
@@ -99,7 +99,7 @@ namespace MusicImport.Tasks
 		internal override void Stop()
 		{
 			base.Stop();
-			LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]Internet Stop id #", this.ID, " downid #", this.mDowntaskid}));
+			LogEx.WARN("[Music]", "[music-import]Internet Stop id #" + this.ID + " downid #" + this.mDowntaskid);
 			if (this.mDowntaskid >= 0L)
 			{
 				object syncRoot;
@@ -119,7 +119,7 @@ namespace MusicImport.Tasks
 				{
 					Monitor.Exit(syncRoot);
 				}
-				LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]ImportTaskDownload StopTask trace : id #", this.ID, " mDowntaskid #", this.mDowntaskid}));
+				LogEx.WARN("[Music]", "[music-import]ImportTaskDownload StopTask trace : id #" + this.ID + " mDowntaskid #" + this.mDowntaskid);
 				this.mDownload.StopTask((int)this.mDowntaskid);
 				// Reset to -1 so late state callbacks are ignored by the guard in
 				// OnDownloadStateChanged.
@@ -143,9 +143,9 @@ namespace MusicImport.Tasks
 				switch (state)
 				{
 				case DownloadState.READY:
-					LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]DownloadState.READY id #", this.ID, " downid #", this.mDowntaskid}));
+					LogEx.WARN("[Music]", "[music-import]DownloadState.READY id #" + this.ID + " downid #" + this.mDowntaskid);
 					// Falling back to READY is treated as failure with code -201.
-					this.FinishDownload(-201);
+					this.FinishDownload((int)DALMEVIA.PCSuit.Adapter.Music.EErrorCode.DOWNLOAD_NETWORK_EXCEPTION);
 					break;
 				case DownloadState.DOWNLOADING:
 				{
@@ -163,7 +163,7 @@ namespace MusicImport.Tasks
 				}
 				case DownloadState.FINISHED:
 				{
-					LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]DownloadState.FINISHED id #", this.ID, " downid #", this.mDowntaskid}));
+					LogEx.WARN("[Music]", "[music-import]DownloadState.FINISHED id #" + this.ID + " downid #" + this.mDowntaskid);
 					FileInfo fileInfo = new FileInfo(base.Item.filename);
 					base.Item.filesize = fileInfo.Length;
 					// An mp3 under 6144 bytes is reported as failure -202, while ringtones of any
@@ -184,14 +184,14 @@ namespace MusicImport.Tasks
 					break;
 				}
 				case DownloadState.ERROR:
-					LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]DownloadState.ERROR id #", this.ID, " downid #", this.mDowntaskid}));
-					this.FinishDownload(-203);
+					LogEx.WARN("[Music]", "[music-import]DownloadState.ERROR id #" + this.ID + " downid #" + this.mDowntaskid);
+					this.FinishDownload((int)DALMEVIA.PCSuit.Adapter.Music.EErrorCode.DOWNLOAD_ITUNES_ERROR);
 					break;
 				}
 			}
 			catch (Exception exception)
 			{
-				LogEx.WARN("[Music]", string.Concat(new object[]{"[music-import]DownloadState.Exception id #", this.ID, " message #", exception.Message}));
+				LogEx.WARN("[Music]", "[music-import]DownloadState.Exception id #" + this.ID + " message #" + exception.Message);
 			}
 		}
 
