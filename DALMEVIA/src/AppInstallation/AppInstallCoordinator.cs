@@ -753,7 +753,7 @@ namespace AppInstallation
 
                     string errorMessage = PCSuit.Properties.ResourcesApp.App_WifiTransfer_Failed;
                     // Status -10 picks the message shown for a missing SD card.
-                    if ((int)args.statusCode == -10) {
+                    if (args.statusCode == PCSuit.Network.ConnectionService.SD.FileTransferStatusCode.SD_NOTPRESENT) {
                         errorMessage = PCSuit.Properties.ResourcesApp.App_WifiTransfer_Failed_NoSdCard;
                     }
 
@@ -780,9 +780,9 @@ namespace AppInstallation
                     // Listeners are told that the network dropped, except for status codes -201,
                     // -10 and -109.
                     bool isNetworkDisconnect = true;
-                    if ((int)args.statusCode == -201
-                    || (int)args.statusCode == -10
-                    || (int)args.statusCode == -109)
+                    if (args.statusCode == PCSuit.Network.ConnectionService.SD.FileTransferStatusCode.ADD_TASK_NO_ENOUGH_MEMORY
+                    || args.statusCode == PCSuit.Network.ConnectionService.SD.FileTransferStatusCode.SD_NOTPRESENT
+                    || args.statusCode == PCSuit.Network.ConnectionService.SD.FileTransferStatusCode.PUSH_ERROR_TIMEOUT)
                     {
                         isNetworkDisconnect = false;
                     }
