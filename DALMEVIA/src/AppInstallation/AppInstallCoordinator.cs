@@ -438,7 +438,7 @@ namespace AppInstallation
                     destPath = "/mnt" + destPath;
                 }
 
-                FileTransfer.FileTransferTask t1 = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask
+                FileTransfer.FileTransferTask transferTask = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask
                 {
                     destPath = destPath + fileName,
                     fileName = appName,
@@ -450,9 +450,9 @@ namespace AppInstallation
                     apkInfo = sourceAppInfo,
                     isShowInTaskView = isShowInTaskView
                 });
-                t1.TransferProgress += new EventHandler<TaskEventArgs>(OnTransferProgress);
-                t1.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnTransferFinished);
-                t1.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnTransferError);
+                transferTask.TransferProgress += new EventHandler<TaskEventArgs>(OnTransferProgress);
+                transferTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(OnTransferFinished);
+                transferTask.TaskErrorEvent += new EventHandler<TaskEventArgs>(OnTransferError);
 
                 TasksType taskType = TasksType.INSTALL_FILE;
                 int taskId = -1;
@@ -465,7 +465,7 @@ namespace AppInstallation
                 // in which case the row shows a start icon and waits.
                 if (isNetwork)
                 {
-                    taskId = mTransferManager.AddTask(t1, false);
+                    taskId = mTransferManager.AddTask(transferTask, false);
                     LogEx.TRACE(LOG_MODULE, "mInstallManager.AddTask****** taskID: " + taskId.ToString());
 
                     lock (mInstallIDMapDownloadID)
@@ -507,7 +507,7 @@ namespace AppInstallation
                 {
                     // A local install auto-starts only if asked. Otherwise it waits for the user,
                     // and the row shows a start icon.
-                    taskId = mTransferManager.AddTask(t1, isAutoInstall);
+                    taskId = mTransferManager.AddTask(transferTask, isAutoInstall);
                     pauseString = isAutoInstall ? Properties.Resources.Task_Paused : Properties.Resources.Task_Paused;
                     waitString = isAutoInstall ? Properties.Resources.Task_Queuing : Properties.Resources.Task_Wait_Device;
                     taskType = TasksType.INSTALL_FILE;
