@@ -577,9 +577,9 @@ namespace BrService
                     }
                 }
             }
-            catch (System.Exception exception2)
+            catch (System.Exception exception)
             {
-                LogEx.TRACE("[" + base.GetType().Name + "]", "OnBackup failed: " + exception2.Message);
+                LogEx.TRACE("[" + base.GetType().Name + "]", "OnBackup failed: " + exception.Message);
             }
         }
 

@@ -584,16 +584,16 @@ namespace MusicImport
 
                 // The first update shows the download as complete (100). The second resets the
                 // percent to -1 while the task waits for transfer.
-                ImportProgress progress2 = new ImportProgress();
-                progress2.message = DALMEVIA.PCSuit.Properties.Resources.Task_Waiting;
-                progress2.percent = 100;
-                progress2.speed = -1;
-                ShowInternetTaskProgress(taskid, progress2);
+                ImportProgress progress = new ImportProgress();
+                progress.message = DALMEVIA.PCSuit.Properties.Resources.Task_Waiting;
+                progress.percent = 100;
+                progress.speed = -1;
+                ShowInternetTaskProgress(taskid, progress);
 
-                progress2.message = DALMEVIA.PCSuit.Properties.Resources.Task_Waiting;
-                progress2.percent = -1;
-                progress2.speed = -1;
-                ShowInternetTaskProgress(taskid, progress2);
+                progress.message = DALMEVIA.PCSuit.Properties.Resources.Task_Waiting;
+                progress.percent = -1;
+                progress.speed = -1;
+                ShowInternetTaskProgress(taskid, progress);
 
                 lock (mImporttasklist)
                 {
