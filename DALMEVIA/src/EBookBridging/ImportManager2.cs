@@ -577,7 +577,7 @@ namespace EBookBridging
         private void TransferFile(EBookImportTask task)
         {
             FileInfo info = new FileInfo(task.LocalFilePath);
-            FileTransfer.FileTransferTask t = new FileTransfer.FileTransferTask(
+            FileTransfer.FileTransferTask transferTask = new FileTransfer.FileTransferTask(
                 new FileTransferModels.FileTransferTask()
                 {
                     fileName = info.Name,
@@ -587,9 +587,9 @@ namespace EBookBridging
                     transMode = FileTransferModels.FileTransferTask.Mode.SendtoSDCard,
                     transType = FileTransferModels.FileTransferTask.Type.EBook
                 });
-            t.TaskFinishedEvent += new EventHandler<TaskEventArgs>(this.OnTransferStateChanged);
-            t.TaskErrorEvent += new EventHandler<TaskEventArgs>(this.OnTransferError);
-            t.TransferProgress += new EventHandler<TaskEventArgs>(this.OnTransferProgrssChanged);
+            transferTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(this.OnTransferStateChanged);
+            transferTask.TaskErrorEvent += new EventHandler<TaskEventArgs>(this.OnTransferError);
+            transferTask.TransferProgress += new EventHandler<TaskEventArgs>(this.OnTransferProgrssChanged);
 
             // With no device or no SD card, the transfer is still registered but not started
             // (AddTask with false). The task is marked TRANSFER_ERROR so that ResumeTask's
@@ -597,7 +597,7 @@ namespace EBookBridging
             if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.NO_SD
                 || CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.NO_DEVICE)
             {
-                task.TransferTaskID = this.mTransferManager.AddTask(t, false);
+                task.TransferTaskID = this.mTransferManager.AddTask(transferTask, false);
                 ViewFactory.TasksView.UpdateTAsksView(new TasksData()
                 {
                     type = TaskTypeID.TasksType.EBOOK_SELECTIVE,
@@ -624,7 +624,7 @@ namespace EBookBridging
             }
             else if (CacheMultiDeviceStatus.GetInstance().GetConnectedStatus() == DALMEVIA.PCSuit.Network.ConnectionService.DeviceConnectionStatus.WAITTING_INITDISK)
             {
-                task.TransferTaskID = this.mTransferManager.AddTask(t, false);
+                task.TransferTaskID = this.mTransferManager.AddTask(transferTask, false);
                 ViewFactory.TasksView.UpdateTAsksView(new TasksData()
                 {
                     type = TaskTypeID.TasksType.EBOOK_SELECTIVE,
@@ -653,7 +653,7 @@ namespace EBookBridging
             {
                 // Only here, with the device and card ready, is the transfer queued to start at
                 // once.
-                task.TransferTaskID = this.mTransferManager.AddTask(t,true);
+                task.TransferTaskID = this.mTransferManager.AddTask(transferTask,true);
             }
 
             // -1 means the transfer manager rejected the task. Only accepted ids are mapped, so
