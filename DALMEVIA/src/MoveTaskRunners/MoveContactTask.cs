@@ -17,9 +17,9 @@ namespace MoveTaskRunners
         private MoveTaskModels.MoveTaskItem mTaskItem;
         private AllContactInsertUpdateAdapter mInsertUpdateAdapter;
 
-        public MoveContactTask(MoveTaskModels.MoveTaskItem d)
+        public MoveContactTask(MoveTaskModels.MoveTaskItem taskItem)
         {
-            this.mTaskItem = d;
+            this.mTaskItem = taskItem;
             this.mInsertUpdateAdapter = AllContactInsertUpdateAdapter.GetInstance();
         }
 
@@ -100,7 +100,7 @@ namespace MoveTaskRunners
             }
         }
 
-        public void OnMoveFinished(string d, List<Contact> movedContact)
+        public void OnMoveFinished(string errorMessage, List<Contact> movedContact)
         {
         }
     }

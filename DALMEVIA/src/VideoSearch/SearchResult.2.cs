@@ -11,9 +11,9 @@ namespace VideoSearch
         public string id;
         public List<SearchMatch> titleMatchs;
 
-        public SearchResult(string d, List<SearchMatch> titleMatchs)
+        public SearchResult(string resultId, List<SearchMatch> titleMatchs)
         {
-            this.id = d;
+            this.id = resultId;
             this.titleMatchs = titleMatchs;
         }
     }

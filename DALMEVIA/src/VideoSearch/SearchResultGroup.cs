@@ -10,9 +10,9 @@ namespace VideoSearch
         public string keyword;
         public List<VideoSearch.SearchResult> items;
 
-        public SearchResultGroup(string d, List<VideoSearch.SearchResult> items)
+        public SearchResultGroup(string searchKeyword, List<VideoSearch.SearchResult> items)
         {
-            this.keyword = d;
+            this.keyword = searchKeyword;
             this.items = items;
         }
     }
