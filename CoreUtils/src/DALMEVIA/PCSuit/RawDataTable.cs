@@ -275,8 +275,7 @@ namespace DALMEVIA.PCSuit
             {
                 return null;
             }
-           string sb= System.Text.UTF8Encoding.UTF8.GetString(buffer,0,buffer.Length);
-           return sb;
+           return System.Text.UTF8Encoding.UTF8.GetString(buffer,0,buffer.Length);
         }
 
         public byte[] GetBytes(int row, int col)
@@ -294,8 +293,7 @@ namespace DALMEVIA.PCSuit
         private static byte[] Int2Bytes(int value)
         {
             // Little-endian: 0x01020304 becomes 04 03 02 01, and -1 becomes FF FF FF FF.
-            byte[] buffer = new byte[] { (byte)(((int)0xff) & value), (byte)((((int)0xff00) & value) >> 8), (byte)((((int)0xff0000) & value) >> 16), (byte)((((long)0xff000000L) & ((long)value)) >> 24) };
-            return buffer;
+            return new byte[] { (byte)(0xff & value), (byte)((0xff00 & value) >> 8), (byte)((0xff0000 & value) >> 16), (byte)((0xff000000L & ((long)value)) >> 24) };
         }
 
         /// <summary>
@@ -304,9 +302,9 @@ namespace DALMEVIA.PCSuit
         private static int Bytes2Int(byte[] bytes)
         {
             // Inverse of Int2Bytes. Bytes 04 03 02 01 give 0x01020304, and FF FF FF FF gives -1.
-            int addr = bytes[0] & ((int)0xff);
-            addr |= ((int)(bytes[1] << 8)) & ((int)0xff00);
-            addr |= ((int)(bytes[2] << 16)) & ((int)0xff0000);
+            int addr = bytes[0] & 0xff;
+            addr |= (bytes[1] << 8) & 0xff00;
+            addr |= (bytes[2] << 16) & 0xff0000;
             addr |= (int)((long)(bytes[3] << 24) & 0xff000000L);
             return addr;
         }
