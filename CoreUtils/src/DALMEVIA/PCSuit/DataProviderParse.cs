@@ -333,7 +333,7 @@ namespace DALMEVIA.PCSuit
                 mTable = new SerializeAndUnSerialize();
                 // Header arguments are message id, command code, a field the builders mostly set
                 // to 1, and the number of fields that follow; six fields are appended here.
-                mTable.AddHeader(ref qID, 2, 1, 6);
+                mTable.AddHeader(ref qID, (int)DataTableHeaderType.Type.Query, 1, 6);
                 mTable.AddString(uri);
                 mTable.AddBinary(InitSubTable(projection));
                 mTable.AddString(selection);
@@ -360,7 +360,7 @@ namespace DALMEVIA.PCSuit
                 mTable = new SerializeAndUnSerialize();
                 // Paged query: the same six fields plus start index and length, written as decimal
                 // strings, eight in all.
-                mTable.AddHeader(ref qID, 9, 1, 8);
+                mTable.AddHeader(ref qID, (int)DataTableHeaderType.Type.QueryPartData, 1, 8);
                 mTable.AddString(uri);
                 mTable.AddBinary(InitSubTable(projection));
                 mTable.AddString(selection);
@@ -396,7 +396,7 @@ namespace DALMEVIA.PCSuit
                     messageID = -1;
                     return null;
                 }
-                mTable.AddHeader(ref messageID, 5, 1, 5);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Update, 1, 5);
                 mTable.AddString(uri);
                 mTable.AddBinary(InitSubTable(keysValue));
                 mTable.AddString(where);
@@ -422,7 +422,7 @@ namespace DALMEVIA.PCSuit
             try
             {
                 mTable = new SerializeAndUnSerialize();
-                mTable.AddHeader(ref messageID, 3, 1, 3);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Delete, 1, 3);
                 mTable.AddString(uri);
                 mTable.AddString(where);
                 mTable.AddBinary(InitSubTable(selectionArgs));
@@ -507,7 +507,7 @@ namespace DALMEVIA.PCSuit
                     return null;
                 }
 
-                mTable.AddHeader(ref messageID, 4, 1, 3);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Insert, 1, 3);
                 mTable.AddString(uri);
                 // Keys and values go out as one paired sub-table; a key/value length mismatch
                 // makes it null.
@@ -537,7 +537,7 @@ namespace DALMEVIA.PCSuit
                     return null;
                 }
 
-                mTable.AddHeader(ref messageID, 4, 1, 3);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Insert, 1, 3);
                 mTable.AddString(uri);
                 mTable.AddBinary(InitSubTable(dt));
                 mTable.AddBinary(InitSubTable(dataTypes));
@@ -578,7 +578,7 @@ namespace DALMEVIA.PCSuit
                     return null;
                 }
 
-                mTable.AddHeader(ref messageID, 5, 1, 5);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Update, 1, 5);
                 mTable.AddString(uri);
                 mTable.AddBinary(InitSubTable(keys, values));
                 mTable.AddString(where);
@@ -605,7 +605,7 @@ namespace DALMEVIA.PCSuit
             {
                 mTable = new SerializeAndUnSerialize();
 
-                mTable.AddHeader(ref messageID, 0, 1, 1);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.SystemNotification, 1, 1);
                 mTable.AddString("system connection");
                 return mTable.GetBytes();
             }
@@ -629,7 +629,7 @@ namespace DALMEVIA.PCSuit
                 mTable = new SerializeAndUnSerialize();
 
                 // Commands with no payload declare zero fields.
-                mTable.AddHeader(ref messageID, 10000, 0, 0);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.SystemInfo, 0, 0);
 
                 return mTable.GetBytes();
             }
@@ -649,7 +649,7 @@ namespace DALMEVIA.PCSuit
             {
                 mTable = new SerializeAndUnSerialize();
 
-                mTable.AddHeader(ref messageID, 100000, 0, 0);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.ServicesStop, 0, 0);
 
                 return mTable.GetBytes();
             }
@@ -670,7 +670,7 @@ namespace DALMEVIA.PCSuit
             try
             {
                 mTable = new SerializeAndUnSerialize();
-                mTable.AddHeader(ref messageID, 801, 1, 1);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.ApkInstall, 1, 1);
                 mTable.AddString(path);
                 return mTable.GetBytes();
             }
@@ -690,7 +690,7 @@ namespace DALMEVIA.PCSuit
             try
             {
                 mTable = new SerializeAndUnSerialize();
-                mTable.AddHeader(ref messageID, 802, 1, 1);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.ApkUnInstall, 1, 1);
                 mTable.AddString(packageName);
                 return mTable.GetBytes();
             }
@@ -712,7 +712,7 @@ namespace DALMEVIA.PCSuit
             try
             {
                 mTable = new SerializeAndUnSerialize();
-                mTable.AddHeader(ref messageID, 400, 1, 1);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.MediaScan, 1, 1);
                 mTable.AddString(filePath);
                 return mTable.GetBytes();
             }
@@ -735,7 +735,7 @@ namespace DALMEVIA.PCSuit
             try
             {
                 mTable = new SerializeAndUnSerialize();
-                mTable.AddHeader(ref messageID, 602, 1, 1);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.ImageSetWallpaper, 1, 1);
                 mTable.AddString(path);
                 return mTable.GetBytes();
             }
@@ -762,7 +762,7 @@ namespace DALMEVIA.PCSuit
                 int count = ids.Length;
                 // One field per id; a null ids array throws here and surfaces wrapped as a general
                 // exception.
-                mTable.AddHeader(ref messageID, 401, 1, count);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.VideoThumbnail, 1, count);
 
                 foreach (string id in ids)
                 {
@@ -792,7 +792,7 @@ namespace DALMEVIA.PCSuit
                 int count = ids.Length;
                 // Here the count goes in the third header slot and the field count is 2, unlike
                 // the other list builders.
-                mTable.AddHeader(ref messageID, 601, count, 2);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.ImageThumbnail, count, 2);
 
                 // Stops at the shorter array, so extra ids or paths are dropped although the
                 // header still counts all ids.
@@ -826,7 +826,7 @@ namespace DALMEVIA.PCSuit
                     messageID = -1;
                     return null;
                 }
-                mTable.AddHeader(ref messageID, 10, 1, 3);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.SMSSend, 1, 3);
                 mTable.AddString(address);
                 mTable.AddString(body);
                 // Date is sent as milliseconds from the reference time returned by TypeConvert,
@@ -856,7 +856,7 @@ namespace DALMEVIA.PCSuit
                     messageID = -1;
                     return null;
                 }
-                mTable.AddHeader(ref messageID, 12, 1, 4);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.SMSReSend, 1, 4);
                 mTable.AddString(id);
                 mTable.AddString(address);
                 mTable.AddString(body);
@@ -883,7 +883,7 @@ namespace DALMEVIA.PCSuit
             try
             {
                 mTable = new SerializeAndUnSerialize();
-                mTable.AddHeader(ref messageID, 80, 1, 2);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.SetPhoto, 1, 2);
                 mTable.AddString(peopleId);
                 mTable.AddBinary(photo);
 
@@ -909,10 +909,10 @@ namespace DALMEVIA.PCSuit
             try
             {
                 mTable = new SerializeAndUnSerialize();
-                int param = 2;
+                int fieldCount = 2;
                 // Two fields, each a nested list of strings; a null list is added as a null
                 // binary.
-                mTable.AddHeader(ref messageID, 701, 1, param);
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.EbookQuery, 1, fieldCount);
                 mTable.AddBinary(InitSubTable(scanDirectory));
                 mTable.AddBinary(InitSubTable(extensions));
 
@@ -934,8 +934,8 @@ namespace DALMEVIA.PCSuit
             try
             {
                 mTable = new SerializeAndUnSerialize();
-                int param = 2;
-                mTable.AddHeader(ref messageID, 702, 1, param);
+                int fieldCount = 2;
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.EbookEdit, 1, fieldCount);
                 mTable.AddString(sourPath);
                 mTable.AddString(newPath);
 
@@ -957,8 +957,8 @@ namespace DALMEVIA.PCSuit
             try
             {
                 mTable = new SerializeAndUnSerialize();
-                int param = 0;
-                mTable.AddHeader(ref messageID, 901, 0, param);
+                int fieldCount = 0;
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.FEStart, 0, fieldCount);
 
                 return mTable.GetBytes();
             }
@@ -978,8 +978,8 @@ namespace DALMEVIA.PCSuit
             try
             {
                 mTable = new SerializeAndUnSerialize();
-                int param = 0;
-                mTable.AddHeader(ref messageID, 902, 0, param);
+                int fieldCount = 0;
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.FEStop, 0, fieldCount);
 
                 return mTable.GetBytes();
             }
@@ -1001,8 +1001,8 @@ namespace DALMEVIA.PCSuit
                 mTable = new SerializeAndUnSerialize();
                 // One string field per path; the header count must match the number of strings
                 // appended.
-                int param = sourPath.Length;
-                mTable.AddHeader(ref messageID, 703, 1, param);
+                int fieldCount = sourPath.Length;
+                mTable.AddHeader(ref messageID, (int)DataTableHeaderType.Type.EbookDelete, 1, fieldCount);
 
                 foreach (string path in sourPath)
                 {
