@@ -28,14 +28,14 @@ namespace CoreUtils.Common
                 return null;
             }
             DataTableMarshal dmr = new DataTableMarshal();
-            int rc = dt.Rows.Count;
-            int cc = dt.Columns.Count;
+            int rowCount = dt.Rows.Count;
+            int columnCount = dt.Columns.Count;
             // The header carries the message id, type 1, and the row and column counts; ByteToData
             // reads these four fields back in the same order.
-            dmr.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Data, rc, cc);
-            for (int i = 0; i < rc; i++)
+            dmr.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Data, rowCount, columnCount);
+            for (int i = 0; i < rowCount; i++)
             {
-                for (int j = 0; j < cc; j++)
+                for (int j = 0; j < columnCount; j++)
                 {
                     // Every cell must hold a byte[] or DBNull; values are written row by row,
                     // column by column, and ByteToData reads them back in the same order.
@@ -57,43 +57,43 @@ namespace CoreUtils.Common
                 return false;
             }
             dms.SetBytes(data);
-            int rCount, cCount;
-            dms.ParseHeader(out messageID, out type, out rCount, out cCount);
+            int rowCount, columnCount;
+            dms.ParseHeader(out messageID, out type, out rowCount, out columnCount);
             dt = new DataTable();
             // Every column is typed byte[], whatever the sender's column types were.
-            for (int i = 0; i < cCount; i++)
+            for (int i = 0; i < columnCount; i++)
             {
                 DataColumn dc = dt.Columns.Add();
                 dc.DataType = ByteArrayDataType;
             }
-            for (int i = 0; i < rCount; i++)
+            for (int i = 0; i < rowCount; i++)
             {
                 DataRow dr = dt.NewRow();
                 // The row is added before its cells are filled, so dt.Rows[i] refers to it.
                 dt.Rows.Add(dr);
-                for (int j = 0; j < cCount; j++)
+                for (int j = 0; j < columnCount; j++)
                 {
                     dt.Rows[i][j] = dms.ParseBinary();
                 }
             }
             return true;
         }
-        public static string BinaryObjectToString(object obj)
+        public static string BinaryObjectToString(object cell)
         {
             // Cells read back by ByteToData hold DBNull where they were null, and
             // DBNull.ToString() is empty, so such cells come back as null. Any other non-empty
             // object that is not a byte[] throws on the cast.
-            if (obj.ToString() != "")
+            if (cell.ToString() != "")
             {
-                return Encoding.UTF8.GetString((byte[])obj);
+                return Encoding.UTF8.GetString((byte[])cell);
             }
             return null;
         }
-        public static byte[] BinaryObjectToBytes(object obj)
+        public static byte[] BinaryObjectToBytes(object cell)
         {
-            if (obj.ToString() != "")
+            if (cell.ToString() != "")
             {
-                return (byte[])obj;
+                return (byte[])cell;
             }
             return null;
         }
@@ -247,8 +247,8 @@ namespace CoreUtils.Common
             {
                 if (fileName != null)
                 {
-                    char[] invalidStr = Path.GetInvalidFileNameChars();
-                    foreach (char c in invalidStr)
+                    char[] invalidChars = Path.GetInvalidFileNameChars();
+                    foreach (char c in invalidChars)
                     {
                         // A null name is left null. Trim runs after the removal, so spaces exposed
                         // by removing characters are trimmed too.
@@ -265,8 +265,8 @@ namespace CoreUtils.Common
         {
             try
             {
-                string domain = "http://(?<domain>[^/]*)";
-                Regex regex = new Regex(domain, RegexOptions.IgnoreCase);
+                string pattern = "http://(?<domain>[^/]*)";
+                Regex regex = new Regex(pattern, RegexOptions.IgnoreCase);
                 Match match = regex.Match(url);
                 return match.Groups["domain"].Value;
             }
@@ -278,13 +278,13 @@ namespace CoreUtils.Common
         public static string GetAutoReNameSameFile(string path)
         {
             string newPath = path;
-            string fullPath;
+            string dirPath;
             if (File.Exists(path))
             {
-                fullPath = Path.GetDirectoryName(path);
-                if (Directory.Exists(fullPath))
+                dirPath = Path.GetDirectoryName(path);
+                if (Directory.Exists(dirPath))
                 {
-                    string[] filePaths = Directory.GetFiles(fullPath);
+                    string[] filePaths = Directory.GetFiles(dirPath);
                     List<string> fileNames = new List<string>();
                     fileNames.AddRange(filePaths);
                     int count = 0;
@@ -295,12 +295,12 @@ namespace CoreUtils.Common
                     newPath = fileName;
                     // Filenames are compared as full paths, exact and case-sensitive. Example: for
                     // "a.txt" the candidates are "a(0).txt", then "a(1).txt", and so on.
-                    while ((fileNames.Contains(Path.Combine(fullPath, newPath + ext))))
+                    while ((fileNames.Contains(Path.Combine(dirPath, newPath + ext))))
                     {
                         newPath = fileName + "(" + count + ")";
                         count++;
                     }
-                    newPath = Path.Combine(fullPath, newPath + ext);
+                    newPath = Path.Combine(dirPath, newPath + ext);
                 }
 
             }

@@ -31,7 +31,7 @@ namespace DALMEVIA.PCSuit
             int columnCount = dt.Columns.Count;
             // The header always carries type 1 and is written before any cell, so a reader can
             // size the table from it before parsing cells.
-            saus.AddHeader(ref messageID, 1, rowCount, columnCount);
+            saus.AddHeader(ref messageID, (int)DataTableHeaderType.Type.Data, rowCount, columnCount);
             for (int row = 0; row < rowCount; row++)
             {
                 for (int column = 0; column < columnCount; column++)
@@ -57,10 +57,10 @@ namespace DALMEVIA.PCSuit
                 return false;
             }
             saus.SetBytes(data);
-            int rowRount, columnCount;
+            int rowCount, columnCount;
             // The header fixes how many cells follow; each cell is then read with one ParseBinary
             // call in row-major order.
-            saus.ParseHeader(out messageID, out type, out rowRount, out columnCount);
+            saus.ParseHeader(out messageID, out type, out rowCount, out columnCount);
             dt = new DataTable();
             for (int i = 0; i < columnCount; i++)
             {
@@ -70,7 +70,7 @@ namespace DALMEVIA.PCSuit
                 dc.DataType = ByteArrayDataType;
             }
 
-            for (int currentRow = 0; currentRow < rowRount; currentRow++)
+            for (int currentRow = 0; currentRow < rowCount; currentRow++)
             {
                 DataRow r = dt.NewRow();
                 // The row is added before its cells are filled, so each cell is reached through
@@ -233,9 +233,9 @@ namespace DALMEVIA.PCSuit
         {
             // Parsing this literal gives a DateTime of unspecified kind, and AddMilliseconds keeps
             // that kind.
-            DateTime old = DateTime.Parse("1970-1-1 00:00:00");
+            DateTime epoch = DateTime.Parse("1970-1-1 00:00:00");
             // "1000" gives 1970-01-01 00:00:01; text that is not a number makes long.Parse throw.
-            return old.AddMilliseconds(long.Parse(ms));
+            return epoch.AddMilliseconds(long.Parse(ms));
         }
 
         /// <summary>
@@ -244,10 +244,10 @@ namespace DALMEVIA.PCSuit
         /// <returns></returns>
         public static DateTime GetStandardLocalTime()
         {
-            DateTime old = DateTime.Parse("1970-1-1 00:00:00");
+            DateTime epoch = DateTime.Parse("1970-1-1 00:00:00");
             // The result is the epoch moved by the current local UTC offset, so UTC+8 gives
             // 1970-01-01 08:00:00.
-            return old.AddMilliseconds(TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).TotalMilliseconds);
+            return epoch.AddMilliseconds(TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).TotalMilliseconds);
         }
 
         /// <summary>
