@@ -880,8 +880,8 @@ namespace CoreUtils.DeviceMgr.Utility
                         // call fail, and that interface is skipped.
                         if (Win32Api.SetupDiGetDeviceInterfaceDetail(deviceInfoSet, ref deviceInterfaceData, ref deviceDetailData, requiredSize, out size, ref devInfoData)) //static device path
                         {
-                            string temp = deviceDetailData.DevicePath;
-                            string tempadbPath = DeviceHelper.GetADBDevicePath(temp);
+                            string interfacePath = deviceDetailData.DevicePath;
+                            string tempadbPath = DeviceHelper.GetADBDevicePath(interfacePath);
                             // Interface paths use '#' where instance ids use '\'. Converting them
                             // lets these results be compared with ids from GetChildren. If the
                             // path does not match ADB_DEVICE_PATTERN, this throws and the whole
@@ -944,9 +944,9 @@ namespace CoreUtils.DeviceMgr.Utility
                         // The first call only measures the converted length. The second fills a
                         // buffer of exactly that size.
                         int iSize = Win32Api.WideCharToMultiByte(Win32Api.CP_ACP, 0, usbDeviceByteBuf.ToString(), usbDeviceByteBuf.Length, null, 0, IntPtr.Zero, out isDefault);
-                        byte[] temp = new byte[iSize];
-                        Win32Api.WideCharToMultiByte(Win32Api.CP_ACP, 0, usbDeviceByteBuf.ToString(), usbDeviceByteBuf.Length, temp, iSize, IntPtr.Zero, out isDefault);
-                        deviceName = Encoding.ASCII.GetString(temp);
+                        byte[] ansiBytes = new byte[iSize];
+                        Win32Api.WideCharToMultiByte(Win32Api.CP_ACP, 0, usbDeviceByteBuf.ToString(), usbDeviceByteBuf.Length, ansiBytes, iSize, IntPtr.Zero, out isDefault);
+                        deviceName = Encoding.ASCII.GetString(ansiBytes);
                     }
                     else
                     {
@@ -1002,8 +1002,8 @@ namespace CoreUtils.DeviceMgr.Utility
                         uint requiredSize = 1024; //0x400
                         if (Win32Api.SetupDiGetDeviceInterfaceDetail(deviceInfoSet, ref deviceInterfaceData, ref deviceDetailData, requiredSize, out size, ref devInfoData)) //static device path
                         {
-                            string temp = deviceDetailData.DevicePath;
-                            string tempadbPath = DeviceHelper.GetADBDevicePath(temp);
+                            string interfacePath = deviceDetailData.DevicePath;
+                            string tempadbPath = DeviceHelper.GetADBDevicePath(interfacePath);
                             tempadbPath = tempadbPath.Replace('#', '\\');
 
                             bool bExist = false;
@@ -1022,7 +1022,7 @@ namespace CoreUtils.DeviceMgr.Utility
                             {
                                 // The full interface path is opened here, not the converted id,
                                 // because CreateFile needs the symbolic link.
-                                deviceName = GetUSBDeviceName(temp);
+                                deviceName = GetUSBDeviceName(interfacePath);
                             }
                         }
                     }
@@ -1080,8 +1080,8 @@ namespace CoreUtils.DeviceMgr.Utility
                         uint requiredSize = 1024; //0x400
                         if (Win32Api.SetupDiGetDeviceInterfaceDetail(deviceInfoSet, ref deviceInterfaceData, ref deviceDetailData, requiredSize, out size, ref devInfoData)) //static device path
                         {
-                            string temp = deviceDetailData.DevicePath;
-                            string tempadbPath = DeviceHelper.GetADBDevicePath(temp);
+                            string interfacePath = deviceDetailData.DevicePath;
+                            string tempadbPath = DeviceHelper.GetADBDevicePath(interfacePath);
                             tempadbPath = tempadbPath.Replace('#', '\\');
                             adbList.Add(tempadbPath.ToUpper());
                         }
@@ -1157,8 +1157,8 @@ namespace CoreUtils.DeviceMgr.Utility
                         uint requiredSize = 1024; //0x400
                         if (Win32Api.SetupDiGetDeviceInterfaceDetail(deviceInfoSet, ref deviceInterfaceData, ref deviceDetailData, requiredSize, out size, ref devInfoData)) //static device path
                         {
-                            string temp = deviceDetailData.DevicePath;
-                            int tempDeviceNumber = DeviceHelper.GetDeviceNumberByDiskSymbol(temp);
+                            string interfacePath = deviceDetailData.DevicePath;
+                            int tempDeviceNumber = DeviceHelper.GetDeviceNumberByDiskSymbol(interfacePath);
                             // A match means this interface sits on the same storage device as the
                             // drive letter. If both sides failed, -1 equals -1, so the first
                             // interface that fails to open also counts as a match.
@@ -1167,7 +1167,7 @@ namespace CoreUtils.DeviceMgr.Utility
                                 // This keeps the "usbstor#...#..." part that comes before the
                                 // "#{guid}" suffix. Once '#' is turned into '\', it reads as a
                                 // USBSTOR instance id, for example USBSTOR\DISK&VEN_X&PROD_Y\123.
-                                string usbPath = DeviceHelper.GetUDISKDevicePath(temp);
+                                string usbPath = DeviceHelper.GetUDISKDevicePath(interfacePath);
                                 // When the path does not match UDISK_PATTERN, usbPath is null and
                                 // Replace throws. The catch block then returns a null device.
                                 usbPath = usbPath.Replace('#', '\\').ToUpper();
