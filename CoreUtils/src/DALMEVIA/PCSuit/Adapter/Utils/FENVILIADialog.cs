@@ -345,10 +345,10 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
                     // A GUID-based name keeps the probe from clashing with an existing file.
                     // Path.Combine gets a single already-joined string here, so it adds nothing.
                     string file = Path.Combine(path + @"\" + Config.GetGUIDValue() + ".tmp");
-                    FileStream StreamSample = File.Open(file, FileMode.Create);
+                    FileStream probeStream = File.Open(file, FileMode.Create);
                     // The stream must be closed before File.Delete, or the delete fails because
                     // the file is still open.
-                    StreamSample.Close();
+                    probeStream.Close();
                     File.Delete(file);
                 }
                 else
