@@ -339,8 +339,8 @@ namespace DALMEVIA.PCSuit.Network.ADB
             Match m = r.Match(listing);
             if (m.Success)
             {
-                long l = Convert.ToInt64(m.Groups[1].Value);
-                if (len == l)
+                long remoteLength = Convert.ToInt64(m.Groups[1].Value);
+                if (len == remoteLength)
                     return APK_STATE.LATEST;
             }
             return APK_STATE.NOT_LATEST;
@@ -405,7 +405,7 @@ namespace DALMEVIA.PCSuit.Network.ADB
                     cmd += " -s";
 
                 cmd += " \"" + pkg + "\"";
-                long l = 0;
+                long fileLength = 0;
                 //计算安装文件的大小
 
                 if (!File.Exists(pkg))
@@ -416,7 +416,7 @@ namespace DALMEVIA.PCSuit.Network.ADB
                 try
                 {
                     FileInfo info = new FileInfo(pkg);
-                    l = info.Length;
+                    fileLength = info.Length;
                 }
                 catch (Exception excp)
                 {
@@ -429,7 +429,7 @@ namespace DALMEVIA.PCSuit.Network.ADB
 
                 // Sizes are in decimal megabytes with integer division, so 9,999,999 bytes counts
                 // as 9.
-                int filesize = (int)(l / 1000000);//MB
+                int filesize = (int)(fileLength / 1000000);//MB
 
                 // Ten seconds per megabyte with a floor of 45 s. For example, 3 MB gives 30, which
                 // is raised to 45 s; 20 MB gives 200 s; 120 MB gives 1200 s.
@@ -481,15 +481,15 @@ namespace DALMEVIA.PCSuit.Network.ADB
 
             cmd += " \"" + pkg + "\"";
 
-            InstallArgs a = new InstallArgs();
-            a.cmd = cmd;
-            a.usingDevice = true;
+            InstallArgs installArgs = new InstallArgs();
+            installArgs.cmd = cmd;
+            installArgs.usingDevice = true;
 
-            long l = 0;
+            long fileLength = 0;
             try
             {
                 FileInfo info = new FileInfo(pkg);
-                l = info.Length;
+                fileLength = info.Length;
             }
             catch (Exception excp)
             {
@@ -501,7 +501,7 @@ namespace DALMEVIA.PCSuit.Network.ADB
             // Three fixed bands, in milliseconds. Files under 10 MB get 60000, under 50 MB get
             // 300000, and anything larger gets 600000. For example, 5 MB gives 60 s, 30 MB gives
             // 300 s and 80 MB gives 600 s.
-            int filesize = (int)(l / 1000000);//MB
+            int filesize = (int)(fileLength / 1000000);//MB
             if (filesize < 10)
                 timeout = 60000;
             else if (filesize < 50)
@@ -509,22 +509,22 @@ namespace DALMEVIA.PCSuit.Network.ADB
             else
                 timeout = 600000;
 
-            a.timeout = timeout;
+            installArgs.timeout = timeout;
             // Returns immediately. The outcome, including TIMEOUT or CANCEL, arrives only through
             // the handler.
-            ThreadPool.QueueUserWorkItem(new WaitCallback(OnInstallthread), a);
+            ThreadPool.QueueUserWorkItem(new WaitCallback(OnInstallthread), installArgs);
 
 
             return true;
         }
 
-        private void OnInstallthread(object cs)
+        private void OnInstallthread(object state)
         {
 
-            InstallArgs a = (InstallArgs)cs;
-            AdbExecuteResult r = ExecuteRtResult(a.cmd, a.usingDevice, a.timeout);
+            InstallArgs installArgs = (InstallArgs)state;
+            AdbExecuteResult result = ExecuteRtResult(installArgs.cmd, installArgs.usingDevice, installArgs.timeout);
 
-            OnInstallStateUpdate(r);
+            OnInstallStateUpdate(result);
         }
 
 
@@ -1335,10 +1335,10 @@ namespace DALMEVIA.PCSuit.Network.ADB
 
             string result = AdbService.Instance.Execute("devices", false);
 
-            string[] temParse = split(result);
+            string[] lines = split(result);
             // The first line of "adb devices" is a header, so at least two lines are needed for
             // any device to be present. Parsing below starts at index 1.
-            if (temParse == null || temParse.Length < 2)
+            if (lines == null || lines.Length < 2)
             {
                 LogEx.TRACE("[ADB]", "no handset or emulator available");
                 return ADB_STATUS.NO_DEVICES;
@@ -1349,20 +1349,20 @@ namespace DALMEVIA.PCSuit.Network.ADB
             // the matched suffix removed.
             Regex rOnline = new Regex(@"\t*device[\r]?$");
             Regex rOffline = new Regex(@"\toffline[\r]?$");
-            for (int i = 1; i < temParse.Length; i++)
+            for (int i = 1; i < lines.Length; i++)
             {
                 ConnectionService.DeviceInfo temp = new ConnectionService.DeviceInfo();
 
                 //在线设备
-                if (rOnline.IsMatch(temParse[i]))
+                if (rOnline.IsMatch(lines[i]))
                 {
-                    string name = rOnline.Replace(temParse[i], "");
+                    string name = rOnline.Replace(lines[i], "");
                     temp.Name = name;
                     temp.State = ConnectionService.DeviceInfo.STATE.ONLINE;
                 }
-                else if (rOffline.IsMatch(temParse[i]))
+                else if (rOffline.IsMatch(lines[i]))
                 {
-                    string name = rOffline.Replace(temParse[i], "");
+                    string name = rOffline.Replace(lines[i], "");
                     temp.Name = name;
                     temp.State = ConnectionService.DeviceInfo.STATE.OFFLINE;
                 }
