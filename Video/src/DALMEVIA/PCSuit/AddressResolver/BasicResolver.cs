@@ -236,7 +236,7 @@ namespace DALMEVIA.PCSuit.AddressResolver
             var url = origURL;
             var content = "";
             var state = 0;
-            var time = 0;
+            var lastCode = 0;
             string[] ret = null;
 
             ReturnParameter param;
@@ -256,9 +256,9 @@ namespace DALMEVIA.PCSuit.AddressResolver
                     return null;
                 }
 
-                // Time is 0 only before any command has been read, so the title comes from the
+                // lastCode is 0 only before any command has been read, so the title comes from the
                 // first page the user submitted, not from a redirect target.
-                if (time == 0)
+                if (lastCode == 0)
                     FileName = GetTitle(content);
 
                 var cloudParam = new CloudParamter {url = url, content = content, guid = _guid};
@@ -300,21 +300,21 @@ namespace DALMEVIA.PCSuit.AddressResolver
                     param = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnParameter>(cloudData.data.ToString());
                     foreach (var cmd in param.commands)
                     {
-                        // Time doubles as the last command code seen, which is why the title is
+                        // lastCode holds the last command code seen, which is why the title is
                         // taken only on the first pass.
-                        time = cmd.code;
-                        if (time == (int) Code.PARSING_SKIP_PAGES) // 4003
+                        lastCode = cmd.code;
+                        if (lastCode == (int) Code.PARSING_SKIP_PAGES) // 4003
                             ParseCommand(cmd.url);
-                        else if (time == (int) Code.FINAL_VIDEO_FILE) // 4000
+                        else if (lastCode == (int) Code.FINAL_VIDEO_FILE) // 4000
                         {
-                            state = time;
+                            state = lastCode;
                             ret = cmd.url;
                         }
-                        else if (time == (int) Code.PARSING_REDIRECT_PAGES) // 4001
+                        else if (lastCode == (int) Code.PARSING_REDIRECT_PAGES) // 4001
                             url = cmd.url[0];
-                        else if (time == (int) Code.FINAL_PLAY_PAGE) // 4002
+                        else if (lastCode == (int) Code.FINAL_PLAY_PAGE) // 4002
                         {
-                            state = time;
+                            state = lastCode;
                             var list = new List<string>();
                             // With an empty url array, ret is an empty array rather than null, and
                             // the loop still ends.
