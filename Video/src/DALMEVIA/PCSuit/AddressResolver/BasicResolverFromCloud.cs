@@ -151,21 +151,21 @@ namespace DALMEVIA.PCSuit.AddressResolver
         /// <param name="cmd">指令参数</param>
         private void FinalUrlCommandProcess(Command cmd)
         {
-            var t = cmd.title;
+            var title = cmd.title;
             // A part title is matched against an existing video. If no video has the base title,
             // the parts are dropped silently.
-            if (t != null && t.IndexOf(seperateCode) != -1)
+            if (title != null && title.IndexOf(seperateCode) != -1)
             {
                 foreach (var v in _videoList)
                 {
-                    var baseTitle = t.Substring(0, t.IndexOf(seperateCode));
+                    var baseTitle = title.Substring(0, title.IndexOf(seperateCode));
                     // A listed video with a null title, for example one added by a play page with
                     // no urls, never matches.
                     if (baseTitle.Equals(v.title))
                     {
-                        foreach (var c in cmd.url)
+                        foreach (var partUrl in cmd.url)
                         {
-                            v.videoParts.Add(c);
+                            v.videoParts.Add(partUrl);
                         }
                         break;
                     }
@@ -174,9 +174,9 @@ namespace DALMEVIA.PCSuit.AddressResolver
             else
             {
                 var v = new video();
-                foreach (var c in cmd.url)
+                foreach (var partUrl in cmd.url)
                 {
-                    v.videoParts.Add(c);
+                    v.videoParts.Add(partUrl);
                     // With an empty url array the title stays unset, and no video is added below.
                     v.title = cmd.title;
                 }
@@ -350,13 +350,13 @@ namespace DALMEVIA.PCSuit.AddressResolver
                         continue;
                     }
 
-                    ReturnParameter _cloudReturn;
+                    ReturnParameter cloudReturn;
 
                     try
                     {
-                        _cloudReturn = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnParameter>(cloudData.data.ToString());
+                        cloudReturn = Newtonsoft.Json.JsonConvert.DeserializeObject<ReturnParameter>(cloudData.data.ToString());
 
-                        foreach (var nextCmd in _cloudReturn.commands)
+                        foreach (var nextCmd in cloudReturn.commands)
                         {
                             if (cmd.title != null)
                             {
@@ -372,9 +372,9 @@ namespace DALMEVIA.PCSuit.AddressResolver
 
                             DownloadLog.D(nextCmd.code.ToString());
 
-                            foreach (var s in nextCmd.url)
+                            foreach (var nextUrl in nextCmd.url)
                             {
-                                DownloadLog.D(s);
+                                DownloadLog.D(nextUrl);
                             }
                         }
                     }
