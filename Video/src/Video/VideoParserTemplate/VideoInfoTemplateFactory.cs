@@ -418,7 +418,7 @@ namespace Video.VideoParserTemplate
         {
             string fieldName;
             List<Video.VideoParserTemplate.InfoPair> infoPairs = new List<Video.VideoParserTemplate.InfoPair>();
-            StreamReader streamReader = new StreamReader(string.Concat(key, ".info"));
+            StreamReader streamReader = new StreamReader(key + ".info");
             while ((fieldName = streamReader.ReadLine()) != null)
             {
                 string[] patterns = streamReader.ReadLine().Split(new string[] { "---" }, StringSplitOptions.None);

@@ -325,9 +325,9 @@ namespace CoreUtils.Network.TCP
             thread.Start(state);
         }
 
-        private void ReceivedThreadFunc(Object obj)
+        private void ReceivedThreadFunc(Object threadState)
         {
-            var state = (ReceiveState)obj;
+            var state = (ReceiveState)threadState;
             var socket = state.TcpClient.mSocket;
             try
             {
@@ -439,7 +439,7 @@ namespace CoreUtils.Network.TCP
                     }
                     return;
                 }
-                TCPLog.d(string.Concat("dispatching ", data.Length, " bytes to the receiver.. #1  "));
+                TCPLog.d("dispatching " + data.Length + " bytes to the receiver.. #1  ");
 
                 byte[] realData = new byte[data.Length - 4];
                 System.Buffer.BlockCopy(data, 4, realData, 0, realData.Length);

@@ -430,14 +430,7 @@ namespace DALMEVIA.PCSuit.Downloading.FlvCore
             // the bytes actually consumed.
             if (this.mOffset >= received)
             {
-                DownloadLog.D(string.Concat(new object[]
-                {
-                    "mOffset: ",
-                    this.mOffset,
-                    " >= bytesReceived: ",
-                    received,
-                    "; reach the end."
-                }));
+                DownloadLog.D("mOffset: " + this.mOffset + " >= bytesReceived: " + received + "; reach the end.");
                 return false;
             }
             return true;
