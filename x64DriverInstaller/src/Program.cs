@@ -59,9 +59,9 @@ namespace x64DriverInstaller
                 // Flag passes only INSTALLFLAG_FORCE, so the INF driver is installed even when the
                 // device already has a driver that Windows ranks as equal or better. IntPtr.Zero
                 // is passed as the parent window.
-                bool bResult = UpdateDriverForPlugAndPlayDevicesA(IntPtr.Zero, sDeviceHWID, sINFPath, INSTALLFLAG_FORCE, out bRebootRequired);
+                bool installed = UpdateDriverForPlugAndPlayDevicesA(IntPtr.Zero, sDeviceHWID, sINFPath, INSTALLFLAG_FORCE, out bRebootRequired);
 
-                if(bResult)
+                if(installed)
                 {
                     System.Environment.Exit(ERROR_SUCCESS);
                 }
