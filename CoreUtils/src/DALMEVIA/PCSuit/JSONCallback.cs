@@ -3,5 +3,5 @@ namespace DALMEVIA.PCSuit
     /// <summary>
     /// Reply handler given the message id, integer command and error codes, and the reply text.
     /// </summary>
-    public delegate void JSONCallback(int msgid, int cmd, int errcode, string obj);
+    public delegate void JSONCallback(int msgid, int cmd, int errcode, string json);
 }
