@@ -298,9 +298,9 @@ namespace CoreUtils.Network.Protocols
                 {
                     sb.Append("&");
                 }
-                string str = nvc[key] ?? string.Empty;
-                str = str.Replace('?', ' ').Replace('&', ' ').Replace('"', ' ');
-                sb.Append(string.Format("{0}={1}", key, str));
+                string value = nvc[key] ?? string.Empty;
+                value = value.Replace('?', ' ').Replace('&', ' ').Replace('"', ' ');
+                sb.Append(string.Format("{0}={1}", key, value));
             }
             return sb.ToString();
         }

@@ -714,16 +714,16 @@ namespace DALMEVIA.PCSuit.Network.ADB
         /// <summary>
         /// split the return value after ls/ll/dir
         /// </summary>
-        /// <param name="str">the string returned by ls/ll/dir</param>
+        /// <param name="output">the string returned by ls/ll/dir</param>
         /// <returns>an array of line string from ls/ll/dir</returns>
-        private string[] split(string str)
+        private string[] split(string output)
         {
-            if (string.IsNullOrEmpty(str))
+            if (string.IsNullOrEmpty(output))
                 return null;
 
             // Splits only on "\r\n", which is the line ending Execute appends. Empty lines are
             // dropped, and null is returned for empty input.
-            string[] result = str.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] result = output.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 
             return result;
         }

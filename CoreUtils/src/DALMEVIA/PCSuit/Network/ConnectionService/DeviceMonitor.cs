@@ -1059,7 +1059,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
             mAndroidDevices.Clear();
             mPhones.Clear();
 
-            Dictionary<string, DeviceProperties> list = CoreUtils.DeviceMgr.Utility.DeviceHelper.GetDevicePropertiesList();
+            Dictionary<string, DeviceProperties> propertiesById = CoreUtils.DeviceMgr.Utility.DeviceHelper.GetDevicePropertiesList();
             foreach (var deviceId in listConnected)
             {
                     if (!string.IsNullOrEmpty(deviceId))
@@ -1097,12 +1097,12 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService
                                 };
                             }
                         }
-                        else if (list != null && list.ContainsKey(deviceId))
+                        else if (propertiesById != null && propertiesById.ContainsKey(deviceId))
                         {
-                            var temp = list[deviceId];
-                            if (temp != null)
+                            var properties = propertiesById[deviceId];
+                            if (properties != null)
                             {
-                                if (temp.isAdbDebugEnabled)
+                                if (properties.isAdbDebugEnabled)
                                 {
                                     info = DeviceManager.GetInstance().GenerateDevice("android-device");
                                     if (info == null)
