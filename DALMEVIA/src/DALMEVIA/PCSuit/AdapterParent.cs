@@ -64,10 +64,10 @@ namespace DALMEVIA.PCSuit
         /// Sends one frame over the pooled connection; the reply comes back through
         /// DataTransferStatusCallbak. False when no connection service exists.
         /// </summary>
-        protected virtual bool SendData(byte[] d)
+        protected virtual bool SendData(byte[] data)
         {
             IConnectionService connectionService = ConnectionMgr.GetInstance().GetConnectionService();
-            return connectionService != null && connectionService.SendData(d, this.DataTransferStatusCallbak);
+            return connectionService != null && connectionService.SendData(data, this.DataTransferStatusCallbak);
         }
 
         /// <summary>

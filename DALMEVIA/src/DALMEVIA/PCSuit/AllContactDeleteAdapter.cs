@@ -116,9 +116,9 @@ namespace DALMEVIA.PCSuit
         /// Any failure for a person-delete message goes through the same path as the last pending
         /// reply. The callback fires only when the failed id was the last one pending.
         /// </summary>
-        private void OnDataError(int d)
+        private void OnDataError(int messageId)
         {
-            this.CallBackDelegate(ref deleteMessageID, d, ResourcesContact.Contact_Delete_Contact_Failed, deleteCallback);
+            this.CallBackDelegate(ref deleteMessageID, messageId, ResourcesContact.Contact_Delete_Contact_Failed, deleteCallback);
         }
         #endregion
 

@@ -207,12 +207,12 @@ namespace DALMEVIA.PCSuit
         /// The ID is tried against both lists; it normally sits in only one of them, so at most one
         /// callback fires.
         /// </summary>
-        private void FailureOperation(int d)
+        private void FailureOperation(int messageId)
         {
-            UpdateFailedStatus(ref updateMessageID, d, Properties.ResourcesContact.Contact_Save_Failed, updateCallback);
-            UpdateFailedStatus(ref insertMessageID, d, Properties.ResourcesContact.Contact_Save_Failed, insertCallback);
+            UpdateFailedStatus(ref updateMessageID, messageId, Properties.ResourcesContact.Contact_Save_Failed, updateCallback);
+            UpdateFailedStatus(ref insertMessageID, messageId, Properties.ResourcesContact.Contact_Save_Failed, insertCallback);
         }
-        private void UpdateContactThread(Object d)
+        private void UpdateContactThread(Object state)
         {
             LogEx.TRACE("[Contact]", "Trace from Model: Invoke UpdateContactThread");
             mErrorMessage = "";
@@ -274,18 +274,18 @@ namespace DALMEVIA.PCSuit
         /// where the ID is still null, so existing IDs are never overwritten. Entries are removed
         /// from both maps afterwards, so a repeated reply changes nothing.
         /// </summary>
-        private void SetMessageID(ref Contact temp, int d,string iD,bool isInSertOperation)
+        private void SetMessageID(ref Contact temp, int messageId,string iD,bool isInSertOperation)
         {
             // The key check runs twice on messageMapAndroidMineType, so a missing index entry
             // makes Convert.ToInt32(null) return 0.
             if (temp != null && messageMapAndroidMineType != null && messageMapTableIndex != null &&
-                messageMapAndroidMineType.ContainsKey(d) && messageMapAndroidMineType.ContainsKey(d))
+                messageMapAndroidMineType.ContainsKey(messageId) && messageMapAndroidMineType.ContainsKey(messageId))
             {
                 // indexInData selects the element of list-valued fields; each list case checks the
                 // bounds, so an index past the end is ignored.
-                int indexInData = Convert.ToInt32(messageMapTableIndex[d]);
+                int indexInData = Convert.ToInt32(messageMapTableIndex[messageId]);
 
-                switch ((String)messageMapAndroidMineType[d])
+                switch ((String)messageMapAndroidMineType[messageId])
                 {
                     case "content://contacts/people":
                     case "vnd.android.cursor.item/raw_contact":
@@ -352,8 +352,8 @@ namespace DALMEVIA.PCSuit
                         throw new Exception(Properties.Resources.Error_Unknowed);
                 }
 
-                messageMapAndroidMineType.Remove(d);
-                messageMapTableIndex.Remove(d);
+                messageMapAndroidMineType.Remove(messageId);
+                messageMapTableIndex.Remove(messageId);
             }
         }
         /// <summary>
@@ -361,16 +361,16 @@ namespace DALMEVIA.PCSuit
         /// only the local parameter, not the updateCallback field, so a later path can still call
         /// the same delegate.
         /// </summary>
-        private void UpdateFailedStatus(ref List<int> operationList, int d, string message, UpdateContactCallback func)
+        private void UpdateFailedStatus(ref List<int> operationList, int messageId, string message, UpdateContactCallback func)
         {
             bool toCallback = false;
             if (operationList != null)
             {
                 lock (operationList)
                 {
-                    if (operationList.Contains(d))
+                    if (operationList.Contains(messageId))
                     {
-                        operationList.Remove(d);
+                        operationList.Remove(messageId);
                         if (operationList.Count == 0)
                         {
                             toCallback = true;
@@ -392,16 +392,16 @@ namespace DALMEVIA.PCSuit
                 }
             }
         }
-        private void UpdateFailedStatus(ref List<int> operationList, int d, string message, InsertContactCallback func)
+        private void UpdateFailedStatus(ref List<int> operationList, int messageId, string message, InsertContactCallback func)
         {
             bool toCallback = false;
             if (operationList != null)
             {
                 lock (operationList)
                 {
-                    if (operationList.Contains(d))
+                    if (operationList.Contains(messageId))
                     {
-                        operationList.Remove(d);
+                        operationList.Remove(messageId);
                         if (operationList.Count == 0)
                         {
                             toCallback = true;
@@ -428,16 +428,16 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// Same completion rule for multi-insert callbacks; it has no caller in this adapter.
         /// </summary>
-        private void UpdateFailedStatus(ref List<int> operationList, int d, string message, InsertMultiContactCallback func)
+        private void UpdateFailedStatus(ref List<int> operationList, int messageId, string message, InsertMultiContactCallback func)
         {
             bool toCallback = false;
             if (operationList != null)
             {
                 lock (operationList)
                 {
-                    if (operationList != null && operationList.Contains(d))
+                    if (operationList != null && operationList.Contains(messageId))
                     {
-                        operationList.Remove(d);
+                        operationList.Remove(messageId);
                         if (operationList.Count == 0)
                         {
                             toCallback = true;
@@ -901,7 +901,7 @@ namespace DALMEVIA.PCSuit
         /// this method again. With nothing left, or after a cancel, it reports the result and
         /// resets.
         /// </summary>
-        private void AddContactsGroupMemberThread(Object d)
+        private void AddContactsGroupMemberThread(Object state)
         {
             if (batchAddGroupMemberList != null && batchAddGroupMemberList.Count > 0
                 && !isBatchAddGroupMemberCanceled)
@@ -998,7 +998,7 @@ namespace DALMEVIA.PCSuit
                     throw new Exception(Properties.ResourcesContact.Contact_Null, null);
             }
         }
-        private void InsertContactThread(Object d)
+        private void InsertContactThread(Object state)
         {
             LogEx.TRACE("[Contact]", "Trace from Model: Invoke InsertContactThread");
             mErrorMessage = "";

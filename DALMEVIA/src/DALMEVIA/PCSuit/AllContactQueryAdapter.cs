@@ -93,9 +93,9 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// Handle the timeout event
         /// </summary>
-        /// <param name="d">Object</param>
+        /// <param name="sender">Object</param>
         /// <param name="e">Elapsed event args</param>
-        private void OnTimedEvent(object d, ElapsedEventArgs e)
+        private void OnTimedEvent(object sender, ElapsedEventArgs e)
         {
             // Once this flag is set, GetContacts and Refresh may start a new fetch even though the
             // cache status is still GOTTING.
