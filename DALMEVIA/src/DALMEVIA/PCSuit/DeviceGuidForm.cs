@@ -55,11 +55,11 @@ namespace DALMEVIA.PCSuit {
         public DeviceGuidForm() {
             InitializeComponent();
         }
-        private void AddLog(DType d) {
+        private void AddLog(DType deviceType) {
             DeviceGuidLog log = new DeviceGuidLog();
             // The logged type is the DType number, so PSP=1, MP4=2, PHONE=3, OTHER=4; renumbering
             // the enum changes what existing log entries mean.
-            log.type = (int)d;
+            log.type = (int)deviceType;
             // The GetClassName value is the log item's category and the JSON body carries only the
             // type field, e.g. {"type":3} for a phone.
             DALMEVIA.PCSuit.UserActionLog.GetInstance().AddLog(new DALMEVIA.PCSuit.UserLog.LogDataItem(log.GetClassName(),
@@ -69,8 +69,8 @@ namespace DALMEVIA.PCSuit {
         /// Logging happens before the tab switch, so every device button press records one entry,
         /// including repeated presses after going back to the first tab.
         /// </summary>
-        private void OnStep1(DType d) {
-            AddLog(d);
+        private void OnStep1(DType deviceType) {
+            AddLog(deviceType);
             tabControl1.SelectTab(1);
         }
 

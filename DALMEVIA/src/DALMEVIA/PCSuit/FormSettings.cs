@@ -93,7 +93,7 @@ namespace DALMEVIA.PCSuit
             this.tabControl.SelectedIndex = (int)setting;
         }
 
-        private void FormSettings_Load(object d, EventArgs e)
+        private void FormSettings_Load(object sender, EventArgs e)
         {
             try
             {
@@ -188,12 +188,12 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        private void SettingCancel_Click(object d, EventArgs e)
+        private void SettingCancel_Click(object sender, EventArgs e)
         {
             this.Close();
         }
 
-        private void SettingSubmit_Click(object d, EventArgs e)
+        private void SettingSubmit_Click(object sender, EventArgs e)
         {
             // The digit check runs only when a custom resolution is chosen. The other resolution
             // modes ignore the width and height boxes.
@@ -444,9 +444,9 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// 选择不使用代理
         /// </summary>
-        /// <param name="d"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void radioBtn_None_CheckedChanged(object d, EventArgs e)
+        private void radioBtn_None_CheckedChanged(object sender, EventArgs e)
         {
             // Clearing the result label and disabling the test button keeps an old result from
             // showing while the no-proxy option is selected.
@@ -487,9 +487,9 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// 选择同步目录
         /// </summary>
-        /// <param name="d"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void SetOfflinePath_Click(object d, EventArgs e)
+        private void SetOfflinePath_Click(object sender, EventArgs e)
         {
             //弹出文件夹选择对话框
             string downloadLocation = CommonUtil.GetCommonFileFolder();
@@ -541,9 +541,9 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// 设置自动更新
         /// </summary>
-        /// <param name="d"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void SetAutoUpgradeState_Click(object d, EventArgs e)
+        private void SetAutoUpgradeState_Click(object sender, EventArgs e)
         {
             try
             {
