@@ -26,7 +26,7 @@ namespace DALMEVIA.PCSuit
 
         #region device handle
 
-        private void ReconnectToDevice(object d)
+        private void ReconnectToDevice(object callbackArgs)
         {
             LogEx.TRACE("[Connection]", "ENTER: ReconnectToDevice");
             // Non-blocking entry: if another connect attempt holds the mutex for more than 1 ms,
@@ -218,7 +218,7 @@ namespace DALMEVIA.PCSuit
                                         && !ViewFactory.WelcomeView.ShowDiagnosis(
                                             DeviceDiagnosis.Problem.INSTALL_APK_FAILED))
                                     {
-                                        ReportConnectionError(d);
+                                        ReportConnectionError(callbackArgs);
                                     }
                                     else
                                     {
@@ -233,13 +233,13 @@ namespace DALMEVIA.PCSuit
                                     // report the generic error.
                                     if (mDeviceMonitor.ConnectedWifiDevice != null)
                                     {
-                                        ReportConnectionError(d);
+                                        ReportConnectionError(callbackArgs);
                                     }
                                     else if (ViewFactory.WelcomeView != null
                                         && !ViewFactory.WelcomeView.ShowDiagnosis(
                                             DeviceDiagnosis.Problem.SYSTEM_CONNECTION_FAILED))
                                     {
-                                        ReportConnectionError(d);
+                                        ReportConnectionError(callbackArgs);
                                     }
                                     else
                                     {
@@ -248,7 +248,7 @@ namespace DALMEVIA.PCSuit
                                 }
                                 else
                                 {
-                                    ReportConnectionError(d);
+                                    ReportConnectionError(callbackArgs);
                                 }
                             }
                         }
@@ -273,20 +273,20 @@ namespace DALMEVIA.PCSuit
             LogEx.TRACE("[Connection]", "LEAVE: ReconnectToDevice");
         }
 
-        private static void ReportConnectionError(object d)
+        private static void ReportConnectionError(object callbackArgs)
         {
-            // The error code stays 0 unless d is a CallbackMessageEventArgs. Int32.Parse throws on
+            // The error code stays 0 unless callbackArgs is a CallbackMessageEventArgs. Int32.Parse throws on
             // a null or non-numeric ErrCode, and the exception reaches the caller's handler.
             int errorCode = 0;
-            if (d != null && d is CallbackMessageEventArgs)
+            if (callbackArgs != null && callbackArgs is CallbackMessageEventArgs)
             {
-                CallbackMessageEventArgs cd = d as CallbackMessageEventArgs;
+                CallbackMessageEventArgs cd = callbackArgs as CallbackMessageEventArgs;
                 errorCode = Int32.Parse(cd.ErrCode);
             }
             ViewFactory.WelcomeView.OnConnectRetryResult(false, errorCode);
         }
 
-        private void RefreshDeviceList(object d)
+        private void RefreshDeviceList(object state)
         {
             // Takes the same lock as the USB insert and remove handlers, so a rescan never
             // interleaves with plug events.

@@ -53,24 +53,24 @@ namespace DALMEVIA.PCSuit
         }
 
         #region Events
-        private void OnInfoClick(object d,EventArgs e)
+        private void OnInfoClick(object sender,EventArgs e)
         {
             LogButtonClick("info");
             SwitchToInfoTab();
         }
 
-        private void OnPlaceholderClick(object d, EventArgs e)
+        private void OnPlaceholderClick(object sender, EventArgs e)
         {
            
         }
 
-        private void OnPanelPaint(object d, PaintEventArgs e)
+        private void OnPanelPaint(object sender, PaintEventArgs e)
         {
             
         }
 
         #region Show window
-        private void OnTrayIconMouseClick(object d, MouseEventArgs e)
+        private void OnTrayIconMouseClick(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -90,18 +90,18 @@ namespace DALMEVIA.PCSuit
 
         #endregion
 
-        private void OnExitClick(object d, EventArgs e)
+        private void OnExitClick(object sender, EventArgs e)
         {
             this.Close();
         }
 
-        private void OnNoOpClick(object d, EventArgs e)
+        private void OnNoOpClick(object sender, EventArgs e)
         {
 
         }
 
         #region Submit feedback
-        private void OnFeedbackClick(object d, EventArgs e)
+        private void OnFeedbackClick(object sender, EventArgs e)
         {
             // Nothing happens when no view is active. The string from SubmitFeedback is started as
             // a process file name.
@@ -119,15 +119,15 @@ namespace DALMEVIA.PCSuit
         }
         #endregion
 
-        private void OnTrayIconDoubleClick(object d, EventArgs e)
+        private void OnTrayIconDoubleClick(object sender, EventArgs e)
         {
             // A double-click is turned into a synthetic left click so both gestures share one
             // restore path.
             var newE = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
-            this.OnTrayIconMouseClick(d, newE);
+            this.OnTrayIconMouseClick(sender, newE);
         }
 
-        private void OnSettingsClick(object d, MouseEventArgs e)
+        private void OnSettingsClick(object sender, MouseEventArgs e)
         {
             new FormSettings
             {
@@ -136,7 +136,7 @@ namespace DALMEVIA.PCSuit
             }.ShowDialog(this);
         }
 
-        private void OnWelcomeClick(object d, EventArgs e)
+        private void OnWelcomeClick(object sender, EventArgs e)
         {
             if (ViewFactory.WelcomeView != null)
             {
@@ -147,19 +147,19 @@ namespace DALMEVIA.PCSuit
         #endregion
 
         #region event handlers
-        private void OnVideoClick(object d, EventArgs e)
+        private void OnVideoClick(object sender, EventArgs e)
         {
             this.SwitchToVideoTab();
             this.LogButtonClick("video");
         }
 
-        private void OnEbookClick(object d, EventArgs e)
+        private void OnEbookClick(object sender, EventArgs e)
         {
             this.SwitchToEBookTab();
             this.LogButtonClick("ebook");
         }
 
-        private void OnPhotoClick(object d, EventArgs e)
+        private void OnPhotoClick(object sender, EventArgs e)
         {
             this.SwitchToPhotoTab();
             this.LogButtonClick("photo");
@@ -169,7 +169,7 @@ namespace DALMEVIA.PCSuit
         /// The new language is saved before the prompt, so choosing Cancel still applies it on the
         /// next start.
         /// </summary>
-        private void ToggleLanguage(object d, EventArgs e)
+        private void ToggleLanguage(object sender, EventArgs e)
         {
             if ("en-US".Equals(UserSettings.GetKeyValue(UserSettings.Type.Common_Language)))
             {
@@ -197,7 +197,7 @@ namespace DALMEVIA.PCSuit
         }
 
         #region Minimize, maximize and close form
-        private void OnMinimizeClick(object d, EventArgs e)
+        private void OnMinimizeClick(object sender, EventArgs e)
         {
             this.WindowState = FormWindowState.Minimized;
 
@@ -209,7 +209,7 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        private void OnMaximizeClick(object d, EventArgs e)
+        private void OnMaximizeClick(object sender, EventArgs e)
         {
             // Only Normal and Maximized toggle here. A Minimized state is left unchanged.
             if (this.WindowState == FormWindowState.Maximized)
@@ -232,7 +232,7 @@ namespace DALMEVIA.PCSuit
         /// exit and "True" means hide to the tray. A null value means nothing has been remembered
         /// yet, so the dialog is shown on every close until the user ticks remember.
         /// </summary>
-        private void OnCloseClick(object d, EventArgs e)
+        private void OnCloseClick(object sender, EventArgs e)
         {
             string option = UserSettings.GetKeyValue(UserSettings.Type.Common_Closeoption);
             if (null == option)
@@ -279,32 +279,32 @@ namespace DALMEVIA.PCSuit
         }
         #endregion
         #region MainForm Drag
-        private void OnToolBarMouseDown(object d, MouseEventArgs e)
+        private void OnToolBarMouseDown(object sender, MouseEventArgs e)
         {
             // No drag or resize starts while maximized, because moving or sizing a maximized form
             // would fight the window state.
             if (this.WindowState != FormWindowState.Maximized)
             {
-                if (d == this.pnlToolBar)
+                if (sender == this.pnlToolBar)
                 {
                     // The resize bands are 5 pixels wide along the window edge. The corner test
                     // must come before the edge tests, because the edge conditions would also
                     // match a corner.
                     if ((e.X < 5) && (e.Y < 5))
                     {
-                        this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                        this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                         this.mMouseIsDown = true;
                         this.BeginResize(e.Location);
                     }
                     else if ((e.X >= 5) && (e.X <= this.pnlToolBar.Width) && (e.Y < 5))
                     {
-                        this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                        this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                         this.mMouseIsDown = true;
                         this.BeginResize(e.Location);
                     }
                     else if ((e.X < 5) && (e.Y >= 5) && (e.Y <= this.pnlToolBar.Height))
                     {
-                        this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                        this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                         this.mMouseIsDown = true;
                         this.BeginResize(e.Location);
                     }
@@ -317,25 +317,25 @@ namespace DALMEVIA.PCSuit
                         this.mStartPoint = new Point(e.X, e.Y);
                     }
                 }
-                else if (d == this.actionBtns)
+                else if (sender == this.actionBtns)
                 {
                     // On actionBtns the first band already takes the whole top strip, so the
                     // top-right corner branch below is reached only when the first test fails.
                     if ((e.X >= 0) && (e.X <= this.actionBtns.Width) && (e.Y < 5))
                     {
-                        this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                        this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                         this.mMouseIsDown = true;
                         this.BeginResize(e.Location);
                     }
                     else if ((e.X > this.actionBtns.Width - 5) && (e.Y < 5))
                     {
-                        this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                        this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                         this.mMouseIsDown = true;
                         this.BeginResize(e.Location);
                     }
                     else if ((e.X > this.actionBtns.Width - 5) && (e.Y >= 5) && (e.Y <= this.actionBtns.Height))
                     {
-                        this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                        this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                         this.mMouseIsDown = true;
                         this.BeginResize(e.Location);
                     }
@@ -353,22 +353,22 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        private void ResetCursors(object d, EventArgs e)
+        private void ResetCursors(object sender, EventArgs e)
         {
             this.actionBtns.Cursor = Cursors.Default;
             this.pnlToolBar.Cursor = Cursors.Default;
         }
 
-        private void EndDrag(object d, MouseEventArgs e)
+        private void EndDrag(object sender, MouseEventArgs e)
         {
             this.mIsDragging = false;
         }
 
-        private void OnToolBarMouseMove(object d, MouseEventArgs e)
+        private void OnToolBarMouseMove(object sender, MouseEventArgs e)
         {
             if (this.WindowState != FormWindowState.Maximized)
             {
-                if (d == this.pnlToolBar)
+                if (sender == this.pnlToolBar)
                 {
                     if (this.mIsDragging)
                     {
@@ -411,7 +411,7 @@ namespace DALMEVIA.PCSuit
                         }
                     }
                 }
-                else if (d == this.actionBtns)
+                else if (sender == this.actionBtns)
                 {
                     if (this.mIsDragging)
                     {
@@ -459,63 +459,63 @@ namespace DALMEVIA.PCSuit
 
         #region 小图标按钮效果
 
-        private void OnMinHoverEnter(object d, EventArgs e)
+        private void OnMinHoverEnter(object sender, EventArgs e)
         {
             this.btnMin.BackgroundImage = Resources.min_hover;
         }
 
-        private void OnMinHoverLeave(object d, EventArgs e)
+        private void OnMinHoverLeave(object sender, EventArgs e)
         {
             this.btnMin.BackgroundImage = Resources.min;
         }
 
-        private void OnCloseHoverEnter(object d, EventArgs e)
+        private void OnCloseHoverEnter(object sender, EventArgs e)
         {
             this.btnClose.BackgroundImage = Resources.close_hover;
         }
 
-        private void OnCloseHoverLeave(object d, EventArgs e)
+        private void OnCloseHoverLeave(object sender, EventArgs e)
         {
             this.btnClose.BackgroundImage = Resources.close;
         }
 
-        private void OnMaxHoverEnter(object d, EventArgs e)
+        private void OnMaxHoverEnter(object sender, EventArgs e)
         {
             this.btnMax.BackgroundImage = Resources.max_hover;
         }
 
-        private void OnMaxHoverLeave(object d, EventArgs e)
+        private void OnMaxHoverLeave(object sender, EventArgs e)
         {
             this.btnMax.BackgroundImage = Resources.max;
         }
 
-        private void OnFeedbackHoverEnter(object d, EventArgs e)
+        private void OnFeedbackHoverEnter(object sender, EventArgs e)
         {
             this.btnFeedback.BackgroundImage = Resources.feedback_hover;
         }
 
-        private void OnFeedbackHoverLeave(object d, EventArgs e)
+        private void OnFeedbackHoverLeave(object sender, EventArgs e)
         {
             this.btnFeedback.BackgroundImage = Resources.feedback;
         }
 
-        private void OnMinMouseDown(object d, MouseEventArgs e)
+        private void OnMinMouseDown(object sender, MouseEventArgs e)
         {
             this.btnMin.BackgroundImage = Resources.min_down;
         }
 
-        private void OnMaxMouseDown(object d, MouseEventArgs e)
+        private void OnMaxMouseDown(object sender, MouseEventArgs e)
         {
             this.btnMax.BackgroundImage = Resources.max_down;
         }
 
-        private void OnCloseMouseDown(object d, MouseEventArgs e)
+        private void OnCloseMouseDown(object sender, MouseEventArgs e)
         {
             this.btnClose.BackgroundImage = Resources.close_down;
         }
         #endregion
 
-        private void OnRestartClick(object d, EventArgs e)
+        private void OnRestartClick(object sender, EventArgs e)
         {
             // The single-instance mutex is released first so the restarted process is not refused
             // as a second copy.
@@ -523,7 +523,7 @@ namespace DALMEVIA.PCSuit
             Application.Restart();
         }
 
-        private void OnPanelMainMouseDown(object d, MouseEventArgs e)
+        private void OnPanelMainMouseDown(object sender, MouseEventArgs e)
         {
             if (this.WindowState != FormWindowState.Maximized)
             {
@@ -531,56 +531,56 @@ namespace DALMEVIA.PCSuit
                 // interior matches none of them, so panelMain never starts a drag.
                 if ((e.X < 5) && (e.Y < 5))
                 {
-                    this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                    this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                     this.mMouseIsDown = true;
                     this.BeginResize(e.Location);
                 }
                 else if ((e.X >= 5) && (e.X <= this.panelMain.Width - 5) && (e.Y < 5))
                 {
-                    this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                    this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                     this.mMouseIsDown = true;
                     this.BeginResize(e.Location);
                 }
                 else if ((e.X > this.panelMain.Width - 5) && (e.Y < 5))
                 {
-                    this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                    this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                     this.mMouseIsDown = true;
                     this.BeginResize(e.Location);
                 }
                 else if ((e.X > this.panelMain.Width - 5) && (e.Y >= 5) && (e.Y <= this.panelMain.Height - 5))
                 {
-                    this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                    this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                     this.mMouseIsDown = true;
                     this.BeginResize(e.Location);
                 }
                 else if ((e.X > this.panelMain.Width - 5) && (e.Y > this.panelMain.Height - 5))
                 {
-                    this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                    this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                     this.mMouseIsDown = true;
                     this.BeginResize(e.Location);
                 }
                 else if ((e.X >= 5) && (e.X <= this.panelMain.Width - 5) && (e.Y > this.panelMain.Height - 5))
                 {
-                    this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                    this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                     this.mMouseIsDown = true;
                     this.BeginResize(e.Location);
                 }
                 else if ((e.X < 5) && (e.Y > this.panelMain.Height - 5))
                 {
-                    this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                    this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                     this.mMouseIsDown = true;
                     this.BeginResize(e.Location);
                 }
                 else if ((e.X < 5) && (e.Y >= 5) && (e.Y <= this.panelMain.Height - 5))
                 {
-                    this.mStartPoint = (d as Control).PointToScreen(e.Location);
+                    this.mStartPoint = (sender as Control).PointToScreen(e.Location);
                     this.mMouseIsDown = true;
                     this.BeginResize(e.Location);
                 }
             }
         }
 
-        private void OnPanelMainMouseMove(object d, MouseEventArgs e)
+        private void OnPanelMainMouseMove(object sender, MouseEventArgs e)
         {
             if (this.WindowState != FormWindowState.Maximized)
             {
@@ -625,7 +625,7 @@ namespace DALMEVIA.PCSuit
         }
         #endregion
 
-        private void OnTaskViewClick(object d, EventArgs e)
+        private void OnTaskViewClick(object sender, EventArgs e)
         {
             // The panel visibility is flipped first, and then that same value is passed on, so the
             // two always match.
@@ -634,41 +634,41 @@ namespace DALMEVIA.PCSuit
             this.LogButtonClick("picBoxTask");
         }
 
-        private void OnSwitchDevicesClick(object d, EventArgs e)
+        private void OnSwitchDevicesClick(object sender, EventArgs e)
         {
             LeaveWelcomeView();
             // Tag is compared as the text "True", so the refresh runs only when the designer or
             // other code has stored that string. LeaveWelcomeView runs in either case.
             if (this.SwitchDevices.Tag.Equals(bool.TrueString))
             {
-                this.RefreshDeviceList(d);
+                this.RefreshDeviceList(sender);
             }
         }
 
         /// <summary>
         /// The tick and refresh handlers both only hide the task view when the cursor has left it.
         /// </summary>
-        private void OnDeviceStatusTick(object d, EventArgs e)
+        private void OnDeviceStatusTick(object sender, EventArgs e)
         {
             this.HideTaskViewIfCursorOutside();
         }
 
-        private void OnDeviceStatusRefresh(object d, EventArgs e)
+        private void OnDeviceStatusRefresh(object sender, EventArgs e)
         {
             this.HideTaskViewIfCursorOutside();
         }
 
-        private void OnSwitchDevicesHoverEnter(object d, EventArgs e)
+        private void OnSwitchDevicesHoverEnter(object sender, EventArgs e)
         {
             this.panelSwitch.BackgroundImage = Resources.switch_device_hover;
         }
 
-        private void OnSwitchDevicesHoverLeave(object d, EventArgs e)
+        private void OnSwitchDevicesHoverLeave(object sender, EventArgs e)
         {
             this.panelSwitch.BackgroundImage = Resources.switch_device;
         }
 
-        private void OnSwitchDevicesMouseDown(object d, MouseEventArgs e)
+        private void OnSwitchDevicesMouseDown(object sender, MouseEventArgs e)
         {
             this.panelSwitch.BackgroundImage = Resources.switch_device_down;
         }
