@@ -191,7 +191,7 @@ namespace DALMEVIA.PCSuit
             mAutoCloseTimer.Elapsed += OnAutoCloseTimerElapsed;
         }
 
-        private void OnAutoCloseTimerElapsed(object d, ElapsedEventArgs e)
+        private void OnAutoCloseTimerElapsed(object sender, ElapsedEventArgs e)
         {
             this.RelayMsgToForm(AUTOCLOSED, null);
         }
@@ -199,14 +199,14 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// The close countdown starts only once the form is actually shown, not at construction.
         /// </summary>
-        private void OnFormShown(object d, EventArgs e)
+        private void OnFormShown(object sender, EventArgs e)
         {
             WireCancelEvent(this.Controls, true);
             this.gtbReply.KeyDown += OnReplyKeyDown;
             mAutoCloseTimer.Start();
         }
 
-        private void OnReplyKeyDown(object d, KeyEventArgs e)
+        private void OnReplyKeyDown(object sender, KeyEventArgs e)
         {
             mAutoCloseTimer.Stop();
             WireCancelEvent(this.Controls, false);
@@ -241,7 +241,7 @@ namespace DALMEVIA.PCSuit
         /// The cancel is one-shot: the timer stops and every hook is removed, so later presses do
         /// nothing.
         /// </summary>
-        private void OnControlMouseDown(object d, MouseEventArgs e)
+        private void OnControlMouseDown(object sender, MouseEventArgs e)
         {
             mAutoCloseTimer.Stop();
             WireCancelEvent(this.Controls, false);
@@ -265,7 +265,7 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        private void OnContentMouseEnter(object d, EventArgs e)
+        private void OnContentMouseEnter(object sender, EventArgs e)
         {
             IntPtr lw = (IntPtr)toolTipHandle;
             // This sends a message straight to the tooltip's native window each time the pointer
@@ -273,7 +273,7 @@ namespace DALMEVIA.PCSuit
             Win32Api.SendMessage(lw, 0x0400 + 24, 0, 300);
         }
 
-        private void OnTextChanged(object d, EventArgs e)
+        private void OnTextChanged(object sender, EventArgs e)
         {
             // Reply is enabled only while the text box is non-empty.
             if (this.gtbReply.Text == "")
@@ -287,7 +287,7 @@ namespace DALMEVIA.PCSuit
         /// <summary>
         /// This opens the conversation for the message on screen, then closes the popup.
         /// </summary>
-        private void lkSeeAllMsg_Click(object d, EventArgs e)
+        private void lkSeeAllMsg_Click(object sender, EventArgs e)
         {
             MainForm.Api.SwitchTab(CommonApi.Tabs.SMS);
             ViewFactory.SMSListView.ProcessRequest("selectnavitem", this.currentsms.address);
@@ -346,7 +346,7 @@ namespace DALMEVIA.PCSuit
         /// move back, ticks 25 to 31 hold, and tick 32 restores the link colour. After two cycles
         /// the timer stops.
         /// </summary>
-        private void OnColorTimerElapsed(object d, ElapsedEventArgs e)
+        private void OnColorTimerElapsed(object sender, ElapsedEventArgs e)
         {
             try
             {
@@ -395,14 +395,14 @@ namespace DALMEVIA.PCSuit
 
 
 
-        private void SetMessage(SmsDTO d)
+        private void SetMessage(SmsDTO sms)
         {
-            currentsms = d;
+            currentsms = sms;
             // A null name becomes a single space, so the title still shows the address in
             // parentheses.
-            string title = (d.name ?? " ") + "(" + d.address + ")";
+            string title = (sms.name ?? " ") + "(" + sms.address + ")";
             lbtitle.Text =title;
-            if (d.body == null)
+            if (sms.body == null)
             {
                 lbContent.Text = "";
                 _toopTipContent.SetToolTip(this.lbContent, "");
@@ -413,7 +413,7 @@ namespace DALMEVIA.PCSuit
                 // Text is measured at the label's maximum width with unlimited height. If the
                 // result is taller than the maximum height, the label is fixed at its maximum size
                 // and truncated with an ellipsis, and the full text stays in the tooltip.
-                SizeF sizeF = g.MeasureString(d.body, this.lbContent.Font, new SizeF(this.lbContent.MaximumSize.Width, int.MaxValue));
+                SizeF sizeF = g.MeasureString(sms.body, this.lbContent.Font, new SizeF(this.lbContent.MaximumSize.Width, int.MaxValue));
                 if (sizeF.Height > lbContent.MaximumSize.Height)
                 {
                     this.lbContent.AutoSize = false;
@@ -426,7 +426,7 @@ namespace DALMEVIA.PCSuit
                     this.lbContent.AutoEllipsis = false;
                 }
 
-                this.lbContent.Text = d.body;
+                this.lbContent.Text = sms.body;
                 // The form grows or shrinks by the content label's height change and moves its top
                 // by the same amount, so the bottom edge stays fixed. For example, if the label
                 // goes from 17 to 51 px, diff is 34, the height becomes 181 + 34 = 215, and Y
@@ -440,16 +440,16 @@ namespace DALMEVIA.PCSuit
                     this.SetDesktopBounds(this.Location.X, this.Location.Y + oldh - (base.MinimumSize.Height + diff), this.Width, base.MinimumSize.Height + diff);
                     this.Refresh();
                 }
-                _toopTipContent.SetToolTip(this.lbContent, d.body);
+                _toopTipContent.SetToolTip(this.lbContent, sms.body);
             }
-            lbTime.Text =d.time.ToString("HH:mm");
+            lbTime.Text =sms.time.ToString("HH:mm");
             // If the photo file is missing or cannot be loaded as a bitmap, the default avatar is
             // used.
-            if (File.Exists(d.photo))
+            if (File.Exists(sms.photo))
             {
                 try
                 {
-                    Bitmap avatar = new Bitmap(d.photo);
+                    Bitmap avatar = new Bitmap(sms.photo);
                     this.pbAvatar.Image = avatar;
                 }
                 catch (Exception)
@@ -470,7 +470,7 @@ namespace DALMEVIA.PCSuit
         /// The replied-to message is remembered so it is removed from the list when the user steps
         /// away from it.
         /// </summary>
-        private void ibReply_Click(object d, EventArgs e)
+        private void ibReply_Click(object sender, EventArgs e)
         {
             SetReadSmsState();
             sendedMsg = this.currentsms;
@@ -495,7 +495,7 @@ namespace DALMEVIA.PCSuit
             }
         }
 
-        private void lkPreview_Click(object d, EventArgs e)
+        private void lkPreview_Click(object sender, EventArgs e)
         {
             SetReadSmsState();
             if (currentindex == 0)
@@ -516,7 +516,7 @@ namespace DALMEVIA.PCSuit
             SwitchState("none");
         }
 
-        private void lkNext_Click(object d, EventArgs e)
+        private void lkNext_Click(object sender, EventArgs e)
         {
             SetReadSmsState();
             if (smslist.Count - 1 == currentindex)
@@ -607,8 +607,8 @@ namespace DALMEVIA.PCSuit
                 }
                 if (this.InvokeRequired)
                 {
-                    SyncCallBack d = new SyncCallBack(ProcessMessage);
-                    this.BeginInvoke(d, command, obj);
+                    SyncCallBack callback = new SyncCallBack(ProcessMessage);
+                    this.BeginInvoke(callback, command, obj);
                 }
 
                 else
@@ -621,13 +621,13 @@ namespace DALMEVIA.PCSuit
             
         }
 
-        private void ProcessMessage(string d, object e)
+        private void ProcessMessage(string command, object obj)
         {
-            switch (d)
+            switch (command)
             {
               
                 case COLORCHANGED:
-                    this.lkNext.LinkColor = (System.Drawing.Color)e;
+                    this.lkNext.LinkColor = (System.Drawing.Color)obj;
                     break;
                 case AUTOCLOSED:
                     // IsAutoClose is true only when the popup closes on the initial 12000 ms
@@ -692,7 +692,7 @@ namespace DALMEVIA.PCSuit
         #endregion
         #endregion
 
-        private void ibClose_Click(object d, EventArgs e)
+        private void ibClose_Click(object sender, EventArgs e)
         {
             SetReadSmsState();
             this.Close();
