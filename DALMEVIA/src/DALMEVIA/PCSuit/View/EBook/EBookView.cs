@@ -122,7 +122,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             mImportManager.ImportStateChanged2 += OnImportStateChanged;
         }
 
-        void OnImportStateChanged(object d, EBookImportProgressArgs e)
+        void OnImportStateChanged(object sender, EBookImportProgressArgs e)
         {
             if (e.State == EBookImportTaskState.TRANSFERRED)
             {
@@ -180,7 +180,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        void OnEBookInfoMultiDelete(object d, DeletedEBookListEventArgs e)
+        void OnEBookInfoMultiDelete(object sender, DeletedEBookListEventArgs e)
         {
             if (e != null && e.statusCode == FileTransferStatusCode.SUCCESS)
             {
@@ -194,7 +194,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        void OnEBookInfoEdit(object d, EBookStatusEventArgs e)
+        void OnEBookInfoEdit(object sender, EBookStatusEventArgs e)
         {
             if (e != null && e.statusCode == FileTransferStatusCode.SUCCESS)
             {
@@ -208,7 +208,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        void OnEBookListQuery(object d, EBookListStatusEventArgs e)
+        void OnEBookListQuery(object sender, EBookListStatusEventArgs e)
         {
             if (e != null && e.statusCode == FileTransferStatusCode.SUCCESS)
             {
@@ -732,7 +732,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        private void OnTransferError(object d, CoreUtils.TaskMgr.TaskEventArgs e)
+        private void OnTransferError(object sender, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             Response errorResponse = Response.CreateErrorResponse("ImportExportBooks", ((ResourceTaskEventArgs)e.Args).statusString, (ResourceTaskEventArgs)e.Args);
             ProcessResponse(errorResponse);
@@ -760,7 +760,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        private void OnTransferProgress(object d, CoreUtils.TaskMgr.TaskEventArgs e)
+        private void OnTransferProgress(object sender, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             int currentIndex;
             int totalCount;
@@ -809,7 +809,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        private void OnTransferFinished(object d, CoreUtils.TaskMgr.TaskEventArgs e)
+        private void OnTransferFinished(object sender, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             BookImportTask finishedTask = null;
 
@@ -972,7 +972,7 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        void OnPreviewProgress(object d, CoreUtils.TaskMgr.TaskEventArgs e)
+        void OnPreviewProgress(object sender, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             if (e != null && e.Args != null && e.Args is TransferProgressEventArgs)
             {
@@ -981,14 +981,14 @@ namespace DALMEVIA.PCSuit.View.EBook
             }
         }
 
-        void OnPreviewFinished(object d, CoreUtils.TaskMgr.TaskEventArgs e)
+        void OnPreviewFinished(object sender, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             ProcessResponse(Response.CreateNormalResponse("PreviewEBook", null));
 
             Process.Start(new ProcessStartInfo { FileName = mPullTask.TaskItem.destPath });
         }
 
-        void OnPreviewError(object d, CoreUtils.TaskMgr.TaskEventArgs e)
+        void OnPreviewError(object sender, CoreUtils.TaskMgr.TaskEventArgs e)
         {
             ProcessResponse(Response.CreateErrorResponse("PreviewEBook", null));
         }

@@ -166,7 +166,7 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Merge events are keyed by the import task id itself, because MergeParts passes tid to
         /// the combine manager. Events for unknown ids are ignored.
         /// </summary>
-        void CombineManager_StateChanged(object d, CombineStateEventArgs e) {
+        void CombineManager_StateChanged(object sender, CombineStateEventArgs e) {
             if (!id2ImportTask.ContainsKey(e.TaskId) ) {
                 return;
             }
@@ -216,7 +216,7 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Finished events for unknown transfer ids are dropped. Status -107 is treated the same as
         /// COMPLETE, and -11 as a stop. Any other code leaves the state unchanged.
         /// </summary>
-        void TransferTask_Finished(object d, TaskEventArgs e) {
+        void TransferTask_Finished(object sender, TaskEventArgs e) {
             lock ( transferTaskId2ImportTask ) {
                 if ( transferTaskId2ImportTask.ContainsKey(e.TaskID) ) {
                     ImportTask importTask = transferTaskId2ImportTask[e.TaskID];
@@ -248,7 +248,7 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Relays transfer progress and speed. As in the finished handler, Args must be
         /// TransferProgressEventArgs.
         /// </summary>
-        void TransferTask_Progress(object d, TaskEventArgs e) {
+        void TransferTask_Progress(object sender, TaskEventArgs e) {
             if ( transferTaskId2ImportTask.ContainsKey(e.TaskID) ) {
                 ImportTask importTask = transferTaskId2ImportTask[e.TaskID];
                 if ( e.Args != null ) {
@@ -263,7 +263,7 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// Central handler for the convert manager. Every branch except MERGING only acts on
         /// convert ids registered in convertTaskId2ImportTask.
         /// </summary>
-        void ConvertManager_StateChanged(object d, ConvertStateEventArgs e) {
+        void ConvertManager_StateChanged(object sender, ConvertStateEventArgs e) {
             if ( e.state == ConvertState.CONVERTED ) {
                 if ( convertTaskId2ImportTask.ContainsKey(e.TaskId) ) {
                     ImportTask importTask = convertTaskId2ImportTask[e.TaskId];
@@ -398,7 +398,7 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// When the device is still connected, the error is worded as a missing memory card rather
         /// than a generic transfer error.
         /// </summary>
-        void TransferTask_Error(object d, TaskEventArgs e) {
+        void TransferTask_Error(object sender, TaskEventArgs e) {
             if ( transferTaskId2ImportTask.ContainsKey(e.TaskID) ) {
                 ImportTask importTask = transferTaskId2ImportTask[e.TaskID];
                 lock ( lockObj ) {
@@ -414,7 +414,7 @@ namespace DALMEVIA.PCSuit.View.Video {
         /// DownloadTask per video part, and the import-level state is derived from all its parts
         /// together.
         /// </summary>
-        void DownloadManager_DownloadStateChangeListener(object d, DownloadStateArgs e) {
+        void DownloadManager_DownloadStateChangeListener(object sender, DownloadStateArgs e) {
             if ( e.state == DownloadState.STARTING ) {
                 if ( downloadTaskId2ImportTask.ContainsKey(e.sid) ) {
                     ImportTask importTask = downloadTaskId2ImportTask[e.sid];
