@@ -288,11 +288,11 @@ namespace DALMEVIA.PCSuit.View.Photo
         }
 
         /// <summary>
-        /// d:true : need getting mImageList
-        /// d:false : refreshing from cache
+        /// isForceRefresh:true : need getting mImageList
+        /// isForceRefresh:false : refreshing from cache
         /// </summary>
-        /// <param name="d"></param>
-        void RetrieveData(bool d)
+        /// <param name="isForceRefresh"></param>
+        void RetrieveData(bool isForceRefresh)
         {
             if (mImageListHandleAdapter != null)
             {
@@ -302,14 +302,14 @@ namespace DALMEVIA.PCSuit.View.Photo
                     mPhotoStopwatch.Start();
                 }
                 StartAction();
-                if (d)
+                if (isForceRefresh)
                 {
                     CleanupPhotos();
-                    mImageListHandleAdapter.QueryImageList(d);
+                    mImageListHandleAdapter.QueryImageList(isForceRefresh);
                 }
                 else
                 {
-                    mImageListHandleAdapter.QueryImageList(d);
+                    mImageListHandleAdapter.QueryImageList(isForceRefresh);
                 }
             }
         }
@@ -558,9 +558,9 @@ namespace DALMEVIA.PCSuit.View.Photo
                 {
                     // The downloaded file's location becomes the image's local path before the
                     // page is told.
-                    string d = transferedTaskEventArgs.taskItem.destPath;
+                    string destPath = transferedTaskEventArgs.taskItem.destPath;
                     PhoneImage p = (PhoneImage)transferedTaskEventArgs.taskItem.argObj;
-                    p.local_Path = d;
+                    p.local_Path = destPath;
                     LoadPhotoCompleted(p);
                 }
             }

@@ -133,7 +133,7 @@ namespace DALMEVIA.PCSuit.View.Search
                 this.state = SearchEngineState.BUSY;
                 request.response = new SearchResponse();
                 List<VideoItem> videos;
-                Dictionary<VideoItem, List<SearchMatch>> d = new Dictionary<VideoItem, List<SearchMatch>>();
+                Dictionary<VideoItem, List<SearchMatch>> originalMatchResult = new Dictionary<VideoItem, List<SearchMatch>>();
                 List<Dictionary<VideoItem, List<SearchMatch>>> matches = new List<Dictionary<VideoItem, List<SearchMatch>>>();
                 if (!string.IsNullOrEmpty(request.keyword))
                 {
@@ -146,7 +146,7 @@ namespace DALMEVIA.PCSuit.View.Search
                         this.state = SearchEngineState.READY;
                         return;
                     }
-                    matches = this.Matching(ref d, keywordBlocks, originalBlocks, chnFlags);
+                    matches = this.Matching(ref originalMatchResult, keywordBlocks, originalBlocks, chnFlags);
                     videos = new List<VideoItem>();
                     if (matches.Count > 0)
                     {
@@ -173,7 +173,7 @@ namespace DALMEVIA.PCSuit.View.Search
                 {
                     List<List<SearchMatch>> finalMatchs = null;
                     List<VideoItem> result = null;
-                    Matcher<VideoItem>.MergeMatchs(d, sourceResult, out result, out finalMatchs);
+                    Matcher<VideoItem>.MergeMatchs(originalMatchResult, sourceResult, out result, out finalMatchs);
                     ConvertResultToResponse(request, result, finalMatchs);
                     this.state = SearchEngineState.READY;
                 }
@@ -283,17 +283,17 @@ namespace DALMEVIA.PCSuit.View.Search
         /// With no filters the input list itself is returned, which for an empty keyword is the
         /// bound list.
         /// </summary>
-        private List<VideoItem> FilterVideos(SearchRequest d, List<VideoItem> videos)
+        private List<VideoItem> FilterVideos(SearchRequest request, List<VideoItem> videos)
         {
             List<VideoItem> filtered = null;
             // A video is dropped as soon as any filter reports it as filtered.
-            if ((d.filters != null) && (d.filters.Count > 0))
+            if ((request.filters != null) && (request.filters.Count > 0))
             {
                 filtered = new List<VideoItem>();
                 foreach (VideoItem video in videos)
                 {
                     bool filteredOut = false;
-                    foreach (SearchFilter filter in d.filters)
+                    foreach (SearchFilter filter in request.filters)
                     {
                         if (this.IsFiltered(filter, video))
                         {
@@ -314,7 +314,7 @@ namespace DALMEVIA.PCSuit.View.Search
             return filtered;
         }
 
-        private bool IsFiltered(SearchFilter d, VideoItem videos)
+        private bool IsFiltered(SearchFilter filter, VideoItem videos)
         {
             return false;
         }
@@ -323,51 +323,51 @@ namespace DALMEVIA.PCSuit.View.Search
         /// Writes a flat list of value/match pairs, one pair per requested field, in fixed bit
         /// order. Example: projections 0x11 gives id, null, title, title matches for each result.
         /// </summary>
-        private static void ConvertResultToResponse(SearchRequest d, List<VideoItem> result, List<List<SearchMatch>> finalMatchs)
+        private static void ConvertResultToResponse(SearchRequest request, List<VideoItem> result, List<List<SearchMatch>> finalMatchs)
         {
             for (int i = 0; i < result.Count; i++)
             {
-                if ((d.projections & 1) == 1)
+                if ((request.projections & 1) == 1)
                 {
-                    d.response.results.Add(result[i]._id);
-                    d.response.results.Add(null);
+                    request.response.results.Add(result[i]._id);
+                    request.response.results.Add(null);
                 }
-                if ((d.projections & 2) == 2)
+                if ((request.projections & 2) == 2)
                 {
-                    d.response.results.Add(result[i].starred);
-                    d.response.results.Add(null);
+                    request.response.results.Add(result[i].starred);
+                    request.response.results.Add(null);
                 }
-                if ((d.projections & 4) == 4)
+                if ((request.projections & 4) == 4)
                 {
-                    d.response.results.Add(result[i].format);
-                    d.response.results.Add(null);
+                    request.response.results.Add(result[i].format);
+                    request.response.results.Add(null);
                 }
-                if ((d.projections & 8) == 8)
+                if ((request.projections & 8) == 8)
                 {
-                    d.response.results.Add(result[i].size);
-                    d.response.results.Add(null);
+                    request.response.results.Add(result[i].size);
+                    request.response.results.Add(null);
                 }
                 // Only the title carries match ranges, and finalMatchs must line up with result by
                 // index.
-                if ((d.projections & 0x10) == 0x10)
+                if ((request.projections & 0x10) == 0x10)
                 {
-                    d.response.results.Add(result[i].title);
-                    d.response.results.Add(finalMatchs[i]);
+                    request.response.results.Add(result[i].title);
+                    request.response.results.Add(finalMatchs[i]);
                 }
-                if ((d.projections & 0x20) == 0x20)
+                if ((request.projections & 0x20) == 0x20)
                 {
-                    d.response.results.Add(result[i].duration);
-                    d.response.results.Add(null);
+                    request.response.results.Add(result[i].duration);
+                    request.response.results.Add(null);
                 }
-                if ((d.projections & 0x40) == 0x40)
+                if ((request.projections & 0x40) == 0x40)
                 {
-                    d.response.results.Add(result[i].resolution);
-                    d.response.results.Add(null);
+                    request.response.results.Add(result[i].resolution);
+                    request.response.results.Add(null);
                 }
-                if ((d.projections & 0x80) == 0x80)
+                if ((request.projections & 0x80) == 0x80)
                 {
-                    d.response.results.Add(result[i].category);
-                    d.response.results.Add(null);
+                    request.response.results.Add(result[i].category);
+                    request.response.results.Add(null);
                 }
             }
         }
