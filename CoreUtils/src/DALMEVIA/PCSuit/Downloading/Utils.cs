@@ -65,9 +65,9 @@ namespace DALMEVIA.PCSuit.Downloading
         /// Writes the double big-endian; the length check returns false instead of writing a
         /// partial value.
         /// </summary>
-        public static bool WriteDouble(byte[] arry, int start, double d)
+        public static bool WriteDouble(byte[] arry, int start, double value)
         {
-            byte[] convert = BitConverter.GetBytes(d);
+            byte[] convert = BitConverter.GetBytes(value);
             if (convert.Length != 8)
             {
                 return false;

@@ -194,22 +194,22 @@ namespace DALMEVIA.PCSuit.AddressResolver
         }
 
 
-        private void newV(DownloadCommand d)
+        private void newV(DownloadCommand command)
         {
             video video = new video();
             // A command without addresses still adds a video, one with no parts and no title.
-            if (d.Url.Length > 0)
+            if (command.Url.Length > 0)
             {
-                video.videoParts.Add(d.Url[0]);
-                video.title = d.Title;
+                video.videoParts.Add(command.Url[0]);
+                video.title = command.Title;
             }
             _videoList.Add(video);
         }
 
-        private void downloadC(DownloadCommand d)
+        private void downloadC(DownloadCommand command)
 
         {
-            string title = d.Title;
+            string title = command.Title;
             if (title != null && title.IndexOf(seperateCode) != -1)
             {
                 foreach (video v in _videoList)
@@ -221,7 +221,7 @@ namespace DALMEVIA.PCSuit.AddressResolver
                     string videoTitle = title.Substring(0, title.IndexOf(seperateCode));
                     if (videoTitle.Equals(v.title))
                     {
-                        foreach (string url in d.Url)
+                        foreach (string url in command.Url)
                             v.videoParts.Add(url);
                         break;
                     }
@@ -232,14 +232,14 @@ namespace DALMEVIA.PCSuit.AddressResolver
                 video video = new video();
                 // The title is set only inside the loop, so an empty address list leaves it unset.
                 // That video is then not added, because of the length check.
-                foreach (string url in d.Url)
+                foreach (string url in command.Url)
                 {
                     video.videoParts.Add(url);
-                    video.title = d.Title;
+                    video.title = command.Title;
                 }
-                if (d.Url != null && d.Url.Length > 0)
+                if (command.Url != null && command.Url.Length > 0)
                 {
-                    video.format = checkMp4Format(d.Url[0]);
+                    video.format = checkMp4Format(command.Url[0]);
                     _videoList.Add(video);
                 }
             }

@@ -928,7 +928,7 @@ namespace DALMEVIA.PCSuit.Network.ADB
         }
 
 
-        private AdbExecuteResult ExecuteRtResult(string cmd, bool usingDevice, int e)
+        private AdbExecuteResult ExecuteRtResult(string cmd, bool usingDevice, int timeout)
         {
             AdbExecuteResult ret = new AdbExecuteResult();
 
@@ -985,7 +985,7 @@ namespace DALMEVIA.PCSuit.Network.ADB
                     int cost = 0;
                     // Polls every 500 ms. The stop flag is checked before each sleep, so a cancel
                     // takes effect within about half a second. The timeout is counted in whole
-                    // polls: with e = 60000 the process is killed after 120 polls, even if it was
+                    // polls: with timeout = 60000 the process is killed after 120 polls, even if it was
                     // about to finish.
                     while (true)
                     {
@@ -1001,7 +1001,7 @@ namespace DALMEVIA.PCSuit.Network.ADB
 
                         if (!cmdProcess.HasExited)
                         {
-                            if (cost < e)
+                            if (cost < timeout)
                                 continue;
 
                             cmdProcess.Kill();

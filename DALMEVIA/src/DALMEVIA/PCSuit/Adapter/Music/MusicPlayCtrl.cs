@@ -209,14 +209,14 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         }
 
         //传输完成时调用回调函数
-        internal void TransFileCallback(String localfile, String remotefile, DALMEVIA.PCSuit.Network.ConnectionService.SD.FileTransferStatusCode e)
+        internal void TransFileCallback(String localfile, String remotefile, DALMEVIA.PCSuit.Network.ConnectionService.SD.FileTransferStatusCode errcode)
         {
             if (mTransferManager != null && mCurrentId > 0)
             {
                 mTransferManager.Stop(mCurrentId);
                 mCurrentId = -1;
             }
-            mErrcode = (int)e;
+            mErrcode = (int)errcode;
             //notify web page or app for user handle the music
             mUsiccallback("music_play_song", 0, localfile);
         }
