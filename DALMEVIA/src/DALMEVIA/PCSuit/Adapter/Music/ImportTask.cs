@@ -429,19 +429,19 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             }
         }
 
-        protected void InsetSongCallback(string cmd, int e, string obj)
+        protected void InsetSongCallback(string cmd, int errcode, string obj)
         {
-            LogEx.WARN("[Music]", "[music-import]" + "InsetSongCallback id #" + ID + " error #" + e);
+            LogEx.WARN("[Music]", "[music-import]" + "InsetSongCallback id #" + ID + " error #" + errcode);
             TimerStop();
             // Only exactly OK counts as success; any other code from the phone is normalised to a
             // negative error.
-            if (e == (int) EErrorCode.OK)
+            if (errcode == (int) EErrorCode.OK)
             {
                 Finishedcall(ID, (long) EErrorCode.OK);
             }
             else
             {
-                var err = e > 0 ? -e : e;
+                var err = errcode > 0 ? -errcode : errcode;
                 LogEx.TRACE("[Music]", "[music-import]" + "TransFileCallback failed id #" + ID + " errcode #" + err);
                 Finishedcall(ID, err);
             }

@@ -354,7 +354,7 @@ namespace DALMEVIA.PCSuit.Adapter.Music
             }
         }
 
-        private void InsertLrcPicCallback(string cmd, int e, string obj)
+        private void InsertLrcPicCallback(string cmd, int errcode, string obj)
         {
             LogEx.TRACE("[Music]", "InsertLrcPicCallback FinishOne");
             FinishOne();

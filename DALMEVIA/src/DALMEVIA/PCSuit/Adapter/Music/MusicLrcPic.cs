@@ -461,16 +461,16 @@ namespace DALMEVIA.PCSuit.Adapter.Music
         /// After the phone's database is updated it is asked to re-initialise, and that result is
         /// forwarded to the UI.
         /// </summary>
-        void InsertLrcPicCallback(String cmd, Int32 e, String obj)
+        void InsertLrcPicCallback(String cmd, Int32 errcode, String obj)
         {
             mMusicdata.ExecuteJsonCmd("music_init_lrcpic", "{}", InitLrcPicCallback);
         }
 
-        void InitLrcPicCallback(String cmd, Int32 e, String json)
+        void InitLrcPicCallback(String cmd, Int32 errcode, String json)
         {
             if (mMusiccallback != null)
             {
-                mMusiccallback(cmd, e, json);
+                mMusiccallback(cmd, errcode, json);
             }
         }
 
