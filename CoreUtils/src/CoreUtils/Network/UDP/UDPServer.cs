@@ -83,15 +83,14 @@ namespace CoreUtils.Network.UDP {
                 IPEndPoint localEndPoint = new IPEndPoint(IPAddress.Any, mPort);
                 mSocket = new Socket(AddressFamily.InterNetwork,
                     SocketType.Dgram, ProtocolType.Udp);
+                // Membership is set after Bind, as a socket must be bound to join a group; a port
+                // already in use fails here and Start returns false.
+                mSocket.Bind(localEndPoint);
                 // Same group as MulticastSender.CAST_GROUP; the two must match for this server to
                 // get multicast sends.
                 IPAddress address = IPAddress.Parse("224.0.1.241");
                 mSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership,
                     new MulticastOption(address, IPAddress.Any));
-
-                // Membership is set before Bind; a port already in use fails here and Start
-                // returns false.
-                mSocket.Bind(localEndPoint);
             }
             catch (Exception ex) {
                 LogEx.TRACE("UDPServer", "BandingPort failed: " + ex.Message);
