@@ -103,22 +103,22 @@ namespace CoreUtils.DeviceMgr.CPTable
 
             XmlNode connPairNode = null;
 
-            // The most general pair is tried first. A pair marked 0/0 is therefore chosen even
-            // when an exact version-and-bit pair also exists.
-            xpath = "./ConnectionPair[Version='0' and Bit='0']";
-            connPairNode = connPairsNode.SelectSingleNode(xpath);//没有OS限制的Node
+            // The most specific pair is tried first. A pair marked 0/0 is therefore chosen only
+            // when no pair names this version or bit.
+            xpath = "./ConnectionPair[Version='" + osver + "' and Bit='" + osbit + "']";//完全匹配的Node
+            connPairNode = connPairsNode.SelectSingleNode(xpath);
             if (connPairNode == null)
             {
-                xpath = "./ConnectionPair[Version='0' and Bit='" + osbit + "']";
-                connPairNode = connPairsNode.SelectSingleNode(xpath);//OS Bit匹配的,Version无限制的Node
+                xpath = "./ConnectionPair[Version='" + osver + "' and Bit='0']";
+                connPairNode = connPairsNode.SelectSingleNode(xpath);//OS Version匹配的,Bit无限制的Node
                 if (connPairNode == null)
                 {
-                    xpath = "./ConnectionPair[Version='" + osver + "' and Bit='0']";
-                    connPairNode = connPairsNode.SelectSingleNode(xpath);//OS Version匹配的,Bit无限制的Node
+                    xpath = "./ConnectionPair[Version='0' and Bit='" + osbit + "']";
+                    connPairNode = connPairsNode.SelectSingleNode(xpath);//OS Bit匹配的,Version无限制的Node
                     if (connPairNode == null)
                     {
-                        xpath = "./ConnectionPair[Version='" + osver + "' and Bit='" + osbit + "']";//完全匹配的Node
-                        connPairNode = connPairsNode.SelectSingleNode(xpath);
+                        xpath = "./ConnectionPair[Version='0' and Bit='0']";
+                        connPairNode = connPairsNode.SelectSingleNode(xpath);//没有OS限制的Node
                     }
                 }
             }
