@@ -363,8 +363,8 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.DTable
                                 string large_icon_path = node.SelectSingleNode("./Information/LargeIconPath").InnerText;
                                 DeviceType type = (DeviceType)(int.Parse(node.SelectSingleNode("./Information/Type").InnerText));
 
-                                // The device is rebuilt only when the class differs, which keeps
-                                // any existing connection modes when the type is unchanged.
+                                // The device is rebuilt only when the class differs; its connection
+                                // modes are replaced by the Modal's either way.
                                 if (!IsSameType(type, device))
                                     device = GenerateDevice(type, device.DeviceInstanceId, device);
 
@@ -486,11 +486,12 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.DTable
             if (device is IConnection)
             {
                 IConnection connectable = device as IConnection;
+                connectable.UsbConnection = UsbConnection.Default;
 
                 string usbconnectionId = node.SelectSingleNode("./UsbConnection").InnerText;
                 XmlNode usbconnectionNode = this.document.SelectSingleNode(string.Format("//UsbConnections/UsbConnection[@Guid='{0}']", usbconnectionId));
-                // Debug and Id attributes are required; modes are appended to the existing list,
-                // so calling this twice on the same device adds duplicate modes.
+                // Debug and Id attributes are required; the node's modes replace any the device
+                // already had.
                 connectable.UsbConnection.Debug = bool.Parse(usbconnectionNode.Attributes["Debug"].InnerText);
                 connectable.UsbConnection.Id = usbconnectionNode.Attributes["Id"].InnerText;
                 XmlNodeList usbconnectionModes = usbconnectionNode.SelectNodes("./UsbConnectionMode");

@@ -593,6 +593,8 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.DTable
             if (device is IConnection)
             {
                 IConnection c = device as IConnection;
+                // A device kept by PostSearch already holds modes; the node's list replaces them.
+                c.UsbConnection = UsbConnection.Default;
                 XmlNode usbNode = node.SelectSingleNode("./UsbConnection");
                 string usbId = usbNode.InnerText;
                 // UsbConnection uses the same indirection as screens: it holds a Guid into the
