@@ -176,15 +176,15 @@ namespace CoreUtils.Network.TCP
                 LogEx.ERROR("[TCP]", "No callback was found for the data received, ignore them...");
             }
 
-            // mLongConnectionFinished is set before mLongConnection is cleared, so the error
+            // mLongConnectionFinished is set before mLongConnection is stopped, so the error
             // handler for the persistent connection returns early instead of relaunching the
             // helper app.
             if (mLongConnectionCallback == callback && mLongConnection != null)
             {
                 lock (this)
                 {
-                    mLongConnection.Stop();
                     mLongConnectionFinished = true;
+                    mLongConnection.Stop();
                     mLongConnection = null;
                 }
             }
