@@ -2,17 +2,24 @@ using System;
 using System.Data;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Security.Cryptography;
 using System.Threading;
+using System.Xml;
 using CoreUtils.Common;
+using CoreUtils.DeviceMgr.CPTable;
+using CoreUtils.DeviceMgr.Model;
 using CoreUtils.Network.TCP;
 using CoreUtils.Network.Transfer;
 using CoreUtils.Network.WDDataTable;
 using RawDataTable = DALMEVIA.PCSuit.RawDataTable;
 using RawDataTableException = DALMEVIA.PCSuit.RawDataTableException;
 using DALMEVIA.PCSuit.Network.ConnectionService;
+using ICSharpCode.SharpZipLib.Zip;
+using XMLHelper = DALMEVIA.PCSuit.DeviceConnectionLayer.Utility.XMLHelper;
 using Xunit;
 
 namespace DALMEVIA.Tests.Core
@@ -313,6 +320,73 @@ namespace DALMEVIA.Tests.Core
             RawDataTableException ex = Assert.Throws<RawDataTableException>(() => new RawDataTable(reply.mData));
             Assert.Equal("java.lang.SecurityException", ex.ErrCode);
             Assert.Equal("permission denied", ex.ErrMessage);
+        }
+
+        /// <summary>
+        /// A table file as XMLHelper reads it: the XML encrypted with the tables' key (AES, zero
+        /// bytes); the driver table is zipped as well.
+        /// </summary>
+        static string TableFile(string xml, bool zipped)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            XMLHelper.Encrypt(doc, doc.DocumentElement.Name, new RijndaelManaged { Key = new byte[16] });
+            string path = Path.Combine(NewDir(), "table");
+            if (!zipped)
+            {
+                doc.Save(path);
+                return path;
+            }
+            using (ZipOutputStream zip = new ZipOutputStream(File.Create(path)))
+            {
+                zip.PutNextEntry(new ZipEntry("table.xml"));
+                doc.Save(zip);
+            }
+            return path;
+        }
+
+        static string DriverXml(string guid)
+        {
+            return "<Driver><Guid>" + guid + "</Guid><Type>3</Type><Interfaces/><Location><Path>d.zip</Path><Type>2</Type></Location></Driver>";
+        }
+
+        /// <summary>
+        /// A rule with a pair for any OS and a pair for exactly this OS picks the exact one.
+        /// </summary>
+        [Fact]
+        public void DriverTablePrefersThePairForThisOs()
+        {
+            string any = "11111111-1111-1111-1111-111111111111", win7x64 = "22222222-2222-2222-2222-222222222222";
+            string path = TableFile("<CPT><Rules><Rule><VID>18D1</VID><PIDs>4EE7</PIDs><ConnectionPairs>"
+                + "<ConnectionPair><Version>0</Version><Bit>0</Bit><Driver>" + any + "</Driver></ConnectionPair>"
+                + "<ConnectionPair><Version>3</Version><Bit>2</Bit><Driver>" + win7x64 + "</Driver></ConnectionPair>"
+                + "</ConnectionPairs></Rule></Rules><Drivers>" + DriverXml(any) + DriverXml(win7x64) + "</Drivers></CPT>", true);
+            Driver driver = DriverTable.Load(path).Search(@"USB\VID_18D1&PID_4EE7\0123456789", new OSEnvironment(OSBit.OS64Bits, OSVersion.Win7));
+            Assert.Equal(new Guid(win7x64), driver.Guid);
+        }
+
+        /// <summary>
+        /// A model's Modal entry of the phone's own type gives it the model's USB modes in place of
+        /// the vendor's.
+        /// </summary>
+        [Fact]
+        public void DeviceTablePostSearchReplacesTheVendorUsbModes()
+        {
+            string info = "<Information><Manufactory/><Brand/><Product/><ProductId/><Support>true</Support><Alias/><Type>1</Type>"
+                + "<SmallIconPath/><LargeIconPath/></Information><Screen>s</Screen>";
+            string path = TableFile("<DeviceTable><VID Value='18D1'>" + info + "<UsbConnection>vendor</UsbConnection>"
+                + "<Modals><Modal Value='S1'>" + info + "<UsbConnection>model</UsbConnection></Modal></Modals></VID>"
+                + "<Screens><Screen Guid='s'><Width>480</Width><Height>800</Height></Screen></Screens><UsbConnections>"
+                + "<UsbConnection Guid='vendor' Debug='true' Id='v'><UsbConnectionMode Selected='true'>MTP</UsbConnectionMode></UsbConnection>"
+                + "<UsbConnection Guid='model' Debug='true' Id='m'><UsbConnectionMode>MTP</UsbConnectionMode>"
+                + "<UsbConnectionMode Selected='true'>PTP</UsbConnectionMode></UsbConnection></UsbConnections></DeviceTable>", false);
+            var table = DALMEVIA.PCSuit.DeviceConnectionLayer.DTable.DeviceTable.Load(path);
+            DALMEVIA.PCSuit.DeviceConnectionLayer.Device device;
+            Assert.True(table.SearchPhone(@"USB\VID_18D1&PID_4EE7\0123456789", out device));
+            table.PostSearch("StubPhone S1", ref device);
+            var usb = ((DALMEVIA.PCSuit.DeviceConnectionLayer.IConnection)device).UsbConnection;
+            Assert.Equal(new[] { "MTP", "PTP" }, usb.Modes.Select(m => m.Item).ToArray());
+            Assert.Equal("PTP", usb.SelectedMode.Item);
         }
 
         [Fact]
