@@ -13,13 +13,14 @@ using CoreUtils.Network.WDDataTable;
 using RawDataTable = DALMEVIA.PCSuit.RawDataTable;
 using RawDataTableException = DALMEVIA.PCSuit.RawDataTableException;
 using DALMEVIA.PCSuit.Network.ConnectionService;
+using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using Xunit;
 
 namespace DALMEVIA.Tests.Core
 {
     /// <summary>
-    /// CoreUtils' own jobs: the data-table wire format, the V2 phone link, zip, hashing, APK
-    /// metadata and settings.
+    /// CoreUtils' own jobs: the data-table wire format, the V2 phone link, zip, hashing, the card
+    /// copy, APK metadata and settings.
     /// </summary>
     public class CoreUtilsJobTests
     {
@@ -340,6 +341,25 @@ namespace DALMEVIA.Tests.Core
 
             File.AppendAllText(file, "!");
             Assert.Throws<InvalidStringHashException>(() => CryptoUtil.VerifyFileHash(hash, file));
+        }
+
+        /// <summary>
+        /// A copy to the card whose source another handle holds fails, and the different file
+        /// already at the target stays as it was.
+        /// </summary>
+        [Fact]
+        public void CardCopyOfAHeldSourceKeepsTheFileAtTheTarget()
+        {
+            string dir = NewDir(), source = Path.Combine(dir, "new.txt"), target = Path.Combine(dir, "card.txt");
+            File.WriteAllText(source, "new");
+            File.WriteAllText(target, "already on the card");
+            FileTransferStatusCode status = FileTransferStatusCode.SUCCESS;
+            using (new FileStream(source, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                new LocalDiskConnectionHelper().TransferFile(source, ref target, (l, r, s) => status = s, (l, r, p) => { }, e => { });
+            }
+            Assert.Equal(FileTransferStatusCode.PULL_ERROR_UNKNOWN, status);
+            Assert.Equal("already on the card", File.ReadAllText(target));
         }
 
         /// <summary>

@@ -27,6 +27,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService.SD
         {
             if (File.Exists(localfile))
             {
+                bool targetOpened = false;
                 try
                 {
                     LogEx.TRACE(TAG, "localfile = " + localfile + "; remotefile = " + remotefile + "; _transferCancel = " + mTransferCancel);
@@ -75,6 +76,7 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService.SD
                             }
                             using (FileStream nfs = new FileStream(remotefile, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
                             {
+                                targetOpened = true;
                                 long totalLen = fs.Length;
                                 long transLen = 0;
                                 int tempB = 0;
@@ -137,9 +139,13 @@ namespace DALMEVIA.PCSuit.Network.ConnectionService.SD
                 {
                     try
                     {
-                        // Deletes the partial target, which may already carry the renamed path. A
-                        // failed delete is ignored so the error status is still reported.
-                        File.Delete(remotefile);
+                        // Deletes the partial target, which may already carry the renamed path; a
+                        // file that was there before the copy opened its target stays. A failed
+                        // delete is ignored so the error status is still reported.
+                        if (targetOpened)
+                        {
+                            File.Delete(remotefile);
+                        }
                     }
                     catch (Exception)
                     {
