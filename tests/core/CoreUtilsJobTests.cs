@@ -20,7 +20,7 @@ namespace DALMEVIA.Tests.Core
 {
     /// <summary>
     /// CoreUtils' own jobs: the data-table wire format, the V2 phone link, zip, hashing, the card
-    /// copy, APK metadata and settings.
+    /// copy, photo copies, APK metadata and settings.
     /// </summary>
     public class CoreUtilsJobTests
     {
@@ -360,6 +360,24 @@ namespace DALMEVIA.Tests.Core
             }
             Assert.Equal(FileTransferStatusCode.PULL_ERROR_UNKNOWN, status);
             Assert.Equal("already on the card", File.ReadAllText(target));
+        }
+
+        /// <summary>
+        /// A photo maker on the shared photo folder that is collected leaves the copies made there
+        /// in place for the callers still using them.
+        /// </summary>
+        [Fact]
+        public void PhotoCopiesOutliveACollectedPhotoMaker()
+        {
+            string source = Path.Combine(NewDir(), "photo.png");
+            File.WriteAllBytes(source, new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' });
+            // Made in calls of their own, so that no frame here still holds the makers.
+            string copy = ((Func<string>)(() => new DALMEVIA.PCSuit.PhotoMaker().GetPhoto(source)))();
+            string twin = ((Func<string>)(() => new PhotoMaker().GetPhoto(source)))();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.True(File.Exists(copy), copy);
+            Assert.True(File.Exists(twin), twin);
         }
 
         /// <summary>

@@ -6,15 +6,18 @@ using CoreUtils.Common;
 namespace CoreUtils.Common
 {
     /// <summary>
-    /// Writes copies and thumbnails into one working folder; the finalizer deletes that whole
-    /// folder recursively, so never point it at a directory holding other files.
+    /// Writes copies and thumbnails into one working folder; the finalizer deletes a folder given
+    /// to the constructor recursively, so never point it at a directory holding other files. The
+    /// shared photo folder of the default constructor stays.
     /// </summary>
     public class PhotoMaker
     {
         private string defaultPhotoDir;
+        private bool ownsPhotoDir;
         public PhotoMaker(string tempPhotoDir)
         {
             this.defaultPhotoDir = tempPhotoDir;
+            this.ownsPhotoDir = true;
         }
         public PhotoMaker()
         {
@@ -24,7 +27,7 @@ namespace CoreUtils.Common
         {
             try
             {
-                if (Directory.Exists(defaultPhotoDir))
+                if (ownsPhotoDir && Directory.Exists(defaultPhotoDir))
                 {
                     Directory.Delete(this.defaultPhotoDir, true);
                 }

@@ -8,8 +8,9 @@ using CoreUtils.Common;
 namespace DALMEVIA.PCSuit
 {
     /// <summary>
-    /// Copies and thumbnails go into one temporary folder, which the finalizer deletes with
-    /// everything in it, including files still in use by others.
+    /// Copies and thumbnails go into one temporary folder. The finalizer deletes a folder given to
+    /// the constructor with everything in it; the shared photo folder of the default constructor
+    /// stays, as other instances and callers still use its files.
     /// </summary>
     public class PhotoMaker
     {
@@ -17,11 +18,13 @@ namespace DALMEVIA.PCSuit
         /// 默认创建地址
         /// </summary>
         private string defaultPhotoDir = null;
+        private bool ownsPhotoDir = false;
 
         public PhotoMaker(string tempPhotoDir)
             : base()
         {
             defaultPhotoDir = tempPhotoDir;
+            ownsPhotoDir = true;
         }
 
         public PhotoMaker()
@@ -34,7 +37,7 @@ namespace DALMEVIA.PCSuit
         {
             try
             {
-                if (Directory.Exists(defaultPhotoDir))
+                if (ownsPhotoDir && Directory.Exists(defaultPhotoDir))
                 {
                     Directory.Delete(defaultPhotoDir, true);
                 }
