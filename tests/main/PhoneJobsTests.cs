@@ -128,6 +128,43 @@ namespace DALMEVIA.Tests.Main
             return contacts.Exists(c => c.name != null && c.name.value == name);
         }
 
+        /// <summary>An SNS account saved on the phone, then deleted alone (no friends or bindings with it).</summary>
+        [Fact]
+        public void SnsAccount_SavedThenDeletedAlone_IsGoneFromThePhone()
+        {
+            ConnectPhone();
+            object model = Activator.CreateInstance(App.GetType("DALMEVIA.PCSuit.SNSPhoneModel"));
+            string login = "sns" + DateTime.Now.Ticks;
+            Assert.Null(Field(SnsCall(model, "InsertUpdateDataCompleted", "InsertUpdateSNSList", new PhoneSNS
+                { accounts = new List<SNS_Accounts> { new SNS_Accounts { sns_username = login, sns_passward = "pw", sns_type = "1" } } }), "statusString"));
+            SNS_Accounts saved = ((PhoneSNS)Field(SnsCall(model, "QueryDataCompleted", "QuerySNSList"), "snsList")).accounts.Find(a => a.sns_username == login);
+            Assert.NotNull(saved);
+
+            Assert.Null(Field(SnsCall(model, "DeleteDataCompleted", "DeleteSNSList", new PhoneSNS
+                { accounts = new List<SNS_Accounts> { new SNS_Accounts { _id = saved._id } } }), "statusString"));
+            Assert.DoesNotContain(((PhoneSNS)Field(SnsCall(model, "QueryDataCompleted", "QuerySNSList"), "snsList")).accounts, a => a.sns_username == login);
+        }
+
+        /// <summary>Calls an SNS model method and returns the arguments of the first event it raises.</summary>
+        static EventArgs SnsCall(object model, string evt, string method, params object[] args)
+        {
+            EventArgs seen = null;
+            Action<object, EventArgs> on = (s, e) => seen = e;
+            EventInfo info = model.GetType().GetEvent(evt);
+            Delegate handler = Delegate.CreateDelegate(info.EventHandlerType, on.Target, on.Method);
+            info.AddEventHandler(model, handler);
+            model.GetType().GetMethod(method).Invoke(model, args);
+            Pump(() => seen != null, 15000);
+            info.RemoveEventHandler(model, handler);
+            Assert.NotNull(seen);
+            return seen;
+        }
+
+        static object Field(object obj, string name)
+        {
+            return obj.GetType().GetField(name).GetValue(obj);
+        }
+
         [Fact]
         public void Sms_Send_IsStoredAsSentOnThePhone()
         {

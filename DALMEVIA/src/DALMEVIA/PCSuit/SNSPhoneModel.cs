@@ -691,9 +691,9 @@ namespace DALMEVIA.PCSuit
                 if (this.mDataProvider != null)
                 {
                     this.mDeleteMessageID = new List<int>();
-                    // Unlike insert, delete goes ahead only when all three lists are non-empty; if
-                    // any of them is null or empty, nothing is deleted and success is reported.
-                    if (((sns != null) && (sns.accounts != null)) && ((sns.accounts.Count > 0) && (sns.friends != null)) && ((sns.friends.Count > 0) && (sns.relation != null)) && (sns.relation.Count > 0))
+                    // As with insert, the delete goes ahead if any one of the three lists has
+                    // items; null or empty lists are skipped.
+                    if ((sns != null) && (((sns.accounts != null) && (sns.accounts.Count > 0)) || ((sns.friends != null) && (sns.friends.Count > 0)) || ((sns.relation != null) && (sns.relation.Count > 0))))
                     {
                         this.ProviderDeleteAccouts(sns.accounts, ref this.mDeleteMessageID);
                         this.ProviderDeleteFriends(sns.friends, ref this.mDeleteMessageID);
