@@ -20,13 +20,14 @@ using RawDataTableException = DALMEVIA.PCSuit.RawDataTableException;
 using DALMEVIA.PCSuit.Network.ConnectionService;
 using ICSharpCode.SharpZipLib.Zip;
 using XMLHelper = DALMEVIA.PCSuit.DeviceConnectionLayer.Utility.XMLHelper;
+using DALMEVIA.PCSuit.Network.ConnectionService.SD;
 using Xunit;
 
 namespace DALMEVIA.Tests.Core
 {
     /// <summary>
-    /// CoreUtils' own jobs: the data-table wire format, the V2 phone link, zip, hashing, APK
-    /// metadata and settings.
+    /// CoreUtils' own jobs: the data-table wire format, the V2 phone link, zip, hashing, the card
+    /// copy, photo copies, APK metadata and settings.
     /// </summary>
     public class CoreUtilsJobTests
     {
@@ -414,6 +415,43 @@ namespace DALMEVIA.Tests.Core
 
             File.AppendAllText(file, "!");
             Assert.Throws<InvalidStringHashException>(() => CryptoUtil.VerifyFileHash(hash, file));
+        }
+
+        /// <summary>
+        /// A copy to the card whose source another handle holds fails, and the different file
+        /// already at the target stays as it was.
+        /// </summary>
+        [Fact]
+        public void CardCopyOfAHeldSourceKeepsTheFileAtTheTarget()
+        {
+            string dir = NewDir(), source = Path.Combine(dir, "new.txt"), target = Path.Combine(dir, "card.txt");
+            File.WriteAllText(source, "new");
+            File.WriteAllText(target, "already on the card");
+            FileTransferStatusCode status = FileTransferStatusCode.SUCCESS;
+            using (new FileStream(source, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                new LocalDiskConnectionHelper().TransferFile(source, ref target, (l, r, s) => status = s, (l, r, p) => { }, e => { });
+            }
+            Assert.Equal(FileTransferStatusCode.PULL_ERROR_UNKNOWN, status);
+            Assert.Equal("already on the card", File.ReadAllText(target));
+        }
+
+        /// <summary>
+        /// A photo maker on the shared photo folder that is collected leaves the copies made there
+        /// in place for the callers still using them.
+        /// </summary>
+        [Fact]
+        public void PhotoCopiesOutliveACollectedPhotoMaker()
+        {
+            string source = Path.Combine(NewDir(), "photo.png");
+            File.WriteAllBytes(source, new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' });
+            // Made in calls of their own, so that no frame here still holds the makers.
+            string copy = ((Func<string>)(() => new DALMEVIA.PCSuit.PhotoMaker().GetPhoto(source)))();
+            string twin = ((Func<string>)(() => new PhotoMaker().GetPhoto(source)))();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.True(File.Exists(copy), copy);
+            Assert.True(File.Exists(twin), twin);
         }
 
         /// <summary>
