@@ -51,7 +51,7 @@ namespace DALMEVIA.PCSuit.Adapter.AutoConnect
         private readonly byte[] mTypeObject;
         /// <summary>
         /// Maps a request's message id to the device id it was sent for. It is filled before
-        /// sending and emptied by Remove when a reply, a send or an error comes back.
+        /// sending and emptied by Remove when a reply or an error comes back.
         /// </summary>
         private Dictionary<int, string> messId2WifiId = new Dictionary<int, string>();
 
@@ -311,9 +311,9 @@ namespace DALMEVIA.PCSuit.Adapter.AutoConnect
                                 DeviceVerify verifys = new DeviceVerify();
                                 lock (objLock)
                                 {
-                                    // If the id is no longer mapped, for example because
-                                    // OnDataSent already removed it, the event is raised with a
-                                    // null id.
+                                    // If the id is no longer mapped, for example because an
+                                    // error already removed it, the event is raised with a null
+                                    // id.
                                     if (messId2WifiId.ContainsKey(MessageId))
                                     {
                                         verifys.id = messId2WifiId[MessageId];
@@ -386,7 +386,6 @@ namespace DALMEVIA.PCSuit.Adapter.AutoConnect
 
         public override void OnDataSent(int messageId)
         {
-            Remove(messageId);
         }
 
         public override void OnDataSendError(int messageId)
