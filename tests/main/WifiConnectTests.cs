@@ -1,7 +1,12 @@
 using System.Collections.Generic;
+using System.Reflection;
 using DALMEVIA.PCSuit;
+using DALMEVIA.PCSuit.Adapter.SystemNotification;
 using DALMEVIA.PCSuit.Network.ConnectionService;
+using DALMEVIA.PCSuit.UserLog;
+using DALMEVIA.PCSuit.UserLog.Action;
 using DALMEVIA.PCSuit.View;
+using Newtonsoft.Json;
 using Xunit;
 using static DALMEVIA.Tests.PageCalls;
 
@@ -30,6 +35,22 @@ namespace DALMEVIA.Tests.Main
             // Refreshing the list probes the saved device; the phone's answer lists it by its id.
             RouteRequest(view, "welcome", "refreshwifilist", null);
             Assert.NotNull(WaitFor(messages, m => (m.Arg ?? "").Contains("refreshwifilist") && m.Arg.Contains("\"id\":\"STUB0001\""), 8000));
+        }
+
+        [Fact]
+        public void FailedConnect_ToAnAddressOutsideThePcsSubnets_IsLoggedAsNotInSubnet()
+        {
+            // 127.0.0.1 lies on the loopback, which the subnet check leaves out, so no subnet of the
+            // PC holds it. Holding the log's upload lock keeps the records in the log buffer.
+            object upload = typeof(UserActionLog).GetField("mFileLock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            lock (upload)
+            {
+                new FailedHelper(DeviceInfo.TYPE.WIFIDEVICE).WriteFailedLog("127.0.0.1");
+                LogDataItem failed = null;
+                Pump(() => (failed = (UserActionLog.GetInstance().LogActionStruct.logPair ?? new List<LogDataItem>())
+                    .Find(l => l.type == LogConstant.Action.CONNECT_RATE)) != null, 10000);
+                Assert.Equal(FailReason.NOT_IN_SUBNET, JsonConvert.DeserializeObject<ConnectRateLog>(failed.value).failReason);
+            }
         }
     }
 }

@@ -56,11 +56,11 @@ namespace DALMEVIA.PCSuit.Adapter.SystemNotification
 
                 if (IsInSameSubnet(ip))
                 {
-                    subnetReason = FailReason.NOT_IN_SUBNET;
+                    subnetReason = FailReason.IN_SUBNET;
                 }
                 else
                 {
-                    subnetReason = FailReason.IN_SUBNET;
+                    subnetReason = FailReason.NOT_IN_SUBNET;
                 }
 
                 //检测网络是否可以联通
