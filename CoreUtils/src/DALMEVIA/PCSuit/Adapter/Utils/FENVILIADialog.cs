@@ -24,13 +24,15 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
         /// its own worker object alive through its event wiring.
         /// </summary>
         private static BackgroundWorker mBgworker = new BackgroundWorker();
+        /// <summary>
+        /// Guards the swap and start of mBgworker; it is never replaced, so callers on two threads
+        /// take turns.
+        /// </summary>
+        private static readonly object mLock = new object();
         public static void SelectSingleFile(string filter, string path, string filename, SelectSingleFileCallback callback)
         {
 
-            // The lock is taken on the current worker object, and that object is replaced inside
-            // the lock. A second caller can therefore lock the new object and run at the same time
-            // as the first.
-            lock (mBgworker)
+            lock (mLock)
             {
 
                 mBgworker = null;
@@ -46,7 +48,7 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
         public static void SelectSingleFile(string filter, string path, SelectSingleFileCallback callback)
         {
  
-            lock (mBgworker)
+            lock (mLock)
             {
                 mBgworker = null;
                 mBgworker = new BackgroundWorker();
@@ -62,7 +64,7 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
         public static void SelectMultiFiles(string filter, string path, SelectMultiFileCallback callback)
         {
 
-            lock (mBgworker)
+            lock (mLock)
             {
                 mBgworker = null;
                 mBgworker = new BackgroundWorker();
@@ -76,7 +78,7 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
         }
         public static void SelectFolder(string path, object argv, SelectFolderCallback callback)
         {
-            lock (mBgworker)
+            lock (mLock)
             {
                 mBgworker = null;
                 mBgworker = new BackgroundWorker();
@@ -91,7 +93,7 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
 
         public static void SelectWritableFolder(string path, object argv, SelectFolderCallback callback)
         {
-            lock (mBgworker)
+            lock (mLock)
             {
                 mBgworker = null;
                 mBgworker = new BackgroundWorker();
@@ -106,7 +108,7 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
 
         public static void SaveFile(string filter, string path, string initFileName,object paraForCallback, SaveFileCallback callback)
         {
-            lock (mBgworker)
+            lock (mLock)
             {
                 mBgworker = null;
                 mBgworker = new BackgroundWorker();

@@ -16,14 +16,15 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
     class FENVILIADialog
     {
         private static BackgroundWorker mBgworker = new BackgroundWorker();
+        private static readonly object mLock = new object();
 
         public static void SelectSingleFile(string filter, string path, string filename, SelectSingleFileCallback callback)
         {
-            lock (mBgworker)
+            lock (mLock)
             {
                 // Each call swaps in a fresh worker and reattaches the handlers, so the completed
-                // handler never fires for an earlier call's dialog. The lock is taken on the old
-                // instance, so two threads entering together do not share one lock.
+                // handler never fires for an earlier call's dialog. The lock object is never
+                // replaced, so two threads entering together take turns.
                 mBgworker = null;
                 mBgworker = new BackgroundWorker();
                 // DoWork only hands the argument back; the worker exists so the dialog opens later
@@ -39,7 +40,7 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
         
         public static void SelectSingleFile(string filter, string path, SelectSingleFileCallback callback)
         {
-            lock (mBgworker)
+            lock (mLock)
             {
                 mBgworker = null;
                 mBgworker = new BackgroundWorker();
@@ -53,7 +54,7 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
 
         public static void SelectMultiFiles(string filter, string path, SelectMultiFileCallback callback)
         {
-            lock (mBgworker)
+            lock (mLock)
             {
                 mBgworker = null;
                 mBgworker = new BackgroundWorker();
@@ -65,7 +66,7 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
 
         public static void SelectFolder(string path,object argv, SelectFolderCallback callback)
         {
-            lock (mBgworker)
+            lock (mLock)
             {
                 mBgworker = null;
                 mBgworker = new BackgroundWorker();
@@ -78,7 +79,7 @@ namespace DALMEVIA.PCSuit.Adapter.Utils
 
         public static void SaveFile(string filter, string path, string initFileName, object paraForCallback, SaveFileCallback callback)
         {
-            lock (mBgworker)
+            lock (mLock)
             {
                 mBgworker = null;
                 mBgworker = new BackgroundWorker();
