@@ -1026,7 +1026,11 @@ namespace DALMEVIA.PCSuit.View.AppMan
                 // throw.
                 int downLoadTaskId = Convert.ToInt32(id);
                 int installID = -1;
-                this.RemoveFinishedApk(downLoadTaskId);
+                // Only a market row's ID is a download ID; a local row's names no download.
+                if (type == TaskTypeID.TasksType.Market_App)
+                {
+                    this.RemoveFinishedApk(downLoadTaskId);
+                }
                 // For a market app the panel ID is the download ID and the install ID is looked
                 // up; for a local app the panel ID already is the install ID. installID stays -1 when
                 // no install exists yet.
@@ -1049,11 +1053,14 @@ namespace DALMEVIA.PCSuit.View.AppMan
                 {
                     this.mInstallManager.Remove(installID);
                 }
-                // The panel ID is always passed to the download manager too, since a market row
-                // may still be downloading and have no install task yet.
-                lock (this.mDownloadManager)
+                // A market row's ID is passed to the download manager too, since the row may still
+                // be downloading and have no install task yet.
+                if (type == TaskTypeID.TasksType.Market_App)
                 {
-                    this.mDownloadManager.RemoveTask(downLoadTaskId);
+                    lock (this.mDownloadManager)
+                    {
+                        this.mDownloadManager.RemoveTask(downLoadTaskId);
+                    }
                 }
                 if (type == TaskTypeID.TasksType.Market_App)
                 {
