@@ -231,6 +231,29 @@ namespace DALMEVIA.Tests.Main
             }
         }
 
+        [Fact]
+        public void PortalSmsSendWhileTheWelcomeViewIsShownOpensTheSmsView()
+        {
+            var form = new MainForm(new CoreUtils.Async.CancellationTokenSource(), Stopwatch.StartNew());
+            try
+            {
+                form.Show();
+                PropertyInfo mode = typeof(MainForm).GetProperty("CurrentConnectionMode", BindingFlags.Static | BindingFlags.NonPublic);
+                PageCalls.Pump(() => mode.GetValue(null).ToString() == "Android", 60000);
+                FieldInfo current = typeof(MainForm).GetField("mCurrentView", BindingFlags.Instance | BindingFlags.NonPublic);
+                Assert.IsType<DALMEVIA.PCSuit.View.Welcome.WelcomeView>(current.GetValue(form));
+
+                var browser = (WebKit.WebKitBrowser)typeof(WebView).GetField("mBrowser", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ViewFactory.WelcomeView);
+                browser.RunPageCall("portal -smssend 13800000000");
+                PageCalls.Pump(() => current.GetValue(form) is DALMEVIA.PCSuit.View.Sms.SMSListView, 15000);
+                Assert.IsType<DALMEVIA.PCSuit.View.Sms.SMSListView>(current.GetValue(form));
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
         /// <summary>
         /// A video link on the command line opens the video view once the start has linked the phone
         /// and holds its system information, so the view lists the phone's videos (opened earlier, it

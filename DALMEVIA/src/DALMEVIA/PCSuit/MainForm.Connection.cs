@@ -110,6 +110,8 @@ namespace DALMEVIA.PCSuit
 				DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = null;
 				DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = null;
 
+				this.OnSmsButtonClick( null, null );
+
 				if ( this.mCurrentView is SMSListView )
 				{  
 					switch( strcmd )
