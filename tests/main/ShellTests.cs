@@ -114,6 +114,27 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void SettingsOpenedForAnAppVideoOrEbookSettingShowsItsTab()
+        {
+            var settings = new FormSettings();
+            try
+            {
+                settings.Show();
+                Application.DoEvents();
+                var tabs = (TabControl)typeof(FormSettings).GetField("tabControl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(settings);
+                foreach (var pair in new[] { Tuple.Create(FormSettings.Setting.App, "appTab"), Tuple.Create(FormSettings.Setting.Video, "videoTab"), Tuple.Create(FormSettings.Setting.Ebook, "ebookTab") })
+                {
+                    settings.OpenSetting(pair.Item1);
+                    Assert.Equal(pair.Item2, tabs.SelectedTab.Name);
+                }
+            }
+            finally
+            {
+                settings.Dispose();
+            }
+        }
+
+        [Fact]
         public void BranchFileSetsTheUpgradePolicyTopMostTimeAndUnsentLogs()
         {
             string path = CoreUtils.Common.BranchConfig.GetConfigFilePath();

@@ -32,9 +32,9 @@ namespace DALMEVIA.PCSuit
             General = 0,
             Private,
             Proxy,
+            App,
             Video,
             Ebook,
-            App,
             Photo
         }
 
