@@ -88,6 +88,28 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void UnpluggedPhoneIsLoggedAsDisconnectedAndForgotten()
+        {
+            var form = new MainForm(new CoreUtils.Async.CancellationTokenSource(), Stopwatch.StartNew());
+            try
+            {
+                typeof(MainForm).GetField("mDeviceMonitor", Any).SetValue(form, DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.GetInstance().GetDeviceMonitor());
+                // The phone the welcome view remembers is no longer in the device list (none is plugged in here).
+                DALMEVIA.PCSuit.View.Welcome.WelcomeView.ConnectDevice = new DALMEVIA.PCSuit.Network.ConnectionService.AndroidDevice
+                {
+                    physicalDevice = new CoreUtils.DeviceMgr.Model.Device { DeviceInstanceId = "USB\\VID_18D1&PID_4EE7\\GONE0001" }
+                };
+                Call(form, typeof(MainForm), "LogDisconnect", DALMEVIA.PCSuit.UserLog.Action.ConnectCondition.UsbDriverUnInstalled);
+                Assert.Null(DALMEVIA.PCSuit.View.Welcome.WelcomeView.ConnectDevice);
+            }
+            finally
+            {
+                DALMEVIA.PCSuit.View.Welcome.WelcomeView.ConnectDevice = null;
+                form.Dispose();
+            }
+        }
+
+        [Fact]
         public void VideoUrlOnTheCommandLineOpensTheVideoViewAfterTheWelcomeLoad()
         {
             foreach (string cache in new[] { "ProcessingTasks.cache", "FinishedTasks.cache" })

@@ -178,7 +178,7 @@ namespace DALMEVIA.PCSuit
                         break;
                     }
                 }
-                if (!found)
+                if (found)
                 {
                     return;
                 }
