@@ -87,6 +87,25 @@ namespace DALMEVIA.Tests.Main
             }
         }
 
+        /// <summary>Takes the toolbar's button clicks as MainForm does.</summary>
+        class ToolbarClicks : DALMEVIA.PCSuit.View.Toolbar.IToolbarImp
+        {
+            public readonly System.Collections.Generic.List<DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons> Buttons = new System.Collections.Generic.List<DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons>();
+            public void OnButtonClick(DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons button) { Buttons.Add(button); }
+            public void OnMouseDrag(int x, int y) { }
+        }
+
+        [Fact]
+        public void ToolbarClickReportsTheButtonThePageNamed()
+        {
+            var toolbar = new DALMEVIA.PCSuit.View.Toolbar.ToolbarView(new Panel(), e => { }, (s, a) => { }, Path.GetTempPath());
+            var clicks = new ToolbarClicks();
+            toolbar.SetToolbarInteraceImpl(clicks);
+            toolbar.ProcessRequest("buttonclick", ((int)DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons.Contacts).ToString());
+            toolbar.ProcessRequest("buttonclick", "\"Min\"");
+            Assert.Equal(new[] { DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons.Contacts, DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons.Min }, clicks.Buttons.ToArray());
+        }
+
         [Fact]
         public void UnpluggedPhoneIsLoggedAsDisconnectedAndForgotten()
         {

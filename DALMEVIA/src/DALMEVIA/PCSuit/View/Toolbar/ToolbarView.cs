@@ -70,8 +70,7 @@ namespace DALMEVIA.PCSuit.View.Toolbar
         }
         
         /// <summary>
-        /// Every button click opens the Welcome button's action, whatever button the page reported;
-        /// the json payload is not read.
+        /// A button click passes on the button the page reported in the json payload.
         /// </summary>
         public override void ProcessRequest(string action, string json)
         {
@@ -80,7 +79,7 @@ namespace DALMEVIA.PCSuit.View.Toolbar
                 case ToolbarActions.ButtonClick:
                     if (mToolbarImp != null)
                     {
-                        mToolbarImp.OnButtonClick(ToolbarButtons.Welcome);
+                        mToolbarImp.OnButtonClick(JsonConvert.DeserializeObject<ToolbarButtons>(json));
                     }
                     break;
                 case ToolbarActions.MouseDrag:
