@@ -265,9 +265,13 @@ namespace DALMEVIA.Tests.Main
                 Assert.IsType<DALMEVIA.PCSuit.View.Welcome.WelcomeView>(current.GetValue(form));
 
                 var browser = (WebKit.WebKitBrowser)typeof(WebView).GetField("mBrowser", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ViewFactory.WelcomeView);
-                browser.RunPageCall("portal -smssend 13800000000");
+                browser.RunPageCall("portal -smssend {\"numbers\":[\"13800000000\"]}");
                 PageCalls.Pump(() => current.GetValue(form) is DALMEVIA.PCSuit.View.Sms.SMSListView, 15000);
-                Assert.IsType<DALMEVIA.PCSuit.View.Sms.SMSListView>(current.GetValue(form));
+                var sms = Assert.IsType<DALMEVIA.PCSuit.View.Sms.SMSListView>(current.GetValue(form));
+                // The new page shows the sender with the number once it is ready.
+                var smsBrowser = (WebKit.WebKitBrowser)typeof(WebView).GetField("mBrowser", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sms);
+                PageCalls.Pump(() => smsBrowser.Scripts.Any(s => s.Contains("showsender") && s.Contains("13800000000")), 15000);
+                Assert.Contains(smsBrowser.Scripts, s => s.Contains("showsender") && s.Contains("13800000000"));
             }
             finally
             {

@@ -121,7 +121,7 @@ namespace DALMEVIA.PCSuit
                             string phone = strarg;
 						    if ( !String.IsNullOrEmpty( phone ))
 						    {
-						        ( (SMSListView)this.mCurrentView ).ProcessRequest( "showsender", phone );
+						        ( (SMSListView)this.mCurrentView ).QueueCommand( "showsender", phone );
 						    }
 
 						    break;
