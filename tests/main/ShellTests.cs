@@ -259,13 +259,23 @@ namespace DALMEVIA.Tests.Main
             try
             {
                 form.Show();
-                PropertyInfo mode = typeof(MainForm).GetProperty("CurrentConnectionMode", BindingFlags.Static | BindingFlags.NonPublic);
-                PageCalls.Pump(() => mode.GetValue(null).ToString() == "Android", 60000);
+                // Connected: the SMS button is enabled and the welcome view is shown.
+                var smsButton = (Control)typeof(MainForm).GetField("buttonSMS", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 FieldInfo current = typeof(MainForm).GetField("mCurrentView", BindingFlags.Instance | BindingFlags.NonPublic);
+                PageCalls.Pump(() => smsButton.Enabled && current.GetValue(form) is DALMEVIA.PCSuit.View.Welcome.WelcomeView, 60000);
+                Assert.True(smsButton.Enabled);
                 Assert.IsType<DALMEVIA.PCSuit.View.Welcome.WelcomeView>(current.GetValue(form));
 
-                var browser = (WebKit.WebKitBrowser)typeof(WebView).GetField("mBrowser", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ViewFactory.WelcomeView);
-                browser.RunPageCall("portal -smssend {\"numbers\":[\"13800000000\"]}");
+                // The portal's send command, routed as the welcome page's call to this form.
+                Type routerType = typeof(MainForm).Assembly.GetType("RequestRouting.RequestRouter");
+                MethodInfo route = routerType.GetMethod("RouteRequest");
+                object[] args = new object[route.GetParameters().Length];
+                args[0] = "portal";
+                args[1] = "-smssend";
+                args[2] = "{\"numbers\":[\"13800000000\"]}";
+                args[5] = current.GetValue(form);
+                args[args.Length - 1] = form;
+                route.Invoke(routerType.GetMethod("GetInstance").Invoke(null, null), args);
                 PageCalls.Pump(() => current.GetValue(form) is DALMEVIA.PCSuit.View.Sms.SMSListView, 15000);
                 var sms = Assert.IsType<DALMEVIA.PCSuit.View.Sms.SMSListView>(current.GetValue(form));
                 // The new page shows the sender with the number once it is ready.
