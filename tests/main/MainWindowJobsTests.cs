@@ -87,6 +87,47 @@ namespace DALMEVIA.Tests.Main
             }
         }
 
+        /// <summary>Takes the toolbar's button clicks as MainForm does.</summary>
+        class ToolbarClicks : DALMEVIA.PCSuit.View.Toolbar.IToolbarImp
+        {
+            public readonly System.Collections.Generic.List<DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons> Buttons = new System.Collections.Generic.List<DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons>();
+            public void OnButtonClick(DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons button) { Buttons.Add(button); }
+            public void OnMouseDrag(int x, int y) { }
+        }
+
+        [Fact]
+        public void ToolbarClickReportsTheButtonThePageNamed()
+        {
+            var toolbar = new DALMEVIA.PCSuit.View.Toolbar.ToolbarView(new Panel(), e => { }, (s, a) => { }, Path.GetTempPath());
+            var clicks = new ToolbarClicks();
+            toolbar.SetToolbarInteraceImpl(clicks);
+            toolbar.ProcessRequest("buttonclick", ((int)DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons.Contacts).ToString());
+            toolbar.ProcessRequest("buttonclick", "\"Min\"");
+            Assert.Equal(new[] { DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons.Contacts, DALMEVIA.PCSuit.View.Toolbar.ToolbarButtons.Min }, clicks.Buttons.ToArray());
+        }
+
+        [Fact]
+        public void UnpluggedPhoneIsLoggedAsDisconnectedAndForgotten()
+        {
+            var form = new MainForm(new CoreUtils.Async.CancellationTokenSource(), Stopwatch.StartNew());
+            try
+            {
+                typeof(MainForm).GetField("mDeviceMonitor", Any).SetValue(form, DALMEVIA.PCSuit.Network.ConnectionService.ConnectionMgr.GetInstance().GetDeviceMonitor());
+                // The phone the welcome view remembers is no longer in the device list (none is plugged in here).
+                DALMEVIA.PCSuit.View.Welcome.WelcomeView.ConnectDevice = new DALMEVIA.PCSuit.Network.ConnectionService.AndroidDevice
+                {
+                    physicalDevice = new CoreUtils.DeviceMgr.Model.Device { DeviceInstanceId = "USB\\VID_18D1&PID_4EE7\\GONE0001" }
+                };
+                Call(form, typeof(MainForm), "LogDisconnect", DALMEVIA.PCSuit.UserLog.Action.ConnectCondition.UsbDriverUnInstalled);
+                Assert.Null(DALMEVIA.PCSuit.View.Welcome.WelcomeView.ConnectDevice);
+            }
+            finally
+            {
+                DALMEVIA.PCSuit.View.Welcome.WelcomeView.ConnectDevice = null;
+                form.Dispose();
+            }
+        }
+
         [Fact]
         public void VideoUrlOnTheCommandLineOpensTheVideoViewAfterTheWelcomeLoad()
         {

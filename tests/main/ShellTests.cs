@@ -114,6 +114,27 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void SettingsOpenedForAnAppVideoOrEbookSettingShowsItsTab()
+        {
+            var settings = new FormSettings();
+            try
+            {
+                settings.Show();
+                Application.DoEvents();
+                var tabs = (TabControl)typeof(FormSettings).GetField("tabControl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(settings);
+                foreach (var pair in new[] { Tuple.Create(FormSettings.Setting.App, "appTab"), Tuple.Create(FormSettings.Setting.Video, "videoTab"), Tuple.Create(FormSettings.Setting.Ebook, "ebookTab") })
+                {
+                    settings.OpenSetting(pair.Item1);
+                    Assert.Equal(pair.Item2, tabs.SelectedTab.Name);
+                }
+            }
+            finally
+            {
+                settings.Dispose();
+            }
+        }
+
+        [Fact]
         public void BranchFileSetsTheUpgradePolicyTopMostTimeAndUnsentLogs()
         {
             string path = CoreUtils.Common.BranchConfig.GetConfigFilePath();
@@ -224,6 +245,43 @@ namespace DALMEVIA.Tests.Main
                 FieldInfo current = typeof(MainForm).GetField("mCurrentView", BindingFlags.Instance | BindingFlags.NonPublic);
                 PageCalls.Pump(() => current.GetValue(form) is DALMEVIA.PCSuit.View.Contacts.ContactView, 15000);
                 Assert.IsType<DALMEVIA.PCSuit.View.Contacts.ContactView>(current.GetValue(form));
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PortalSmsSendWhileTheWelcomeViewIsShownOpensTheSmsView()
+        {
+            var form = new MainForm(new CoreUtils.Async.CancellationTokenSource(), Stopwatch.StartNew());
+            try
+            {
+                form.Show();
+                // Connected: the SMS button is enabled and the welcome view is shown.
+                var smsButton = (Control)typeof(MainForm).GetField("buttonSMS", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                FieldInfo current = typeof(MainForm).GetField("mCurrentView", BindingFlags.Instance | BindingFlags.NonPublic);
+                PageCalls.Pump(() => smsButton.Enabled && current.GetValue(form) is DALMEVIA.PCSuit.View.Welcome.WelcomeView, 60000);
+                Assert.True(smsButton.Enabled);
+                Assert.IsType<DALMEVIA.PCSuit.View.Welcome.WelcomeView>(current.GetValue(form));
+
+                // The portal's send command, routed as the welcome page's call to this form.
+                Type routerType = typeof(MainForm).Assembly.GetType("RequestRouting.RequestRouter");
+                MethodInfo route = routerType.GetMethod("RouteRequest");
+                object[] args = new object[route.GetParameters().Length];
+                args[0] = "portal";
+                args[1] = "-smssend";
+                args[2] = "{\"numbers\":[\"13800000000\"]}";
+                args[5] = current.GetValue(form);
+                args[args.Length - 1] = form;
+                route.Invoke(routerType.GetMethod("GetInstance").Invoke(null, null), args);
+                PageCalls.Pump(() => current.GetValue(form) is DALMEVIA.PCSuit.View.Sms.SMSListView, 15000);
+                var sms = Assert.IsType<DALMEVIA.PCSuit.View.Sms.SMSListView>(current.GetValue(form));
+                // The new page shows the sender with the number once it is ready.
+                var smsBrowser = (WebKit.WebKitBrowser)typeof(WebView).GetField("mBrowser", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sms);
+                PageCalls.Pump(() => smsBrowser.Scripts.Any(s => s.Contains("showsender") && s.Contains("13800000000")), 15000);
+                Assert.Contains(smsBrowser.Scripts, s => s.Contains("showsender") && s.Contains("13800000000"));
             }
             finally
             {

@@ -110,6 +110,8 @@ namespace DALMEVIA.PCSuit
 				DALMEVIA.PCSuit.Portal.CommandLine.CmdToProcess = null;
 				DALMEVIA.PCSuit.Portal.CommandLine.ArgtoProcess = null;
 
+				this.OnSmsButtonClick( null, null );
+
 				if ( this.mCurrentView is SMSListView )
 				{  
 					switch( strcmd )
@@ -119,7 +121,7 @@ namespace DALMEVIA.PCSuit
                             string phone = strarg;
 						    if ( !String.IsNullOrEmpty( phone ))
 						    {
-						        ( (SMSListView)this.mCurrentView ).ProcessRequest( "showsender", phone );
+						        ( (SMSListView)this.mCurrentView ).QueueCommand( "showsender", phone );
 						    }
 
 						    break;
