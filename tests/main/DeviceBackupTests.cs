@@ -82,10 +82,12 @@ namespace DALMEVIA.Tests.Main
         }
 
         static BRProgress lastProgress;
+        static bool timedOut;
         static readonly AutoResetEvent progressEnded = new AutoResetEvent(false);
 
         static void OnBrResponse(object type, object obj)
         {
+            if (type.ToString() == "TimeOut") timedOut = true;
             BRProgress p = obj as BRProgress;
             if (p != null && p.Status != BRProgress.Types.Status.RUNNING)
             {
@@ -129,6 +131,9 @@ namespace DALMEVIA.Tests.Main
             BRProgress restore = RunSpec(client, clientType, BRServiceType.RESTORE, "devicebackup-test.zip");
             Assert.Equal(BRProgress.Types.Status.FINISHED, restore.Status);
             Assert.Equal(written, restore.ItemList[0].AllCount);
+            // A finished task arms no timeout (3 s) behind it.
+            Thread.Sleep(3500);
+            Assert.False(timedOut);
         }
     }
 }

@@ -519,9 +519,12 @@ namespace BrService
                                 {
                                     this.mTimer.Stop();
                                 }
-                                // A paused task re-arms no timeout. Any other status restarts the
-                                // 3000 ms window, so silence after the last reply raises TimeOut.
-                                if (progress.Status != BRProgress.Types.Status.PAUSED)
+                                // A paused, finished or stopped task re-arms no timeout. Any other
+                                // status restarts the 3000 ms window, so silence after the last
+                                // reply raises TimeOut.
+                                if (progress.Status != BRProgress.Types.Status.PAUSED
+                                    && progress.Status != BRProgress.Types.Status.FINISHED
+                                    && progress.Status != BRProgress.Types.Status.STOPPED)
                                 {
                                     this.mTimer.Start();
                                 }

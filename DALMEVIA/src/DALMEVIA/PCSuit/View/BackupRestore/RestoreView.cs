@@ -122,7 +122,7 @@ namespace DALMEVIA.PCSuit.View.BackupRestore
 					break;
 				case BrServiceClient.BRActionType.GetErro:
 				case BrServiceClient.BRActionType.TimeOut:
-					// The timeout also fires after the final progress, so only a restore the
+					// The timeout also fires after an error progress, so only a restore the
 					// phone last reported as running is failed.
 					if (mIsPhoneRestoreRunning)
 					{
