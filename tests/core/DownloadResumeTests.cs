@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -144,6 +145,22 @@ namespace DALMEVIA.Tests.Core
             segment.EndPos = 2000;
             segment.CurrentPos = 1500;
             Assert.Equal(50, segment.Progress);
+        }
+
+        [Fact]
+        public void GzipDownloadIsUnpackedToTheSameBytes()
+        {
+            new Random(7).NextBytes(mContent);
+            MemoryStream packed = new MemoryStream();
+            using (GZipStream gzip = new GZipStream(packed, CompressionMode.Compress, true)) gzip.Write(mContent, 0, mContent.Length);
+            byte[] body = packed.ToArray();
+            string local = Path.Combine(Path.GetTempPath(), "coretest_" + Guid.NewGuid().ToString("N") + ".bin");
+            DownloadFile file = new DownloadFile { TemporaryDir = Path.GetTempPath(), RemotFileInfo = new Downloader.RemoteFileInfo { GzipContent = true } };
+            Assert.True(file.AllocateLocalFile(local, body.Length, "http://127.0.0.1/file.bin", "http://127.0.0.1/file.bin"));
+            Assert.True(file.Write(body, new Segment(), body.Length));
+            Assert.True(file.End(true));
+            Assert.Equal(mContent, File.ReadAllBytes(local));
+            File.Delete(local);
         }
 
         /// <summary>The listener on a free local port, serving each request on the pool.</summary>

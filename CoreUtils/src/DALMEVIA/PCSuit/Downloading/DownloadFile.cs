@@ -352,16 +352,12 @@ namespace DALMEVIA.PCSuit.Downloading
                     byte[] compressedBytes = new byte[fsStream.Length];
                     fsStream.Read(compressedBytes, 0, compressedBytes.Length);
                     fsStream.Close();
-                    string decompressedString = ZipandUnZip.DecompressData(compressedBytes, 0, compressedBytes.Length);
+                    byte[] decompressedBytes = ZipandUnZip.DecompressData(compressedBytes);
 
-                    //write file by string
+                    //write file by byte
                     using (FileStream fsDest = new FileStream(dest, FileMode.Create, FileAccess.Write))
                     {
-                        // Decompressed data passes through a string, so the result is written as
-                        // text by StreamWriter's default encoding.
-                        StreamWriter sw = new StreamWriter(fsDest);
-                        sw.Write(decompressedString);
-                        sw.Close();
+                        fsDest.Write(decompressedBytes, 0, decompressedBytes.Length);
                     }
                 }
                 return true;
