@@ -176,7 +176,7 @@ namespace CoreUtils.Common
             {
                 using (var stream = new MemoryStream())
                 {
-                    byte[] context = System.Text.Encoding.Default.GetBytes(data);
+                    byte[] context = System.Text.Encoding.UTF8.GetBytes(data);
                     var buffer = new byte[context.Length];
                     Buffer.BlockCopy(context, 0, buffer, 0, buffer.Length);
                     stream.Position = 0;

@@ -305,9 +305,8 @@ namespace CoreUtils.Common
             {
                 using (MemoryStream ms = new MemoryStream())
                 {
-                    // Encoding.Default is the system ANSI code page, so the bytes depend on the
-                    // machine. The gzip overloads above decode with UTF-8, not this encoding.
-                    byte[] buff = System.Text.Encoding.Default.GetBytes(data);
+                    // UTF-8, the encoding the gzip overloads above decode with.
+                    byte[] buff = System.Text.Encoding.UTF8.GetBytes(data);
                     byte[] tmp = new byte[buff.Length];
                     Buffer.BlockCopy(buff, 0, tmp, 0, tmp.Length);
                     ms.Position = 0;

@@ -150,7 +150,7 @@ namespace DALMEVIA.PCSuit
                 using (MemoryStream ms = new MemoryStream())
                 {
 
-                    Byte[] inputBytes = Encoding.Default.GetBytes(data);
+                    Byte[] inputBytes = Encoding.UTF8.GetBytes(data);
                     byte[] bytes = new Byte[inputBytes.Length];
                     Buffer.BlockCopy(inputBytes, 0, bytes, 0, bytes.Length);
 
