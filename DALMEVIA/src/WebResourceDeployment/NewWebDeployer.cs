@@ -179,13 +179,6 @@ namespace WebResourceDeployment
                         oldFolderDeleted = false;
                     }
                 }
-                // The version is stored only after an existing folder was deleted. When the folder
-                // was absent, or deletion failed, nothing is recorded, so the next start finds a
-                // mismatch and deletes and unpacks again.
-                if (oldFolderDeleted)
-                {
-                    CoreUtils.Common.Config.SetConfigValue("NewWebVersion", Application.ProductVersion.ToString());
-                }
                 List<string> resourceNames = new List<string>(Assembly.GetExecutingAssembly().GetManifestResourceNames());
                 // The shared group is the exact base.css file plus everything under css, js,
                 // images and Search. All of it goes to the same root, next to the feature folders.
@@ -226,6 +219,14 @@ namespace WebResourceDeployment
                 {
                     this.mInfoResourceFiles = new List<string>(resourceNames.FindAll(new Predicate<string>(this.IsInfoResource)));
                     this.DeployResourceFiles(ref this.mInfoResourceFiles);
+                }
+                // The version is stored only after an existing folder was deleted and every file
+                // was unpacked. When the folder was absent, deletion failed or a file could not be
+                // written, nothing is recorded, so the next start finds a mismatch and deletes and
+                // unpacks again.
+                if (oldFolderDeleted)
+                {
+                    CoreUtils.Common.Config.SetConfigValue("NewWebVersion", Application.ProductVersion.ToString());
                 }
             }
             catch (Exception exception)
