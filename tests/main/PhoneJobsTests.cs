@@ -145,6 +145,25 @@ namespace DALMEVIA.Tests.Main
             Assert.DoesNotContain(((PhoneSNS)Field(SnsCall(model, "QueryDataCompleted", "QuerySNSList"), "snsList")).accounts, a => a.sns_username == login);
         }
 
+        /// <summary>An SNS account edited by its phone row id; another saved account keeps its own values.</summary>
+        [Fact]
+        public void SnsAccount_EditedByItsId_LeavesTheOtherAccountsAlone()
+        {
+            ConnectPhone();
+            object model = Activator.CreateInstance(App.GetType("DALMEVIA.PCSuit.SNSPhoneModel"));
+            string login = "sns" + DateTime.Now.Ticks;
+            SnsCall(model, "InsertUpdateDataCompleted", "InsertUpdateSNSList", new PhoneSNS { accounts = new List<SNS_Accounts> {
+                new SNS_Accounts { sns_username = login + "a", sns_passward = "pw", sns_type = "1" } } });
+            SnsCall(model, "InsertUpdateDataCompleted", "InsertUpdateSNSList", new PhoneSNS { accounts = new List<SNS_Accounts> {
+                new SNS_Accounts { sns_username = login + "b", sns_passward = "pw", sns_type = "1" } } });
+            List<SNS_Accounts> saved = ((PhoneSNS)Field(SnsCall(model, "QueryDataCompleted", "QuerySNSList"), "snsList")).accounts;
+            Assert.Null(Field(SnsCall(model, "InsertUpdateDataCompleted", "InsertUpdateSNSList", new PhoneSNS { accounts = new List<SNS_Accounts> {
+                new SNS_Accounts { _id = saved.Find(a => a.sns_username == login + "a")._id, sns_username = login + "a", sns_passward = "new", sns_type = "1" } } }), "statusString"));
+            saved = ((PhoneSNS)Field(SnsCall(model, "QueryDataCompleted", "QuerySNSList"), "snsList")).accounts;
+            Assert.Contains(saved, a => a.sns_username == login + "a" && a.sns_passward == "new");
+            Assert.Contains(saved, a => a.sns_username == login + "b" && a.sns_passward == "pw");
+        }
+
         /// <summary>Calls an SNS model method and returns the arguments of the first event it raises.</summary>
         static EventArgs SnsCall(object model, string evt, string method, params object[] args)
         {

@@ -450,9 +450,9 @@ namespace DALMEVIA.PCSuit
                     }
                     else
                     {
-                        // The update passes no selection, so which rows it touches depends on the
-                        // provider's Update, not on _id.
-                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Accouts.URI, Consts.AndroidDataTables.SNS_Accouts.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Accouts.InsertUpdateContentTypes, ref messageID, false);
+                        // As for a delete, the row to update is addressed by its ID appended to the
+                        // table URI.
+                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Accouts.URI + "/" + local._id, Consts.AndroidDataTables.SNS_Accouts.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Accouts.InsertUpdateContentTypes, ref messageID, false);
                     }
                     if (-1 != messageID)
                     {
@@ -490,7 +490,7 @@ namespace DALMEVIA.PCSuit
                     }
                     else
                     {
-                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Friends.URI, Consts.AndroidDataTables.SNS_Friends.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Friends.InsertUpdateContentTypes, ref messageID, false);
+                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Friends.URI + "/" + local._id, Consts.AndroidDataTables.SNS_Friends.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Friends.InsertUpdateContentTypes, ref messageID, false);
                     }
                     if (-1 != messageID)
                     {
@@ -527,7 +527,7 @@ namespace DALMEVIA.PCSuit
                     }
                     else
                     {
-                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Relation.URI, Consts.AndroidDataTables.SNS_Relation.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Relation.InsertUpdateContentTypes, ref messageID, false);
+                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Relation.URI + "/" + local._id, Consts.AndroidDataTables.SNS_Relation.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Relation.InsertUpdateContentTypes, ref messageID, false);
                     }
                     if (-1 != messageID)
                     {
