@@ -52,5 +52,22 @@ namespace DALMEVIA.Tests.Main
                 Assert.Equal(FailReason.NOT_IN_SUBNET, JsonConvert.DeserializeObject<ConnectRateLog>(failed.value).failReason);
             }
         }
+
+        [Fact]
+        public void FailedConnect_ToAnAddressOnNoNetworkOfThePc_IsStillLogged()
+        {
+            // With no route to 198.51.100.7 the ping itself fails (network unreachable); the record is
+            // still written, the ping counted as failed.
+            object upload = typeof(UserActionLog).GetField("mFileLock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            lock (upload)
+            {
+                System.Func<List<LogDataItem>> rates = () => (UserActionLog.GetInstance().LogActionStruct.logPair ?? new List<LogDataItem>())
+                    .FindAll(l => l.type == LogConstant.Action.CONNECT_RATE);
+                int before = rates().Count;
+                new FailedHelper(DeviceInfo.TYPE.WIFIDEVICE).WriteFailedLog("198.51.100.7");
+                Pump(() => rates().Count > before, 10000);
+                Assert.Equal(FailReason.SSID_OTHER, JsonConvert.DeserializeObject<ConnectRateLog>(rates()[before].value).failReason2);
+            }
+        }
     }
 }

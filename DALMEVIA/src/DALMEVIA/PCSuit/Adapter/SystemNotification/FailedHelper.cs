@@ -109,7 +109,15 @@ namespace DALMEVIA.PCSuit.Adapter.SystemNotification
             int timeOut = 3000;//超时时间
 
             //发送Ping包
-            PingReply reply = pingSender.Send(destIP, timeOut, buffer, options);
+            // A ping that throws (for example, network unreachable) counts as a failed ping.
+            PingReply reply = null;
+            try
+            {
+                reply = pingSender.Send(destIP, timeOut, buffer, options);
+            }
+            catch (Exception)
+            {
+            }
 
             if (reply != null && reply.Status == IPStatus.Success)
             {
