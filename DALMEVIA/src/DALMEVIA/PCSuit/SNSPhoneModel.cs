@@ -89,8 +89,12 @@ namespace DALMEVIA.PCSuit
                     if (this.HandleCallback(dt, type, this.queryDataCompleted, null, null))
                     {
                         // A query reply only finishes part of the snapshot; InitSNSList raises
-                        // QueryDataCompleted only once every pending table has answered.
-                        this.InitSNSList(ref this.mEssageIDMapDatatableType, messageID, dt, this.queryDataCompleted);
+                        // QueryDataCompleted only once every pending table has answered. The map's
+                        // lock waits until all three queries of the run are registered.
+                        lock (this.mEssageIDMapDatatableType)
+                        {
+                            this.InitSNSList(ref this.mEssageIDMapDatatableType, messageID, dt, this.queryDataCompleted);
+                        }
                     }
                 }
                 else if ((this.mInsertUpdateMessageID != null) && this.mInsertUpdateMessageID.Contains(messageID))
@@ -417,10 +421,14 @@ namespace DALMEVIA.PCSuit
                     this.mEssageIDMapDatatableType = new Hashtable();
                     this.mSnslist = new PhoneSNS();
                     // The three tables are requested one after another without waiting; replies
-                    // may come back in any order.
-                    this.ProviderQuery(Consts.AndroidDataTables.SNS_Accouts);
-                    this.ProviderQuery(Consts.AndroidDataTables.SNS_Friends);
-                    this.ProviderQuery(Consts.AndroidDataTables.SNS_Relation);
+                    // may come back in any order. The map stays locked until all three are
+                    // registered, so an early reply cannot find the pending count at zero.
+                    lock (this.mEssageIDMapDatatableType)
+                    {
+                        this.ProviderQuery(Consts.AndroidDataTables.SNS_Accouts);
+                        this.ProviderQuery(Consts.AndroidDataTables.SNS_Friends);
+                        this.ProviderQuery(Consts.AndroidDataTables.SNS_Relation);
+                    }
                 }
             }
             catch (Exception exception)
