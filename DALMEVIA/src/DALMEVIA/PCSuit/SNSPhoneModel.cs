@@ -81,11 +81,10 @@ namespace DALMEVIA.PCSuit
                 // as a query result, one in the insert/update list as a write result, one in the
                 // delete list as a delete result. An ID in none of the lists is dropped without
                 // any event.
-                if ((this.mQueryMessageID != null) && this.mQueryMessageID.Contains(messageID))
+                if ((this.mQueryMessageID != null) && this.TakeMessageID(this.mQueryMessageID, messageID))
                 {
                     // The ID is removed before the handler runs, so a second reply with the same
                     // ID matches no list and raises nothing.
-                    this.mQueryMessageID.Remove(messageID);
                     if (this.HandleCallback(dt, type, this.queryDataCompleted, null, null))
                     {
                         // A query reply only finishes part of the snapshot; InitSNSList raises
@@ -97,9 +96,8 @@ namespace DALMEVIA.PCSuit
                         }
                     }
                 }
-                else if ((this.mInsertUpdateMessageID != null) && this.mInsertUpdateMessageID.Contains(messageID))
+                else if ((this.mInsertUpdateMessageID != null) && this.TakeMessageID(this.mInsertUpdateMessageID, messageID))
                 {
-                    this.mInsertUpdateMessageID.Remove(messageID);
                     bool succeeded = this.HandleCallback(dt, type, null, this.updateDataCompleted, null);
                     // One event is raised for each successful reply, so a batch of N rows sends N
                     // completions, not one for the whole batch.
@@ -109,9 +107,8 @@ namespace DALMEVIA.PCSuit
                         this.updateDataCompleted(this, new SNSNormalEventArgs { statusString = null });
                     }
                 }
-                else if ((this.mDeleteMessageID != null) && this.mDeleteMessageID.Contains(messageID))
+                else if ((this.mDeleteMessageID != null) && this.TakeMessageID(this.mDeleteMessageID, messageID))
                 {
-                    this.mDeleteMessageID.Remove(messageID);
                     bool succeeded = this.HandleCallback(dt, type, null, null, this.deleteDataCompleted);
                     if ((succeeded && (this.deleteDataCompleted != null)))
                     {
@@ -131,6 +128,18 @@ namespace DALMEVIA.PCSuit
                 {
                     dt.Dispose();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Removes the ID from a pending list under the list's lock, which the sending threads also
+        /// take to add or take back IDs; true when the ID was in the list.
+        /// </summary>
+        private bool TakeMessageID(List<int> messageIDs, int messageID)
+        {
+            lock (messageIDs)
+            {
+                return messageIDs.Remove(messageID);
             }
         }
 
