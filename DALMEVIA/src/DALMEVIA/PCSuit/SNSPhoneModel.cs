@@ -81,21 +81,23 @@ namespace DALMEVIA.PCSuit
                 // as a query result, one in the insert/update list as a write result, one in the
                 // delete list as a delete result. An ID in none of the lists is dropped without
                 // any event.
-                if ((this.mQueryMessageID != null) && this.mQueryMessageID.Contains(messageID))
+                if ((this.mQueryMessageID != null) && this.TakeMessageID(this.mQueryMessageID, messageID))
                 {
                     // The ID is removed before the handler runs, so a second reply with the same
                     // ID matches no list and raises nothing.
-                    this.mQueryMessageID.Remove(messageID);
                     if (this.HandleCallback(dt, type, this.queryDataCompleted, null, null))
                     {
                         // A query reply only finishes part of the snapshot; InitSNSList raises
-                        // QueryDataCompleted only once every pending table has answered.
-                        this.InitSNSList(ref this.mEssageIDMapDatatableType, messageID, dt, this.queryDataCompleted);
+                        // QueryDataCompleted only once every pending table has answered. The map's
+                        // lock waits until all three queries of the run are registered.
+                        lock (this.mEssageIDMapDatatableType)
+                        {
+                            this.InitSNSList(ref this.mEssageIDMapDatatableType, messageID, dt, this.queryDataCompleted);
+                        }
                     }
                 }
-                else if ((this.mInsertUpdateMessageID != null) && this.mInsertUpdateMessageID.Contains(messageID))
+                else if ((this.mInsertUpdateMessageID != null) && this.TakeMessageID(this.mInsertUpdateMessageID, messageID))
                 {
-                    this.mInsertUpdateMessageID.Remove(messageID);
                     bool succeeded = this.HandleCallback(dt, type, null, this.updateDataCompleted, null);
                     // One event is raised for each successful reply, so a batch of N rows sends N
                     // completions, not one for the whole batch.
@@ -105,9 +107,8 @@ namespace DALMEVIA.PCSuit
                         this.updateDataCompleted(this, new SNSNormalEventArgs { statusString = null });
                     }
                 }
-                else if ((this.mDeleteMessageID != null) && this.mDeleteMessageID.Contains(messageID))
+                else if ((this.mDeleteMessageID != null) && this.TakeMessageID(this.mDeleteMessageID, messageID))
                 {
-                    this.mDeleteMessageID.Remove(messageID);
                     bool succeeded = this.HandleCallback(dt, type, null, null, this.deleteDataCompleted);
                     if ((succeeded && (this.deleteDataCompleted != null)))
                     {
@@ -127,6 +128,18 @@ namespace DALMEVIA.PCSuit
                 {
                     dt.Dispose();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Removes the ID from a pending list under the list's lock, which the sending threads also
+        /// take to add or take back IDs; true when the ID was in the list.
+        /// </summary>
+        private bool TakeMessageID(List<int> messageIDs, int messageID)
+        {
+            lock (messageIDs)
+            {
+                return messageIDs.Remove(messageID);
             }
         }
 
@@ -417,10 +430,14 @@ namespace DALMEVIA.PCSuit
                     this.mEssageIDMapDatatableType = new Hashtable();
                     this.mSnslist = new PhoneSNS();
                     // The three tables are requested one after another without waiting; replies
-                    // may come back in any order.
-                    this.ProviderQuery(Consts.AndroidDataTables.SNS_Accouts);
-                    this.ProviderQuery(Consts.AndroidDataTables.SNS_Friends);
-                    this.ProviderQuery(Consts.AndroidDataTables.SNS_Relation);
+                    // may come back in any order. The map stays locked until all three are
+                    // registered, so an early reply cannot find the pending count at zero.
+                    lock (this.mEssageIDMapDatatableType)
+                    {
+                        this.ProviderQuery(Consts.AndroidDataTables.SNS_Accouts);
+                        this.ProviderQuery(Consts.AndroidDataTables.SNS_Friends);
+                        this.ProviderQuery(Consts.AndroidDataTables.SNS_Relation);
+                    }
                 }
             }
             catch (Exception exception)
@@ -450,9 +467,9 @@ namespace DALMEVIA.PCSuit
                     }
                     else
                     {
-                        // The update passes no selection, so which rows it touches depends on the
-                        // provider's Update, not on _id.
-                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Accouts.URI, Consts.AndroidDataTables.SNS_Accouts.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Accouts.InsertUpdateContentTypes, ref messageID, false);
+                        // As for a delete, the row to update is addressed by its ID appended to the
+                        // table URI.
+                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Accouts.URI + "/" + local._id, Consts.AndroidDataTables.SNS_Accouts.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Accouts.InsertUpdateContentTypes, ref messageID, false);
                     }
                     if (-1 != messageID)
                     {
@@ -490,7 +507,7 @@ namespace DALMEVIA.PCSuit
                     }
                     else
                     {
-                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Friends.URI, Consts.AndroidDataTables.SNS_Friends.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Friends.InsertUpdateContentTypes, ref messageID, false);
+                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Friends.URI + "/" + local._id, Consts.AndroidDataTables.SNS_Friends.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Friends.InsertUpdateContentTypes, ref messageID, false);
                     }
                     if (-1 != messageID)
                     {
@@ -527,7 +544,7 @@ namespace DALMEVIA.PCSuit
                     }
                     else
                     {
-                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Relation.URI, Consts.AndroidDataTables.SNS_Relation.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Relation.InsertUpdateContentTypes, ref messageID, false);
+                        buffer = this.mDataProvider.Update(Consts.AndroidDataTables.SNS_Relation.URI + "/" + local._id, Consts.AndroidDataTables.SNS_Relation.InsertUpdateContents, insertUpdateContents, null, null, Consts.AndroidDataTables.SNS_Relation.InsertUpdateContentTypes, ref messageID, false);
                     }
                     if (-1 != messageID)
                     {
