@@ -169,6 +169,39 @@ namespace DALMEVIA.Tests.Main
             Assert.Equal(2, mFinished);
         }
 
+        /// <summary>
+        /// A page the resolver finds two videos in: each video's completion carries its own part only.
+        /// </summary>
+        [Theory]
+        [InlineData("DALMEVIA.PCSuit.View.Video.AnalyzeManager", "AnalyzeStateChanged")]
+        public void PageOfTwoVideos_EachCompletionCarriesOnlyItsOwnPart(string typeName, string eventName)
+        {
+            Type analyzerType = typeof(ViewFactory).Assembly.GetType(typeName);
+            object analyzer = Activator.CreateInstance(analyzerType, true);
+            EventInfo changed = analyzerType.GetEvent(eventName, BindingFlags.Instance | BindingFlags.NonPublic);
+            changed.GetAddMethod(true).Invoke(analyzer, new object[] { Delegate.CreateDelegate(changed.EventHandlerType, this,
+                GetType().GetMethod("CountParts", BindingFlags.Instance | BindingFlags.NonPublic)) });
+            var tasks = (IDictionary)analyzerType.GetField("addressResolveTaskId2AnalyzeTask", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(analyzer);
+            tasks.Add(-7, Activator.CreateInstance(tasks.GetType().GetGenericArguments()[1], true));
+            var args = new DALMEVIA.PCSuit.AddressResolver.ResolveResultArgs { sid = -7, state = DALMEVIA.PCSuit.AddressResolver.ResolveResultArgs.ResolveState.RESOLVED,
+                videoList = new List<DALMEVIA.PCSuit.AddressResolver.video>() };
+            foreach (string title in new[] { "First", "Second" })
+            {
+                var v = new DALMEVIA.PCSuit.AddressResolver.video { title = title };
+                v.videoParts.Add("http://127.0.0.1:18080/files/" + title + ".flv");
+                args.videoList.Add(v);
+            }
+            analyzerType.GetMethod("ResloveEventHandler", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(analyzer, new object[] { null, args });
+            Assert.Equal(new[] { 1, 1 }, mParts);
+        }
+
+        private readonly List<int> mParts = new List<int>();
+
+        private void CountParts(object sender, EventArgs e)
+        {
+            mParts.Add(((IList)e.GetType().GetField("videos").GetValue(e)).Count);
+        }
+
         private int mFinished;
 
         private void CountFinished(object sender, EventArgs e)

@@ -82,11 +82,11 @@ namespace DALMEVIA.PCSuit.View.Video
               task.state = AnalyzeState.FINISHED;
             }
 
-            List<RemoteVideoInfo> retList = new List<RemoteVideoInfo>();
             if (e.videoList != null)
             {
               foreach (DALMEVIA.PCSuit.AddressResolver.video v in e.videoList)
               {
+                List<RemoteVideoInfo> retList = new List<RemoteVideoInfo>();
                 string title = VideoNameHelper.SmartRename(v.title);
                 LogEx.TRACE("[Video]", "ResloveEventHandler newTitle : " + title);
                 LogEx.TRACE("[Video]", "ResloveEventHandler videoParts.Count : " + v.videoParts.Count);
@@ -133,8 +133,7 @@ namespace DALMEVIA.PCSuit.View.Video
                     retList.Add(videoInfo);
                   }
                 }
-                // Raised once per video. retList is shared across the loop, so each event carries
-                // the parts of every video seen so far.
+                // Raised once per video, with that video's parts only.
                 OnCompleted(task, title, retList);
               }
             }
