@@ -173,6 +173,7 @@ namespace DALMEVIA.Tests.Main
         /// A page the resolver finds two videos in: each video's completion carries its own part only.
         /// </summary>
         [Theory]
+        [InlineData("VideoAnalysis.VideoAnalyzer", "StateChanged")]
         [InlineData("DALMEVIA.PCSuit.View.Video.AnalyzeManager", "AnalyzeStateChanged")]
         public void PageOfTwoVideos_EachCompletionCarriesOnlyItsOwnPart(string typeName, string eventName)
         {

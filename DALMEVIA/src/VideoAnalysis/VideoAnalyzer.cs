@@ -113,11 +113,11 @@ namespace VideoAnalysis
                         {
                             vTask.state = AnalyzeState.FINISHED;
                         }
-                        var parsedVideoList = new List<VideoDetail>();
                         if (e.videoList != null)
                         {
                             foreach (var v in e.videoList)
                             {
+                                var parsedVideoList = new List<VideoDetail>();
                                 var filteredTitle = FileNameSanitizer.SanitizeNameOrDefault(v.title);
                                 LogEx.TRACE("[Video]", "ResloveEventHandler newTitle : " + filteredTitle);
                                 LogEx.TRACE("[Video]", "ResloveEventHandler videoParts.Count : " + v.videoParts.Count);
@@ -174,9 +174,8 @@ namespace VideoAnalysis
 
                                 }
 
-                                // Raised once per video in the result, with the parts collected so
-                                // far; the list is shared, so a second video's event carries the
-                                // first video's parts as well.
+                                // Raised once per video in the result, with that video's parts
+                                // only.
                                 OnCompleted(vTask, filteredTitle, parsedVideoList);
 
                             }
