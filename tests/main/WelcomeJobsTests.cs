@@ -136,6 +136,26 @@ namespace DALMEVIA.Tests.Main
             }
         }
 
+        /// <summary>
+        /// The GIF maker's re-record, like its first recording, adds no frame during its countdown.
+        /// </summary>
+        [Fact]
+        public void GifMaker_ReRecordCountdownAddsNoFrame()
+        {
+            var messages = new List<CallbackMessageEventArgs>();
+            WebView view = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
+            RouteRequest(view, "welcome", "startscreenvideo", "{\"needPhoneShape\":false}");
+            GifMakerForm maker = OpenForm<GifMakerForm>();
+            Func<int> frames = () => ((List<Image>)Field(maker, typeof(GifMakerForm), "mImageCollection")).Count;
+            Call(maker, typeof(GifMakerForm), "OnRecordClick", null, EventArgs.Empty);
+            Pump(() => frames() > 0, 20000);
+            Call(maker, typeof(GifMakerForm), "OnRecordFinishClick", null, EventArgs.Empty);
+            Call(maker, typeof(GifMakerForm), "OnRerecordClick", null, EventArgs.Empty);
+            Pump(() => frames() > 0, 2500);
+            Assert.Equal(0, frames());
+            RouteRequest(view, "welcome", "cancelshowscreenvideo", null);
+        }
+
         [Fact]
         public void InstallDriver_FindsDownloadsUnzipsAndInstallsThePhonesDriver()
         {

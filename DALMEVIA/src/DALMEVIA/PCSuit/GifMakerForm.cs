@@ -219,9 +219,11 @@ namespace DALMEVIA.PCSuit
             ibRerecord.Visible = false;
             pbView.Image = null;
             // Clears the recorded frames before the countdown restarts. The old thumbnails stay in
-            // the panel until the next Record Finish clears them.
+            // the panel until the next Record Finish clears them. Reception, which RestorePanel
+            // starts, is stopped again until the countdown ends, as for the first recording.
             mImageCollection = new List<Image>();
             RestorePanel();
+            StopCapture();
             StartRecord_SecondWindow();
         }
         #endregion
