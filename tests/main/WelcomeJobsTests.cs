@@ -137,10 +137,11 @@ namespace DALMEVIA.Tests.Main
         }
 
         /// <summary>
-        /// The GIF maker's re-record, like its first recording, adds no frame during its countdown.
+        /// The GIF maker's re-record adds no frame during its countdown; a save that cannot write its
+        /// file (a folder's path, a file held open) closes the progress box and leaves nothing to share.
         /// </summary>
         [Fact]
-        public void GifMaker_ReRecordCountdownAddsNoFrame()
+        public void GifMaker_ReRecordCountdownAddsNoFrame_UnwritableSaveClosesTheBoxUnshared()
         {
             var messages = new List<CallbackMessageEventArgs>();
             WebView view = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
@@ -153,6 +154,22 @@ namespace DALMEVIA.Tests.Main
             Call(maker, typeof(GifMakerForm), "OnRerecordClick", null, EventArgs.Empty);
             Pump(() => frames() > 0, 2500);
             Assert.Equal(0, frames());
+            Pump(() => frames() > 0, 20000);
+            Call(maker, typeof(GifMakerForm), "OnRecordFinishClick", null, EventArgs.Empty);
+            string held = Path.Combine(Path.GetTempPath(), "welcome-held.gif");
+            using (new FileStream(held, FileMode.Create, FileAccess.Write, FileShare.None))
+            {
+                foreach (string path in new[] { Path.GetTempPath(), held })
+                {
+                    var box = new GernelMsgBox("", "");
+                    box.Show();
+                    typeof(GifMakerForm).GetField("msgBox", Any).SetValue(maker, box);
+                    var save = new System.ComponentModel.DoWorkEventArgs(new List<object> { path, false });
+                    Call(maker, typeof(GifMakerForm), "Worker_DoWork", null, save);
+                    Assert.True(box.IsDisposed);
+                    Assert.Null(save.Result);
+                }
+            }
             RouteRequest(view, "welcome", "cancelshowscreenvideo", null);
         }
 

@@ -1237,8 +1237,9 @@ namespace DALMEVIA.PCSuit
                 worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_RunWorkerCompleted);
                 worker.RunWorkerAsync(param);
 
-                // The worker is started before this modal box is shown. SaveGif closes it through
-                // GIF_SAVED, and ShowDialog blocks here until that happens or the user cancels.
+                // The worker is started before this modal box is shown. SaveGif (or Worker_DoWork,
+                // when the save fails) closes it through GIF_SAVED, and ShowDialog blocks here until
+                // that happens or the user cancels.
                 msgBox = new GernelMsgBox("提示", "正在保存您制作的动态截图，请稍侯....");
                 msgBox.Closed += new EventHandler(OnSaveBoxClosed);
                 msgBox.ShowDialog();
@@ -1247,9 +1248,9 @@ namespace DALMEVIA.PCSuit
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // The share prompt and usage log are skipped only when the user cancelled the progress
-            // box. The form closes either way.
-            if (!mIsCancel)
+            // The share prompt and usage log are skipped when the user cancelled the progress box
+            // or the save failed. The form closes either way.
+            if (!mIsCancel && e.Result != null)
             {
                 GernelMsgBox msgbox = new GernelMsgBox("分享作品", "您制作的动态截图很漂亮，分享到新浪微博吧！", MessageBoxButtons.YesNo);
                 msgbox.ShowDialog();
@@ -1291,16 +1292,16 @@ namespace DALMEVIA.PCSuit
             {
                 try
                 {
-                    // Any failure while encoding is logged and swallowed. e.Result is still set to
-                    // the path, so the completion handler runs the share and log steps even when
-                    // no file was written.
+                    // Any failure while encoding is logged and closes the progress box. e.Result is
+                    // then left unset, so the completion handler skips the share and log steps.
                     SaveGif(param[0].ToString(), (bool)param[1]);
+                    e.Result = param[0];
                 }
                 catch (Exception exp)
                 {
                     LogEx.ERROR("[GIFSHOT]", exp.Message);
+                    RelayMsgToForm(new ScreenCallbackMessageEventArgs() { Operation = GIF_SAVED });
                 }
-                e.Result = param[0];
             }
         }
 
@@ -1334,7 +1335,10 @@ namespace DALMEVIA.PCSuit
             }
             string outPath = path;
             AnimatedGifEncoder gif = new AnimatedGifEncoder();
-            gif.Start(outPath);
+            if (!gif.Start(outPath))
+            {
+                throw new IOException(outPath);
+            }
             // The frame delay comes from the same speed radio buttons that drive the preview
             // timer, so the saved GIF plays at the speed the user previewed. SetRepeat(0) is
             // passed to the encoder.
