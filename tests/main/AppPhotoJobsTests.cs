@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CoreUtils.Common;
@@ -198,6 +199,34 @@ namespace DALMEVIA.Tests.Main
                 RouteRequest(view, "photo", "deletephotos", new JArray(id).ToString());
                 Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"code\":200,\"error\":null,\"action\":\"deletephotos\""), 15000));
                 Assert.False(File.Exists(Path.Combine(PhoneData, "storage/sdcard/DCIM/Camera/ToDelete.png")));
+            }
+            finally
+            {
+                ConnectPhone(false);
+            }
+        }
+
+        [Fact]
+        public void Photo_ExportOfTwoPhotosOfOneName_KeepsBoth()
+        {
+            ScannedCopy("/sdcard/DCIM/Camera/IMG_0001.png", "/sdcard/DCIM/Camera/Twin.png");
+            ScannedCopy("/sdcard/DCIM/Camera/IMG_0002.png", "/sdcard/Pictures/Twin.png");
+            string folder = Path.Combine(Path.GetTempPath(), "photo-export-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ConnectPhone(true);
+            try
+            {
+                var messages = new List<CallbackMessageEventArgs>();
+                WebView view = OpenPhotos(messages, out _, "Twin.png");
+                Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"action\":\"finishaction\""), 30000));
+                List<string> ids;
+                lock (messages) ids = messages.SelectMany(m => System.Text.RegularExpressions.Regex.Matches(Text(m, false), "\\{[^{}]*\"display_name\":\"Twin.png\"[^{}]*\\}").Cast<System.Text.RegularExpressions.Match>())
+                    .Select(t => (string)JObject.Parse(t.Value)["_id"]).Distinct().ToList();
+                Assert.Equal(2, ids.Count);
+                // The folder dialog's answer, as it hands it to the view.
+                view.GetType().GetMethod("SelectExportPhotosFolderCallback", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { true, folder, ids });
+                Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"action\":\"exportfiles\"") && Text(m, false).Contains("\"content\":\"100\""), 20000));
+                Assert.NotEqual(File.ReadAllBytes(Path.Combine(folder, "Twin.png")), File.ReadAllBytes(Path.Combine(folder, "Twin (1).png")));
             }
             finally
             {

@@ -877,6 +877,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                         if (selectList != null && selectList.Count > 0)
                         {
                             ProcessResponse(Response.CreateProgressResponse("exportfiles", "0"));
+                            HashSet<string> takenPaths = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
                             foreach (PhoneImage image in selectList)
                             {
                                 string displayName = System.IO.Path.GetFileName(image.display_name);
@@ -884,14 +885,16 @@ namespace DALMEVIA.PCSuit.View.Photo
                                 string extension = System.IO.Path.GetExtension(displayName);
                                 string destPath = System.IO.Path.Combine(folderPath, displayName);
                                 long ix = 1;
-                                // Adds " (n)" until the name is free on disk. For example, if
-                                // "a.jpg" exists, the file becomes "a (1).jpg", then "a (2).jpg".
-                                while (System.IO.File.Exists(destPath))
+                                // Adds " (n)" until the name is free on disk and not taken by an
+                                // earlier photo of this batch. For example, if "a.jpg" exists, the
+                                // file becomes "a (1).jpg", then "a (2).jpg".
+                                while (System.IO.File.Exists(destPath) || takenPaths.Contains(destPath))
                                 {
                                     destPath = System.IO.Path.Combine(folderPath, fileName
                                         + " (" + ix + ")" + extension);
                                     ix++;
                                 }
+                                takenPaths.Add(destPath);
                                 RealCallTransferExportPhotoTask(image, destPath);
                             }
                         }
