@@ -19,7 +19,8 @@ namespace DALMEVIA.Tests.Main
     /// The app and photo pages' jobs against the phone stand-in (tests/run.sh starts it, with
     /// adb.exe beside the runner; its data folder is $PHONE_STUB_DIR or /tmp/phone-stub-test): app
     /// export and search, the retry of a failed market download, a cropped photo saved, a photo
-    /// deleted, an edited photo set as wallpaper, and a file that is no APK refused by the phone.
+    /// deleted, a photo pulled and shown, two photos of one name exported, an edited photo set as
+    /// wallpaper, and a file that is no APK refused by the phone.
     /// </summary>
     public class AppPhotoJobsTests : IDisposable
     {
@@ -199,6 +200,25 @@ namespace DALMEVIA.Tests.Main
                 RouteRequest(view, "photo", "deletephotos", new JArray(id).ToString());
                 Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"code\":200,\"error\":null,\"action\":\"deletephotos\""), 15000));
                 Assert.False(File.Exists(Path.Combine(PhoneData, "storage/sdcard/DCIM/Camera/ToDelete.png")));
+            }
+            finally
+            {
+                ConnectPhone(false);
+            }
+        }
+
+        [Fact]
+        public void Photo_ShowOfAPhotoPulledFromThePhone_AnswersTheShow()
+        {
+            ConnectPhone(true);
+            try
+            {
+                var messages = new List<CallbackMessageEventArgs>();
+                WebView view = OpenPhotos(messages, out string id, "sunset.png");
+                // No copy from an earlier pull is on the PC, so the photo comes from the phone.
+                File.Delete(Path.Combine(Config.GetExternalPhotoPath(), id + ".png"));
+                RouteRequest(view, "photo", "showphoto", id);
+                Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"action\":\"showphoto\"},\"body\":{\"content\":{\"display_name\":\"sunset.png\""), 20000));
             }
             finally
             {

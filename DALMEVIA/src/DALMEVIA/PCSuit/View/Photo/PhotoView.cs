@@ -482,8 +482,8 @@ namespace DALMEVIA.PCSuit.View.Photo
                 long len = 0;
                 // A size that does not parse leaves len at 0.
                 long.TryParse(image.size, out len);
-                // Only the latest pull is kept in mCurrentTask. Its completion reaches
-                // LoadPhotoCompleted through argObj, which carries the image.
+                // Only the latest pull is kept in mCurrentTask. Its completion hands the image,
+                // carried in argObj, to this request's handler.
                 mCurrentTask = new FileTransfer.FileTransferTask(new FileTransferModels.FileTransferTask()
                 {
                     localPath = image.path,
@@ -493,7 +493,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     transMode = FileTransferModels.FileTransferTask.Mode.GetFromSDCard,
                     transType = FileTransferModels.FileTransferTask.Type.Photo
                 });
-                mCurrentTask.TaskFinishedEvent += new EventHandler<TaskEventArgs>(mCurrentPullTask_TaskFinishedEvent);
+                mCurrentTask.TaskFinishedEvent += (sender, e) => mCurrentPullTask_TaskFinishedEvent(sender, e, handler);
                 mCurrentTask.TaskErrorEvent += new EventHandler<TaskEventArgs>(mCurrentPullTask_TaskErrorEvent);
                 mCurrentTask.TransferProgress += new EventHandler<TaskEventArgs>(mCurrentPullTask_TaskProgressChanged);
                 mCurrentTask.Start();
@@ -512,6 +512,10 @@ namespace DALMEVIA.PCSuit.View.Photo
 
         void GetShowCompleted(PhoneImage pi)
         {
+            if (pi != null)
+            {
+                DALMEVIA.PCSuit.Cache.CachePullImageSyn.GetInstance().FetchImageComplete(pi.local_Path);
+            }
             ProcessResponse(Response.CreateNormalResponse("showphoto", pi));
         }
 
@@ -545,10 +549,11 @@ namespace DALMEVIA.PCSuit.View.Photo
         }
 
         /// <summary>
-        /// Only a finished transfer with status FT_TRANSERVED answers the page. Any other status is
-        /// ignored here; errors arrive through the error event.
+        /// Only a finished transfer with status FT_TRANSERVED answers the page, through the handler
+        /// of the request that started the pull. Any other status is ignored here; errors arrive
+        /// through the error event.
         /// </summary>
-        void mCurrentPullTask_TaskFinishedEvent(object sender, TaskEventArgs e)
+        void mCurrentPullTask_TaskFinishedEvent(object sender, TaskEventArgs e, ImageCallback handler)
         {
             LogEx.TRACE("[Image]", "TransferCompleted ");
             if (e.Args != null)
@@ -561,7 +566,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     string destPath = transferedTaskEventArgs.taskItem.destPath;
                     PhoneImage p = (PhoneImage)transferedTaskEventArgs.taskItem.argObj;
                     p.local_Path = destPath;
-                    LoadPhotoCompleted(p);
+                    handler(p);
                 }
             }
         }
