@@ -13,8 +13,9 @@ using static DALMEVIA.Tests.PageCalls;
 namespace DALMEVIA.Tests.Main
 {
     /// <summary>
-    /// Page jobs that change the phone or its link: contact groups, deleting an SMS, uninstalling
-    /// an app and setting a ringtone (disconnecting: DisconnectTests). Each call goes through the
+    /// Page jobs that change the phone or its link: contact groups, deleting an SMS, sending one
+    /// before the phone is linked, uninstalling an app and setting a ringtone (disconnecting:
+    /// DisconnectTests). Each call goes through the
     /// program's router (RequestRouter.RouteRequest) to the view's handler and on to the phone
     /// stand-in (tests/run.sh starts it, with adb.exe beside the program).
     /// </summary>
@@ -88,6 +89,15 @@ namespace DALMEVIA.Tests.Main
             bool gone = false;
             Pump(() => gone = !PhoneSms().Exists(s => s.body == body), 15000);
             Assert.True(gone);
+        }
+
+        [Fact]
+        public void Sms_SendWhileThePhoneIsNotLinked_AnswersTheError()
+        {
+            // No system info has come from the phone, so the send task fails. (A failed send
+            // leaves the send queue's counts to the next send, so this is not in ContactsSmsTests.)
+            Assert.NotNull(Route(ViewFactory.ViewType.SMS, "smssend", "sendmessage",
+                "{\"content\":\"See you at 8\",\"numbers\":[\"13800138009\"]}", "\"code\":500,\"error\":\"SMS_Send_Error\",\"action\":\"sendprogress\"", 15000));
         }
 
         [Fact]

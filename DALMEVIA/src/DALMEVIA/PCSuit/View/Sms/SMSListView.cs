@@ -692,7 +692,9 @@ namespace DALMEVIA.PCSuit.View.Sms
         private void SendSmsTaskErrorEvent(object sender, TaskEventArgs e)
         {
 			// A failed task saves whatever is still unsent and sets the cancel flag, so later task
-			// events stop posting progress and the web page is offered a resend.
+			// events stop posting progress and the web page is offered a resend. The error itself is
+			// posted unless sending was already cancelled before this event.
+			bool wasCancelled = isSendingCancel;
 			if (smsSenderTaskManager != null) {
 				smsSenderTaskManager.SaveUnsentSms();
 				isSendingCancel = true;
@@ -720,7 +722,7 @@ namespace DALMEVIA.PCSuit.View.Sms
 	               	}
 				}
 			}
-			if (!isSendingCancel)
+			if (!wasCancelled)
 			{
 				ProcessResponse(Response.CreateErrorResponse("sendprogress", ResourcesSMS.SMS_Send_Error));
 			}
