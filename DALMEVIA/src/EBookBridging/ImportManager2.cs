@@ -851,9 +851,12 @@ namespace EBookBridging
                         }
 
                         this.mId2Import.Remove(task.TaskID);
-                        if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                        lock (this.mDownload2Import)
                         {
-                            mDownload2Import.Remove(task.DownloadTaskID);
+                            if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                            {
+                                mDownload2Import.Remove(task.DownloadTaskID);
+                            }
                         }
 
                         ViewFactory.TasksView.DeleteTemplate(new TasksData()
@@ -873,14 +876,20 @@ namespace EBookBridging
                         if (task.TransferTaskID != -1)
                         {
                             this.mTransferManager.Remove(task.TransferTaskID);
-                            if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                            lock (this.mDownload2Import)
                             {
-                                mDownload2Import.Remove(task.DownloadTaskID);
+                                if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                                {
+                                    mDownload2Import.Remove(task.DownloadTaskID);
+                                }
                             }
 
-                            if(mTransfer2Import.ContainsKey(task.TransferTaskID))
+                            lock (this.mTransfer2Import)
                             {
-                                mTransfer2Import.Remove(task.TransferTaskID);
+                                if(mTransfer2Import.ContainsKey(task.TransferTaskID))
+                                {
+                                    mTransfer2Import.Remove(task.TransferTaskID);
+                                }
                             }
 
                             this.mId2Import.Remove(task.TaskID);
@@ -896,14 +905,20 @@ namespace EBookBridging
                     else
                     {
                         this.mId2Import.Remove(task.TaskID);
-                        if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                        lock (this.mDownload2Import)
                         {
-                            mDownload2Import.Remove(task.DownloadTaskID);
+                            if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                            {
+                                mDownload2Import.Remove(task.DownloadTaskID);
+                            }
                         }
 
-                        if (mTransfer2Import.ContainsKey(task.TransferTaskID))
+                        lock (this.mTransfer2Import)
                         {
-                            mTransfer2Import.Remove(task.TransferTaskID);
+                            if (mTransfer2Import.ContainsKey(task.TransferTaskID))
+                            {
+                                mTransfer2Import.Remove(task.TransferTaskID);
+                            }
                         }
 
                         ViewFactory.TasksView.DeleteTemplate(new TasksData()
@@ -926,6 +941,8 @@ namespace EBookBridging
             this.mDownloadManager.RemoveAll();
             this.mTransferManager.RemoveAll();
             lock (this.mId2Import)
+            lock (this.mDownload2Import)
+            lock (this.mTransfer2Import)
             {
                 this.mId2Import.Clear();
                 this.mDownload2Import.Clear();

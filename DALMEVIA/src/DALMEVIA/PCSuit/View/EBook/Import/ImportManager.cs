@@ -769,9 +769,12 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
                         //删除数据管理器
                         mId2Import.Remove(task.TaskID);
                         //删除交换关系
-                        if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                        lock (mDownload2Import)
                         {
-                            mDownload2Import.Remove(task.DownloadTaskID);
+                            if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                            {
+                                mDownload2Import.Remove(task.DownloadTaskID);
+                            }
                         }
 
                         //从任务管理VIEW上删除这个任务
@@ -792,13 +795,19 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
                             mTransferManager.Remove(task.TransferTaskID);
 
                             //删除交换关系
-                            if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                            lock (mDownload2Import)
                             {
-                                mDownload2Import.Remove(task.DownloadTaskID);
+                                if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                                {
+                                    mDownload2Import.Remove(task.DownloadTaskID);
+                                }
                             }
-                            if (mTransfer2Import.ContainsKey(task.TransferTaskID))
+                            lock (mTransfer2Import)
                             {
-                                mTransfer2Import.Remove(task.TransferTaskID);
+                                if (mTransfer2Import.ContainsKey(task.TransferTaskID))
+                                {
+                                    mTransfer2Import.Remove(task.TransferTaskID);
+                                }
                             }
                             //删除数据管理器
                             mId2Import.Remove(task.TaskID);
@@ -816,13 +825,19 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
                         //删除数据管理器
                         mId2Import.Remove(task.TaskID);
                         //删除交换关系
-                        if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                        lock (mDownload2Import)
                         {
-                            mDownload2Import.Remove(task.DownloadTaskID);
+                            if (mDownload2Import.ContainsKey(task.DownloadTaskID))
+                            {
+                                mDownload2Import.Remove(task.DownloadTaskID);
+                            }
                         }
-                        if (mTransfer2Import.ContainsKey(task.TransferTaskID))
+                        lock (mTransfer2Import)
                         {
-                            mTransfer2Import.Remove(task.TransferTaskID);
+                            if (mTransfer2Import.ContainsKey(task.TransferTaskID))
+                            {
+                                mTransfer2Import.Remove(task.TransferTaskID);
+                            }
                         }
 
                         //从任务管理VIEW上删除这个任务
@@ -850,6 +865,8 @@ namespace DALMEVIA.PCSuit.View.EBook.Import
             mTransferManager.RemoveAll();
 
             lock (mId2Import)
+            lock (mDownload2Import)
+            lock (mTransfer2Import)
             {
                 mId2Import.Clear();
                 mDownload2Import.Clear();
