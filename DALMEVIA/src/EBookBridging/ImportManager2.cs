@@ -841,12 +841,12 @@ namespace EBookBridging
 
                         lock (mDownloadLog)
                         {
-                            if (mDownloadLog.ContainsKey(taskID))
+                            if (mDownloadLog.ContainsKey(task.DownloadTaskID))
                             {
-                                mDownloadLog[taskID].status = DownloadStatus.Cancel;
-                                mDownloadLog[taskID].Finish();
-                                UserActionLog.GetInstance().AddLog(new LogDataItem(mDownloadLog[taskID].GetClassName(), JsonConvert.SerializeObject(mDownloadLog[taskID])), false);
-                                mDownloadLog.Remove(taskID);
+                                mDownloadLog[task.DownloadTaskID].status = DownloadStatus.Cancel;
+                                mDownloadLog[task.DownloadTaskID].Finish();
+                                UserActionLog.GetInstance().AddLog(new LogDataItem(mDownloadLog[task.DownloadTaskID].GetClassName(), JsonConvert.SerializeObject(mDownloadLog[task.DownloadTaskID])), false);
+                                mDownloadLog.Remove(task.DownloadTaskID);
                             }
                         }
 
