@@ -14,7 +14,7 @@ namespace DALMEVIA.Tests.Main
 {
     /// <summary>
     /// The contacts page on the phone stand-in (its seed's groups Friends, holding Alice, and
-    /// Family): the phone's groups, the pinyin search and a CSV file import.
+    /// Family): the phone's groups, the pinyin search, a contact's edit and a CSV file import.
     /// </summary>
     public class ContactJobsTests : IDisposable
     {
@@ -67,6 +67,22 @@ namespace DALMEVIA.Tests.Main
             CallbackMessageEventArgs found = null;
             Pump(() => { view.DoSearch("zhang"); found = WaitFor(messages, m => Is(m, "showcontactsummarys") && m.Arg.Contains("\"name\":\"张伟\""), 500); return found != null; }, 20000);
             Assert.NotNull(found);
+        }
+
+        [Fact]
+        public void EditContact_DropsAPhoneRowNotYetSaved_KeepsTheOtherRows()
+        {
+            // Carol's editor drops her e-mail and a phone row typed but not saved (it has no id).
+            RouteRequest(view, "contact", "showcontactsummarys", "{\"groupFilter\":\"all\"}");
+            CallbackMessageEventArgs list = WaitFor(messages, m => Is(m, "showcontactsummarys") && m.Arg.Contains("Carol Wang"), 20000);
+            var summary = JToken.Parse(list.Arg)["body"]["content"]["contacts"].First(c => (string)c["name"] == "Carol Wang");
+            RouteRequest(view, "contact", "showcontact", "{\"id\":\"" + summary["id"] + "\"}");
+            JToken carol = JToken.Parse(WaitFor(messages, m => Is(m, "showcontact"), 20000).Arg)["body"]["content"];
+            var drop = new JObject { ["person"] = carol["person"], ["emails"] = carol["emails"], ["phones"] = new JArray(new JObject { ["number"] = "13900000000" }) };
+            RouteRequest(view, "contact", "editcontact", new JArray(null, drop).ToString());
+            CallbackMessageEventArgs edited = WaitFor(messages, m => Is(m, "editcontact"), 20000);
+            Assert.Contains("13800138003", edited.Arg);
+            Assert.DoesNotContain("carol@example.com", edited.Arg);
         }
 
         [Fact]

@@ -476,9 +476,9 @@ namespace DALMEVIA.PCSuit
             }
         }
         /// <summary>
-        /// Sends one delete for the person and one for each detail row, all into one pending list.
-        /// The callback fires once, when the last of these replies arrives. A contact with no ids
-        /// never registers a message, so no callback is made.
+        /// Sends one delete for the person and one for each detail row that has an id, all into one
+        /// pending list. The callback fires once, when the last of these replies arrives. A contact
+        /// with no ids never registers a message, so no callback is made.
         /// </summary>
         private void DeleteContactThread(object o)
         {
@@ -503,14 +503,20 @@ namespace DALMEVIA.PCSuit
                     {
                         foreach (DALMEVIA.PCSuit.Contact.Company company in contact.companies)
                         {
-                            DeleteTables(GetCompanyTable(), "vnd.android.cursor.item/organization", company._id, ref deleteMessageID);
+                            if (company._id != null)
+                            {
+                                DeleteTables(GetCompanyTable(), "vnd.android.cursor.item/organization", company._id, ref deleteMessageID);
+                            }
                         }
                     }
                     if (contact.phones != null)
                     {
                         foreach (DALMEVIA.PCSuit.Contact.Phone phone in contact.phones)
                         {
-                            DeleteTables(GetPhoneTable(), "vnd.android.cursor.item/phone_v2", phone._id, ref deleteMessageID);
+                            if (phone._id != null)
+                            {
+                                DeleteTables(GetPhoneTable(), "vnd.android.cursor.item/phone_v2", phone._id, ref deleteMessageID);
+                            }
                         }
 
                     }
@@ -518,7 +524,10 @@ namespace DALMEVIA.PCSuit
                     {
                         foreach (DALMEVIA.PCSuit.Contact.Address address in contact.addresses)
                         {
-                            DeleteTables(GetContactMethodsTable(), "vnd.android.cursor.item/postal-address_v2", address._id, ref deleteMessageID);
+                            if (address._id != null)
+                            {
+                                DeleteTables(GetContactMethodsTable(), "vnd.android.cursor.item/postal-address_v2", address._id, ref deleteMessageID);
+                            }
                         }
 
                     }
@@ -526,7 +535,10 @@ namespace DALMEVIA.PCSuit
                     {
                         foreach (DALMEVIA.PCSuit.Contact.Email email in contact.emails)
                         {
-                            DeleteTables(GetContactMethodsTable(), "vnd.android.cursor.item/email_v2", email._id, ref deleteMessageID);
+                            if (email._id != null)
+                            {
+                                DeleteTables(GetContactMethodsTable(), "vnd.android.cursor.item/email_v2", email._id, ref deleteMessageID);
+                            }
                         }
 
                     }
@@ -534,14 +546,20 @@ namespace DALMEVIA.PCSuit
                     {
                         foreach (DALMEVIA.PCSuit.Contact.InstanceMessage im in contact.ims)
                         {
-                            DeleteTables(GetContactMethodsTable(), "vnd.android.cursor.item/im", im._id, ref deleteMessageID);
+                            if (im._id != null)
+                            {
+                                DeleteTables(GetContactMethodsTable(), "vnd.android.cursor.item/im", im._id, ref deleteMessageID);
+                            }
                         }
                     }
                     if (contact.groupsMember != null)
                     {
                         foreach (DALMEVIA.PCSuit.Contact.GroupMember groupMember in contact.groupsMember)
                         {
-                            DeleteTables(GetGroupMemberTable(), "vnd.android.cursor.item/group_membership", groupMember._id, ref deleteMessageID);
+                            if (groupMember._id != null)
+                            {
+                                DeleteTables(GetGroupMemberTable(), "vnd.android.cursor.item/group_membership", groupMember._id, ref deleteMessageID);
+                            }
                         }
 
                     }
