@@ -14,7 +14,8 @@ namespace DALMEVIA.Tests.Main
 {
     /// <summary>
     /// The contacts page on the phone stand-in (its seed's groups Friends, holding Alice, and
-    /// Family): the phone's groups, the pinyin search, a contact's edit and a CSV file import.
+    /// Family): the phone's groups, the pinyin search, a contact's edit, the SMS list's "add
+    /// contact" and a CSV file import.
     /// </summary>
     public class ContactJobsTests : IDisposable
     {
@@ -83,6 +84,24 @@ namespace DALMEVIA.Tests.Main
             CallbackMessageEventArgs edited = WaitFor(messages, m => Is(m, "editcontact"), 20000);
             Assert.Contains("13800138003", edited.Arg);
             Assert.DoesNotContain("carol@example.com", edited.Arg);
+        }
+
+        [Fact]
+        public void SmsAddContact_BeforeAnyContactView_OpensTheEditorWithTheNumber()
+        {
+            // As after a phone connects (MainForm.Connection): no contact view made yet.
+            ViewFactory.ResetAllViews();
+            WebView sms = OpenView(ViewFactory.ViewType.SMS, "smslist", messages);
+            Type routerType = typeof(ViewFactory).Assembly.GetType("RequestRouting.RequestRouter");
+            MethodInfo route = routerType.GetMethod("RouteRequest");
+            object[] args = new object[route.GetParameters().Length];
+            args[0] = "smslist"; args[1] = "addcontact"; args[2] = "13800138055"; args[5] = sms;
+            // MainForm's contact tab switch, which makes the contact view.
+            args[8] = (LoadViewHandle)(() => OpenView(ViewFactory.ViewType.CONTACT, "contact", messages));
+            route.Invoke(routerType.GetMethod("GetInstance").Invoke(null, null), args);
+            // The contact page's first call once it has loaded.
+            RouteRequest(ViewFactory.ContactView, "contact", "showcontactsummarys", "{\"groupFilter\":\"all\"}");
+            Assert.NotNull(WaitFor(messages, m => Is(m, "addcontacteditor") && m.Arg.Contains("13800138055"), 20000));
         }
 
         [Fact]

@@ -693,13 +693,12 @@ namespace RequestRouting
                         }
                         else
                         {
-                            // With no contact view yet, it is loaded first. The type check is
-                            // against the sender view, which here is already known to be the SMS
-                            // list view.
+                            // With no contact view yet, it is loaded first and the request is
+                            // queued on the new view, which applies it once its contacts load.
                             loadContactView();
-                            if (webView is DALMEVIA.PCSuit.View.Contacts.ContactView)
+                            if (DALMEVIA.PCSuit.ViewFactory.ContactView != null)
                             {
-                                ((DALMEVIA.PCSuit.View.Contacts.ContactView)webView).ProcessSMSRequest(hideWebView, "addcontacteditor", arg);
+                                DALMEVIA.PCSuit.ViewFactory.ContactView.ProcessSMSRequest(webView, "addcontacteditor", arg);
                             }
                         }
                         break;
@@ -718,9 +717,9 @@ namespace RequestRouting
                         else
                         {
                             loadContactView();
-                            if (webView is DALMEVIA.PCSuit.View.Contacts.ContactView)
+                            if (DALMEVIA.PCSuit.ViewFactory.ContactView != null)
                             {
-                                ((DALMEVIA.PCSuit.View.Contacts.ContactView)webView).ProcessSMSRequest(hideWebView, "showcontacteditor", arg);
+                                DALMEVIA.PCSuit.ViewFactory.ContactView.ProcessSMSRequest(webView, "showcontacteditor", arg);
                             }
                         }
                         break;
