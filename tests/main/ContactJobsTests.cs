@@ -87,6 +87,21 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void SearchEngine_SearchRightAfterAReload_FindsTheContact()
+        {
+            // The engine is built, then loaded again as the contacts change, and the search box's
+            // keyword is sent at once.
+            var contacts = new List<Contact> { new Contact { person = new Contact.Person { _id = "p1" }, name = new Contact.Name { value = "Dora Lake" } } };
+            ContactSearchEngine engine = ContactSearchEngine.Load(contacts);
+            var request = new SearchRequest("dora", SearchVertical.CONTACT, (int)ContactSearchProjection.NAME, null);
+            Pump(() => { engine.Search(request); return request.response != null; }, 10000);
+            ContactSearchEngine.Load(contacts);
+            request.response = null;
+            Pump(() => { engine.Search(request); return request.response != null; }, 10000);
+            Assert.NotEmpty(request.response.results);
+        }
+
+        [Fact]
         public void SmsAddContact_BeforeAnyContactView_OpensTheEditorWithTheNumber()
         {
             // As after a phone connects (MainForm.Connection): no contact view made yet.

@@ -134,10 +134,15 @@ namespace DALMEVIA.PCSuit.View.Search
         /// </param>
         private void Initialize(List<Contact> data)
         {
-            this.mData = data;
-            this.indexByName.Clear();
-            this.indexByPhoneId.Clear();
-            this.indexByEmailId.Clear();
+            // The cache lock keeps a build in progress from seeing the indexes cleared under it.
+            lock (mLockObject)
+            {
+                this.state = SearchEngineState.BUILDINDEX;
+                this.mData = data;
+                this.indexByName.Clear();
+                this.indexByPhoneId.Clear();
+                this.indexByEmailId.Clear();
+            }
             // Indexes are cleared at once but rebuilt on a pool thread. Until BuildIndexAsync sets
             // READY, searches are ignored.
             ThreadPool.QueueUserWorkItem(this.BuildIndexAsync);
@@ -486,13 +491,21 @@ namespace DALMEVIA.PCSuit.View.Search
         private void BuildIndexAsync(object stateInfo)
         {
             // The phone and e-mail engines are replaced only after the name index is built. State
-            // is set to READY last, so a search never sees half-built sub-engines.
-            this.state = SearchEngineState.BUILDINDEX;
-            this.BuildIndex();
-            this.mPhoneSearchEngine = PhoneSearchEngine.Load(this.ExtractPhones());
-            this.mEmailSearchEngine = EmailSearchEngine.Load(this.ExtractEmails());
+            // is set to READY last, so a search never sees half-built sub-engines. Builds run one
+            // at a time under the cache lock, each from empty indexes, as a second load queues a
+            // second build.
+            lock (mLockObject)
+            {
+                this.indexByName.Clear();
+                this.indexByPhoneId.Clear();
+                this.indexByEmailId.Clear();
+                this.state = SearchEngineState.BUILDINDEX;
+                this.BuildIndex();
+                this.mPhoneSearchEngine = PhoneSearchEngine.Load(this.ExtractPhones());
+                this.mEmailSearchEngine = EmailSearchEngine.Load(this.ExtractEmails());
 
-            this.state = SearchEngineState.READY;
+                this.state = SearchEngineState.READY;
+            }
         }
 
         /// <summary>
