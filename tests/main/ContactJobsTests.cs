@@ -14,7 +14,8 @@ namespace DALMEVIA.Tests.Main
 {
     /// <summary>
     /// The contacts page on the phone stand-in (its seed's groups Friends, holding Alice, and
-    /// Family): the phone's groups, the pinyin search and a CSV file import.
+    /// Family): the phone's groups, the pinyin search, a contact's edit, the SMS list's "add
+    /// contact" and a CSV file import.
     /// </summary>
     public class ContactJobsTests : IDisposable
     {
@@ -67,6 +68,55 @@ namespace DALMEVIA.Tests.Main
             CallbackMessageEventArgs found = null;
             Pump(() => { view.DoSearch("zhang"); found = WaitFor(messages, m => Is(m, "showcontactsummarys") && m.Arg.Contains("\"name\":\"张伟\""), 500); return found != null; }, 20000);
             Assert.NotNull(found);
+        }
+
+        [Fact]
+        public void EditContact_DropsAPhoneRowNotYetSaved_KeepsTheOtherRows()
+        {
+            // Carol's editor drops her e-mail and a phone row typed but not saved (it has no id).
+            RouteRequest(view, "contact", "showcontactsummarys", "{\"groupFilter\":\"all\"}");
+            CallbackMessageEventArgs list = WaitFor(messages, m => Is(m, "showcontactsummarys") && m.Arg.Contains("Carol Wang"), 20000);
+            var summary = JToken.Parse(list.Arg)["body"]["content"]["contacts"].First(c => (string)c["name"] == "Carol Wang");
+            RouteRequest(view, "contact", "showcontact", "{\"id\":\"" + summary["id"] + "\"}");
+            JToken carol = JToken.Parse(WaitFor(messages, m => Is(m, "showcontact"), 20000).Arg)["body"]["content"];
+            var drop = new JObject { ["person"] = carol["person"], ["emails"] = carol["emails"], ["phones"] = new JArray(new JObject { ["number"] = "13900000000" }) };
+            RouteRequest(view, "contact", "editcontact", new JArray(null, drop).ToString());
+            CallbackMessageEventArgs edited = WaitFor(messages, m => Is(m, "editcontact"), 20000);
+            Assert.Contains("13800138003", edited.Arg);
+            Assert.DoesNotContain("carol@example.com", edited.Arg);
+        }
+
+        [Fact]
+        public void SearchEngine_SearchRightAfterAReload_FindsTheContact()
+        {
+            // The engine is built, then loaded again as the contacts change, and the search box's
+            // keyword is sent at once.
+            var contacts = new List<Contact> { new Contact { person = new Contact.Person { _id = "p1" }, name = new Contact.Name { value = "Dora Lake" } } };
+            ContactSearchEngine engine = ContactSearchEngine.Load(contacts);
+            var request = new SearchRequest("dora", SearchVertical.CONTACT, (int)ContactSearchProjection.NAME, null);
+            Pump(() => { engine.Search(request); return request.response != null; }, 10000);
+            ContactSearchEngine.Load(contacts);
+            request.response = null;
+            Pump(() => { engine.Search(request); return request.response != null; }, 10000);
+            Assert.NotEmpty(request.response.results);
+        }
+
+        [Fact]
+        public void SmsAddContact_BeforeAnyContactView_OpensTheEditorWithTheNumber()
+        {
+            // As after a phone connects (MainForm.Connection): no contact view made yet.
+            ViewFactory.ResetAllViews();
+            WebView sms = OpenView(ViewFactory.ViewType.SMS, "smslist", messages);
+            Type routerType = typeof(ViewFactory).Assembly.GetType("RequestRouting.RequestRouter");
+            MethodInfo route = routerType.GetMethod("RouteRequest");
+            object[] args = new object[route.GetParameters().Length];
+            args[0] = "smslist"; args[1] = "addcontact"; args[2] = "13800138055"; args[5] = sms;
+            // MainForm's contact tab switch, which makes the contact view.
+            args[8] = (LoadViewHandle)(() => OpenView(ViewFactory.ViewType.CONTACT, "contact", messages));
+            route.Invoke(routerType.GetMethod("GetInstance").Invoke(null, null), args);
+            // The contact page's first call once it has loaded.
+            RouteRequest(ViewFactory.ContactView, "contact", "showcontactsummarys", "{\"groupFilter\":\"all\"}");
+            Assert.NotNull(WaitFor(messages, m => Is(m, "addcontacteditor") && m.Arg.Contains("13800138055"), 20000));
         }
 
         [Fact]
