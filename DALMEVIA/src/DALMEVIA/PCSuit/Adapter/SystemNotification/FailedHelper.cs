@@ -109,13 +109,17 @@ namespace DALMEVIA.PCSuit.Adapter.SystemNotification
             int timeOut = 3000;//超时时间
 
             //发送Ping包
-            // A ping that throws (for example, network unreachable) counts as a failed ping.
+            // A ping that fails with an error (for example, network unreachable; a PingException,
+            // or under Mono the SocketException itself) counts as a failed ping.
             PingReply reply = null;
             try
             {
                 reply = pingSender.Send(destIP, timeOut, buffer, options);
             }
-            catch (Exception)
+            catch (PingException)
+            {
+            }
+            catch (System.Net.Sockets.SocketException)
             {
             }
 
