@@ -164,6 +164,32 @@ namespace DALMEVIA.Tests.Main
             Assert.Contains(saved, a => a.sns_username == login + "b" && a.sns_passward == "pw");
         }
 
+        /// <summary>Bindings added and removed through the SNS adapter: the list it uploads is the phone's after the change.</summary>
+        [Fact]
+        public void SnsBindings_AddedAndRemoved_AreWhatTheAdapterUploads()
+        {
+            ConnectPhone();
+            object model = Activator.CreateInstance(App.GetType("DALMEVIA.PCSuit.SNSPhoneModel"));
+            string friend = "f" + DateTime.Now.Ticks;
+            SnsCall(model, "InsertUpdateDataCompleted", "InsertUpdateSNSList", new PhoneSNS { relation = new List<SNS_Relation> {
+                new SNS_Relation { contact_id = "1", raw_contact_id = "1", friend_id = friend + "old", sns_type = "1" } } });
+            // An adapter for a phone with the SNS provider, holding the phone's data as a refresh leaves it.
+            SNSAdapter sns = (SNSAdapter)Activator.CreateInstance(typeof(SNSAdapter), true);
+            PhoneSNS before = (PhoneSNS)Field(SnsCall(model, "QueryDataCompleted", "QuerySNSList"), "snsList");
+            BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+            typeof(SNSAdapter).GetField("HasPhoneModel", own).SetValue(sns, true);
+            typeof(SNSAdapter).GetField("snsPhoneModel", own).SetValue(sns, model);
+            typeof(SNSAdapter).GetField("PhoneSnsData", own).SetValue(sns, before);
+            string msg = null;
+            sns.AddRemoveBindings(new List<SNS_Relation> { new SNS_Relation { contact_id = "1", raw_contact_id = "1", friend_id = friend, sns_type = "1" } },
+                before.relation.FindAll(r => r.friend_id == friend + "old"), (done, code, m) => msg = m);
+            Pump(() => msg != null, 30000);
+            // The cloud stand-in does not serve sns.*; the list built for the upload is what counts.
+            var sent = (DALMEVIA.PCSuit.Model.Bindings4CInfo)typeof(SNSAdapter).GetMethod("CreateBindings", own).Invoke(sns, null);
+            Assert.Contains(sent.bindings, b => b.snsid == friend);
+            Assert.DoesNotContain(sent.bindings, b => b.snsid == friend + "old");
+        }
+
         /// <summary>Calls an SNS model method and returns the arguments of the first event it raises.</summary>
         static EventArgs SnsCall(object model, string evt, string method, params object[] args)
         {

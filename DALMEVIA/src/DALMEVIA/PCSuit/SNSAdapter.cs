@@ -365,12 +365,25 @@ namespace DALMEVIA.PCSuit
             snsPhoneModel.DeleteDataCompleted -= AddRemoveBindings_Step2;
             if (e.statusString == null)
             {
-                // CreateBindings reads PhoneSnsData from the last refresh, so bindings changed by
-                // this operation are not in what is uploaded.
-                snsCloudModel.UploadBindings(CreateBindings(),  AddRemoveBindings_Step3);
+                // The phone is queried again so that CreateBindings uploads the bindings as they
+                // are after this operation, not the last refresh's.
+                snsPhoneModel.QueryDataCompleted += AddRemoveBindings_Step2Query;
+                snsPhoneModel.QuerySNSList();
                 return;
             }
             DoCallBack(false, -1, "phone SNS binding insert failed:" + e.statusString);
+        }
+
+        private void AddRemoveBindings_Step2Query(object sender, SNSQueryEventArgs e)
+        {
+            snsPhoneModel.QueryDataCompleted -= AddRemoveBindings_Step2Query;
+            if (e.statusString == null)
+            {
+                PhoneSnsData = e.snsList;
+                snsCloudModel.UploadBindings(CreateBindings(),  AddRemoveBindings_Step3);
+                return;
+            }
+            DoCallBack(false, -1, "phone SNS query failed:" + e.statusString);
         }
 
         private void AddRemoveBindings_Step3(bool done, int code)
