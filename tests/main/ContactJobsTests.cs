@@ -102,6 +102,18 @@ namespace DALMEVIA.Tests.Main
         }
 
         [Fact]
+        public void SearchEngine_StarGroupWithAContactWithoutPerson_AnswersTheSearch()
+        {
+            // A contact that has no person record, searched within the starred group.
+            var contacts = new List<Contact> { new Contact { name = new Contact.Name { value = "Ezra Pond" } } };
+            ContactSearchEngine engine = ContactSearchEngine.Load(contacts);
+            var star = new List<SearchFilter> { new SearchFilter((int)ContactFilter.GROUPID, SearchFilterOperator.EQ, "star") };
+            var request = new SearchRequest("ezra", SearchVertical.CONTACT, (int)ContactSearchProjection.NAME, star);
+            Pump(() => { engine.Search(request); return request.response != null; }, 10000);
+            Assert.Empty(request.response.results);
+        }
+
+        [Fact]
         public void SmsAddContact_BeforeAnyContactView_OpensTheEditorWithTheNumber()
         {
             // As after a phone connects (MainForm.Connection): no contact view made yet.

@@ -795,14 +795,14 @@ namespace DALMEVIA.PCSuit.View.Search
 
             if (groupId == "star")
             {
-                return contact.person.starred == "1";
+                return contact.person != null && contact.person.starred == "1";
             }
 
             if (groupId == "often")
             {
-                // A non-numeric times_contacted throws here. The "star" and "often" checks read
-                // contact.person without a null check.
-                return int.Parse(string.IsNullOrEmpty(contact.person.times_contacted) ? "0" : contact.person.times_contacted) > 0;
+                // A non-numeric times_contacted throws here. A contact without a person record is
+                // neither starred nor often contacted.
+                return contact.person != null && int.Parse(string.IsNullOrEmpty(contact.person.times_contacted) ? "0" : contact.person.times_contacted) > 0;
             }
 
             if (contact.groupsMember == null)
