@@ -383,15 +383,14 @@ namespace DALMEVIA.PCSuit.View.Search
                         if (email != null)
                         {
                             // Unlike phones, e-mail matches are merged as each block arrives. A
-                            // hit with null matches for an id already seen falls to the else
-                            // branch, and Add then throws on the duplicate key.
+                            // hit with null matches for an id already seen adds nothing.
                             if (indexedEmails.ContainsKey(email._id) && ((List<SearchMatch>)EmailRequest.response.results[EmailRequestIndex + 3] != null))
                             {
                                 var mergeEmail = new List<SearchMatch>(indexedEmails[email._id]);
                                 mergeEmail.AddRange((List<SearchMatch>)EmailRequest.response.results[EmailRequestIndex + 3]);
                                 indexedEmails[email._id] = Matcher<Contact.Email>.Merge(mergeEmail);
                             }
-                            else
+                            else if (!indexedEmails.ContainsKey(email._id))
                             {
                                 emails.Add(email);
                                 indexedEmails.Add(
