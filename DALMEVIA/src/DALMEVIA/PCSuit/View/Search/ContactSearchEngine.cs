@@ -383,15 +383,14 @@ namespace DALMEVIA.PCSuit.View.Search
                         if (email != null)
                         {
                             // Unlike phones, e-mail matches are merged as each block arrives. A
-                            // hit with null matches for an id already seen falls to the else
-                            // branch, and Add then throws on the duplicate key.
+                            // hit with null matches for an id already seen adds nothing.
                             if (indexedEmails.ContainsKey(email._id) && ((List<SearchMatch>)EmailRequest.response.results[EmailRequestIndex + 3] != null))
                             {
                                 var mergeEmail = new List<SearchMatch>(indexedEmails[email._id]);
                                 mergeEmail.AddRange((List<SearchMatch>)EmailRequest.response.results[EmailRequestIndex + 3]);
                                 indexedEmails[email._id] = Matcher<Contact.Email>.Merge(mergeEmail);
                             }
-                            else
+                            else if (!indexedEmails.ContainsKey(email._id))
                             {
                                 emails.Add(email);
                                 indexedEmails.Add(
@@ -795,14 +794,14 @@ namespace DALMEVIA.PCSuit.View.Search
 
             if (groupId == "star")
             {
-                return contact.person.starred == "1";
+                return contact.person != null && contact.person.starred == "1";
             }
 
             if (groupId == "often")
             {
-                // A non-numeric times_contacted throws here. The "star" and "often" checks read
-                // contact.person without a null check.
-                return int.Parse(string.IsNullOrEmpty(contact.person.times_contacted) ? "0" : contact.person.times_contacted) > 0;
+                // A non-numeric times_contacted throws here. A contact without a person record is
+                // neither starred nor often contacted.
+                return contact.person != null && int.Parse(string.IsNullOrEmpty(contact.person.times_contacted) ? "0" : contact.person.times_contacted) > 0;
             }
 
             if (contact.groupsMember == null)
