@@ -173,6 +173,24 @@ namespace DALMEVIA.Tests.Main
             RouteRequest(view, "welcome", "cancelshowscreenvideo", null);
         }
 
+        /// <summary>The GIF maker's preview, played after a recording, ticks on the form's UI thread.</summary>
+        [Fact]
+        public void GifMaker_PreviewTicksOnTheUiThread()
+        {
+            var messages = new List<CallbackMessageEventArgs>();
+            WebView view = OpenView(ViewFactory.ViewType.WELCOME, "welcome", messages);
+            RouteRequest(view, "welcome", "startscreenvideo", "{\"needPhoneShape\":false}");
+            GifMakerForm maker = OpenForm<GifMakerForm>();
+            bool? offUiThread = null;
+            ((System.Timers.Timer)Field(maker, typeof(GifMakerForm), "mPerviewTimer")).Elapsed += (s, e) => offUiThread = maker.InvokeRequired;
+            Call(maker, typeof(GifMakerForm), "OnRecordClick", null, EventArgs.Empty);
+            Pump(() => ((List<Image>)Field(maker, typeof(GifMakerForm), "mImageCollection")).Count > 0, 20000);
+            Call(maker, typeof(GifMakerForm), "OnRecordFinishClick", null, EventArgs.Empty);
+            Pump(() => offUiThread != null, 5000);
+            RouteRequest(view, "welcome", "cancelshowscreenvideo", null);
+            Assert.False(offUiThread);
+        }
+
         [Fact]
         public void InstallDriver_FindsDownloadsUnzipsAndInstallsThePhonesDriver()
         {

@@ -1091,6 +1091,7 @@ namespace DALMEVIA.PCSuit
             // 
             mPerviewTimer = new System.Timers.Timer();
             mPerviewTimer.Interval = 500;
+            mPerviewTimer.SynchronizingObject = this;
             mPerviewTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnPreviewTimerElapsed);
             this.Closing += new System.ComponentModel.CancelEventHandler(GifMakerForm_Closing);
             MouseWheel += new MouseEventHandler(GifMakerForm_MouseWheel);
@@ -1184,8 +1185,9 @@ namespace DALMEVIA.PCSuit
         /// <param name="e"></param>
         private void OnPreviewTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            // Runs on a System.Timers thread. When the index passes the end it wraps to 0 and
-            // loops; once the collection is empty the timer stops itself and clears the view.
+            // Runs on the UI thread: the timer's SynchronizingObject is the form. When the index
+            // passes the end it wraps to 0 and loops; once the collection is empty the timer stops
+            // itself and clears the view.
             if (mCurrentIndex < mImageCollection.Count)
             {
                 try
