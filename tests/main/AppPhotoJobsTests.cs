@@ -281,6 +281,36 @@ namespace DALMEVIA.Tests.Main
             }
         }
 
+        /// <summary>
+        /// An edit whose upload fails (the free name beside the photo is a folder on the phone)
+        /// answers the page's save, crop save and wallpaper calls with an error.
+        /// </summary>
+        [Fact]
+        public void Photo_FailedUploadOfAnEdit_AnswersWithAnError()
+        {
+            ScannedCopy("/sdcard/DCIM/Camera/IMG_0002.png", "/sdcard/DCIM/Camera/Blocked.png");
+            Directory.CreateDirectory(Path.Combine(PhoneData, "storage/sdcard/DCIM/Camera/Blocked-1.png"));
+            ConnectPhone(true);
+            try
+            {
+                var messages = new List<CallbackMessageEventArgs>();
+                WebView view = OpenPhotos(messages, out string id, "Blocked.png");
+                string edit = Path.Combine(Path.GetTempPath(), "blocked-edit-" + Guid.NewGuid().ToString("N") + ".png");
+                File.WriteAllBytes(edit, new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 1, 2, 3 });
+                RouteRequest(view, "photo", "savephoto", new JArray(id, edit).ToString());
+                RouteRequest(view, "photo", "savecropphoto", new JArray(edit, "/sdcard/DCIM/Camera/Blocked.png").ToString());
+                RouteRequest(view, "photo", "setwallpaper", new JArray(id, edit).ToString());
+                foreach (string action in new[] { "savephoto", "savecropphoto", "setwallpaper" })
+                {
+                    Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"code\":500,\"error\":null,\"action\":\"" + action + "\""), 20000));
+                }
+            }
+            finally
+            {
+                ConnectPhone(false);
+            }
+        }
+
         [Fact]
         public void Apps_InstallOfAFileThatIsNoApk_FailsWithThePhonesMessage()
         {

@@ -1359,7 +1359,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     string mylocalpath = ziplist[1];
                     PhoneImage myimage = DALMEVIA.PCSuit.Cache.CachePhotoSyn.GetInstance().GetImageById(myphotoid);
 
-                    TransferAndBackupDownloadedPhoto(myimage, mylocalpath, uiFinishedSavePhoto, null);
+                    TransferAndBackupDownloadedPhoto(myimage, mylocalpath, uiFinishedSavePhoto, (sender, e) => { ProcessResponse(Response.CreateErrorResponse("savephoto", null)); FinishAction(); });
                 }
             }
             catch (Exception ec)
@@ -1380,7 +1380,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     List<string> ziplist = JsonConvert.DeserializeObject<List<string>>(json);
                     string myphotoid = ziplist[0];
                     string mylocalpath = ziplist[1];
-                    TransferAndBackupUploadPhoto(myphotoid, mylocalpath, uiFinishBackupCropPhoto, null);
+                    TransferAndBackupUploadPhoto(myphotoid, mylocalpath, uiFinishBackupCropPhoto, (sender, e) => { ProcessResponse(Response.CreateErrorResponse("savecropphoto", null)); FinishAction(); });
                 }
             }
             catch (Exception e)
@@ -1440,7 +1440,7 @@ namespace DALMEVIA.PCSuit.View.Photo
                     // Otherwise the phone's existing file is used right away.
                     if (!string.IsNullOrEmpty(mylocalpath) && mylocalpath != context.phoneImage.local_Path)
                     {
-                        TransferAndBackupDownloadedPhoto(context.phoneImage, mylocalpath, context.OnSaveForWallpaper, null);
+                        TransferAndBackupDownloadedPhoto(context.phoneImage, mylocalpath, context.OnSaveForWallpaper, (sender, e) => { FinishAction(); ProcessResponse(Response.CreateErrorResponse("setwallpaper", null)); });
                     }
                     else
                     {
