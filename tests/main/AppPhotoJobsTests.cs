@@ -304,6 +304,10 @@ namespace DALMEVIA.Tests.Main
                 {
                     Assert.NotNull(WaitFor(messages, m => Text(m, false).Contains("\"code\":500,\"error\":null,\"action\":\"" + action + "\""), 20000));
                 }
+                // A later upload that succeeds finishes only its own task, not the failed ones.
+                Directory.Delete(Path.Combine(PhoneData, "storage/sdcard/DCIM/Camera/Blocked-1.png"));
+                RouteRequest(view, "photo", "savephoto", new JArray(id, edit).ToString());
+                Assert.Null(WaitFor(messages, m => Text(m, false).Contains("\"code\":200") && (Text(m, false).Contains("\"action\":\"savecropphoto\"") || Text(m, false).Contains("\"action\":\"setwallpaper\"")), 10000));
             }
             finally
             {

@@ -550,10 +550,11 @@ namespace FileTransfer
 					mTransStopwatch.Stop();
 				}
 
-				// Clearing the flag lets exactly one later call of the scan-completed handler,
-				// whether from a media scan event or a direct call below, stop and finish the
-				// task.
-				isScanCallbackCompleted = false;
+				// After a successful send, clearing the flag lets exactly one later call of the
+				// scan-completed handler, whether from a media scan event or a direct call below,
+				// stop and finish the task. A failed send keeps it set, so another task's scan
+				// event cannot finish it after its error.
+				isScanCallbackCompleted = statusCode != FileTransferStatusCode.ALLSucceeded && statusCode != FileTransferStatusCode.PartSucceeded;
 
 				var tmpArgs = new FileTransferEvents.ResourceTaskEventArgs()
 				{
