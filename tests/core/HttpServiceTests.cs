@@ -1,3 +1,4 @@
+using System.Collections.Specialized;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -47,6 +48,38 @@ namespace DALMEVIA.Tests.Core
             finally
             {
                 proxy.Stop();
+                if (oldProxy != null) ProxyMgr.SetProxy(oldProxy);
+                ProxyMgr.SetProxyType(oldType);
+            }
+        }
+
+        /// <summary>
+        /// A posted form value with '+', '%' or non-ASCII text reaches the server as given.
+        /// </summary>
+        [Fact]
+        public void PostedFormValuesArriveAsGiven()
+        {
+            ProxyMgr.ProxyType oldType = ProxyMgr.GetProxyType();
+            ProxyMgr.Proxy oldProxy = ProxyMgr.GetProxy();
+            using (LocalWebServer server = new LocalWebServer((string method, string url, string body, out int status, out string headers) =>
+            {
+                status = 200;
+                headers = null;
+                NameValueCollection form = new NameValueCollection();
+                foreach (string pair in body.Split('&')) form.Add(pair.Split('=')[0], WebUtility.UrlDecode(pair.Split('=')[1]));
+                return form["email"] + "|" + form["note"];
+            }))
+            try
+            {
+                ProxyMgr.SetProxy(new ProxyMgr.Proxy { Ip = "127.0.0.1", Port = server.Port.ToString(), User = "", Password = "" });
+                ProxyMgr.SetProxyType(ProxyMgr.ProxyType.USER_PROXY);
+                string response;
+                HttpService.GetHttpResponse("http://form.example/post", true,
+                    new NameValueCollection { { "email", "a+b@example.com" }, { "note", "100% 中文" } }, null, out response);
+                Assert.Equal("a+b@example.com|100% 中文", response);
+            }
+            finally
+            {
                 if (oldProxy != null) ProxyMgr.SetProxy(oldProxy);
                 ProxyMgr.SetProxyType(oldType);
             }

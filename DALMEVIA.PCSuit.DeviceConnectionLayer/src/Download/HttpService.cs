@@ -201,8 +201,8 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Download
 				HttpService.FillHttpHeader(ref httpWebRequest);
 				httpWebRequest.Method = "POST";
 				StringBuilder stringBuilder = new StringBuilder();
-				// Values are not URL-encoded; '?', '&' and '"' are replaced with spaces so they
-				// cannot split fields. A null value would throw here, outside any try.
+				// '?', '&' and '"' are replaced with spaces, then values are URL-encoded (UTF-8).
+				// A null value would throw here, outside any try.
 				foreach (string text in nvc.Keys)
 				{
 					if (stringBuilder.Length > 0)
@@ -213,7 +213,7 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Download
 					text2 = text2.Replace('?', ' ');
 					text2 = text2.Replace('&', ' ');
 					text2 = text2.Replace('"', ' ');
-					stringBuilder.Append(string.Format("{0}={1}", text, text2));
+					stringBuilder.Append(string.Format("{0}={1}", text, WebUtility.UrlEncode(text2)));
 				}
 				string s = stringBuilder.ToString();
 				byte[] bytes = System.Text.Encoding.UTF8.GetBytes(s);

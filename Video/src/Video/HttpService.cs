@@ -278,12 +278,12 @@ namespace Video
                     sb.Append("&");
                 }
                 string pairValue = nvc[key];
-                // '?', '&' and '"' in a value become spaces so a value cannot start a new pair;
-                // "a&b=c" is sent as "a b=c". Keys are appended as they are.
+                // '?', '&' and '"' in a value become spaces ("a&b=c" is sent as "a b=c"), then the value
+                // is URL-encoded (UTF-8). Keys are appended as they are.
                 pairValue = pairValue.Replace('?', ' ');
                 pairValue = pairValue.Replace('&', ' ');
                 pairValue = pairValue.Replace('\"', ' ');
-                sb.Append(string.Format("{0}={1}", key, pairValue));
+                sb.Append(string.Format("{0}={1}", key, WebUtility.UrlEncode(pairValue)));
             }
 
             string postContent = sb.ToString();

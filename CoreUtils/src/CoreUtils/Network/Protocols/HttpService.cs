@@ -287,7 +287,7 @@ namespace CoreUtils.Network.Protocols
         }
 
         /// <summary>
-        /// '?', '&' and '"' in a value become spaces so a value cannot start a new pair.
+        /// '?', '&' and '"' in a value become spaces; the value is then URL-encoded (UTF-8).
         /// </summary>
         private static string BuildPostContent(NameValueCollection nvc)
         {
@@ -300,7 +300,7 @@ namespace CoreUtils.Network.Protocols
                 }
                 string value = nvc[key] ?? string.Empty;
                 value = value.Replace('?', ' ').Replace('&', ' ').Replace('"', ' ');
-                sb.Append(string.Format("{0}={1}", key, value));
+                sb.Append(string.Format("{0}={1}", key, WebUtility.UrlEncode(value)));
             }
             return sb.ToString();
         }
