@@ -200,6 +200,7 @@ namespace DALMEVIA.PCSuit.DeviceConnectionLayer.Download
 				}
 				HttpService.FillHttpHeader(ref httpWebRequest);
 				httpWebRequest.Method = "POST";
+				httpWebRequest.ContentType = "application/x-www-form-urlencoded";
 				StringBuilder stringBuilder = new StringBuilder();
 				// '?', '&' and '"' are replaced with spaces, then values are URL-encoded (UTF-8).
 				// A null value would throw here, outside any try.
