@@ -134,5 +134,25 @@ namespace DALMEVIA.Tests.Main
             CallbackMessageEventArgs read = WaitFor(messages, m => Is(m, "contactimportsenddata"), 20000);
             Assert.Contains("\"value\":\"Wendy Moss\"", read.Arg);
         }
+
+        [Fact]
+        public void BatchDelete_CancelWhileTheDeleteThreadWaitsForTheQueue_EndsTheBatch()
+        {
+            // The page's cancel comes while the delete thread waits for the queue's lock.
+            RouteRequest(view, "contact", "showcontactsummarys", "{\"groupFilter\":\"all\"}");
+            CallbackMessageEventArgs list = WaitFor(messages, m => Is(m, "showcontactsummarys") && m.Arg.Contains("Carol Wang"), 20000);
+            List<string> ids = JToken.Parse(list.Arg)["body"]["content"]["contacts"].Select(c => (string)c["id"]).ToList();
+            AllContactDeleteAdapter adapter = AllContactDeleteAdapter.GetInstance();
+            object queue = typeof(AllContactDeleteAdapter).GetField("batchDeletePersonIDList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(adapter);
+            string error = "none yet";
+            lock (queue)
+            {
+                adapter.DeletePerson(ids, e => error = e, p => { });
+                System.Threading.Thread.Sleep(1000);
+                adapter.CancelDeleteBatchPerson(TaskTypeID.ContackTypeTaskID.Det_Person);
+            }
+            Pump(() => error != "none yet", 20000);
+            Assert.True(string.IsNullOrEmpty(error));
+        }
     }
 }

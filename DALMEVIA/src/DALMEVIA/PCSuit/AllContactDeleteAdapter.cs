@@ -260,16 +260,24 @@ namespace DALMEVIA.PCSuit
                 }
                 else if (useType == AndroidDataTables.Type.RawContact)
                 {
-                    // At most one id is read by index before the lock is taken, and it is removed
-                    // only after its request has been sent.
-                    l = 1 > batchDeletePersonIDList.Count ? batchDeletePersonIDList.Count : 1;
-                    for (int i = 0; i < l; i++)
-                    {
-                        DeleteTables(useType, contentTypeUri, batchDeletePersonIDList[i], ref deleteMessageID);
-                    }
+                    // At most one id is counted, copied and removed under one lock, as above, and
+                    // its request is sent after the lock is released.
+                    String[] l_IDs = new string[1];
                     lock (batchDeletePersonIDList)
                     {
+                        l = 1 > batchDeletePersonIDList.Count ? batchDeletePersonIDList.Count : 1;
+                        batchDeletePersonIDList.CopyTo(0, l_IDs, 0, l);
                         batchDeletePersonIDList.RemoveRange(0, l);
+                    }
+                    for (int i = 0; i < l; i++)
+                    {
+                        DeleteTables(useType, contentTypeUri, l_IDs[i], ref deleteMessageID);
+                    }
+                    // A cancel that emptied the queue after the check above leaves no reply
+                    // pending, so this pass ends the batch.
+                    if (l == 0)
+                    {
+                        DeletePersonThread(null);
                     }
                 }
             }
