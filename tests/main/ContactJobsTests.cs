@@ -6,6 +6,7 @@ using System.Reflection;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.View.Search;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static DALMEVIA.Tests.PageCalls;
@@ -133,6 +134,25 @@ namespace DALMEVIA.Tests.Main
             view.GetType().GetMethod("OnImportFilesSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { true, new[] { file }, file });
             CallbackMessageEventArgs read = WaitFor(messages, m => Is(m, "contactimportsenddata"), 20000);
             Assert.Contains("\"value\":\"Wendy Moss\"", read.Arg);
+        }
+
+        [Fact]
+        public void CsvExport_TwoWordName_SurnameInLastNameColumnAndReadsBack()
+        {
+            // Alice Chen exported as a Windows Mail file, its save dialog answered with the file.
+            RouteRequest(view, "contact", "showcontactsummarys", "{\"groupFilter\":\"all\"}");
+            CallbackMessageEventArgs list = WaitFor(messages, m => Is(m, "showcontactsummarys") && m.Arg.Contains("Alice Chen"), 20000);
+            var alice = JToken.Parse(list.Arg)["body"]["content"]["contacts"].First(c => (string)c["name"] == "Alice Chen");
+            object request = JsonConvert.DeserializeObject("{\"type\":1,\"contacts\":[\"" + alice["id"] + "\"],\"account_name\":\"All\",\"format\":\"CSV\"}",
+                typeof(ViewFactory).Assembly.GetType("ContactExport.ContactExportRequest"));
+            string file = Path.Combine(Path.GetTempPath(), "export.csv");
+            view.GetType().GetMethod("OnExportFileSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { true, new[] { file }, file, request });
+            string[] lines = File.ReadAllLines(file);
+            string[] header = lines[0].Split(','), row = lines[1].Split(',');
+            Assert.Equal("\"Chen\"", row[Array.IndexOf(header, "\"Last Name\"")]);
+            // The program's own import reads the name back whole.
+            view.GetType().GetMethod("OnImportFilesSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { true, new[] { file }, file });
+            Assert.Contains("\"value\":\"Alice Chen\"", WaitFor(messages, m => Is(m, "contactimportsenddata"), 20000).Arg);
         }
 
         [Fact]

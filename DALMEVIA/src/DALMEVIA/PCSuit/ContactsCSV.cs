@@ -376,8 +376,8 @@ namespace DALMEVIA.PCSuit
                     if (row[index[i]] != System.DBNull.Value)
                     {
                         // Joins the name parts with spaces. SetName splits on spaces to rebuild
-                        // them, so a part that contains a space moves the later parts over by one
-                        // column.
+                        // them, so a first name that contains a space puts its second word in
+                        // the middle column.
                         name.value = name.value + row[index[i]].ToString() + " ";
                     }
                 }
@@ -393,10 +393,13 @@ namespace DALMEVIA.PCSuit
         {
             if (name != null && !string.IsNullOrEmpty(name.value))
             {
-                string[] nameArr = name.value.Split(new char[] { ' ' });
-                for (int i = 0; i < nameArr.Length && i < index.Length; i++)
+                // One word per column, the rest of the name in the last column, and the last
+                // word of a shorter name in the last column too, so a two-word name fills the
+                // first and last name columns and no word is dropped.
+                string[] nameArr = name.value.Split(new char[] { ' ' }, index.Length);
+                for (int i = 0; i < nameArr.Length; i++)
                 {
-                    row[index[i]] = nameArr[i];
+                    row[index[i > 0 && i == nameArr.Length - 1 ? index.Length - 1 : i]] = nameArr[i];
                 }
             }
         }
