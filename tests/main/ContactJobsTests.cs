@@ -6,6 +6,7 @@ using System.Reflection;
 using DALMEVIA.PCSuit;
 using DALMEVIA.PCSuit.View;
 using DALMEVIA.PCSuit.View.Search;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static DALMEVIA.Tests.PageCalls;
@@ -145,6 +146,45 @@ namespace DALMEVIA.Tests.Main
             view.GetType().GetMethod("OnImportFilesSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { true, new[] { file }, file });
             CallbackMessageEventArgs read = WaitFor(messages, m => Is(m, "contactimportsenddata"), 20000);
             Assert.Contains("\"value\":\"Wendy Moss\"", read.Arg);
+        }
+
+        [Fact]
+        public void CsvExport_TwoWordName_SurnameInLastNameColumnAndReadsBack()
+        {
+            // Alice Chen exported as a Windows Mail file, its save dialog answered with the file.
+            RouteRequest(view, "contact", "showcontactsummarys", "{\"groupFilter\":\"all\"}");
+            CallbackMessageEventArgs list = WaitFor(messages, m => Is(m, "showcontactsummarys") && m.Arg.Contains("Alice Chen"), 20000);
+            var alice = JToken.Parse(list.Arg)["body"]["content"]["contacts"].First(c => (string)c["name"] == "Alice Chen");
+            object request = JsonConvert.DeserializeObject("{\"type\":1,\"contacts\":[\"" + alice["id"] + "\"],\"account_name\":\"All\",\"format\":\"CSV\"}",
+                typeof(ViewFactory).Assembly.GetType("ContactExport.ContactExportRequest"));
+            string file = Path.Combine(Path.GetTempPath(), "export.csv");
+            view.GetType().GetMethod("OnExportFileSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { true, new[] { file }, file, request });
+            string[] lines = File.ReadAllLines(file);
+            string[] header = lines[0].Split(','), row = lines[1].Split(',');
+            Assert.Equal("\"Chen\"", row[Array.IndexOf(header, "\"Last Name\"")]);
+            // The program's own import reads the name back whole.
+            view.GetType().GetMethod("OnImportFilesSelected", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { true, new[] { file }, file });
+            Assert.Contains("\"value\":\"Alice Chen\"", WaitFor(messages, m => Is(m, "contactimportsenddata"), 20000).Arg);
+        }
+
+        [Fact]
+        public void BatchDelete_CancelWhileTheDeleteThreadWaitsForTheQueue_EndsTheBatch()
+        {
+            // The page's cancel comes while the delete thread waits for the queue's lock.
+            RouteRequest(view, "contact", "showcontactsummarys", "{\"groupFilter\":\"all\"}");
+            CallbackMessageEventArgs list = WaitFor(messages, m => Is(m, "showcontactsummarys") && m.Arg.Contains("Carol Wang"), 20000);
+            List<string> ids = JToken.Parse(list.Arg)["body"]["content"]["contacts"].Select(c => (string)c["id"]).ToList();
+            AllContactDeleteAdapter adapter = AllContactDeleteAdapter.GetInstance();
+            object queue = typeof(AllContactDeleteAdapter).GetField("batchDeletePersonIDList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(adapter);
+            string error = "none yet";
+            lock (queue)
+            {
+                adapter.DeletePerson(ids, e => error = e, p => { });
+                System.Threading.Thread.Sleep(1000);
+                adapter.CancelDeleteBatchPerson(TaskTypeID.ContackTypeTaskID.Det_Person);
+            }
+            Pump(() => error != "none yet", 20000);
+            Assert.True(string.IsNullOrEmpty(error));
         }
     }
 }
